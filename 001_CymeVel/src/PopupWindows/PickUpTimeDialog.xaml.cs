@@ -1,0 +1,14 @@
+using CymeVel.Keyboards;
+using CymeVel.Model;
+using CymeVel.Popups;
+using CymeVel.Views;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace CymeVel.PopupWindows
+{
+      /// <summary>
+      /// Returns the point relative to the given element, so a dialog can place itself near it.
+      /// </summary>
+      public delegate Point GetPosition(IInputElement element);
+}

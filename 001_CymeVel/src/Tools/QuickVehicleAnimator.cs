@@ -1,0 +1,445 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Windows.Controls;
+using System.Windows.Media;
+using System.Windows;
+using System.Windows.Media.Animation;
+using Microsoft.Maps.MapControl.WPF;
+using SVModel;
+using System.Windows.Threading;
+using System.Security;
+using SchAlgoLib.Model;
+using CymeVel.User_Controls;
+
+namespace CymeVel.Tools
+{
+    /// <summary>
+    /// Replays the ping trail as two parallel storyboards, one moving the marker button and one
+    /// moving the time/speed label. A set of one-shot timers updates MaxDisplayedTime while they
+    /// run.
+    /// </summary>
+    public class QuickVehicleAnimator : INotifyPropertyChanged
+    {
+        private string _MaxDisplayedTime;
+        public string MaxDisplayedTime
+        {
+            get { return _MaxDisplayedTime; }
+            set
+            {
+                _MaxDisplayedTime = value;
+                OnPropertyChanged("MaxDisplayedTime");
+            }
+        }
+        protected void OnPropertyChanged(string name)
+        {
+            // The handler is copied to a local so the null check and the call see the same
+            // delegate even if a subscriber detaches in between.
+            PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+            {
+                handler(this, new PropertyChangedEventArgs(name));
+            }
+        }       
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>
+        /// Ping indexes, one per timer, in the order the timers were created. Tick handlers read
+        /// this list in that same order.
+        /// </summary>
+        private List<int> _pingIdxList = new List<int>();
+
+        #region Member Variables
+
+        /// <summary>
+        /// Position in _pingIdxList; each tick advances it by one.
+        /// </summary>
+        private int _pingIdx;
+
+        private List<MapLayer> _layersToHide;
+        private Canvas _canvas;
+        private Map _mapControl;
+        private UserControl _parentControl;
+      
+        private List<GPSPing> _pingList;
+        private VehicleDisplayOptions _vehicDisplayOptions;
+
+        #endregion Member Variables
+
+        public QuickVehicleAnimator(UserControl parentControl, Canvas canvas,
+             Map mapControl, List<GPSPing> pingList, VehicleDisplayOptions vehicDisplayOptions,
+            List<MapLayer> layersToHide)
+        {
+            _parentControl = parentControl;
+            _layersToHide = layersToHide;
+            _canvas = canvas;
+            _mapControl = mapControl;
+            _pingList = pingList;
+            _vehicDisplayOptions = vehicDisplayOptions;
+        }
+        /// <summary>
+        /// Animates only the segments whose two ends both fall inside the map's current bounding
+        /// rectangle. The returned mileage covers every segment, visible or not, with no filtering
+        /// of large jumps. It clears the canvas even when nothing ends up animated.
+        /// </summary>
+        public double AnimateReturnDistanceInMiles()
+        {
+		    Storyboard storyboard = new Storyboard();
+		    Storyboard storyboard2 = new Storyboard();
+
+		    _canvas.Children.Clear();
+
+		    bool flag = false;
+
+		    int num = 1;
+            DateTime now = DateTime.Now;
+            DateTime dt1 = DateTime.MaxValue;
+			DateTime dt2 = DateTime.MinValue;
+
+		    int num2 = 0;
+
+		    Button button = null;
+
+            AniTimeControl1 maxTimeText = null;
+
+		    DoubleAnimationUsingKeyFrames doubleAnimationUsingKeyFrames = null;
+		    DoubleAnimationUsingKeyFrames doubleAnimationUsingKeyFrames2 = null;
+		    DoubleAnimationUsingKeyFrames doubleAnimationUsingKeyFrames3 = null;
+		    DoubleAnimationUsingKeyFrames doubleAnimationUsingKeyFrames4 = null;
+
+		    Point point = default(Point);
+
+		    double num3 = 0.0;
+
+			GeometricsBLL geometricsBLL = new GeometricsBLL();
+		    WorldLine worldLine = new WorldLine(new WorldPoint(0.0, 0.0), new WorldPoint(0.0, 0.0));
+
+                 List<DispatcherTimer> dTimerList = new List<DispatcherTimer>();
+
+			// A single ping (or none) forms no segment, so nothing is animated and the result is
+			// 0.
+			if (_pingList.Count > 1)
+		    {
+		    	TimeSpan timeSpan = _pingList[_pingList.Count - 1].DateTime - _pingList[0].DateTime;
+		    	double num4 = 0.0;
+                
+
+		    	// This total is not used further down; the return value comes from num3 instead.
+		    	for (int i = num2; i < _pingList.Count - 1; i++)
+		    	{
+		    		worldLine.A = geometricsBLL.ToWorld(_pingList[i].Latitude, _pingList[i].Longitude);
+		    		worldLine.B = geometricsBLL.ToWorld(new NLocation(_pingList[i + 1].Latitude, _pingList[i + 1].Longitude));
+		    		num4 += worldLine.DistanceInMeters();
+		    	}
+
+		    	// 1609.34 metres per mile.
+		    	num4 /= 1609.34; //Miles
+                int pingCount = 1;
+
+		    	TimeSpan beginTime = new TimeSpan();
+
+		    	for (int j = num2; j < _pingList.Count - 1; j++)
+		    	{
+		    		worldLine.A = geometricsBLL.ToWorld(new NLocation(_pingList[j].Latitude, _pingList[j].Longitude));
+		    		worldLine.B = geometricsBLL.ToWorld(new NLocation(_pingList[j + 1].Latitude, _pingList[j + 1].Longitude));
+
+		    		double num6 = worldLine.DistanceInMeters() / 1000.0;
+		    		double num7 = 0.0;
+
+		    		// Segments of 0.25 km or less get zero duration and snap instantly. Longer
+		    		// ones get 1/(km*1.5) seconds, so a 0.5 km hop takes about 1.33 s and a 2 km
+		    		// hop about 0.33 s.
+		    		if (num6 > 0.25)
+		    		{
+		    			num7 = 1.0 / (num6 * 1.5);
+		    		}
+
+		    		// Accumulated before the visibility test, so hidden segments still count
+		    		// toward the returned distance.
+		    		num3 += worldLine.DistanceInMeters();
+
+		    		DateTime dateTime = _pingList[j].DateTime;
+		    		DateTime dateTime2 = _pingList[j + 1].DateTime;
+
+		    		Location location = new Location(_pingList[j].Latitude, _pingList[j].Longitude);
+		    		Location location2 = new Location(_pingList[j + 1].Latitude, _pingList[j + 1].Longitude);
+
+		    		// Both ends must be on screen, since viewport points outside the map would
+		    		// place keyframes off the canvas.
+		    		if (AnimationTools.LocInRect(_mapControl.BoundingRectangle, location) && AnimationTools.LocInRect(_mapControl.BoundingRectangle, location2))
+		    		{
+		    			if (dateTime < dt1)
+		    			{
+		    				dt1 = dateTime;
+		    			}
+
+		    			if (dateTime2 > dt2)
+		    			{
+		    				dt2 = dateTime2;
+		    			}
+
+		    			Point point2 = _mapControl.LocationToViewportPoint(location);
+		    			// The same 9.5 px shift is applied to both ends, so the deltas below are
+		    			// unchanged. It only moves the marker's starting Canvas position.
+		    			point2.X -= 9.5;
+		    			point2.Y -= 9.5;
+
+		    			Point point3 = _mapControl.LocationToViewportPoint(location2);
+		    			point3.X -= 9.5;
+		    			point3.Y -= 9.5;
+
+		    			// The marker and label are created at the first visible segment's start
+		    			// point. Every later keyframe is a translation relative to that point.
+		    			if (button == null)
+		    			{
+		    				maxTimeText = new AniTimeControl1 { DataContext = this, Name = "txtDspControl" };                                   
+
+		    				maxTimeText.SetValue(UIElement.RenderTransformOriginProperty, new Point(0.5, 0.5));
+		    				maxTimeText.SetValue(Canvas.TopProperty, point2.Y);
+		    				maxTimeText.SetValue(Canvas.LeftProperty, point2.X);
+
+		    				TransformGroup transformGroup = new TransformGroup();
+
+		    				maxTimeText.SetValue(UIElement.RenderTransformProperty, transformGroup);
+
+		    				_canvas.Children.Add(maxTimeText);
+		    				button = CreateButton1(_pingList[j]);
+
+		    				button.SetValue(UIElement.RenderTransformOriginProperty, new Point(0.5, 0.5));
+		    				button.Name = "btn" + num;
+
+		    				button.SetValue(Canvas.TopProperty, point2.Y);
+		    				button.SetValue(Canvas.LeftProperty, point2.X);
+
+		    				TransformGroup transformGroup2 = new TransformGroup();
+
+		    				button.SetValue(UIElement.RenderTransformProperty, transformGroup2);
+
+		    				_canvas.Children.Add(button);
+
+		    				point = point2;
+		    			}
+
+		    			// Offsets are measured from the first visible point, not from the previous
+		    			// ping, because the keyframes set absolute TranslateX/Y values.
+		    			double num8 = point3.X - point.X;
+		    			double num9 = point3.Y - point.Y;
+
+		    			// Targets are resolved by name, so the label is always "txtDspControl" and
+		    			// the marker "btn1" (num never changes).
+		    			if (doubleAnimationUsingKeyFrames == null)
+		    			{
+		    				doubleAnimationUsingKeyFrames3 = new DoubleAnimationUsingKeyFrames();
+		    				doubleAnimationUsingKeyFrames3.SetValue(Storyboard.TargetNameProperty, "txtDspControl");
+		    				doubleAnimationUsingKeyFrames3.SetValue(Storyboard.TargetPropertyProperty, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[0].(CompositeTransform.TranslateX)"));
+		    				doubleAnimationUsingKeyFrames4 = new DoubleAnimationUsingKeyFrames();
+		    				doubleAnimationUsingKeyFrames4.SetValue(Storyboard.TargetNameProperty, "txtDspControl");
+		    				doubleAnimationUsingKeyFrames4.SetValue(Storyboard.TargetPropertyProperty, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[0].(CompositeTransform.TranslateY)"));
+		    				storyboard.Children.Add(doubleAnimationUsingKeyFrames3);
+		    				storyboard.Children.Add(doubleAnimationUsingKeyFrames4);
+
+		    				doubleAnimationUsingKeyFrames = new DoubleAnimationUsingKeyFrames();
+		    				doubleAnimationUsingKeyFrames.SetValue(Storyboard.TargetNameProperty, button.Name);
+		    				doubleAnimationUsingKeyFrames.SetValue(Storyboard.TargetPropertyProperty, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[0].(CompositeTransform.TranslateX)"));
+		    				doubleAnimationUsingKeyFrames2 = new DoubleAnimationUsingKeyFrames();
+		    				doubleAnimationUsingKeyFrames2.SetValue(Storyboard.TargetNameProperty, button.Name);
+		    				doubleAnimationUsingKeyFrames2.SetValue(Storyboard.TargetPropertyProperty, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[0].(CompositeTransform.TranslateY)"));
+		    				storyboard2.Children.Add(doubleAnimationUsingKeyFrames);
+		    				storyboard2.Children.Add(doubleAnimationUsingKeyFrames2);
+		    			}
+
+		    			// Key times are cumulative. Each keyframe ends at the running sum of all
+		    			// earlier visible segment durations.
+		    			beginTime += TimeSpan.FromSeconds(num7);
+
+		    			EasingDoubleKeyFrame easingDoubleKeyFrame = new EasingDoubleKeyFrame();
+		    			easingDoubleKeyFrame.KeyTime = beginTime;
+		    			easingDoubleKeyFrame.Value = num8;
+
+		    			doubleAnimationUsingKeyFrames.KeyFrames.Add(easingDoubleKeyFrame);
+
+		    			EasingDoubleKeyFrame easingDoubleKeyFrame2 = new EasingDoubleKeyFrame();
+		    			easingDoubleKeyFrame2.KeyTime = beginTime;
+		    			easingDoubleKeyFrame2.Value = num9;
+
+		    			doubleAnimationUsingKeyFrames2.KeyFrames.Add(easingDoubleKeyFrame2);
+
+		    			EasingDoubleKeyFrame easingDoubleKeyFrame3 = new EasingDoubleKeyFrame();
+		    			easingDoubleKeyFrame3.KeyTime = beginTime;
+		    			easingDoubleKeyFrame3.Value = num8;
+
+		    			doubleAnimationUsingKeyFrames3.KeyFrames.Add(easingDoubleKeyFrame3);
+
+		    			EasingDoubleKeyFrame easingDoubleKeyFrame4 = new EasingDoubleKeyFrame();
+		    			easingDoubleKeyFrame4.KeyTime = beginTime;
+		    			easingDoubleKeyFrame4.Value = num9;
+
+		    			doubleAnimationUsingKeyFrames4.KeyFrames.Add(easingDoubleKeyFrame4);
+
+                        //
+                        // test if timer should be added
+                        // 
+                        bool addTimer = false;
+                        // A new timer is added only when at least 1 s has passed since the
+                        // previous timer's fire time. This caps label updates at about one per
+                        // second of animation.
+                        if (dTimerList.Count == 0)
+                        {
+                            addTimer = true;
+                        }
+                        else
+                        {
+                            double totalSeconds = beginTime.TotalSeconds;
+                            if ((totalSeconds - dTimerList[dTimerList.Count - 1].Interval.TotalSeconds)  >= 1)
+                            {
+                                addTimer = true;
+                            }
+                        }
+
+                        if (addTimer)
+                        {
+                            // The timer's Interval is its fire time from Start, so the timers fire
+                            // in creation order. That order matches the indexes pushed here.
+                            _pingIdxList.Add(j);
+                            DispatcherTimer dispatcherTimer = new DispatcherTimer();
+                            dispatcherTimer.Interval = beginTime;
+                            dispatcherTimer.Tick += myTimer_Tick;
+                            dTimerList.Add(dispatcherTimer);
+                        }
+
+                        flag = true;
+		    			pingCount++;
+		    		}
+		    	}
+		    }
+
+		    // Set only when at least one segment was visible. Otherwise nothing is started and the
+		    // layers stay as they were.
+		    if (flag)
+		    {
+		    	TimeSpan timeSpan2 = dt2 - dt1;
+
+		    	// A previous run's storyboards are stopped and removed first, because adding an
+		    	// existing key to a ResourceDictionary throws.
+		    	if (_parentControl.Resources["StoryboardAnnimateBusses2"] != null)
+		    	{
+		    		((Storyboard)_parentControl.Resources["StoryboardAnnimateBusses2"]).Stop();
+		    		_parentControl.Resources.Remove("StoryboardAnnimateBusses2");
+		    	}
+
+		    	if (_parentControl.Resources["StoryboardAnnimateBusses3"] != null)
+		    	{
+		    		((Storyboard)_parentControl.Resources["StoryboardAnnimateBusses3"]).Stop();
+		    		_parentControl.Resources.Remove("StoryboardAnnimateBusses3");
+		    	}
+
+		    	_canvas.Visibility = Visibility.Visible;
+
+                _pingIdx = 0;
+                // The label starts at the first ping of the whole list, before any timer fires.
+                MaxDisplayedTime = _pingList[_pingIdx].DateTime.ToString(((App)Application.Current).TimeFormatString) + " " + _pingList[_pingIdx].Speed.ToString("F0") + " MPH";
+
+                storyboard.Completed += StoryboardAnimateBusses_Completed;
+                storyboard2.Completed += StoryboardAnimateBusses1_Completed;
+		    	_parentControl.Resources.Add("StoryboardAnnimateBusses2", storyboard);
+		    	_parentControl.Resources.Add("StoryboardAnnimateBusses3", storyboard2);
+		    	_canvas.Visibility = Visibility.Visible;
+
+                // Timers and storyboards start together, so timer intervals line up with keyframe
+                // times.
+                foreach (var dTimer in dTimerList) 
+                    dTimer.Start();
+
+		    	storyboard.Begin();
+		    	storyboard2.Begin();
+
+		    	// Other map layers are hidden during playback and shown again when the label
+		    	// storyboard completes.
+		    	ShowLayers(Visibility.Collapsed);
+		    }
+		    return num3 / 1609.34;
+		}
+        /// <summary>
+        /// Sums the trail without animating. Any single hop of 3200 m or more is treated as a GPS
+        /// jump and skipped.
+        /// </summary>
+        public double GetReturnDistanceInMiles()
+        {
+
+            int num = 0;
+            double num3 = 0.0;
+
+            GeometricsBLL geometricsBLL = new GeometricsBLL();
+            WorldLine worldLine = new WorldLine(new WorldPoint(0.0, 0.0), new WorldPoint(0.0, 0.0));
+
+            if (_pingList.Count > 1)
+            {
+                TimeSpan timeSpan = _pingList[_pingList.Count - 1].DateTime - _pingList[0].DateTime;
+
+
+                for (int i = num; i < _pingList.Count - 1; i++)
+                {
+                    worldLine.A = geometricsBLL.ToWorld(_pingList[i].Latitude, _pingList[i].Longitude);
+                    worldLine.B = geometricsBLL.ToWorld(new NLocation(_pingList[i + 1].Latitude, _pingList[i + 1].Longitude));
+                    double distance = worldLine.DistanceInMeters();
+                    // CATCH ERROR gps with distance greater then 2 miles (3200)
+                    if (distance < 3200)
+                        num3 += distance;
+                }
+            }
+            // Example: hops of 1000 m, 5000 m and 2000 m give 3000 m, which is about 1.86 miles.
+            return num3 / 1609.34;
+        }
+
+        #region Animation Event Trapping
+
+        private void StoryboardAnimateBusses1_Completed(object sender, EventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// Each tick shows the next recorded ping and then detaches, so every timer fires exactly
+        /// once.
+        /// </summary>
+        private void myTimer_Tick(object sender, EventArgs e)
+        {            
+            var ping = _pingList[_pingIdxList[_pingIdx++]];
+
+            MaxDisplayedTime = ping.DateTime.ToString(((App)Application.Current).TimeFormatString)
+                        + " " + ping.Speed.ToString("F0") + " MPH";
+
+            DispatcherTimer dt = (DispatcherTimer)sender;
+            dt.Stop();
+            dt.Tick -= myTimer_Tick;
+        }
+
+        private Button CreateButton1(GPSPing ePoint)
+        {
+            var button = new Button();
+            button.Style = (Style)((App)Application.Current).Resources["RoundButtonBlue1"];
+            button.Opacity = .75;
+
+            return button;
+        }
+
+        /// <summary>
+        /// Restores the layers and hides the canvas once the label storyboard ends. The marker
+        /// storyboard's completion does nothing.
+        /// </summary>
+        private void StoryboardAnimateBusses_Completed(object sender, EventArgs e)
+        {
+            ShowLayers(Visibility.Visible);
+            _canvas.Visibility = Visibility.Hidden;
+        }
+
+        private void ShowLayers(Visibility vis)
+        {
+            foreach (MapLayer mapLayer in _layersToHide)
+            {
+                mapLayer.Visibility = vis;
+            }
+        }
+
+        #endregion Animation Event Trapping
+    }
+}

@@ -1,0 +1,17 @@
+using CymeVel.Keyboards;
+using CymeVel.Messages;
+using CymeVel.Model;
+using CymeVel.Model.Utilities;
+using CymeVel.Popups;
+using SVModel;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace CymeVel.User_Controls
+{
+      /// <summary>
+      /// Same signature as the delegate in CymeVel.PopupWindows, but a separate type, so one
+      /// cannot stand in for the other.
+      /// </summary>
+      public delegate Point GetPosition(IInputElement element);
+}

@@ -1,0 +1,9 @@
+namespace SVModel
+{
+    /// <summary>
+    /// Derives from ChangeLog and adds no members.
+    /// </summary>
+    public class ChangeLogExt : ChangeLog
+    {
+    }
+}
