@@ -123,7 +123,7 @@ namespace SchAlgoLib.Model
 
             // Pullout and pullin legs are left out, so only the distance between service stops is
             // summed; an empty list gives 0.
-            this.EstimatedDistanceInMiles = this.Events.Where(x => x.EventType != RunEventEnum.RunEventType.Pullin && x.EventType != RunEventEnum.RunEventType.Pullout).Select(x => x.Distance).Sum();
+            this.EstimatedDistanceInMiles = this.Events.Where(x => x.EventType != RunEventEnum.RunEventType.PullIn && x.EventType != RunEventEnum.RunEventType.PullOut).Select(x => x.Distance).Sum();
         }
 
     }
