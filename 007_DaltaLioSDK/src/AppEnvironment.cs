@@ -1,3 +1,5 @@
+using System;
+
 namespace DaltaLio.SDK
 {
     /// <summary>
@@ -10,11 +12,18 @@ namespace DaltaLio.SDK
         public string FunctionCode { get; }
 
         /// <summary>
+        /// Environment variable that, when set, replaces the preset's base URL (e.g. a trip-offers
+        /// service on this machine for tests).
+        /// </summary>
+        public const string URL_SETTING = "DALTALIO_TRIPOFFERS_URL";
+
+        /// <summary>
         /// Private so only the three presets below can be built.
         /// </summary>
         private AppEnvironment(string url, string functionCode)
         {
-            Url = url;
+            var urlSetting = Environment.GetEnvironmentVariable(URL_SETTING);
+            Url = string.IsNullOrEmpty(urlSetting) ? url : urlSetting;
             FunctionCode = functionCode;
         }
 

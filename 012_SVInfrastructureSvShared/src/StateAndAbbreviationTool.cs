@@ -31,9 +31,6 @@ namespace SVInfrastructure.SvShared
             stateAndAbbreviation = new StateAndAbbreviation { State = "Alaska", Abbreviation = "AK" };
             StatesAndAbbreviations.Add(stateAndAbbreviation);
 
-            stateAndAbbreviation = new StateAndAbbreviation { State = "Alaska", Abbreviation = "AK" };
-            StatesAndAbbreviations.Add(stateAndAbbreviation);
-
             stateAndAbbreviation = new StateAndAbbreviation { State = "Arizona", Abbreviation = "AZ" };
             StatesAndAbbreviations.Add(stateAndAbbreviation);
 
