@@ -54,13 +54,13 @@ namespace SchAlgoLib.Model
         public double Latitude
         {
             get{ return this._Latitude;}
-            set { _Latitude = value; OnPropertyChanged("Latitude"); }
+            set { _Latitude = value; OnPropertyChanged("Latitude"); this.UpdateWorldPoint(); }
         }
         [Required]
         public double Longitude
         {
             get { return this._Longitude; }
-            set { _Longitude = value; OnPropertyChanged("Longitude"); }
+            set { _Longitude = value; OnPropertyChanged("Longitude"); this.UpdateWorldPoint(); }
         }
         public double X
         {
@@ -155,6 +155,17 @@ namespace SchAlgoLib.Model
             {
                 handler(this, new PropertyChangedEventArgs(name));
             }
+        }
+
+        /// <summary>
+        /// Keeps X and Y at the world point of Latitude and Longitude, which the scheduler
+        /// measures its distances on.
+        /// </summary>
+        private void UpdateWorldPoint()
+        {
+            WorldPoint point = new GeometricsBLL().ToWorld(this._Latitude, this._Longitude);
+            this.X = point.X;
+            this.Y = point.Y;
         }
 
         /// <summary>

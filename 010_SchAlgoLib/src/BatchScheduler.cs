@@ -471,7 +471,7 @@ namespace SchAlgoLib
 
         /// <summary>
         /// Starts a background pass that tries to put each listed trip on the run of the same
-        /// customer's home trip.
+        /// customer's appointment trip.
         /// </summary>
         public void ForceReturnsToApptRuns(List<Guid> tripToSchedule)
         {
@@ -553,9 +553,9 @@ namespace SchAlgoLib
             {
                 Guid thisTripGuid = _tripsToSchedule[i];
                 ITrip theTrip = _allTripList.Where(x => x.TripGUID.Equals(thisTripGuid)).Single();
-                // Looks in the full trip list for a home trip of the same customer that already
-                // has a run.
-                ITrip matchingReturnTrip = _allOriginalTripList.Where(x => x.CustomerId == theTrip.CustomerId && x.TheTripType == RunEventEnum.TripType.Home && x.TripRun != null).FirstOrDefault();
+                // Looks in the full trip list for an appointment trip of the same customer that
+                // already has a run.
+                ITrip matchingReturnTrip = _allOriginalTripList.Where(x => x.CustomerId == theTrip.CustomerId && x.TheTripType == RunEventEnum.TripType.Appointment && x.TripRun != null).FirstOrDefault();
                 if (matchingReturnTrip != null)
                 {
                     NForceResult result = schAlgo.FindBestForceForRun1(theTrip.PickupEvent, theTrip.DropoffEvent, matchingReturnTrip.TripRun, false, false, _schAlgoConstants, true);

@@ -1838,13 +1838,13 @@ namespace SchAlgoLib
                 return null;
 
             // Capacity and OBT breaches pass when the set allows them, or when the run already had
-            // a capacity breach before the insert. Each minute total is compared both with the
+            // that breach before the insert. Each minute total is compared both with the
             // allowance and with the run's own total before the insert. For example, a run already
             // 12 minutes late at a dropoff accepts an option that is 10 minutes late, even if the
             // allowance is 5.
             var possible = from force in forceResultList
                                where force != null && (vioSet.Type == NViolationSet.SetType.SingleInsert || !force.HasCapacityViolation || vioSet.AllowCapacityViolation || force.Run.HasCapacityViolation)
-                                     && (force != null && (vioSet.Type == NViolationSet.SetType.SingleInsert || !force.HasOBTViolation || vioSet.AllowOBTViolation || force.Run.HasCapacityViolation))
+                                     && (force != null && (vioSet.Type == NViolationSet.SetType.SingleInsert || !force.HasOBTViolation || vioSet.AllowOBTViolation || force.Run.HasOBTViolation))
                                      && (force != null && ((vioSet.Type == NViolationSet.SetType.SingleInsert || !force.HasApptDropoffAllowedSchLateViolation) || ((force.ApptDropoffSchLateViolationTotalMinute <= vioSet.ApptDropoffAllowedSchLateMinutes)
                                      || ( force.ApptDropoffSchLateViolationTotalMinute <= force.Run.ApptDropoffSchLateViolationTotalMinute))))
                                      && (force != null && ((vioSet.Type == NViolationSet.SetType.SingleInsert || !force.HasApptPickupAllowedSchLateViolation) || ((force.ApptPickupSchLateViolationTotalMinutes <= vioSet.ApptPickupAllowedSchLateMinutes)
