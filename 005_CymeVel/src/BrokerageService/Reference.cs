@@ -1,7 +1,6 @@
 namespace CymeVel.BrokerageService {
     
     
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
     internal interface IBrokerageServiceChannel : IBrokerageService, System.ServiceModel.IClientChannel {
@@ -337,128 +336,6 @@ namespace CymeVel.BrokerageService {
                 return ((string)(this.results[0]));
             }
         }
-    }
-    
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    public interface IBrokerageService {
-        
-        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IBrokerageService/UnassignTrips", ReplyAction="http://tempuri.org/IBrokerageService/UnassignTripsResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(SVService.Exchange.SVException), Action="http://tempuri.org/IBrokerageService/UnassignTripsSVExceptionFault", Name="SVException", Namespace="http://schemas.datacontract.org/2004/07/Utilities")]
-        bool UnassignTrips(out string errorString, int svClientId, System.Collections.ObjectModel.ObservableCollection<System.Guid> tripGUIDList);
-        
-        [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IBrokerageService/UnassignTrips", ReplyAction="http://tempuri.org/IBrokerageService/UnassignTripsResponse")]
-        System.IAsyncResult BeginUnassignTrips(int svClientId, System.Collections.ObjectModel.ObservableCollection<System.Guid> tripGUIDList, System.AsyncCallback callback, object asyncState);
-        
-        bool EndUnassignTrips(out string errorString, System.IAsyncResult result);
-        
-        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IBrokerageService/GetProviderDailyStats", ReplyAction="http://tempuri.org/IBrokerageService/GetProviderDailyStatsResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(SVService.Exchange.SVException), Action="http://tempuri.org/IBrokerageService/GetProviderDailyStatsSVExceptionFault", Name="SVException", Namespace="http://schemas.datacontract.org/2004/07/Utilities")]
-        System.Collections.ObjectModel.ObservableCollection<SVModel.ProviderDailyStat> GetProviderDailyStats(out string errorMessage, int svClientId, string forDate);
-        
-        [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IBrokerageService/GetProviderDailyStats", ReplyAction="http://tempuri.org/IBrokerageService/GetProviderDailyStatsResponse")]
-        System.IAsyncResult BeginGetProviderDailyStats(int svClientId, string forDate, System.AsyncCallback callback, object asyncState);
-        
-        System.Collections.ObjectModel.ObservableCollection<SVModel.ProviderDailyStat> EndGetProviderDailyStats(out string errorMessage, System.IAsyncResult result);
-        
-        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IBrokerageService/RejectTrips", ReplyAction="http://tempuri.org/IBrokerageService/RejectTripsResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(SVService.Exchange.SVException), Action="http://tempuri.org/IBrokerageService/RejectTripsSVExceptionFault", Name="SVException", Namespace="http://schemas.datacontract.org/2004/07/Utilities")]
-        bool RejectTrips(out string errorString, int svClientId, System.Collections.ObjectModel.ObservableCollection<System.Guid> tripGUIDList);
-
-        [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IBrokerageService/RejectTrips", ReplyAction="http://tempuri.org/IBrokerageService/RejectTripsResponse")]
-        System.IAsyncResult BeginRejectTrips(int svClientId, System.Collections.ObjectModel.ObservableCollection<System.Guid> tripGUIDList, System.AsyncCallback callback, object asyncState);
-        
-        bool EndRejectTrips(out string errorString, System.IAsyncResult result);
-        
-        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IBrokerageService/AssignTrips", ReplyAction="http://tempuri.org/IBrokerageService/AssignTripsResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(SVService.Exchange.SVException), Action="http://tempuri.org/IBrokerageService/AssignTripsSVExceptionFault", Name="SVException", Namespace="http://schemas.datacontract.org/2004/07/Utilities")]
-        bool AssignTrips(out string errorString, int svClientId, System.Collections.ObjectModel.ObservableCollection<System.Guid> tripGUIDList, string providerName);
-        
-        [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IBrokerageService/AssignTrips", ReplyAction="http://tempuri.org/IBrokerageService/AssignTripsResponse")]
-        System.IAsyncResult BeginAssignTrips(int svClientId, System.Collections.ObjectModel.ObservableCollection<System.Guid> tripGUIDList, string providerName, System.AsyncCallback callback, object asyncState);
-        
-        bool EndAssignTrips(out string errorString, System.IAsyncResult result);
-
-        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IBrokerageService/GetVehicleGroups", ReplyAction="http://tempuri.org/IBrokerageService/GetVehicleGroupsResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(SVService.Exchange.SVException), Action="http://tempuri.org/IBrokerageService/GetVehicleGroupsSVExceptionFault", Name="SVException", Namespace="http://schemas.datacontract.org/2004/07/Utilities")]
-        System.Collections.ObjectModel.ObservableCollection<SVModel.VehicleGroup> GetVehicleGroups(int svClientId);
-        
-        [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IBrokerageService/GetVehicleGroups", ReplyAction="http://tempuri.org/IBrokerageService/GetVehicleGroupsResponse")]
-        System.IAsyncResult BeginGetVehicleGroups(int svClientId, System.AsyncCallback callback, object asyncState);
-        
-        System.Collections.ObjectModel.ObservableCollection<SVModel.VehicleGroup> EndGetVehicleGroups(System.IAsyncResult result);
-        
-        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IBrokerageService/AddNewVehicleGroup", ReplyAction="http://tempuri.org/IBrokerageService/AddNewVehicleGroupResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(SVService.Exchange.SVException), Action="http://tempuri.org/IBrokerageService/AddNewVehicleGroupSVExceptionFault", Name="SVException", Namespace="http://schemas.datacontract.org/2004/07/Utilities")]
-        bool AddNewVehicleGroup(out string errorMessage, int svClientId, SVModel.VehicleGroup vehicGroup);
-        
-        [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IBrokerageService/AddNewVehicleGroup", ReplyAction="http://tempuri.org/IBrokerageService/AddNewVehicleGroupResponse")]
-        System.IAsyncResult BeginAddNewVehicleGroup(int svClientId, SVModel.VehicleGroup vehicGroup, System.AsyncCallback callback, object asyncState);
-        
-        bool EndAddNewVehicleGroup(out string errorMessage, System.IAsyncResult result);
-        
-        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IBrokerageService/UpdateVehicleGroup", ReplyAction="http://tempuri.org/IBrokerageService/UpdateVehicleGroupResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(SVService.Exchange.SVException), Action="http://tempuri.org/IBrokerageService/UpdateVehicleGroupSVExceptionFault", Name="SVException", Namespace="http://schemas.datacontract.org/2004/07/Utilities")]
-        bool UpdateVehicleGroup(out string errorMessage, int svClientId, SVModel.VehicleGroup vehicGroup);
-        
-        [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IBrokerageService/UpdateVehicleGroup", ReplyAction="http://tempuri.org/IBrokerageService/UpdateVehicleGroupResponse")]
-        System.IAsyncResult BeginUpdateVehicleGroup(int svClientId, SVModel.VehicleGroup vehicGroup, System.AsyncCallback callback, object asyncState);
-        
-        bool EndUpdateVehicleGroup(out string errorMessage, System.IAsyncResult result);
-        
-        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IBrokerageService/DeleteVehicleGroup", ReplyAction="http://tempuri.org/IBrokerageService/DeleteVehicleGroupResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(SVService.Exchange.SVException), Action="http://tempuri.org/IBrokerageService/DeleteVehicleGroupSVExceptionFault", Name="SVException", Namespace="http://schemas.datacontract.org/2004/07/Utilities")]
-        bool DeleteVehicleGroup(out string errorMessage, int svClientId, System.Guid vehicGroupId);
-        
-        [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IBrokerageService/DeleteVehicleGroup", ReplyAction="http://tempuri.org/IBrokerageService/DeleteVehicleGroupResponse")]
-        System.IAsyncResult BeginDeleteVehicleGroup(int svClientId, System.Guid vehicGroupId, System.AsyncCallback callback, object asyncState);
-        
-        bool EndDeleteVehicleGroup(out string errorMessage, System.IAsyncResult result);
-
-        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IBrokerageService/SetEmployeeVehilceIds", ReplyAction="http://tempuri.org/IBrokerageService/SetEmployeeVehilceIdsResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(SVService.Exchange.SVException), Action="http://tempuri.org/IBrokerageService/SetEmployeeVehilceIdsSVExceptionFault", Name="SVException", Namespace="http://schemas.datacontract.org/2004/07/Utilities")]
-        bool SetEmployeeVehilceIds(out string errorMessage, int svClientId, int employeeId, System.Collections.ObjectModel.ObservableCollection<int> vehicleIds);
-        
-        [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IBrokerageService/SetEmployeeVehilceIds", ReplyAction="http://tempuri.org/IBrokerageService/SetEmployeeVehilceIdsResponse")]
-        System.IAsyncResult BeginSetEmployeeVehilceIds(int svClientId, int employeeId, System.Collections.ObjectModel.ObservableCollection<int> vehicleIds, System.AsyncCallback callback, object asyncState);
-        
-        bool EndSetEmployeeVehilceIds(out string errorMessage, System.IAsyncResult result);
-        
-        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IBrokerageService/SetEmployeeFundingSourceIds", ReplyAction="http://tempuri.org/IBrokerageService/SetEmployeeFundingSourceIdsResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(SVService.Exchange.SVException), Action="http://tempuri.org/IBrokerageService/SetEmployeeFundingSourceIdsSVExceptionFault", Name="SVException", Namespace="http://schemas.datacontract.org/2004/07/Utilities")]
-        bool SetEmployeeFundingSourceIds(out string errorMessage, int svClientId, int employeeId, System.Collections.ObjectModel.ObservableCollection<int> vehicleIds);
-        
-        [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IBrokerageService/SetEmployeeFundingSourceIds", ReplyAction="http://tempuri.org/IBrokerageService/SetEmployeeFundingSourceIdsResponse")]
-        System.IAsyncResult BeginSetEmployeeFundingSourceIds(int svClientId, int employeeId, System.Collections.ObjectModel.ObservableCollection<int> vehicleIds, System.AsyncCallback callback, object asyncState);
-
-        bool EndSetEmployeeFundingSourceIds(out string errorMessage, System.IAsyncResult result);
-
-        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IBrokerageService/GetTimeZones", ReplyAction="http://tempuri.org/IBrokerageService/GetTimeZonesResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(SVService.Exchange.SVException), Action="http://tempuri.org/IBrokerageService/GetTimeZonesSVExceptionFault", Name="SVException", Namespace="http://schemas.datacontract.org/2004/07/Utilities")]
-        System.Collections.ObjectModel.ObservableCollection<SVModel.SVTimeZoneInfo> GetTimeZones();
-        
-        [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IBrokerageService/GetTimeZones", ReplyAction="http://tempuri.org/IBrokerageService/GetTimeZonesResponse")]
-        System.IAsyncResult BeginGetTimeZones(System.AsyncCallback callback, object asyncState);
-        
-        System.Collections.ObjectModel.ObservableCollection<SVModel.SVTimeZoneInfo> EndGetTimeZones(System.IAsyncResult result);
-
-        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IBrokerageService/EnqueueRunBatchScriptForDate", ReplyAction="http://tempuri.org/IBrokerageService/EnqueueRunBatchScriptForDateResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(SVService.Exchange.SVException), Action="http://tempuri.org/IBrokerageService/EnqueueRunBatchScriptForDateSVExceptionFault", Name="SVException", Namespace="http://schemas.datacontract.org/2004/07/Utilities")]
-        bool EnqueueRunBatchScriptForDate(out string errorString, int svClientId, System.Guid batchScriptId, string forDate);
-        
-        [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IBrokerageService/EnqueueRunBatchScriptForDate", ReplyAction="http://tempuri.org/IBrokerageService/EnqueueRunBatchScriptForDateResponse")]
-        System.IAsyncResult BeginEnqueueRunBatchScriptForDate(int svClientId, System.Guid batchScriptId, string forDate, System.AsyncCallback callback, object asyncState);
-
-        bool EndEnqueueRunBatchScriptForDate(out string errorString, System.IAsyncResult result);
-
-        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IBrokerageService/LoadSchedule", ReplyAction="http://tempuri.org/IBrokerageService/LoadScheduleResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(SVService.Exchange.SVException), Action="http://tempuri.org/IBrokerageService/LoadScheduleSVExceptionFault", Name="SVException", Namespace="http://schemas.datacontract.org/2004/07/Utilities")]
-        void LoadSchedule(int svClientId, string forDate);
-        
-        [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IBrokerageService/LoadSchedule", ReplyAction="http://tempuri.org/IBrokerageService/LoadScheduleResponse")]
-        System.IAsyncResult BeginLoadSchedule(int svClientId, string forDate, System.AsyncCallback callback, object asyncState);
-
-        void EndLoadSchedule(System.IAsyncResult result);
     }
     
     /// <remarks/>

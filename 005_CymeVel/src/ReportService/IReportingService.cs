@@ -10,12 +10,12 @@ namespace CymeVel.ReportService
     {
 
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IReportingService/GetReport1Trips", ReplyAction="http://tempuri.org/IReportingService/GetReport1TripsResponse")]
-        System.Collections.ObjectModel.ObservableCollection<Report1Trip> GetReport1Trips(int svClientId, string forDate);
+        System.Collections.ObjectModel.ObservableCollection<NorvaRel.Report1Trip> GetReport1Trips(int svClientId, string forDate);
         
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IReportingService/GetReport1Trips", ReplyAction="http://tempuri.org/IReportingService/GetReport1TripsResponse")]
         System.IAsyncResult BeginGetReport1Trips(int svClientId, string forDate, System.AsyncCallback callback, object asyncState);
         
-        System.Collections.ObjectModel.ObservableCollection<Report1Trip> EndGetReport1Trips(System.IAsyncResult result);
+        System.Collections.ObjectModel.ObservableCollection<NorvaRel.Report1Trip> EndGetReport1Trips(System.IAsyncResult result);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IReportingService/GetChangeDetail", ReplyAction="http://tempuri.org/IReportingService/GetChangeDetailResponse")]
         System.Collections.ObjectModel.ObservableCollection<SVModel.ChangeLog> GetChangeDetail(int svClientId, string sFromDate, string sToDate, SVModel.ChangeLog.ETableName tableName, int objectId, System.Nullable<System.Guid> objectGuid, string fallbackRowKeyId);

@@ -5,59 +5,6 @@ namespace CymeVel.ReportService {
     public partial class ReportingServiceClient : System.ServiceModel.ClientBase<IReportingService>, IReportingService {
         
         /// <summary>
-        /// Each operation keeps three cached delegates: one to begin the call, one to end it, and
-        /// one to raise the completed event. They are built on first use and then shared by all
-        /// later calls.
-        /// </summary>
-        private System.ServiceModel.ClientBase<IReportingService>.BeginOperationDelegate onBeginGetEmployeeSignaturesDelegate;
-        
-        private System.ServiceModel.ClientBase<IReportingService>.EndOperationDelegate onEndGetEmployeeSignaturesDelegate;
-        
-        private System.Threading.SendOrPostCallback onGetEmployeeSignaturesCompletedDelegate;
-        
-        private System.ServiceModel.ClientBase<IReportingService>.BeginOperationDelegate onBeginGetLogisticareCompletedTripsDelegate;
-        
-        private System.ServiceModel.ClientBase<IReportingService>.EndOperationDelegate onEndGetLogisticareCompletedTripsDelegate;
-        
-        private System.Threading.SendOrPostCallback onGetLogisticareCompletedTripsCompletedDelegate;
-        
-        private System.ServiceModel.ClientBase<IReportingService>.BeginOperationDelegate onBeginInsertBreakDelegate;
-        
-        private System.ServiceModel.ClientBase<IReportingService>.EndOperationDelegate onEndInsertBreakDelegate;
-        
-        private System.Threading.SendOrPostCallback onInsertBreakCompletedDelegate;
-        
-        private System.ServiceModel.ClientBase<IReportingService>.BeginOperationDelegate onBeginChangeTripCustomerIdDelegate;
-        
-        private System.ServiceModel.ClientBase<IReportingService>.EndOperationDelegate onEndChangeTripCustomerIdDelegate;
-        
-        private System.Threading.SendOrPostCallback onChangeTripCustomerIdCompletedDelegate;
-        
-        private System.ServiceModel.ClientBase<IReportingService>.BeginOperationDelegate onBeginUpdateRunChargesDelegate;
-        
-        private System.ServiceModel.ClientBase<IReportingService>.EndOperationDelegate onEndUpdateRunChargesDelegate;
-        
-        private System.Threading.SendOrPostCallback onUpdateRunChargesCompletedDelegate;
-        
-        private System.ServiceModel.ClientBase<IReportingService>.BeginOperationDelegate onBeginGetNotifyPreviewDelegate;
-        
-        private System.ServiceModel.ClientBase<IReportingService>.EndOperationDelegate onEndGetNotifyPreviewDelegate;
-        
-        private System.Threading.SendOrPostCallback onGetNotifyPreviewCompletedDelegate;
-
-        private System.ServiceModel.ClientBase<IReportingService>.BeginOperationDelegate onBeginSendAllTestNotificationsDelegate;
-
-        private System.ServiceModel.ClientBase<IReportingService>.EndOperationDelegate onEndSendAllTestNotificationsDelegate;
-
-        private System.Threading.SendOrPostCallback onSendAllTestNotificationsCompletedDelegate;
-
-        private System.ServiceModel.ClientBase<IReportingService>.BeginOperationDelegate onBeginUpdateCustomersNotificationSettingDelegate;
-
-        private System.ServiceModel.ClientBase<IReportingService>.EndOperationDelegate onEndUpdateCustomersNotificationSettingDelegate;
-
-        private System.Threading.SendOrPostCallback onUpdateCustomersNotificationSettingCompletedDelegate;
-
-        /// <summary>
         /// Builds the three delegates once and reuses them. The arguments go into the array in the
         /// order token, svClientId, employeeId.
         /// </summary>

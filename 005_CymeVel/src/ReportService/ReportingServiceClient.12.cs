@@ -1,6 +1,4 @@
 namespace CymeVel.ReportService {
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     public partial class ReportingServiceClient : System.ServiceModel.ClientBase<IReportingService>, IReportingService {
         
         public void GetSmsUsagePerPhoneNumberAsync(string token, int svClientId, object userState) {

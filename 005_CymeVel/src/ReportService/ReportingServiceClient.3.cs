@@ -2,8 +2,6 @@
 
 namespace CymeVel.ReportService {
     /// <remarks/>
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     public partial class ReportingServiceClient : System.ServiceModel.ClientBase<IReportingService>, IReportingService {
         /// <remarks/>
         public void NumTripCountedAgainstAuthAsync(int svClientId, System.Guid authID, object userState) {

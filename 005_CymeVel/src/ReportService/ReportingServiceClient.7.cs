@@ -9,8 +9,6 @@
 // ------------------------------------------------------------------------------
 
 namespace CymeVel.ReportService {
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     public partial class ReportingServiceClient : System.ServiceModel.ClientBase<IReportingService>, IReportingService {
         
         public void GoogleAddressMatchAsync(int svClientId, SchAlgoLib.Model.NAddressLocation myAddress, object userState) {

@@ -1,8 +1,6 @@
 namespace CymeVel.ReportService {
     using System;
 
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     public partial class ReportingServiceClient : System.ServiceModel.ClientBase<CymeVel.ReportService.IReportingService>, CymeVel.ReportService.IReportingService {
         
         private object[] OnEndGetAuthInfo(System.IAsyncResult result) {

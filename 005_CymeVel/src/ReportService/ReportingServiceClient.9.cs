@@ -2,8 +2,6 @@ namespace CymeVel.ReportService {
     using System;
     
     
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     public partial class ReportingServiceClient : System.ServiceModel.ClientBase<IReportingService>, IReportingService {
         
         private void OnGetUnperformedRunsCompleted(object state) {

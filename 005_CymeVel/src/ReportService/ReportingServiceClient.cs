@@ -269,7 +269,7 @@ namespace CymeVel.ReportService {
         /// The date goes to the service as a raw string and is not parsed or checked here. The
         /// caller must use the format the service expects, or the server rejects it or misreads it.
         /// </summary>
-        public System.Collections.ObjectModel.ObservableCollection<Report1Trip> GetReport1Trips(int svClientId, string forDate) {
+        public System.Collections.ObjectModel.ObservableCollection<NorvaRel.Report1Trip> GetReport1Trips(int svClientId, string forDate) {
             // Base.Channel opens the channel on first use. A service fault or transport failure
             // comes back as an exception from this call. After a CommunicationException the client
             // may be faulted and then needs Abort, not Close.
@@ -287,7 +287,7 @@ namespace CymeVel.ReportService {
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public System.Collections.ObjectModel.ObservableCollection<Report1Trip> EndGetReport1Trips(System.IAsyncResult result) {
+        public System.Collections.ObjectModel.ObservableCollection<NorvaRel.Report1Trip> EndGetReport1Trips(System.IAsyncResult result) {
             return base.Channel.EndGetReport1Trips(result);
         }
         
@@ -308,7 +308,7 @@ namespace CymeVel.ReportService {
         /// which is what the completed-event args are built from.
         /// </summary>
         private object[] OnEndGetReport1Trips(System.IAsyncResult result) {
-            System.Collections.ObjectModel.ObservableCollection<Report1Trip> retVal = this.EndGetReport1Trips(result);
+            System.Collections.ObjectModel.ObservableCollection<NorvaRel.Report1Trip> retVal = this.EndGetReport1Trips(result);
             return new object[] {
                     retVal};
         }

@@ -1,8 +1,6 @@
 namespace CymeVel.SVServiceReference {
     
     /// <remarks/>
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     public partial class Service1Client : System.ServiceModel.ClientBase<CymeVel.SVServiceReference.IService1>, CymeVel.SVServiceReference.IService1 {
         public void MergeLogisticarePendingDriverNew(string token, int svClientId, CymeVel.SVServiceReference.ModivcarePendingDriverMergeModel action, SVModel.NEmployee employee, string altEmail, string userName) {
             base.Channel.MergeLogisticarePendingDriverNew(token, svClientId, action, employee, altEmail, userName);

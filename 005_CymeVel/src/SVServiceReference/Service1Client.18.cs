@@ -5,8 +5,6 @@ namespace CymeVel.SVServiceReference {
     using System.ServiceModel;
 
 
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     public partial class Service1Client : System.ServiceModel.ClientBase<IService1>, IService1 {
 
         public void UpdateTripFieldAsync(string token, int svClientId, string userName, SVModel.NSchTrip.Field theField, System.Guid tripGUID, string value, object userState) {

@@ -1,8 +1,6 @@
 #pragma warning disable 1591
 
 namespace CymeVel.SVServiceReference {
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     public partial class Service1Client : System.ServiceModel.ClientBase<IService1>, IService1 {
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
         public System.IAsyncResult BeginGetNumberOfTripsFromMTMMessageForOneDay(int scheduleviewerClientId, SVModel.FundingSource fundingSource, System.DateTime forDate, System.AsyncCallback callback, object asyncState) {

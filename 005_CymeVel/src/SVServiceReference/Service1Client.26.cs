@@ -1,8 +1,6 @@
 namespace CymeVel.SVServiceReference {
     using System;
 
-    [global::System.Diagnostics.DebuggerStepThroughAttribute()]
-    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     public partial class Service1Client : System.ServiceModel.ClientBase<IService1>, IService1 {
         
         /// <summary>

@@ -8,41 +8,6 @@ namespace CymeVel.SVServiceReference {
     
     
     public partial class Service1Client : System.ServiceModel.ClientBase<CymeVel.SVServiceReference.IService1>, CymeVel.SVServiceReference.IService1 {
-        /// <summary>
-        /// Each operation keeps three delegates: begin, end and completion. Each is created on the
-        /// first Async call of that operation and reused on every later call.
-        /// </summary>
-        private System.ServiceModel.ClientBase<CymeVel.SVServiceReference.IService1>.BeginOperationDelegate onBeginUpdateHICFAValuesDelegate;
-
-        
-        private System.ServiceModel.ClientBase<CymeVel.SVServiceReference.IService1>.EndOperationDelegate onEndUpdateHICFAValuesDelegate;
-
-        private System.Threading.SendOrPostCallback onUpdateHICFAValuesCompletedDelegate;
-
-        private System.ServiceModel.ClientBase<CymeVel.SVServiceReference.IService1>.BeginOperationDelegate onBeginGetSchTripsDelegate;
-
-        private System.ServiceModel.ClientBase<CymeVel.SVServiceReference.IService1>.EndOperationDelegate onEndGetSchTripsDelegate;
-
-        private System.Threading.SendOrPostCallback onGetSchTripsCompletedDelegate;
-
-        private System.ServiceModel.ClientBase<CymeVel.SVServiceReference.IService1>.BeginOperationDelegate onBeginGetCustomersForDateDelegate;
-
-        private System.ServiceModel.ClientBase<CymeVel.SVServiceReference.IService1>.EndOperationDelegate onEndGetCustomersForDateDelegate;
-
-        private System.Threading.SendOrPostCallback onGetCustomersForDateCompletedDelegate;
-
-        private System.ServiceModel.ClientBase<CymeVel.SVServiceReference.IService1>.BeginOperationDelegate onBeginGetSchTripsAsSchDayDelegate;
-
-        private System.ServiceModel.ClientBase<CymeVel.SVServiceReference.IService1>.EndOperationDelegate onEndGetSchTripsAsSchDayDelegate;
-
-        private System.Threading.SendOrPostCallback onGetSchTripsAsSchDayCompletedDelegate;
-
-        private System.ServiceModel.ClientBase<CymeVel.SVServiceReference.IService1>.BeginOperationDelegate onBeginGetRecurringSchTripsDelegate;
-
-        private System.ServiceModel.ClientBase<CymeVel.SVServiceReference.IService1>.EndOperationDelegate onEndGetRecurringSchTripsDelegate;
-
-        private System.Threading.SendOrPostCallback onGetRecurringSchTripsCompletedDelegate;
-
         
         /// <summary>
         /// Sends the billing values in the background. Completion goes through

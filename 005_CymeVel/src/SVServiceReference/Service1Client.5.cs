@@ -1,6 +1,4 @@
 namespace CymeVel.SVServiceReference {
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
     public partial class Service1Client : System.ServiceModel.ClientBase<SVServiceReference.IService1>, SVServiceReference.IService1 {
 
         public void ScheduleFromTemplateAsync(string token, int svClientId, System.Guid templateId, string forDate, object userState) {

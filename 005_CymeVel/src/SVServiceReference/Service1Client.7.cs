@@ -2,8 +2,6 @@ namespace CymeVel.SVServiceReference {
     using System;
     
     
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     public partial class Service1Client : System.ServiceModel.ClientBase<IService1>, IService1 {
         
         private object[] OnEndGetPerformedTripsForAuth(System.IAsyncResult result) {
