@@ -10,6 +10,15 @@ namespace SVModel
   /// </summary>
   public class TripOther : System.ComponentModel.INotifyPropertyChanged
   {
+    /// <summary>
+    /// The Category values: which of the trip's Other, Other1 and OtherMulti lists an entry fills.
+    /// </summary>
+    public static class TripOtherCarryOver
+    {
+      public const int CarryOver = 0;
+      public const int CarryOver1 = 1;
+      public const int CarryOverMulti = 2;
+    }
     private Guid _RowId;
 
     public Guid RowId

@@ -1,5 +1,4 @@
 using System;
-using SVModel.Extensions;
 
 namespace SVModel.Documents
 {

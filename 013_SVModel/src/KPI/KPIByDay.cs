@@ -153,12 +153,12 @@ namespace SVModel.KPI
         }
 
         /// <summary>
-        /// Wraps the value in double quotes and strips CR and LF so one record stays on one line. A
-        /// null value becomes "".
+        /// Wraps the value in double quotes, doubles embedded quotes and strips CR and LF so one
+        /// record stays on one line. A null value becomes "".
         /// </summary>
         public string FormatCSVField(string data)
         {
-            return String.Format("\"{0}\"", (data == null ? String.Empty : data.Replace("\"", "\"\"\"").Replace("\n", "").Replace("\r", "")));
+            return String.Format("\"{0}\"", (data == null ? String.Empty : data.Replace("\"", "\"\"").Replace("\n", "").Replace("\r", "")));
         }
 
       

@@ -166,12 +166,12 @@ namespace SVManager
 		}
 
 		/// <summary>
-		/// overrideMileagePrecisison is ignored here and -1 is passed on, so the limits are rounded
-		/// with the shared MileagePrecision.
+		/// The limits are rounded with overrideMileagePrecisison when it is given, else with the
+		/// shared MileagePrecision.
 		/// </summary>
 		public static bool PassMileQtyTest(double billingDistanceRoundedUp, FundingSourceBillingItem fsbi, int overrideMileagePrecisison = -1)
 		{
-			return PassMileQtyTest(billingDistanceRoundedUp, fsbi.Unit, fsbi.MinQty, fsbi.MaxQty, -1);
+			return PassMileQtyTest(billingDistanceRoundedUp, fsbi.Unit, fsbi.MinQty, fsbi.MaxQty, overrideMileagePrecisison);
 		}
 
 		private static bool PassMileQtyTest(double billingDistanceRoundedUp, string fsbiUnit, double? fsbiMinQty, double? fsbiMaxQty, int overrideMileagePrecisison = -1)

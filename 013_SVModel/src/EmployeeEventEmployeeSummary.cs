@@ -1,0 +1,9 @@
+namespace SVModel
+{
+    /// <summary>
+    /// An employee's time-keeping summary; callers pass it through.
+    /// </summary>
+    public class EmployeeEventEmployeeSummary
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace SVModel
+{
+    /// <summary>
+    /// A notification log entry; callers only bind it to grids.
+    /// </summary>
+    public class TSNotificationLog
+    {
+    }
+}
