@@ -21,9 +21,12 @@ using System.Net;
 using CymeVel.Model;
 using CymeVel.Model.LogisticareAPI;
 using CymeVel.SVServiceReference2;
-using SVModel.Utilities;
 using Microsoft.ServiceBus.Messaging;
 using SVModel.API.MTM;
+using SchEvent = CymeVel.Model.SchEvent;
+using GPSPing = SVModel.GPSPing;
+using Coordinate = BingMapsRESTToolkit.Coordinate;
+using TimeConverter = CymeVel.Converters.TimeConverter;
 
 namespace  CymeVel
 {
@@ -32,6 +35,11 @@ namespace  CymeVel
     /// </summary>
     public partial class App : Application
     {
+        /// <summary>
+        /// The running application as App, for callers that write App.Current.Member.
+        /// </summary>
+        public new static App Current => (App)Application.Current;
+
         public string LogisticCareAuthToken;
         public string LogisticCareRefreshToken;
 
@@ -204,8 +212,8 @@ namespace  CymeVel
 
             // One set of normal violation constants and one violation set, created once and shared
             // by every run below.
-            SchAlgoConstants c2 = SchAlgoLibHelper.CreateConstants(NViolationSet.SetType.Normal);
-            NViolationSet N2 = SchAlgoLibHelper.GetVioSet(NViolationSet.SetType.Normal, c2);
+            SchAlgoConstants c2 = SchAlgoLibHelper.CreateConstants(NViolationSet.SetType.SingleInsert);
+            NViolationSet N2 = SchAlgoLibHelper.GetVioSet(NViolationSet.SetType.SingleInsert, c2);
 
             foreach (NRun r in schDay.NRunList)
             {
@@ -241,7 +249,7 @@ namespace  CymeVel
                             // First throws InvalidOperationException when no drop-off shares the
                             // pickup's TripGUID, and the catch below treats that as corrupt data
                             // instead of letting it escape.
-                            dropoff = (SchEvent)sR.Events.Where(doevent => doevent.TripGUID == pickup.TripGUID && doevent.EventType == RunEventEnum.RunEventType.DropOff).First();
+                            dropoff = (SchEvent)sR.Events.Where(doevent => doevent.TripGUID == pickup.TripGUID && doevent.EventType == RunEventEnum.RunEventType.Dropoff).First();
                         }
                         catch(Exception ex)
                         {
@@ -860,7 +868,7 @@ namespace  CymeVel
                 EventLocation = new NAddressLocation() { Address = ((SchEvent)schTrip.PickupEvent).EventLocation.Address, Address1 = ((SchEvent)schTrip.PickupEvent).EventLocation.Address1, City = ((SchEvent)schTrip.PickupEvent).EventLocation.City, State = ((SchEvent)schTrip.PickupEvent).EventLocation.State, Zip = ((SchEvent)schTrip.PickupEvent).EventLocation.Zip, Latitude = ((SchEvent)schTrip.PickupEvent).EventLocation.Latitude, Longitude = ((SchEvent)schTrip.PickupEvent).EventLocation.Longitude, LocationName = ((SchEvent)schTrip.PickupEvent).EventLocation.LocationName, Phone = ((SchEvent)schTrip.PickupEvent).Phone },
                 EventName = ((SchEvent)schTrip.PickupEvent).EventName,
                 EventSequence = ((SchEvent)schTrip.PickupEvent).EventSequence,
-                EventType = ((SchEvent)schTrip.PickupEvent).EventType == RunEventEnum.RunEventType.Pickup ? RunEventEnum.RunEventType.Pickup : RunEventEnum.RunEventType.DropOff,
+                EventType = ((SchEvent)schTrip.PickupEvent).EventType == RunEventEnum.RunEventType.Pickup ? RunEventEnum.RunEventType.Pickup : RunEventEnum.RunEventType.Dropoff,
                 NoLaterThan = ((SchEvent)schTrip.PickupEvent).NoLaterThan.HasValue ? new System.Nullable<System.DateTime>(new DateTime(schTrip.ServiceDate.Year, schTrip.ServiceDate.Month, schTrip.ServiceDate.Day, ((SchEvent)schTrip.PickupEvent).NoLaterThan.Value.Hour, ((SchEvent)schTrip.PickupEvent).NoLaterThan.Value.Minute, ((SchEvent)schTrip.PickupEvent).NoLaterThan.Value.Second)) : null,
                 NoSoonerThan = ((SchEvent)schTrip.PickupEvent).NoSoonerThan.HasValue ? new System.Nullable<System.DateTime>(new DateTime(schTrip.ServiceDate.Year, schTrip.ServiceDate.Month, schTrip.ServiceDate.Day, ((SchEvent)schTrip.PickupEvent).NoSoonerThan.Value.Hour, ((SchEvent)schTrip.PickupEvent).NoSoonerThan.Value.Minute, ((SchEvent)schTrip.PickupEvent).NoSoonerThan.Value.Second)) : null,
                 OnBoard = ((SchEvent)schTrip.PickupEvent).OnBoard,
@@ -868,11 +876,11 @@ namespace  CymeVel
                 ReqTime = ((SchEvent)schTrip.PickupEvent).ReqTime.HasValue ? new System.Nullable<System.DateTime>(new DateTime(schTrip.ServiceDate.Year, schTrip.ServiceDate.Month, schTrip.ServiceDate.Day, ((SchEvent)schTrip.PickupEvent).ReqTime.Value.Hour, ((SchEvent)schTrip.PickupEvent).ReqTime.Value.Minute, ((SchEvent)schTrip.PickupEvent).ReqTime.Value.Second)) : null,
                 ServiceId = ((SchEvent)schTrip.PickupEvent).ServiceId,
                 TripGUID = ((SchEvent)schTrip.PickupEvent).TripGUID,
-                TripType = schTrip.TheTripType == RunEventEnum.TripType.OneWay ? RunEventEnum.RunEventTripType.OneWay : RunEventEnum.RunEventTripType.RoundTrip,
+                TripType = schTrip.TheTripType == RunEventEnum.TripType.Appointment ? RunEventEnum.RunEventTripType.Appointment : RunEventEnum.RunEventTripType.Subsequent,
             };
 
             // Built the same way as the pickup. In both events any type other than Pickup is saved
-            // as DropOff, and any trip type other than OneWay is saved as RoundTrip.
+            // as Dropoff; an appointment trip's events are saved as Appointment legs, a return trip's as Subsequent.
             returnVal.DropoffEvent = new NSchEvent()
             {
                 ArriveDateTime = ((SchEvent)schTrip.DropoffEvent).ArriveDateTime.HasValue ? new System.Nullable<System.DateTime>(new System.DateTime(((SchEvent)schTrip.DropoffEvent).ArriveDateTime.Value.Year, ((SchEvent)schTrip.DropoffEvent).ArriveDateTime.Value.Month, ((SchEvent)schTrip.DropoffEvent).ArriveDateTime.Value.Day, ((SchEvent)schTrip.DropoffEvent).ArriveDateTime.Value.Hour, ((SchEvent)schTrip.DropoffEvent).ArriveDateTime.Value.Minute, ((SchEvent)schTrip.DropoffEvent).ArriveDateTime.Value.Second)) : null,
@@ -886,7 +894,7 @@ namespace  CymeVel
                 EventLocation = new NAddressLocation() { Address = ((SchEvent)schTrip.DropoffEvent).EventLocation.Address, Address1 = ((SchEvent)schTrip.DropoffEvent).EventLocation.Address1, City = ((SchEvent)schTrip.DropoffEvent).EventLocation.City, State = ((SchEvent)schTrip.DropoffEvent).EventLocation.State, Zip = ((SchEvent)schTrip.DropoffEvent).EventLocation.Zip, Latitude = ((SchEvent)schTrip.DropoffEvent).EventLocation.Latitude, Longitude = ((SchEvent)schTrip.DropoffEvent).EventLocation.Longitude, LocationName = ((SchEvent)schTrip.DropoffEvent).EventLocation.LocationName, Phone = ((SchEvent)schTrip.DropoffEvent).Phone },
                 EventName = ((SchEvent)schTrip.DropoffEvent).EventName,
                 EventSequence = ((SchEvent)schTrip.DropoffEvent).EventSequence,
-                EventType = ((SchEvent)schTrip.DropoffEvent).EventType == RunEventEnum.RunEventType.Pickup ? RunEventEnum.RunEventType.Pickup : RunEventEnum.RunEventType.DropOff,
+                EventType = ((SchEvent)schTrip.DropoffEvent).EventType == RunEventEnum.RunEventType.Pickup ? RunEventEnum.RunEventType.Pickup : RunEventEnum.RunEventType.Dropoff,
                 NoLaterThan = ((SchEvent)schTrip.DropoffEvent).NoLaterThan.HasValue ? new System.Nullable<System.DateTime>(new DateTime(schTrip.ServiceDate.Year, schTrip.ServiceDate.Month, schTrip.ServiceDate.Day, ((SchEvent)schTrip.DropoffEvent).NoLaterThan.Value.Hour, ((SchEvent)schTrip.DropoffEvent).NoLaterThan.Value.Minute, ((SchEvent)schTrip.DropoffEvent).NoLaterThan.Value.Second)) : null,
                 NoSoonerThan = ((SchEvent)schTrip.DropoffEvent).NoSoonerThan.HasValue ? new System.Nullable<System.DateTime>(new DateTime(schTrip.ServiceDate.Year, schTrip.ServiceDate.Month, schTrip.ServiceDate.Day, ((SchEvent)schTrip.DropoffEvent).NoSoonerThan.Value.Hour, ((SchEvent)schTrip.DropoffEvent).NoSoonerThan.Value.Minute, ((SchEvent)schTrip.DropoffEvent).NoSoonerThan.Value.Second)) : null,
                 OnBoard = ((SchEvent)schTrip.DropoffEvent).OnBoard,
@@ -894,7 +902,7 @@ namespace  CymeVel
                 ReqTime = ((SchEvent)schTrip.DropoffEvent).ReqTime.HasValue ? new System.Nullable<System.DateTime>(new DateTime(schTrip.ServiceDate.Year, schTrip.ServiceDate.Month, schTrip.ServiceDate.Day, ((SchEvent)schTrip.DropoffEvent).ReqTime.Value.Hour, ((SchEvent)schTrip.DropoffEvent).ReqTime.Value.Minute, ((SchEvent)schTrip.DropoffEvent).ReqTime.Value.Second)) : null,
                 ServiceId = ((SchEvent)schTrip.DropoffEvent).ServiceId,
                 TripGUID = ((SchEvent)schTrip.DropoffEvent).TripGUID,
-                TripType = schTrip.TheTripType == RunEventEnum.TripType.OneWay ? RunEventEnum.RunEventTripType.OneWay : RunEventEnum.RunEventTripType.RoundTrip,
+                TripType = schTrip.TheTripType == RunEventEnum.TripType.Appointment ? RunEventEnum.RunEventTripType.Appointment : RunEventEnum.RunEventTripType.Subsequent,
             };
            
             returnVal.IsCanceled = schTrip.IsCanceled;
@@ -1486,7 +1494,7 @@ namespace  CymeVel
                             left = "Pickup:";
                             right = timeConverter.Convert(schEvent.NoSoonerThan, Type.GetType("DateTime"), null, System.Globalization.CultureInfo.CurrentCulture).ToString();
                         }
-                        else if (schEvent.EventType == RunEventEnum.RunEventType.DropOff)
+                        else if (schEvent.EventType == RunEventEnum.RunEventType.Dropoff)
                         {
                             if (schEvent.NoLaterThan != null && schEvent.NoLaterThan.HasValue)
                             {
@@ -1893,6 +1901,182 @@ namespace  CymeVel
 
             // Created here, so ObjToLock is null until startup has run.
             ObjToLock = new object();
+
+            // The map controls and the Bing requests read the map key from this resource.
+            Resources["MapCredentials"] = new ApplicationIdCredentialsProvider(BingMapKey);
+
+            // The trip-offers service is named by a setting; the main timer keeps IncomingTripOffers
+            // filled once login has started it.
+            string tripOffersUrl = System.Configuration.ConfigurationManager.AppSettings["TripOffersUrl"];
+            if (!string.IsNullOrEmpty(tripOffersUrl))
+            {
+                Environment.SetEnvironmentVariable(DaltaLio.SDK.AppEnvironment.URL_SETTING, tripOffersUrl);
+            }
+            tripOfferTool = new SVInfrastructure.SvShared.TripOfferTool(DaltaLio.SDK.AppEnvironment.PRODUCTION);
+            tripOfferMainTimer = new System.Windows.Threading.DispatcherTimer { Interval = TimeSpan.FromMinutes(1) };
+            tripOfferMainTimer.Tick += tripOfferMainTimer_Tick;
+        }
+
+        #region Trip offers
+
+        public SVInfrastructure.SvShared.TripOfferTool tripOfferTool { get; set; }
+
+        /// <summary>
+        /// Refreshes IncomingTripOffers every minute after login; the trip offers window stops it
+        /// while it is open and starts it again when it closes.
+        /// </summary>
+        public System.Windows.Threading.DispatcherTimer tripOfferMainTimer { get; set; }
+
+        /// <summary>The client's key for the trip-offers service.</summary>
+        public string TripOfferApiKey
+        {
+            get { return ClientData == null ? null : ClientData.APIKey; }
+        }
+
+        /// <summary>The first page of the offers queue, shared with the trip offers window.</summary>
+        public List<DaltaLio.Models.TripModel> IncomingTripOffers { get; } = new List<DaltaLio.Models.TripModel>();
+
+        public List<Guid> AcceptedTripOfferGuids { get; } = new List<Guid>();
+
+        public List<Guid> RejectedTripOfferGuids { get; } = new List<Guid>();
+
+        private bool _fetchingTripOffers;
+
+        /// <summary>Starts the offers timer after login when the client has a key for the service.</summary>
+        public void StartTripOfferPolling()
+        {
+            if (!string.IsNullOrEmpty(TripOfferApiKey))
+            {
+                tripOfferMainTimer_Tick(this, EventArgs.Empty);
+                tripOfferMainTimer.Start();
+            }
+        }
+
+        private async void tripOfferMainTimer_Tick(object sender, EventArgs e)
+        {
+            if (_fetchingTripOffers || string.IsNullOrEmpty(TripOfferApiKey))
+            {
+                return;
+            }
+            _fetchingTripOffers = true;
+            try
+            {
+                DaltaLio.Models.PagedResultModel<DaltaLio.Models.TripModelDetailed> page = await tripOfferTool.GetTripsInOfferQueueForApiAsync(TripOfferApiKey, 1);
+                IncomingTripOffers.Clear();
+                if (page != null && page.Data != null)
+                {
+                    IncomingTripOffers.AddRange(page.Data);
+                }
+            }
+            catch
+            {
+                // an unreachable service leaves the last list; the next tick tries again
+            }
+            finally
+            {
+                _fetchingTripOffers = false;
+            }
+        }
+
+        #endregion
+
+        #region Login, web login and update check
+
+        /// <summary>Read by the backup: when set, the workbook gets no Unscheduled sheet. Nothing sets it yet.</summary>
+        public bool IsPrinoVoOnly { get; set; }
+
+        public string LoginId { get; set; }
+
+        public string LoginPassword { get; set; }
+
+        /// <summary>The bearer token of the last login; SimpleMessageInspector sends and refreshes it.</summary>
+        public JwtTokenResource JwtToken { get; set; }
+
+        public bool WebLoginSuccessful { get; set; }
+
+        /// <summary>Set when the session is ended for the user (expired token), so no backup is written on close.</summary>
+        public bool isForcedClose { get; set; }
+
+        private bool? _canRenderWebComponent;
+
+        /// <summary>True when the WebView2 runtime is installed, so the web login and web pages can show.</summary>
+        public bool CanRenderWebComponent
+        {
+            get
+            {
+                if (!_canRenderWebComponent.HasValue)
+                {
+                    try
+                    {
+                        _canRenderWebComponent = !string.IsNullOrEmpty(Microsoft.Web.WebView2.Core.CoreWebView2Environment.GetAvailableBrowserVersionString());
+                    }
+                    catch
+                    {
+                        _canRenderWebComponent = false;
+                    }
+                }
+                return _canRenderWebComponent.Value;
+            }
+        }
+
+        /// <summary>The folder the program runs from; the MSI updater and its version file sit there.</summary>
+        public string ApplicationDirectory
+        {
+            get { return AppDomain.CurrentDomain.BaseDirectory; }
+        }
+
+        /// <summary>Where the installer's version file and package are published (a setting).</summary>
+        public string MSIRemoteUrl
+        {
+            get { return System.Configuration.ConfigurationManager.AppSettings["MSIRemoteUrl"]; }
+        }
+
+        public string MSIRemoteFile
+        {
+            get { return System.Configuration.ConfigurationManager.AppSettings["MSIRemoteFile"]; }
+        }
+
+        /// <summary>The user's data folder for this program (settings file, web view data); made on first use.</summary>
+        public string AppDataFolder
+        {
+            get
+            {
+                string folder = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "GalbeVan");
+                System.IO.Directory.CreateDirectory(folder);
+                return folder;
+            }
+        }
+
+        /// <summary>The WebView2 user data folder.</summary>
+        public string WebDirectory
+        {
+            get { return System.IO.Path.Combine(AppDataFolder, "WebView2"); }
+        }
+
+        #endregion
+
+        ObservableCollection<DriverNoShowReason> _driverNoShowReasons = new ObservableCollection<DriverNoShowReason>();
+        /// <summary>Filled from the startup info at login.</summary>
+        public ObservableCollection<DriverNoShowReason> DriverNoShowReasons
+        {
+            get { return _driverNoShowReasons; }
+            set { _driverNoShowReasons = value ?? new ObservableCollection<DriverNoShowReason>(); }
+        }
+
+        /// <summary>
+        /// The highest keys handed out so far for rows not yet saved; new rows take the next one
+        /// as a negative id (SupportingData's capacity details).
+        /// </summary>
+        public class IdNumbers
+        {
+            public int MaxCapColateralKeyNo { get; set; }
+        }
+
+        public IdNumbers MaxIdNumbersTable { get; } = new IdNumbers();
+
+        public IEnumerable<string> DriverNoShowReasonStringList
+        {
+            get { return DriverNoShowReasons.Select(x => x.Reason); }
         }
 
         #region Handling Unhandled Exception

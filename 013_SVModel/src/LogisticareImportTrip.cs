@@ -8,6 +8,10 @@ namespace SVModel {
     /// </summary>
     public class LogisticareImportTrip {
         public string Field1 { get; set; } // used for check if data is from Logisticare
+        public string Field2 { get; set; }
+        public string Field3 { get; set; }
+        public string Field4 { get; set; }
+        public string Field5 { get; set; }
         public DateTime ServiceDate { get; set; }
         public string SpaceType { get; set;}
         public string CustomerName { get; set; }

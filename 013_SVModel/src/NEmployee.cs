@@ -511,6 +511,11 @@ namespace SVModel
 			}
 		}
 
+		/// <summary>
+		/// The driver's id with the Valvavio broker; trip change exports write it for the driver.
+		/// </summary>
+		public string ValvavioID { get; set; }
+
 		public bool AllowAudibleAlert
 		{
 			get { return _AllowAudibleAlert; }

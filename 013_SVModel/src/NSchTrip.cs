@@ -10,6 +10,19 @@ namespace SVModel
     /// </summary>
     public class NSchTrip
     {
+        public NSchTrip()
+        {
+        }
+
+        /// <summary>
+        /// A copy of trip whose events, rider and lists are new objects, so the copy can be
+        /// changed (for example into the return leg) without changing trip.
+        /// </summary>
+        public NSchTrip(NSchTrip trip)
+        {
+            Newtonsoft.Json.JsonConvert.PopulateObject(Newtonsoft.Json.JsonConvert.SerializeObject(trip), this);
+        }
+
         public enum Field
         {
             TripId,

@@ -22,7 +22,14 @@ namespace SVModel
       WriteOff,
       Discount,
       RideReceiptSent,
-      RideReceiptFailed
+      RideReceiptFailed,
+      Paid,
+      SuppressedPaid,
+      AmtBilled,
+      AdjustAmtBilled,
+      Adjustment,
+      ScheduledAdjustment,
+      PaymentRecd
     }
 
     private int _TripBillingHistoryId;

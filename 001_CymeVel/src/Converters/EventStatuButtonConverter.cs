@@ -1,5 +1,4 @@
 using CymeVel.Model;
-using CymeVel.ViewModel;
 using System;
 using System.Globalization;
 using System.Windows;

@@ -1,7 +1,5 @@
 using CymeVel.Model;
 using CymeVel.Tools;
-using CymeVel.ViewModel;
-using SchAlgoLib.Solver;
 using System;
 using System.Globalization;
 using System.Windows;
@@ -25,9 +23,9 @@ namespace CymeVel.Converters
             var timeFormat = ((App)Application.Current).TimeFormatString;
             // An empty run name marks the trip as not yet assigned to a run.
             var strVal = string.IsNullOrEmpty(trip.RunName) ? "(unscheduled)" : trip.RunName;
-            // PICKDROP trips show the dropoff's no-later-than time as the appointment; other trip
+            // Appointment trips show the dropoff's no-later-than time as the appointment; other trip
             // types show a dropoff ETA instead.
-            if (trip.TheTripType == SchAlgoLib.Model.RunEventEnum.TripType.PICKDROP)
+            if (trip.TheTripType == SchAlgoLib.Model.RunEventEnum.TripType.Appointment)
             {
                 // Unscheduled trips list only requested times, since they have no progress times
                 // to show.

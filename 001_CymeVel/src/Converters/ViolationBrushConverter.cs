@@ -1,4 +1,3 @@
-using SchAlgoLib.Solver;
 using System;
 using System.Globalization;
 using System.Linq;

@@ -277,6 +277,21 @@ namespace CymeVel.Model
 
         public SchTripCharge ModivCareTripCharge { get; set; }
 
+        public DateTime? PickupArriveTime { get; set; }
+
+        public DateTime? DropoffArriveTime { get; set; }
+
+        public DateTime? DropoffETA { get; set; }
+
+        public bool IsCancelled { get; set; }
+
+        public bool IsDryRun { get; set; }
+
+        /// <summary>The trip's driver (employee id) and vehicle id in this system, for the broker's ids.</summary>
+        public int? ScheduleViewerDriverId { get; set; }
+
+        public int? ScheduleViewerVehicleId { get; set; }
+
         public String ModivCareResponse { get; set; }
 
         /// <summary>

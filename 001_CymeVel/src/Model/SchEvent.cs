@@ -98,6 +98,17 @@ namespace CymeVel.Model
         }
 
         /// <summary>
+        /// A copy of this event with the same values and no change listeners, for editing a copy
+        /// of a trip (SchTrip.CopyTo).
+        /// </summary>
+        public SchEvent ShallowCopy()
+        {
+            SchEvent copy = (SchEvent)MemberwiseClone();
+            copy.PropertyChanged = null;
+            return copy;
+        }
+
+        /// <summary>
         /// A null argument leaves every field at its default, and UpdateStatus is not run. A
         /// missing DriverEmployeeId is stored as 0, not null.
         /// </summary>
@@ -850,21 +861,21 @@ namespace CymeVel.Model
             // default EventType and CanEdit false.
             switch (schEvent.EventType)
             {
-                case RunEventEnum.RunEventType.Appointment:
+                case RunEventEnum.RunEventType.Dropoff:
                     this.CanEdit = true;
-                    this.EventType = RunEventEnum.RunEventType.Appointment;
+                    this.EventType = RunEventEnum.RunEventType.Dropoff;
                     break;
-                case RunEventEnum.RunEventType.Transport:
+                case RunEventEnum.RunEventType.Pickup:
                     this.CanEdit = true;
-                    this.EventType = RunEventEnum.RunEventType.Transport;
+                    this.EventType = RunEventEnum.RunEventType.Pickup;
                     break;
-                case RunEventEnum.RunEventType.Pullout:
+                case RunEventEnum.RunEventType.PullOut:
                     this.CanEdit = false;
-                    this.EventType = RunEventEnum.RunEventType.Pullout;
+                    this.EventType = RunEventEnum.RunEventType.PullOut;
                     break;
-                case RunEventEnum.RunEventType.Pullin:
+                case RunEventEnum.RunEventType.PullIn:
                     this.CanEdit = false;
-                    this.EventType = RunEventEnum.RunEventType.Pullin;
+                    this.EventType = RunEventEnum.RunEventType.PullIn;
                     break;
                 default:
                     break;
@@ -907,9 +918,9 @@ namespace CymeVel.Model
             }
             else if (this.PerformDateTime.HasValue)
             {
-                // Only a performed transport event becomes cancelable here. For other types
+                // Only a performed pickup event becomes cancelable here. For other types
                 // CanCancel keeps whatever value it already had.
-                if (this.EventType == RunEventEnum.RunEventType.Transport)
+                if (this.EventType == RunEventEnum.RunEventType.Pickup)
                     this.CanCancel = true;
                 this.EventPerformStatus = PerformStatus.Performed;
                 this.CanUnschedule = false;
@@ -933,24 +944,24 @@ namespace CymeVel.Model
                 this.PerformTooltip = "Arrive";
             }
 
-            // Garage stops can never be performed from the button. Appointment and transport
+            // Garage stops can never be performed from the button. Dropoff and pickup
             // events choose the dropoff or pickup button, and the performed variant once
             // PerformDateTime is set. Other types leave CurrentEventButtonStatus unchanged.
             switch (this.EventType)
             {
-                case RunEventEnum.RunEventType.Pullout:
+                case RunEventEnum.RunEventType.PullOut:
                     this.CanPerform = false;
                     this.CurrentEventButtonStatus = this.PerformDateTime.HasValue ? EventButtonStatus.PulloutPerformed : EventButtonStatus.Pullout;
                     break;
-                case RunEventEnum.RunEventType.Pullin:
+                case RunEventEnum.RunEventType.PullIn:
                     this.CanPerform = false;
                     this.CurrentEventButtonStatus = this.PerformDateTime.HasValue ? EventButtonStatus.PullinPerformed : EventButtonStatus.Pullin;
                     break;
-                case RunEventEnum.RunEventType.Appointment:
+                case RunEventEnum.RunEventType.Dropoff:
                     this.CanPerform = true;
                     this.CurrentEventButtonStatus = this.PerformDateTime.HasValue ? EventButtonStatus.DropoffPerformed : EventButtonStatus.Dropoff;
                     break;
-                case RunEventEnum.RunEventType.Transport:
+                case RunEventEnum.RunEventType.Pickup:
                     this.CanPerform = true;
                     this.CurrentEventButtonStatus = this.PerformDateTime.HasValue ? EventButtonStatus.PickupPerformed : EventButtonStatus.Pickup;
                     break;

@@ -3,7 +3,7 @@ namespace CymeVel.Model
     using CymeVel.SVServiceReference;
     using CymeVel.Tools;
     using OxyPlot;
-    using OxyPlot.Wpf;
+    using OxyPlot.Series;
     using SchAlgoLib.Model;
     using SVModel;
     using System;
@@ -802,6 +802,9 @@ namespace CymeVel.Model
             get;
             set;
         }
+
+        /// <summary>Routed travel times to each event of the run, by ServiceId (TravelTimeTool); null when not in use.</summary>
+        public Dictionary<int, TimeSpan> TravelTimes { get; set; }
 
         public List<IRunEvent> Events
         {
@@ -1607,12 +1610,12 @@ namespace CymeVel.Model
             bool isLogged = false;
             if (this.PendingMessages != null && this.PendingMessages.Count > 0)
             {
-                // Compares the latest Status message containing "Login" with the latest one
+                // Compares the latest driver message containing "Login" with the latest one
                 // containing "Logoff". Contains is case-sensitive. A logoff with the same
                 // timestamp as the login still counts as logged in, because the logoff must be
                 // strictly later. With no messages, the driver is not logged in.
-                DateTime? login = this.PendingMessages.Where(x => x.MessageType == MDCMessage.Type.Status && x.MessageText.Contains("Login")).OrderBy(x => x.MessageDateTime).Select(x => (DateTime?)x.MessageDateTime).LastOrDefault();
-                DateTime? logoff = this.PendingMessages.Where(x => x.MessageType == MDCMessage.Type.Status && x.MessageText.Contains("Logoff")).OrderBy(x => x.MessageDateTime).Select(x => (DateTime?)x.MessageDateTime).LastOrDefault();
+                DateTime? login = this.PendingMessages.Where(x => x.MessageType == MDCMessage.Type.Driver && x.MessageText.Contains("Login")).OrderBy(x => x.MessageDateTime).Select(x => (DateTime?)x.MessageDateTime).LastOrDefault();
+                DateTime? logoff = this.PendingMessages.Where(x => x.MessageType == MDCMessage.Type.Driver && x.MessageText.Contains("Logoff")).OrderBy(x => x.MessageDateTime).Select(x => (DateTime?)x.MessageDateTime).LastOrDefault();
                 if (login != null)
                 {
                     isLogged = true;

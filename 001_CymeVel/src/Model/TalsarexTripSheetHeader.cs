@@ -4,7 +4,7 @@ using System.ComponentModel;
 namespace CymeVel.Model
 {
     [Serializable]
-    public class TalsarexTripSheetHeader:INotifyPropertyChanged
+    public class LogisticareTripSheetHeader:INotifyPropertyChanged
     {
         private string _Title;
         private string _Line1;

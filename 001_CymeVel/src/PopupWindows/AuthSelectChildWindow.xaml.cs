@@ -475,7 +475,7 @@ namespace CymeVel.PopupWindows
             Cursor = Cursors.Wait;
         }
 
-        private void getUnAuthTripsProxy_GetUnauthorizedTripsForAuthCompleted(object sender, GetUnauthorizedTripsForAuthCompletedEventArgs e)
+        private void getUnAuthTripsProxy_GetUnauthorizedTripsForAuthCompleted(object sender, SVServiceReference.GetUnauthorizedTripsForAuthCompletedEventArgs e)
         {
             // Reads the grid selection when the reply arrives, so it reflects a selection made
             // while the call was running.

@@ -151,11 +151,11 @@ namespace CymeVel.PopupWindows
                                     case "CareManager": tripAuth.CaseManagerName = headerValue; break;
                                     case "Frequency":
                                         // Any value other than exactly "Monthly", including an
-                                        // empty one, is treated as Weekly.
+                                        // empty one, counts the trips over the whole range.
                                         if (headerValue == "Monthly")
                                             tripAuth.CountInterval = TripAuthorization.TripCountInterval.Monthly;
                                         else
-                                            tripAuth.CountInterval = TripAuthorization.TripCountInterval.Weekly;
+                                            tripAuth.CountInterval = TripAuthorization.TripCountInterval.Total;
                                         break;
                                     case "CMU": tripAuth.Comment = headerValue; break;
                                 }

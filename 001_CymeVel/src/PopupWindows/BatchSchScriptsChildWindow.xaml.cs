@@ -203,6 +203,8 @@ namespace CymeVel.PopupWindows
             bss.Sequence = currentscript.ScriptDetailList != null ? currentscript.ScriptDetailList.Count + 1 : 1;
 
             var win = new BatchSchScriptStepChildWindow1();
+            // The step's trip filter offers the template runs loaded into this holder.
+            win._ucTripFilter.tfHolder = tfHolder;
             win.DataContext = bss;
             win.Closed += new EventHandler(wnd_Closed);
             win.ShowDialog();
@@ -343,6 +345,7 @@ namespace CymeVel.PopupWindows
             bss.ZipCodeConstraint = scriptStep.ZipCodeConstraint;
 
             var win = new BatchSchScriptStepChildWindow1();
+            win._ucTripFilter.tfHolder = tfHolder;
             win.DataContext = bss;
             win.Closed += new EventHandler(wndEditScriptStep_Closed);
             win.ShowDialog();

@@ -94,7 +94,7 @@ namespace CymeVel.PopupWindows
             Loaded += new RoutedEventHandler(BatchSchWindow_Loaded);
             // Forcing returns to appointment runs is hidden when any selected trip is itself an
             // appointment trip.
-            int numApptTrips = allTrips.Where(x => x.TheTripType == RunEventEnum.TripType.Appt && tripsToSch.Contains(x.TripGUID)).Count();
+            int numApptTrips = allTrips.Where(x => x.TheTripType == RunEventEnum.TripType.Appointment && tripsToSch.Contains(x.TripGUID)).Count();
             radioForceReturnToAppt.Visibility = (numApptTrips > 0) ? Visibility.Collapsed : Visibility.Visible;
 
             bool bShowDefaultDriver;
@@ -401,11 +401,11 @@ namespace CymeVel.PopupWindows
                 _timerMainView.Tick += new EventHandler(_timerMainView_Tick);
                 _timerMainView.Start();
 
-                var constType = NViolationSet.SetType.VioSetBatch;
+                var constType = NViolationSet.SetType.Batch;
                 if (radioSingleVio.IsChecked == true)
-                    constType = NViolationSet.SetType.VioSetSingle;
+                    constType = NViolationSet.SetType.SingleInsert;
                 else if (radioForceVio.IsChecked == true)
-                    constType = NViolationSet.SetType.VioSetForce;
+                    constType = NViolationSet.SetType.Force;
 
                 var constants = SchAlgoLibHelper.CreateConstants(constType);
 
@@ -655,8 +655,8 @@ namespace CymeVel.PopupWindows
                 // Only batch or single constants are chosen here; a force selection falls to
                 // single on this path.
                 var constType = radioBatchVio.IsChecked == true
-                              ? NViolationSet.SetType.VioSetBatch
-                              : NViolationSet.SetType.VioSetSingle;
+                              ? NViolationSet.SetType.Batch
+                              : NViolationSet.SetType.SingleInsert;
 
                 var constants = SchAlgoLibHelper.CreateConstants(constType);
 
@@ -787,9 +787,9 @@ namespace CymeVel.PopupWindows
 
                             foreach (var re in r.Events)
                             {
-                                // Only idle and trip events carry service ids into the abstract;
+                                // Only pickup and dropoff events carry service ids into the abstract;
                                 // other event types are left out.
-                                if (re.EventType == RunEventEnum.RunEventType.IdleEvent || re.EventType == RunEventEnum.RunEventType.TripEvent)
+                                if (re.EventType == RunEventEnum.RunEventType.Pickup || re.EventType == RunEventEnum.RunEventType.Dropoff)
                                 {
                                     ra.ServiceIdList.Add(re.ServiceId);
                                 }
@@ -907,6 +907,16 @@ namespace CymeVel.PopupWindows
 
             datagridRunSelect.ItemsSource = _SelectedRuns;
 
+        }
+
+        /// <summary>
+        /// Opens the saved batch scheduling scripts, which the service runs for a date.
+        /// </summary>
+        private void btnBatchSchScipts_Click(object sender, RoutedEventArgs e)
+        {
+            App app = (App)Application.Current;
+            var win = new BatchSchScriptsChildWindow(new TripFilterHolder(app.SpaceTypes.ToList(), app.FundingSourceList.ToList(), app.TripOtherList.ToList()));
+            win.ShowDialog();
         }
 
         private void btnBatchSchScipts_MouseEnter(object sender, MouseEventArgs e)

@@ -53,7 +53,7 @@ namespace CymeVel.PopupWindows
             Cursor = System.Windows.Input.Cursors.Wait;
 
             ReportService.ReportingServiceClient rClient = ((App)Application.Current).GetReportServiceClient();
-            if (Table == ChangeLog.ETableName.TSSettings)
+            if (Table == ChangeLog.ETableName.Settings)
             {
                 rClient.GetSettingsChangeDetailCompleted += TSSettingChangeDetailCompleted;
                 rClient.GetSettingsChangeDetailAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId);
@@ -66,7 +66,8 @@ namespace CymeVel.PopupWindows
                                            DateTime.Today.AddYears(1).ToShortDateString(),
                                            Table,
                                            ObjectId.GetValueOrDefault(),
-                                           TripGUID);
+                                           TripGUID,
+                                           null);
             }
         }
 

@@ -1,5 +1,4 @@
 using CymeVel.ReportService;
-using CymeVel.Services;
 using CymeVel.Tools;
 using SVModel;
 using System;
@@ -34,7 +33,7 @@ namespace CymeVel.PopupWindows
                 _chargeHistTypes.Add(new ChargeHistoryType { DisplayName = "Billed", Type = TripBillingHistory.BillingHistoryType.Billed });
                 _chargeHistTypes.Add(new ChargeHistoryType { DisplayName = "Full Payment", Type = TripBillingHistory.BillingHistoryType.FullPayment });
                 _chargeHistTypes.Add(new ChargeHistoryType { DisplayName = "Partial Payment", Type = TripBillingHistory.BillingHistoryType.PartialPayment });
-                _chargeHistTypes.Add(new ChargeHistoryType { DisplayName = "Rebilled", Type = TripBillingHistory.BillingHistoryType.Rebill });
+                _chargeHistTypes.Add(new ChargeHistoryType { DisplayName = "Rebilled", Type = TripBillingHistory.BillingHistoryType.ReBilled });
                 _chargeHistTypes.Add(new ChargeHistoryType { DisplayName = "Reconciled", Type = TripBillingHistory.BillingHistoryType.Reconciled });
                 _chargeHistTypes.Add(new ChargeHistoryType { DisplayName = "Note", Type = TripBillingHistory.BillingHistoryType.Note });
                 _chargeHistTypes.Add(new ChargeHistoryType { DisplayName = "Denial", Type = TripBillingHistory.BillingHistoryType.Denial });

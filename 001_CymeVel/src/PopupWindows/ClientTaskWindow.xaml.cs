@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using CymeVel.Tools;
-using CymeVel.Services;
 using SVModel;
 using CymeVel.ReportService;
 

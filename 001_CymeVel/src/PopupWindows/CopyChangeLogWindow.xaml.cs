@@ -1,6 +1,4 @@
 using CymeVel.ReportService;
-using CymeVel.Services;
-using CymeVel.SVService;
 using CymeVel.Tools;
 using SVModel;
 using System;
@@ -90,7 +88,7 @@ namespace CymeVel.PopupWindows
             _hourWindowIndex++;
             var toDt = new DateTime(_curCopyDate.Year, _curCopyDate.Month, _curCopyDate.Day, _dateTimeArray[_hourWindowIndex].Hour, _dateTimeArray[_hourWindowIndex].Minute, _dateTimeArray[_hourWindowIndex].Second);
             copyProxy.CopyChangeLogToChangeLog1Completed += copyProxy_CopyChangeLogToChangeLog1Completed;
-            copyProxy.CopyChangeLogToChangeLog1Async(((App)(App.Current)).User.SVClientId, fromDt.ToString(), toDt.ToString(), radioTrip.IsChecked.Value ? ChangeLog.ETableName.tTrip : ChangeLog.ETableName.tCustomer);
+            copyProxy.CopyChangeLogToChangeLog1Async(((App)(App.Current)).User.SVClientId, fromDt.ToString(), toDt.ToString(), radioTrip.IsChecked.Value ? ChangeLog.ETableName.Trip : ChangeLog.ETableName.Customer);
         }
 
         /// <summary>
@@ -123,7 +121,7 @@ namespace CymeVel.PopupWindows
                 var toDt = new DateTime(_curCopyDate.Year, _curCopyDate.Month, _curCopyDate.Day, _dateTimeArray[_hourWindowIndex].Hour, _dateTimeArray[_hourWindowIndex].Minute, _dateTimeArray[_hourWindowIndex].Second);
                 var copyProxy = ((CymeVel.App)App.Current).GetReportServiceClient();
                 copyProxy.CopyChangeLogToChangeLog1Completed += copyProxy_CopyChangeLogToChangeLog1Completed;
-                copyProxy.CopyChangeLogToChangeLog1Async(((App)(App.Current)).User.SVClientId, fromDt.ToString(), toDt.ToString(), radioTrip.IsChecked.Value ? ChangeLog.ETableName.tTrip : ChangeLog.ETableName.tCustomer);
+                copyProxy.CopyChangeLogToChangeLog1Async(((App)(App.Current)).User.SVClientId, fromDt.ToString(), toDt.ToString(), radioTrip.IsChecked.Value ? ChangeLog.ETableName.Trip : ChangeLog.ETableName.Customer);
                 // Deferred so the status text reflects the index already advanced for the request
                 // just sent.
                 Dispatcher.BeginInvoke(new Action(UpdateStatus));

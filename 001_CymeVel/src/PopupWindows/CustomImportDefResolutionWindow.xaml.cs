@@ -7,7 +7,6 @@ using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using System.Runtime.Serialization.Json;
 using CymeVel.Tools;
-using CymeVel.Classes;
 using SVModel;
 using CymeVel.SVServiceReference;
 
@@ -34,7 +33,7 @@ namespace CymeVel.PopupWindows
 
 		void Window_Closed(object sender, EventArgs e)
 		{
-			var wndws = WindowAnimationTool.UntintWindows();
+			WindowAnimationTool.UntintWindows();
 		}
 
 		private void submit_Click(object sender, RoutedEventArgs e)

@@ -10,7 +10,6 @@ using System.ComponentModel;
 using System.IO;
 using System.Runtime.Serialization.Json;
 using CymeVel.Tools;
-using CymeVel.Classes;
 using SVModel;
 using CymeVel.SVServiceReference;
 using System.Windows.Markup;
@@ -113,7 +112,7 @@ namespace CymeVel.PopupWindows
 
 		void Window_Closed(object sender, EventArgs e)
 		{
-			var wndws = WindowAnimationTool.UntintWindows();
+			WindowAnimationTool.UntintWindows();
 		}
 
 

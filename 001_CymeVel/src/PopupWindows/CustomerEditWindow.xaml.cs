@@ -176,7 +176,7 @@ namespace CymeVel.PopupWindows
 
         void Window_Closed(object sender, EventArgs e)
         {
-            var wndws = WindowAnimationTool.UntintWindows();
+            WindowAnimationTool.UntintWindows();
         }
                 
         private void myMap_Loaded(object sender, RoutedEventArgs e)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using CymeVel.SVServiceReference;
-using CymeVel.ViewModel;
 using System.Windows.Media.Animation;
 using CymeVel.Tools;
 using SVModel;
@@ -65,7 +64,7 @@ namespace CymeVel.PopupWindows
 
 		void Window_Closed(object sender, EventArgs e)
 		{
-			var wndws = WindowAnimationTool.UntintWindows();
+			WindowAnimationTool.UntintWindows();
 		}
     }
 }

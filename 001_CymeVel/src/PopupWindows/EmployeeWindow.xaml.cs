@@ -1,4 +1,3 @@
-using CommonBehaviorLib;
 using CymeVel.Model;
 using CymeVel.ReportService;
 using CymeVel.SVServiceReference;

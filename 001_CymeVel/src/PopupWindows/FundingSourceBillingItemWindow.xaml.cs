@@ -1,4 +1,3 @@
-using CymeVel.BingMaps;
 using System;
 using System.ComponentModel;
 using System.Data;

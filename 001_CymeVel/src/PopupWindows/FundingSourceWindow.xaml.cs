@@ -1,4 +1,3 @@
-using AddressParser;
 using BingMapsRESTToolkit;
 using CymeVel.PopupWindows;
 using CymeVel.ReportService;
@@ -12,8 +11,6 @@ using SVModel.API.SpaceTypeMappings;
 using SVModel.API.SpaceTypeMappings.Logisticare;
 using SVModel.API.SpaceTypeMappings.MTM;
 using SVModel.Brokerage;
-using SVModel.icsLib;
-using SVModel.icsLibException;
 using System;
 using System.Collections;
 using System.Collections.Generic;

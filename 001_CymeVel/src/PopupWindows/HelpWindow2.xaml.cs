@@ -9,7 +9,6 @@ using System.Windows.Media.Animation;
 using System.Diagnostics;
 using System.Windows.Controls.DataVisualization.Charting;
 using Microsoft.Win32;
-using OxyPlot.Reporting;
 
 namespace CymeVel.PopupWindows
 {

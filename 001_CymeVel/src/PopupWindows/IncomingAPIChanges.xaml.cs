@@ -14,7 +14,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using SVModel;
 using SVModel.API;
-using SVModel.ChangeLog;
 
 namespace CymeVel.PopupWindows
 {
@@ -241,7 +240,7 @@ namespace CymeVel.PopupWindows
                         + schTrip.DropoffEvent.EventLocation.AddressSummary;
             changesChildWindow.TripGUID = schTrip.TripGUID;
             changesChildWindow.Trip = schTrip;
-            changesChildWindow.Table = ETableName.Trip;
+            changesChildWindow.Table = ChangeLog.ETableName.Trip;
             changesChildWindow.ShowDialog();
         }
         #endregion

@@ -1,6 +1,4 @@
-using CymeVel.Keyboards;
 using CymeVel.Model;
-using CymeVel.Popups;
 using CymeVel.Views;
 using System.Windows;
 using System.Windows.Controls;

@@ -332,7 +332,7 @@ namespace CymeVel.PopupWindows
                     dt = trip.DropoffEvent.NoLaterThan.Value;
                 }
 
-                var apt = trip.TheTripType == RunEventEnum.TripType.Advanced ? "A" : "R";
+                var apt = trip.TheTripType == RunEventEnum.TripType.Appointment ? "A" : "R";
                 // Both comments are joined with a space and trimmed, so a single comment carries
                 // no stray space.
                 var comments = (((CymeVel.Model.SchEvent)trip.PickupEvent).Comment + " " + ((CymeVel.Model.SchEvent)trip.DropoffEvent).Comment).Trim();

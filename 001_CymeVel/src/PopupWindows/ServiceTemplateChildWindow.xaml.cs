@@ -1,5 +1,4 @@
 using CymeVel.Tools;
-using CymeVel.ViewModelNS;
 using SVModel;
 using System;
 using System.Linq;

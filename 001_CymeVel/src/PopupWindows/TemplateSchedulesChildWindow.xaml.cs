@@ -440,9 +440,9 @@ namespace CymeVel.PopupWindows
             {
                 foreach (var nevent in nrun.Events)
                 {
-                    // Start and End events are skipped, so the file lists only the actual stops of
+                    // Pull-out and pull-in events are skipped, so the file lists only the actual stops of
                     // each run.
-                    if (nevent.EventType != global::SchAlgoLib.Model.RunEventEnum.RunEventType.Start && nevent.EventType != global::SchAlgoLib.Model.RunEventEnum.RunEventType.End)
+                    if (nevent.EventType != global::SchAlgoLib.Model.RunEventEnum.RunEventType.PullOut && nevent.EventType != global::SchAlgoLib.Model.RunEventEnum.RunEventType.PullIn)
                     {
                         // Every field is wrapped in double quotes. For example, run "R1", stop
                         // "Smith", pickup 9:15 and no appointment time become

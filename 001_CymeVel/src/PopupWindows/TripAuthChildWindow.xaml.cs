@@ -44,7 +44,7 @@ public partial class TripAuthChildWindow : Window
             case TripAuthorization.TripCountInterval.Total:
                 radioTotal.IsChecked = true;
                 break;
-            case TripAuthorization.TripCountInterval.Month:
+            case TripAuthorization.TripCountInterval.Monthly:
                 radioMonth.IsChecked = true;
                 break;
         }
@@ -148,7 +148,7 @@ public partial class TripAuthChildWindow : Window
     private void radioMonth_Checked(object sender, RoutedEventArgs e)
     {
         TripAuthorization tripAuth = (TripAuthorization)this.DataContext;
-        tripAuth.CountInterval = TripAuthorization.TripCountInterval.Month;
+        tripAuth.CountInterval = TripAuthorization.TripCountInterval.Monthly;
     }
 
     private void _checkBoxUnlimited_Checked(object sender, RoutedEventArgs e)

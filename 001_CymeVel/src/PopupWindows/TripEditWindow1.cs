@@ -197,7 +197,7 @@ namespace CymeVel.PopupWindows
                     FundingSourceId = CopyFromTrip.FundingSourceId,
                     ImportedDistance = CopyFromTrip.ImportedDistance,
                     RoutedDistance = CopyFromTrip.RoutedDistance,
-                    TheTripType = CopyFromTrip.TheTripType == RunEventEnum.TripType.Appointment ? RunEventEnum.TripType.Returns : RunEventEnum.TripType.Appointment,
+                    TheTripType = CopyFromTrip.TheTripType == RunEventEnum.TripType.Appointment ? RunEventEnum.TripType.Return : RunEventEnum.TripType.Appointment,
                     TripCustomer = CopyFromTrip.TripCustomer,
                     DropoffEvent = new SchEvent()
                     {
@@ -597,7 +597,7 @@ namespace CymeVel.PopupWindows
             SchTrip trip = (SchTrip)DataContext;
             if (trip == null) return;
 
-            trip.TheTripType = RunEventEnum.TripType.Returns;
+            trip.TheTripType = RunEventEnum.TripType.Return;
 
             // Return trips carry no dropoff times. All three are cleared so the earlier
             // appointment values are not kept.

@@ -204,7 +204,7 @@ namespace CymeVel.PopupWindows
                 ColumnNumber = tripSheetDef.ColDefList.Count + 1,
                 ColWidth = 75.0,
                 Header = "(header text goes here)",
-                PrimaryFieldType = TripSheetColumn.FieldType.NONE,
+                PrimaryFieldType = TripSheetColumn.FieldType.None,
                 SubHeader = string.Empty
             });
 

@@ -94,7 +94,7 @@ namespace CymeVel.Tools
             return true;
         }
 
-        private static string Base64Encode(string plainText)
+        internal static string Base64Encode(string plainText)
         {
             var plainTextBytes = Encoding.UTF8.GetBytes(plainText);
             return Convert.ToBase64String(plainTextBytes);
@@ -223,7 +223,7 @@ namespace CymeVel.Tools
                     eventTrip.Vehicle = run.VehicleName;
                     // Pull-in and pull-out rows get the enum name as their type and no customer
                     // name.
-                    if (routeEvent.EventType == RunEventEnum.RunEventType.Pull_in || routeEvent.EventType == RunEventEnum.RunEventType.Pull_out)
+                    if (routeEvent.EventType == RunEventEnum.RunEventType.PullIn || routeEvent.EventType == RunEventEnum.RunEventType.PullOut)
                     {
                         eventTrip.EventType = routeEvent.EventType.ToString();
                     }

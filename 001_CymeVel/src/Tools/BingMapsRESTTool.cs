@@ -357,7 +357,7 @@ namespace CymeVel.Tools
                 // Only the first Request event per TripGUID that has a ReqTime is stored. Later
                 // events of the same trip with no ReqTime of their own take this value as their
                 // routing time.
-                if (evt.EventType == RunEventEnum.RunEventType.Request && evt.ReqTime != null && !routeMatrixReqTimes.ContainsKey(evt.TripGUID))
+                if (evt.EventType == RunEventEnum.RunEventType.Pickup && evt.ReqTime != null && !routeMatrixReqTimes.ContainsKey(evt.TripGUID))
                 {
                     // Found a req event with a time that hasn't been set yet
                     routeMatrixReqTimes.Add(evt.TripGUID, (DateTime)evt.ReqTime);

@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
-using SchAlgoLib.Util;
-using CymeVel.Services;
 using SchAlgoLib.Model;
 using SVModel;
-using SchAlgoLib1;
 using IronXL;
 
 namespace CymeVel.Tools

@@ -198,8 +198,8 @@ namespace CymeVel.Tools
                     // name tokens are treated as the same rider.
                     appt.ClientCode = ln + ", " + fn;
 
-                    var pickAddress = TripImportTool.CreateAddressSummary(appt.PickupAddress, appt.PickupAddress1, appt.PickupCity, appt.PickupState, appt.PickupZip);
-                    var dropAddress = TripImportTool.CreateAddressSummary(appt.DropoffAddress, appt.DropoffAddress1, appt.DropoffCity, appt.DropoffState, appt.DropoffZip);
+                    var pickAddress = CreateAddressSummary(appt.PickupAddress, appt.PickupAddress1, appt.PickupCity, appt.PickupState, appt.PickupZip);
+                    var dropAddress = CreateAddressSummary(appt.DropoffAddress, appt.DropoffAddress1, appt.DropoffCity, appt.DropoffState, appt.DropoffZip);
                     // The first row seen for a location name decides its stored address. Later
                     // rows with the same name but a different address do not change it.
                     if (!string.IsNullOrEmpty(appt.PickupLocationName) && !this._dictLocationNames.ContainsKey(appt.PickupLocationName))
@@ -320,8 +320,8 @@ namespace CymeVel.Tools
            
             foreach (var appt in this.ImportTrips)
             {
-                var pickAddress = TripImportTool.CreateAddressSummary(appt.PickupAddress, appt.PickupAddress1, appt.PickupCity, appt.PickupState, appt.PickupZip);
-                var dropAddress = TripImportTool.CreateAddressSummary(appt.DropoffAddress, appt.DropoffAddress1, appt.DropoffCity, appt.DropoffState, appt.DropoffZip);
+                var pickAddress = CreateAddressSummary(appt.PickupAddress, appt.PickupAddress1, appt.PickupCity, appt.PickupState, appt.PickupZip);
+                var dropAddress = CreateAddressSummary(appt.DropoffAddress, appt.DropoffAddress1, appt.DropoffCity, appt.DropoffState, appt.DropoffZip);
 
 
                 // The deadline is reset on every row so one trip's drop-off time never carries
@@ -392,7 +392,7 @@ namespace CymeVel.Tools
                             Latitude = pickLoc.Latitude,
                             Longitude = pickLoc.Longitude
                         },
-                        EventType = RunEventEnum.RunEventType.PICKUP,
+                        EventType = RunEventEnum.RunEventType.Pickup,
                         TripGUID = Guid.Empty,
                         RecurringParentId = Guid.Empty,
                         ToDate = null,
@@ -430,7 +430,7 @@ namespace CymeVel.Tools
                             Latitude = dropLoc.Latitude,
                             Longitude = dropLoc.Longitude
                         },
-                        EventType = RunEventEnum.RunEventType.DROPOFF,
+                        EventType = RunEventEnum.RunEventType.Dropoff,
                         TripGUID = Guid.Empty,
                         RecurringParentId = Guid.Empty,
                         ToDate = null,

@@ -1825,7 +1825,7 @@ namespace CymeVel.Tools
                     Customer = _dictCustomer[importTrip.ClientCode],
                     DOWTemplate = string.Empty,
                     FundingSourceId = GetFundingSourceIdToImport(importTrip.FundingSource, fSource.FundingSourceId) ?? fSource.FundingSourceId,
-                    PayeeFundingSourceId = GetFundingSourceIdToImport(importTrip.PayeeFundingSource, null, forPayee: true),
+                    PayeeFundingSourceId = GetFundingSourceIdToImport(importTrip.PayeeFundingSource, null, isPayeeFundingSource: true),
                     ImportDistance = Convert.ToInt32(importTrip.ImportMiles),
                     ImportDistanceDouble = importTrip.ImportMiles,
                     IsCanceled = bool.Parse(importTrip.Field1),
@@ -2014,10 +2014,10 @@ namespace CymeVel.Tools
 
                 // Copay
                 schTrip.TripCharge = importTrip.TripCost;
-                schTrip.TripCharges = GetTripCharges1(schTrip);
-                if (IsPFSMapped && ValidFundingSource(importTrip.PayeeFundingSource, forPayee: true))
+                schTrip.TripCharges = GetTripCharges1(schTrip, string.Empty);
+                if (IsPFSMapped && ValidFundingSource(importTrip.PayeeFundingSource, isPayeeFundingSource: true))
                 {
-                    schTrip.PayeeTripCharges = GetTripCharges1(schTrip, forPayee: true);
+                    schTrip.PayeeTripCharges = GetTripCharges1(schTrip, string.Empty, isPayeeFundingSource: true);
                 }
                 int numPCA;
                 // When IncludeCustomer is on for NumPCA, the count includes the customer, so one

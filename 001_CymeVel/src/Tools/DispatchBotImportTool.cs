@@ -1,4 +1,3 @@
-using CymeVel.Services;
 using CymeVel.SVServiceReference2;
 using Microsoft.Maps.MapControl.WPF;
 using Microsoft.Win32;

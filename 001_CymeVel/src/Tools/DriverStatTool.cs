@@ -15,7 +15,7 @@ namespace CymeVel.Tools
     {
         public enum PullOutToFirstPickupUse
         {
-            Buffer, Actual
+            UseDepotTime, UseActuals
         }
 
         public delegate void ProcessingDate(object sender);

@@ -9,7 +9,7 @@ namespace CymeVel.Tools
     {
         public void CalcTravelTime(Location fromLoc, Location toLoc, DateTime myDateTime) 
         {
-            Uri uri = new Uri("https://maps.googleapis.com/maps/api/distancematrix/json?units=imperial&origins=Washington,DC&destinations=New+York+City,NY&departure_time=now&traffic_model=pessimistic");
+            Uri uri = new Uri(System.Configuration.ConfigurationManager.AppSettings["DistanceMatrixUri"] + "?units=imperial&origins=Washington,DC&destinations=New+York+City,NY&departure_time=now&traffic_model=pessimistic");
             WebClient client = new WebClient();
             // Passes the handler overload as the callback; the method arguments are not used,
             // since the request address is fixed.

@@ -631,7 +631,7 @@ namespace CymeVel.Tools
                             Latitude = varPickupLoc.Latitude,
                             Longitude = varPickupLoc.Longitude
                         },
-                        EventType = RunEventEnum.RunEventType.P,
+                        EventType = RunEventEnum.RunEventType.Pickup,
                         TripGUID = new Guid(),
                         RecurringParentId = new Guid(),
                         ToDate = null,
@@ -670,7 +670,7 @@ namespace CymeVel.Tools
                             Latitude = varDropoffLoc.Latitude,
                             Longitude = varDropoffLoc.Longitude
                         },
-                        EventType = RunEventEnum.RunEventType.D,
+                        EventType = RunEventEnum.RunEventType.Dropoff,
                         TripGUID = new Guid(),
                         RecurringParentId = new Guid(),
                         ToDate = null,

@@ -1,7 +1,6 @@
 using CymeVel.Model;
 using CymeVel.SVServiceReference;
 using CymeVel.Views;
-using CymeVel.Views.MenuItems;
 using SVModel;
 using System;
 using System.Collections.Generic;
@@ -470,5 +469,48 @@ namespace CymeVel.Tools
             return pineapple;
         }
 
+    }
+
+    /// <summary>
+    /// A city and state and their FIPS state, county and place codes, which the service looks
+    /// up for the NEMSIS export.
+    /// </summary>
+    public class FIPSPlace
+    {
+        public string CityName { get; set; }
+        public string StateAbbreviation { get; set; }
+        public string StateCode { get; set; }
+        public string CountyCode { get; set; }
+        public string CityCode { get; set; }
+    }
+
+    /// <summary>
+    /// Differences between two dates in a chosen unit: years and months count calendar
+    /// boundaries crossed, days and hours count whole elapsed units.
+    /// </summary>
+    public static class DateTimeHelper
+    {
+        public enum DateInterval
+        {
+            Year,
+            Month,
+            Day,
+            Hour
+        }
+
+        public static long DateDiff(DateInterval interval, DateTime startDate, DateTime endDate)
+        {
+            switch (interval)
+            {
+                case DateInterval.Year:
+                    return endDate.Year - startDate.Year;
+                case DateInterval.Month:
+                    return (endDate.Year - startDate.Year) * 12L + endDate.Month - startDate.Month;
+                case DateInterval.Day:
+                    return (long)(endDate - startDate).TotalDays;
+                default:
+                    return (long)(endDate - startDate).TotalHours;
+            }
+        }
     }
 }

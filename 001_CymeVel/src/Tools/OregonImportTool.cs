@@ -13,7 +13,7 @@ namespace CymeVel.Tools
         #region ..Constructor..
 
         public OregonImportTool(string strResp) : base(strResp)
-        { SelFundingSource = SupportedFundingSource.MellaNex; }
+        { SelFundingSource = SupportedFundingSource.TriMet; }
 
         #endregion
 
@@ -24,7 +24,7 @@ namespace CymeVel.Tools
 
         public override void LoadFile()
         {
-            if (!InitalizeFundingSource(SupportedFundingSource.MellaNex, false)) return;
+            if (!InitalizeFundingSource(SupportedFundingSource.TriMet, false)) return;
             // Carriage returns become spaces so CRLF files split cleanly on '\n'. The trailing
             // space this leaves is removed when each field is trimmed.
             _importString = _importString.Replace('\r', ' ');

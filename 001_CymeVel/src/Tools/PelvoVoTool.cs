@@ -323,7 +323,7 @@ namespace CymeVel.Tools
                     ServiceDate = impTrip.ServiceDate,
                     RunName = string.Empty,
                     Other = string.Empty,
-                    WillCallStatus = (byte)Trip.WillCallStatusValue.Default,
+                    WillCallStatus = (byte)CymeVel.Model.SchTrip.WillCallStatus.IsNotWillCall,
                     TripPurpose = string.Empty,
                     TripCharges = new System.Collections.ObjectModel.ObservableCollection<TripCharge>(),
                     PayeeTripCharges = new System.Collections.ObjectModel.ObservableCollection<TripCharge>(),
@@ -421,7 +421,7 @@ namespace CymeVel.Tools
                 // appointment-based time. Only when the pickup time is real and a dropoff deadline
                 // exists is the pickup time recomputed from the appointment.
                 if (_trip.PickupEvent.ReqTime.Value.Hour == 23 && _trip.PickupEvent.ReqTime.Value.Minute >= 57)
-                    _trip.WillCallStatus = (byte)Trip.WillCallStatusValue.WaitUntilTime;
+                    _trip.WillCallStatus = (byte)CymeVel.Model.SchTrip.WillCallStatus.IsWillCall;
                 else if (_trip.DropoffEvent.NoLaterThan != null)
                     _trip.PickupEvent.ReqTime = _trip.PickupEvent.NoSoonerThan = GetTripApptPickupTime(_trip);
                 // Charges are computed after the pickup time adjustment, so they see the final

@@ -1,4 +1,3 @@
-using AddressParser;
 using SchAlgoLib.Model;
 using SVModel;
 

@@ -9,7 +9,6 @@ using System.Windows.Shapes;
 using BingMapsRESTToolkit;
 using System.Windows;
 using System.Threading;
-using SchAlgoLib.Model.RunEventEnum;
 
 namespace CymeVel.Tools
 {

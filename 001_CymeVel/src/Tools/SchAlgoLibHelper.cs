@@ -168,7 +168,7 @@ namespace CymeVel.Tools
                 ApptPickupAllowWaitMinutes = ((App)System.Windows.Application.Current).VioSetSingle.ApptPickupAllowWaitMinutes,
                 ApptDropoffAllowWaitMinutes = ((App)System.Windows.Application.Current).VioSetSingle.ApptDropoffAllowWaitMinutes,
                 ReturnPickupAllowWaitMinutes = ((App)System.Windows.Application.Current).VioSetSingle.ReturnPickupAllowWaitMinutes,
-                Type = NViolationSet.SetType.Single,
+                Type = NViolationSet.SetType.SingleInsert,
                 ViolationSetId = ((App)System.Windows.Application.Current).VioSetSingle.ViolationSetId
             };
 
@@ -243,7 +243,7 @@ namespace CymeVel.Tools
                         constants.DictUseFundingSourceVioSet = constants.DictBatchFundingSourceVioSet;
                         break;
                     }
-                case NViolationSet.SetType.Single:
+                case NViolationSet.SetType.SingleInsert:
                     {
                         constants.DictUseFundingSourceVioSet = constants.DictSingleInsertFundingSourceVioSet;
                         break;
@@ -270,7 +270,7 @@ namespace CymeVel.Tools
         {
             if (_StaticConstants == null)
             {
-                _StaticConstants = CreateConstants(NViolationSet.SetType.Single);
+                _StaticConstants = CreateConstants(NViolationSet.SetType.SingleInsert);
             }
             // The line is copied into fresh points, so the algorithm works on its own WorldLine
             // and not the caller's instance.
@@ -293,7 +293,7 @@ namespace CymeVel.Tools
                         vioSet = constants.VioSetBatch;
                         break;
                     }
-                case NViolationSet.SetType.Single:
+                case NViolationSet.SetType.SingleInsert:
                     {
                         vioSet = constants.VioSetSingle;
                         break;
@@ -342,7 +342,7 @@ namespace CymeVel.Tools
 
         /// <summary>
         /// Flags each non-canceled event with whether a break may be inserted at it. An event
-        /// qualifies only if it is a Stop or PickUp, has nobody on board, has no arrive or perform
+        /// qualifies only if it is a dropoff or pickup, has nobody on board, has no arrive or perform
         /// time, is not a break itself and sits between two non-break events.
         /// </summary>
         private static void UpdateCanInsertBreak(CymeVel.Model.SchRun run)
@@ -364,8 +364,8 @@ namespace CymeVel.Tools
                 // gets no insertable spot.
                 if (  // Not Break, not empty trip
                     (
-                        currentEvent.EventType == RunEventEnum.RunEventType.Stop ||
-                    currentEvent.EventType == RunEventEnum.RunEventType.PickUp
+                        currentEvent.EventType == RunEventEnum.RunEventType.Dropoff ||
+                    currentEvent.EventType == RunEventEnum.RunEventType.Pickup
                     ) &&
                     // no load/unload, no perform, not break, prevEvent not break
                     (

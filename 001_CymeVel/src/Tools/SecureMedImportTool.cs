@@ -1,4 +1,3 @@
-using AddressParser;
 using BingMapsRESTToolkit;
 using SchAlgoLib;
 using SchAlgoLib.Model;

@@ -549,7 +549,7 @@ namespace CymeVel.Tools
                                 Latitude = Ploc.Latitude,
                                 Longitude = Ploc.Longitude
                         },
-                        EventType = SchAlgoLib.Model.RunEventEnum.RunEventType.NormalPickup,
+                        EventType = SchAlgoLib.Model.RunEventEnum.RunEventType.Pickup,
                         TripGUID = Guid.Empty,
                         RecurringParentId = Guid.Empty,
                         ToDate = null,
@@ -587,7 +587,7 @@ namespace CymeVel.Tools
                                 Latitude = Dloc.Latitude,
                                 Longitude = Dloc.Longitude
                         },
-                        EventType = SchAlgoLib.Model.RunEventEnum.RunEventType.NormalDropoff,
+                        EventType = SchAlgoLib.Model.RunEventEnum.RunEventType.Dropoff,
                         TripGUID = Guid.Empty,
                         RecurringParentId = Guid.Empty,
                         ToDate = null,

@@ -4,15 +4,9 @@ using SVModel;
 using SchAlgoLib.Model;
 using System.Windows.Forms;
 using IronXL;
-using CymeVel.MsgComm;
-using CymeVel.Pages;
 using System.Collections.ObjectModel;
 using System.IO;
-using SVModel.MasterFile;
 using CymeVel.PopupWindows;
-using SVModel.Helper;
-using CymeVel.SVCalendar;
-using CymeVel.RouteObj;
 
 namespace CymeVel.Tools
 {
@@ -78,7 +72,7 @@ namespace CymeVel.Tools
                     {
                         string[] arrayTrip = strTrip.Split(new string[] {"\r\n" }, StringSplitOptions.RemoveEmptyEntries);
 
-                        TalsarexImportTrip talsarexImportTrip = new TalsarexImportTrip();
+                        LogisticareImportTrip talsarexImportTrip = new LogisticareImportTrip();
                         talsarexImportTrip.ServiceDate = ServiceDate;
                         auth = "Auth: " + arrayTrip[0];
                         // The auth number joins the first two record lines, e.g. "Auth: 123" plus
@@ -208,7 +202,7 @@ namespace CymeVel.Tools
         {
             try
             {
-                foreach (TalsarexImportTrip trip in _importTrips)
+                foreach (LogisticareImportTrip trip in _importTrips)
                 {
                     string firstName;
                     string lastName;
@@ -319,7 +313,7 @@ namespace CymeVel.Tools
         {
             DateTime? returnNTime = null;
             DateTime? ntime = null;
-            foreach (TalsarexImportTrip trip in ImportTrips)
+            foreach (LogisticareImportTrip trip in ImportTrips)
             {
                 string addressKey = CreateAddressSummary(trip.PickupAddress, trip.PickupAddress1, trip.PickupCity, trip.PickupState, trip.PickupZip);
                 string addressKey1 = CreateAddressSummary(trip.DropoffAddress, trip.DropoffAddress1, trip.DropoffCity, trip.DropoffState, trip.DropoffZip);
@@ -457,7 +451,7 @@ namespace CymeVel.Tools
                 // appointment.
                 if (tmpTrip.PickupEvent.ReqTime.Value.Hour == 23 && tmpTrip.PickupEvent.ReqTime.Value.Minute == 59)
                 {
-                    tmpTrip.WillCallStatus = (byte)WillCallStatusType.Critical;
+                    tmpTrip.WillCallStatus = (byte)CymeVel.Model.SchTrip.WillCallStatus.IsWillCall;
                 }
                 else if (tmpTrip.DropoffEvent.NoLaterThan != null)            // if we have an appointment time - then we assign the scheduled time
                 {

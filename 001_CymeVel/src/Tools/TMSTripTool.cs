@@ -8,7 +8,6 @@ using System.Text.RegularExpressions;
 using SVModel;
 using Microsoft.Win32;
 using System.Windows.Documents;
-using Microsoft;
 using System.Windows.Threading;
 using System.Data;
 using SchAlgoLib.Model;

@@ -1,6 +1,5 @@
 using CymeVel.Model;
 using SchAlgoLib.Model;
-using SVCommon;
 using SVModel;
 using System;
 using System.Collections.Generic;
@@ -524,7 +523,7 @@ namespace CymeVel.Tools
                             Latitude = fromAdr.Latitude,
                             Longitude = fromAdr.Longitude
                         },
-                        EventType = RunEventEnum.RunEventType.PickupRiderAt,
+                        EventType = RunEventEnum.RunEventType.Pickup,
                         TripGUID = Guid.Empty,
                         RecurringParentId = Guid.Empty,
                         ToDate = null,
@@ -562,7 +561,7 @@ namespace CymeVel.Tools
                             Latitude = toAdr.Latitude,
                             Longitude = toAdr.Longitude
                         },
-                        EventType = RunEventEnum.RunEventType.PickupRiderAt,
+                        EventType = RunEventEnum.RunEventType.Dropoff,
                         TripGUID = Guid.Empty,
                         RecurringParentId = Guid.Empty,
                         ToDate = null,
@@ -597,7 +596,7 @@ namespace CymeVel.Tools
                 // appointment trip has its pickup time moved earlier from the dropoff deadline,
                 // and the requested time and earliest time are set together.
                 if (tip.PickupEvent.ReqTime.Value.Hour == 23 && tip.PickupEvent.ReqTime.Value.Minute >= 57)
-                    tip.WillCallStatus = (byte)RoutingEnum.WillCallStatusEnum.CallWhenReady;
+                    tip.WillCallStatus = (byte)CymeVel.Model.SchTrip.WillCallStatus.IsWillCall;
                 else if (tip.DropoffEvent.NoLaterThan != null)
                     tip.PickupEvent.ReqTime = tip.PickupEvent.NoSoonerThan = GetTripApptPickupTime(tip);
 

@@ -79,7 +79,7 @@ namespace CymeVel.Tools
                 // The 20-years-back to 1-year-ahead range effectively asks for the whole history
                 // of the trip.
                 reportingService.GetChangeDetail1Async(((App)App.Current).User.SVClientId, DateTime.Now.AddYears(-20).ToShortDateString(), DateTime.Now.AddYears(1).ToShortDateString(), 0,
-                    0, tripGUID);
+                    0, tripGUID, null);
             }
         }
 

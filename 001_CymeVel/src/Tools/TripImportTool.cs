@@ -505,7 +505,7 @@ namespace CymeVel.Tools
                 }
             }
             //check if funding source setting matches import format
-            if (SelectedFundingSource.DistChargeCalcMode == DistanceChargeCalcMode.UseRoutedDistance && fileIncludesDistance)
+            if (SelectedFundingSource.DistChargeCalcMode == DistanceChargeCalcMode.Routed && fileIncludesDistance)
             {
                 if (MessageBox.Show($"WARNING: The funding source {SelectedFundingSource.Name} is set to "
                     + "'Use Routed Distance'. However, the file you are uploading also include distances. If "
@@ -520,7 +520,7 @@ namespace CymeVel.Tools
                     return true;
                 }
             }
-            else if (SelectedFundingSource.DistChargeCalcMode == DistanceChargeCalcMode.UseImportedDistance && !fileIncludesDistance)
+            else if (SelectedFundingSource.DistChargeCalcMode == DistanceChargeCalcMode.Imported && !fileIncludesDistance)
             {
                 ErrorMessage = $"ERROR: The funding source {SelectedFundingSource.Name} is set to "
                         + "'Use Imported Distance'. However, the file you are uploading does not include distances.  "
@@ -667,12 +667,12 @@ namespace CymeVel.Tools
 
         public bool IsImportedDistance(int fundingSourceId)
         {
-            var distMode = DistanceChargeCalcMode.UseRoutedDistance;
+            var distMode = DistanceChargeCalcMode.Routed;
             // SingleOrDefault returns null for an unknown id, and reading its property then
             // throws.
             distMode = ((App)Application.Current)
                 .FundingSourceList.SingleOrDefault(fs => fs.FundingSourceId.Equals(fundingSourceId)).DistChargeCalcMode;
-            return distMode.Equals(DistanceChargeCalcMode.UseImportedDistance);
+            return distMode.Equals(DistanceChargeCalcMode.Imported);
         }
 
         public string GetFundingSourceName(int fundingSourceId)

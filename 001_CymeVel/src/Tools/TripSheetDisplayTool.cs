@@ -11,7 +11,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Media;
-using static CymeVel.Utils.UtilTool;
+using static CymeVel.Tools.UtilTool;
 
 namespace CymeVel.Tools
 {
@@ -1186,7 +1186,7 @@ namespace CymeVel.Tools
         /// <summary>
         /// Builds the fixed layout for the style, then exports it the same way as a custom layout.
         /// </summary>
-        internal static void ExcelExportDataGrid(DataGrid dataGridExportCustom, TripSheetDisplayOptions.TalsarexStyle talsarexStyle)
+        internal static void ExcelExportDataGrid(DataGrid dataGridExportCustom, TripSheetDisplayOptions.LogisticareStyle talsarexStyle)
         {
             ExcelExportDataGrid(dataGridExportCustom, GetStandardTripSheetDef(talsarexStyle));
         }
@@ -1195,7 +1195,7 @@ namespace CymeVel.Tools
         /// Builds the fixed layout for the style, then configures the grid the same way as for a
         /// custom layout.
         /// </summary>
-        internal static void ConfigureDataGrid(DataGrid dataGridExportStandard, TripSheetDisplayOptions.TalsarexStyle talsarexStyle)
+        internal static void ConfigureDataGrid(DataGrid dataGridExportStandard, TripSheetDisplayOptions.LogisticareStyle talsarexStyle)
         {
             ConfigureDataGrid(dataGridExportStandard, GetStandardTripSheetDef(talsarexStyle));
         }
@@ -1205,7 +1205,7 @@ namespace CymeVel.Tools
         /// and ColumnNumber is set to i. The loop runs over headerArray, so fieldTypeArray must be
         /// at least as long, or indexing throws. A style with no case returns an empty ColDefList.
         /// </summary>
-        static TripSheetDef GetStandardTripSheetDef(TripSheetDisplayOptions.TalsarexStyle talsarexStyle)
+        static TripSheetDef GetStandardTripSheetDef(TripSheetDisplayOptions.LogisticareStyle talsarexStyle)
         {
             TripSheetDef tripSheetDef = new TripSheetDef
             {
@@ -1215,12 +1215,12 @@ namespace CymeVel.Tools
             switch (talsarexStyle)
             {
                 // These six styles share one identical layout.
-                case TripSheetDisplayOptions.TalsarexStyle.Standard:
-                case TripSheetDisplayOptions.TalsarexStyle.Maine:
-                case TripSheetDisplayOptions.TalsarexStyle.RhodeIsland:
-                case TripSheetDisplayOptions.TalsarexStyle.HICF1500:
-                case TripSheetDisplayOptions.TalsarexStyle.FT295:
-                case TripSheetDisplayOptions.TalsarexStyle.FT296:
+                case TripSheetDisplayOptions.LogisticareStyle.Standard:
+                case TripSheetDisplayOptions.LogisticareStyle.Maine:
+                case TripSheetDisplayOptions.LogisticareStyle.RhodeIsland:
+                case TripSheetDisplayOptions.LogisticareStyle.HICF1500:
+                case TripSheetDisplayOptions.LogisticareStyle.FT295:
+                case TripSheetDisplayOptions.LogisticareStyle.FT296:
                     {
                         string[] headerArray = new string[]
                         {
@@ -1260,7 +1260,7 @@ namespace CymeVel.Tools
                     break;
                 // "AHCCCS #" is filled from ClientCode. The odometer columns use the separate
                 // pickup and dropoff readings.
-                case TripSheetDisplayOptions.TalsarexStyle.AHCCCSArizona:
+                case TripSheetDisplayOptions.LogisticareStyle.AHCCCSArizona:
                     {
                         string[] headerArray = new string[]
                         {
@@ -1296,7 +1296,7 @@ namespace CymeVel.Tools
                     }
                     break;
                 // Same as the Standard layout without the "Will Call Time" column.
-                case TripSheetDisplayOptions.TalsarexStyle.Arizona:
+                case TripSheetDisplayOptions.LogisticareStyle.Arizona:
                     {
                         string[] headerArray = new string[]
                         {
@@ -1333,7 +1333,7 @@ namespace CymeVel.Tools
                 // "RNS" and "Wait Time" use NotUsedForToday. They are hidden in the grid but
                 // exported as empty CSV columns, so the 13 headers stay aligned with the printed
                 // form.
-                case TripSheetDisplayOptions.TalsarexStyle.Virginia:
+                case TripSheetDisplayOptions.LogisticareStyle.Virginia:
                     {
                         string[] headerArray = new string[]
                         {
@@ -1377,7 +1377,7 @@ namespace CymeVel.Tools
                     break;
                 // "No Show" is filled from IsDryRun. The begin, end and total odometer columns
                 // come from TripRun, so TripRun must be non-null for every exported trip.
-                case TripSheetDisplayOptions.TalsarexStyle.MTMTX:
+                case TripSheetDisplayOptions.LogisticareStyle.MTMTX:
                     {
                         string[] headerArray = new string[]
                         {
@@ -1428,7 +1428,7 @@ namespace CymeVel.Tools
                 // "Vehicle ID#" is filled from PerformedByVehicleVIN. "Starting miles" and "Ending
                 // miles" come from TripRun, while "Beg Mlg" and "Trip End Mlg" come from the event
                 // odometers.
-                case TripSheetDisplayOptions.TalsarexStyle.ParatransitPTS:
+                case TripSheetDisplayOptions.LogisticareStyle.ParatransitPTS:
                     {
                         string[] headerArray = new string[]
                         {
@@ -1477,7 +1477,7 @@ namespace CymeVel.Tools
 
                 // "Complete Vehicle Mileage" uses ActualOdometerEnd, "Driver's Signature" uses the
                 // dropoff driver strokes, and "Leg ID Number" uses the pickup ServiceId.
-                case TripSheetDisplayOptions.TalsarexStyle.SETRANS:
+                case TripSheetDisplayOptions.LogisticareStyle.SETRANS:
                     {
                         string[] headerArray = new string[]
                         {

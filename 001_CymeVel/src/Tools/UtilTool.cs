@@ -17,12 +17,11 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Serialization;
 using CymeVel.Model;
-using WshShell = IWshRuntimeLibrary.WshShell;
 using IWshShortcut = IWshRuntimeLibrary.IWshShortcut;
 using System.Windows.Media;
 using CymeVel.SVServiceReference2;
 using SVModel;
-using SchAlgoLibHelper = CymeVel.Services.SchAlgoLibHelper;
+using ForceResult = CymeVel.Model.ForceResult;
 
 namespace CymeVel.Tools
 {
@@ -32,6 +31,12 @@ namespace CymeVel.Tools
     /// </summary>
     public static class UtilTool
     {
+        /// <summary>The running application, for code that reads its settings (e.g. TimeFormatString).</summary>
+        public static App GetAppReference()
+        {
+            return (App)Application.Current;
+        }
+
         public enum AddressFilterType
         {
             Pickup,
@@ -387,7 +392,7 @@ namespace CymeVel.Tools
                 // after the pickup has been added.
                 run.Events.Insert(fr.PickupIndex, schTrip.PickupEvent);
                 run.Events.Insert(fr.DropoffIndex, schTrip.DropoffEvent);
-                SchAlgoLibHelper.PublicFillInRunInfo(run, NViolationSet.SetType.AddRun, isSameDay, false);
+                SchAlgoLibHelper.PublicFillInRunInfo(run, NViolationSet.SetType.SingleInsert, isSameDay, false);
 
 
                 fr.DistanceToPickup = run.Events[fr.PickupIndex].Distance;

@@ -500,7 +500,7 @@ namespace CymeVel.Tools
                             Latitude = (double)pickupLocation.Latitude,
                             Longitude = (double)pickupLocation.Longitude
                         },
-                        EventType = RunEventEnum.RunEventType.PICKUP,
+                        EventType = RunEventEnum.RunEventType.Pickup,
                         TripGUID = System.Guid.Empty,
                         RecurringParentId = System.Guid.Empty,
                         ToDate = null,
@@ -538,7 +538,7 @@ namespace CymeVel.Tools
                             Latitude = (double)dropoffLocation.Latitude,
                             Longitude = (double)dropoffLocation.Longitude
                         },
-                        EventType = RunEventEnum.RunEventType.DROPOFF,
+                        EventType = RunEventEnum.RunEventType.Dropoff,
                         TripGUID = System.Guid.Empty,
                         RecurringParentId = System.Guid.Empty,
                         ToDate = null,

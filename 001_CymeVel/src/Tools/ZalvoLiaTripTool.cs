@@ -1,4 +1,3 @@
-using CymeVel.Constants;
 using Newtonsoft.Json;
 using SchAlgoLib.Model;
 using SVModel;
@@ -653,7 +652,7 @@ namespace CymeVel.Tools
                             Latitude = fromLoc.Latitude,
                             Longitude = fromLoc.Longitude
                         },
-                        EventType = RunEventEnum.RunEventType.PickUp,
+                        EventType = RunEventEnum.RunEventType.Pickup,
                         TripGUID = Guid.Empty,
                         RecurringParentId = Guid.Empty,
                         ToDate = null,
@@ -691,7 +690,7 @@ namespace CymeVel.Tools
                             Latitude = toLoc.Latitude,
                             Longitude = toLoc.Longitude
                         },
-                        EventType = RunEventEnum.RunEventType.DropOff,
+                        EventType = RunEventEnum.RunEventType.Dropoff,
                         TripGUID = Guid.Empty,
                         RecurringParentId = Guid.Empty,
                         ToDate = null,

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using CymeVel.Model;
 using SVModel;
-using SVModel.Accounting;
 using System.Windows.Media.Imaging;
 using System.IO;
 

@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using CymeVel.Model;
-using CymeVel.Services;
 using SVModel;
 using System.Windows.Media;
 

@@ -2,6 +2,7 @@ using CymeVel.PopupWindows;
 using CymeVel.SVServiceReference;
 using SchAlgoLib.Model;
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.IO;
@@ -55,22 +56,40 @@ namespace CymeVel.User_Controls
 			this.Cursor = Cursors.Wait;
 		}
 
-		private void client_GetFundingSourcesCompleted(object sender, GetFundingSourcesCompletedEventArgs e)
-		{
-			this.Cursor = Cursors.Arrow;
-			// An empty FundingSourceIds list puts no limit on the user, so every funding source
-			// returned is kept. A non-empty list keeps only the sources whose ids it contains.
-			if (((App) System.Windows.Application.Current).User.FundingSourceIds.Count > 0)
-			{
-				((App) System.Windows.Application.Current).FundingSourceList = e.Result.Where(f => ((App) System.Windows.Application.Current).User.FundingSourceIds.Contains(f.FundingSourceId)).ToObservableCollection();
-			}
-			else
-			{
-				((App) System.Windows.Application.Current).FundingSourceList = e.Result;
-			}
+        private void client_GetFundingSourcesCompleted(object sender,
+            GetFundingSourcesCompletedEventArgs e)
+        {
+            this.Cursor = Cursors.Arrow;
 
-			SetupFundingSource();
-		}
+            // When the user has funding source ids or payee ids, only the matching sources are
+            // kept. The payee matches are appended after the funding source matches, so a source
+            // whose id is in both lists appears twice. When both lists are empty, every returned
+            // source is used.
+            if (((App)(Application.Current)).User.FundingSourceIds.Count > 0 || ((App)(Application.Current)).User.PayeeIds.Count > 0)
+            {
+                List<FundingSource> theList = new List<FundingSource>();
+                if (((App)(Application.Current)).User.FundingSourceIds.Count > 0)
+                {
+                    theList = (from f in e.Result where ((App)Application.Current).User.FundingSourceIds.Contains(f.FundingSourceId) select f).ToList();
+                }
+
+                if (((App)(Application.Current)).User.PayeeIds.Count > 0)
+                {
+                    var payeeList = (from f in e.Result where ((App)Application.Current).User.PayeeIds.Contains(f.FundingSourceId) select f).ToList();
+                    theList.AddRange(payeeList);
+                }
+                ((App)(Application.Current)).FundingSourceList = theList.ToObservableCollection();
+            }
+            else
+            {
+                ((App)(Application.Current)).FundingSourceList = e.Result;
+            }
+
+
+            // Runs after FundingSourceList is replaced, so the handlers and the grid use the
+            // filtered list.
+            SetupFundingSource();
+        }
 
 		protected void SetupFundingSource()
 		{
@@ -135,112 +154,226 @@ namespace CymeVel.User_Controls
 			cboCompanySelection.SelectedItem = e.Result[0];
 		}
 
-		private void SetHICFVals(HICFAValues primaryValues)
-		{
-			checkBoxAcceptAssignment.IsChecked = primaryValues.AcceptAssignmentYes;
-			checkBoxAmountPaid0.IsChecked = primaryValues.IncludeAmmountPaid0;
-			checkBoxBallanceDue.IsChecked = primaryValues.IncludeBallanceDue;
-			checkBoxAutoAccidentNo.IsChecked = primaryValues.AutoAccidentNo;
-			checkBoxDateOfBirth2.IsChecked = primaryValues.IncludeDOB2;
-			checkBoxEmployementNo.IsChecked = primaryValues.IncludeEmployementNo;
-			checkBoxGender.IsChecked = primaryValues.IncludeGender;
-			checkBoxIncludeInsuranceOnLeft.IsChecked = primaryValues.InsuranceOnLeft;
-			checkBoxOther.IsChecked = primaryValues.MedicaidOther;
-			checkBoxOtherAccidentNo.IsChecked = primaryValues.OtherAccidentNo;
-			checkBoxPatientAccountNo.IsChecked = primaryValues.IncludePatientId;
-			checkBoxPatientRelationship.IsChecked = primaryValues.PatientRelationshipSelf;
+        private void SetHICFVals(
+            HICFAValues primaryValues)
+        {
+            checkBoxAcceptAssignment.IsChecked =
+                primaryValues.AcceptAssignmentYes;
+            checkBoxAmountPaid0.IsChecked =
+                primaryValues.IncludeAmmountPaid0;
+            checkBoxBallanceDue.IsChecked =
+                primaryValues.IncludeBallanceDue;
+            // Each Yes/No pair is kept exclusive: Yes is checked whenever the No flag is false.
+            if (primaryValues.IncludeEmployementNo)
+            {
+                checkBoxEmployementNo.IsChecked = true;
+                checkBoxEmployementYes.IsChecked = false;
+            }
+            else
+            {
+                checkBoxEmployementNo.IsChecked = false;
+                checkBoxEmployementYes.IsChecked = true;
+            }
+            if (primaryValues.AutoAccidentNo)
+            {
+                checkBoxAutoAccidentNo.IsChecked = true;
+                checkBoxAutoAccidentYes.IsChecked = false;
+            }
+            else
+            {
+                checkBoxAutoAccidentNo.IsChecked = false;
+                checkBoxAutoAccidentYes.IsChecked = true;
+            }
+            if (primaryValues.OtherAccidentNo)
+            {
+                checkBoxOtherAccidentNo.IsChecked = true;
+                checkBoxOtherAccidentYes.IsChecked = false;
+            }
+            else
+            {
+                checkBoxOtherAccidentNo.IsChecked = false;
+                checkBoxOtherAccidentYes.IsChecked = true;
+            }
+            checkBoxDateOfBirth2.IsChecked = primaryValues.IncludeDOB2;
+            checkBoxGender.IsChecked = primaryValues.IncludeGender;
+            checkBoxIncludeInsuranceOnLeft.IsChecked =
+                primaryValues.InsuranceOnLeft;
+            checkBoxOther.IsChecked = primaryValues.MedicaidOther;
+            checkBoxPatientAccountNo.IsChecked =
+                primaryValues.IncludePatientId;
+            checkBoxPatientRelationship.IsChecked =
+                primaryValues.PatientRelationshipSelf;
+            textBoxIplexusUserName.Text = string.IsNullOrEmpty(primaryValues.IPlexusFTPUserName) ? string.Empty : primaryValues.IPlexusFTPUserName;
+            textBoxIplexusPassword.Text = string.IsNullOrEmpty(primaryValues.IPlexusFTPPassword) ? string.Empty : primaryValues.IPlexusFTPPassword;
+            textAccessNumber.Text = primaryValues.AccessNum == null ? string.Empty : primaryValues.AccessNum;
+            textBoxCoName.Text = primaryValues.CompanyName == null ? string.Empty : primaryValues.CompanyName;
+            textBoxFedTaxId.Text = primaryValues.FederalTaxId == null ? string.Empty : primaryValues.FederalTaxId;
+            textBoxNPI.Text = primaryValues.NPI == null ? string.Empty : primaryValues.NPI;
+            // Address must be non-null here; only its individual fields are checked for null.
+            textBoxPhone.Text = primaryValues.Address.Phone == null ? string.Empty : primaryValues.Address.Phone;
+            textBoxAddress.Text = primaryValues.Address.Address == null ? string.Empty : primaryValues.Address.Address;
+            textBoxAddress1.Text = primaryValues.Address.Address1 == null ? string.Empty : primaryValues.Address.Address1;
+            textBoxCity.Text = primaryValues.Address.City == null ? string.Empty : primaryValues.Address.City;
+            textBoxState.Text = primaryValues.Address.State == null ? string.Empty : primaryValues.Address.State;
+            textBoxZip.Text = primaryValues.Address.Zip == null ? string.Empty : primaryValues.Address.Zip;
+            // A null or empty byte array clears the signature image. Otherwise the bytes are kept
+            // in _currentImageInBytes as the current signature.
+            if (primaryValues.SignatueImageBytes != null && primaryValues.SignatueImageBytes.Length > 0)
+            {
+                _currentImageInBytes = primaryValues.SignatueImageBytes;
 
-			// Null or empty values are shown as empty text.
-			textBoxIplexusUserName.Text = string.IsNullOrEmpty(primaryValues.IPlexusFTPUserName) ? string.Empty : primaryValues.IPlexusFTPUserName;
-			textBoxIplexusPassword.Text = string.IsNullOrEmpty(primaryValues.IPlexusFTPPassword) ? string.Empty : primaryValues.IPlexusFTPPassword;
-			textAccessNumber.Text = primaryValues.AccessNum == null ? string.Empty : primaryValues.AccessNum;
-			textBoxCoName.Text = primaryValues.CompanyName == null ? string.Empty : primaryValues.CompanyName;
-			textBoxFedTaxId.Text = primaryValues.FederalTaxId == null ? string.Empty : primaryValues.FederalTaxId;
-			textBoxNPI.Text = primaryValues.NPI == null ? string.Empty : primaryValues.NPI;
-			// Address must not be null; only the fields inside it are checked for null.
-			textBoxPhone.Text = primaryValues.Address.Phone == null ? string.Empty : primaryValues.Address.Phone;
-			textBoxAddress.Text = primaryValues.Address.Address == null ? string.Empty : primaryValues.Address.Address;
-			textBoxAddress1.Text = primaryValues.Address.Address1 == null ? string.Empty : primaryValues.Address.Address1;
-			textBoxCity.Text = primaryValues.Address.City == null ? string.Empty : primaryValues.Address.City;
-			textBoxState.Text = primaryValues.Address.State == null ? string.Empty : primaryValues.Address.State;
-			textBoxZip.Text = primaryValues.Address.Zip == null ? string.Empty : primaryValues.Address.Zip;
+                //Convert the byte array to the Image format
+                BitmapImage bitmap = new BitmapImage();
+                bitmap.BeginInit();
+                bitmap.StreamSource = new MemoryStream(_currentImageInBytes);
+                bitmap.EndInit();
+                imgSinature.Source = bitmap;
+            }
+            else
+            {
+                imgSinature.Source = null;
+            }
+        }
 
-			// The bytes are kept in _currentImageInBytes for saving. With no image, the picture is
-			// cleared, so a company without a signature does not show the previous company's
-			// image.
-			if (primaryValues.SignatueImageBytes != null && primaryValues.SignatueImageBytes.Length != 0)
-			{
-				_currentImageInBytes = primaryValues.SignatueImageBytes;
+        private void checkBoxAutoAccidentNo_Checked(object sender, System.Windows.RoutedEventArgs e)
+        {
+            this.checkBoxAutoAccidentYes.IsChecked = false;
+        }
 
-				BitmapImage bitmap = new BitmapImage();
-				bitmap.BeginInit();
-				// The stream is not closed after EndInit; it stays open, backing the bitmap.
-				bitmap.StreamSource = new MemoryStream(_currentImageInBytes);
-				bitmap.EndInit();
+        private void checkBoxAutoAccidentNo_Unchecked(object sender, System.Windows.RoutedEventArgs e)
+        {
+            this.checkBoxAutoAccidentYes.IsChecked = true;
+        }
 
-				imgSinature.Source = bitmap;
-			}
-			else
-			{
-				// reset it
-				imgSinature.Source = null;
-			}
-		}
+        private void checkBoxAutoAccidentYes_Checked(object sender, System.Windows.RoutedEventArgs e)
+        {
+            this.checkBoxAutoAccidentNo.IsChecked = false;
+        }
+
+        private void checkBoxAutoAccidentYes_Unchecked(object sender, System.Windows.RoutedEventArgs e)
+        {
+            this.checkBoxAutoAccidentNo.IsChecked = true;
+        }
+
+        private void checkBoxEmployementNo_Checked(object sender, System.Windows.RoutedEventArgs e)
+        {
+            this.checkBoxEmployementYes.IsChecked = false;
+        }
+
+        private void checkBoxEmployementNo_Unchecked(object sender, System.Windows.RoutedEventArgs e)
+        {
+            this.checkBoxEmployementYes.IsChecked = true;
+        }
+
+        /// <summary>
+        /// The Yes/No checkbox pairs below mirror each other so that exactly one box of each pair
+        /// is checked. Setting the partner raises the partner's own handler, which sets this box to
+        /// the value it already has. WPF raises no event when IsChecked does not change, so the
+        /// back and forth stops after one step.
+        /// </summary>
+        private void checkBoxEmployementYes_Checked(object sender, System.Windows.RoutedEventArgs e)
+        {
+            this.checkBoxEmployementNo.IsChecked = false;
+        }
+
+        private void checkBoxEmployementYes_Unchecked(object sender, System.Windows.RoutedEventArgs e)
+        {
+            this.checkBoxEmployementNo.IsChecked = true;
+        }
+
+        private void checkBoxOtherAccidentNo_Checked(object sender, System.Windows.RoutedEventArgs e)
+        {
+            this.checkBoxOtherAccidentYes.IsChecked = false;
+        }
+
+        private void checkBoxOtherAccidentNo_Unchecked(object sender, System.Windows.RoutedEventArgs e)
+        {
+            this.checkBoxOtherAccidentYes.IsChecked = true;
+        }
+
+        private void checkBoxOtherAccidentYes_Checked(object sender, System.Windows.RoutedEventArgs e)
+        {
+            this.checkBoxOtherAccidentNo.IsChecked = false;
+        }
+
+        private void checkBoxOtherAccidentYes_Unchecked(object sender, System.Windows.RoutedEventArgs e)
+        {
+            this.checkBoxOtherAccidentNo.IsChecked = true;
+        }
 
 		#endregion
 
 		#region "funding sources"
 
-		private void btnAddFundingSource_Click(object sender, RoutedEventArgs e)
-		{
-			// Access is refused when the user's uneditable links contain "Funding Sources",
-			// matched without regard to case.
-			if (_unEditableLinks.Any(a => string.Equals(a, "Funding Sources", StringComparison.InvariantCultureIgnoreCase)))
-			{
-				MessageBox.Show("You do not have access to add funding sources.");
-				return;
-			}
+        private void btnAddFundingSource_Click(object sender,
+            RoutedEventArgs e)
+        {
+            // Rights are checked by a case-insensitive match of "Funding Sources" among the links
+            // the user cannot edit.
+            if (_unEditableLinks.Any(a => string.Equals(a, "Funding Sources", StringComparison.InvariantCultureIgnoreCase)))
+            {
+                MessageBox.Show("You do not have access to add funding sources.");
+                return;
+            }
+            // A new source starts in AtLeast distance mode with an empty address, so the window
+            // has an address object to bind to.
+            FundingSourceWindow fsWindow = new FundingSourceWindow(
+                new FundingSource
+                {
+                    DistChargeCalcMode = FundingSource.DistanceChargeCalcMode.Estimated,
+                    AddressLocation = new NAddressLocation()
+                });
+            fsWindow.Closed += new EventHandler(fsWindow_Closed);
+            fsWindow.ShowDialog();
+        }
 
-			// A new source starts with an empty address and the WeekdayNightTelecare distance
-			// mode; fsWindow_Closed sees its id of 0 and adds it.
-			var window = new FundingSourceWindow(new FundingSource { DistChargeCalcMode = FundingSource.DistanceChargeCalcMode.WeekdayNightTelecare, AddressLocation = new NAddressLocation() });
-			window.Closed += fsWindow_Closed;
-			window.ShowDialog();
-		}
+        private void fsWindow_Closed(object sender, EventArgs e)
+        {
+            FundingSourceWindow window = (FundingSourceWindow)sender;
+            FundingSource fs = window.DataContext as FundingSource;
+            // Only an OK result saves. A cancelled or closed window changes nothing.
+            if (window.DialogResult.HasValue)
+                if (window.DialogResult.Value)
+                {
+                    // Trimmed before saving, so leading and trailing spaces never reach the
+                    // service.
+                    fs.Name = fs.Name.Trim();
+                    Service1Client client = ((App)App.Current).GetSVServiceClient();
+                    // Id 0 marks a source that has not been saved yet; any other id is an update.
+                    if (fs.FundingSourceId == 0)
+                    {
+                        client.AddNewFundingSourceCompleted +=
+                            new EventHandler<AddNewFundingSourceCompletedEventArgs>(
+                                Client_AddNewFundingSourceCompleted);
+                        client.AddNewFundingSourceAsync(((App)App.Current).WCFToken,
+                            ((App)App.Current).User.SVClientId, fs,
+                            ((App)App.Current).User.Email);
+                    }
+                    else
+                    {
+                        // The summary is rebuilt only on update, from the address fields edited in
+                        // the window.
+                        UpdateAddressSummary(fs);
+                        // Kept so the completion handler can name the updated source in the bus
+                        // message.
+                        updatedFundingSourceId = fs.FundingSourceId;
+                        client.UpdateFundingSourceCompleted +=
+                            new EventHandler<System.ComponentModel.AsyncCompletedEventArgs>(client_UpdateFundingSourceCompleted);
+                        client.UpdateFundingSourceAsync(((App)App.Current).WCFToken,
+                            ((App)App.Current).User.SVClientId, fs,
+                            ((App)App.Current).User.Email);
+                    }
+                }
+        }
 
-		private void fsWindow_Closed(object sender, EventArgs e)
-		{
-			var window = (FundingSourceWindow) sender;
-			var fs = window.DataContext as FundingSource;
-
-			if (window.DialogResult.HasValue)
-			{
-				if (window.DialogResult.Value)
-				{
-					// Surrounding spaces are trimmed before saving; Name must not be null here or
-					// Trim throws.
-					fs.Name = fs.Name.Trim();
-					Service1Client client = ((App) System.Windows.Application.Current).GetSVServiceClient();
-
-					// An id of 0 marks a new source from btnAddFundingSource_Click, so it is
-					// added; any other id was copied from an existing row and is updated.
-					if (fs.FundingSourceId == 0)
-					{
-						client.AddNewFundingSourceCompleted += client_AddNewFundingSourceCompleted;
-						client.AddNewFundingSourceAsync(((App) System.Windows.Application.Current).WCFToken, ((App) System.Windows.Application.Current).User.SVClientId, fs, ((App) System.Windows.Application.Current).User.Email);
-					}
-					else
-					{
-						// The summary is rebuilt only on update, so it matches the address fields
-						// edited in the window. Example: Address "12 Main", City "Avon", Zip
-						// "01234", all other fields empty, gives "12 Main, Avon, 01234".
-						UpdateAddressSummary(fs);
-						client.UpdateFundingSourceCompleted += client_UpdateFundingSourceCompleted;
-						client.UpdateFundingSourceAsync(((App) System.Windows.Application.Current).WCFToken, ((App) System.Windows.Application.Current).User.SVClientId, fs, ((App) System.Windows.Application.Current).User.Email);
-					}
-				}
-			}
-		}
+        private void Client_AddNewFundingSourceCompleted(object sender, AddNewFundingSourceCompletedEventArgs e)
+        {
+            // The bus message is sent before the list is reloaded, using the id the service
+            // returned.
+            _localServiceBusTool.SendFundingSourceMessage(e.Result.FundingSourceId, "Create");
+            ((App)Application.Current).FundingSourceList = null;
+            BindFundingSourceGrid();
+        }
 
 		/// <summary>
 		/// Parts that are null or empty are skipped, and a ", " goes only before the later parts,
@@ -256,18 +389,21 @@ namespace CymeVel.User_Controls
 			fs.AddressLocation.AddressSummary += (fs.AddressLocation.Zip != null && fs.AddressLocation.Zip.Length > 0) ? ", " + fs.AddressLocation.Zip : string.Empty;
 		}
 
-		private void client_UpdateFundingSourceCompleted(object sender, AsyncCompletedEventArgs e)
-		{
-			Exception error = e.Error;
-			if (error != null)
-			{
-				MessageBox.Show(error.Message);
-			}
-			else
-			{
-				BindFundingSourceGrid();
-			}
-		}
+        private void client_UpdateFundingSourceCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
+        {
+            Exception er = e.Error;
+            // On error only the message is shown; no bus message is sent and the grid is not
+            // reloaded.
+            if (er != null)
+            {
+                MessageBox.Show(er.Message);
+            }
+            else
+            {
+                _localServiceBusTool.SendFundingSourceMessage(updatedFundingSourceId.Value, "Update");
+                BindFundingSourceGrid();
+            }
+        }
 
 		private void client_AddNewFundingSourceCompleted(object sender, AsyncCompletedEventArgs e)
 		{
@@ -312,103 +448,105 @@ namespace CymeVel.User_Controls
 			}
 		}
 
-		private void buttonEditFundingSource_Click(object sender, RoutedEventArgs e)
-		{
-			if (_unEditableLinks.Any(a => string.Equals(a, "Funding Sources", StringComparison.InvariantCultureIgnoreCase)))
-			{
-				MessageBox.Show("You do not have access to edit Funding Sources");
-				return;
-			}
-
-			var fs = (FundingSource) ((Button) sender).DataContext;
-			fs.Name = fs.Name.Trim();
-			// The dialog edits a field-by-field copy, so Cancel leaves the row in the grid
-			// unchanged. A property added to FundingSource must be added here too, or it will be
-			// saved with its default value. AddressSummary is not copied into the nested address;
-			// fsWindow_Closed rebuilds it.
-			var fundingSource = new FundingSource
-														{
-															AccountNumber = fs.AccountNumber,
-															AddlCoRowId = fs.AddlCoRowId,
-															AddressLocation = new NAddressLocation
-															{
-																Address = fs.AddressLocation.Address,
-																Address1 = fs.AddressLocation.Address1,
-																City = fs.AddressLocation.City,
-																Latitude = fs.AddressLocation.Latitude,
-																LocationName = fs.AddressLocation.LocationName,
-																Longitude = fs.AddressLocation.Longitude,
-																Phone = fs.AddressLocation.Phone,
-																State = fs.AddressLocation.State,
-																Zip = fs.AddressLocation.Zip
-															},
-															AllowDupeAuthPerFundingSource = fs.AllowDupeAuthPerFundingSource,
-															Comment = fs.Comment,
-															Contact1FirstName = fs.Contact1FirstName,
-															Contact1LastName = fs.Contact1LastName,
-															Contact1MiddleName = fs.Contact1MiddleName,
-															Contact2FirstName = fs.Contact2FirstName,
-															Contact2LastName = fs.Contact2LastName,
-															Contact2MiddleName = fs.Contact2MiddleName,
-															CopyClientCodeToAuth = fs.CopyClientCodeToAuth,
-															DefaultPOS = fs.DefaultPOS,
-															DefaultProcedureCode = fs.DefaultProcedureCode,
-															DeleteChargesUponDriverCancel = fs.DeleteChargesUponDriverCancel,
-															DisableSmartphoneDisplay = fs.DisableSmartphoneDisplay,
-															DistChargeCalcMode = fs.DistChargeCalcMode,
-															EDIClearingHouseId = fs.EDIClearingHouseId,
-															EDIExcludeAmbulanceInfo = fs.EDIExcludeAmbulanceInfo,
-															EDIExcludeHospitalToDate = fs.EDIExcludeHospitalToDate,
-															EDIIncludeUMPI = fs.EDIIncludeUMPI,
-															EDIKnownAsName = fs.EDIKnownAsName,
-															EDIOrgName = fs.EDIOrgName,
-															EDIPayerName = fs.EDIPayerName,
-															EDIProviderPayerId = fs.EDIProviderPayerId,
-															EDIQualifier = fs.EDIQualifier,
-															EDIOneLinePerTrip = fs.EDIOneLinePerTrip,
-															Email = fs.Email,
-															Fax = fs.Fax,
-															FundingSourceId = fs.FundingSourceId,
-															ImportCalcPickupTime = fs.ImportCalcPickupTime,
-															ImportPickupTimeOffset = fs.ImportPickupTimeOffset,
-															ImportReturnTripDoNotAllowWillCall = fs.ImportReturnTripDoNotAllowWillCall,
-															ImportReturnTripMakeAllWillCall = fs.ImportReturnTripMakeAllWillCall,
-															ImportReturnTripTimeOffsetFromAppt = fs.ImportReturnTripTimeOffsetFromAppt,
-															Inactive = fs.Inactive,
-															Latitude = fs.Latitude,
-															Longitude = fs.Longitude,
-															MailingAddressAttn = fs.MailingAddressAttn,
-															MailingAddressName = fs.MailingAddressName,
-															Name = fs.Name,
-															Phone = fs.Phone,
-															AddressSummary = fs.AddressSummary,
-															RequireAuthorization = fs.RequireAuthorization,
-															RequireDriverSignature = fs.RequireDriverSignature,
-															RequireDriverSignatureDropoff = fs.RequireDriverSignatureDropoff,
-															RequireSignatureDropoff = fs.RequireSignatureDropoff,
-															RequiresOdometer = fs.RequiresOdometer,
-															RequiresSignature = fs.RequiresSignature,
-															ShortName = fs.ShortName,
-															ShowDriverCharges = fs.ShowDriverCharges,
-															UseSecondaryTaxId = fs.UseSecondaryTaxId,
-															ATMSAPIKey = fs.ATMSAPIKey,
-															ATMSStateAbbr = fs.ATMSStateAbbr,
-															ATMSUserName = fs.ATMSUserName,
-															PassengerAgreement = fs.PassengerAgreement,
-															ViolationSetId = fs.ViolationSetId,
-															UseATMSNewApi = fs.UseATMSNewApi,
-															Brokerage = fs.Brokerage,
-															IsPayee = fs.IsPayee,
-															BrokerageAPIKeys = fs.BrokerageAPIKeys,
-															AllowProximityAlerts = fs.AllowProximityAlerts,
-															DsaSigned = fs.DsaSigned,
-															DsaSignedBy = fs.DsaSignedBy,
-															DsaSignedDate = fs.DsaSignedDate
-														};
-			var window = new FundingSourceWindow(fundingSource);
-			window.Closed += fsWindow_Closed;
-			window.ShowDialog();
-		}
+        private void buttonEditFundingSource_Click(object sender,
+            RoutedEventArgs e)
+        {
+            if (_unEditableLinks.Any(a => string.Equals(a, "Funding Sources", StringComparison.InvariantCultureIgnoreCase)))
+            {
+                MessageBox.Show("You do not have access to edit Funding Sources");
+                return;
+            }
+            // The name is trimmed on the grid row itself; every other edit goes to the copy below.
+            FundingSource fsModel = (FundingSource)((Button)sender).DataContext;
+            fsModel.Name = fsModel.Name.Trim();
+            // The window edits a copy, so cancelling leaves the row unchanged. A property not
+            // copied here keeps its default value in the object sent on update.
+            FundingSourceWindow fsWindow =
+                new FundingSourceWindow(new FundingSource
+                {
+                    AccountNumber = fsModel.AccountNumber,
+                    AddlCoRowId = fsModel.AddlCoRowId,
+                    AddressLocation = new NAddressLocation()
+                    {
+                        Address = fsModel.AddressLocation.Address,
+                        Address1 = fsModel.AddressLocation.Address1,
+                        City = fsModel.AddressLocation.City,
+                        Latitude = fsModel.AddressLocation.Latitude,
+                        LocationName = fsModel.AddressLocation.LocationName,
+                        Longitude = fsModel.AddressLocation.Longitude,
+                        Phone = fsModel.AddressLocation.Phone,
+                        State = fsModel.AddressLocation.State,
+                        Zip = fsModel.AddressLocation.Zip
+                    },
+                    AllowDupeAuthPerFundingSource = fsModel.AllowDupeAuthPerFundingSource,
+                    Comment = fsModel.Comment,
+                    Contact1FirstName = fsModel.Contact1FirstName,
+                    Contact1LastName = fsModel.Contact1LastName,
+                    Contact1MiddleName = fsModel.Contact1MiddleName,
+                    Contact2FirstName = fsModel.Contact2FirstName,
+                    Contact2LastName = fsModel.Contact2LastName,
+                    Contact2MiddleName = fsModel.Contact2MiddleName,
+                    CopyClientCodeToAuth = fsModel.CopyClientCodeToAuth,
+                    DefaultPOS = fsModel.DefaultPOS,
+                    DefaultProcedureCode = fsModel.DefaultProcedureCode,
+                    DeleteChargesUponDriverCancel = fsModel.DeleteChargesUponDriverCancel,
+                    DisableSmartphoneDisplay = fsModel.DisableSmartphoneDisplay,
+                    DistChargeCalcMode = fsModel.DistChargeCalcMode,
+                    EDIClearingHouseId = fsModel.EDIClearingHouseId,
+                    EDIExcludeAmbulanceInfo = fsModel.EDIExcludeAmbulanceInfo,
+                    EDIExcludeHospitalToDate = fsModel.EDIExcludeHospitalToDate,
+                    EDIIncludeUMPI = fsModel.EDIIncludeUMPI,
+                    EDIKnownAsName = fsModel.EDIKnownAsName,
+                    EDIOrgName = fsModel.EDIOrgName,
+                    EDIPayerName = fsModel.EDIPayerName,
+                    EDIProviderPayerId = fsModel.EDIProviderPayerId,
+                    EDIQualifier = fsModel.EDIQualifier,
+                    EDIOneLinePerTrip = fsModel.EDIOneLinePerTrip,
+                    Email = fsModel.Email,
+                    Fax = fsModel.Fax,
+                    FundingSourceId = fsModel.FundingSourceId,
+                    ImportCalcPickupTime = fsModel.ImportCalcPickupTime,
+                    ImportPickupTimeOffset = fsModel.ImportPickupTimeOffset,
+                    ImportReturnTripDoNotAllowWillCall = fsModel.ImportReturnTripDoNotAllowWillCall,
+                    ImportReturnTripMakeAllWillCall = fsModel.ImportReturnTripMakeAllWillCall,
+                    ImportReturnTripTimeOffsetFromAppt = fsModel.ImportReturnTripTimeOffsetFromAppt,
+                    Inactive = fsModel.Inactive,
+                    Latitude = fsModel.Latitude,
+                    Longitude = fsModel.Longitude,
+                    MailingAddressAttn = fsModel.MailingAddressAttn,
+                    MailingAddressName = fsModel.MailingAddressName,
+                    Name = fsModel.Name,
+                    Phone = fsModel.Phone,
+                    AddressSummary = fsModel.AddressSummary,
+                    RequireAuthorization = fsModel.RequireAuthorization,
+                    RequireDriverSignature = fsModel.RequireDriverSignature,
+                    RequireDriverSignatureDropoff = fsModel.RequireDriverSignatureDropoff,
+                    RequireSignatureDropoff = fsModel.RequireSignatureDropoff,
+                    RequiresOdometer = fsModel.RequiresOdometer,
+                    RequiresSignature = fsModel.RequiresSignature,
+                    ShortName = fsModel.ShortName,
+                    ShowDriverCharges = fsModel.ShowDriverCharges,
+                    UseSecondaryTaxId = fsModel.UseSecondaryTaxId,
+                    ATMSAPIKey = fsModel.ATMSAPIKey,
+                    ATMSStateAbbr = fsModel.ATMSStateAbbr,
+                    ATMSUserName = fsModel.ATMSUserName,
+                    PassengerAgreement = fsModel.PassengerAgreement,
+                    ViolationSetId = fsModel.ViolationSetId,
+                    UseATMSNewApi = fsModel.UseATMSNewApi,
+                    Brokerage = fsModel.Brokerage,
+                    IsPayee = fsModel.IsPayee,
+                    BrokerageAPIKeys = fsModel.BrokerageAPIKeys,
+                    AllowProximityAlerts = fsModel.AllowProximityAlerts,
+                    DsaSigned = fsModel.DsaSigned,
+                    DsaSignedBy = fsModel.DsaSignedBy,
+                    DsaSignedDate = fsModel.DsaSignedDate,
+                    RequiresIdScan = fsModel.RequiresIdScan,
+                    VectorcareFacilityId = fsModel.VectorcareFacilityId,
+                    TimeZoneId = fsModel.TimeZoneId
+                });
+            fsWindow.Closed += new EventHandler(fsWindow_Closed);
+            fsWindow.ShowDialog();
+        }
 
 		private void btnAddNewFundingSourceBillingItem_Click(object sender, RoutedEventArgs e)
 		{
@@ -426,7 +564,7 @@ namespace CymeVel.User_Controls
 				// that source.
 				FundingSource fs = (FundingSource) dgFundingSources.SelectedItems[0];
 				// Tab 0 is trip charges; any other tab gives calendar charges.
-				FundingSourceBillingItemWindow.ChargeType ct = (tabControlFundingSourceBillingItems.SelectedIndex == 0) ? FundingSourceBillingItemWindow.ChargeType.Trip : FundingSourceBillingItemWindow.ChargeType.Calendar;
+				FundingSourceBillingItemWindow.ChargeType ct = (tabControlFundingSourceBillingItems.SelectedIndex == 0) ? FundingSourceBillingItemWindow.ChargeType.Trip : FundingSourceBillingItemWindow.ChargeType.Run;
 				var window = new FundingSourceBillingItemWindow(fs, ct)
 				{
 					DataContext = new FundingSourceBillingItem
@@ -541,7 +679,7 @@ namespace CymeVel.User_Controls
 			{
 				FundingSource fs = (FundingSource) dgFundingSources.SelectedItems[0];
 				FundingSourceBillingItem fsbi = (FundingSourceBillingItem) ((Button) sender).DataContext;
-				FundingSourceBillingItemWindow.ChargeType ct = (tabControlFundingSourceBillingItems.SelectedIndex == 0) ? FundingSourceBillingItemWindow.ChargeType.Trip : FundingSourceBillingItemWindow.ChargeType.Calendar;
+				FundingSourceBillingItemWindow.ChargeType ct = (tabControlFundingSourceBillingItems.SelectedIndex == 0) ? FundingSourceBillingItemWindow.ChargeType.Trip : FundingSourceBillingItemWindow.ChargeType.Run;
 				// The window gets a copy of the item, so Cancel leaves the row unchanged. A new
 				// FundingSourceBillingItem field must be copied here too, or it is lost on save.
 				var window = new FundingSourceBillingItemWindow(fs, ct)

@@ -34,7 +34,6 @@ namespace CymeVel.User_Controls
         /// into whichever file this dialog last chose, so a second click before the first download
         /// finishes redirects the first file's bytes.
         /// </summary>
-        private SaveFileDialog _dialog;
 
         private void tbEDIFile_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
@@ -766,28 +765,47 @@ namespace CymeVel.User_Controls
         }
 
 
-        private void cboEDIFundingSource_SelectionChanged(object sender, SelectionChangedEventArgs e)
-        {
-            // The handler reads the electronic funding-source combo, not cboEDIFundingSource;
-            // results are cleared either way.
-            if (cboEDIElectronicFundingSource.SelectedItem != null)
-            {
-                SVModel.FundingSource fs = (SVModel.FundingSource)(cboEDIElectronicFundingSource.SelectedItem);
-
-                textBoxLogiticareEDIUserName.Text = fs.ATMSUserName;
-                // Trip submission is enabled only for these three brokerage names, matched exactly
-                // and with case. A null Brokerage throws here.
-                btnSubmitTrips.IsEnabled = fs.Brokerage.Equals("Southeastrans") || fs.Brokerage.Equals("Logisticare") || fs.Brokerage.Equals("MAS") ;
-                tbAPIName.Text = fs.Brokerage;
-                // The portal user name shows only for Logisticare funding sources that do not use
-                // the new ATMS API (UseATMSNewApi is 0).
-                stackPanelLogisticarePortalUserName.Visibility = fs.Brokerage.Equals("Logisticare") && fs.UseATMSNewApi == 0 ? Visibility.Visible : Visibility.Hidden;
-                textBoxSETest.Text = string.Empty;
-                stackPanelSE.Visibility = textBoxSETest.Visibility = fs.Brokerage == "Southeastrans" ? Visibility.Visible : Visibility.Hidden;
-            }
-            ClearEDIResults();
-
-        }
+		private void cboEDIFundingSource_SelectionChanged(object sender, SelectionChangedEventArgs e)
+		{
+			if (this.cboEDIElectronicFundingSource.SelectedItem != null)
+			{
+				FundingSource fundingSource = (FundingSource)this.cboEDIElectronicFundingSource.SelectedItem;
+				this.textBoxLogiticareEDIUserName.Text = fundingSource.ATMSUserName;
+				this.btnSubmitTrips.IsEnabled = !string.IsNullOrEmpty(fundingSource.Brokerage);
+				// Brokerage is compared directly, so a null Brokerage throws here even though the
+				// line above allows an empty one.
+				if (fundingSource.Brokerage.Equals("MAS"))
+				{
+					this.checkBoxUseArrive.IsChecked = new bool?(false);
+					this.checkBoxUseArrive.IsEnabled = false;
+					this.btnResubmitGps.Visibility = Visibility.Visible;
+					this.btnResubmitGps.IsEnabled = true;
+				}
+				else
+				{
+					this.checkBoxUseArrive.IsEnabled = true;
+					this.btnResubmitGps.Visibility = Visibility.Collapsed;
+					this.btnResubmitGps.IsEnabled = false;
+				}
+				// Only Logisticare uses a date range. The other brokerages use a single date.
+				this._forDateText.Text = "For Date";
+				this._toDateText.Visibility = Visibility.Collapsed;
+				this._ediModivcareDatePickerToDate.Visibility = Visibility.Collapsed;
+				if (fundingSource.Brokerage.Equals("Logisticare"))
+				{
+					this._forDateText.Text = "From Date";
+					this._toDateText.Visibility = Visibility.Visible;
+					this._ediModivcareDatePickerToDate.Visibility = Visibility.Visible;
+				}
+				this.tbAPIName.Text = fundingSource.Brokerage;
+				this.stackPanelLogisticarePortalUserName.Visibility = (fundingSource.Brokerage.Equals("Logisticare") && fundingSource.UseATMSNewApi == 0) ? Visibility.Visible : Visibility.Hidden;
+				this.textBoxSETest.Text = string.Empty;
+				// The SE test box and its panel share one visibility and appear only for
+				// Southeastrans.
+				this.stackPanelSE.Visibility = (this.textBoxSETest.Visibility = ((fundingSource.Brokerage == "Southeastrans") ? Visibility.Visible : Visibility.Hidden));
+			}
+			this.ClearEDIResults();
+		}
         private void _ediDatePickerFromDate_SelectedDateChanged(object sender, SelectionChangedEventArgs e)
         {
             ClearEDIResults();

@@ -1,28 +1,15 @@
-using CymeVel.AtmsProblemsService;
 using CymeVel.Model;
 using CymeVel.PopupWindows;
-using CymeVel.ProfileService;
 using CymeVel.ReportService;
-using CymeVel.RoutingBoardService;
 using CymeVel.SVServiceReference;
 using CymeVel.Tools;
-using CymeVel.Tools.ExportTools;
-using CymeVel.Tools.FuelTools;
-using CymeVel.Tools.LogisticareAPITools;
-using CymeVel.Tools.MagTekTools;
 using CymeVel.Tools.MASAPI;
-using CymeVel.Tools.MDSoftTools;
-using CymeVel.Tools.ModivCareTools;
-using CymeVel.Tools.SpreadSheetTools;
-using CymeVel.Tools.TripStatisticsTools;
-using CymeVel.Tools.UinTools;
-using CymeVel.Tools.UtilTools;
-using CymeVel.VehileMaintenanceServiceReference;
 using Newtonsoft.Json;
-using SVData.ExceptionLogging;
 using SVModel;
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.Text;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
@@ -33,7 +20,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Ink;
 using System.Windows.Input;
 using System.Net.Http;
-using CymeVel.Tools.NonEmergencyTripTools;
 
 namespace CymeVel.User_Controls
 {
@@ -43,17 +29,135 @@ namespace CymeVel.User_Controls
     public partial class BillingMaintControl : UserControl
     {
         #region Trip Auth
-        private void btnExpireAuths_Click(object sender, RoutedEventArgs e)
-        {
-            DateTime? tmpNullableDate = _tripAutDatePicker.SelectedDate;
-            // Expects the grid to be bound to an ObservableCollection of authorizations.
-            // SelectedDate must be set, because .Value throws when no date is picked.
-            ObservableCollection<TripAuthorization> _activeTripAuths = (ObservableCollection<TripAuthorization>)dgFundingSourceTripAuth.ItemsSource;
+		private void btnExpireAuths_Click(object sender, RoutedEventArgs e)
+		{
+			DateTime? selectedDate = this._tripAutDatePicker.SelectedDate;
+			ObservableCollection<TripAuthorization> authList = (ObservableCollection<TripAuthorization>)this.dgFundingSourceTripAuth.ItemsSource;
+			new TripAuthExpireChildWindow1
+			{
+				// The expire date is read with .Value, so a date must be picked before this runs.
+				AuthList = authList.ToList<TripAuthorization>(),
+				ExpireDate = selectedDate.Value
+			}.ShowDialog();
+		}
 
-            var win = new CymeVel.PopupWindows.TripAuthExpireChildWindow1();
-            win.AuthList = _activeTripAuths.ToList();
-            win.ExpireDate = tmpNullableDate.Value;
-            win.ShowDialog();
+        private void btnAuthExport_Click(object sender, RoutedEventArgs e)
+        {
+            var dialog = new Microsoft.Win32.SaveFileDialog()
+            {
+                DefaultExt = "csv",
+                Filter = "CSV Files (*.csv)|*.csv|All files (*.*)|*.*",
+                FilterIndex = 1
+            };
+
+            if (dialog.ShowDialog().GetValueOrDefault())
+            {
+                try
+                {
+                    using (System.IO.Stream stream = dialog.OpenFile())
+                    {
+                        using (System.IO.StreamWriter writer = new System.IO.StreamWriter(stream))
+                        {
+                            writer.Write(GetTripAutorizationsExcelFileContents());
+                            writer.Close();
+                        }
+                        stream.Close();
+                        MessageBox.Show("File '" + dialog.SafeFileName + "' created.", "Excel Export", MessageBoxButton.OK);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message);
+                }
+            }
+        }
+
+        private string GetTripAutorizationsExcelFileContents()
+        {
+            ObservableCollection<TripAuthorization> tripAuthList = (ObservableCollection<TripAuthorization>)dgFundingSourceTripAuth.ItemsSource;
+
+            StringBuilder sbExportData = new StringBuilder();
+
+            List<string> headerList = new List<string>();
+            headerList.Add("Customer First Name");
+            headerList.Add("Customer Last Name");
+            headerList.Add("Authorization");
+            headerList.Add("Description");
+            headerList.Add("From Date");
+            headerList.Add("To Date");
+            headerList.Add("Trips");
+            headerList.Add("Past");
+            headerList.Add("Future");
+            headerList.Add("Remaining");
+            headerList.Add("Unauthorized");
+            headerList.Add("Interval");
+            headerList.Add("Procedure Code");
+            headerList.Add("Case Manager");
+            headerList.Add("Case Manager Phone");
+            headerList.Add("Comment");
+            headerList.Add("Allowed Miles");
+            headerList.Add("Past Miles");
+            headerList.Add("Future Miles");
+            headerList.Add("Unauthorized Miles");
+            sbExportData.Append(String.Join(",", headerList.ToArray())).Append("\r\n");
+
+            foreach (TripAuthorization tripAuthorization in tripAuthList)
+            {
+                List<string> lineData = new List<string>();
+
+                // CustomerName is expected as "Last,First": the part after the comma goes to the
+                // first-name column and the part before it to the last-name column. A name with no
+                // comma has only one part, so parts[1] throws and the whole export ends in the
+                // catch. Any text after a second comma is dropped.
+                string[] parts = tripAuthorization.CustomerName.Split(new char[] { ',' });
+                lineData.Add(parts[1]);
+                lineData.Add(parts[0]);
+
+                lineData.Add(tripAuthorization.AuthNo);
+                // Unlike the funding source export, these text fields are joined raw, not passed
+                // through FormatCSVField. A comma in a description, comment or case manager name
+                // therefore shifts every later column of that row.
+                lineData.Add(tripAuthorization.Description);
+                lineData.Add(tripAuthorization.FromDate.ToShortDateString());
+                lineData.Add(tripAuthorization.ToDate.ToShortDateString());
+                lineData.Add(tripAuthorization.NumTrip.ToString());
+                lineData.Add(tripAuthorization.PastPerformedTrips.ToString());
+                lineData.Add(tripAuthorization.FutureTrips.ToString());
+                lineData.Add(tripAuthorization.TripsRemaining.ToString());
+                lineData.Add(tripAuthorization.UnauthorizedTrips.ToString());
+                lineData.Add(tripAuthorization.CountInterval.ToString());
+                lineData.Add(tripAuthorization.ProcedureCode);
+                lineData.Add(tripAuthorization.CaseManagerName);
+                lineData.Add(tripAuthorization.CaseManagerPhone);
+                lineData.Add(tripAuthorization.Comment);
+                lineData.Add(tripAuthorization.MaxChargedMiles.ToString());
+                lineData.Add(tripAuthorization.PastPerformedMiles.ToString());
+                lineData.Add(tripAuthorization.FutureMiles.ToString());
+                lineData.Add(tripAuthorization.UnauthroizedMiles.ToString());
+
+                sbExportData.Append(String.Join(",", lineData.ToArray())).Append("\r\n");
+            }
+            return sbExportData.ToString();
+        }
+
+        private void _tripAutDateToPicker_SelectedDateChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
+        {
+            if (_tripAutDatePicker.SelectedDate.HasValue)
+            {
+                // The upper bound is read without a HasValue check, so this line throws if the
+                // to-picker is empty while the from-picker has a date. When the from date is later
+                // than the to date it is pulled back to the to date. That assignment raises
+                // SelectedDateChanged again, and the grid is rebound from that second event, so
+                // this pass returns without binding.
+                if (this._tripAutDatePicker.SelectedDate.Value.Date > this._tripAutDateToPicker.SelectedDate.Value.Date)
+                {
+                    // Returning here avoids binding the grid twice, because the re-raised event
+                    // binds it with the corrected range.
+                    this._tripAutDatePicker.SelectedDate = this._tripAutDateToPicker.SelectedDate;
+                    return;
+                }
+            }
+            BindTripAuthDataGrid();
         }
         #endregion
         #region Calendar Charges
@@ -108,193 +212,322 @@ namespace CymeVel.User_Controls
         #endregion
 
         #region Electronic EDI
-        private void btnGetData_Click(object sender, RoutedEventArgs e)
+		private void btnGetData_Click(object sender, RoutedEventArgs e)
+		{
+			if (!this._ediDatePickerForDate.SelectedDate.HasValue)
+			{
+				MessageBox.Show("Please select a date.");
+				return;
+			}
+			if (this.cboEDIElectronicFundingSource.SelectedItem == null)
+			{
+				MessageBox.Show("Please select a Funding Source");
+				return;
+			}
+			this.Cursor = Cursors.Wait;
+			// Vehicles are fetched only once. That first fetch chains to employees and then to
+			// trips, so trips always load after both lists exist.
+			if (this._vehicleList == null)
+			{
+				this.GetVehicles();
+			}
+			else
+			{
+				this.GetLogisticareAPITrips();
+			}
+			this.btnSubmitTrips.ToolTip = string.Empty;
+			FundingSource fundingSource = (FundingSource)this.cboEDIElectronicFundingSource.SelectedItem;
+			this.btnSubmitTrips.IsEnabled = !string.IsNullOrEmpty(fundingSource.Brokerage);
+			// The MAS check trims and ignores case here, unlike the exact match in the selection
+			// handler.
+			if (fundingSource.Brokerage.ToUpper().Trim().Equals("MAS"))
+			{
+				this.btnResubmitGps.IsEnabled = true;
+				this.btnResubmitGps.Visibility = Visibility.Visible;
+			}
+			this.tbTripChangeMessage.Visibility = Visibility.Collapsed;
+		}
+
+        private async void btnResubmitGps_Click(object sender, RoutedEventArgs e)
         {
-            if (_ediDatePickerForDate.SelectedDate == null)
+            if (!ValidateSubmissionRequest())
             {
-                MessageBox.Show("Please select a date.");
                 return;
             }
-            if (cboEDIElectronicFundingSource.SelectedItem == null)
-            {
-                MessageBox.Show("Please select a Funding Source");
-                return;
-            }
+
+            // The button stays disabled until the finally block runs, so a second click cannot
+            // start an overlapping resubmission while the awaits are pending.
+            btnResubmitGps.IsEnabled = false;
 
             this.Cursor = Cursors.Wait;
-            // Vehicles and employees are loaded once and cached. The first load chains vehicles,
-            // then employees, then trips. Later loads go straight to trips. New vehicles or
-            // drivers therefore do not appear until the control is recreated.
-            if (_vehicleList == null)
+
+            try
             {
-                GetVehicles();
-            }
-            else
-            {
-                GetLogisticareAPITrips();
-            }
-        }
-        void GetVehicles()
-        {
-            var proxy = ((App)Application.Current).GetSVServiceClient();
-            proxy.GetVehiclesCompleted += getVehicleProxy_GetVehiclesCompleted;
-            proxy.GetVehiclesAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId);
-        }
+                // Assumes validation guaranteed a funding source is selected; its key opens the
+                // session.
+                FundingSource fundingSource = (FundingSource)cboEDIElectronicFundingSource.SelectedItem;
 
-        void getVehicleProxy_GetVehiclesCompleted(object sender, GetVehiclesCompletedEventArgs e)
-        {
-            _vehicleList = e.Result;
-            VehicleNameProvider.VehicleNameList = new ObservableCollection<string>();
-            // Only active vehicles appear as picker choices. The full list is kept for matching
-            // names on trips already performed.
-            List<Vehicle> activeList = _vehicleList.Where(x => x.Inactive == false).ToList();
-            foreach (Vehicle v in activeList)
-            {
-                VehicleNameProvider.VehicleNameList.Add(v.Name);
-            }
-            var proxy = ((App)Application.Current).GetSVServiceClient();
-            proxy.GetEmployeesQuickCompleted += getEmployeesProxy_GetEmployeesQuickCompleted;
-            proxy.GetEmployeesQuickAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId);
-        }
+                var session = new MASAPITool();
 
-        void getEmployeesProxy_GetEmployeesQuickCompleted(object sender, GetEmployeesQuickCompletedEventArgs e)
-        {
-            _employeeList = e.Result;
-            EmployeeNameProvider.EmployeeNameList = new ObservableCollection<string>();
-            List<NEmployee> activeList = _employeeList.Where(x => x.Inactive == false).ToList();
-            foreach (NEmployee emp in activeList)
-            {
-                EmployeeNameProvider.EmployeeNameList.Add(emp.NameSummary);
-            }
-            GetLogisticareAPITrips();
-        }
+                await session.StartSession(fundingSource.ATMSAPIKey);
 
-        void GetLogisticareAPITrips()
-        {
-            FundingSource selFS = (FundingSource)cboEDIElectronicFundingSource.SelectedItem;
+                // Only imported trips whose GUID is in the completed list are resubmitted; if none
+                // match, an empty list is still sent.
+                var tripData = _logisticareImportTrips.Where(x => _completedTripGUIDList.Contains(x.TripGUID)).ToList();
 
-            var proxyForAPI = ((App)Application.Current).GetSVServiceClient();
-            ObservableCollection<Int32> fsList = new ObservableCollection<Int32>();
-            fsList.Add(selFS.FundingSourceId);
-            // Both signature counters reset before each load, so counts from the previous day or
-            // payer do not carry into the completion check.
-            _logisticareSignaturesUpdated = 0;
-            _logisticareTripsWithSignature = 0;
-            proxyForAPI.GetSchTripsAsSchDayWithStrokesCompleted += client_GetSchTripsAsSchDayWithStrokesCompleted;
+                string resp = await session.ResubmitTrips(tripData, session.SessionId);
 
-            proxyForAPI.GetSchTripsAsSchDayWithStrokesAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, _ediDatePickerForDate.SelectedDate.Value.ToShortDateString(), _ediDatePickerForDate.SelectedDate.Value.ToShortDateString(),
-                  fsList, new ObservableCollection<Int32>(), new ObservableCollection<Int32>(), new ObservableCollection<Int32>(), new ObservableCollection<string>(), 0, Guid.Empty);
+                // The session is ended only when the resubmit call succeeds; an exception skips
+                // this and goes straight to the error box.
+                await session.EndSession();
 
-        }
-
-        void client_GetSchTripsAsSchDayWithStrokesCompleted(object sender, GetSchTripsAsSchDayWithStrokesCompletedEventArgs e)
-        {
-            FundingSource selFS = (FundingSource)cboEDIElectronicFundingSource.SelectedItem;
-
-            _logisticareImportTrips = new ObservableCollection<LogisticareAPITrip>();
-            Dictionary<Int32, Customer> dictCust;
-            ((App)Application.Current).BuildCustomerDictionary(e.Result.CustomerList, out dictCust);
-            // Canceled trips, dry runs and trips with no run name are left out of the review grid
-            // altogether.
-            _logisticareAPITrips = e.Result.NSchTripList.Where(x => x.IsCanceled == false && x.IsDryRun == false && !string.IsNullOrEmpty(x.RunName)).ToList();
-            _dictEmp = new Dictionary<int, NEmployee>();
-
-            // Add throws on a duplicate EmployeeId. Driver lookups below throw when a trip names a
-            // driver id that is not in the cached employee list.
-            foreach (NEmployee Employee in _employeeList)
-            {
-                _dictEmp.Add(Employee.EmployeeId, Employee);
-            }
-
-            foreach (NSchTrip schTrip in _logisticareAPITrips)
-            {
-                // CustomerId must be present in the customer list returned with the trips. An
-                // unmatched id throws KeyNotFoundException.
-                schTrip.Customer = schTrip.PickupEvent.CustomerId == null ? null : dictCust[schTrip.PickupEvent.CustomerId.Value];
-                Vehicle vehicle = _vehicleList.Where(x => x.Name == schTrip.PerformedByVehicleName).FirstOrDefault();
-
-                string regId = string.Empty;
-                if (vehicle != null)
+                // The check is case-insensitive because the response is upper-cased first; any
+                // 2050 status in the response replaces the whole reply with a corrective
+                // explanation, so other trip results in it are not shown.
+                if (resp.ToUpper().Contains("STATUS: 2050"))
                 {
-                    MASAPITool.GetRegAndExp(vehicle, out regId, out string expireDate);  // also has expire date 
+                    string s = "One or more trips has been rejected by MAS for reason \"2050 - " +
+                        "Please verify that all driver and vehicle information has been submitted to MAS prior to sending for attestation\"";
+
+
+                    string s2 = "To correct this, make certain that all of your drivers and vehicles have a valid MAS ID and then click on Resubmit GPS.";
+
+                    resp = s + Environment.NewLine + Environment.NewLine + s2;
                 }
-                var item = new LogisticareAPITrip()
-                {
-                    CustomerName = schTrip.PickupEvent.CustomerId == null ? string.Empty : dictCust[schTrip.PickupEvent.CustomerId.Value].NameSummary,
-                    DropoffServiceId = schTrip.DropoffEvent.ServiceId,
-                    HasDriver = schTrip.DriverEmployeeId != null && schTrip.DriverEmployeeId.Value != 0 ? true : false,
-                    HasDropoffPerform = checkBoxUseArrive.IsChecked == true ? schTrip.DropoffEvent.ArriveDateTime != null ? true : false : schTrip.DropoffEvent.PerformDateTime != null ? true : false,
-                    HasPickupPerform = checkBoxUseArrive.IsChecked == true ? schTrip.PickupEvent.ArriveDateTime != null ? true : false : schTrip.PickupEvent.PerformDateTime != null ? true : false,
-                    HasVehicle = string.IsNullOrEmpty(schTrip.PerformedByVehicleName) ? false : true,
-                    LogisticareJobNumber = schTrip.AuthNo,
-                    PickupPerformTime = checkBoxUseArrive.IsChecked == true ? schTrip.PickupEvent.ArriveDateTime : schTrip.PickupEvent.PerformDateTime,
-                    PickupServiceId = schTrip.PickupEvent.ServiceId,
-                    RunName = schTrip.RunName,
-                    TripGUID = schTrip.TripGUID,
-                    DropoffPerformTime = checkBoxUseArrive.IsChecked == true ? schTrip.DropoffEvent.ArriveDateTime : schTrip.DropoffEvent.PerformDateTime,
-                    WillCallTime = schTrip.WillCallTime,
-                    TripCharge = schTrip.TripCharge,
-                    Customer = schTrip.PickupEvent.CustomerId == null ? null : dictCust[schTrip.PickupEvent.CustomerId.Value],
-                    Distance = schTrip.ImportDistanceDouble,
-                    VehicleName = schTrip.PerformedByVehicleName,
-                    DriverName = schTrip.DriverEmployeeId == null ? string.Empty : _dictEmp[schTrip.DriverEmployeeId.Value].NameSummary,
-                    DriverDLNumber = schTrip.DriverEmployeeId == null ? string.Empty : _dictEmp[schTrip.DriverEmployeeId.Value].DLNumber,
-                    VehicleRegId = regId,
-                    PickupLat = checkBoxUseArrive.IsChecked == true ? schTrip.PickupEvent.ArriveLat.GetValueOrDefault(0.0) : schTrip.PickupEvent.PerformLat.GetValueOrDefault(0.0),
-                    PickupLon = checkBoxUseArrive.IsChecked == true ? schTrip.PickupEvent.ArriveLon.GetValueOrDefault(0.0) : schTrip.PickupEvent.PerformLon.GetValueOrDefault(0.0),
-                    DropoffLat = checkBoxUseArrive.IsChecked == true ? schTrip.DropoffEvent.ArriveLat.GetValueOrDefault(0.0) : schTrip.DropoffEvent.PerformLat.GetValueOrDefault(0.0),
-                    DropoffLon = checkBoxUseArrive.IsChecked == true ? schTrip.DropoffEvent.ArriveLon.GetValueOrDefault(0.0) : schTrip.DropoffEvent.PerformLon.GetValueOrDefault(0.0),
-                };
 
-                var trip = new Model.SchTrip(schTrip, item.Customer);
-                Model.SchTripCharge charge = null;
-                charge = new Model.SchTripCharge() { Trip = trip };
+                MessageBox.Show(resp, "MAS GPS Resubmit", MessageBoxButton.OK);
 
-                item.ModivCareTripCharge = charge;
-
-                var sig = !string.IsNullOrEmpty(schTrip.PickupEvent.StrokesXAML) ? schTrip.PickupEvent.StrokesXAML : !string.IsNullOrEmpty(schTrip.DropoffEvent.StrokesXAML) ? schTrip.DropoffEvent.StrokesXAML : string.Empty;
-                // Counts a trip once, whether its strokes came from pickup or dropoff. Pickup
-                // strokes win when both are present.
-                _logisticareTripsWithSignature += string.IsNullOrEmpty(sig) ? 0 : 1;
-                // The handler is attached before the strokes are assigned. This lets the
-                // SignatureImage change raised from that assignment reach the fetch counter.
-                // Attaching it afterwards would leave the grid disabled.
-                item.PropertyChanged += logisticareAPITrip_PropertyChanged;
-                item.PassengerSignatureStrokes = sig;
-
-                _logisticareImportTrips.Add(item);
             }
-            // For this brokerage with the new API setting of 2, the response column is shown.
-            // Vehicle, driver, will-call and perform-time columns become read-only, so the
-            // PropertyChanged update paths are not reached from the grid.
-            if ((selFS.Brokerage.ToUpper().Trim() == "LOGISTICARE") && selFS.UseATMSNewApi == 2)
+            catch (Exception ex)
             {
-                dgtResponse.Visibility = Visibility.Visible;
-                dgtVehicle.IsReadOnly = true;
-                dgtDriver.IsReadOnly = true;
-                dgtWillCallTime.IsReadOnly = true;
-                dataGridLogisticareEDITrips_ColPickupTime.IsReadOnly = true;
-                dataGridLogisticareEDITrips_ColDropoffTime.IsReadOnly = true;
+                // Errors from starting the session, resubmitting or ending it all surface here as
+                // one message.
+                MessageBox.Show(ex.Message,
+                    "Error Resubmitting GPS",
+                    MessageBoxButton.OK,
+                    MessageBoxImage.Hand);
             }
-            var newWidth = spModivCareEDITrips.ActualWidth;
-            // Leaves room beside the grid for the charge panel's minimum width.
-            dataGridLogisticareEDITrips.MaxWidth = newWidth - bdModivCareChargeControl.MinWidth;
-            dataGridLogisticareEDITrips.ItemsSource = _logisticareImportTrips;
-            // When any trip carries strokes, the grid stays disabled and the wait cursor stays on.
-            // The SignatureImage branch of logisticareAPITrip_PropertyChanged restores them once
-            // every signature has reported in. With no signatures, the summary is built right
-            // away.
-            if (_logisticareTripsWithSignature > 0)
-            {
-                dataGridLogisticareEDITrips.IsEnabled = false;
-            }
-            else
+            finally
             {
                 this.Cursor = Cursors.Arrow;
-                UpdateLogisticareSubmissionSummary();
-            }
 
+                btnResubmitGps.IsEnabled = true;
+            }
         }
+
+        private void _ediDatePickerForDate_SelectedDateChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
+        {
+            if (_ediDatePickerForDate.SelectedDate.HasValue)
+            {
+                // Picking a from date always resets the to date to the same day, so each new from
+                // date starts as a one-day range. This raises the to-picker's handler, which
+                // accepts it because the two dates are equal.
+                this._ediModivcareDatePickerToDate.SelectedDate = this._ediDatePickerForDate.SelectedDate;
+            }
+        }
+
+        private void _ediModivcareDatePickerToDate_SelectedDateChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
+        {
+            if (_ediModivcareDatePickerToDate.SelectedDate.HasValue && _ediDatePickerForDate.SelectedDate.HasValue)
+            {
+                // This compares full DateTime values, time included. The corrected value copies
+                // the from date, which also raises this handler again; that second pass sees equal
+                // dates and stops, so there is no loop.
+                if (this._ediModivcareDatePickerToDate.SelectedDate.Value < this._ediDatePickerForDate.SelectedDate.Value)
+                {
+                    MessageBox.Show("The to date cannot be before the from date", "Date Range Error", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                    this._ediModivcareDatePickerToDate.SelectedDate = this._ediDatePickerForDate.SelectedDate;
+                }
+            }
+        }
+		private void GetVehicles()
+		{
+			Service1Client sVServiceClient = ((App)Application.Current).GetSVServiceClient();
+			sVServiceClient.GetVehiclesCompleted += new EventHandler<GetVehiclesCompletedEventArgs>(this.getVehicleProxy_GetVehiclesCompleted);
+			sVServiceClient.GetVehiclesAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId);
+		}
+
+		private void getVehicleProxy_GetVehiclesCompleted(object sender, GetVehiclesCompletedEventArgs e)
+		{
+			this._vehicleList = e.Result;
+			VehicleNameProvider.VehicleNameList = new ObservableCollection<string>();
+			// Only active vehicles appear in the name list, but the full list is kept for lookups.
+			foreach (Vehicle vehicle in (from x in this._vehicleList
+			where !x.Inactive
+			select x).ToList<Vehicle>())
+			{
+				VehicleNameProvider.VehicleNameList.Add(vehicle.Name);
+			}
+			Service1Client sVServiceClient = ((App)Application.Current).GetSVServiceClient();
+			sVServiceClient.GetEmployeesQuickCompleted += new EventHandler<GetEmployeesQuickCompletedEventArgs>(this.getEmployeesProxy_GetEmployeesQuickCompleted);
+			sVServiceClient.GetEmployeesQuickAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId);
+		}
+
+		private void getEmployeesProxy_GetEmployeesQuickCompleted(object sender, GetEmployeesQuickCompletedEventArgs e)
+		{
+			this._employeeList = e.Result;
+			EmployeeNameProvider.EmployeeNameList = new ObservableCollection<string>();
+			foreach (NEmployee nemployee in (from x in this._employeeList
+			where !x.Inactive
+			select x).ToList<NEmployee>())
+			{
+				EmployeeNameProvider.EmployeeNameList.Add(nemployee.NameSummary);
+			}
+			this.GetLogisticareAPITrips();
+		}
+
+		private void GetLogisticareAPITrips()
+		{
+			FundingSource fundingSource = (FundingSource)this.cboEDIElectronicFundingSource.SelectedItem;
+			Service1Client sVServiceClient = ((App)Application.Current).GetSVServiceClient();
+			ObservableCollection<int> fundingSourceIds = new ObservableCollection<int>();
+			fundingSourceIds.Add(fundingSource.FundingSourceId);
+			// The signature counters are reset before every load so the totals count only this
+			// result.
+			this._logisticareSignaturesUpdated = 0;
+			this._logisticareTripsWithSignature = 0;
+			sVServiceClient.GetSchTripsAsSchDayWithStrokesCompleted += new EventHandler<GetSchTripsAsSchDayWithStrokesCompletedEventArgs>(this.client_GetSchTripsAsSchDayWithStrokesCompleted);
+			// Both pickers must hold a date, because the To picker's .Value is read even when it
+			// is hidden for non-Logisticare brokerages. btnGetData only checks the From picker.
+			sVServiceClient.GetSchTripsAsSchDayWithStrokesAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, this._ediDatePickerForDate.SelectedDate.Value.ToShortDateString(), this._ediModivcareDatePickerToDate.SelectedDate.Value.ToShortDateString(), fundingSourceIds, new ObservableCollection<int>(), new ObservableCollection<int>(), new ObservableCollection<int>(), new ObservableCollection<string>(), 0, Guid.Empty);
+		}
+
+		private void client_GetSchTripsAsSchDayWithStrokesCompleted(object sender, GetSchTripsAsSchDayWithStrokesCompletedEventArgs e)
+		{
+			FundingSource fundingSource = (FundingSource)this.cboEDIElectronicFundingSource.SelectedItem;
+			this._logisticareImportTrips = new ObservableCollection<LogisticareAPITrip>();
+			Dictionary<int, Customer> customers;
+			((App)Application.Current).BuildCustomerDictionary(e.Result.CustomerList, out customers);
+			// A trip is kept only if it has a run name and is neither canceled nor a dry run. MAS
+			// adds two groups back below, so this list is not the same for every brokerage.
+			this._logisticareAPITrips = (from x in e.Result.NSchTripList
+			where !x.IsCanceled && !x.IsDryRun && x.RunName != null && x.RunName.Length > 0
+			select x).ToList<NSchTrip>();
+			if (fundingSource.Brokerage.Equals("MAS", StringComparison.InvariantCultureIgnoreCase))
+			{
+				List<NSchTrip> dryRunTrips = (from x in e.Result.NSchTripList
+				where x.IsDryRun && x.RunName != null && x.RunName.Length > 0
+				select x).ToList<NSchTrip>();
+				if (dryRunTrips.Count > 0)
+				{
+					this._logisticareAPITrips.AddRange(dryRunTrips);
+				}
+				// For MAS, a canceled trip still counts if the pickup was arrived at. The arrive
+				// time marks it as an attended cancellation, which is listed next to dry runs.
+				List<NSchTrip> canceledArrivedTrips = (from x in e.Result.NSchTripList
+				where x.IsCanceled && x.PickupEvent.ArriveDateTime != null && (x.RunName != null && x.RunName.Length > 0)
+				select x).ToList<NSchTrip>();
+				if (canceledArrivedTrips.Count > 0)
+				{
+					this._logisticareAPITrips.AddRange(canceledArrivedTrips);
+				}
+			}
+			// This is built from _employeeList, which is filled only on the first load through
+			// GetVehicles. Later loads reuse the cached employees and vehicles.
+			this._dictEmp = new Dictionary<int, NEmployee>();
+			foreach (NEmployee nemployee in this._employeeList)
+			{
+				this._dictEmp.Add(nemployee.EmployeeId, nemployee);
+			}
+			foreach (NSchTrip nSchTrip in this._logisticareAPITrips)
+			{
+				// CustomerId and DriverEmployeeId are looked up with the indexer. An id that is
+				// missing from the customer or employee dictionary throws KeyNotFoundException and
+				// ends the load.
+				nSchTrip.Customer = ((nSchTrip.PickupEvent.CustomerId == null) ? null : customers[nSchTrip.PickupEvent.CustomerId.Value]);
+				Vehicle vehicle = (from x in this._vehicleList
+				where x.Name == nSchTrip.PerformedByVehicleName
+				select x).FirstOrDefault<Vehicle>();
+				// A trip with no matching vehicle name is sent with an empty registration and a
+				// null vehicle id.
+				string vehicleRegId = string.Empty;
+				int? vehicleId = null;
+				if (vehicle != null)
+				{
+					string registrationExpiration;
+					MASAPITool.GetRegAndExp(vehicle, out vehicleRegId, out registrationExpiration);
+					vehicleId = new int?(vehicle.VehicleId);
+				}
+				LogisticareAPITrip logisticareAPITrip = new LogisticareAPITrip
+				{
+					CustomerName = ((nSchTrip.PickupEvent.CustomerId == null) ? string.Empty : customers[nSchTrip.PickupEvent.CustomerId.Value].NameSummary),
+					DropoffServiceId = nSchTrip.DropoffEvent.ServiceId,
+					HasDriver = (nSchTrip.DriverEmployeeId != null && nSchTrip.DriverEmployeeId.Value != 0),
+					HasDropoffPerform = (this.checkBoxUseArrive.IsChecked.GetValueOrDefault() ? (nSchTrip.DropoffEvent.ArriveDateTime != null) : (nSchTrip.DropoffEvent.PerformDateTime != null)),
+					HasPickupPerform = (this.checkBoxUseArrive.IsChecked.GetValueOrDefault() ? (nSchTrip.PickupEvent.ArriveDateTime != null) : (nSchTrip.PickupEvent.PerformDateTime != null)),
+					HasVehicle = !string.IsNullOrEmpty(nSchTrip.PerformedByVehicleName),
+					LogisticareJobNumber = nSchTrip.AuthNo,
+					PickupArriveTime = nSchTrip.PickupEvent.ArriveDateTime,
+					PickupPerformTime = (this.checkBoxUseArrive.IsChecked.GetValueOrDefault() ? nSchTrip.PickupEvent.ArriveDateTime : nSchTrip.PickupEvent.PerformDateTime),
+					PickupServiceId = nSchTrip.PickupEvent.ServiceId,
+					RunName = nSchTrip.RunName,
+					TripGUID = nSchTrip.TripGUID,
+					DropoffArriveTime = nSchTrip.DropoffEvent.ArriveDateTime,
+					DropoffPerformTime = (this.checkBoxUseArrive.IsChecked.GetValueOrDefault() ? nSchTrip.DropoffEvent.ArriveDateTime : nSchTrip.DropoffEvent.PerformDateTime),
+					WillCallTime = nSchTrip.WillCallTime,
+					TripCharge = nSchTrip.TripCharge,
+					Customer = ((nSchTrip.PickupEvent.CustomerId == null) ? null : customers[nSchTrip.PickupEvent.CustomerId.Value]),
+					Distance = nSchTrip.ImportDistanceDouble,
+					VehicleName = nSchTrip.PerformedByVehicleName,
+					DriverName = ((nSchTrip.DriverEmployeeId == null) ? string.Empty : this._dictEmp[nSchTrip.DriverEmployeeId.Value].NameSummary),
+					DriverDLNumber = ((nSchTrip.DriverEmployeeId == null) ? string.Empty : this._dictEmp[nSchTrip.DriverEmployeeId.Value].DLNumber),
+					VehicleRegId = vehicleRegId,
+					PickupLat = (this.checkBoxUseArrive.IsChecked.GetValueOrDefault() ? nSchTrip.PickupEvent.ArriveLat.GetValueOrDefault(0.0) : nSchTrip.PickupEvent.PerformLat.GetValueOrDefault(0.0)),
+					PickupLon = (this.checkBoxUseArrive.IsChecked.GetValueOrDefault() ? nSchTrip.PickupEvent.ArriveLon.GetValueOrDefault(0.0) : nSchTrip.PickupEvent.PerformLon.GetValueOrDefault(0.0)),
+					DropoffLat = (this.checkBoxUseArrive.IsChecked.GetValueOrDefault() ? nSchTrip.DropoffEvent.ArriveLat.GetValueOrDefault(0.0) : nSchTrip.DropoffEvent.PerformLat.GetValueOrDefault(0.0)),
+					DropoffLon = (this.checkBoxUseArrive.IsChecked.GetValueOrDefault() ? nSchTrip.DropoffEvent.ArriveLon.GetValueOrDefault(0.0) : nSchTrip.DropoffEvent.PerformLon.GetValueOrDefault(0.0)),
+					IsCancelled = nSchTrip.IsCanceled,
+					IsDryRun = nSchTrip.IsDryRun,
+					DropoffETA = nSchTrip.DropoffEvent.ETA,
+					ScheduleViewerDriverId = nSchTrip.DriverEmployeeId,
+					ScheduleViewerVehicleId = vehicleId
+				};
+				SchTrip trip = new SchTrip(nSchTrip, logisticareAPITrip.Customer);
+				SchTripCharge modivCareTripCharge = null;
+				modivCareTripCharge = new SchTripCharge
+				{
+					Trip = trip
+				};
+				logisticareAPITrip.ModivCareTripCharge = modivCareTripCharge;
+				// The pickup signature is used first and the dropoff one only as a fallback. A
+				// trip counts once toward the signature total even when both events carry strokes.
+				string signatureStrokes = (!string.IsNullOrEmpty(nSchTrip.PickupEvent.StrokesXAML)) ? nSchTrip.PickupEvent.StrokesXAML : ((!string.IsNullOrEmpty(nSchTrip.DropoffEvent.StrokesXAML)) ? nSchTrip.DropoffEvent.StrokesXAML : string.Empty);
+				this._logisticareTripsWithSignature += (string.IsNullOrEmpty(signatureStrokes) ? 0 : 1);
+				// The handler is attached before PassengerSignatureStrokes is set. That order
+				// means the strokes assignment can raise the change notification for every trip
+				// that has a signature.
+				logisticareAPITrip.PropertyChanged += new PropertyChangedEventHandler(this.logisticareAPITrip_PropertyChanged);
+				logisticareAPITrip.PassengerSignatureStrokes = signatureStrokes;
+				this._logisticareImportTrips.Add(logisticareAPITrip);
+			}
+			// Logisticare on API mode 2 shows the response column and locks the vehicle, driver,
+			// will-call and time columns against editing.
+			if (fundingSource.Brokerage.ToUpper().Trim() == "LOGISTICARE" && fundingSource.UseATMSNewApi == 2)
+			{
+				this.dgtResponse.Visibility = Visibility.Visible;
+				this.dgtVehicle.IsReadOnly = true;
+				this.dgtDriver.IsReadOnly = true;
+				this.dgtWillCallTime.IsReadOnly = true;
+				this.dataGridLogisticareEDITrips_ColPickupTime.IsReadOnly = true;
+				this.dataGridLogisticareEDITrips_ColDropoffTime.IsReadOnly = true;
+			}
+			// The trip grid is capped so the charge panel always keeps its minimum width. For
+			// example, a 1200 wide panel with a 300 minimum charge panel leaves the grid at most
+			// 900.
+			double actualWidth = this.spModivCareEDITrips.ActualWidth;
+			this.dataGridLogisticareEDITrips.MaxWidth = actualWidth - this.bdModivCareChargeControl.MinWidth;
+			this.dataGridLogisticareEDITrips.ItemsSource = this._logisticareImportTrips;
+			// When any trip has signature strokes, the grid stays disabled and the wait cursor
+			// stays on. Nothing in this handler resets them; the signature counters set to zero in
+			// GetLogisticareAPITrips are left for whatever code updates them.
+			if (this._logisticareTripsWithSignature > 0)
+			{
+				this.dataGridLogisticareEDITrips.IsEnabled = false;
+				return;
+			}
+			this.Cursor = Cursors.Arrow;
+			this.UpdateLogisticareSubmissionSummary();
+		}
 
         void logisticareAPITrip_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
@@ -329,7 +562,7 @@ namespace CymeVel.User_Controls
                     NEmployee emp = _employeeList.Where(x => x.Inactive == false && x.NameSummary == myTrip.DriverName).FirstOrDefault();
                     if (emp == null) return;
                     proxyForAPI.UpdateEventField1Async(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, myTrip.DropoffServiceId,
-                        NSchEvent.Field.DriverId, emp.EmployeeId.ToString(), ((App)Application.Current).User.Email + " [Billing]");
+                        NSchEvent.Field.DriverEmployeeId, emp.EmployeeId.ToString(), ((App)Application.Current).User.Email + " [Billing]");
                     UpdateLogisticareSubmissionSummary();
                     break;
                 case "WillCallTime":

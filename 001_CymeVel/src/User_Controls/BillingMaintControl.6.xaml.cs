@@ -1,17 +1,8 @@
-using CymeVel.UserControls;
 using CymeVel.SVServiceReference;
 using CymeVel.Tools;
 using CymeVel.Tools.MASAPI;
 using Microsoft.Win32;
-using SchAlgoLib1;
-using SchAlgoLib1.Basic;
-using SchAlgoLib1.Optimization;
-using SchAlgoLib1.Performance;
-using SchAlgoLib1.Residence;
-using SEES;
-using SVController;
 using SVModel;
-using SVController.HTTP;
 using Xceed.Wpf.Toolkit;
 using System;
 using System.Collections.Generic;
@@ -25,21 +16,17 @@ using System.Windows.Documents;
 using System.Windows.Ink;
 using System.Windows.Input;
 using Microsoft.Maps.MapControl.WPF;
-using static SVController.RouteServer1;
 using Button = System.Windows.Controls.Button;
 using Point = System.Windows.Point;
-using SVController.VROOM;
 using System.Windows.Xps;
-using SEES.pdfCreator;
 using System.Windows.Xps.Packaging;
 using CymeVel.Model;
 using System.Reflection.Emit;
-using AddressParser;
 using System.Net;
 using System.Net.Http;
 using CymeVel.SVServiceReference2;
 using CymeVel.Tools.LogisticareAPI;
-using CymeVel.Model.API.Logisticare;
+using SVModel.API.Logisticare;
 
 namespace CymeVel.User_Controls
 {
@@ -151,169 +138,366 @@ namespace CymeVel.User_Controls
 
         private async Task SubmitTrips(bool toFile)
         {
-            // The flag is kept in a field because the Southeastrans path finishes in an event
-            // handler that reads it later.
             _saveToFile = toFile;
-            var selectedFundingSource = ((FundingSource)cboEDIElectronicFundingSource.SelectedItem);
-            var userName = textBoxLogiticareEDIUserName.Text;
-            var brokerage = selectedFundingSource.Brokerage;
-            var apiKey = selectedFundingSource.ATMSAPIKey;
-            var state = selectedFundingSource.ATMSStateAbbr;
-            var accountNumber = selectedFundingSource.AccountNumber;
-            var messageBoxText = (_saveToFile ? "Save locally " : "Submit ") + _completedTripGUIDList.Count.ToString() + " for payment?";
-            var caption = "Confirm Submit";
-            MessageBoxButton button = MessageBoxButton.OKCancel;
+            FundingSource selFundingSource = (FundingSource)cboEDIElectronicFundingSource.SelectedItem;
+            string userName = textBoxLogiticareEDIUserName.Text;
+            _rideReceiptTrips = new List<LogisticareAPITrip>();
 
-            var res = System.Windows.MessageBox.Show(messageBoxText, caption, button);
-
-            if (res == MessageBoxResult.OK)
+            // The submission runs only when OK is chosen. Cancel leaves everything untouched.
+            if (MessageBox.Show((_saveToFile == true ? "Save locally " : "Submit ") + _completedTripGUIDList.Count.ToString() + " for payment?",
+                "Confirm Submit", System.Windows.MessageBoxButton.OKCancel) == System.Windows.MessageBoxResult.OK)
             {
-                SVServiceReference.Service1Client submitTripsProxy = ((App)Application.Current).GetSVServiceClient();
+                Service1Client submitTripsProxy = ((App)System.Windows.Application.Current).GetSVServiceClient();;
+
                 this.Cursor = System.Windows.Input.Cursors.Wait;
-
-                if (brokerage.Equals("Southeastrans"))
+                // The brokerage names are compared with exact, case-sensitive matches here and for
+                // MAS. Only the Logisticare branch ignores case.
+                if (selFundingSource.Brokerage.Equals("Southeastrans"))
                 {
-                    if (!_saveToFile)
+                    if (_saveToFile == false)
                     {
-                        // The "TST_" prefix in the test box selects the test environment. Any
-                        // other text means production. The same test is repeated when submitting
-                        // after the history is loaded.
-                        var seEnv = textBoxSETest.Text == "TST_" ? "TEST" : "PRODUCTION";
-                        var submitToSostheastrans = System.Windows.MessageBox.Show("Submit trips for " + seEnv + " processing to Southeastrans?", "Southeastrans Completed Trip Submittal", MessageBoxButton.OKCancel);
-
-                        if (submitToSostheastrans != MessageBoxResult.OK)
+                        // The TST_ prefix in the text box decides whether the prompt says TEST or
+                        // PRODUCTION. Cancelling restores the cursor and stops before anything is
+                        // sent.
+                        if (MessageBox.Show("Submit trips for " + (textBoxSETest.Text == "TST_" ? "TEST" : "PRODUCTION") +
+                        " processing to Southeastrans?", "Southeastrans Completed Trip Submittal", System.Windows.MessageBoxButton.OKCancel) == MessageBoxResult.OK)
                         {
-                            this.Cursor = System.Windows.Input.Cursors.Arrow;
+
+                        }
+                        else
+                        {
+                            Cursor = System.Windows.Input.Cursors.Arrow;
                             return;
                         }
                     }
 
-                    this.Cursor = System.Windows.Input.Cursors.Wait;
-                    // The control stays disabled until TripHistoryTool_OnGetTripHistoryComplete
-                    // re-enables it. The submission itself then continues in that handler.
-                    this.IsEnabled = false;
-                    List<SVModel.NEmployee> employeeList = ((App)(Application.Current)).EmployeeList.ToList();
-                    var vehicleList = _vehicleList.ToList();
-                    var tripHistoryTool = new TripHistoryTool(employeeList, vehicleList, checkBoxUseArrive.IsChecked == true ? true : false);
+                    Cursor = System.Windows.Input.Cursors.Wait;
+                    // The whole control stays disabled while the trip history is fetched.
+                    IsEnabled = false;
+                    TripHistoryTool myTripHistoryTool = new TripHistoryTool(((App)System.Windows.Application.Current).EmployeeList.ToList(), _vehicleList.ToList(), checkBoxUseArrive.IsChecked == true);
+                    myTripHistoryTool.OnGetTripHistoryComplete += TripHistoryTool_OnGetTripHistoryComplete;
+                    myTripHistoryTool.OnStatusMessageChange += TripHistoryTool_OnStatusMessageChange;
+                    List<TripGUIDAuthNo> tripAuths = new List<TripGUIDAuthNo>();
 
-                    tripHistoryTool.OnGetTripHistoryComplete += TripHistoryTool_OnGetTripHistoryComplete;
-                    tripHistoryTool.OnStatusMessageChange += TripHistoryTool_OnStatusMessageChange;
-
-                    var getHistTrips = new List<TripGUIDAuthNo>();
-
-                    foreach (var tripGUID in _completedTripGUIDList)
+                    foreach (Guid g in _completedTripGUIDList)
                     {
-                        // Single throws if a selected GUID has no matching trip or has more than
-                        // one in _logisticareAPITrips.
-                        var authNo = _logisticareAPITrips.Where(x => x.TripGUID == tripGUID).Single();
-                        getHistTrips.Add(new TripGUIDAuthNo() { TripGUID = tripGUID, AuthNo = authNo.AuthNo });
+                        // Single throws unless each completed GUID matches exactly one trip in
+                        // _logisticareAPITrips.
+                        NSchTrip t = _logisticareAPITrips.Where(x => x.TripGUID == g).Single();
+
+                        tripAuths.Add(new TripGUIDAuthNo { AuthNo = t.AuthNo, TripGUID = g });
                     }
 
-                    tripHistoryTool.StartGetHistory(getHistTrips);
+                    myTripHistoryTool.StartGetHistory(tripAuths);
                 }
-                else if (brokerage.Equals("MAS"))
+                else if (selFundingSource.Brokerage.Equals("MAS"))
                 {
-                    var masTool = new MASAPITool();
-                    await masTool.StartSession(selectedFundingSource.ATMSAPIKey);
-                    // Only imported trips whose GUID passed validation are invoiced. The session
-                    // is opened before invoicing and closed after it.
-                    var tripsToSubmit = _logisticareImportTrips.Where(x => _completedTripGUIDList.Contains(x.TripGUID)).ToList();
-                    var submitTripResult = await masTool.InvoiceTrips(tripsToSubmit);
-                    await masTool.EndSession();
-                    this.Cursor = System.Windows.Input.Cursors.Arrow;
-                    System.Windows.MessageBox.Show(tripsToSubmit.Count.ToString() + " trips submitted to MAS for processing." + Environment.NewLine + Environment.NewLine + submitTripResult, "MAS Trip Submittal", MessageBoxButton.OK);
-                    
-                }
-                else
-                {
-                    // SelectedDate.Value throws if no date is picked in the date picker.
-                    DateTime paymentTripDate = _ediDatePickerForDate.SelectedDate.Value;
-                    // With the new API set to 2, a Logisticare trip dated on or after
-                    // ModivCareStartDate goes through the ride-receipt path and returns without
-                    // reaching the older submission paths below.
-                    if (selectedFundingSource.UseATMSNewApi == 2 && selectedFundingSource.Brokerage == "Logisticare")
+                    MASAPITool mastool = new MASAPITool();
+
+                    // The session is opened before invoicing and closed afterwards, using the
+                    // funding source's API key.
+                    await mastool.StartSession(selFundingSource.ATMSAPIKey);
+
+                    List<LogisticareAPITrip> tripsToSubmit = _logisticareImportTrips.Where(x => _completedTripGUIDList.Contains(x.TripGUID)).ToList();
+                    string msg = await mastool.InvoiceTrips(tripsToSubmit);
+
+                    await mastool.EndSession();
+
+                    Cursor = System.Windows.Input.Cursors.Arrow;
+
+                    // The match ignores case. A 2050 rejection replaces the returned message with
+                    // an explanation and the corrective step.
+                    if (msg.ToUpper().Contains("STATUS: 2050"))
                     {
-                        if (((App)(Application.Current)).ModivCareStartDate.Date <= paymentTripDate.Date)
+                        string rejectDesc = "One or more trips has been rejected by MAS for reason \"2050 - Please verify that all driver and vehicle information has been submitted to MAS prior to sending for attestation\"";
+
+                        string fixit = "To correct this, make certain that all of your drivers and vehicles have a valid MAS ID and then click on Resubmit GPS before attesting the trip.";
+
+                        msg = rejectDesc + System.Environment.NewLine + System.Environment.NewLine + fixit;
+                    }
+                    MessageBox.Show(tripsToSubmit.Count.ToString() + " trips submitted to MAS for processing." + System.Environment.NewLine + System.Environment.NewLine + msg, "MAS Trip Submittal", MessageBoxButton.OK);
+
+                }
+                else if (selFundingSource.Brokerage.Equals("Logisticare", StringComparison.InvariantCultureIgnoreCase))
+                {
+                    DateTime ediFileDate = _ediDatePickerForDate.SelectedDate.Value;
+
+                    if (selFundingSource.UseATMSNewApi == 2 && selFundingSource.Brokerage == "Logisticare")
+                    {
+                        // Ride receipts are used only when the chosen date is on or after
+                        // ModivCareStartDate. Earlier dates fall through to the API or older path
+                        // below.
+                        if (((App)System.Windows.Application.Current).ModivCareStartDate.Date <= ediFileDate.Date)
                         {
-                            CymeVel.SVServiceReference2.Setting1 isEnabledSetting = ((App)(Application.Current)).Settings.Where(s => s.Type.Equals("EnableModivCareRideReceipt")).FirstOrDefault();
-                            bool isEnabled = false;
-                            // A missing setting, or a value that does not parse as a boolean,
-                            // leaves isEnabled false, so nothing is sent.
-                            if (isEnabledSetting != null)
-                                bool.TryParse(isEnabledSetting.Value, out isEnabled);
+                            // This branch sends the rows selected in the grid, not
+                            // _completedTripGUIDList.
+                            List<LogisticareAPITrip> tripsToSubmit = dataGridLogisticareEDITrips.SelectedItems.Cast<LogisticareAPITrip>().ToList();
 
-                            if (!isEnabled)
+                            if (tripsToSubmit.Any())
                             {
-                                System.Windows.MessageBox.Show("Not currently set to send trips to Modivcare for payment");
-                                return;
-                            }
-
-                            // This path sends the grid's current selection, not
-                            // _completedTripGUIDList, so trips rejected by validation would still
-                            // be included here.
-                            List<LogisticareAPITrip> selectedTrips = dataGridLogisticareEDITrips.SelectedItems.Cast<LogisticareAPITrip>().ToList();
-
-                            if (selectedTrips.Any())
-                            {
-                                stackPanelModivcareTripSubmitStatus.Visibility = Visibility.Visible;
+                                stackPanelModivcareTripSubmitStatus.Visibility = System.Windows.Visibility.Visible;
                                 modivCareTripSubmissionProgressBar.Minimum = 0;
-                                modivCareTripSubmissionProgressBar.Maximum = selectedTrips.Count();
+                                modivCareTripSubmissionProgressBar.Maximum = tripsToSubmit.Count();
                                 modivCareTripSubmissionProgressBar.Value = 0;
                             }
 
-                            foreach (var trip in selectedTrips)
+                            List<ModivcareRideReceiptModel> rideReceipts = new List<ModivcareRideReceiptModel>();
+
+                            foreach (LogisticareAPITrip trip in tripsToSubmit)
                             {
-                                SVModel.API.Logisticare.ModivcareRideReceiptModel request = new SVModel.API.Logisticare.ModivcareRideReceiptModel()
+                                ModivcareRideReceiptModel rideReceipt = new ModivcareRideReceiptModel
                                 {
-                                    BillAmount = (float)trip.TripCharge.GetValueOrDefault(),
+                                    BillAmount = (float)(trip.TripCharge ?? 0.0M),
                                     EventId = Guid.NewGuid().ToString(),
                                     EventTime = DateTime.UtcNow,
                                     EventType = "rideReceipt",
                                     RideId = trip.TripGUID.ToString()
                                 };
 
-                                submitTripsProxy.SendLogisticareRideReceiptsCompleted += SubmitTripsProxy_SendLogisticareRideReceiptsCompleted;
-                                // Each call is asynchronous. Results arrive in
-                                // SubmitTripsProxy_SendLogisticareRideReceiptsCompleted and are
-                                // gathered per trip there.
-                                submitTripsProxy.SendLogisticareRideReceiptsAsync(((App)(Application.Current)).WCFToken, request, ((App)(Application.Current)).User.SVClientId, selectedFundingSource.FundingSourceId);
-
+                                rideReceipts.Add(rideReceipt);
                             }
 
+                            var tripGrammar = tripsToSubmit.Count == 1 ? "receipt" : "receipts";
+                            tBmodivcareTripSubmission.Text = string.Format("Batch processing {0} ride {1}. Please wait.", tripsToSubmit.Count, tripGrammar);
+
+                            if (batchedTripGuids.Any()) {
+                                batchedTripGuids.Clear();
+                            }
+
+                            modivCareTrips = (ObservableCollection<LogisticareAPITrip>)dataGridLogisticareEDITrips.ItemsSource;
+                            
+                            modivCareTripSubmissionProgressBar.IsIndeterminate = true;
+                            this.Cursor = System.Windows.Input.Cursors.Wait;
+
+                            bool errorOccurred = false;
+
+                            // Receipts go out in batches of 20 taken in order. For example, 45
+                            // receipts go as 20, 20 and 5, and the fourth pass finds an empty
+                            // batch and ends the loop.
+                            await Task.Run(() => {
+                                int batchSize = 20;
+                                int iterationCount = 0;
+                                sendNextBatch = true;
+
+                                while (true) {
+                                    // After a batch is sent, sendNextBatch is false. The loop
+                                    // sends nothing more until that flag is set to true again
+                                    // outside this loop.
+                                    if (sendNextBatch) {
+                                        try {
+                                            sendNextBatch = false;
+                                            var tripBatch = rideReceipts.Skip(iterationCount * batchSize).Take(batchSize).ToList();
+
+                                            iterationCount++;
+
+                                            if (!tripBatch.Any()) {
+                                                break;
+                                            }
+
+                                            // The completion handler is attached again for every
+                                            // batch sent through the same proxy.
+                                            submitTripsProxy.BatchSendLogisticareRideReceiptsCompleted += SubmitTripsProxy_BatchSendLogisticareRideReceiptsCompleted;
+                                            submitTripsProxy.BatchSendLogisticareRideReceiptsAsync(((App)System.Windows.Application.Current).WCFToken, tripBatch.ToObservableCollection(), 
+                                                ((App)System.Windows.Application.Current).User.SVClientId, selFundingSource.FundingSourceId);
+                                        }
+                                        catch {
+                                            errorOccurred = true;
+                                            break;
+                                        }
+                                    }
+                                }
+                            });
+
+                            if (errorOccurred) {
+                                System.Windows.MessageBox.Show("Error executing batch ride receipt submission.", "Batch Ride Receipts", MessageBoxButton.OK, MessageBoxImage.Error);
+                            }
+
+                            modivCareTripSubmissionProgressBar.IsIndeterminate = false;
+                            this.Cursor = System.Windows.Input.Cursors.Arrow;
+                            dataGridLogisticareEDITrips.UnselectAll();
+                            // Clearing and then resetting ItemsSource makes the grid read the
+                            // collection again.
+                            dataGridLogisticareEDITrips.ItemsSource = null;
+                            dataGridLogisticareEDITrips.ItemsSource = modivCareTrips;
+                            stackPanelModivcareTripSubmitStatus.Visibility = System.Windows.Visibility.Collapsed;
+                            // The ride receipt path ends here and skips the API submission below.
                             return;
                         }
                     }
 
-                    // A nonzero UseATMSNewApi needs a LogisticCare auth token. Without one, the
-                    // login control is shown and submission continues from its success handler.
-                    if (selectedFundingSource.UseATMSNewApi != 0)
+                    if (selFundingSource.UseATMSNewApi != 0)
                     {
-                        if (string.IsNullOrEmpty(((App)(Application.Current)).LogisticCareAuthToken))
+                        // With no stored token, the login control is shown in place of the main
+                        // grid. Submission continues from the login success handler instead of
+                        // here.
+                        if (string.IsNullOrEmpty(((App)System.Windows.Application.Current).LogisticCareAuthToken))
                         {
-                            gridMain.Visibility = Visibility.Hidden;
-                            gridLogisticareLogin.Visibility = Visibility.Visible;
-                            gridLogisticareLogin.Children.Clear();
-                            LogisticareLoginUserControl llcuTripSubmit = new LogisticareLoginUserControl();
-                            gridLogisticareLogin.Children.Add(llcuTripSubmit);
-                            llcuTripSubmit.OnLoginSuccess += LlucSubmitTrips_OnLoginSuccess;
-                            llcuTripSubmit.OnLoginCancel += LlucSubmitTrips_OnLoginCancel;
+                            this.gridMain.Visibility = Visibility.Collapsed;
+                            this.gridLogisticareLogin.Visibility = Visibility.Visible;
+                            this.gridLogisticareLogin.Children.Clear();
+
+                            LogisticareLoginUserControl llucSubmitTrips = new LogisticareLoginUserControl();
+                            this.gridLogisticareLogin.Children.Add(llucSubmitTrips);
+                            llucSubmitTrips.OnLoginSuccess += LlucSubmitTrips_OnLoginSuccess;
+                            llucSubmitTrips.OnLoginCancel += LlucSubmitTrips_OnLoginCancel;
                         }
                         else
                         {
-                            SubmitLogisticareTripsNew();
+                            this.SubmitLogisticareTripsNew();
                         }
-
                     }
                     else
                     {
+                        // This is the path used when the new API is disabled. It sends the
+                        // completed GUIDs with the user name, key and state abbreviation, and no
+                        // WCF token.
                         submitTripsProxy.LogisticareAPISubmitTripsForPaymentCompleted += submitTripsProxy_LogisticareAPISubmitTripsForPaymentCompleted;
-                        // A zero UseATMSNewApi sends the GUID list to the web service in a single
-                        // call. The outcome is handled in the completion event.
-                        submitTripsProxy.LogisticareAPISubmitTripsForPaymentAsync(((App)(Application.Current)).User.SVClientId, userName, apiKey, state, _completedTripGUIDList, checkBoxUseArrive.IsChecked == true ? true : false, ((App)(Application.Current)).User.Email);
+                        submitTripsProxy.LogisticareAPISubmitTripsForPaymentAsync(((App)System.Windows.Application.Current).User.SVClientId, userName, selFundingSource.ATMSAPIKey, selFundingSource.ATMSStateAbbr, _completedTripGUIDList, checkBoxUseArrive.IsChecked == true, ((App)System.Windows.Application.Current).User.Email);
                     }
+                }
+                else
+                {
+                    // These trips are kept so that the completion handler can work with the same
+                    // set that was submitted.
+                    _rideReceiptTrips = _logisticareImportTrips.Where(x => _completedTripGUIDList.Contains(x.TripGUID)).ToList();
+
+                    try
+                    {
+                        // Removing the handler before adding it means it runs only once per
+                        // completion on this proxy. Any error from the removal is ignored.
+                        submitTripsProxy.BatchSendRideReceiptsCompleted -= SubmitTripsProxy_BatchSendRideReceiptsCompleted;
+                    }
+                    catch
+                    {
+                    }
+
+                    submitTripsProxy.BatchSendRideReceiptsCompleted += SubmitTripsProxy_BatchSendRideReceiptsCompleted;
+                    submitTripsProxy.BatchSendRideReceiptsAsync(((App)System.Windows.Application.Current).WCFToken, _completedTripGUIDList,
+                        ((App)System.Windows.Application.Current).User.SVClientId, selFundingSource.FundingSourceId, selFundingSource.Brokerage);
                 }
             }
         }
+
+		private void SubmitTripsProxy_BatchSendRideReceiptsCompleted(object sender, BatchSendRideReceiptsCompletedEventArgs e)
+		{
+			List<TripBillingHistory> billingHistoryList = new List<TripBillingHistory>();
+			if (e.Error == null)
+			{
+				foreach (var kvp in e.Result)
+				{
+					// The response is keyed by TripGUID. A key that does not match a trip in
+					// _rideReceiptTrips is skipped and gets no history.
+					var currentTrip = _rideReceiptTrips.Where(s => s.TripGUID == kvp.Key).FirstOrDefault();
+
+					if (currentTrip != null)
+					{
+						currentTrip.ModivCareResponse = kvp.Value;
+						// A response of "success", in any letter case, is recorded as a ride
+						// receipt. Any other text is recorded as an error, with that text kept as
+						// the Note.
+						billingHistoryList.Add(new TripBillingHistory()
+						{
+							TripGUID = kvp.Key,
+							Type = kvp.Value.Equals("success", StringComparison.InvariantCultureIgnoreCase) ? TripBillingHistory.BillingHistoryType.RideReceiptSent : TripBillingHistory.BillingHistoryType.RideReceiptFailed,
+							CreDateTime = DateTime.Now,
+							CreBy = ((App)System.Windows.Application.Current).Username,
+							Note = kvp.Value,
+							Amount = currentTrip.TripCharge ?? 0
+						});
+					}
+				}
+
+
+				// The history service is called only when at least one trip matched.
+				if (billingHistoryList.Count > 0)
+				{
+					var submitTripsProxy = ((App)System.Windows.Application.Current).GetSVServiceClient();
+					try
+					{
+						// Detaching before attaching keeps the handler from running twice when the
+						// same client instance is handed out again. Any exception from the detach
+						// is ignored.
+						submitTripsProxy.BulkAddTripBillingHistoryCompleted -= new EventHandler<System.ComponentModel.AsyncCompletedEventArgs>(Client_BulkAddTripBillingHistoryCompleted);
+					}
+					catch { }
+					submitTripsProxy.BulkAddTripBillingHistoryCompleted += new EventHandler<System.ComponentModel.AsyncCompletedEventArgs>(Client_BulkAddTripBillingHistoryCompleted);
+					submitTripsProxy.BulkAddTripBillingHistoryAsync(((App)System.Windows.Application.Current).WCFToken, ((App)System.Windows.Application.Current).User.SVClientId, ((App)System.Windows.Application.Current).User.Email, billingHistoryList.ToObservableCollection());
+				}
+			}
+		}
+
+		private void SubmitTripsProxy_BatchSendLogisticareRideReceiptsCompleted(object sender, BatchSendLogisticareRideReceiptsCompletedEventArgs e)
+		{
+			
+			Dictionary<Guid, string> receiptTripBatch = new Dictionary<Guid, string>();
+			List<TripBillingHistory> billingHistoryList = new List<TripBillingHistory>();
+			if (e.Error == null)
+			{
+				// Setting this flag on success and clearing it on error lets the batching code
+				// decide whether to send the following batch.
+				sendNextBatch = true;
+				foreach (var kvp in e.Result)
+				{
+					// Each trip is recorded only once across all batches, so a trip that comes
+					// back again in a later batch response is not given a second history row.
+					if (!batchedTripGuids.Contains(kvp.Key))
+					{
+						batchedTripGuids.Add(kvp.Key);
+						receiptTripBatch.Add(kvp.Key, kvp.Value);
+						var currentTrip = modivCareTrips.Where(s => s.TripGUID == kvp.Key).FirstOrDefault();
+
+						if (currentTrip != null)
+						{
+							currentTrip.ModivCareResponse = kvp.Value;
+							billingHistoryList.Add(new TripBillingHistory()
+							{
+								TripGUID = kvp.Key,
+								Type = currentTrip.ModivCareResponse.Equals("success", StringComparison.InvariantCultureIgnoreCase) ? TripBillingHistory.BillingHistoryType.RideReceiptSent : TripBillingHistory.BillingHistoryType.RideReceiptFailed,
+								CreDateTime = DateTime.Now,
+								CreBy = ((App)System.Windows.Application.Current).Username,
+								Note = kvp.Value,
+								Amount = currentTrip.TripCharge ?? 0
+							});
+						}
+					}
+				}
+
+
+				if (billingHistoryList.Count > 0)
+				{
+					var submitTripsProxy = ((App)System.Windows.Application.Current).GetSVServiceClient();
+					try
+					{
+						// Detaching before attaching keeps the handler from running twice when the
+						// same client instance is handed out again.
+						submitTripsProxy.BulkAddTripBillingHistoryCompleted -= new EventHandler<System.ComponentModel.AsyncCompletedEventArgs>(Client_BulkAddTripBillingHistoryCompleted);
+					}
+					catch { }
+					submitTripsProxy.BulkAddTripBillingHistoryCompleted += new EventHandler<System.ComponentModel.AsyncCompletedEventArgs>(Client_BulkAddTripBillingHistoryCompleted);
+					submitTripsProxy.BulkAddTripBillingHistoryAsync(((App)System.Windows.Application.Current).WCFToken, ((App)System.Windows.Application.Current).User.SVClientId, ((App)System.Windows.Application.Current).User.Email, billingHistoryList.ToObservableCollection());
+				}
+			}
+			else
+			{
+				// A failed batch leaves no billing history and stops any further batches.
+				sendNextBatch = false;
+			}
+		}
+
+		private void Client_BulkAddTripBillingHistoryCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
+		{
+			// The cursor change is marshalled to the UI thread because this completion may not
+			// arrive on it.
+			this.Dispatcher.Invoke(new Action(() =>
+			{
+				this.Cursor = System.Windows.Input.Cursors.Arrow;
+			}));
+
+			if (e.Error != null)
+			{
+				System.Windows.MessageBox.Show("Error updating trip billing history for ModivCare Ride Receipts: \r\n" + e.Error.Message, "Trip Billing History", MessageBoxButton.OK, MessageBoxImage.Error);
+			}
+		}
 
         private void SubmitTripsProxy_SendLogisticareRideReceiptsCompleted(object sender, SVServiceReference.SendLogisticareRideReceiptsCompletedEventArgs e)
         {
@@ -350,53 +534,94 @@ namespace CymeVel.User_Controls
         }
 
 
-        private bool ValidateSubmissionRequest()
-        {
-            // The lists are rebuilt on every validation, so earlier selections never carry over
-            // into a new submission.
-            _completedTripGUIDList = new System.Collections.ObjectModel.ObservableCollection<Guid>();
-            _selectedTripList = new List<LogisticareAPITrip>();
-            int missingInfoCount = 0;
+		bool ValidateSubmissionRequest()
+		{
+			if (!IsFundingSourceSelected())
+				return false;
 
-            foreach (LogisticareAPITrip trip in dataGridLogisticareEDITrips.SelectedItems)
-            {
-                if (trip.PickupPerformTime == null || trip.DropoffPerformTime == null || string.IsNullOrEmpty(trip.DriverName) || string.IsNullOrEmpty(trip.VehicleName))
-                {
-                    missingInfoCount++;
-                }
-                else
-                {
-                    _selectedTripList.Add(trip);
-                    _completedTripGUIDList.Add(trip.TripGUID);
-                }
-            }
+			// clear any referenced list for submission.
+			_completedTripGUIDList = new ObservableCollection<System.Guid>();
+			_selectedTripList = new List<LogisticareAPITrip>();
 
-            // If any selected trip lacks required information, the whole submission is refused,
-            // even when other selected trips are complete.
-            if (missingInfoCount > 0)
-            {
-                System.Windows.MessageBox.Show((missingInfoCount > 1 ? missingInfoCount.ToString() + " trips" : "1 trip") + " missing required information. No trips submittted for payment.");
-                return false;
-            }
+			int missingInfo = 0;
 
-            // This check runs after the missing-info check, so an empty selection reports "No
-            // trips are selected." only when nothing was rejected.
-            if (_completedTripGUIDList.Count == 0)
-            {
-                System.Windows.MessageBox.Show("No trips are selected.");
-                return false;
-            }
+			 
 
-            if (cboEDIElectronicFundingSource.SelectedItem == null)
-            {
-                System.Windows.MessageBox.Show("Please select a Funding Source");
-                return false;
-            }
-
-            return true;
+			SVModel.FundingSource fundingSource = (SVModel.FundingSource)this.cboEDIElectronicFundingSource.SelectedItem;
+			foreach (LogisticareAPITrip selTrip in this.dataGridLogisticareEDITrips.SelectedItems)
+			{
+				// MAS trips need only a driver and a vehicle. Every other brokerage also needs
+				// both pickup and dropoff perform times.
+				bool masBrokerage = fundingSource.Brokerage.Equals("MAS", StringComparison.OrdinalIgnoreCase);
 
 
-        }
+				// determine if we have enough info to submit the trip
+				bool tripComplete = IsTripInfoComplete(selTrip, masBrokerage);
+				if (tripComplete)
+				{
+					_selectedTripList.Add(selTrip);
+					_completedTripGUIDList.Add(selTrip.TripGUID);
+				}
+				else
+				{
+					missingInfo++;
+				}
+			}
+			// A single incomplete trip cancels the whole submission, not just that trip.
+			if (!HandleMissingInfo(missingInfo))
+				return false;
+
+			// This covers the case where nothing was selected, since any incomplete trip has
+			// already returned above.
+			if (_completedTripGUIDList.Count == 0)
+			{
+				System.Windows.MessageBox.Show("No trips are selected.");
+				return false;
+			}
+			return true;
+		}
+
+		bool IsFundingSourceSelected()
+		{
+			// Later steps cast SelectedItem to FundingSource, so submission must stop here when
+			// nothing is selected.
+			if (this.cboEDIElectronicFundingSource.SelectedItem == null)
+			{
+				System.Windows.MessageBox.Show("Please select a Funding Source");
+				return false;
+			}
+			return true;
+		}
+
+		bool IsTripInfoComplete(LogisticareAPITrip selTrip, bool isMASBrokerage)
+		{
+			System.Nullable<DateTime> pickupTime = selTrip.PickupPerformTime;
+			System.Nullable<DateTime> DropOffTime = selTrip.DropoffPerformTime;
+			if (isMASBrokerage)
+			{
+				bool driverAndVehicleExists = !string.IsNullOrEmpty(selTrip.DriverName) && !string.IsNullOrEmpty(selTrip.VehicleName);
+				return driverAndVehicleExists;
+			}
+			else
+			{
+				bool tripTimeExists = pickupTime.HasValue && DropOffTime.HasValue;
+				var driverAndVehicleExists = !string.IsNullOrEmpty(selTrip.DriverName) && !string.IsNullOrEmpty(selTrip.VehicleName);
+				return tripTimeExists && driverAndVehicleExists;
+			}
+			
+		}
+
+		bool HandleMissingInfo(int numMissingInfo)
+		{
+			if (numMissingInfo > 0)
+			{
+				// For example, 3 incomplete trips give "3 trips missing required information..."
+				// and 1 gives "1 trip missing...".
+				System.Windows.MessageBox.Show(((numMissingInfo > 1) ? numMissingInfo.ToString() + " trips" : "1 trip") + " missing required information. No trips submitted for payment.");
+				return false;
+			}
+			return true;
+		}
 
         private void TripHistoryTool_OnStatusMessageChange(object sender)
         {

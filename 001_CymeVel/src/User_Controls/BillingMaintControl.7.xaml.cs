@@ -27,63 +27,46 @@ namespace CymeVel.User_Controls
 
         #region Logisticare
 
-        /// <summary>
-        /// Submits logistiCare trips for payment.
-        /// </summary>
-        private async void SubmitLogisticareTripsNew()
-        {
-            this.Cursor = Cursors.Wait;
+		private async void SubmitLogisticareTripsNew()
+		{
+			this.Cursor = System.Windows.Input.Cursors.Wait;
+			string result = await LogisticareAPITool.UploadCompletedTrips(
+				await LogisticareAPITool.CreateTripCompletions(this._logisticareAPITrips.Where(x => this._completedTripGUIDList.Contains(x.TripGUID)).ToList(),
+				this._dictEmp, checkBoxUseArrive.IsChecked.GetValueOrDefault()));
+			this.Cursor = System.Windows.Input.Cursors.Arrow;
+			// A non-empty result from the upload is treated as an error, and no billing history is
+			// saved.
+			if (!String.IsNullOrEmpty(result))
+			{
+				System.Windows.MessageBox.Show(result, "Upload Result");
+			}
+			else
+			{
+				ObservableCollection<TripBillingHistory> tripHistoryList = new ObservableCollection<TripBillingHistory>();
+				foreach (Guid billedTripGUID in this._completedTripGUIDList)
+				{
+					// A trip missing from _logisticareAPITrips is still recorded, with an amount
+					// of 0.
+					NSchTrip schTripBilled = this._logisticareAPITrips.Where(x => x.TripGUID == billedTripGUID).FirstOrDefault();
 
-            // Only trips whose TripGUID is in _completedTripGUIDList are submitted. Other loaded
-            // trips are left out, and a GUID with no matching trip adds nothing here.
-            List<NSchTrip> trips = _logisticareAPITrips.Where(x => _completedTripGUIDList.Contains(x.TripGUID)).ToList();
-            Dictionary<int, NEmployee> dictEmp = _dictEmp;
-            // The completions are built first, then uploaded in a single call. The Use Arrive
-            // checkbox is read at this point, so it decides whether arrive or perform times go
-            // into the completions.
-            string rtn = await LogisticareAPITool.UploadCompletedTrips(
-                     await LogisticareAPITool.CreateTripCompletions(trips, dictEmp, checkBoxUseArrive.IsChecked == true)
-                     );
+					tripHistoryList.Add(new TripBillingHistory
+					{
+						Amount = new decimal?(schTripBilled == null ? 0m : schTripBilled.TripCharge.GetValueOrDefault()),
+						CreDateTime = DateTime.Now,
+						Note = "Logisticare ATMS Submitted",
+						TripGUID = billedTripGUID,
+						Type = TripBillingHistory.BillingHistoryType.Billed
+					});
+				}
 
-            // The wait cursor is reset before any message box appears, whatever the upload
-            // returned.
-            this.Cursor = Cursors.Arrow;
-            // A non-empty return string counts as a failed upload and is shown as is. Billing
-            // history is saved only when the string is null or empty.
-            if (!string.IsNullOrEmpty(rtn))
-            {
-                MessageBox.Show(rtn, "Upload Result");
-            }
-            else
-            {
-                // save billing history records
-                ObservableCollection<TripBillingHistory> list = new ObservableCollection<TripBillingHistory>();
-                // One history record is written for every GUID in _completedTripGUIDList. This
-                // includes GUIDs that matched no trip in _logisticareAPITrips.
-                foreach (Guid billedTripGUID in _completedTripGUIDList)
-                {
-                    // A GUID with no matching trip gives rt == null and is recorded with an amount
-                    // of 0. A trip with a null TripCharge is also recorded as 0.
-                    NSchTrip rt = _logisticareAPITrips.Where(x => x.TripGUID == billedTripGUID).FirstOrDefault();
+				// Billing history is written only after the upload has reported no error.
+				ReportingServiceClient logisticareCausedTripHistory = ((App)System.Windows.Application.Current).GetReportServiceClient();
+				logisticareCausedTripHistory.SaveTripBillingHistoryCompleted += new EventHandler<SaveTripBillingHistoryCompletedEventArgs>(CreateBillingHistoryProxy_SaveTripBillingHistoryCompleted);
+				logisticareCausedTripHistory.SaveTripBillingHistoryAsync(((App)System.Windows.Application.Current).WCFToken, ((App)System.Windows.Application.Current).User.SVClientId, tripHistoryList, ((App)System.Windows.Application.Current).User.Email);
 
-                    list.Add(new TripBillingHistory()
-                    {
-                        Amount = rt == null ? 0M : rt.TripCharge ?? 0M,
-                        CreDateTime = DateTime.Now,
-                        Note = "Logisticare ATMS Submitted",
-                        TripGUID = billedTripGUID,
-                        Type = TripBillingHistory.BillingHistoryType.ATMS_Submitted
-                    });
-                }
-                // The history save runs asynchronously. Its outcome is reported by
-                // CreateBillingHistoryProxy_SaveTripBillingHistoryCompleted, not here.
-                ReportingServiceClient proxy = ((App)App.Current).GetReportServiceClient();
-                // The completed handler must be attached before the async call starts, or its
-                // result would not be handled.
-                proxy.SaveTripBillingHistoryCompleted += CreateBillingHistoryProxy_SaveTripBillingHistoryCompleted;
-                proxy.SaveTripBillingHistoryAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, list, ((App)App.Current).User.Email);
-            }
-        }
+			}
+
+		}
 
         /// <summary>
         /// Handles the SaveTripBillingHistoryCompleted event of the CreateBillingHistoryProxy control.
@@ -365,17 +348,10 @@ namespace CymeVel.User_Controls
         }
 
 
-        /// <summary>
-        /// Handles the Checked event of the checkBoxShowExpired control.
-        /// </summary>
-        /// <param name="sender">The source of the event.</param>
-        /// <param name="e">The <see cref="RoutedEventArgs"/> instance containing the event data.</param>
-        private void checkBoxShowExpired_Checked(object sender, RoutedEventArgs e)
-        {
-            // Checking or unchecking Show Expired both rebind the billing item grid, so the grid
-            // always matches the checkbox.
-            BindFundingSourceBillingItemGrid();
-        }
+		private void checkBoxShowExpired_Checked(object sender, RoutedEventArgs e)
+		{
+			this.BindFundingSourceBillingItemGrid();
+		}
 
         /// <summary>
         /// Handles the Unchecked event of the checkBoxShowExpired control.
@@ -474,7 +450,7 @@ namespace CymeVel.User_Controls
             ChangesChildWindow ccw = new ChangesChildWindow();
             ccw.HeaderText = fsbi.Description;
             ccw.ObjectId = fsbi.FundingSourceBillingItemId;
-            ccw.Table = ChangeLog.ETableName.FundingSourceBillingItem;
+            ccw.Table = ChangeLog.ETableName.FSBillingItem;
             ccw.ShowDialog();
         }
 
@@ -813,159 +789,161 @@ namespace CymeVel.User_Controls
 
         private string GetFundingSourceExcelFileContents()
         {
-            // The grid's ItemsSource is cast to List<FundingSource>, so it must be bound to that
-            // exact list type.
-            List<FundingSource> data = (List<FundingSource>)dgFundingSources.ItemsSource;
-            StringBuilder sb = new StringBuilder();
+            // A hard cast is used here: ItemsSource must be a List<FundingSource>, otherwise this
+            // throws, and because the call is made inside the writer the exception is caught and
+            // shown.
+            List<FundingSource> fundingSourceList = (List<FundingSource>)dgFundingSources.ItemsSource;
 
-            List<string> headerColumnNames = new List<string>();
-            headerColumnNames.Add("Funding Source Id");
-            headerColumnNames.Add("Name");
-            headerColumnNames.Add("Account Number");
-            headerColumnNames.Add("Address Summary");
-            headerColumnNames.Add("Phone");
-            headerColumnNames.Add("Fax");
-            headerColumnNames.Add("Email");
-            headerColumnNames.Add("Contact First Name");
-            headerColumnNames.Add("Contact Last Name");
-            headerColumnNames.Add("Requires Signature Pickup");
-            headerColumnNames.Add("Require Signature Dropoff");
-            headerColumnNames.Add("Require Driver Signature Pickup");
-            headerColumnNames.Add("Require Driver Signature Dropoff");
-            headerColumnNames.Add("Requires Odometer");
-            headerColumnNames.Add("Import Return Trip Do Not Allow Will Call");
-            headerColumnNames.Add("Disable Smartphone Display");
-            headerColumnNames.Add("Default POS");
-            headerColumnNames.Add("Default Procedure Code");
-            headerColumnNames.Add("EDI Include UMPI");
-            headerColumnNames.Add("EDI OneLine Per Trip");
-            headerColumnNames.Add("EDI Exclude Hospital To Date");
-            headerColumnNames.Add("EDI Exclude Ambulance Info");
-            headerColumnNames.Add("Delete Charges Upon Driver Cancel");
-            headerColumnNames.Add("EDI Clearing House Id");
-            headerColumnNames.Add("EDI Known As Name");
-            headerColumnNames.Add("EDI Org Name");
-            headerColumnNames.Add("EDI Payer Name");
-            headerColumnNames.Add("EDI Qualifier");
-            headerColumnNames.Add("EDI Provider Payer Id");
-            headerColumnNames.Add("Allow Dupe Auth Per Funding Source");
-            headerColumnNames.Add("ATMS API Key");
-            headerColumnNames.Add("ATMS User Name");
-            headerColumnNames.Add("ATMS State Abbr");
-            headerColumnNames.Add("Passenger Agreement");
-            headerColumnNames.Add("Use Logisticare New Api");
-            headerColumnNames.Add("Import Return Trip Time Offset From Appt");
-            headerColumnNames.Add("Import Pickup Time Offset");
-            headerColumnNames.Add("Comment");
-            headerColumnNames.Add("Address");
-            headerColumnNames.Add("Address1");
-            headerColumnNames.Add("City");
-            headerColumnNames.Add("State");
-            headerColumnNames.Add("Zip");
-            headerColumnNames.Add("Brokerage");
-            headerColumnNames.Add("Is Payee");
-            headerColumnNames.Add("Short Name");
-            headerColumnNames.Add("Mailing Address Name");
-            headerColumnNames.Add("Mailing Address Attn");
-            headerColumnNames.Add("Inactive");
-            headerColumnNames.Add("Use Secondary Tax Id");
-            headerColumnNames.Add("Copy Client Code To Auth");
-            headerColumnNames.Add("Show Driver Charges");
-            headerColumnNames.Add("Dist Charge Calc Mode");
-            headerColumnNames.Add("Require Authorization");
-            headerColumnNames.Add("Import Calc Pickup Time");
+            StringBuilder sbExportData = new StringBuilder();
 
-            // There are 55 header columns. Each row must add exactly 55 values in the same order,
-            // or the columns shift.
-            sb.Append(string.Join(",", headerColumnNames.ToArray())).Append("\r\n");
-            foreach (var obj in data)
+            List<string> headerList = new List<string>();
+            headerList.Add("Funding Source Id");
+            headerList.Add("Name");
+            headerList.Add("Account Number");
+            headerList.Add("Address Summary");
+            headerList.Add("Phone");
+            headerList.Add("Fax");
+            headerList.Add("Email");
+            headerList.Add("Contact First Name");
+            headerList.Add("Contact Last Name");
+            headerList.Add("Requires Signature Pickup");
+            headerList.Add("Require Signature Dropoff");
+            headerList.Add("Require Driver Signature Pickup");
+            headerList.Add("Require Driver Signature Dropoff");
+            headerList.Add("Requires Odometer");
+            headerList.Add("Import Return Trip Do Not Allow Will Call");
+            headerList.Add("Disable Smartphone Display");
+            headerList.Add("Default POS");
+            headerList.Add("Default Procedure Code");
+            headerList.Add("EDI Include UMPI");
+            headerList.Add("EDI OneLine Per Trip");
+            headerList.Add("EDI Exclude Hospital To Date");
+            headerList.Add("EDI Exclude Ambulance Info");
+            headerList.Add("Delete Charges Upon Driver Cancel");
+            headerList.Add("EDI Clearing House Id");
+            headerList.Add("EDI Known As Name");
+            headerList.Add("EDI Org Name");
+            headerList.Add("EDI Payer Name");
+            headerList.Add("EDI Qualifier");
+            headerList.Add("EDI Provider Payer Id");
+            headerList.Add("Allow Dupe Auth Per Funding Source");
+            headerList.Add("ATMS API Key");
+            headerList.Add("ATMS User Name");
+            headerList.Add("ATMS State Abbr");
+            headerList.Add("Passenger Agreement");
+            headerList.Add("Use Logisticare New Api");
+            headerList.Add("Import Return Trip Time Offset From Appt");
+            headerList.Add("Import Pickup Time Offset");
+            headerList.Add("Comment");
+            headerList.Add("Address");
+            headerList.Add("Address1");
+            headerList.Add("City");
+            headerList.Add("State");
+            headerList.Add("Zip");
+            headerList.Add("Brokerage");
+            headerList.Add("Is Payee");
+            headerList.Add("Short Name");
+            headerList.Add("Mailing Address Name");
+            headerList.Add("Mailing Address Attn");
+            headerList.Add("Inactive");
+            headerList.Add("Use Secondary Tax Id");
+            headerList.Add("Copy Client Code To Auth");
+            headerList.Add("Show Driver Charges");
+            headerList.Add("Dist Charge Calc Mode");
+            headerList.Add("Require Authorization");
+            headerList.Add("Import Calc Pickup Time");
+            headerList.Add("Barcode Scan Required");
+            headerList.Add("Vectorcare Facility Id");
+            // There are 57 header names, and lineData below must add exactly 57 values in the same
+            // order.
+            sbExportData.Append(String.Join(",", headerList.ToArray())).Append("\r\n");
+
+            foreach (FundingSource fundingSource in fundingSourceList)
             {
-                List<string> dataRow = new List<string>();
-                // Free-text fields go through SchTrip.FormatCSVField. Numbers and booleans are
-                // written with plain ToString().
-                dataRow.Add(obj.FundingSourceId.ToString());  // Funding Source Id			
-                dataRow.Add(SchTrip.FormatCSVField(obj.Name));  // Name						
-                dataRow.Add(SchTrip.FormatCSVField(obj.AccountNumber));  // Account Number			
-                dataRow.Add(SchTrip.FormatCSVField(obj.AddressSummary));  // Address Summary		
-                dataRow.Add(SchTrip.FormatCSVField(obj.Phone));  // Phone						
-                dataRow.Add(SchTrip.FormatCSVField(obj.Fax));  // Fax							
-                dataRow.Add(SchTrip.FormatCSVField(obj.Email));  // Email						
-                dataRow.Add(SchTrip.FormatCSVField(obj.Contact1FirstName));  // Contact First Name		
-                dataRow.Add(SchTrip.FormatCSVField(obj.Contact1LastName));  // Contact Last Name		
-                dataRow.Add(obj.RequiresSignature.ToString());  // Requires Signature Pickup		
-                dataRow.Add(obj.RequireSignatureDropoff.ToString());  // Require Signature Dropoff
-                dataRow.Add(obj.RequireDriverSignature.ToString());  // Require Driver Signature Pickup
-                dataRow.Add(obj.RequireDriverSignatureDropoff.ToString());  // Require Driver Signature Dropoff
-                dataRow.Add(obj.RequiresOdometer.ToString());  // Requires Odometer
-                dataRow.Add(obj.ImportReturnTripDoNotAllowWillCall.ToString());  // Import Return Trip Do Not Allow Will Call
-                dataRow.Add(obj.DisableSmartphoneDisplay.ToString());  // Disable Smartphone Display
-                dataRow.Add(SchTrip.FormatCSVField(obj.DefaultPOS));  // Default POS
-                dataRow.Add(SchTrip.FormatCSVField(obj.DefaultProcedureCode));  // Default Procedure Code
-                dataRow.Add(obj.EDIIncludeUMPI.ToString());  // EDI Include UMPI
-                dataRow.Add(obj.EDIOneLinePerTrip.ToString());  // EDI OneLine Per Trip
-                dataRow.Add(obj.EDIExcludeHospitalToDate.ToString());  // EDI Exclude Hospital To Date
-                dataRow.Add(obj.EDIExcludeAmbulanceInfo.ToString());  // EDI Exclude Ambulance Info
-                dataRow.Add(obj.DeleteChargesUponDriverCancel.ToString());  // Delete Charges Upon Driver Cancel
-                dataRow.Add(SchTrip.FormatCSVField(obj.EDIClearingHouseId));  // EDI Clearing House Id
-                dataRow.Add(SchTrip.FormatCSVField(obj.EDIKnownAsName));  // EDI Known As Name
-                dataRow.Add(SchTrip.FormatCSVField(obj.EDIOrgName));  // EDI Org Name
-                dataRow.Add(SchTrip.FormatCSVField(obj.EDIPayerName));  // EDI Payer Name
-                dataRow.Add(SchTrip.FormatCSVField(obj.EDIQualifier));  // EDI Qualifier
-                dataRow.Add(SchTrip.FormatCSVField(obj.EDIProviderPayerId));  // EDI Provider Payer Id
-                dataRow.Add(obj.AllowDupeAuthPerFundingSource.ToString());  // Allow Dupe Auth Per Funding Source
-                dataRow.Add(SchTrip.FormatCSVField(obj.ATMSAPIKey));  // ATMS API Key
-                dataRow.Add(SchTrip.FormatCSVField(obj.ATMSUserName));  // ATMS User Name
-                dataRow.Add(SchTrip.FormatCSVField(obj.ATMSStateAbbr));  // ATMS State Abbr
-                dataRow.Add(SchTrip.FormatCSVField(obj.PassengerAgreement));  // Passenger Agreement				
-                // UseATMSNewApi is written as a label: 0 is "Legacy", 1 is "ATMS 3.x", and 2 is
-                // "Circulation". Any other value keeps the default "Legacy".
-                string atmsApi = "Legacy";
-                switch (obj.UseATMSNewApi)
+                List<string> lineData = new List<string>();
+                lineData.Add(fundingSource.FundingSourceId.ToString());
+                lineData.Add(SchTrip.FormatCSVField(fundingSource.Name));
+                lineData.Add(SchTrip.FormatCSVField(fundingSource.AccountNumber));
+                lineData.Add(SchTrip.FormatCSVField(fundingSource.AddressSummary));
+                lineData.Add(SchTrip.FormatCSVField(fundingSource.Phone));
+                lineData.Add(SchTrip.FormatCSVField(fundingSource.Fax));
+                lineData.Add(SchTrip.FormatCSVField(fundingSource.Email));
+                lineData.Add(SchTrip.FormatCSVField(fundingSource.Contact1FirstName));
+                lineData.Add(SchTrip.FormatCSVField(fundingSource.Contact1LastName));
+                lineData.Add(fundingSource.RequiresSignature.ToString());
+                lineData.Add(fundingSource.RequireSignatureDropoff.ToString());
+                lineData.Add(fundingSource.RequireDriverSignature.ToString());
+                lineData.Add(fundingSource.RequireDriverSignatureDropoff.ToString());
+                lineData.Add(fundingSource.RequiresOdometer.ToString());
+                lineData.Add(fundingSource.ImportReturnTripDoNotAllowWillCall.ToString());
+                lineData.Add(fundingSource.DisableSmartphoneDisplay.ToString());
+                lineData.Add(SchTrip.FormatCSVField(fundingSource.DefaultPOS));
+                lineData.Add(SchTrip.FormatCSVField(fundingSource.DefaultProcedureCode));
+                lineData.Add(fundingSource.EDIIncludeUMPI.ToString());
+                lineData.Add(fundingSource.EDIOneLinePerTrip.ToString());
+                lineData.Add(fundingSource.EDIExcludeHospitalToDate.ToString());
+                lineData.Add(fundingSource.EDIExcludeAmbulanceInfo.ToString());
+                lineData.Add(fundingSource.DeleteChargesUponDriverCancel.ToString());
+                lineData.Add(SchTrip.FormatCSVField(fundingSource.EDIClearingHouseId));
+                lineData.Add(SchTrip.FormatCSVField(fundingSource.EDIKnownAsName));
+                lineData.Add(SchTrip.FormatCSVField(fundingSource.EDIOrgName));
+                lineData.Add(SchTrip.FormatCSVField(fundingSource.EDIPayerName));
+                lineData.Add(SchTrip.FormatCSVField(fundingSource.EDIQualifier));
+                lineData.Add(SchTrip.FormatCSVField(fundingSource.EDIProviderPayerId));
+                lineData.Add(fundingSource.AllowDupeAuthPerFundingSource.ToString());
+                lineData.Add(SchTrip.FormatCSVField(fundingSource.ATMSAPIKey));
+                lineData.Add(SchTrip.FormatCSVField(fundingSource.ATMSUserName));
+                lineData.Add(SchTrip.FormatCSVField(fundingSource.ATMSStateAbbr));
+                lineData.Add(SchTrip.FormatCSVField(fundingSource.PassengerAgreement));
+                string sIsLegacyApi = "Legacy";
+                // The API mode maps 0 to Legacy, 1 to ATMS 3.x and 2 to Circulation. Any other
+                // value keeps the "Legacy" default.
+                switch (fundingSource.UseATMSNewApi)
                 {
                     case 0:
-                        atmsApi = "Legacy";
+                        sIsLegacyApi = "Legacy";
                         break;
-
                     case 1:
-                        atmsApi = "ATMS 3.x";
+                        sIsLegacyApi = "ATMS 3.x";
                         break;
-
                     case 2:
-                        atmsApi = "Circulation";
-                        break;
-
-                    default:
+                        sIsLegacyApi = "Circulation";
                         break;
                 }
-                dataRow.Add(atmsApi); // Use ATMS New Api				
-                // A null return trip offset is written as an empty field.
-                dataRow.Add(obj.ImportReturnTripTimeOffsetFromAppt.HasValue ? obj.ImportReturnTripTimeOffsetFromAppt.Value.ToString() : String.Empty);  // Import Return Trip Time Offset From Appt
-                dataRow.Add(obj.ImportPickupTimeOffset.ToString());  // Import Pickup Time Offset
-                dataRow.Add(SchTrip.FormatCSVField(obj.Comment));  // Comment
-                // AddressLocation is dereferenced directly, so every funding source in the list
-                // must have one.
-                dataRow.Add(SchTrip.FormatCSVField(obj.AddressLocation.Address));  // Address
-                dataRow.Add(SchTrip.FormatCSVField(obj.AddressLocation.Address1));  // Address1
-                dataRow.Add(SchTrip.FormatCSVField(obj.AddressLocation.City));  // City
-                dataRow.Add(SchTrip.FormatCSVField(obj.AddressLocation.State));  // State
-                dataRow.Add(SchTrip.FormatCSVField(obj.AddressLocation.Zip));  // Zip
-                dataRow.Add(SchTrip.FormatCSVField(obj.Brokerage));  // Brokerage				
-                dataRow.Add(obj.IsPayee.ToString());  // Is Payee
-                dataRow.Add(SchTrip.FormatCSVField(obj.ShortName));  // Short Name
-                dataRow.Add(SchTrip.FormatCSVField(obj.MailingAddressName));  // Mailing Address Name
-                dataRow.Add(SchTrip.FormatCSVField(obj.MailingAddressAttn));  // Mailing Address Attn
-                dataRow.Add(obj.Inactive.ToString());  // Inactive
-                dataRow.Add(obj.UseSecondaryTaxId.ToString());  // Use Secondary Tax Id
-                dataRow.Add(obj.CopyClientCodeToAuth.ToString());  // Copy Client Code To Auth
-                dataRow.Add(obj.ShowDriverCharges.ToString());  // Show Driver Charges
-                dataRow.Add(obj.DistChargeCalcMode.ToString());  // Dist Charge Calc Mode
-                dataRow.Add(obj.RequireAuthorization.ToString());  // Require Authorization
-                dataRow.Add(obj.ImportCalcPickupTime.ToString());  // Import Calc Pickup Time
 
-                // Rows end with CRLF, the same as the header. No blank line follows the last row.
-                sb.Append(string.Join(",", dataRow.ToArray())).Append("\r\n");
+                lineData.Add(sIsLegacyApi);
+                // A null offset is written as an empty field rather than as zero.
+                lineData.Add(fundingSource.ImportReturnTripTimeOffsetFromAppt.HasValue ? fundingSource.ImportReturnTripTimeOffsetFromAppt.Value.ToString() : string.Empty);
+                lineData.Add(fundingSource.ImportPickupTimeOffset.ToString());
+                lineData.Add(SchTrip.FormatCSVField(fundingSource.Comment));
+                // AddressLocation is dereferenced without a check, so a funding source with no
+                // AddressLocation ends the export with an exception.
+                lineData.Add(SchTrip.FormatCSVField(fundingSource.AddressLocation.Address));
+                lineData.Add(SchTrip.FormatCSVField(fundingSource.AddressLocation.Address1));
+                lineData.Add(SchTrip.FormatCSVField(fundingSource.AddressLocation.City));
+                lineData.Add(SchTrip.FormatCSVField(fundingSource.AddressLocation.State));
+                lineData.Add(SchTrip.FormatCSVField(fundingSource.AddressLocation.Zip));
+                lineData.Add(SchTrip.FormatCSVField(fundingSource.Brokerage));
+                lineData.Add(fundingSource.IsPayee.ToString());
+                lineData.Add(SchTrip.FormatCSVField(fundingSource.ShortName));
+                lineData.Add(SchTrip.FormatCSVField(fundingSource.MailingAddressName));
+                lineData.Add(SchTrip.FormatCSVField(fundingSource.MailingAddressAttn));
+                lineData.Add(fundingSource.Inactive.ToString());
+                lineData.Add(fundingSource.UseSecondaryTaxId.ToString());
+                lineData.Add(fundingSource.CopyClientCodeToAuth.ToString());
+                lineData.Add(fundingSource.ShowDriverCharges.ToString());
+                lineData.Add(fundingSource.DistChargeCalcMode.ToString());
+                lineData.Add(fundingSource.RequireAuthorization.ToString());
+                lineData.Add(fundingSource.ImportCalcPickupTime.ToString());
+                lineData.Add(fundingSource.RequiresIdScan.ToString());
+                // This replaces a null id with an empty string on the funding source object
+                // itself, not only in the output, so the following ToString cannot hit a null.
+                if (String.IsNullOrEmpty(fundingSource.VectorcareFacilityId))
+                    fundingSource.VectorcareFacilityId = String.Empty;
+                lineData.Add(SchTrip.FormatCSVField(fundingSource.VectorcareFacilityId.ToString()));
+                sbExportData.Append(String.Join(",", lineData.ToArray())).Append("\r\n");
             }
-            return sb.ToString();
+            return sbExportData.ToString();
         }
         #endregion
 

@@ -14,112 +14,98 @@ namespace CymeVel.User_Controls
     {
         #region Event Handlers             
 
-        ///<summary>
-        ///Save charges
-        ///</summary>
         private void btnSaveCharges_Click(object sender, RoutedEventArgs e)
         {
-            // Assumes a trip row is selected; a null SelectedItem throws here before the editor
-            // check below.
-            SchTripCharge schTripCharge = ((LogisticareAPITrip)dataGridLogisticareEDITrips.SelectedItem).ModivCareTripCharge;
+            // This assumes a trip row is selected and that it has a charge; otherwise the cast or
+            // the dereference throws.
+            SchTripCharge originalTripCharge = ((LogisticareAPITrip)this.dataGridLogisticareEDITrips.SelectedItem).ModivCareTripCharge;
+
             ChargeControl myChargeControl = (ChargeControl)bdModivCareChargeControl.Child;
             if (myChargeControl != null)
             {
-                Service1Client myClient = ((App)System.Windows.Application.Current).GetSVServiceClient();
+                Service1Client client = ((App)Application.Current).GetSVServiceClient();
 
-                // Charges take priority: when both charge and paid amounts changed, only the
-                // charges are saved and the billing history is not sent.
-                if (_wasChargeChange)
-                {
-                    // The wait cursor is set before the async call; the completed handler is
-                    // expected to restore it.
-                    this.Cursor = Cursors.Wait;
-
-                    // The trip total is copied from the editor before sending so the saved trip
-                    // matches the edited charges.
-                    schTripCharge.Trip.TripCharge = myChargeControl.ChargeTotal;
-                    // The handler is attached per click to the client returned by
-                    // GetSVServiceClient, so a reused client would raise the completed event once
-                    // per earlier subscription.
-                    myClient.SaveTripChargesCompleted += client_SaveTripChargesCompleted;
-                    myClient.SaveTripChargesAsync(((App)App.Current).WCFToken,
-                                                     ((App)App.Current).User.SVClientId,
-                                                     schTripCharge.Trip.TripGUID,
-                                                     schTripCharge.Trip.TripCharges.ToObservableCollection(),
-                                                     ((App)App.Current).User.Email);
-                }
-                else if (_wasPaidChange)
+                // Charge changes take priority: when both flags are set, only the charges are
+                // saved, not the payment history.
+                if (this._wasChargeChange)
                 {
                     this.Cursor = Cursors.Wait;
-
-                    // The paid total is copied from the editor before the billing history is sent.
-                    schTripCharge.Trip.AmountPaid = myChargeControl.PaidTotal;
-                    myClient.SaveTripBillingHistoryCompleted += client_SaveTripBillingHistoryCompleted;
-                    myClient.SaveTripBillingHistoryAsync(((App)App.Current).WCFToken,
-                                                            ((App)App.Current).User.SVClientId,
-                                                            schTripCharge.Trip.TripGUID,
-                                                            schTripCharge.Trip.TripBillingHistory.ToObservableCollection(),
-                                                            ((App)App.Current).User.Email);
+                    // The trip's total is updated from the control before the save call, so the
+                    // value shown locally changes even if the save later fails.
+                    originalTripCharge.Trip.TripCharge = myChargeControl.ChargeTotal;
+                    client.SaveTripChargesCompleted += client_SaveTripChargesCompleted;
+                    client.SaveTripChargesAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId
+                        , originalTripCharge.Trip.TripGUID, CollectionUtils.ToObservableCollection(originalTripCharge.Trip.TripCharges),
+                        ((App)Application.Current).User.Email);
                 }
+                else if (this._wasPaidChange)
+                {
+                    this.Cursor = Cursors.Wait;
+                    originalTripCharge.Trip.AmountPaid = myChargeControl.PaidTotal;
+                    client.SaveTripBillingHistoryCompleted += client_SaveTripBillingHistoryCompleted;
+                    client.SaveTripBillingHistoryAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId
+                        , originalTripCharge.Trip.TripGUID, CollectionUtils.ToObservableCollection(originalTripCharge.Trip.TripBillingHistory),
+                        ((App)Application.Current).User.Email);
+                }
+                // Submit and resubmit are disabled once a save path runs. The message tells the
+                // user that trip changes are pending.
+                this.btnSubmitTrips.IsEnabled = false;
+                this.btnResubmitGps.IsEnabled = false;
+                this.tbTripChangeMessage.Visibility = System.Windows.Visibility.Visible;
             }
         }
 
-        /// <summary>
-        /// Edits charges
-        /// </summary>
         private void btnEditCharges_Click(object sender, RoutedEventArgs e)
         {
-            FundingSource selectedSource = (FundingSource)cboEDIElectronicFundingSource.SelectedItem;
-            // Any previous editor is dropped so the border only ever hosts one ChargeControl.
-            if (bdModivCareChargeControl.Child != null)
+            FundingSource currentFundingSource = (FundingSource)cboEDIElectronicFundingSource.SelectedItem;
+            // The old charge control is dropped before a new one is built, so only the new
+            // control's events feed the change flags.
+            if (this.bdModivCareChargeControl.Child != null)
             {
-                bdModivCareChargeControl.Child = null;
+                this.bdModivCareChargeControl.Child = null;
             }
 
-            btnSaveCharges.Visibility = System.Windows.Visibility.Collapsed;
-            btnCancelCharges.Visibility = System.Windows.Visibility.Collapsed;
+            this.btnSaveCharges.Visibility = System.Windows.Visibility.Hidden;
+            this.btnCancelCharges.Visibility = System.Windows.Visibility.Hidden;
 
-            btnSaveCharges.IsEnabled = false;
-            btnCancelCharges.IsEnabled = false;
-
-            _modivCareChargeChange = false;
-            btnSaveChargeChanges.IsEnabled = false;
+            // Save and Cancel start disabled; they are expected to be enabled later through the
+            // control's change events.
+            this.btnSaveCharges.IsEnabled = false;
+            this.btnCancelCharges.IsEnabled = false;
+            this._modivCareChargeChange = false;
+            this.btnSaveChargeChanges.IsEnabled = false;
 
             ChargeControl myChargeControl = new ChargeControl();
-
-            SchTripCharge schTripCharge = ((LogisticareAPITrip)dataGridLogisticareEDITrips.SelectedItem).ModivCareTripCharge;
-            // With no billing distance, the displayed distance is used as the routed distance and
-            // routed mode is chosen before the editor binds.
-            if (schTripCharge.Trip.BillingDistance == 0)
+            SchTripCharge originalTripCharge = ((LogisticareAPITrip)this.dataGridLogisticareEDITrips.SelectedItem).ModivCareTripCharge;
+            // A zero billing distance falls back to the displayed distance as the routed distance.
+            // It also switches the static calculation mode to Routed, which affects every SchTrip
+            // that uses that mode, not just this trip.
+            if (originalTripCharge.Trip.BillingDistance == 0)
             {
-                schTripCharge.Trip.RoutedDistance = schTripCharge.Trip.DisplayDistance;
-                // DistCalcMode is static, so this switches the mode for every SchTrip, not just
-                // this one.
+                originalTripCharge.Trip.RoutedDistance = originalTripCharge.Trip.DisplayDistance;
                 SchTrip.DistCalcMode = SchTrip.DistanceCalculationMode.Routed;
             }
-            myChargeControl.DataContext = schTripCharge.Trip;
-            myChargeControl.OnTotalChargeChange += new ChargeControl.TotalChargeChange(myChargeControl_OnTotalChargeChange);
-            myChargeControl.OnTotalPaidChange += new ChargeControl.TotalPaidChange(myChargeControl_OnTotalPaidChange);
+            myChargeControl.DataContext = originalTripCharge.Trip;
+            myChargeControl.OnTotalChargeChange += myChargeControl_OnTotalChargeChange;
+            myChargeControl.OnTotalPaidChange += myChargeControl_OnTotalPaidChange;
+            // Handlers are attached before SetupForCharges, so totals raised during setup reach
+            // the change flags.
             myChargeControl.SetupForCharges();
-
-            bdModivCareChargeControl.Child = myChargeControl;
-            btnSaveCharges.Visibility = System.Windows.Visibility.Visible;
-            btnCancelCharges.Visibility = System.Windows.Visibility.Visible;
-            // Set only after the new editor is in place, so the flag never covers a half-built
-            // editor.
-            _modivCareChargeChange = true;
+            this.bdModivCareChargeControl.Child = myChargeControl;
+            this.btnSaveCharges.Visibility = System.Windows.Visibility.Visible;
+            this.btnCancelCharges.Visibility = System.Windows.Visibility.Visible;
+            this._modivCareChargeChange = true;
         }
 
-        //Cancel changes from the charge edit control
         private void btnCancelCharges_Click(object sender, RoutedEventArgs e)
         {
-            // Discards the editor without saving; edits already applied to the bound trip stay in
-            // memory.
-            bdModivCareChargeControl.Child = null;
-            btnSaveCharges.IsEnabled = false;
-            btnCancelCharges.IsEnabled = false;
-            btnSaveCharges.Visibility = System.Windows.Visibility.Collapsed;
-            btnCancelCharges.Visibility = System.Windows.Visibility.Collapsed;
+            // Cancel only removes the editor and hides the buttons. Any value already written to
+            // the trip object by the control stays in memory.
+            this.bdModivCareChargeControl.Child = null;
+            this.btnSaveCharges.IsEnabled = false;
+            this.btnCancelCharges.IsEnabled = false;
+            this.btnSaveCharges.Visibility = System.Windows.Visibility.Hidden;
+            this.btnCancelCharges.Visibility = System.Windows.Visibility.Hidden;
         }
 
         #endregion

@@ -1,14 +1,10 @@
 using Microsoft.Maps.MapControl.WPF;
 using Microsoft.Win32;
-using CymeVel.Common;
-using CymeVel.EDIs;
-using CymeVel.EDIs.WebClaimSubmissionByHTTP;
 using CymeVel.Model;
 using CymeVel.PopupWindows;
 using SchAlgoLib;
 using CymeVel.SVServiceReference;
 using SVModel;
-using SvTransportClasses;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -26,22 +22,18 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using Xceed.Wpf.Toolkit.Primitives;
-using Telerik.Windows.Controls.ChartView;
-using Telerik.Windows.Controls;
 using BingMapsRESTToolkit;
 using Xceed.Wpf.Toolkit;
 using CymeVel.Controls;
-using Telerik.Windows.Controls.GridView;
 using OxyPlot;
 using RestSharp;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
-using AddressParser;
 using RestSharp.Serialization.Json;
 using Point = System.Windows.Point;
 using MessageBox = System.Windows.MessageBox;
-using System.Threading.Tasks.Dataflow;
+using CymeVel.Tools;
 using System.Windows.Threading;
 
 namespace CymeVel.User_Controls
@@ -90,106 +82,134 @@ namespace CymeVel.User_Controls
         private List<LogisticareAPITrip> _selectedTripList;
         private ObservableCollection<Guid> _completedTripGUIDList;
         private bool _saveToFile;
+        private int? updatedFundingSourceId;
+        private bool sendNextBatch = true;
+        private ObservableCollection<LogisticareAPITrip> modivCareTrips = new ObservableCollection<LogisticareAPITrip>();
+        private HashSet<Guid> batchedTripGuids = new HashSet<Guid>();
+        /// <summary>
+        /// The field initializer runs before the constructor and casts Application.Current to App,
+        /// so this control can only be created inside that application.
+        /// </summary>
+        private LocalServiceBusTool _localServiceBusTool = new LocalServiceBusTool(((App)Application.Current).ServiceBusTool);
+        private List<LogisticareAPITrip> _rideReceiptTrips = new List<LogisticareAPITrip>();
+
         public BillingMaintControl()
         {
             InitializeComponent();
-            // Trip authorisations default to today's date.
-            _tripAutDatePicker.SelectedDate = DateTime.Today.Date;
-            this.Loaded+=BillingMaintControl_Loaded;
-            // The charge update panel is shown only to admins whose user record does not hide
-            // charge information.
+
+            // Both pickers start at today, so the first authorization range covers a single day.
+            _tripAutDateToPicker.SelectedDate = _tripAutDatePicker.SelectedDate = DateTime.Today.Date;
+
+            this.Loaded += BillingMaintControl_Loaded;
+
+            // The charge update panel appears only for admins whose user is not set to hide charge
+            // info.
             stackPanelUpdateCharges.Visibility = ((App)Application.Current).IsAdmin && !((App)Application.Current).User.HideChargeInfo ? Visibility.Visible : Visibility.Collapsed;
 
-            // ExcludeLinks is a comma-separated list. Entries without a leading "*" hide a section
-            // entirely. Entries with a leading "*" keep it visible but read-only, and the "*" is
-            // stripped here. For example, "Funding Sources,*Billing Items" hides Funding Sources
-            // and makes Billing Items read-only. Entries are not trimmed, so a space after a comma
-            // becomes part of the name and it will no longer match.
-            _unViewAbleLinks = ((App)App.Current).User.ExcludeLinks.Split(',').Where(e => !e.StartsWith("*")).ToArray();
-            _unEditableLinks = ((App)App.Current).User.ExcludeLinks.Split(',').Where(e => e.StartsWith("*")).Select(a=>a.Substring(1)).ToArray();
+            // ExcludeLinks is a comma list where a plain entry hides a tab and an entry starting
+            // with "*" only makes it read-only. For example, "Billing Items,*Funding Sources"
+            // hides Billing Items and locks Funding Sources. Entries are not trimmed, so a space
+            // after a comma stops the name from matching.
+            _unViewAbleLinks = ((App)Application.Current).User.ExcludeLinks.Split(',').Where(e => !e.StartsWith("*")).ToArray();
+            // The leading "*" is stripped here so these entries compare against the same tab names
+            // as the hidden list.
+            _unEditableLinks = ((App)Application.Current).User.ExcludeLinks.Split(',').Where(e => e.StartsWith("*")).Select(a => a.Substring(1)).ToArray();
 
-            // This must run after both exclusion arrays are filled, because it reads them to
-            // collapse tabs and disable editors.
+            // Must run after both link arrays are filled, because checkPermissions reads them. It
+            // only collapses or disables controls and never turns them back on.
             checkPermissions();
 
-            StoryboardRectSig = (Storyboard)this.TryFindResource("StoryboardRectSig");
-            StoryboardRectAccessNum = (Storyboard)this.TryFindResource("StoryboardRectAccessNum");
-            StoryboardRectFedTaxId = (Storyboard)this.TryFindResource("StoryboardRectFedTaxId");
-            StoryboardRectAddress  = (Storyboard)this.TryFindResource("StoryboardRectAddress");
-            StoryboardRectNPI = (Storyboard)this.TryFindResource("StoryboardRectNPI");
+            // TryFindResource returns null when a key is missing, so any of these storyboard
+            // fields may be null.
+            StoryboardRectSig = (Storyboard)TryFindResource("StoryboardRectSig");
+            StoryboardRectAccessNum = (Storyboard)TryFindResource("StoryboardRectAccessNum");
+            StoryboardRectFedTaxId = (Storyboard)TryFindResource("StoryboardRectFedTaxId");
+            StoryboardRectAddress = (Storyboard)TryFindResource("StoryboardRectAddress");
+            StoryboardRectNPI = (Storyboard)TryFindResource("StoryboardRectNPI");
+
+            _localServiceBusTool.OnSendFundingSourceMessage += _localServiceBusTool_OnSendFundingSourceMessage;
+
+            // The GPS resubmit button starts hidden whatever the user's rights are.
+            btnResubmitGps.Visibility = Visibility.Collapsed;
         }
 
-        /// <summary>
-        /// Names are matched whole and case-insensitively against the fixed section names below, so
-        /// "billing items" matches but "Billing Item" does not. Hiding a tab only collapses it; the
-        /// tab control keeps the same indices.
-        /// </summary>
+        private void _localServiceBusTool_OnSendFundingSourceMessage(object sender)
+        {
+        }
+
         private void checkPermissions()
         {
-            if (_unViewAbleLinks.Any(a => a.Equals("Billing Items", StringComparison.InvariantCultureIgnoreCase)))
+            if (_unViewAbleLinks.Any(a => string.Equals(a, "Billing Items", StringComparison.InvariantCultureIgnoreCase)))
             {
                 TabItemBillingItems.Visibility = Visibility.Collapsed;
             }
-            if (_unViewAbleLinks.Any(a => a.Equals("Funding Sources", StringComparison.InvariantCultureIgnoreCase)))
+            if (_unViewAbleLinks.Any(a => string.Equals(a, "Funding Sources", StringComparison.InvariantCultureIgnoreCase)))
             {
                 TabItemFundingSources.Visibility = Visibility.Collapsed;
             }
-            if (_unViewAbleLinks.Any(a => a.Equals("1500 HICF/EDI Setup", StringComparison.InvariantCultureIgnoreCase)))
+            if (_unViewAbleLinks.Any(a => string.Equals(a, "1500 HICF/EDI Setup", StringComparison.InvariantCultureIgnoreCase)))
             {
                 TabItem1500HICF.Visibility = Visibility.Collapsed;
             }
-            if (_unViewAbleLinks.Any(a => a.Equals("EDI Submission", StringComparison.InvariantCultureIgnoreCase)))
+            if (_unViewAbleLinks.Any(a => string.Equals(a, "EDI Submission", StringComparison.InvariantCultureIgnoreCase)))
             {
                 TabItemEDISubmission.Visibility = Visibility.Collapsed;
             }
-            if (_unEditableLinks.Any(a => a.Equals("Billing Items", StringComparison.InvariantCultureIgnoreCase)))
+
+            if (_unEditableLinks.Any(a => string.Equals(a, "Billing Items", StringComparison.InvariantCultureIgnoreCase)))
             {
                 dgBillingItems.IsReadOnly = true;
             }
-            if (_unEditableLinks.Any(a => a.Equals("Funding Sources", StringComparison.InvariantCultureIgnoreCase)))
+            if (_unEditableLinks.Any(a => string.Equals(a, "Funding Sources", StringComparison.InvariantCultureIgnoreCase)))
             {
-                btnAddFundingSource.IsEnabled = false;
-                checkBoxFundingSourceDisplayInactive.IsEnabled = false;
-                radioPayors.IsEnabled = false;
-                radioPayees.IsEnabled = false;
-                dgFundingSources.IsReadOnly = true;
-                checkBoxShowExpired.IsEnabled = false;
-                dgFundingSourceBillingItems.IsReadOnly = true;
-                dgFundingSourceBillingItemsRun.IsReadOnly = true;
-                dgFundingSourceTrips.IsReadOnly = true;
-                _tripAutDatePicker.IsEnabled = false;
-                _checkBoxAllAuth.IsEnabled = false;
-                dgFundingSourceTripAuth.IsReadOnly = true;
-                _dataGridAuthTrips.IsReadOnly = true;
+                // Making funding sources read-only also locks the trip authorization date pickers
+                // and the all-authorizations box, since those belong to the funding source tab.
+                btnAddFundingSource.IsEnabled = 
+                    checkBoxFundingSourceDisplayInactive.IsEnabled =
+                    radioPayors.IsEnabled =
+                        radioPayees.IsEnabled = 
+                                checkBoxShowExpired.IsEnabled = 
+                                                _tripAutDatePicker.IsEnabled = 
+                                                    _tripAutDateToPicker.IsEnabled = 
+                                                        _checkBoxAllAuth.IsEnabled = false;
+                dgFundingSources.IsReadOnly = 
+                    dgFundingSourceBillingItems.IsReadOnly = 
+                        dgFundingSourceBillingItemsRun.IsReadOnly = 
+                            dgFundingSourceTrips.IsReadOnly = 
+                                dgFundingSourceTripAuth.IsReadOnly =
+                                    _dataGridAuthTrips.IsReadOnly = true;
             }
-            if (_unEditableLinks.Any(a => a.Equals("1500 HICF/EDI Setup", StringComparison.InvariantCultureIgnoreCase)))
+            if (_unEditableLinks.Any(a => string.Equals(a, "1500 HICF/EDI Setup", StringComparison.InvariantCultureIgnoreCase)))
             {
-                cboCompanySelection.IsEnabled = false;
-                btnAddCompany.IsEnabled = false;
-                textBoxCoName.IsEnabled = false;
-                textBoxAddress.IsEnabled = false;
-                textBoxCity.IsEnabled = false;
-                textBoxState.IsEnabled = false;
-                textBoxPhone.IsEnabled = false;
-                textAccessNumber.IsEnabled = false;
-                textBoxNPI.IsEnabled = false;
-                textBoxFedTaxId.IsEnabled = false;
-                textBoxAddress1.IsEnabled = false;
-                textBoxIplexusUserName.IsEnabled = false;
-                textBoxIplexusPassword.IsEnabled = false;
-                textBoxZip.IsEnabled = false;
-                checkBoxOther.IsEnabled = false;
-                checkBoxGender.IsEnabled = false;
-                checkBoxPatientRelationship.IsEnabled = false;
-                checkBoxEmployementNo.IsEnabled = false;
-                checkBoxAutoAccidentNo.IsEnabled = false;
-                checkBoxOtherAccidentNo.IsEnabled = false;
-                checkBoxPatientAccountNo.IsEnabled = false;
-                checkBoxAcceptAssignment.IsEnabled = false;
-                checkBoxAmountPaid0.IsEnabled = false;
-                checkBoxBallanceDue.IsEnabled = false;
-                checkBoxIncludeInsuranceOnLeft.IsEnabled = false;
-                checkBoxDateOfBirth2.IsEnabled = false;
+                cboCompanySelection.IsEnabled =
+                    btnAddCompany.IsEnabled =
+                        textBoxCoName.IsEnabled =
+                            textBoxAddress.IsEnabled =
+                                textBoxCity.IsEnabled =
+                                    textBoxState.IsEnabled =
+                                        textBoxPhone.IsEnabled =
+                                            textAccessNumber.IsEnabled =
+                                                textBoxNPI.IsEnabled =
+                                                    textBoxFedTaxId.IsEnabled =
+                                                        textBoxAddress1.IsEnabled =
+                                                            textBoxIplexusUserName.IsEnabled =
+                                                                textBoxIplexusPassword.IsEnabled = textBoxZip.IsEnabled =
+                                                                    checkBoxOther.IsEnabled =
+                                                                        checkBoxGender.IsEnabled =
+                                                                            checkBoxPatientRelationship.IsEnabled =
+                                                                                checkBoxEmployementNo.IsEnabled =
+                                                                                    checkBoxAutoAccidentNo.IsEnabled =
+                                                                                        checkBoxOtherAccidentNo.IsEnabled =
+                                                                                            checkBoxEmployementYes.IsEnabled =
+                                                                                                checkBoxAutoAccidentYes.IsEnabled =
+                                                                                                    checkBoxOtherAccidentYes.IsEnabled =
+                                                                                                        checkBoxPatientAccountNo.IsEnabled =
+                                                                                                            checkBoxAcceptAssignment.IsEnabled =
+                                                                                                                checkBoxAmountPaid0.IsEnabled =
+                                                                                                                    checkBoxBallanceDue.IsEnabled =
+                                                                                                                        checkBoxIncludeInsuranceOnLeft.IsEnabled =
+                                                                                                                            checkBoxDateOfBirth2.IsEnabled =
+                                                                                                                                false;
             }
         }
 

@@ -16,6 +16,7 @@ using CymeVel.ReportService;
 using System.Windows.Input;
 using SchAlgoLib.Model;
 using CymeVel.SVServiceReference2;
+using SchEvent = CymeVel.Model.SchEvent;
 
 
 namespace CymeVel.User_Controls
@@ -508,7 +509,7 @@ namespace CymeVel.User_Controls
             bingMapsREST.OnTravelTimesForRunCalculated -= bingMapTool_OnTravelTimesForRunCalculated;
 
             // The boolean passed is true only for today's trips.
-            SchAlgoLibHelper.PublicFillInRunInfoNew((SchRun)_selectedTrip.TripRun, NViolationSet.SetType.Runboard, _rideStatControl.GetTripsForTomorrow == false, bingMapsREST.TravelTimeForRun);
+            SchAlgoLibHelper.PublicFillInRunInfoNew((SchRun)_selectedTrip.TripRun, NViolationSet.SetType.SingleInsert, _rideStatControl.GetTripsForTomorrow == false, bingMapsREST.TravelTimeForRun);
             SchRun.UpdateViolationBrushes((SchRun)_selectedTrip.TripRun);
 
             // The control stays disabled from the refresh click until travel times return; this is

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using CymeVel.Model;
 using SVModel;
-using CymeVel.Core.BindingCollection;
 
 namespace CymeVel.User_Controls
 {

@@ -1,8 +1,4 @@
-using CymeVel.Keyboards;
-using CymeVel.Messages;
 using CymeVel.Model;
-using CymeVel.Model.Utilities;
-using CymeVel.Popups;
 using SVModel;
 using System.Windows;
 using System.Windows.Controls;

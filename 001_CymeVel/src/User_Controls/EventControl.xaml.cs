@@ -9,7 +9,6 @@ using CymeVel.PopupWindows;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Input;
-using SVModel.ChangeLog;
 using CymeVel.SVServiceReference;
 
 namespace CymeVel.User_Controls

@@ -24,6 +24,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using CymeVel.Tools.MTMAPI;
 using CymeVel.Tools.MASAPI;
+using SchAlgoLib.Model;
 
 namespace CymeVel.User_Controls
 {
@@ -629,7 +630,7 @@ namespace CymeVel.User_Controls
             }
             else if (fileContents.StartsWith("Provider Verification List"))
             {
-                _importTool = new PresbiImportTool(fileContents);
+                _importTool = new SecureMedImportTool(fileContents);
             }
             else if (fileContents.ToUpper().StartsWith("TEXTBOX"))
             {
@@ -1011,7 +1012,7 @@ namespace CymeVel.User_Controls
 
             // A funding source set to UseImport keeps the file's distances and goes straight to
             // upload. A funding source missing from FundingSourceDict does the same.
-            if (ret && fs.DistChargeCalcMode != FundingSource.DistanceChargeCalcMode.UseImport)
+            if (ret && fs.DistChargeCalcMode != FundingSource.DistanceChargeCalcMode.Imported)
             {
                 // use the cached control for distance calcs
                 TripDistUpdateTool tdut = new TripDistUpdateTool(string.IsNullOrEmpty(mapImport._mapSessionId)
@@ -1684,7 +1685,7 @@ namespace CymeVel.User_Controls
                 client.LogisticareAPIGetTripsIncludeUpdateModeAsync(((App)Application.Current).User.SVClientId,
                         datePickerLogisticareImport.SelectedDate.Value.ToShortDateString(), ((FundingSource)cboLogisticareFundingSourceSelect.SelectedItem).ATMSUserName,
                         ((FundingSource)cboLogisticareFundingSourceSelect.SelectedItem).ATMSAPIKey, ((FundingSource)cboLogisticareFundingSourceSelect.SelectedItem).ATMSStateAbbr,
-                        radioAPIUpdateModeFull.IsChecked == true ? ATMSUpdateMode.All : ATMSUpdateMode.Rides);
+                        radioAPIUpdateModeFull.IsChecked == true ? ATMSUpdateMode.Full : ATMSUpdateMode.serviceOnlyUpdate);
                 this.Cursor = Cursors.Wait;
             }
             else
@@ -1708,7 +1709,7 @@ namespace CymeVel.User_Controls
                     this.Cursor = Cursors.Wait;
 
                     _APIImportTrips = await LogisticareAPITool.GetTrips(datePickerLogisticareImport.SelectedDate.Value,
-                        radioAPIUpdateModeFull.IsChecked == true ? ATMSUpdateMode.All : ATMSUpdateMode.Rides);
+                        radioAPIUpdateModeFull.IsChecked == true ? ATMSUpdateMode.Full : ATMSUpdateMode.serviceOnlyUpdate);
 
                     textBlockLogisticareAPIImportStatus.Text = _APIImportTrips.Count.ToString() + " trips fetched for the date of " + datePickerLogisticareImport.SelectedDate.Value.ToShortDateString() + ".";
                     textBlockLogisticareAPIImportStatus.Foreground = new SolidColorBrush(Colors.Black);
@@ -1746,7 +1747,7 @@ namespace CymeVel.User_Controls
             this.Cursor = Cursors.Wait;
 
             _APIImportTrips = await LogisticareAPITool.GetTrips(datePickerLogisticareImport.SelectedDate.Value,
-                radioAPIUpdateModeFull.IsChecked == true ? ATMSUpdateMode.All : ATMSUpdateMode.Rides);
+                radioAPIUpdateModeFull.IsChecked == true ? ATMSUpdateMode.Full : ATMSUpdateMode.serviceOnlyUpdate);
 
             this.Cursor = Cursors.Arrow;
 
@@ -2095,7 +2096,9 @@ namespace CymeVel.User_Controls
                     else if (radioAPIMASUpdateModeNewChanged.IsChecked == true)
                         updateMode = 2;
 
-                    _APIImportTrips = await tool.GetTrips(datePickerMASImport.SelectedDate.Value, updateMode);
+                    // The trip roster asks only for trips changed since last viewed, or for the entire
+                    // schedule.
+                    _APIImportTrips = await tool.GetTrips(datePickerMASImport.SelectedDate.Value, updateMode != 3);
 
                     textBlockMASAPIImportStatus.Text = _APIImportTrips.Count.ToString() + " trips fetched for the date of " + datePickerMASImport.SelectedDate.Value.ToShortDateString() + ".";
                     textBlockMASAPIImportStatus.Foreground = new SolidColorBrush(Colors.Black);

@@ -36,6 +36,11 @@ namespace CymeVel.User_Controls
             get { return mapMain.Children; }
         }
 
+        public Location ViewportPointToLocation(Point viewportPoint)
+        {
+            return mapMain.ViewportPointToLocation(viewportPoint);
+        }
+
         public NavigableMap()
         {
             InitializeComponent();
@@ -240,7 +245,7 @@ namespace CymeVel.User_Controls
             {
                 mapMain.SetView(_locR);
                 // A NaN ZoomLevel after SetView must not reach the slider.
-                if (!((double)mapMain.ZoomLevel).IsNaN())
+                if (!double.IsNaN(mapMain.ZoomLevel))
                 {
                     mapNavControl.zoomslider.Value = mapMain.ZoomLevel;
                 }

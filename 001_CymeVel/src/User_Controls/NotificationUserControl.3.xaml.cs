@@ -6,7 +6,6 @@ using System.Windows.Input;
 using SVModel;
 using CymeVel.ReportService;
 using CymeVel.SVServiceReference2;
-using CymeVel.ServicesHost;
 using CymeVel.Tools;
 
 namespace CymeVel.User_Controls

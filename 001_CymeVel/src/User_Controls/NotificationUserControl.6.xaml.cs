@@ -1,15 +1,12 @@
 namespace CymeVel.User_Controls
 {
-    using AddressParser;
     using BingMapsRESTToolkit;
     using CymeVel.ReportService;
     using Microsoft.Maps.MapControl.WPF;
     using OxyPlot;
     using OxyPlot.Axes;
     using OxyPlot.Series;
-    using OxyPlot.Wpf;
     using SchAlgoLib.Model;
-    using SchAlgoLib1;
     using SVModel;
     using System;
     using System.Collections.Generic;

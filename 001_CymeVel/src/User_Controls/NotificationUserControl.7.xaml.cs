@@ -1,4 +1,3 @@
-using ExtendedControls;
 using CymeVel.Model;
 using CymeVel.ReportService;
 using CymeVel.SVServiceReference;

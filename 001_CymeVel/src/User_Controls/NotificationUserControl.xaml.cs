@@ -1,4 +1,3 @@
-using CymeVel.Core.Globals;
 using SchAlgoLib.Model;
 using System.Windows;
 using System.Windows.Controls;

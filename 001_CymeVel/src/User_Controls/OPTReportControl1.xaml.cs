@@ -5,8 +5,6 @@ using CymeVel.Utils;
 using Microsoft.Maps.MapControl.WPF;
 using Microsoft.Win32;
 using SchAlgoLib;
-using SVClient_Dispatch.Controls;
-using SVClient_Dispatch.PopUp_Paradigm;
 using SVModel;
 using System;
 using System.Collections.Generic;

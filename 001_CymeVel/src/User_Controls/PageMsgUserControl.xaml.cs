@@ -11,7 +11,6 @@ using SVModel;
 using System.Security.Cryptography;
 using CymeVel.SVServiceReference;
 using System.ServiceModel;
-using AddressParser;
 
 namespace CymeVel.User_Controls
 {

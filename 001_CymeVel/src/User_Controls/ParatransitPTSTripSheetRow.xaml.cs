@@ -57,7 +57,7 @@ namespace CymeVel.User_Controls
             textBlockEndMlg.Text = trip.DropoffEvent.Odometer.HasValue ? trip.DropoffEvent.Odometer.Value.ToString() : string.Empty;
             // "NS" marks a no-show (dry run) trip.
             textBlockDryRun.Text = trip.IsDryRun ? "NS" : string.Empty;
-            textBlockTotalMlg.Text = trip.DisplayDistance.Round(2).ToString();
+            textBlockTotalMlg.Text = System.Math.Round(trip.DisplayDistance, 2).ToString();
 
         }
 

@@ -5,7 +5,6 @@ using CymeVel.SVServiceReference;
 using SVModel;
 using System.Linq;
 using CymeVel.Tools;
-using CymeVel.ViewModel;
 using System.Collections.Generic;
 using BingMapsRESTToolkit;
 using System.Windows.Input;

@@ -312,7 +312,7 @@ namespace CymeVel.User_Controls
                             cust.Address = loc.Address.AddressLine.ToUpper();
                             cust.City = loc.Address.Locality.ToUpper();
                             cust.State = loc.Address.AdminDistrict.ToUpper();
-                            cust.Zip = loc.Address.PostalCode.ParsePostalCode();
+                            cust.Zip = UtilTool.ParsePostalCode(loc.Address.PostalCode);
                             // Bing returns coordinates as [latitude, longitude].
                             cust.Latitude = loc.Point.Coordinates[0];
                             cust.Longitude = loc.Point.Coordinates[1];
@@ -358,7 +358,7 @@ namespace CymeVel.User_Controls
                         cust.Address = (loc.Address.AddressLine==null)? string.Empty : loc.Address.AddressLine.ToUpper();
                         cust.City = (loc.Address.Locality == null) ? string.Empty : loc.Address.Locality.ToUpper();
                         cust.State = (loc.Address.AdminDistrict == null) ? string.Empty : loc.Address.AdminDistrict.ToUpper();
-                        cust.Zip = (loc.Address.PostalCode == null) ? string.Empty : loc.Address.PostalCode.ParsePostalCode();
+                        cust.Zip = (loc.Address.PostalCode == null) ? string.Empty : UtilTool.ParsePostalCode(loc.Address.PostalCode);
                         cust.Latitude = loc.Point.Coordinates[0];
                         cust.Longitude = loc.Point.Coordinates[1];
 
@@ -597,7 +597,7 @@ namespace CymeVel.User_Controls
                 cust.City = (string.IsNullOrEmpty(loc.Address.Locality)) ? string.Empty : loc.Address.Locality.ToUpper();
                 cust.State = (string.IsNullOrEmpty(loc.Address.AdminDistrict)) ? string.Empty : loc.Address.AdminDistrict.ToUpper();
                 // Unlike the lines above, there is no empty check on PostalCode here.
-                cust.Zip = loc.Address.PostalCode.ParsePostalCode();
+                cust.Zip = UtilTool.ParsePostalCode(loc.Address.PostalCode);
                 cust.Latitude = loc.Point.Coordinates[0];
                 cust.Longitude = loc.Point.Coordinates[1];
 

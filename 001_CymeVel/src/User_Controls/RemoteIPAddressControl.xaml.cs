@@ -5,17 +5,14 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using CymeVel.ReportService;
-using CymeVel.SchedulerService;
 using CymeVel.SVServiceReference;
 using CymeVel.Utils;
 using Microsoft.Win32;
 
 using SVModel;
 using CymeVel.Tools;
-using CymeVel.QueueServ;
 
 using System.Net;
-using TripsNow;
 
 namespace CymeVel.User_Controls {
     public partial class RemoteIPAddressControl : UserControl {
@@ -205,7 +202,9 @@ namespace CymeVel.User_Controls {
                 return;
             }
 
-            IBrokerageService svc = ((App)Application.Current).GetBrokerageServiceProxy();
+            var svc = ((App)Application.Current).GetBrokerageServiceProxy();
+            svc.LoadScheduleCompleted += loadSchProxy_LoadScheduleCompleted;
+            svc.LoadScheduleAsync(((App)Application.Current).User.SVClientId, datePickerLoadSch.SelectedDate.Value.ToShortDateString());
             Cursor = Cursors.Wait;
         }
 

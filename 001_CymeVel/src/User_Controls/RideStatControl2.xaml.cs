@@ -346,7 +346,7 @@ namespace CymeVel.User_Controls
 
             // The third argument is true only for today, so live ping and perform data are used
             // when filling in ETAs for today's runs alone.
-            SchAlgoLibHelper.PublicFillInRunInfoNew(_myRun, NViolationSet.SetType.HardConstraints, !GetTripsForTomorrow, bmTool.TravelTimeForRun);
+            SchAlgoLibHelper.PublicFillInRunInfoNew(_myRun, NViolationSet.SetType.Force, !GetTripsForTomorrow, bmTool.TravelTimeForRun);
             SchRun.UpdateViolationBrushes(_myRun);
 
             GetNextRun();
@@ -545,7 +545,7 @@ namespace CymeVel.User_Controls
             BingMapsRESTTool bmTool = (BingMapsRESTTool)sender;
             bmTool.OnTravelTimesForRunCalculated -= bingMapTool_OnTravelTimesForRunCalculated1;
 
-            SchAlgoLibHelper.PublicFillInRunInfoNew(_myRun, NViolationSet.SetType.HardConstraints, !GetTripsForTomorrow, bmTool.TravelTimeForRun);
+            SchAlgoLibHelper.PublicFillInRunInfoNew(_myRun, NViolationSet.SetType.Force, !GetTripsForTomorrow, bmTool.TravelTimeForRun);
             SchRun.UpdateViolationBrushes(_myRun);
 
             // The run is added only once travel times have been filled in, so
@@ -1076,7 +1076,7 @@ namespace CymeVel.User_Controls
             // This unhooks the other handler, so this handler stays attached to the tool.
             bmTool.OnTravelTimesForRunCalculated -= bingMapTool_OnTravelTimesForRunCalculated;
 
-            SchAlgoLibHelper.PublicFillInRunInfoNew(_myRun, NViolationSet.SetType.HardConstraints, !GetTripsForTomorrow, bmTool.TravelTimeForRun);
+            SchAlgoLibHelper.PublicFillInRunInfoNew(_myRun, NViolationSet.SetType.Force, !GetTripsForTomorrow, bmTool.TravelTimeForRun);
            
             SchRun.UpdateViolationBrushes(_myRun);
 

@@ -61,9 +61,8 @@ namespace CymeVel.User_Controls
                     tbLastPatron.Text = lastEvent.EventName;
                     tbLastAddress.Text = lastEvent.EventLocation.AddressSummary;
                 }
-                // The next activity is the first event not yet performed, skipping canceled events
-                // and those of type None.
-                SchEvent nextEvent = (SchEvent)(from x in selRun.Events where !x.PerformDateTime.HasValue && x.EventType != RunEventEnum.RunEventType.None && !x.IsCanceled select x).FirstOrDefault();
+                // The next activity is the first event not yet performed, skipping canceled events.
+                SchEvent nextEvent = (SchEvent)(from x in selRun.Events where !x.PerformDateTime.HasValue && !x.IsCanceled select x).FirstOrDefault();
                 if (nextEvent != null)
                 {
                     tbNextActivity.Text = nextEvent.EventType.ToString();

@@ -1,7 +1,6 @@
 using CymeVel.PopupWindows;
 using CymeVel.ReportService;
 using CymeVel.SVServiceReference;
-using CymeVel.Helpers;
 using SVModel;
 using System;
 using System.Collections.Generic;

@@ -1,10 +1,8 @@
 using Microsoft.Win32;
-using CymeVel.Globals;
 using CymeVel.User_Controls;
 using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Series;
-using OxyPlot.Wpf;
 using SVModel;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using CymeVel.Model;
 using CymeVel.PopupWindows;
 using CymeVel.Utils;
-using SchAlgoLib1;
 using SVModel;
 using SVModel.KPI;
 using System;

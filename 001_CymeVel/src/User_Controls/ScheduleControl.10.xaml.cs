@@ -12,14 +12,10 @@ using System.Data.OleDb;
 using System.Collections;
 using System.Windows.Controls.DataVisualization.Charting;
 using Microsoft.Maps.MapControl.WPF;
-using Microsoft.Maps.MapControl.WPF.Core;
 using Microsoft.Win32;
-using BingMapsRESTService.Common.JSON;
-using BingMapsRESTService.Imagery;
 using System.Windows.Data;
 using System.Windows.Markup.Primitives;
 using SchAlgoLib.Model;
-using SchAlgoLib.Helpers;
 using SchAlgoLib;
 using CymeVel.ReportService;
 using CymeVel.Model;
@@ -127,7 +123,7 @@ namespace CymeVel.User_Controls
                 ev.CanInsertBreak = false;
 
             // The last argument is true only for planning reorders, those without a forced result.
-            SchAlgoLibHelper.PublicFillInRunInfo(_reorderRunPackage.ReorderRun, NViolationSet.SetType.Host, false, _reorderRunPackage.ForceResult == null);
+            SchAlgoLibHelper.PublicFillInRunInfo(_reorderRunPackage.ReorderRun, NViolationSet.SetType.SingleInsert, false, _reorderRunPackage.ForceResult == null);
             SchRun.UpdateViolationBrushes(_reorderRunPackage.ReorderRun);
             _reorderRunPackage.ReorderRun.UpdateSummary();
 
@@ -300,7 +296,7 @@ namespace CymeVel.User_Controls
             }
 
             //rerun the viol & summaries...
-            SchAlgoLibHelper.PublicFillInRunInfo(selRun, NViolationSet.SetType.Host, _context == Context.Dispatch, false);
+            SchAlgoLibHelper.PublicFillInRunInfo(selRun, NViolationSet.SetType.SingleInsert, _context == Context.Dispatch, false);
             // The grid hides canceled events and, unless "display performed" is checked, events
             // that have both an arrive and a perform time.
             DataGrid1.ItemsSource = new ListCollectionView(selRun.Events.Where(x =>
@@ -344,7 +340,7 @@ namespace CymeVel.User_Controls
             {
                 _textBlockReorgEstMiles.Text =
                     decimal.Round(Convert.ToDecimal(_reorderRunPackage.ReorderRun.TotalEstimatedDistanceInMiles), 2).ToString() + " miles";
-                SchAlgoLibHelper.PublicFillInRunInfo(_reorderRunPackage.ReorderRun, NViolationSet.SetType.Host, false, _reorderRunPackage.ForceResult == null);
+                SchAlgoLibHelper.PublicFillInRunInfo(_reorderRunPackage.ReorderRun, NViolationSet.SetType.SingleInsert, false, _reorderRunPackage.ForceResult == null);
                 SchRun.UpdateViolationBrushes(_reorderRunPackage.ReorderRun);
                 _reorderRunPackage.ReorderRun.UpdateSummary();
 

@@ -125,30 +125,35 @@ namespace CymeVel.User_Controls {
 		}
 
 		/// <summary>
-		/// Every cancel path ends here, and the user must confirm it once more. addlAction is
+		/// Every cancel path ends here. Unless the turnback screen has already confirmed the
+		/// cancel (showMessageBox false), the user must confirm it once more. addlAction is
 		/// appended in brackets to the user name sent to the service, recording which broker path
 		/// led to the cancel.
 		/// </summary>
-		private void CancelTrip(SchTrip curTrip, string addlAction) {
-			if (MessageBox.Show("Cancel trip for " + curTrip.TripCustomer.NameSummary + "?", "Confirm Cancel", MessageBoxButton.OKCancel) != MessageBoxResult.Cancel) {
-				this.DataGridUnsch.IsEnabled = false;
-				this.Cursor = Cursors.Wait;
-				ObservableCollection<Guid> guids = new ObservableCollection<Guid> { curTrip.TripGUID };
-				CymeVel.SVServiceReference.Service1Client proxy = (Application.Current as App).GetSVServiceClient();
-				var userName = (Application.Current as App).User.Email + (string.IsNullOrEmpty(addlAction) ? string.Empty : " [" + addlAction + "]");
-				// Only one GUID is kept. When two trips are cancelled back to back, as in the
-				// reroute handlers, the completion handler sees the last one assigned.
-				this._canceldTripGUID = curTrip.TripGUID;
-				// A new handler is attached on each call. If the proxy returned by
-				// GetSVServiceClient is reused, completions fire once per earlier attachment.
-				proxy.CancelTripsCompleted += new EventHandler<System.ComponentModel.AsyncCompletedEventArgs>(client_CancelTripsCompleted);
-				proxy.CancelTripsAsync((Application.Current as App).WCFToken, (Application.Current as App).User.SVClientId, curTrip.ServiceDate.ToShortDateString(), guids, userName);
-
-				// Set as soon as the async call starts, not when it completes. Listeners are told
-				// of the cancel before the server has answered.
-				curTrip.IsCanceled = true;
-				OnCancelTripComplete?.Invoke(curTrip);
+		private void CancelTrip(SchTrip curTrip, string addlAction, bool showMessageBox = true) {
+			if (!showMessageBox || MessageBox.Show("Cancel trip for " + curTrip.TripCustomer.NameSummary + "?", "Confirm Cancel", MessageBoxButton.OKCancel) != MessageBoxResult.Cancel) {
+				PerformCancel(curTrip, addlAction);
 			}
+		}
+
+		private void PerformCancel(SchTrip curTrip, string addlAction) {
+			this.DataGridUnsch.IsEnabled = false;
+			this.Cursor = Cursors.Wait;
+			ObservableCollection<Guid> guids = new ObservableCollection<Guid> { curTrip.TripGUID };
+			CymeVel.SVServiceReference.Service1Client proxy = (Application.Current as App).GetSVServiceClient();
+			var userName = (Application.Current as App).User.Email + (string.IsNullOrEmpty(addlAction) ? string.Empty : " [" + addlAction + "]");
+			// Only one GUID is kept. When two trips are cancelled back to back, as in the
+			// reroute handlers, the completion handler sees the last one assigned.
+			this._canceldTripGUID = curTrip.TripGUID;
+			// A new handler is attached on each call. If the proxy returned by
+			// GetSVServiceClient is reused, completions fire once per earlier attachment.
+			proxy.CancelTripsCompleted += new EventHandler<System.ComponentModel.AsyncCompletedEventArgs>(client_CancelTripsCompleted);
+			proxy.CancelTripsAsync((Application.Current as App).WCFToken, (Application.Current as App).User.SVClientId, curTrip.ServiceDate.ToShortDateString(), guids, userName);
+
+			// Set as soon as the async call starts, not when it completes. Listeners are told
+			// of the cancel before the server has answered.
+			curTrip.IsCanceled = true;
+			OnCancelTripComplete?.Invoke(curTrip);
 		}
 
 		private void UlucCancelTrip_OnLoginCancel(object sender) {
@@ -265,7 +270,7 @@ namespace CymeVel.User_Controls {
 				this.gridUnschMain.Visibility = System.Windows.Visibility.Visible;
 				this.gridRerouteControl.Visibility = System.Windows.Visibility.Collapsed;
 
-				CancelTrip((SchTrip)turnBackUC.DataContext, "LG Reroute");
+				CancelTrip((SchTrip)turnBackUC.DataContext, "LG Reroute", false);
 				// OtherTrip can be null when the customer has no second trip that day. CancelTrip
 				// reads its customer name.
 				CancelTrip(turnBackUC.OtherTrip, "LG Reroute");
@@ -275,7 +280,7 @@ namespace CymeVel.User_Controls {
 				this.gridUnschMain.Visibility = System.Windows.Visibility.Visible;
 				this.gridRerouteControl.Visibility = System.Windows.Visibility.Collapsed;
 
-				CancelTrip((SchTrip)turnBackUC.DataContext, "LG Reroute");
+				CancelTrip((SchTrip)turnBackUC.DataContext, "LG Reroute", false);
 				CancelTrip(turnBackUC.OtherTrip, "LG Reroute");
 			}
 		}
@@ -309,14 +314,14 @@ namespace CymeVel.User_Controls {
 				turnBackUC.OnCancelSuccess -= new TurnbackUserControl.CancelSuccess(TurnBackUC_OnCancelSuccess);
 				this.gridUnschMain.Visibility = System.Windows.Visibility.Visible;
 				this.gridRerouteControl.Visibility = System.Windows.Visibility.Collapsed;
-				CancelTrip((SchTrip)turnBackUC.DataContext, "LG Cancel");
+				CancelTrip((SchTrip)turnBackUC.DataContext, "LG Cancel", false);
 				CancelTrip(turnBackUC.OtherTrip, "LG Cancel");
 			} else {
 				var turnBackUC = (LogisticareTurnbackUserControl)sender;
 				turnBackUC.OnCancelSuccess -= new LogisticareTurnbackUserControl.CancelSuccess(TurnBackUC_OnCancelSuccess);
 				this.gridUnschMain.Visibility = System.Windows.Visibility.Visible;
 				this.gridRerouteControl.Visibility = System.Windows.Visibility.Collapsed;
-				CancelTrip((SchTrip)turnBackUC.DataContext, "LG Cancel");
+				CancelTrip((SchTrip)turnBackUC.DataContext, "LG Cancel", false);
 				CancelTrip(turnBackUC.OtherTrip, "LG Cancel");
 			}
 		}
@@ -656,13 +661,6 @@ namespace CymeVel.User_Controls {
 			// Set again after Refresh, which can reset the column's sort arrow.
 			e.Column.SortDirection = _unschDataGridSortDirection;
 		}
-
-		public DateTime SelectedDate
-		{
-			get => _selectedDate;
-			private set => _selectedDate = value;
-		}
-
 
 		/// <summary>
 		/// The picker is set asynchronously, so SelectedDate read on the next line may still be the

@@ -1,13 +1,8 @@
 using Microsoft.Maps.MapControl.WPF;
-using CymeVel.BingMap;
 using CymeVel.Model;
 using CymeVel.PopupWindows;
-using CymeVel.Printing;
 using CymeVel.Properties;
-using CymeVel.Services;
 using CymeVel.Tools;
-using CymeVel.Tools.ExcelImport;
-using CymeVel.Tools.MapServices;
 using SchAlgoLib.Model;
 using System;
 using System.Collections.Generic;
@@ -34,17 +29,6 @@ namespace CymeVel.User_Controls;
 
 public partial class ScheduleControl : UserControl
 {
-    #region Objects & Variables
-
-    private class RunReorderPackage
-    {
-        public SchRun ReorderRun { get; set; }
-        public NRoutingResult ForceResult { get; set; }
-        public SchTrip ForceTrip { get; set; }
-    }
-
-    #endregion
-
 
 
 
@@ -151,11 +135,11 @@ public partial class ScheduleControl : UserControl
             // The break start is pinned (NoSoonerThan and ReqTime) to the reference event's ETA
             // plus its unload time, so the driver finishes unloading before the break begins.
             // ETA.Value throws if the reference event has no ETA yet.
-            SchEvent breakStartEvent = new SchEvent { FundingSourceId = 0, PayeeFundingSourceId = null, SpaceType = "[BRK]", EventName = "START BREAK", NoSoonerThan = _reorderRunPackage.ReorderRun.Events[iIndex].ETA.Value + tsUnloadTimeOffset, ReqTime = _reorderRunPackage.ReorderRun.Events[iIndex].ETA.Value + tsUnloadTimeOffset, TripGUID = g, ButtonStyle = ((App)Application.Current).Resources["ButtonLunch"] as Style, CanUnschedule = true, EventType = RunEventEnum.RunEventType.Break, EventLocation = new NAddressLocation() { Latitude = 0.0, Longitude = 0.0 } };
+            SchEvent breakStartEvent = new SchEvent { FundingSourceId = 0, PayeeFundingSourceId = null, SpaceType = "[BRK]", EventName = "START BREAK", NoSoonerThan = _reorderRunPackage.ReorderRun.Events[iIndex].ETA.Value + tsUnloadTimeOffset, ReqTime = _reorderRunPackage.ReorderRun.Events[iIndex].ETA.Value + tsUnloadTimeOffset, TripGUID = g, ButtonStyle = ((App)Application.Current).Resources["ButtonLunch"] as Style, CanUnschedule = true, EventType = RunEventEnum.RunEventType.Pickup, EventLocation = new NAddressLocation() { Latitude = 0.0, Longitude = 0.0 } };
             // The end event carries only NoLaterThan, the start time plus the typed minutes; for a
             // start of 12:10 and "30" the break must end by 12:40. Both events share one new
             // TripGUID so they pair up as a single break.
-            SchEvent breakEndEvent = new SchEvent { FundingSourceId = 0, PayeeFundingSourceId = null, SpaceType = "[BRK]", EventName = "END BREAK", CanUnschedule = true, NoLaterThan = breakStartEvent.ReqTime.Value.AddMinutes(dBreakDuration), TripGUID = g, ButtonStyle = ((App)Application.Current).Resources["ButtonLunch"] as Style, EventType = RunEventEnum.RunEventType.Break_End, EventLocation = new NAddressLocation() { Latitude = 0.0, Longitude = 0.0 } };
+            SchEvent breakEndEvent = new SchEvent { FundingSourceId = 0, PayeeFundingSourceId = null, SpaceType = "[BRK]", EventName = "END BREAK", CanUnschedule = true, NoLaterThan = breakStartEvent.ReqTime.Value.AddMinutes(dBreakDuration), TripGUID = g, ButtonStyle = ((App)Application.Current).Resources["ButtonLunch"] as Style, EventType = RunEventEnum.RunEventType.Dropoff, EventLocation = new NAddressLocation() { Latitude = 0.0, Longitude = 0.0 } };
 
             var listInsertEvents = new List<SchEvent>();
             listInsertEvents.Add(breakStartEvent);
@@ -177,7 +161,7 @@ public partial class ScheduleControl : UserControl
             // Timing and violations are recomputed only after the new order is numbered. The last
             // argument is true when no forced routing result is attached, which is always the case
             // for a package built in btnInsertBreak_Click.
-            SchAlgoLibHelper.PublicFillInRunInfo(_reorderRunPackage.ReorderRun, NViolationSet.SetType.b, false, _reorderRunPackage.ForceResult == null);
+            SchAlgoLibHelper.PublicFillInRunInfo(_reorderRunPackage.ReorderRun, NViolationSet.SetType.SingleInsert, false, _reorderRunPackage.ForceResult == null);
 
             SchRun.UpdateViolationBrushes(_reorderRunPackage.ReorderRun);
             _reorderRunPackage.ReorderRun.UpdateSummary();
@@ -444,4 +428,135 @@ public partial class ScheduleControl : UserControl
 		}
 	}
 
+
+    #region improved travel times and auto refresh
+
+    /// <summary>
+    /// Set from the run summary: when true, travel times along the selected run come from the
+    /// routing service instead of the speed table.
+    /// </summary>
+    private bool _useBingTravelTimes;
+
+    /// <summary>
+    /// Set by the auto refresh check box; the host's refresh timer reads it.
+    /// </summary>
+    public bool AllowAutoRefresh { get; set; } = true;
+
+    private async void tbRunSummary_LeftMouseButtonUp(object sender, MouseButtonEventArgs e)
+    {
+        // Only Yes flips the setting; No and Cancel keep it, yet the code below still runs with
+        // the current setting.
+        if (MessageBox.Show("Turn improved travel times " + (_useBingTravelTimes ? "OFF?" : "ON?"), "Travel Time Toggle", MessageBoxButton.YesNoCancel) == MessageBoxResult.Yes) { _useBingTravelTimes = !_useBingTravelTimes; }
+
+        var selRun = (SchRun)ComboBoxRun.SelectedItem;
+        // Turning improved times off clears cached travel times on every run, not just the
+        // selected one.
+        if (!_useBingTravelTimes) { foreach (SchRun run in _runList) { run.TravelTimes = null; } }
+        else if (selRun != null)
+        {
+            // The map session id is preferred over the app's key when present.
+            var ttWorker = new TravelTimeTool(!string.IsNullOrEmpty(myMap._mapSessionId) ? myMap._mapSessionId : ((App)Application.Current).BingMapKey);
+
+            Cursor = Cursors.Wait;
+
+            // The second argument is true only when the shown date is today in client time.
+            await ttWorker.GetTravelTimesUseRoute(selRun, SelectedDate.Date == UtilTool.NowForClient().Date);
+
+            Cursor = Cursors.Arrow;
+        }
+        // Violations are recomputed for the selected run whichever branch ran.
+        if (selRun != null)
+        {
+            SchAlgoLibHelper.PublicFillInRunInfo(selRun, NViolationSet.SetType.SingleInsert, _context == Context.Dispatch, false);
+            selRun.UpdateSummary();
+            tbRunSummary.Text = selRun.Summary;
+        }
+    }
+
+    private void chkAutoReresh_Checked(object sender, RoutedEventArgs e)
+    {
+        AllowAutoRefresh = true;
+    }
+
+    private void chkAutoReresh_Unchecked(object sender, RoutedEventArgs e)
+    {
+        AllowAutoRefresh = false;
+    }
+
+    #endregion
+
+    #region batch scheduling
+
+    /// <summary>
+    /// Opens the batch scheduler for the unscheduled trips that pass the trip filter on the loaded
+    /// day. Will-call trips alone are forced onto their appointment runs.
+    /// </summary>
+    private void buttonBatchSchedule_Click(object sender, RoutedEventArgs e)
+    {
+        if (((App)Application.Current).IsScheduleViewerOnly)
+        {
+            MessageBox.Show("Access denied.");
+            return;
+        }
+        if (_runList == null || _allTrips == null)
+            return;
+
+        List<SchTrip> unschTrips = GetFilteredTrips().Where(x => x.TripRun == null && !x.IsCanceled).ToList();
+        if (unschTrips.Count == 0)
+        {
+            MessageBox.Show("There are no unscheduled trips to schedule.");
+            return;
+        }
+
+        var batchWindow = new BatchSchWindow1(_runList, _allTrips, unschTrips.Select(x => x.TripGUID).ToList(), _unscheduledRunId, SelectedDate,
+            unschTrips.All(x => x.WillCallStat == SchTrip.WillCallStatus.IsWillCall));
+        batchWindow.Closed += batchSchWindow_Closed;
+        batchWindow.ShowDialog();
+    }
+
+    /// <summary>
+    /// A template match is saved by the service as it goes, so the day is only reloaded. A batch
+    /// run changed the runs here: the changed runs are saved, other clients are told, and the day
+    /// is reloaded. A batch left without OK is dropped by reloading the day.
+    /// </summary>
+    private void batchSchWindow_Closed(object sender, EventArgs e)
+    {
+        var batchWindow = (BatchSchWindow1)sender;
+        if (batchWindow.DialogResult != true)
+        {
+            if (batchWindow.BatchResultRunAbstracts != null)
+                GetSchedule();
+            return;
+        }
+
+        if (batchWindow.DidMatchToTemplate || batchWindow.BatchResultRunAbstracts == null || batchWindow.BatchResultRunAbstracts.Count == 0)
+        {
+            GetSchedule();
+            return;
+        }
+
+        _savingSchedulingResult = true;
+        Cursor = Cursors.Wait;
+        var client = ((App)Application.Current).GetSVServiceClient();
+        client.SaveRunsCompleted += saveRunsClient_SaveRunsCompleted;
+        client.SaveRunsAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, SelectedDate.ToShortDateString(),
+            batchWindow.BatchResultRunAbstracts, ((App)Application.Current).User.Email + " [Batch]");
+    }
+
+    private void saveRunsClient_SaveRunsCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
+    {
+        _savingSchedulingResult = false;
+        Cursor = Cursors.Arrow;
+        if (e.Error != null)
+        {
+            MessageBox.Show(e.Error.Message);
+        }
+        else
+        {
+            _localServiceBusTool.SendBatchScheduleComplete(SelectedDate);
+        }
+        GetSchedule();
+    }
+
+    #endregion
 }

@@ -5,19 +5,14 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
-using CymeVel.DataLayer;
 using SchAlgoLib;
 using SchAlgoLib.Model;
 using SVModel;
 using CymeVel.Model;
-using CymeVel.Services;
-using CymeVel.User_Controls.Models;
 
 using Microsoft.Maps.MapControl.WPF;
-using CymeVel.Extensions;
 using Xceed.Wpf.Toolkit;
 using System.Windows.Controls.Primitives;
-using SVTasks;
 
 namespace CymeVel.User_Controls
 {

@@ -21,12 +21,12 @@ namespace CymeVel.User_Controls
 				if (num >= 0)
 				{
 					CymeVel.Model.SchRun myNewRun = new CymeVel.Model.SchRun(e.Result, this._context == CymeVel.User_Controls.ScheduleControl.Context.Dispatch);
-					CymeVel.Tools.SchAlgoLibHelper.PublicFillInRunInfo(myNewRun, SchAlgoLib.Model.NViolationSet.SetType.DoNotMark, this._context == CymeVel.User_Controls.ScheduleControl.Context.Dispatch, false);
+					CymeVel.Tools.SchAlgoLibHelper.PublicFillInRunInfo(myNewRun, SchAlgoLib.Model.NViolationSet.SetType.SingleInsert, this._context == CymeVel.User_Controls.ScheduleControl.Context.Dispatch, false);
 					myNewRun.UpdateStatus(null);
 					// Trip GUIDs are distinct because each trip has both a pickup and a dropoff
 					// event on the run.
 					List<Guid> list = (from x in myNewRun.Events
-					where x.EventType == SchAlgoLib.Model.RunEventEnum.RunEventType.Trip
+					where x.EventType == SchAlgoLib.Model.RunEventEnum.RunEventType.Pickup || x.EventType == SchAlgoLib.Model.RunEventEnum.RunEventType.Dropoff
 					select x.TripGUID).Distinct<Guid>().ToList<Guid>();
 					(from x in this._allTrips
 					where list.Contains(x.TripGUID)
@@ -100,7 +100,7 @@ namespace CymeVel.User_Controls
 				if (schRun != null)
 				{
 					SchAlgoLib.Model.IRunEvent iRunEvent = (from x in schRun.Events
-					where x.ServiceId == tripMsgInfo.ServiceId && x.EventType == SchAlgoLib.Model.RunEventEnum.RunEventType.Trip
+					where x.ServiceId == tripMsgInfo.ServiceId && x.EventType == SchAlgoLib.Model.RunEventEnum.RunEventType.Pickup
 					select x).FirstOrDefault<SchAlgoLib.Model.IRunEvent>();
 					if (iRunEvent != null)
 					{
@@ -182,7 +182,7 @@ namespace CymeVel.User_Controls
 				this._vehicleChangeRun.VehicleVIN = e.Result.VIN;
 				this._vehicleChangeRun.VehicleGroupId = e.Result.VehicleGroupId;
 				this._vehicleChangeRun.CapacityType = e.Result.CapacityType;
-				CymeVel.Tools.SchAlgoLibHelper.PublicFillInRunInfo(this._vehicleChangeRun, SchAlgoLib.Model.NViolationSet.SetType.DoNotMark, this._context == CymeVel.User_Controls.ScheduleControl.Context.Dispatch, false);
+				CymeVel.Tools.SchAlgoLibHelper.PublicFillInRunInfo(this._vehicleChangeRun, SchAlgoLib.Model.NViolationSet.SetType.SingleInsert, this._context == CymeVel.User_Controls.ScheduleControl.Context.Dispatch, false);
 			}
 		}
 
@@ -201,13 +201,13 @@ namespace CymeVel.User_Controls
 				select x).FirstOrDefault<CymeVel.Model.SchRun>();
 				if (schRun != null)
 				{
-					// Pull-out time and position are stored on the run even when it has no Beg
+					// Pull-out time and position are stored on the run even when it has no PullOut
 					// event.
 					schRun.PulloutDateTime = new DateTime?(tripMsgInfo.EventActionTime);
 					schRun.PulloutLat = new double?(tripMsgInfo.Latitude);
 					schRun.PulloutLon = new double?(tripMsgInfo.Longitude);
 					SchAlgoLib.Model.IRunEvent iRunEvent = ( from x in schRun.Events
-					where x.EventType == SchAlgoLib.Model.RunEventEnum.RunEventType.Beg
+					where x.EventType == SchAlgoLib.Model.RunEventEnum.RunEventType.PullOut
 					select x).FirstOrDefault<SchAlgoLib.Model.IRunEvent>();
 					if (iRunEvent != null)
 					{
@@ -223,7 +223,7 @@ namespace CymeVel.User_Controls
 						}
 						schRun.OdometerBegin = tripMsgInfo.Odometer;
 						((CymeVel.Model.SchEvent)iRunEvent).Odometer = tripMsgInfo.Odometer;
-						// Pull-out is both arrival and performance of the Beg event, so both sets
+						// Pull-out is both arrival and performance of the PullOut event, so both sets
 						// of fields receive the same message values.
 						iRunEvent.PerformDateTime = (iRunEvent.ArriveDateTime = new DateTime?(tripMsgInfo.EventActionTime));
 						iRunEvent.PerformLat = (iRunEvent.ArriveLat = new double?(tripMsgInfo.Latitude));
@@ -232,7 +232,7 @@ namespace CymeVel.User_Controls
 						// Filter match is read after the events change but before run info is
 						// refilled and status updated, since those steps may change it.
 						bool conformedBefore = this.RunConformsToFilters(schRun);
-						CymeVel.Tools.SchAlgoLibHelper.PublicFillInRunInfo(schRun, SchAlgoLib.Model.NViolationSet.SetType.DoNotMark, this._context == CymeVel.User_Controls.ScheduleControl.Context.Dispatch, false);
+						CymeVel.Tools.SchAlgoLibHelper.PublicFillInRunInfo(schRun, SchAlgoLib.Model.NViolationSet.SetType.SingleInsert, this._context == CymeVel.User_Controls.ScheduleControl.Context.Dispatch, false);
 						schRun.UpdateStatus(null);
 						if (this.RunConformsToFilters(schRun) != conformedBefore)
 						{
@@ -244,7 +244,7 @@ namespace CymeVel.User_Controls
 		}
 
 		/// <summary>
-		/// Same as pull-out, but for the End event and OdometerEnd. The ignore flag is held through
+		/// Same as pull-out, but for the PullIn event and OdometerEnd. The ignore flag is held through
 		/// the refill and status update here.
 		/// </summary>
 		private void _localServiceBusTool_OnRunPullIn(object sender)
@@ -266,7 +266,7 @@ namespace CymeVel.User_Controls
 					schRun.PullinLat = new double?(tripMsgInfo.Latitude);
 					schRun.PullinLon = new double?(tripMsgInfo.Longitude);
 					SchAlgoLib.Model.IRunEvent iRunEvent = ( from x in schRun.Events
-					where x.EventType == SchAlgoLib.Model.RunEventEnum.RunEventType.End
+					where x.EventType == SchAlgoLib.Model.RunEventEnum.RunEventType.PullIn
 					select x).FirstOrDefault<SchAlgoLib.Model.IRunEvent>();
 					if (iRunEvent != null)
 					{
@@ -286,7 +286,7 @@ namespace CymeVel.User_Controls
 						iRunEvent.PerformLat = (iRunEvent.ArriveLat = new double?(tripMsgInfo.Latitude));
 						iRunEvent.PerformLon = (iRunEvent.ArriveLon = new double?(tripMsgInfo.Longitude));
 						bool conformedBefore = this.RunConformsToFilters(schRun);
-						CymeVel.Tools.SchAlgoLibHelper.PublicFillInRunInfo(schRun, SchAlgoLib.Model.NViolationSet.SetType.DoNotMark, this._context == CymeVel.User_Controls.ScheduleControl.Context.Dispatch, false);
+						CymeVel.Tools.SchAlgoLibHelper.PublicFillInRunInfo(schRun, SchAlgoLib.Model.NViolationSet.SetType.SingleInsert, this._context == CymeVel.User_Controls.ScheduleControl.Context.Dispatch, false);
 						schRun.UpdateStatus(null);
 						if (this.RunConformsToFilters(schRun) != conformedBefore)
 						{
@@ -335,7 +335,7 @@ namespace CymeVel.User_Controls
 						iRunEvent.PerformDateTime = new DateTime?(tli.EventActionTime);
 						iRunEvent.PerformLat = new double?(tli.Latitude);
 						iRunEvent.PerformLon = new double?(tli.Longitude);
-						CymeVel.Tools.SchAlgoLibHelper.PublicFillInRunInfo(schRun, SchAlgoLib.Model.NViolationSet.SetType.DoNotMark, this._context == CymeVel.User_Controls.ScheduleControl.Context.Dispatch, false);
+						CymeVel.Tools.SchAlgoLibHelper.PublicFillInRunInfo(schRun, SchAlgoLib.Model.NViolationSet.SetType.SingleInsert, this._context == CymeVel.User_Controls.ScheduleControl.Context.Dispatch, false);
 						this._ignoreEventChanges = false;
 					}
 				}
@@ -380,7 +380,7 @@ namespace CymeVel.User_Controls
 						iRunEvent.ArriveLat = new double?(tli.Latitude);
 						iRunEvent.ArriveLon = new double?(tli.Longitude);
 						bool conformedBefore = this.RunConformsToFilters(schRun);
-						CymeVel.Tools.SchAlgoLibHelper.PublicFillInRunInfo(schRun, SchAlgoLib.Model.NViolationSet.SetType.DoNotMark, this._context == CymeVel.User_Controls.ScheduleControl.Context.Dispatch, false);
+						CymeVel.Tools.SchAlgoLibHelper.PublicFillInRunInfo(schRun, SchAlgoLib.Model.NViolationSet.SetType.SingleInsert, this._context == CymeVel.User_Controls.ScheduleControl.Context.Dispatch, false);
 						schRun.UpdateStatus(null);
 						if (this.RunConformsToFilters(schRun) != conformedBefore)
 						{
@@ -430,7 +430,7 @@ namespace CymeVel.User_Controls
 						schTrip.TripRun = schRun;
 						bool conformedBefore = this.RunConformsToFilters(schRun);
 						((CymeVel.Model.SchEvent)schTrip.PickupEvent).InDispatch = (((CymeVel.Model.SchEvent)schTrip.DropoffEvent).InDispatch = (this._context == CymeVel.User_Controls.ScheduleControl.Context.Dispatch));
-						CymeVel.Tools.SchAlgoLibHelper.PublicFillInRunInfo(schRun, SchAlgoLib.Model.NViolationSet.SetType.DoNotMark, this._context == CymeVel.User_Controls.ScheduleControl.Context.Dispatch, false);
+						CymeVel.Tools.SchAlgoLibHelper.PublicFillInRunInfo(schRun, SchAlgoLib.Model.NViolationSet.SetType.SingleInsert, this._context == CymeVel.User_Controls.ScheduleControl.Context.Dispatch, false);
 						// The trip leaves the unscheduled grid only after it is on the run.
 						this.RemoveTripFromUnschGrid(schTrip);
 						CymeVel.Model.SchRun.UpdateViolationBrushes(schRun);

@@ -3,14 +3,11 @@ using CymeVel.Model;
 using CymeVel.PopupWindows;
 using CymeVel.ReportService;
 using CymeVel.SVServiceReference;
-using CymeVel.Services;
 using CymeVel.Tools;
 using CymeVel.Utils;
 using Microsoft.Maps.MapControl.WPF;
 using SchAlgoLib;
-using SchAlgoLib.Misc;
 using SchAlgoLib.Model;
-using SchAlgoLib.Solvers;
 using SVModel;
 using System;
 using System.Collections.Generic;
@@ -55,7 +52,7 @@ namespace CymeVel.User_Controls
                     }
                     // The move is done first so that the break fixup below works on the new event
                     // order.
-                    SchAlgoLibHelper.MoveEvent(affectedRun, tli.ReorderFromEventSeq, tli.ReorderToEventSeq, NViolationSet.SetType.None);
+                    SchAlgoLibHelper.MoveEvent(affectedRun, tli.ReorderFromEventSeq, tli.ReorderToEventSeq, NViolationSet.SetType.SingleInsert);
 
                     if (se.SpaceType == "[BRK]") //fixup times to make displayed and algo on time the same
                     {
@@ -90,7 +87,7 @@ namespace CymeVel.User_Controls
                     // Filter conformance is captured before the run info is recalculated, so that
                     // a change caused by this reorder can be detected and raised.
                     var oldRunStatus = RunConformsToFilters(affectedRun);
-                    SchAlgoLibHelper.PublicFillInRunInfo(affectedRun, NViolationSet.SetType.None, _context == Context.Dispatch);
+                    SchAlgoLibHelper.PublicFillInRunInfo(affectedRun, NViolationSet.SetType.SingleInsert, _context == Context.Dispatch);
                     SchRun.UpdateViolationBrushes(affectedRun);
                     affectedRun.UpdateSummary();
 
@@ -143,7 +140,7 @@ namespace CymeVel.User_Controls
         {
             foreach (var run in _runList)
             {
-                SchAlgoLibHelper.PublicFillInRunInfo(run, NViolationSet.SetType.None, _context == Context.Dispatch);
+                SchAlgoLibHelper.PublicFillInRunInfo(run, NViolationSet.SetType.SingleInsert, _context == Context.Dispatch);
                 var oldRunStatus = RunConformsToFilters(run);
                 run.UpdateStatus();
                 if (RunConformsToFilters(run) != oldRunStatus)
@@ -170,7 +167,7 @@ namespace CymeVel.User_Controls
             {
                 foreach (var run in _runList)
                 {
-                    SchAlgoLibHelper.PublicFillInRunInfo(run, NViolationSet.SetType.None, _context == Context.Dispatch);
+                    SchAlgoLibHelper.PublicFillInRunInfo(run, NViolationSet.SetType.SingleInsert, _context == Context.Dispatch);
                     var oldRunStatus = RunConformsToFilters(run);
                     run.UpdateStatus();
                     if (RunConformsToFilters(run) != oldRunStatus)
@@ -223,10 +220,10 @@ namespace CymeVel.User_Controls
             }
             var rowheight = ((App)(Application.Current)).RowHeightSchData;
 
-            // These buttons are shown only to specific client ids, and the second one only in the
-            // scheduling editor.
+            // These buttons are shown only to specific client ids, and the second one only in
+            // Scheduling.
             _btnRoutedDistances.Visibility = ((App)(Application.Current)).User.SVClientId == 60 ? Visibility.Visible : Visibility.Collapsed;
-            _checkBoxAllowMoveOfPerformed.Visibility = ((App)(Application.Current)).User.SVClientId == 17 && _context == Context.SchedulingEditor ? Visibility.Visible : Visibility.Collapsed;
+            _checkBoxAllowMoveOfPerformed.Visibility = ((App)(Application.Current)).User.SVClientId == 17 && _context == Context.Scheduling ? Visibility.Visible : Visibility.Collapsed;
             ucLatePickups.OnGoToLateEvents += UcLatePickups_OnGoToLateEvents;
         }
 
@@ -436,16 +433,16 @@ namespace CymeVel.User_Controls
         private void DataGrid1_SizeChanged(object sender, SizeChangedEventArgs e)
         {
             ((App)(Application.Current)).SchDataGridColWidth = colSchGrid.Width.Value;
-            ((App)(Application.Current)).SchDataGridRowHeight = rowMap.Height.Value;
+            ((App)(Application.Current)).SchDataGridRowHeight = _rowMap.Height.Value;
         }
 
         /// <summary>
-        /// Reacts only in the scheduling editor, and only when the picked date differs from the
+        /// Reacts only in Scheduling, and only when the picked date differs from the
         /// current one, so setting the same date from code does not reload the schedule.
         /// </summary>
         private void DatePicker1_SelectedDateChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (_context == Context.SchedulingEditor)
+            if (_context == Context.Scheduling)
             {
                 if (!DatePicker1.SelectedDate.HasValue)
                     return;

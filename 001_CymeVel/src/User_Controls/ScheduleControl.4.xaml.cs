@@ -1,7 +1,6 @@
 using BingMapsRESTToolkit;
 using IronXL;
 using CymeVel.Model;
-using CymeVel.Model.Comparers;
 using CymeVel.PopupWindows;
 using CymeVel.SVServiceReference;
 using CymeVel.Tools;
@@ -9,7 +8,6 @@ using Microsoft.Maps.MapControl.WPF;
 using Microsoft.Win32;
 using SchAlgoLib;
 using SchAlgoLib.Model;
-using SchAlgoLib.Model.Parameters;
 using SVModel;
 using System;
 using System.Collections.ObjectModel;
@@ -313,7 +311,7 @@ namespace CymeVel.User_Controls
 
 				// The move is made by sequence number; the following steps recompute times,
 				// violations and summary from the new order.
-				SchAlgoLibHelper.MoveEvent(run, fromEvent.EventSequence, toEvent.EventSequence, NViolationSet.SetType.Act_RequestViolations);
+				SchAlgoLibHelper.MoveEvent(run, fromEvent.EventSequence, toEvent.EventSequence, NViolationSet.SetType.SingleInsert);
 				if (fromEvent.SpaceType == "[BRK]")
 				{//update all brk
 					List<IRunEvent> ievt = run.Events.Where(x => x.IsCanceled == false).ToList();
@@ -364,7 +362,7 @@ namespace CymeVel.User_Controls
 
 				}
 
-				SchAlgoLibHelper.PublicFillInRunInfo(run, NViolationSet.SetType.Act_RequestViolations, false, false);
+				SchAlgoLibHelper.PublicFillInRunInfo(run, NViolationSet.SetType.SingleInsert, false, false);
 				SchRun.UpdateViolationBrushes(run);
 				run.UpdateSummary();
 				if (dataGridRun != DataGrid1 && _reorderRunPackage != null && _reorderRunPackage.ForceResult != null)
@@ -458,7 +456,7 @@ namespace CymeVel.User_Controls
 						i--;
 					}
 				}
-				SchAlgoLibHelper.PublicFillInRunInfo((SchRun)selRun, NViolationSet.SetType.Act_RequestViolations, _context == Context.Dispatch, false);
+				SchAlgoLibHelper.PublicFillInRunInfo((SchRun)selRun, NViolationSet.SetType.SingleInsert, _context == Context.Dispatch, false);
 				selRun.UpdateSummary();
 				((SchRun)selRun).UpdateStatus();
 				tbRunSummary.Text = selRun.Summary;

@@ -1,9 +1,5 @@
 using Microsoft.Maps.MapControl.WPF;
-using AddressParser;
 using IronXL;
-using MVVM_Classes;
-using CymeVel.Pages;
-using CymeVel.Pages.DayTripsPageSteps;
 using CymeVel.Tools;
 using CymeVel.PopupWindows;
 using Microsoft.Win32;
@@ -28,12 +24,7 @@ using SchAlgoLib.Model;
 using CymeVel.Model;
 using static SchAlgoLib.Model.NViolationSet;
 using System.Windows.Media.Effects;
-using Microsoft.Maps.MapControl.WPF.Design;
-using SchAlgoLib1;
 using static CymeVel.Tools.SchAlgoLibHelper;
-using CymeVel.Model.GroupReservation;
-using CymeVel.Services;
-using CymeVel.Tools.BookingSound;
 using Microsoft.Win32.SafeHandles;
 using ICSharpCode.SharpZipLib.Zip.Compression;
 
@@ -87,7 +78,7 @@ namespace CymeVel.User_Controls
                     fr.Run.Events.Insert(fr.DropoffIndex, unschTrip.DropoffEvent);
                     // Fills in the run info again after the inserts so times and violations
                     // reflect the new stop order before the summary is built.
-                    SchAlgoLibHelper.PublicFillInRunInfo(fr.Run, SetType.Ideal, _context == Context.Dispatch, false);
+                    SchAlgoLibHelper.PublicFillInRunInfo(fr.Run, SetType.SingleInsert, _context == Context.Dispatch, false);
                     fr.Run.UpdateSummary();
                     tbRunSummary.Text = fr.Run.Summary;
                     tbRunSummary.DataContext = fr.Run;
@@ -301,7 +292,7 @@ namespace CymeVel.User_Controls
             if (tripToSch != (SchTrip)DataGridUnsch.SelectedItem)
                 DataGridUnsch.SelectedItem = tripToSch;
 
-            SchUsingVioSet(tripToSch, SetType.Ideal);
+            SchUsingVioSet(tripToSch, SetType.SingleInsert);
         }
 
         public void ForceSchedule(SchTrip tripToSch)
@@ -309,7 +300,7 @@ namespace CymeVel.User_Controls
             if (tripToSch != (SchTrip)DataGridUnsch.SelectedItem)
                 DataGridUnsch.SelectedItem = tripToSch;
 
-            SchUsingVioSet(tripToSch, SetType.Forced);
+            SchUsingVioSet(tripToSch, SetType.Force);
         }
 
         private void buttonSchForceVio_Click(object sender, RoutedEventArgs e)
@@ -344,14 +335,14 @@ namespace CymeVel.User_Controls
 
             SchEvent ev = (SchEvent)((Button)sender).DataContext;
 
-            if (ev.EventType == RunEventEnum.RunEventType.PickUp ||
-                ev.EventType == RunEventEnum.RunEventType.DropOff)
+            if (ev.EventType == RunEventEnum.RunEventType.Pickup ||
+                ev.EventType == RunEventEnum.RunEventType.Dropoff)
             {
                 Button b = new Button();
                 b.DataContext = ev;
                 b.Height = b.Width = 30;
 
-                b.Style = ev.EventType == RunEventEnum.RunEventType.PickUp ? (Style)((App)Application.Current).Resources["RoundButtonGreen"]
+                b.Style = ev.EventType == RunEventEnum.RunEventType.Pickup ? (Style)((App)Application.Current).Resources["RoundButtonGreen"]
                     : (Style)((App)Application.Current).Resources["RoundButtonRed"];
 
                 myMap.MapLayerSchGridHlt.AddChild(b, new Location(ev.EventLocation.Latitude, ev.EventLocation.Longitude), PositionOrigin.Center);
@@ -392,7 +383,7 @@ namespace CymeVel.User_Controls
                 this.Dispatcher.Invoke(() =>
                     {
                         ComboBoxRun.SelectedItem = null;
-                        SchAlgoLibHelper.PublicFillInRunInfo(selRun, SetType.Ideal, _context == Context.Dispatch, false);
+                        SchAlgoLibHelper.PublicFillInRunInfo(selRun, SetType.SingleInsert, _context == Context.Dispatch, false);
                         selRun.UpdateSummary();
                         tbRunSummary.Text = selRun.Summary;
                         tbRunSummary.DataContext = selRun;
@@ -491,7 +482,7 @@ namespace CymeVel.User_Controls
                     var fr = SchAlgoLibHelper.FindBestForceForRun1((SchEvent)unschTrip.PickupEvent,
                                                               (SchEvent)unschTrip.DropoffEvent,
                                                              origRun,
-                                                              SetType.Forced, false, false);
+                                                              SetType.Force, false, false);
                     ((App)Application.Current).AreScheduling = false;
                     
                     if (fr == null)
@@ -506,7 +497,7 @@ namespace CymeVel.User_Controls
                         // As in the normal path, the dropoff index counts the pickup that was just
                         // inserted, so the order of these two inserts must stay.
                         fr.Run.Events.Insert(fr.DropoffIndex, unschTrip.DropoffEvent);
-                        SchAlgoLibHelper.PublicFillInRunInfo(fr.Run, SetType.Ideal, _context == Context.Dispatch, false);
+                        SchAlgoLibHelper.PublicFillInRunInfo(fr.Run, SetType.SingleInsert, _context == Context.Dispatch, false);
                         
                         _reorderRunPackage = new RunReorderPackage()
                         {
@@ -545,7 +536,7 @@ namespace CymeVel.User_Controls
                     useForceResult = SchAlgoLibHelper.FindBestForceForRun1((SchEvent)unschTrip.PickupEvent,
                                                                (SchEvent)unschTrip.DropoffEvent,
                                                                run,
-                                                               SetType.Forced, false, false);
+                                                               SetType.Force, false, false);
                     ((App)Application.Current).AreScheduling = false;
                 });
             }
@@ -558,7 +549,7 @@ namespace CymeVel.User_Controls
                 useForceResult = SchAlgoLibHelper.FindBestForceForRun1((SchEvent)unschTrip.PickupEvent,
                                                            (SchEvent)unschTrip.DropoffEvent,
                                                            run,
-                                                           SetType.Forced, false, false);
+                                                           SetType.Force, false, false);
                 ((App)Application.Current).AreScheduling = false;
             }
 
@@ -580,7 +571,7 @@ namespace CymeVel.User_Controls
                     useForceResult.Run.Events.Insert(useForceResult.DropoffIndex, unschTrip.DropoffEvent);
                     (unschTrip.PickupEvent as SchEvent).UpdateStatus();
                     (unschTrip.DropoffEvent as SchEvent).UpdateStatus();
-                    SchAlgoLibHelper.PublicFillInRunInfo(useForceResult.Run, SetType.Ideal, _context == Context.Dispatch, false);
+                    SchAlgoLibHelper.PublicFillInRunInfo(useForceResult.Run, SetType.SingleInsert, _context == Context.Dispatch, false);
                     // Saved before SendTripScheduled so other workstations never hear about a trip
                     // that is not stored.
                     SaveRunToDB(useForceResult.Run, origin);
@@ -714,7 +705,7 @@ namespace CymeVel.User_Controls
                                     s = (Style)((App)Application.Current).Resources["ButtonLunch"];
                                     po = PositionOrigin.TopCenter;
                                 }
-                                else if (ev.EventType == RunEventEnum.RunEventType.PickUp)
+                                else if (ev.EventType == RunEventEnum.RunEventType.Pickup)
                                 {
                                     ev_color = "RoundButtonGreenSmall";
                                     // A trailing P picks the performed variant of the style, for
@@ -745,7 +736,7 @@ namespace CymeVel.User_Controls
                                     s = (Style)((App)Application.Current).Resources["ButtonLunch"];
                                     po = PositionOrigin.TopCenter;
                                 }
-                                else if (ev.EventType == RunEventEnum.RunEventType.PickUp)
+                                else if (ev.EventType == RunEventEnum.RunEventType.Pickup)
                                 {
                                     s = (Style)((App)Application.Current).Resources["RoundButtonSmall" + sch.ButtonStyle];
                                     po = PositionOrigin.TopCenter;

@@ -8,7 +8,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using XpressReportsLib;
 using CymeVel.Model;
 using System.Data;
 using SchAlgoLib.Model;
@@ -18,8 +17,6 @@ using System.Windows.Data;
 using CymeVel.PopupWindows;
 using CymeVel.SVServiceReference;
 using System.Threading.Tasks;
-using Microsoft.Maps.MapControl.WPF.Core;
-using NGeoLib;
 
 namespace CymeVel.User_Controls
 {
@@ -350,7 +347,7 @@ namespace CymeVel.User_Controls
             ObservableCollection<int> servicesToIgnore = new ObservableCollection<int>();
             foreach (SchEvent se in run.Events)
             {
-                if (se.EventType == NEvent.NEventType.PickUp || se.EventType == NEvent.NEventType.DropOff)
+                if (se.EventType == RunEventEnum.RunEventType.Pickup || se.EventType == RunEventEnum.RunEventType.Dropoff)
                     servicesToIgnore.Add(se.ServiceId);
             }
             this.IsEnabled = false;
@@ -392,7 +389,7 @@ namespace CymeVel.User_Controls
                     // dropoff styles, so the partner stands out; releasing shift restores each
                     // event's own style.
                     hoverEvent.MouseEnter = otherEvent.MouseEnter = DateTime.MinValue;
-                    if (otherEvent.EventType == NEvent.NEventType.PickUp)
+                    if (otherEvent.EventType == RunEventEnum.RunEventType.Pickup)
                     {
                         otherBrush = (Style)((App)Application.Current).Resources["PickupButton"];
                         thisBrush = (Style)((App)Application.Current).Resources["DropoffButton"];
@@ -430,7 +427,7 @@ namespace CymeVel.User_Controls
             // BindRunCombo runs before the deferred clear, since this handler is not itself queued
             // on the dispatcher.
             BindRunCombo();
-            SchAlgoLibHelper.PublicFillInRunInfo(selRun, NViolationSet.SetType.Strict, _context == Context.Dispatch, false);
+            SchAlgoLibHelper.PublicFillInRunInfo(selRun, NViolationSet.SetType.Force, _context == Context.Dispatch, false);
             try
             {
                 ComboBoxRun.Dispatcher.BeginInvoke(new Action(() =>
@@ -489,7 +486,7 @@ namespace CymeVel.User_Controls
                         }
                     }
                     // The run is recalculated only when it actually held the trip.
-                    SchAlgoLibHelper.PublicFillInRunInfo(selectedRun, NViolationSet.SetType.Strict, _context == Context.Dispatch, false);
+                    SchAlgoLibHelper.PublicFillInRunInfo(selectedRun, NViolationSet.SetType.Force, _context == Context.Dispatch, false);
                     selectedRun.UpdateSummary();
                 }
                 if (dgSchResults.ItemsSource != null)
@@ -520,7 +517,7 @@ namespace CymeVel.User_Controls
                     ((App)Application.Current).AreScheduling = true;
                     // AreScheduling stays raised only around this synchronous search, which runs
                     // on the UI thread inside Dispatcher.Invoke.
-                    ForceResult forceResult = SchAlgoLibHelper.FindBestForceForRun1(trip.PickupEvent, trip.DropoffEvent, oldSelection, NViolationSet.SetType.Strict, _context == Context.Dispatch, false);
+                    ForceResult forceResult = SchAlgoLibHelper.FindBestForceForRun1(trip.PickupEvent, trip.DropoffEvent, oldSelection, NViolationSet.SetType.Force, _context == Context.Dispatch, false);
                     ((App)Application.Current).AreScheduling = false;
                     if (forceResult != null)
                     {
@@ -529,7 +526,7 @@ namespace CymeVel.User_Controls
                         // longer count the trip.
                         selectedTrun.Events.Remove(trip.PickupEvent);
                         selectedTrun.Events.Remove(trip.DropoffEvent);
-                        SchAlgoLibHelper.PublicFillInRunInfo((SchRun)selectedTrun, NViolationSet.SetType.Balanced, _context == Context.Dispatch, false);
+                        SchAlgoLibHelper.PublicFillInRunInfo((SchRun)selectedTrun, NViolationSet.SetType.SingleInsert, _context == Context.Dispatch, false);
                         selectedTrun.UpdateSummary();
                         SchRun.UpdateViolationBrushes((SchRun)selectedTrun);
                         Cursor = Cursors.Arrow;
@@ -539,7 +536,7 @@ namespace CymeVel.User_Controls
                         // shift the dropoff one place.
                         forceResult.Run.Events.Insert(forceResult.PickupIndex, trip.PickupEvent);
                         forceResult.Run.Events.Insert(forceResult.DropoffIndex, trip.DropoffEvent);
-                        SchAlgoLibHelper.PublicFillInRunInfo(forceResult.Run, NViolationSet.SetType.Strict, _context == Context.Dispatch, false);
+                        SchAlgoLibHelper.PublicFillInRunInfo(forceResult.Run, NViolationSet.SetType.Force, _context == Context.Dispatch, false);
                         // The run is saved with its new events before the trip's RunId and TripRun
                         // are repointed, so only the in-memory trip reflects the move until the
                         // save completes.

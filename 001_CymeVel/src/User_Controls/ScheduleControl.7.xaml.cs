@@ -1,19 +1,12 @@
 using Microsoft.Maps.MapControl.WPF;
-using Microsoft.Maps.MapControl.WPF.Core;
 using CymeVel.BrokerageService;
 using CymeVel.Controls;
-using CymeVel.DispatchService;
-using CymeVel.Interface;
-using CymeVel.Messages;
 using CymeVel.Model;
-using CymeVel.MyMapsServiceReference;
-using CymeVel.Pages;
 using CymeVel.PopupWindows;
 using CymeVel.SVServiceReference;
 using CymeVel.Tools;
 using CymeVel.Utils;
 using SchAlgoLib;
-using SchAlgoLib.Linehaul;
 using SchAlgoLib.Model;
 using SVModel;
 using System;
@@ -30,14 +23,11 @@ using System.Windows.Interop;
 using System.Windows.Media.Animation;
 using Microsoft.Maps.MapControl.WPF;
 using Microsoft.ServiceBus.Messaging;
-using CymeVel.MyServiceBusServiceReference;
 using RestSharp;
 using Newtonsoft.Json.Linq;
 using System.ComponentModel.DataAnnotations;
-using CymeVel.Logging;
 using Xceed.Wpf.Toolkit.Primitives;
 using Microsoft.Maps.MapControl.WPF;
-using Microsoft.Maps.MapControl.WPF.Core;
 using System.Windows.Controls;
 
 namespace CymeVel.User_Controls
@@ -440,7 +430,7 @@ namespace CymeVel.User_Controls
 
             foreach (SchRun run in _runList)
             {
-                SchAlgoLibHelper.PublicFillInRunInfo(run, NViolationSet.SetType.RUN, _context == Context.Dispatch, false);
+                SchAlgoLibHelper.PublicFillInRunInfo(run, NViolationSet.SetType.SingleInsert, _context == Context.Dispatch, false);
             }
         }
 
@@ -682,7 +672,7 @@ namespace CymeVel.User_Controls
                 // every removed trip before the schedule is reloaded.
                 foreach (var run in _unschAffectedRuns.ToList())
                 {
-                    SchAlgoLibHelper.PublicFillInRunInfo(run.Value as SchRun, NViolationSet.SetType.RUN, false, false);
+                    SchAlgoLibHelper.PublicFillInRunInfo(run.Value as SchRun, NViolationSet.SetType.SingleInsert, false, false);
                     run.Value.UpdateSummary();
                     SchRun.UpdateViolationBrushes(run.Value as SchRun);
                 }

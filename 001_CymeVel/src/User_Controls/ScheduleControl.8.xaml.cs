@@ -241,7 +241,7 @@ namespace CymeVel.User_Controls
                         }
                         // Run info is refilled for every run, not only the changed ones, because
                         // break info and pings can change without a run update.
-                        SchAlgoLibHelper.PublicFillInRunInfo(run, NViolationSet.SetType.None, _context == Context.Dispatch, false);
+                        SchAlgoLibHelper.PublicFillInRunInfo(run, NViolationSet.SetType.SingleInsert, _context == Context.Dispatch, false);
                         run.UpdateStatus(runBrInfo);
                     }
 

@@ -219,7 +219,7 @@ namespace CymeVel.User_Controls
 				}
 				// Run info is recomputed before the summary, status and brushes, which read from
 				// it.
-				SchAlgoLibHelper.PublicFillInRunInfo(selRun, NViolationSet.SetType.DispatchSet, _context == Context.Dispatch);
+				SchAlgoLibHelper.PublicFillInRunInfo(selRun, NViolationSet.SetType.SingleInsert, _context == Context.Dispatch);
 				selRun.UpdateSummary();
 				selRun.UpdateStatus(null);
 				SchRun.UpdateViolationBrushes(selRun);
@@ -443,7 +443,7 @@ namespace CymeVel.User_Controls
 				fieldClient.UpdateEventField1Completed += ServiceClient_UpdateEventField1Completed;
 				fieldClient.UpdateEventField1Async(((App)System.Windows.Application.Current).WCFToken, ((App)System.Windows.Application.Current).User.SVClientId, schEvent.ServiceId, NSchEvent.Field.DropoffCancel, schEvent.IsCanceled.ToString(), ((App)System.Windows.Application.Current).User.Email + " [SchControl EF" + ((_context == Context.Dispatch) ? "D]" : "S]"));
 				// Run info is recomputed locally without waiting for the field update to finish.
-				SchAlgoLibHelper.PublicFillInRunInfo(_selRun, NViolationSet.SetType.DispatchSet, _context == Context.Dispatch);
+				SchAlgoLibHelper.PublicFillInRunInfo(_selRun, NViolationSet.SetType.SingleInsert, _context == Context.Dispatch);
 				if (schEvent.IsCanceled)
 				{
 					_localServiceBusTool.SendTripDryRun(schEvent.TripGUID);
@@ -544,7 +544,7 @@ namespace CymeVel.User_Controls
 				((App)System.Windows.Application.Current).AreScheduling = true;
 				// The AreScheduling flag surrounds only the search. It is cleared before the
 				// result is checked.
-				CymeVel.Model.ForceResult forceResult = SchAlgoLibHelper.FindBestForceForRun1((SchEvent)unschTrip.PickupEvent, (SchEvent)unschTrip.DropoffEvent, run, NViolationSet.SetType.EnforceAll, enforceImpossibleConstraints: false, autoAssignRun: false);
+				CymeVel.Model.ForceResult forceResult = SchAlgoLibHelper.FindBestForceForRun1((SchEvent)unschTrip.PickupEvent, (SchEvent)unschTrip.DropoffEvent, run, NViolationSet.SetType.Force, enforceImpossibleConstraints: false, autoAssignRun: false);
 				((App)System.Windows.Application.Current).AreScheduling = false;
 				if (forceResult == null)
 				{
@@ -561,7 +561,7 @@ namespace CymeVel.User_Controls
 					unschTrip.PickupEvent.RunId = (unschTrip.DropoffEvent.RunId = forceResult.Run.RunId);
 					unschTrip.TripRun = forceResult.Run;
 					((SchEvent)unschTrip.PickupEvent).InDispatch = (((SchEvent)unschTrip.DropoffEvent).InDispatch = _context == Context.Dispatch);
-					SchAlgoLibHelper.PublicFillInRunInfo(forceResult.Run, NViolationSet.SetType.DispatchSet, _context == Context.Dispatch);
+					SchAlgoLibHelper.PublicFillInRunInfo(forceResult.Run, NViolationSet.SetType.SingleInsert, _context == Context.Dispatch);
 					// The run is saved before the bus message, so listeners can load the new
 					// placement.
 					SaveRunToDB(forceResult.Run, "[Force No Move]");

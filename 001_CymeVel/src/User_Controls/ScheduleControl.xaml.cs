@@ -9,9 +9,6 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using Microsoft.Maps.MapControl.WPF;
-using SchAlgoLib.Algorithm;
-using SchAlgoLib.Algorithm.AlgorithmComponents;
-using SchAlgoLib.Data;
 using SchAlgoLib.Model;
 using SVModel;
 using CymeVel.SVServiceReference;
@@ -27,36 +24,21 @@ namespace CymeVel.User_Controls
         bool bShowTrafficIncidents = false;
 
         #region Events
-        public delegate void ShowWillCallClick(object sender, Guid tripGUID);
         public event ShowWillCallClick OnShowWillCallClick;
 
-        public delegate void LoadSchedule(object sender);
         public event LoadSchedule OnLoadSchedule;
-        public delegate void LoadScheduleComplete(object sender);
         public event LoadScheduleComplete OnLoadScheduleComplete;
-        public delegate void UpdateLoadText(object sender, string newText);
         public event UpdateLoadText OnUpdateLoadText;
-        public delegate void Back(object sender);
         public event Back OnBack;
-        public delegate void ShowMessages(object sender);
         public event ShowMessages OnShowMessages;
-        public delegate void NewMessage(object sender);
         public event NewMessage OnNewMessage;
-        public delegate void RunSelectionChanged(object sender);
         public event RunSelectionChanged OnRunSelectionChanged;
-        public delegate void UnschListChanged(object sender, int numUnschTrips);
         public event UnschListChanged OnUnschListChanged;
-        public delegate void UpdateRunAndPingsComplete(object sender);
         public event UpdateRunAndPingsComplete OnUpdateRunAndPingsComplete;
-        public delegate void RefreshClick(object sender);
         public event RefreshClick OnRefreshClick;
-        public delegate void UnscheduleComplete(object sender);
         public event UnscheduleComplete OnUnscheduleComplete;
-        public delegate void TripRemovedFromUnschGrid(object sender, SchTrip oTrip, bool bManuallyUnscheduled, bool preservingFirstLeg);
         public event TripRemovedFromUnschGrid OnTripRemovedFromUnschGrid;
-        public delegate void RunStatusChange(object sender);
         public event RunStatusChange OnRunStatusChange;
-        public delegate void SaveRunComplete(object sender, SchRun myRun);
         public event SaveRunComplete OnSaveRunComplete;
         public event CancelTripComplete OnCancelTripComplete;
 
@@ -194,7 +176,7 @@ namespace CymeVel.User_Controls
         private readonly Thickness DEFAULT_THICKNESS = new Thickness(0);
         private readonly Brush DRAG_ABOVE_BRUSH = Brushes.Black;
         /// <summary>
-        /// Number of days after today that the Dispatch view opens on.
+        /// Number of days after today that the Scheduling view opens on.
         /// </summary>
         private const int NUM_INITIAL_DAYS_TO_ADD = 1;
 
@@ -240,12 +222,6 @@ namespace CymeVel.User_Controls
         /// </summary>
         private DateTime _selectedDate = DateTime.MinValue;
 
-        public enum Context
-        {
-            Dispatch,
-            MessageCenter
-        }
-
         private Context _context;
 	#endregion        
 
@@ -280,17 +256,17 @@ namespace CymeVel.User_Controls
             _vehicleAnimator.OnAnimationClicked += new VehicleAnimator.AnimationClicked(_vehicleAnimator_OnAnimationClicked);
 
             // The context is appended to the grid name, giving separate keys for the Dispatch and
-            // MessageCenter layouts, for example "Schedule20210413Dispatch".
+            // Scheduling layouts, for example "Schedule20210413Dispatch".
             GRID_NAME += _context.ToString();
 
             Loaded += new RoutedEventHandler(ScheduleControl_Loaded);
             _ucTripFilter.Loaded += new RoutedEventHandler(_ucTripFilter_Loaded);
 
-            // The chained assignment gives all these controls the same visibility: shown in
-            // Dispatch, collapsed in MessageCenter.
+            // The date picker and the template and batch buttons plan a chosen day, so they are
+            // shown in Scheduling only; Dispatch always works on today.
             stackPanelTemplate.Visibility =  
             DatePicker1.Visibility = 
-                (myContext == Context.Dispatch) ? Visibility.Visible : Visibility.Collapsed;
+                (myContext == Context.Scheduling) ? Visibility.Visible : Visibility.Collapsed;
 
             ucLatePickups.Visibility = 
             checkBoxShowAllVehicles.Visibility =
@@ -318,7 +294,7 @@ namespace CymeVel.User_Controls
             var driverColumn = DataGrid1.Columns.Where(x => x.Header != null && x.Header.ToString() == "Driver").FirstOrDefault();
             if(driverColumn != null)
             {
-                // The Driver column is read-only in Dispatch and editable in MessageCenter.
+                // The Driver column is read-only in Dispatch and editable in Scheduling.
                 // Nothing happens if no column has that header.
                 driverColumn.IsReadOnly = (myContext == Context.Dispatch ? true : false);
             }
@@ -395,7 +371,7 @@ namespace CymeVel.User_Controls
             // keeps position updates in order with the UI work.
             Dispatcher.Invoke((Action)(() =>
             {
-                CymeVel.Tools.SchAlgoLibHelper.PublicFillInRunInfo(myRun, NViolationSet.SetType.CURRENT, _context == Context.Dispatch, false);
+                CymeVel.Tools.SchAlgoLibHelper.PublicFillInRunInfo(myRun, NViolationSet.SetType.SingleInsert, _context == Context.Dispatch, false);
                 SchRun myRunX = (SchRun)ComboBoxRun.SelectedItem;
                 // Runs other than the selected one only move the vehicle markers when "show all
                 // vehicles" is checked. The selected run always does.
@@ -411,7 +387,7 @@ namespace CymeVel.User_Controls
                 var run = _runList.Where(x => x.RunId == runId).FirstOrDefault();
                 if (run != null)
                 {
-                    CymeVel.Tools.SchAlgoLibHelper.PublicFillInRunInfo(run, NViolationSet.SetType.CURRENT, _context == Context.Dispatch, false);
+                    CymeVel.Tools.SchAlgoLibHelper.PublicFillInRunInfo(run, NViolationSet.SetType.SingleInsert, _context == Context.Dispatch, false);
 
                     var selectedRun = (SchRun)ComboBoxRun.SelectedItem;
                     if (run == selectedRun)
@@ -484,10 +460,11 @@ namespace CymeVel.User_Controls
             // cannot be missed.
             proxy.GetSchDayCompleted += new EventHandler<GetSchDayCompletedEventArgs>(initClient_GetSchDayCompleted);
 
-            if (_context == Context.Dispatch)
+            if (_context == Context.Scheduling)
             {
-                // Dispatch opens on tomorrow's schedule: with NUM_INITIAL_DAYS_TO_ADD = 1, a start
-                // on the 10th loads the 11th. MessageCenter opens on the client's current date.
+                // Scheduling opens on tomorrow's schedule: with NUM_INITIAL_DAYS_TO_ADD = 1, a start
+                // on the 10th loads the 11th. Dispatch opens on the client's current date, the day
+                // its refresh and updates work on.
                 SelectedDate = DateTime.Today.AddDays(NUM_INITIAL_DAYS_TO_ADD);
                 chkShowTrafficIncidents.Visibility = Visibility.Collapsed;
             }
@@ -610,6 +587,7 @@ namespace CymeVel.User_Controls
                 {
                     var proxy = ((App)Application.Current).GetSVServiceClient();
                     proxy.GetRunCompleted += new EventHandler<GetRunCompletedEventArgs>(GetProxy_GetRunCompleted);
+                    proxy.GetRunAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, myRunId);
                 }
             }));
         }

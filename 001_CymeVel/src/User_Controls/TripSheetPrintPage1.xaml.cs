@@ -322,7 +322,7 @@ namespace CymeVel.User_Controls
           // Dry runs show "NS" in place of the dropoff arrive and perform times.
           tb = CreateTripSheetTextBlock(trip.IsDryRun ? "NS" : trip.DropoffEvent.ArriveDateTime.HasValue ? trip.DropoffEvent.ArriveDateTime.Value.ToString(((App)Application.Current).TimeFormatString) : string.Empty);
           break;
-        case TripSheetColumn.FieldType.DropOffPerformTime:
+        case TripSheetColumn.FieldType.DropoffPerformTime:
           tb = CreateTripSheetTextBlock(trip.IsDryRun ? "NS" : trip.DropoffEvent.PerformDateTime.HasValue ? trip.DropoffEvent.PerformDateTime.Value.ToString(((App)Application.Current).TimeFormatString) : string.Empty);
           break;
         case TripSheetColumn.FieldType.DropOffSchTime:
@@ -359,7 +359,7 @@ namespace CymeVel.User_Controls
         case TripSheetColumn.FieldType.CustomerID:
           tb = CreateTripSheetTextBlock(trip.TripCustomer.ClientCode);
           break;
-        case TripSheetColumn.FieldType.PickUpSignature:
+        case TripSheetColumn.FieldType.PickupSignature:
           if (trip.PickupEvent.SignatureImage != null)
           {
             myImage = trip.PickupEvent.SignatureImage;
@@ -369,10 +369,10 @@ namespace CymeVel.User_Controls
             myImage = null;
           }
           break;
-        case TripSheetColumn.FieldType.PickUpPerformTime:
+        case TripSheetColumn.FieldType.PickupPerformTime:
           tb = CreateTripSheetTextBlock(trip.PickupEvent.PerformDateTime.HasValue ? trip.PickupEvent.PerformDateTime.Value.ToString(((App)Application.Current).TimeFormatString) : string.Empty);
           break;
-        case TripSheetColumn.FieldType.PickUpAddress:
+        case TripSheetColumn.FieldType.PickupAddress:
           tb = CreateTripSheetTextBlock(trip.PickupEvent.EventLocation.AddressSummary);
           break;
         case TripSheetColumn.FieldType.PickUpArvTime:
@@ -399,10 +399,10 @@ namespace CymeVel.User_Controls
         case TripSheetColumn.FieldType.DropOffComments:
           tb = CreateTripSheetTextBlock(trip.DropoffEvent.Comment);
           break;
-        case TripSheetColumn.FieldType.TripPickUpPhone:
+        case TripSheetColumn.FieldType.TripPickupPhone:
           tb = CreateTripSheetTextBlock(trip.PickupEvent.Phone);
           break;
-        case TripSheetColumn.FieldType.TripDropOffPhone:
+        case TripSheetColumn.FieldType.TripDropoffPhone:
           tb = CreateTripSheetTextBlock(trip.DropoffEvent.Phone);
           break;
         case TripSheetColumn.FieldType.ProgramName: // Program
@@ -414,7 +414,7 @@ namespace CymeVel.User_Controls
           // "N/A".
           tb = CreateTripSheetTextBlock(trip.PickupEvent.ReqTime.HasValue ? (trip.PickupEvent.ReqTime.Value.Hour >= 12 ? "PM" : "AM") : "N/A");
           break;
-        case TripSheetColumn.FieldType.PickUpOdometer:
+        case TripSheetColumn.FieldType.PickupOdometer:
           tb = CreateTripSheetTextBlock(trip.PickupEvent.Odometer.HasValue ? trip.PickupEvent.Odometer.Value.ToString() : string.Empty);
           break;
         case TripSheetColumn.FieldType.DropOffOdometer:
@@ -442,7 +442,7 @@ namespace CymeVel.User_Controls
         case TripSheetColumn.FieldType.WillCallTime:
           tb = CreateTripSheetTextBlock(trip.WillCallTime.HasValue ? trip.WillCallTime.Value.ToString(((App)Application.Current).TimeFormatString) : string.Empty);
           break;
-        case TripSheetColumn.FieldType.ServiceID:
+        case TripSheetColumn.FieldType.ServiceId:
           tb = CreateTripSheetTextBlock(trip.PickupEvent.ServiceId.ToString());
           break;
         case TripSheetColumn.FieldType.DropGPSArTime:
@@ -487,7 +487,7 @@ namespace CymeVel.User_Controls
           var fto = run3 == null || !run3.OdometerEnd.HasValue ? string.Empty : run3.OdometerEnd.Value.ToString();
           tb = CreateTripSheetTextBlock(fto);
           break;
-        case TripSheetColumn.FieldType.VehicleVIN:
+        case TripSheetColumn.FieldType.VehicleVin:
           var run4 = (CymeVel.Model.SchRun)trip.TripRun;
           tb = CreateTripSheetTextBlock(run4 != null && !string.IsNullOrEmpty(run4.VehicleVIN) ? run4.VehicleVIN : string.Empty);
           break;

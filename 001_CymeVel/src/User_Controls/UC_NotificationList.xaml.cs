@@ -4,15 +4,10 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
 using CymeVel.Model;
-using CymeVel.SVService;
 using CymeVel.SVServiceReference2;
-using GalbeVanMobility;
-using GalbeVanServices;
 using SVModel;
 using static CymeVel.User_Controls.MaintenanceTemplates.UC_CompanyAddresses;
-using CymeVel.User_Controls.MaintenanceTemplates;
 using System.Windows.Documents;
-using CymeVel.Configuration;
 
 namespace CymeVel.User_Controls
 {

@@ -198,7 +198,7 @@ namespace CymeVel.User_Controls
 
                 // Only user-created sets may be deleted. Sets of any other type are refused before
                 // the confirmation prompt.
-                if (vioset.Type != NViolationSet.SetType.UserCreated)
+                if (vioset.Type != NViolationSet.SetType.Custom)
                 {
                     MessageBox.Show("This Violation Set is required by the system. Delete not allowed.");
                     return;

@@ -12,7 +12,7 @@ using System.Windows.Media;
 
 namespace CymeVel.User_Controls
 {
-	public class TripLegsReportPage : UserControl, IComponentConnector
+	public partial class TripLegsReportPage : UserControl
 	{
 		public TripLegsReportPage(bool includeFundingSourceWithComment, double printableWidth)
 		{
@@ -95,7 +95,7 @@ namespace CymeVel.User_Controls
 					break;
 				}
 				case 2:
-					textBlock.Text = ((trip.TheTripType == RunEventEnum.TripType.ADA) ? "A" : "R");
+					textBlock.Text = ((trip.TheTripType == RunEventEnum.TripType.Appointment) ? "A" : "R");
 					break;
 				case 3:
 					textBlock.Text = trip.PickupEvent.SpaceType;
@@ -136,68 +136,6 @@ namespace CymeVel.User_Controls
 			this.gridContent.Children.RemoveAt(this.gridContent.Children.Count - 1);
 		}
 
-		[DebuggerNonUserCode]
-		[GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-		public void InitializeComponent()
-		{
-			if (this._contentLoaded)
-			{
-				return;
-			}
-			this._contentLoaded = true;
-			Application.LoadComponent(this, new Uri("/archive;component/user%20controls/triplegsreportpage.xaml", UriKind.Relative));
-		}
-
-		[DebuggerNonUserCode]
-		[GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-		[EditorBrowsable(EditorBrowsableState.Never)]
-		void IComponentConnector.Connect(int connectionId, object target)
-		{
-			switch (connectionId)
-			{
-			case 1:
-				this.LayoutRoot = (Grid)target;
-				return;
-			case 2:
-				this.textBlockHeader = (TextBlock)target;
-				return;
-			case 3:
-				this.textBlockPageNum = (TextBlock)target;
-				return;
-			case 4:
-				this.gridHeader = (Grid)target;
-				return;
-			case 5:
-				this.gridCOntent1 = (Grid)target;
-				return;
-			case 6:
-				this.gridContent = (Grid)target;
-				return;
-			case 7:
-				this.footerTextBlock = (TextBlock)target;
-				return;
-			default:
-				this._contentLoaded = true;
-				return;
-			}
-		}
-
 		private bool _includeFundingSourceWithComment;
-
-		internal Grid LayoutRoot;
-
-		internal TextBlock textBlockHeader;
-
-		internal TextBlock textBlockPageNum;
-
-		internal Grid gridHeader;
-
-		internal Grid gridCOntent1;
-
-		internal Grid gridContent;
-
-		internal TextBlock footerTextBlock;
-
-		private bool _contentLoaded;
 	}
 }

@@ -1,6 +1,5 @@
 using CymeVel.Model;
 using SVModel;
-using SVServices;
 using System;
 using System.Collections.Generic;
 using System.Linq;

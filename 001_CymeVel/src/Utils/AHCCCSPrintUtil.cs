@@ -1,7 +1,6 @@
 using CymeVel.Model;
 using CymeVel.User_Controls;
 using SVModel;
-using SVServices;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -151,5 +150,13 @@ namespace CymeVel.Utils
                 }
             }
         }
+    }
+
+    /// <summary>
+    /// The trips of one printed AHCCCS page: one driver's trips on one service day.
+    /// </summary>
+    public class DayTrips
+    {
+        public List<SchTrip> TripList { get; set; }
     }
 }

@@ -2,11 +2,8 @@ namespace CymeVel.Utils
 {
     using System;
     using System.ComponentModel;
-    using Helpers;
     using SchAlgoLib.Model;
     using SVModel;
-    using SVModel.Criteria;
-    using SVServices;
 
     /// <summary>
     /// Enum Extensions

@@ -529,8 +529,8 @@ namespace CymeVel.Utils
 
                 // Single requires each run to have exactly one pullout event and exactly one
                 // pullin event. Any other count throws.
-                DateTime? pullout = run.Events.Where(x => x.EventType == RunEventEnum.RunEventType.PulloutEvent).Select(x => x.ETA).Single();
-                DateTime? pullin = run.Events.Where(x => x.EventType == RunEventEnum.RunEventType.PullinEvent).Select(x => x.ETA).Single();
+                DateTime? pullout = run.Events.Where(x => x.EventType == RunEventEnum.RunEventType.PullOut).Select(x => x.ETA).Single();
+                DateTime? pullin = run.Events.Where(x => x.EventType == RunEventEnum.RunEventType.PullIn).Select(x => x.ETA).Single();
                 if (pullout != null && pullin != null)
                 {
                     // Hours are rounded to two decimal places. For example, a pullout at 06:00 and

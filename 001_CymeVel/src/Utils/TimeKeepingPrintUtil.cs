@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Controls;
 using CymeVel.Model;
 using CymeVel.User_Controls;
-using CymeVel.Services;
 using Microsoft.Win32;
 using System.Windows;
 using System.Windows.Media;

@@ -20,6 +20,22 @@ namespace CymeVel.Utils
         private const string ISTEST = ""; // determines if we are a test or prod build of the app and should get a "T" suffix
 
         /// <summary>
+        /// The running version: the ClickOnce deployment's when network deployed, else this
+        /// assembly's (the MSI install).
+        /// </summary>
+        public static Version Version
+        {
+            get
+            {
+                if (System.Deployment.Application.ApplicationDeployment.IsNetworkDeployed)
+                {
+                    return System.Deployment.Application.ApplicationDeployment.CurrentDeployment.CurrentVersion;
+                }
+                return System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
+            }
+        }
+
+        /// <summary>
         /// Under ClickOnce this reports the deployment version; a local run has no deployment
         /// version and shows "(?)" instead.
         /// </summary>

@@ -38,7 +38,7 @@ namespace CymeVel.Views
             var allVehGroups = (IEnumerable<VehicleGroupSelect>)cboVehicGroup.ItemsSource;
             // Single throws unless exactly one dropdown entry carries the empty group id, so the
             // list must always contain the "(all)" entry once.
-            VehicleGroupSelect allVehGroup = allVehGroups.Where(x => x.VehicleGroup.VehicleGroupId.Equals(GuidUtilTest.Empty)).Single();
+            VehicleGroupSelect allVehGroup = allVehGroups.Where(x => x.VehicleGroup.VehicleGroupId.Equals(Guid.Empty)).Single();
 
 
             #region establish checkbox mechanics/relation for (all) and other selections
@@ -51,7 +51,7 @@ namespace CymeVel.Views
                 _ignoreVehcileGroupSelectedChange = true;
                 // The "(all)" state is copied to every other group, so checking it checks all of
                 // them and unchecking it clears all of them.
-                allVehGroups.Where(x => !x.VehicleGroup.VehicleGroupId.Equals(GuidUtilTest.Empty))
+                allVehGroups.Where(x => !x.VehicleGroup.VehicleGroupId.Equals(Guid.Empty))
                     .ToList()
                     .ForEach(x => x.Selected = vgSelect.Selected);
                 _ignoreVehcileGroupSelectedChange = false;
@@ -69,7 +69,7 @@ namespace CymeVel.Views
                 {
                     // Other groups are counted without the "(all)" entry, so this counts only real
                     // groups.
-                    var countExcludingAllGroup = allVehGroups.Where(x => !x.VehicleGroup.VehicleGroupId.Equals(GuidUtilTest.Empty)
+                    var countExcludingAllGroup = allVehGroups.Where(x => !x.VehicleGroup.VehicleGroupId.Equals(Guid.Empty)
                         && x.Selected).Count();
                     //Force (select) for all if 0 others are selected
                     if (countExcludingAllGroup == 0)

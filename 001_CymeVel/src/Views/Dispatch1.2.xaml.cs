@@ -1,5 +1,4 @@
 using Microsoft.Maps.MapControl.WPF;
-using CymeVel.SchedulingHelpers;
 using CymeVel.SVServiceReference;
 using CymeVel.Tools;
 using CymeVel.User_Controls;
@@ -489,9 +488,9 @@ namespace CymeVel.Views
                 {
                     foreach (var evnt in run.Events)
                     {
-                        // API and RunStart events are left out. Only stops tied to a passenger are
+                        // Pull-out and pull-in events are left out. Only stops tied to a passenger are
                         // exported.
-                        if (evnt.EventType != SchAlgoLib.Model.RunEventEnum.RunEventType.API && evnt.EventType != SchAlgoLib.Model.RunEventEnum.RunEventType.RunStart)
+                        if (evnt.EventType != SchAlgoLib.Model.RunEventEnum.RunEventType.PullOut && evnt.EventType != SchAlgoLib.Model.RunEventEnum.RunEventType.PullIn)
                         {
                             string row = "\"" + run.RunName + "\"," +
                                          "\"" + evnt.EventName + "\"," +

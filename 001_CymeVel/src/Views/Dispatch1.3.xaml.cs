@@ -19,7 +19,7 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using static CymeVel.Model.Incident;
-using static CymeVel.Model.ProviderKPI;
+using CymeVel.User_Controls;
 using static CymeVel.Model.SchTrip;
 
 namespace CymeVel.Views

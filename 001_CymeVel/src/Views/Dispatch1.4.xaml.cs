@@ -12,7 +12,6 @@ using CymeVel.Model;
 using CymeVel.PopupWindows;
 using CymeVel.User_Controls;
 using SVModel;
-using static CymeVel.Tools.SVConstants;
 
 namespace CymeVel.Views
 {
@@ -40,7 +39,7 @@ namespace CymeVel.Views
 			}
 			else
 			{
-				var turnBackUC = (TalsarexTurnbackUserControl)sender;
+				var turnBackUC = (LogisticareTurnbackUserControl)sender;
 				turnBackUC.OnCancelFailure -= TurnBackUC_OnCancelFailure;
 
 				LayoutRoot.Visibility = Visibility.Visible;
@@ -74,7 +73,7 @@ namespace CymeVel.Views
 			}
 			else
 			{
-				var turnBackUC = (TalsarexTurnbackUserControl)sender;
+				var turnBackUC = (LogisticareTurnbackUserControl)sender;
 				turnBackUC.OnRerouteCancel -= TurnBackUC_OnRerouteCancel;
 
 				LayoutRoot.Visibility = Visibility.Visible;

@@ -85,8 +85,6 @@ namespace CymeVel.Views
         Guid _cancledTripGUID;
         DateTime _dateTimeDidRunRefresh;
         SchTrip _curSelectedTripForEdit;
-        ListSortDirection _unschDataGridSortDirection;
-        string _unschDataGridSortColumn;
 
         #endregion
 
@@ -186,6 +184,7 @@ namespace CymeVel.Views
         public Dispatch1()
         {
             InitializeComponent();
+            BuildNamedElements();
 
             if (((App)(Application.Current)).DisableDispatchRefresh)
             {

@@ -685,7 +685,7 @@ namespace CymeVel.Views
             SchEvent curEvent = null;
             // Any location type other than pickup is treated as dropoff. The address fields and
             // map point are filled from that event, and nulls show as empty text.
-            if (_curLocType == RunEventEnum.RunEventType.PICKUP)
+            if (_curLocType == RunEventEnum.RunEventType.Pickup)
             {
                 curLoc = ((SchEvent)pmTrip.PickupEvent).EventLocation;
                 curEvent = (SchEvent)pmTrip.PickupEvent;

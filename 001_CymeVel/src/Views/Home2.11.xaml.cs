@@ -11,13 +11,11 @@ using CymeVel.SVServiceReference;
 using ICSharpCode.SharpZipLib.Zip;
 using SVModel;
 using CymeVel.Model;
-using CymeVel.Tool;
 using BingMapsRESTToolkit;
 using CymeVel.PopupWindows;
 using Microsoft.Win32;
 using Customer = SVModel.Customer;
 using System.ComponentModel;
-using ServiceEvent = CymeVel.SVServiceReference.ServiceEvent;
 using System.Windows.Media.Animation;
 using CymeVel.User_Controls;
 

@@ -87,7 +87,7 @@ namespace CymeVel.Views
 
             foreach (SchTrip myTrip in _allTrips)
             {
-                if (myTrip.TheTripType == TripType.res_schedule)
+                if (myTrip.TheTripType == TripType.Appointment)
                 {
                     // A reservation whose pickup request time equals the drop-off no-later-than
                     // time gets its pickup time recalculated, but only once both ends have a
@@ -206,6 +206,15 @@ namespace CymeVel.Views
             btnRefresh_Click(null, null);
         }
 
+        private void btnTripOffers_Click(object sender, RoutedEventArgs e)
+        {
+            // Accepted offers become trips, so the list is reloaded when the window closes.
+            IncomingTripOffers offersWindow = new IncomingTripOffers();
+            offersWindow.ShowDialog();
+            _bForceGridRefresh = true;
+            GetSchTrips();
+        }
+
         private void btnLookupTripByAuthNo_Click(object sender, RoutedEventArgs e)
         {
             if (String.IsNullOrEmpty(tbSearchByAuth.Text))
@@ -236,7 +245,7 @@ namespace CymeVel.Views
             {
                 NavigableMap nm = (NavigableMap)sender;
 
-                Location loc = nm.ViewportPointToLocation(e.GetPosition(nm));
+                Location loc = nm.mapMain.ViewportPointToLocation(e.GetPosition(nm.mapMain));
 
                 Button btnLoc = new Button();
                 btnLoc.Style = (Style)App.Current.Resources["RoundButtonBlueSmall"];
@@ -571,28 +580,28 @@ namespace CymeVel.Views
         {
             SchTrip myTrip = (SchTrip)((TextBox)sender).DataContext;
             string value = (sender as TextBox).Text;
-            UpdatePropertiesInGridOnExit(myTrip, NSchTrip.Field.CALLER, value);
+            UpdatePropertiesInGridOnExit(myTrip, NSchTrip.Field.Caller, value);
         }
 
         private void Other1TripBar_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             SchTrip myTrip = (SchTrip)((ComboBox)sender).DataContext;
             string value = (sender as ComboBox).SelectedItem as string;
-            UpdatePropertiesInGridOnExit(myTrip, NSchTrip.Field.OTHER1, value);
+            UpdatePropertiesInGridOnExit(myTrip, NSchTrip.Field.Other1, value);
         }
 
         private void OtherTripBar(object sender, SelectionChangedEventArgs e)
         {
             SchTrip myTrip = (SchTrip)((ComboBox)sender).DataContext;
             string value = (sender as ComboBox).SelectedItem as string;
-            UpdatePropertiesInGridOnExit(myTrip, NSchTrip.Field.OTHER, value);
+            UpdatePropertiesInGridOnExit(myTrip, NSchTrip.Field.Other, value);
         }
 
         private void AuthorizationNumberOnTripBar(object sender, RoutedEventArgs e)
         {
             SchTrip myTrip = (SchTrip)((TextBox)sender).DataContext;
             string value = (sender as TextBox).Text;
-            UpdatePropertiesInGridOnExit(myTrip, NSchTrip.Field.AUTHORIZATIONNUMBER, value);
+            UpdatePropertiesInGridOnExit(myTrip, NSchTrip.Field.AuthorizationNumber, value);
         }
 
         /// <summary>
@@ -605,8 +614,8 @@ namespace CymeVel.Views
 
             switch (other)
             {
-                case Field.OTHER:
-                    _fieldname = Field.OTHER;
+                case Field.Other:
+                    _fieldname = Field.Other;
                     if (myTrip.Other == value)
                     {
                         return;
@@ -614,8 +623,8 @@ namespace CymeVel.Views
                     myTrip.Other = value;
                     break;
 
-                case Field.OTHER1:
-                    _fieldname = Field.OTHER1;
+                case Field.Other1:
+                    _fieldname = Field.Other1;
                     if (myTrip.Other1 == value)
                     {
                         return;
@@ -623,8 +632,8 @@ namespace CymeVel.Views
                     myTrip.Other1 = value;
                     break;
 
-                case Field.CALLER:
-                    _fieldname = Field.CALLER;
+                case Field.Caller:
+                    _fieldname = Field.Caller;
                     if (myTrip.Caller == value)
                     {
                         return;
@@ -632,8 +641,8 @@ namespace CymeVel.Views
                     myTrip.Caller = value;
                     break;
 
-                case Field.AUTHORIZATIONNUMBER:
-                    _fieldname = Field.AUTHORIZATIONNUMBER;
+                case Field.AuthorizationNumber:
+                    _fieldname = Field.AuthorizationNumber;
                     if (myTrip.AuthorizationNumber == value)
                     {
                         return;

@@ -22,14 +22,14 @@ namespace CymeVel.Views
             dgAllTrips.Visibility = Visibility.Hidden;
             gridRerouteControl.Visibility = Visibility.Visible;
             
-            TalsarexTurnbackUserControl turnBackUC;
+            LogisticareTurnbackUserControl turnBackUC;
 
             // The panel control is created once and then reused. Later calls cast the first child
             // back, so this grid must hold only a turnback control of the type each overload
             // expects.
             if (gridRerouteControl.Children.Count == 0)
             {
-                turnBackUC = new TalsarexTurnbackUserControl
+                turnBackUC = new LogisticareTurnbackUserControl
                 {
                     HorizontalAlignment = HorizontalAlignment.Left,
                     VerticalAlignment = VerticalAlignment.Top,
@@ -39,11 +39,11 @@ namespace CymeVel.Views
             }
             else
             {
-                turnBackUC = (TalsarexTurnbackUserControl)gridRerouteControl.Children[0];
+                turnBackUC = (LogisticareTurnbackUserControl)gridRerouteControl.Children[0];
             }
             
             turnBackUC.DataContext = _curSelectedTripForEdit;
-            // Locks the selected trip before the panel loads. Every exit path of the Talsarex panel
+            // Locks the selected trip before the panel loads. Every exit path of the Logisticare panel
             // (back, cancel, reroute, failure) releases the lock by sending Guid.Empty.
             _localServiceBusTool.LockTrip(_curSelectedTripForEdit.TripGUID);
             // Finds the rider's other trip on the same service date, such as the return leg of an
@@ -123,7 +123,7 @@ namespace CymeVel.Views
         /// </summary>
         private void TurnBackUC_OnUnschedule(object sender)
         {
-            TalsarexTurnbackUserControl ucTurnback = (TalsarexTurnbackUserControl)sender;
+            LogisticareTurnbackUserControl ucTurnback = (LogisticareTurnbackUserControl)sender;
             ucTurnback.OnUnschedule -= TurnBackUC_OnUnschedule;
             SchTrip trip = (SchTrip)ucTurnback.DataContext;
             _localServiceBusTool.SendUnschedule(trip.PickupEvent.RunId, trip.PickupEvent.ServiceId, trip.TripGUID);
@@ -139,7 +139,7 @@ namespace CymeVel.Views
 
         private void TurnBackUC_OnCancelSuccess(object sender)
         {
-            // The exact runtime type decides the branch. Only the Talsarex panel holds a lock to
+            // The exact runtime type decides the branch. Only the Logisticare panel holds a lock to
             // release, and only it cancels the rider's other trip conditionally.
             if (sender.GetType().Equals(typeof(TurnbackUserControl)))
             {
@@ -155,7 +155,7 @@ namespace CymeVel.Views
             else
             {
                 _localServiceBusTool.LockTrip(Guid.Empty);
-                TalsarexTurnbackUserControl ucTurnback = (TalsarexTurnbackUserControl)sender;
+                LogisticareTurnbackUserControl ucTurnback = (LogisticareTurnbackUserControl)sender;
                 ucTurnback.OnCancelSuccess -= TurnBackUC_OnCancelSuccess;
                 dgAllTrips.Visibility = Visibility.Visible;
                 gridRerouteControl.Visibility = Visibility.Hidden;
@@ -188,7 +188,7 @@ namespace CymeVel.Views
             else
             {
                 _localServiceBusTool.LockTrip(Guid.Empty);
-                TalsarexTurnbackUserControl ucTurnback = (TalsarexTurnbackUserControl)sender;
+                LogisticareTurnbackUserControl ucTurnback = (LogisticareTurnbackUserControl)sender;
                 ucTurnback.OnCancelFailure -= TurnBackUC_OnCancelFailure;
                 dgAllTrips.Visibility = Visibility.Visible;
                 gridRerouteControl.Visibility = Visibility.Hidden;
@@ -214,7 +214,7 @@ namespace CymeVel.Views
             else
             {
                 _localServiceBusTool.LockTrip(Guid.Empty);
-                TalsarexTurnbackUserControl ucTurnback = (TalsarexTurnbackUserControl)sender;
+                LogisticareTurnbackUserControl ucTurnback = (LogisticareTurnbackUserControl)sender;
                 ucTurnback.OnRerouteFailure -= TurnBackUC_OnRerouteFailure;
                 dgAllTrips.Visibility = Visibility.Visible;
                 gridRerouteControl.Visibility = Visibility.Hidden;
@@ -243,7 +243,7 @@ namespace CymeVel.Views
             else
             {
                 _localServiceBusTool.LockTrip(Guid.Empty);
-                TalsarexTurnbackUserControl ucTurnback = (TalsarexTurnbackUserControl)sender;
+                LogisticareTurnbackUserControl ucTurnback = (LogisticareTurnbackUserControl)sender;
                 
                 ucTurnback.OnRerouteSuccess -= TurnBackUC_OnRerouteSuccess;
                 dgAllTrips.Visibility = Visibility.Visible;
@@ -275,12 +275,12 @@ namespace CymeVel.Views
             else
             {
                 _localServiceBusTool.LockTrip(Guid.Empty);
-                TalsarexTurnbackUserControl ucTurnback = (TalsarexTurnbackUserControl)sender;
+                LogisticareTurnbackUserControl ucTurnback = (LogisticareTurnbackUserControl)sender;
                 ucTurnback.OnRerouteCancel -= TurnBackUC_OnRerouteCancel;
                 dgAllTrips.Visibility = Visibility.Visible;
                 gridRerouteControl.Visibility = Visibility.Hidden;
                 
-                // In the Talsarex panel, a reroute cancel records its own reason and touches only
+                // In the Logisticare panel, a reroute cancel records its own reason and touches only
                 // the selected trip.
                 CancelTrip(_curSelectedTripForEdit, "LG Reroute Cancel");
             }

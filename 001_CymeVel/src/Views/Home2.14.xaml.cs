@@ -1,5 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Media.Animation;
 using CymeVel.User_Controls;
 using WaitIndicator = CymeVel.Controls.WaitIndicator;
 using WatermarkTextBox = Xceed.Wpf.Toolkit.WatermarkTextBox;
@@ -7,10 +9,10 @@ using WatermarkTextBox = Xceed.Wpf.Toolkit.WatermarkTextBox;
 namespace CymeVel.Views {
     public partial class Home2 : Page {
         #region Named elements
-        internal Grid gridTalsarexLogin;
+        internal Grid gridLogisticareLogin;
         internal Grid LayoutRoot;
         internal Grid grid0;
-        internal TalsarexImportControl talsarexImportControl;
+        internal LogisticareImportControl logisticareImportControl;
         internal Grid gridRideStat;
         internal DALRORIXTripControl rideStatusControl;
         internal Grid gridRunDisplay;
@@ -232,10 +234,10 @@ namespace CymeVel.Views {
             Loaded += Page_Loaded;
 
             // page frame
-            gridTalsarexLogin = new Grid();
+            gridLogisticareLogin = new Grid();
             LayoutRoot = new Grid();
             grid0 = new Grid();
-            talsarexImportControl = new TalsarexImportControl();
+            logisticareImportControl = new LogisticareImportControl();
             gridRideStat = new Grid();
             rideStatusControl = new DALRORIXTripControl();
             gridRunDisplay = new Grid();
@@ -307,10 +309,14 @@ namespace CymeVel.Views {
             stackPanelApptTime = new StackPanel();
             stackPanelApptTimes = new StackPanel();
             timePickerPickup = new TimePickerTextbox();
+            timePickerPickup.ValueChanged += timePickerPickup_ValueChanged;
             timePickerAppt = new TimePickerTextbox();
+            timePickerAppt.ValueChanged += timePickerAppt_ValueChanged;
             stackPanelReturnTripTime = new StackPanel();
             stackPanelReturnTime = new StackPanel();
             timePickerReturn = new TimePickerTextbox();
+            timePickerReturn.ValueChanged += timePickerReturn_ValueChanged;
+            timePickerReturn.Loaded += timePickerReturn_Loaded;
             checkBoxWillCall = new CheckBox();
             // Click is raised only by user interaction, while Checked and Unchecked are also
             // raised when code sets IsChecked. Code that only reacts to a user toggle belongs in
@@ -507,6 +513,11 @@ namespace CymeVel.Views {
 
             // map and trip grid
             mapMain = new NavigableMap();
+            mapMain.Loaded += mapMain_Loaded;
+            // The map's own MouseMove and MouseLeftButtonDown events hide the routed ones; the
+            // handlers here take the routed events, whose sender is the map control.
+            ((UIElement)mapMain).MouseMove += mapMain_MouseMove;
+            ((UIElement)mapMain).MouseLeftButtonDown += mapMain_MouseLeftButtonDown;
             gridRerouteControl = new Grid();
             _ucTripFilter = new TripFilterControl();
             dgAllTrips = new DataGrid();
@@ -525,6 +536,254 @@ namespace CymeVel.Views {
             textBlockLoading1 = new TextBlock();
             indicatorWait1 = new WaitIndicator();
             _pageMsgUserControl = new PageMsgUserControl();
+
+            LayoutNamedElements();
+        }
+        #endregion
+            #region Lay out named elements
+        private static StackPanel Stack(Orientation orientation, params UIElement[] children) {
+            StackPanel sp = new StackPanel { Orientation = orientation };
+            Fill(sp, children);
+            return sp;
+        }
+
+        private static T Fill<T>(T panel, params UIElement[] children) where T : Panel {
+            foreach (UIElement child in children)
+                panel.Children.Add(child);
+            return panel;
+        }
+
+        private static T At<T>(T element, int row, int column = 0) where T : UIElement {
+            Grid.SetRow(element, row);
+            Grid.SetColumn(element, column);
+            return element;
+        }
+
+        private Button HandlerButton(string content, RoutedEventHandler click) {
+            Button b = CreateHoverButton();
+            b.Content = content;
+            b.Click += click;
+            return b;
+        }
+
+        private static void SetTargets(Storyboard storyboard, params DependencyObject[] targets) {
+            for (int i = 0; i < targets.Length; i++)
+                Storyboard.SetTarget(storyboard.Children[i], targets[i]);
+        }
+
+        private void Bind(FrameworkElement element, DependencyProperty property, string path) {
+            element.SetBinding(property, new Binding(path) { Mode = BindingMode.TwoWay });
+        }
+
+        /// <summary>
+        /// Places the elements built by BuildNamedElements in the page, adds the buttons that only
+        /// name a handler, the trip grid's columns from the page resources, the bindings of the
+        /// trip detail boxes to the trip in DataContext, and the targets of the storyboards.
+        /// </summary>
+        private void LayoutNamedElements() {
+            // captions
+            btnScheduleViewer.Content = "Schedule";
+            btnWillCall.Content = "Will Call";
+            btnSavePatient.Content = "Save Patient";
+            btnNewPatient.Content = "New Patient";
+            btnNewTrip.Content = "New Trip";
+            checkBoxSubIndefinite.Content = "Indefinite";
+            textBlockSuspend.Text = "Suspend";
+            checkBoxWillCall.Content = "Will Call";
+            btnReverseLocs.Content = "Reverse";
+            btnPickupOrDropoff.Content = "Pickup/Dropoff";
+            btnSaveTrip.Content = btnSaveTrip1.Content = btnSaveTrip2.Content = btnSaveTrip3.Content = btnSaveTrip4.Content = btnSaveTrip5.Content = "Save Trip";
+            btnCalendarTrip.Content = "Calendar Trip";
+            radioRoundTrip.Content = "Round Trip";
+            radioOneWay.Content = "One Way";
+            radioTripTypeAppt.Content = "Appointment";
+            radioTripTypeReturn.Content = "Return";
+            tbRecentLocations.Text = "Recent Locations";
+            tbCommonLocations.Text = "Common Locations";
+            btnNewCommonLoc.Content = "New Location";
+            btnBackFromMultipleAddressMatch.Content = "Back";
+            _checkBoxOverrideAddress.Content = "Override address";
+            btnNewAddressLookup.Content = "Find Address";
+            btnSaveNewCommonLoc1.Content = "Use Location";
+            btnCancelNewCommonLoc.Content = "Cancel";
+            tbSpaeTypeLabel.Text = "Space type";
+            textBlockOther.Text = "Other";
+            _textBlockCalendarTripHistorLabel.Text = "History";
+            buttonCalendarHistory.Content = "Calendar History";
+            cbMonday.Content = "Mon"; cbTues.Content = "Tue"; cbWed.Content = "Wed"; cbThrus.Content = "Thu";
+            cbFri.Content = "Fri"; cbSat.Content = "Sat"; cbSun.Content = "Sun";
+            textBlockFromDate.Text = "From";
+            textBlockToDate.Text = "To";
+            checkBoxSameDayAutoRefresh.Content = "Auto refresh";
+            btnRefresh.Content = "Refresh";
+            btnLookupTripByAuthNo.Content = "Find Auth No";
+            checkBoxJustCustomer.Content = "Just this customer";
+            checkBoxIncludeCanceled.Content = "Include canceled";
+            btnTripDownload.Content = "Import Trips";
+            btnTripLegs.Content = "Trip Legs";
+            btnExcel.Content = "Export to Excel";
+            _btnRescheduleCalendarTrips.Content = "Reschedule Calendar Trips";
+            btnUndoTripCreation.Content = "Close Trip";
+            checkBoxShowCharges1.Content = "Show Charges";
+            btn1500.Content = "1500";
+            notificationStatusColumn.Header = "Notification Status";
+
+            // item display
+            cboSpace.DisplayMemberPath = "SpaceType";
+            cboTripOther.DisplayMemberPath = cboTripOther1.DisplayMemberPath = "Value";
+            cboRecentLocs.DisplayMemberPath = "AddressSummary";
+            cboAddressCandidates.DisplayMemberPath = "Address.FormattedAddress";
+            cboTripType.DisplayMemberPath = "Description";
+
+            // trip detail boxes edit the trip in DataContext
+            Bind(tbPickupName, TextBox.TextProperty, "PickupEvent.EventName");
+            Bind(tbPickupPhone, TextBox.TextProperty, "PickupEvent.Phone");
+            Bind(tbPickupComment, TextBox.TextProperty, "PickupEvent.Comment");
+            Bind(tbDropoffName, TextBox.TextProperty, "DropoffEvent.EventName");
+            Bind(tbDropoffPhone, TextBox.TextProperty, "DropoffEvent.Phone");
+            Bind(tbDropoffComment, TextBox.TextProperty, "DropoffEvent.Comment");
+            Bind(tbCaller, TextBox.TextProperty, "Caller");
+            Bind(textBoxAuthNo, TextBox.TextProperty, "AuthorizationNumber");
+
+            // page frame: the broker login covers the page, the other grids share its cell
+            gridLogisticareLogin.Visibility = Visibility.Collapsed;
+            Content = Fill(new Grid(), gridLogisticareLogin, LayoutRoot);
+            grid0.Children.Add(logisticareImportControl);
+            gridRideStat.Children.Add(rideStatusControl);
+            gridRunDisplay.Children.Add(runVerticalDisplayControl);
+            gridRunDisplay.Visibility = Visibility.Hidden;
+            gridWait.Children.Add(Stack(Orientation.Vertical, textBlockLoading, indicatorWait));
+            gridWait1.Children.Add(Stack(Orientation.Vertical, textBlockLoading1, indicatorWait1));
+            gridWait1.Visibility = Visibility.Collapsed;
+            Fill(LayoutRoot, grid0, gridRideStat, gridRunDisplay, grid1, gridWait, gridWait1, _pageMsgUserControl);
+
+            // top: patient | calendar and map | charges
+            gridMain.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(420) });
+            gridMain.ColumnDefinitions.Add(new ColumnDefinition());
+            gridMain.ColumnDefinitions.Add(colCharges);
+            Fill(stackPanelPatientButtons, btnSavePatient, btnNewPatient, HandlerButton("Delete Patient", btnDeletePatient_Click));
+            stackPanelPatientButtons.Orientation = Orientation.Horizontal;
+            borderNewTripButton.Child = btnNewTrip;
+            borderPatientInfo.Child = ucPatientInfo;
+            gridMain.Children.Add(new ScrollViewer {
+                Content = Stack(Orientation.Vertical,
+                    Stack(Orientation.Horizontal, btnScheduleViewer, btnWillCall),
+                    Stack(Orientation.Horizontal, autoCustLookup, tbNumPatientFound),
+                    stackPanelPatientButtons, borderNewTripButton, borderPatientInfo)
+            });
+            borderCalenar.Child = Stack(Orientation.Vertical, tbCurDate, calendarTripDate);
+            borderCalendarTrip.Child = Stack(Orientation.Vertical, datePickerSubFromDate, checkBoxSubIndefinite, datePickerSubToDate, textBlockSuspend);
+            Grid calendarAndMap = new Grid();
+            calendarAndMap.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+            calendarAndMap.ColumnDefinitions.Add(new ColumnDefinition());
+            Fill(calendarAndMap, Fill(new Grid(), borderCalenar, borderCalendarTrip), At(mapMain, 0, 1));
+            border1.Child = calendarAndMap;
+            gridMain.Children.Add(At(border1, 0, 1));
+            gridCharges.RowDefinitions.Add(new RowDefinition());
+            gridCharges.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            Fill(stackPanelTotalCharge, btn1500, tbChargeTotalForDate);
+            stackPanelTotalCharge.Orientation = Orientation.Horizontal;
+            Fill(gridCharges, tabControlCharges, At(stackPanelTotalCharge, 1));
+            gridMain.Children.Add(At(gridCharges, 0, 2));
+
+            // trip detail tabs; the calendar (recurring) tab is the last one, index 5
+            Fill(stackPanelTripDetailTop, btnReverseLocs, btnPickupOrDropoff, tbCurrentLocName);
+            stackPanelTripDetailTop.Orientation = Orientation.Horizontal;
+            Fill(stackPanelOneWayRoundTrip, radioRoundTrip, radioOneWay);
+            Fill(stackPanelTripType, radioTripTypeAppt, radioTripTypeReturn);
+            stackPanelOneWayRoundTrip.Orientation = stackPanelTripType.Orientation = Orientation.Horizontal;
+            Fill(stackPanelApptTimes, new TextBlock { Text = "Pickup" }, timePickerPickup, new TextBlock { Text = "Appointment" }, timePickerAppt);
+            stackPanelApptTimes.Orientation = Orientation.Horizontal;
+            stackPanelApptTime.Children.Add(stackPanelApptTimes);
+            Fill(stackPanelReturnTime, new TextBlock { Text = "Return" }, timePickerReturn, checkBoxWillCall);
+            stackPanelReturnTime.Orientation = Orientation.Horizontal;
+            stackPanelReturnTripTime.Children.Add(stackPanelReturnTime);
+            borderSaveTripButton.Child = btnSaveTrip;
+            Fill(stackPanelRecentLocs, tbRecentLocations, cboRecentLocs);
+            Fill(stackPanelLocLookUp, autoCommonLocLookup, btnNewCommonLoc);
+            borderCommonLocs.Child = Stack(Orientation.Vertical, stackPanelRecentLocs, tbCommonLocations, stackPanelLocLookUp);
+            borderNewLocChooseAddress.Child = Stack(Orientation.Vertical, cboAddressCandidates, btnBackFromMultipleAddressMatch);
+            borderNewLoc.Child = Stack(Orientation.Vertical, tbNewLocName, tbNewLocAddress, tbNewLocAddress1, tbNewLocAddressCity,
+                tbNewLocAddressState, tbNewLocAddressZip, tbNewLocPhone, _checkBoxOverrideAddress,
+                Stack(Orientation.Horizontal, btnNewAddressLookup, btnSaveNewCommonLoc1, btnCancelNewCommonLoc, HandlerButton("Clear", btnClearNewCommonLoc_Click)));
+            gridTripDetail.ColumnDefinitions.Add(new ColumnDefinition());
+            gridTripDetail.ColumnDefinitions.Add(new ColumnDefinition());
+            Fill(gridTripDetail,
+                Stack(Orientation.Vertical, stackPanelTripDetailTop, stackPanelOneWayRoundTrip, stackPanelTripType, stackPanelApptTime,
+                    stackPanelReturnTripTime, Stack(Orientation.Horizontal, borderSaveTripButton, btnCalendarTrip)),
+                At(Fill(new Grid(), borderCommonLocs, borderNewLocChooseAddress, borderNewLoc), 0, 1));
+            borderCurLoc.Child = gridTripDetail;
+            borderSpaces.Child = Stack(Orientation.Vertical, tbSpaeTypeLabel, cboSpace, dgAdditionalSpaces, btnSaveTrip1);
+            borderPickup.Child = Stack(Orientation.Vertical, tbPickupName, tbPickupPhone, tbPickupComment, btnSaveTrip2);
+            borderDropoff.Child = Stack(Orientation.Vertical, tbDropoffName, tbDropoffPhone, tbDropoffComment, btnSaveTrip3);
+            gridOther.Children.Add(Stack(Orientation.Vertical, textBlockOther, cboTripOther, cboTripOther1, multiOther, tbCaller, textBoxAuthNo,
+                userControlTripCreBy, btnSaveTrip4));
+            borderOther.Child = gridOther;
+            borderCalendar1.Child = Stack(Orientation.Vertical, textBlockCalendarComment,
+                Stack(Orientation.Horizontal, _textBlockCalendarTripHistorLabel, buttonCalendarHistory),
+                Stack(Orientation.Horizontal, cbMonday, cbTues, cbWed, cbThrus, cbFri, cbSat, cbSun),
+                Stack(Orientation.Horizontal, btnSaveTrip5, HandlerButton("Save Calendar Changes", btnSaveDOWChanges_Click)));
+            string[] tabHeaders = { "Trip", "Space", "Pickup", "Dropoff", "Other", "Calendar" };
+            Border[] tabBorders = { borderCurLoc, borderSpaces, borderPickup, borderDropoff, borderOther, borderCalendar1 };
+            for (int i = 0; i < tabBorders.Length; i++)
+                tabControlTripDetail.Items.Add(new TabItem { Header = tabHeaders[i], Content = tabBorders[i] });
+            DockPanel tripDetail = new DockPanel();
+            StackPanel tripDetailActions = Stack(Orientation.Vertical, btnUndoTripCreation, checkBoxShowCharges1);
+            DockPanel.SetDock(tripDetailActions, Dock.Right);
+            Fill(tripDetail, tripDetailActions, tabControlTripDetail);
+
+            // trip list: actions above the grid; the filter and the turnback panel share its cell
+            Fill(stackPanelRefresh, checkBoxSameDayAutoRefresh, btnRefresh);
+            stackPanelRefresh.Orientation = Orientation.Horizontal;
+            borderGridActions.Child = Fill(new WrapPanel(), textBlockFromDate, datePickerFromDate, textBlockToDate, datePickerToDate,
+                stackPanelRefresh, cboTripType, tbSearchByAuth, btnLookupTripByAuthNo, checkBoxJustCustomer, checkBoxIncludeCanceled,
+                HandlerButton("Filter", btnFilter_Click), btnTripDownload, btnTripLegs, btnExcel, _btnRescheduleCalendarTrips,
+                HandlerButton("Grid Layout", btnDataGridLayout_Click), HandlerButton("Geocode Addresses", btnBulkGeocode_Click),
+                HandlerButton("Reject Trip", btnReject_Click), HandlerButton("Trip Offers", btnTripOffers_Click),
+                HandlerButton("Print Manifest", btnPrintManifest_Click),
+                _ucTripsAddedUserControl, textBoxTripCount);
+            grid.Children.Add(borderGridActions);
+            border.Child = grid;
+            dgAllTrips.AutoGenerateColumns = false;
+            dgAllTrips.RowStyle = (Style)FindResource("TripRowStyle");
+            foreach (DataGridColumn column in (DataGridColumn[])FindResource("TripColumns"))
+                dgAllTrips.Columns.Add(column);
+            notificationStatusColumn.CellTemplate = (DataTemplate)FindResource("NotificationStatusTemplate");
+            dgAllTrips.Columns.Add(notificationStatusColumn);
+            _ucTripFilter.Visibility = Visibility.Hidden;
+            gridRerouteControl.Visibility = Visibility.Hidden;
+            gridRerouteControl.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            gridRerouteControl.RowDefinitions.Add(new RowDefinition());
+            DockPanel tripList = new DockPanel();
+            DockPanel.SetDock(border, Dock.Top);
+            Fill(tripList, border, Fill(new Grid(), dgAllTrips, _ucTripFilter, gridRerouteControl));
+
+            grid1.RowDefinitions.Add(rowTopMain);
+            grid1.RowDefinitions.Add(rowTripDetail);
+            grid1.RowDefinitions.Add(new RowDefinition());
+            Fill(grid1, gridMain, At(tripDetail, 1), At(tripList, 2));
+
+            // storyboard targets, in the order of each storyboard's animations
+            SetTargets((Storyboard)FindResource("StoryboardImportFadeIn"), grid0);
+            SetTargets((Storyboard)FindResource("StoryboardImportFadeOut"), grid1);
+            SetTargets((Storyboard)FindResource("StoryboardRideStatIn"), gridRideStat);
+            SetTargets((Storyboard)FindResource("StoryboardRideStatOut"), gridRideStat);
+            SetTargets((Storyboard)FindResource("StoryboardMapSlideOut"), gridCharges);
+            SetTargets((Storyboard)FindResource("StoryboardCalendarIn"), borderCalenar, borderCalendarTrip);
+            SetTargets((Storyboard)FindResource("StoryboardCalendarOut"), borderCalenar, borderCalendarTrip);
+            SetTargets((Storyboard)FindResource("StoryboardLoad"), dgAllTrips);
+            SetTargets((Storyboard)FindResource("StoryboardUnLoad"), dgAllTrips);
+            SetTargets((Storyboard)FindResource("StoryboardFadeInNewLoc"), borderNewLoc);
+            SetTargets((Storyboard)FindResource("StoryboardFadeOutNewLoc"), borderNewLoc);
+            SetTargets((Storyboard)FindResource("StoryboardTripDetailFadeIn"), tabControlTripDetail);
+            SetTargets((Storyboard)FindResource("StoryboardTripDetailFadeOut"), tabControlTripDetail);
+            SetTargets((Storyboard)FindResource("StoryboardDataGridFadeIn"), dgAllTrips);
+            SetTargets((Storyboard)FindResource("StoryboardGridMainFadeOut"), gridMain);
+            SetTargets((Storyboard)FindResource("StoryboardGridMainFadeIn"), gridMain);
+            SetTargets((Storyboard)FindResource("StoryboardAddressIn"), borderNewLocChooseAddress);
+            SetTargets((Storyboard)FindResource("StoryboardAddressOut"), borderNewLocChooseAddress, borderNewLoc);
+            SetTargets((Storyboard)FindResource("StoryboardTripFilterFadeIn"), _ucTripFilter);
+            SetTargets((Storyboard)FindResource("StoryboardTripFilterFadeOut"), _ucTripFilter, dgAllTrips);
         }
         #endregion
     }

@@ -12,37 +12,26 @@ using System.Xml.Serialization;
 
 using System.Deployment.Application;
 using System.Web;
-using WeatherServiceRef;
-using MiscDispatcher = global::GalbeVan.MiscDispatcher;
-using Completed = global::Completed;
 
 using System.Xml.Linq; // For Element Constructors
 
 
 using Color = System.Windows.Media.Color;
 using MessageBox = System.Windows.MessageBox;
-using Tooltip = global::Xceed.Wpf.Toolkit.ToolTip;
 
-using TT = global::TransactionTypes;
 using Size = global::System.Windows.Size;
 using Newtonsoft.Json;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using SchAlgoLib.Model;
 using CymeVel;
-using AddressParser;
 using System.Data.SqlClient;
-using CymeVel.Views.Setup;
-using SchAlgoLib.Scheduler;
 using System.Data.OleDb;
 using ICSharpCode.SharpZipLib.Zip;
 using RestSharp;
 
 using System.ComponentModel;
-using SchAlgoLib.Model.Enum;
 
-using CymeVel.Globals;
-using CymeVel.Helpers;
 
 namespace CymeVel.Views
 {
@@ -58,8 +47,20 @@ namespace CymeVel.Views
 	/// </summary>
 	public class TripTypeSelect
 	{
-		public RunEventEnum.TripType TripType { get; set; }
+		/// <summary>
+		/// Null stands for both types.
+		/// </summary>
+		public RunEventEnum.TripType? TripType { get; set; }
+		public bool IsDryRun { get; set; }
 		public string Description { get; set; }
+	}
+
+	/// <summary>
+	/// The trip detail tabs by index.
+	/// </summary>
+	public enum TripDetailTabTab
+	{
+		CalendarTripTab = 5
 	}
 
 	/// <summary>

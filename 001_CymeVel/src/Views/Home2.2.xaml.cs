@@ -13,7 +13,6 @@ using SchAlgoLib.Model;
 using CymeVel.User_Controls;
 using Microsoft.Win32;
 using CymeVel.Controls;
-using CymeVel.Services;
 using System.Runtime.InteropServices;
 using CymeVel.Tools;
 using ICSharpCode.SharpZipLib.Zip;
@@ -378,7 +377,7 @@ namespace CymeVel.Views
             {//user wants to clear, but this control does not support it
                 timePickerAppt.Value = ((DateTime)e.OldValue);
             }
-            if (trip != null && trip.TheTripType == RunEventEnum.TripType.PICKUP)
+            if (trip != null && trip.TheTripType == RunEventEnum.TripType.Appointment)
             {
                 try
                 {
@@ -419,7 +418,7 @@ namespace CymeVel.Views
         void CalculatePickupTime()
         {
             var trip = (SchTrip)DataContext;
-            if (trip != null && trip.TheTripType == RunEventEnum.TripType.PICKUP)
+            if (trip != null && trip.TheTripType == RunEventEnum.TripType.Appointment)
             {
                 // The mode is matched with a substring test, so any setting value that contains
                 // "Calculate" or "Static" selects that rule.
@@ -513,7 +512,7 @@ namespace CymeVel.Views
                     if (trip.TripGUID == Guid.Empty)
                     {
                         NAddressLocation theTripLoc = null;
-                        if (trip.TheTripType == RunEventEnum.TripType.PICKUP)
+                        if (trip.TheTripType == RunEventEnum.TripType.Appointment)
                         {
                             theTripLoc = ((SchEvent)trip.PickupEvent).EventLocation;
                         }
@@ -570,7 +569,7 @@ namespace CymeVel.Views
             {
                 PrintTripTypes("timePickerPickup_ValueChanged");
                 var trip = (SchTrip)DataContext;
-                if (trip != null && trip.TheTripType == RunEventEnum.TripType.PICKUP)
+                if (trip != null && trip.TheTripType == RunEventEnum.TripType.Appointment)
                 {
                     try
                     {
@@ -653,7 +652,7 @@ namespace CymeVel.Views
                 if (trip != null)
                 {
                     PrintTripTypes("timePickerReturn_ValueChanged");
-                    if (trip.TheTripType == RunEventEnum.TripType.DROPOFF)
+                    if (trip.TheTripType == RunEventEnum.TripType.Return)
                     {
                         try
                         {
@@ -684,14 +683,14 @@ namespace CymeVel.Views
                         foreach (TabItem tab in tabControlCharges.Items)
                         {
                             tripAfter = (SchTrip)((ChargeControl)tab.Content).DataContext;
-                            if (tripAfter.TheTripType == RunEventEnum.TripType.DROPOFF)
+                            if (tripAfter.TheTripType == RunEventEnum.TripType.Return)
                             {
                                 break;
                             }
                         }
                         // If no tab holds a drop-off leg, the loop leaves tripAfter as the last
                         // tab's trip, so its type is checked again here.
-                        if (tripAfter != null && tripAfter.TheTripType == RunEventEnum.TripType.DROPOFF)
+                        if (tripAfter != null && tripAfter.TheTripType == RunEventEnum.TripType.Return)
                         {
                             try
                             {

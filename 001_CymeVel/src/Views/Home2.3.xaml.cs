@@ -16,12 +16,10 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using Microsoft.Maps.MapControl.WPF;
-using CymeVel.jpegGPS;
 using CymeVel.Model;
 using CymeVel.PopupWindows;
 using CymeVel.SVServiceReference;
 using CymeVel.User_Controls;
-using Microsoft.Maps.MapControl.WPF.Design;
 using Microsoft.Win32;
 using SchAlgoLib;
 using SchAlgoLib.Model;
@@ -132,7 +130,7 @@ namespace CymeVel.Views
                 if (curFundingSource != null && curFundingSource.CopyClientCodeToAuth)
                     newPickupTrip.AuthorizationNumber = cust.ClientCode;
 
-                newPickupTrip.TheTripType = RunEventEnum.TripType.OneWay;
+                newPickupTrip.TheTripType = RunEventEnum.TripType.Appointment;
                 // An empty TripGUID marks the trip as not yet saved;
                 // calendarTripDate_SelectedDatesChanged checks for it to decide whether weekday
                 // recurrence applies.
@@ -301,7 +299,29 @@ namespace CymeVel.Views
 
         private void btnDeletePatient_Click(object sender, RoutedEventArgs e)
         {
+            SVModel.Customer cust = (SVModel.Customer)ucPatientInfo.DataContext;
+            // A customer not yet saved (id 0) has nothing to delete.
+            if (cust == null || cust.CustomerId == 0)
+                return;
 
+            if (MessageBox.Show("Delete passenger " + cust.NameSummary + "?", "Delete Passenger", MessageBoxButton.OKCancel) == MessageBoxResult.OK)
+            {
+                Service1Client client = ((App)Application.Current).GetSVServiceClient();
+                client.DeleteCustomerCompleted += client_DeleteCustomerCompleted;
+                client.DeleteCustomerAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, cust.CustomerId);
+                this.Cursor = Cursors.Wait;
+            }
+        }
+
+        private void client_DeleteCustomerCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
+        {
+            this.Cursor = Cursors.Arrow;
+            if (e.Error != null)
+            {
+                MessageBox.Show("Unable to delete passenger: " + e.Error.Message);
+                return;
+            }
+            SetupForNewCustomer();
         }
 
         private void btnNewPatient_Click(object sender, RoutedEventArgs e)

@@ -1,18 +1,9 @@
 using Microsoft.Maps.MapControl.WPF;
-using CymeVel.Admin_Control_Classes;
-using CymeVel.Admin_Interfaces;
-using CymeVel.Drivers;
 using CymeVel.Model;
-using CymeVel.Reports;
-using CymeVel.ResourceCalendarControl;
 using CymeVel.SVServiceReference;
 using CymeVel.User_Controls;
-using CymeVel.Views.Padding;
 using SchAlgoLib;
 using SchAlgoLib.Model;
-using Source_Code.Reports;
-using Source_Code.User_Controls;
-using Source_Code.Utilities;
 using SVModel;
 using System;
 using System.Collections.Generic;
@@ -83,7 +74,7 @@ namespace CymeVel.Views
             }
             this.cboSpace.SelectedItem = ((App)Application.Current).SpaceTypes.Where(x => x.SpaceType == ((SchEvent)curTrip.PickupEvent).SpaceType && x.Inactive == false).FirstOrDefault();
 
-            if (((SchTrip)curTrip).TheTripType == RunEventEnum.TripType.APPT)
+            if (((SchTrip)curTrip).TheTripType == RunEventEnum.TripType.Appointment)
             {
                 // An existing appointment trip shown with a single charge tab hides the will-call
                 // box; other appointment trips leave its visibility as it was.
@@ -162,8 +153,8 @@ namespace CymeVel.Views
             this.stackPanelOneWayRoundTrip.Visibility = curTrip.TripGUID == Guid.Empty ? Visibility.Visible : Visibility.Collapsed;
             this.stackPanelTripType.Visibility = curTrip.TripGUID == Guid.Empty ? Visibility.Collapsed : Visibility.Visible;
 
-            radioTripTypeAppt.IsChecked = curTrip.TheTripType == RunEventEnum.TripType.APPT;
-            radioTripTypeReturn.IsChecked = curTrip.TheTripType == RunEventEnum.TripType.RETURN;
+            radioTripTypeAppt.IsChecked = curTrip.TheTripType == RunEventEnum.TripType.Appointment;
+            radioTripTypeReturn.IsChecked = curTrip.TheTripType == RunEventEnum.TripType.Return;
 
             if (bShowDetail)
             {
@@ -182,8 +173,8 @@ namespace CymeVel.Views
             }
 
             tabControlTripDetail.SelectedIndex = 0;
-            this.stackPanelReturnTime.Visibility = (((SchTrip)curTrip).TheTripType == RunEventEnum.TripType.RETURN || curTrip.TripGUID == Guid.Empty) ? Visibility.Visible : Visibility.Collapsed;
-            this.stackPanelApptTime.Visibility = ((SchTrip)curTrip).TheTripType == RunEventEnum.TripType.APPT ? Visibility.Visible : Visibility.Collapsed;
+            this.stackPanelReturnTime.Visibility = (((SchTrip)curTrip).TheTripType == RunEventEnum.TripType.Return || curTrip.TripGUID == Guid.Empty) ? Visibility.Visible : Visibility.Collapsed;
+            this.stackPanelApptTime.Visibility = ((SchTrip)curTrip).TheTripType == RunEventEnum.TripType.Appointment ? Visibility.Visible : Visibility.Collapsed;
 
             var customerInfo = (SVModel.Customer)this.ucPatientInfo.DataContext;
 
@@ -207,7 +198,7 @@ namespace CymeVel.Views
             UpdateLocLabel();
             // A return trip's pickup time is its return time, so it goes to the return picker;
             // other trips fill the pickup picker.
-            if (curTrip.TheTripType == RunEventEnum.TripType.RETURN)
+            if (curTrip.TheTripType == RunEventEnum.TripType.Return)
             {
                 timePickerReturn.Dispatcher.Invoke(delegate ()
                 {
@@ -295,7 +286,7 @@ namespace CymeVel.Views
             _bIgnoreSchRelatedChanges = false;
             // The return radio is labelled "Return" for calendar trips or when the dropoff event's
             // name contains RETURN, and "One Way" otherwise.
-            this.radioTripTypeReturn.Content = curTrip.PickupEvent.TripType == RunEventEnum.RunEventTripType.CALENDAR || ((SchEvent)curTrip.DropoffEvent).EventName.ToUpper().Contains("RETURN") ? "Return" : "One Way";
+            this.radioTripTypeReturn.Content = curTrip.PickupEvent.TripType == RunEventEnum.RunEventTripType.Subsequent || ((SchEvent)curTrip.DropoffEvent).EventName.ToUpper().Contains("RETURN") ? "Return" : "One Way";
         }
 
         private void clientGetCustForEditTrip_GetSpecificCustomerCompleted(object sender, GetSpecificCustomerCompletedEventArgs e)
@@ -339,6 +330,11 @@ namespace CymeVel.Views
 
         protected void UpdateSchTripCharges(SchTrip selTrip)
         {
+            var client = ((App)Application.Current).GetSVServiceClient();
+            client.SaveTripChargesCompleted += client_SaveTripChargesCompleted;
+            client.SaveTripChargesAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, selTrip.TripGUID,
+                new ObservableCollection<TripCharge>(selTrip.TripCharges), ((App)Application.Current).User.Email);
+            this.Cursor = Cursors.Wait;
         }
 
         private void client_SaveTripChargesCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
@@ -424,11 +420,11 @@ namespace CymeVel.Views
                     // "Calendar" instead of a date.
                     if (schTrip.ServiceDate != _nullDate)
                     {
-                        ti.Header = (((SchTrip)schTrip).TheTripType == RunEventEnum.TripType.APPT ? "Appt" : "Return") + " " + schTrip.ServiceDate.ToShortDateString() + " " + fromTime;
+                        ti.Header = (((SchTrip)schTrip).TheTripType == RunEventEnum.TripType.Appointment ? "Appt" : "Return") + " " + schTrip.ServiceDate.ToShortDateString() + " " + fromTime;
                     }
                     else
                     {
-                        ti.Header = (((SchTrip)schTrip).TheTripType == RunEventEnum.TripType.APPT ? "Appt" : "Return") + " " + "Calendar" + " " + calendarTime;
+                        ti.Header = (((SchTrip)schTrip).TheTripType == RunEventEnum.TripType.Appointment ? "Appt" : "Return") + " " + "Calendar" + " " + calendarTime;
                     }
 
                     ti.Content = cc;

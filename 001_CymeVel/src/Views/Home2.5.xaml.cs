@@ -17,23 +17,14 @@ using CymeVel.Views;
 using CymeVel.Tools;
 using CymeVel.PopupWindows;
 using CymeVel.Model;
-using CymeVel.Views.Controls;
-using CymeVel.Views.Data_Import_Export;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
-using Microsoft.Maps.MapControl.WPF.Design;
 using SchAlgoLib.Model;
 using System.Security.Cryptography;
 using System.Data.SqlClient;
-using CymeVel.Views.ScheduleTabItems;
 using System.Runtime.CompilerServices;
 using SVModel;
-using CymeVel.Tools.DataExports;
 using Xceed.Wpf.Toolkit;
-using CymeVel.Views.Data_Import_Export.Scheduling_Import;
-using Microsoft.Maps.MapControl.WPF.Core;
-using CymeVel.PopupWindows.Revenue;
-using CymeVel.Views.Utilities;
 using CymeVel.Model.MTM;
 
 namespace CymeVel.Views
@@ -258,7 +249,7 @@ namespace CymeVel.Views
                     {
                         // Unless the funding source bills on trip distance, the imported distance
                         // follows the newly routed A-to-B miles.
-                        if (curTrip.FundingSource.DistChargeCalcMode != SVModel.FundingSource.DistanceChargeCalcMode.BillingTripDistance)
+                        if (curTrip.FundingSource.DistChargeCalcMode != SVModel.FundingSource.DistanceChargeCalcMode.Imported)
                         {
                             curTrip.ImportedDistance = dh.A2BDistanceInMiles;
                         }
@@ -270,24 +261,24 @@ namespace CymeVel.Views
                             curTrip.RoutedDistance = dh.A2BDistanceInMiles;
                             //Note: if distance calc should be 'automatic at save',
                             // then must the imported distance be updated automatically.
-                            if (SchTrip.DistCalcMode == VaultFundingSource.DistanceCalcModes.Auto)
+                            if (SchTrip.DistCalcMode == SchTrip.DistanceCalculationMode.Routed)
                             {
                                 curTrip.ImportedDistance = curTrip.RoutedDistance;
                             }
 
                             //only do this with from two way trips
-                            if (tabControlCharges.Items.Count > 1 && curTrip.TheTripType == RunEventEnum.TripType.Dropoff)
+                            if (tabControlCharges.Items.Count > 1 && curTrip.TheTripType == RunEventEnum.TripType.Appointment)
                             {
                                 foreach (TabItem tab in tabControlCharges.Items)
                                 {
                                     CymeVel.User_Controls.ChargeControl cc = (CymeVel.User_Controls.ChargeControl)tab.Content as User_Controls.ChargeControl;
                                     SchTrip cloneTrip = (SchTrip)cc.DataContext;
 
-                                    if (curTrip != cloneTrip && cloneTrip.TheTripType == RunEventEnum.TripType.Pickup && cloneTrip.RoutedDistance != dh.B2ADistanceInMiles)
+                                    if (curTrip != cloneTrip && cloneTrip.TheTripType == RunEventEnum.TripType.Return && cloneTrip.RoutedDistance != dh.B2ADistanceInMiles)
                                     {
                                         cloneTrip.RoutedDistance = dh.B2ADistanceInMiles;
                                         //see notes above
-                                        if (SchTrip.DistCalcMode == VaultFundingSource.DistanceCalcModes.Auto)
+                                        if (SchTrip.DistCalcMode == SchTrip.DistanceCalculationMode.Routed)
                                         {
                                             cloneTrip.ImportedDistance = dh.B2ADistanceInMiles;
                                         }
@@ -434,7 +425,7 @@ namespace CymeVel.Views
                     SchTrip dropoffTrip = (SchTrip)cc.DataContext;
                     // The first Pickup-type trip on another tab is taken as the return leg of this
                     // trip.
-                    if (trip != dropoffTrip && dropoffTrip.TheTripType == RunEventEnum.TripType.Pickup)
+                    if (trip != dropoffTrip && dropoffTrip.TheTripType == RunEventEnum.TripType.Return)
                     {
                         cloneTrip = dropoffTrip;
                         break;

@@ -277,12 +277,12 @@ namespace CymeVel.Views
                 if (_newSchTripList.Count == 2)
                 {
                     //set the return trip spacecount
-                    _newSchTripList[1].SpaceCountList = new ObservableCollection<NSpaceTypeCount>();
+                    _newSchTripList[1].SpaceCountList = new ObservableCollection<SchAlgoLib.Model.NSpaceTypeCount>();
                     if (_newSchTripList[0].SpaceCountList != null)
                     {
                         foreach (var curSpaceCount in _newSchTripList[0].SpaceCountList)
                         {
-                            _newSchTripList[1].SpaceCountList.Add(new NSpaceTypeCount { Count = curSpaceCount.Count, SpaceType = curSpaceCount.SpaceType });
+                            _newSchTripList[1].SpaceCountList.Add(new SchAlgoLib.Model.NSpaceTypeCount { Count = curSpaceCount.Count, SpaceType = curSpaceCount.SpaceType });
                         }
                     }
 

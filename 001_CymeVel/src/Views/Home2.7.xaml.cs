@@ -1,5 +1,4 @@
 using Microsoft.Maps.MapControl.WPF;
-using Microsoft.Maps.MapControl.WPF.Design;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,23 +11,17 @@ using CymeVel.Model;
 using SVModel;
 using SchAlgoLib.Model;
 using CymeVel.PopupWindows;
-using CymeVel.Common;
 using Xceed.Wpf.Toolkit;
 using System.Windows.Controls.Primitives;
 using CymeVel.User_Controls;
 using System.Windows.Input;
-using CymeVel.Authentication;
 using System.Windows.Media.Effects;
 using System.Windows.Media.Animation;
 using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Series;
-using OxyPlot.Data;
 using OxyPlot.Annotations;
 using System.Windows.Markup;
-using CymeVel.Views.Setup.Runs;
-using CymeVel.Views.Setup.Clinics;
-using CymeVel.Model.ServiceBus;
 using MessageBox = System.Windows.MessageBox;
 
 namespace CymeVel.Views
@@ -213,7 +206,7 @@ namespace CymeVel.Views
                 return false;
             }
 
-            if (schTrip.TheTripType == RunEventEnum.TripType.Appt)
+            if (schTrip.TheTripType == RunEventEnum.TripType.Appointment)
             {
                 if (schTrip.PickupEvent.ReqTime == null || schTrip.DropoffEvent.NoLaterThan == null)
                 {
@@ -690,7 +683,7 @@ namespace CymeVel.Views
             checkBoxWillCall.Visibility = Visibility.Collapsed;
             SchTrip schTrip = (SchTrip)this.DataContext;
             var curCust = (Customer)ucPatientInfo.DataContext;
-            schTrip.TheTripType = RunEventEnum.TripType.Appt;
+            schTrip.TheTripType = RunEventEnum.TripType.Appointment;
             schTrip.PickupEvent.EventName = curCust.NameSummary + " - Pickup Appt.";
             schTrip.DropoffEvent.EventName = curCust.NameSummary + " - Dropoff Appt."; ;
             schTrip.DropoffEvent.NoLaterThan = null;

@@ -10,10 +10,8 @@ namespace CymeVel.Views
     using System.Windows.Controls.Primitives;
     using System.Windows.Input;
     using System.Windows.Media.Animation;
-    using AddressParser;
     using BingMapsRESTToolkit;
     using Microsoft.Maps.MapControl.WPF;
-    using OxyPlot;
     using RestSharp;
     using SchAlgoLib.Model;
     using SVModel;

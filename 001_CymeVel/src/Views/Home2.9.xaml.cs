@@ -1,11 +1,9 @@
 using Microsoft.Maps.MapControl.WPF;
-using Microsoft.Windows.Controls;
 using SchAlgoLib.Model;
 using CymeVel;
 using CymeVel.Model;
 using CymeVel.SVServiceReference;
 using CymeVel.Tools;
-using CymeVel.Views.Tools;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -379,8 +377,8 @@ namespace CymeVel.Views
             // address selections let all trips through. Canceled trips pass only when the include
             // box is ticked.
             var ordList = (from x in _allTrips
-                           where ((tts == null || tts.TripType == SchAlgoLib.Model.RunEventEnum.TripType.All || x.TheTripType == tts.TripType ||
-                                    (tts.TripType == SchAlgoLib.Model.RunEventEnum.TripType.DryRun && x.IsDryRun == true)) &&
+                           where ((tts == null || (tts.TripType == null && !tts.IsDryRun) || x.TheTripType == tts.TripType ||
+                                    (tts.IsDryRun && x.IsDryRun == true)) &&
                                     selectedSpaceTypes.Contains(x.PickupEvent.SpaceType) &&
                                     ((x.FundingSourceId == 0 || selectedFundingSources.Contains(x.FundingSourceId)) || (x.PayeeFundingSourceId.HasValue && selectedFundingSources.Contains(x.PayeeFundingSourceId.Value))) &&
                                     ((selectedTripOther.Count() == 0) || selectedTripOther.Contains(x.Other)) &&

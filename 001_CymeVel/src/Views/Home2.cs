@@ -77,10 +77,10 @@ namespace CymeVel.Views
             colCharges.Width = new GridLength(0);
 
             List<TripTypeSelect> il = new List<TripTypeSelect>();
-            il.Add(new TripTypeSelect() { Description = "Both", TripType = SchAlgoLib.Model.RunEventEnum.TripType.Both });
+            il.Add(new TripTypeSelect() { Description = "Both", TripType = null });
             il.Add(new TripTypeSelect() { Description = "Appointment", TripType = SchAlgoLib.Model.RunEventEnum.TripType.Appointment });
             il.Add(new TripTypeSelect() { Description = "Return", TripType = SchAlgoLib.Model.RunEventEnum.TripType.Return });
-            il.Add(new TripTypeSelect() { Description = "Dry Run", TripType = SchAlgoLib.Model.RunEventEnum.TripType.DryRun });
+            il.Add(new TripTypeSelect() { Description = "Dry Run", IsDryRun = true });
             cboTripType.ItemsSource = il;
 
             SVServiceReference2.Setting1 setting;

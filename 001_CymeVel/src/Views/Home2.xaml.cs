@@ -1,5 +1,4 @@
 using CymeVel.SVServiceReference2;
-using CymeVel.Services;
 using SVModel;
 using System;
 using System.Collections.Generic;
@@ -22,7 +21,6 @@ using Setting1 = CymeVel.SVServiceReference2.Setting1;
 using CymeVel.Tools;
 using Microsoft.Maps.MapControl.WPF;
 using SchAlgoLib.Model;
-using User = CymeVel.Model.User;
 using CymeVel.User_Controls;
 
 namespace CymeVel.Views
@@ -134,6 +132,7 @@ namespace CymeVel.Views
         public Home2()
         {
             InitializeComponent();
+            BuildNamedElements();
 
             if (DesignerProperties.GetIsInDesignMode(this))
                 return;

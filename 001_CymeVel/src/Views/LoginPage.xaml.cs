@@ -44,7 +44,7 @@ namespace CymeVel.Views
                 return;
             }
 
-            LoginWindow window = new LoginWindow(firstTime: true);
+            LoginWindow window = new LoginWindow(allowUserNameChange: true);
             window.Closed += (liWindow_Closed);
             window.ShowDialog();
         }

@@ -215,6 +215,17 @@ namespace CymeVel.Views {
                         {
                             DisplayCulledMessage();
                         }
+                        // The Scheduling Details sub-tab is built from the trips; only On Time
+                        // Performance goes to the OTP control.
+                        if (!((System.Windows.Controls.TabItem)this.tcOperational.SelectedItem).Header.ToString().Equals("On Time Performance", System.StringComparison.InvariantCultureIgnoreCase)) {
+                            try {
+                                this.BeginGetTripsWithStrokes();
+                            }
+                            catch (System.Exception ex) {
+                                System.Windows.MessageBox.Show(ex.Message);
+                            }
+                            break;
+                        }
                         int customerId;
                         Customer selCustomer = (Customer)custLookupControl.DataContext;
 
@@ -256,7 +267,13 @@ namespace CymeVel.Views {
                         this.BeginGetUnperformedRuns();
                         break;
                     case "TIME KEEPING":
-                        System.Windows.MessageBox.Show("Please use link to \'advanced Time-Keeping report\'");
+                        if (!DateCheck()) return;
+                        // The time sheets of the selected employees; the advanced report is on the
+                        // page's link.
+                        _timeKeepngPrintUtil = new CymeVel.Utils.TimeKeepingPrintUtil();
+                        _timeKeepngPrintUtil.OnDataLoaded += new CymeVel.Utils.TimeKeepingPrintUtil.DataLoaded(this.timeKeepngPrintUtil_OnDataLoaded);
+                        _timeKeepngPrintUtil.GenerateReport(this.datePickerTripSheet.SelectedDate.Value, this.datePickerTripSheetTo.SelectedDate.Value, this.GetSelectedDrivers());
+                        this.Cursor = System.Windows.Input.Cursors.Wait;
                         break;
                     case "REVENUE":
                         if (!DateCheck()) return;

@@ -7,7 +7,6 @@ using System.Collections.ObjectModel;
 using SVModel;
 using IronXL;
 using Microsoft.Maps.MapControl.WPF;
-using CymeVel.Helpers;
 using BingMapsRESTToolkit;
 using System.Windows.Media.Animation;
 using System.Linq;
@@ -249,7 +248,7 @@ namespace CymeVel.Views
 				selectedFundingSources.Add(fsId);
 			}
 
-			svServiceProxy.GetRunIdsForFundingSourceAndDateRangeCompleted += new EventHandler<GetRunIdsForFundingSourceAndDateRangeCompletedEventArgs>(getRunIdProxy_GetRunIdsForFundingSourceAndDateRangeCompleted);
+			svServiceProxy.GetRunIdsForFundingSourceAndDateRangeCompleted += new EventHandler<CymeVel.SVServiceReference.GetRunIdsForFundingSourceAndDateRangeCompletedEventArgs>(getRunIdProxy_GetRunIdsForFundingSourceAndDateRangeCompleted);
 			svServiceProxy.GetRunIdsForFundingSourceAndDateRangeAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, selectedFundingSources, _curReportDate.ToShortDateString(), datePickerTripSheetTo.SelectedDate.Value.ToShortDateString());
 		}
 
@@ -257,7 +256,7 @@ namespace CymeVel.Views
 		/// Outcomes are checked in order: service error, then no runs, then no billing items. Any
 		/// message shown here ends the report without fetching charges.
 		/// </summary>
-		private void getRunIdProxy_GetRunIdsForFundingSourceAndDateRangeCompleted(object sender, GetRunIdsForFundingSourceAndDateRangeCompletedEventArgs e)
+		private void getRunIdProxy_GetRunIdsForFundingSourceAndDateRangeCompleted(object sender, CymeVel.SVServiceReference.GetRunIdsForFundingSourceAndDateRangeCompletedEventArgs e)
 		{
 			string msg = string.Empty;
 			if (!string.IsNullOrEmpty(e.errorMsg))

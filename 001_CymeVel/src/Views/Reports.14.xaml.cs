@@ -1,13 +1,11 @@
 using SchAlgoLib.Model;
 using CymeVel.Model;
-using CymeVel.Services;
 using CymeVel.Tools;
 using Microsoft.Win32;
 using OxyPlot;
 using OxyPlot.Annotations;
 using OxyPlot.Axes;
 using OxyPlot.Series;
-using SchAlgoLib.Util;
 using SVModel;
 using System;
 using System.Collections.Generic;

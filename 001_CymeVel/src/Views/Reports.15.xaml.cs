@@ -19,7 +19,6 @@ using System.IO;
 using System.Windows.Documents;
 using System.Collections.ObjectModel;
 using System.Drawing.Imaging;
-using SVModel.Accounting;
 
 namespace CymeVel.Views
 {

@@ -12,24 +12,13 @@ using System.Windows.Media.Animation;
 using Microsoft.Maps.MapControl.WPF;
 using Microsoft.Win32;
 using CymeVel;
-using CymeVel.Enums;
-using CymeVel.ModalDialogs;
 using CymeVel.Model;
-using CymeVel.Model.CacheModel;
-using CymeVel.Model.Mobile;
-using CymeVel.Model.Organization;
 using CymeVel.Tools;
 using CymeVel.User_Controls;
 using CymeVel.Views;
-using Modes = CymeVel.Tools.Modes;
-using CymeVel.Model.BatchProcess;
 using RestSharp;
 using SchAlgoLib;
-using SchAlgoLib.BatchSchedal;
-using SchAlgoLib.Clustering;
 using SchAlgoLib.Model;
-using SchAlgoLib.RouteMap;
-using SchAlgoLib.RouteMap.Bing;
 using SVModel;
 
 namespace CymeVel.Views
@@ -94,7 +83,7 @@ namespace CymeVel.Views
 						State = "AZ",
 						Zip = "85255"
 					},
-				EventType = RunEventEnum.RunEventType.DROP,
+				EventType = RunEventEnum.RunEventType.Dropoff,
 				Phone = "555-010-0100",
 				Comment = "Wait for someone to come out",
 				Odometer = 102142,
@@ -119,7 +108,7 @@ namespace CymeVel.Views
 						City = "Anytowm", State = "AZ",
 						Zip = "85255"
 					},
-				EventType = RunEventEnum.RunEventType.BOARD,
+				EventType = RunEventEnum.RunEventType.Pickup,
 				Comment = "Go around back, gate code 13323",
 				Phone = "555-010-0101",
 				Odometer = 102112,

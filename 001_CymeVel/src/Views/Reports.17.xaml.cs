@@ -1,7 +1,6 @@
 using CymeVel.Model;
 using CymeVel.Tools;
 using CymeVel.User_Controls;
-using OxyPlot.Wpf;
 using SchAlgoLib.Model;
 using System;
 using System.Collections.ObjectModel;

@@ -1,14 +1,10 @@
-using MapEngine.Tools;
 using CymeVel.PopupWindows;
 using CymeVel.ReportService;
 using CymeVel.Tools;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using SchAlgoLib;
-using SchAlgoLib.Utils;
-using SchHost.Helpers;
 using SVModel;
-using SVModel.PrimitiveModels;
 using System;
 using System.ComponentModel;
 using System.IO;
@@ -18,7 +14,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using WinForms = System.Windows.Forms;
-using CymeVel.Extensions;
 using CymeVel.Model;
 
 namespace CymeVel.Views

@@ -354,6 +354,10 @@ namespace CymeVel.Views
                     _DriverStatTool.OnDoneProcessing += _DriverStatTool_OnDoneProcessing;
                     _DriverStatTool.StartProcess();
                 }
+                else if (((TabItem)tabControlMain.SelectedItem).Header.ToString().Equals("Operational", StringComparison.InvariantCultureIgnoreCase))
+                {
+                    CreateSchedulingDetailsReport();
+                }
                 else
                 {
                     FadeOutProgress();

@@ -187,7 +187,7 @@ namespace CymeVel.Views
                 // The canvas is drawn at the border's size so the page fills it exactly.
                 var Safetyhicfcanvas = doc.ToCanvas(new System.Windows.Size(bd.Width, bd.Height));
                 bd.Child = Safetyhicfcanvas;
-                stackPanelTalsarexScroll.Children.Add(bd);
+                stackPanelLogisticareScroll.Children.Add(bd);
             }
             // Progress is hidden only after every page has been added.
             FadeOutProgress();

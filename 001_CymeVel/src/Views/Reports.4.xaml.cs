@@ -299,14 +299,13 @@ namespace CymeVel.Views
                             {
                                 // Group odom/returns together
                                 SchTrip tripPair = null;
-                                if (tripY.TheTripType == RunEventEnum.TripType.Revenue)
+                                if (tripY.TheTripType == RunEventEnum.TripType.Appointment)
                                 {
-                                    // A Revenue trip is paired with the Odometer or Return leg
-                                    // that shares its TripPairID, where that ID is above zero, and
-                                    // has the next running number, e.g. revenue 4 pairs with leg
-                                    // 5.
+                                    // An appointment trip is paired with the return leg that
+                                    // shares its TripPairID, where that ID is above zero, and has
+                                    // the next running number, e.g. trip 4 pairs with leg 5.
                                     tripPair = tripsForThisRun.Where(x => x.TripPairID.Equals(tripY.TripPairID) && x.TripPairID > 0
-                                        && (x.TheTripType == RunEventEnum.TripType.Odometer || x.TheTripType == RunEventEnum.TripType.Return)
+                                        && x.TheTripType == RunEventEnum.TripType.Return
                                         && x.TripRunningNum == tripY.TripRunningNum + 1).FirstOrDefault();
                                     if (tripPair != null)
                                     {

@@ -267,7 +267,7 @@ namespace CymeVel.Views {
 								// Trips already taken in as a return leg are skipped.
 								if (!schTrip.ServiceLevel.Equals("DONE")) {
 									Model.SchTrip returnTrip = null;
-									if (schTrip.TheTripType == SchAlgoLib.Model.RunEventEnum.TripType.OneWay) {
+									if (schTrip.TheTripType == SchAlgoLib.Model.RunEventEnum.TripType.Appointment) {
 										// Pair a one-way leg with the same customer's return leg
 										// on the same service date, so both go into one AHCCCS
 										// row.

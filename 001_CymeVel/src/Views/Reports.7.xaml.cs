@@ -13,14 +13,11 @@ using System.Windows.Media;
 using DataGrid = System.Windows.Controls.DataGrid;
 using Style = System.Windows.Style;
 using CymeVel.Model;
-using static CymeVel.HICF.FileFormats;
 using SVModel;
 using CymeVel.User_Controls;
-using CymeVel.HICF2;
 using XL = IronXL;
 using System.Windows.Threading;
 using System.Security.Policy;
-using SVModel.M2MRide;
 
 namespace CymeVel.Views
 {

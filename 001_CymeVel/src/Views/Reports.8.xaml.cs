@@ -1,5 +1,4 @@
 using Microsoft.Maps.MapControl.WPF;
-using OxyPlot.Wpf;
 
 using System;
 using System.Collections.Generic;
@@ -12,8 +11,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 
-using CymeVel.Data;
-using CymeVel.Interface_Pages;
 using CymeVel.Model;
 using SVModel;
 using Xceed.Wpf.Toolkit;
@@ -22,8 +19,6 @@ using SchAlgoLib.Model;
 
 using CymeVel.User_Controls;
 
-using CymeVel.SchedulingAlgorithm;
-using CymeVel.Model.CostFunctional;
 using System.Windows.Threading;
 using System.Windows.Documents;
 
@@ -381,14 +376,14 @@ namespace CymeVel.Views
                     if (myAHCCCSTripSheet != null && (!trip.ServiceLevel.Equals("DONE")))
                     {
                         SchTrip returnTrip = null;
-                        if (trip.TheTripType == RunEventEnum.TripType.Pickup)
+                        if (trip.TheTripType == RunEventEnum.TripType.Appointment)
                         {
                             // A pickup is paired with the first drop for the same customer on the
                             // same service date, and both are written into one sheet row. The drop
                             // is marked so that it is not printed again.
                             returnTrip = theTripList.Where(x => x.TripCustomer.CustomerId == trip.TripCustomer.CustomerId
                                                                 && x.ServiceDate == trip.ServiceDate
-                                                                && x.TheTripType == RunEventEnum.TripType.Drop
+                                                                && x.TheTripType == RunEventEnum.TripType.Return
                                                                 ).FirstOrDefault();
                             if (returnTrip != null)
                             {

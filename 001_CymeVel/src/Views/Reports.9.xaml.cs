@@ -267,13 +267,13 @@ namespace CymeVel.Views
                 else if (logiVAAHCCCSPart2 != null && !curTrip.ServiceLevel.Equals("DONE"))
                 {
                     SchTrip returnLeg = null;
-                    if (curTrip.TheTripType == RunEventEnum.TripType.Pickup)
+                    if (curTrip.TheTripType == RunEventEnum.TripType.Appointment)
                     {
                         // The matching drop-off is the first one with the same customer and
                         // service date. Marking it "DONE" changes the trip object itself, so later
                         // passes over tripsForPrint skip it. For example, a pickup at 9:00 and a
                         // drop-off at 14:00 for one customer on one day print as a single row.
-                        returnLeg = tripsForPrint.Where(x => x.TripCustomer.CustomerId == curTrip.TripCustomer.CustomerId && x.ServiceDate == curTrip.ServiceDate && x.TheTripType == RunEventEnum.TripType.DropOff).FirstOrDefault();
+                        returnLeg = tripsForPrint.Where(x => x.TripCustomer.CustomerId == curTrip.TripCustomer.CustomerId && x.ServiceDate == curTrip.ServiceDate && x.TheTripType == RunEventEnum.TripType.Return).FirstOrDefault();
                         if (returnLeg != null)
                             returnLeg.ServiceLevel = "DONE";
                     }

@@ -1,24 +1,12 @@
 using Microsoft.Win32;
 using CymeVel.Controls;
 using CymeVel.HICF;
-using CymeVel.HICF.Enums;
-using CymeVel.HICF.MappingRules;
 using CymeVel.Model;
-using CymeVel.Controls.MetroProgressBar;
 using CymeVel.SVServiceReference;
 using CymeVel.Tools;
 using CymeVel.User_Controls;
 using CymeVel.Utils;
-using CymeVel.Utils.Zoll.Generation.BusinessObjects;
-using CymeVel.Utils.Zoll.Generation.BusinessObjects.Impl.Alliance;
-using CymeVel.Utils.Zoll.Generation.BusinessObjects.Impl.Fenterio;
-using CymeVel.Utils.Zoll.Generation.Writing;
-using CymeVel.Views.Controls.Ucsv3;
 using SVModel;
-using SVModel.Enums;
-using SVModel.ProcAccess;
-using AHCCCS_REST.Models.ArizonaEligibilityVerification;
-using AHCCCS_REST.Transactions.EligibilityVerification;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -39,14 +27,9 @@ using System.Windows.Markup;
 using System.Windows.Media.Animation;
 using Microsoft.CSharp.RuntimeBinder;
 using SchAlgoLib.Model;
-using SchAlgoLib.Model.Interfaces;
 using System.Windows.Input;
 using System.Data.SqlClient;
-using CymeVel.Tools.System;
-using CymeVel.User_Controls.Scheduler;
 using System.Data.OleDb;
-using CymeVel.ZOLL.Transaction.V11;
-using CymeVel.ZOLL.BaseModel.V11;
 using Microsoft.Maps.MapControl.WPF;
 
 namespace CymeVel.Views
@@ -164,6 +147,9 @@ namespace CymeVel.Views
         public Reports()
         {
             InitializeComponent();
+            // The XAML holds the resources; the controls are built and placed in code.
+            InitializeLayout();
+            ArrangeLayout();
 
             // The time keeping tab is shown only when the application allows time keeping. This is
             // checked once, when the screen is constructed.

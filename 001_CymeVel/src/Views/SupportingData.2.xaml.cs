@@ -1,10 +1,8 @@
 using CymeVel;
-using CymeVel.CapMatrixService;
 using CymeVel.PopupWindows;
 using CymeVel.ReportService;
 using CymeVel.SVServiceReference;
 using CymeVel.SVServiceReference2;
-using CymeVel.ToDoListSVRef;
 using CymeVel.User_Controls;
 using SchAlgoLib.Model;
 using SVModel;
@@ -691,8 +689,9 @@ namespace CymeVel.Views
 
         private void btnAddNewMDCPhoneNumber_Click(object sender, RoutedEventArgs e)
         {
-            // A new phone number starts with Guid.Empty as its id and empty text fields.
-            PhoneNumberChildWindow newPhoneNumberWindow = new PhoneNumberChildWindow() { DataContext = new PhoneNumber() { Comment = string.Empty, ID = Guid.Empty, Number = string.Empty } };
+            // A new phone number starts with Guid.Empty as its id and empty text fields, typed as
+            // the MDC numbers this grid lists.
+            PhoneNumberChildWindow newPhoneNumberWindow = new PhoneNumberChildWindow() { DataContext = new PhoneNumber() { Comment = string.Empty, ID = Guid.Empty, Number = string.Empty, PhoneNumberType = PhoneNumberType.MDC_XREF_NUMBERS } };
             newPhoneNumberWindow.Closed += new EventHandler(phoneNumberWindow_Closed);
             newPhoneNumberWindow.ShowDialog();
         }

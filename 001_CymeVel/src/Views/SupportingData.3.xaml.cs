@@ -1,5 +1,4 @@
 using Microsoft.Win32;
-using Microsoft.Windows.Controls;
 using System;
 using System.ComponentModel;
 using System.Linq;
@@ -10,14 +9,11 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Collections.ObjectModel;
-using CymeVel.Model.Routing;
 using CymeVel.Model;
 using CymeVel.PopupWindows;
 using CymeVel.BrokerageService;
 using CymeVel.SVServiceReference;
 using SVModel;
-using SVModel.Helpers;
-using CymeVel.Helper;
 using Utils = CymeVel.Utils;
 using CymeVel.SVServiceReference2;
 using Customer = SVModel.Customer;
@@ -86,9 +82,9 @@ namespace CymeVel.Views
         {
             var getPhoneNumbersExtendedProxy = ((App)Application.Current).GetService2Proxy();
             getPhoneNumbersExtendedProxy.GetPhoneNumbersCompleted += new EventHandler<GetPhoneNumbersCompletedEventArgs>(myProxy_GetPhoneNumbersCompleted);
-            // Only numbers of type MDCDrives are loaded, so this grid never shows numbers of other
-            // types.
-            getPhoneNumbersExtendedProxy.GetPhoneNumbersAsync(((App)Application.Current).User.SVClientId, PhoneNumberType.MDCDrives);
+            // Only numbers of type MDC_XREF_NUMBERS are loaded, so this grid never shows numbers of
+            // other types.
+            getPhoneNumbersExtendedProxy.GetPhoneNumbersAsync(((App)Application.Current).User.SVClientId, PhoneNumberType.MDC_XREF_NUMBERS);
             // The wait cursor is reset in the completion handler; if the call never completes it
             // stays on.
             Cursor = Cursors.Wait;
@@ -333,9 +329,9 @@ namespace CymeVel.Views
                 // empty group name rather than an error.
                 if (v.VehicleGroupId != null)
                 {
-                    if (((App)Application.Current).DictVehicleGroup.ContainsKey((int)v.VehicleGroupId))
+                    if (((App)Application.Current).DictVehicleGroup.ContainsKey(v.VehicleGroupId.Value))
                     {
-                        groupName = ((App)Application.Current).DictVehicleGroup[(int)v.VehicleGroupId].Name;
+                        groupName = ((App)Application.Current).DictVehicleGroup[v.VehicleGroupId.Value].Name;
                     }
                 }
                 strData += v.ToExcelRow(groupName);

@@ -1,11 +1,9 @@
-using CymeVel.Classes;
 using CymeVel.Model;
 using CymeVel.Model.LogisticareAPI;
 using CymeVel.SVServiceReference;
 using CymeVel.Tools.LogisticareAPI;
 using CymeVel.Tools.MASAPI;
 using CymeVel.User_Controls;
-using CymeVel.Utilities;
 using OxyPlot;
 using SchAlgoLib.Model;
 using SVModel;
@@ -19,7 +17,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Controls.Primitives;
 using System.Security.Principal;
-using SchAlgoLib1;
 
 namespace CymeVel.Views
 {
@@ -210,5 +207,95 @@ namespace CymeVel.Views
             // instance that other pages change.
             get { return ((App)(Application.Current)).CapacityTypeList; }
         }
+    }
+
+    /// <summary>
+    /// Hands out the application's shared VehicleGroupStringList collection.
+    /// </summary>
+    public class VehicleGroupProvider
+    {
+        #region Public Properties
+        public ObservableCollection<string> VehicleGroupStringList
+        {
+            get
+            {
+                return (((App)Application.Current)).VehicleGroupStringList;
+            }
+        }
+
+        #endregion Public Properties
+    }
+
+    /// <summary>
+    /// Time zones come from the brokerage service asynchronously and are kept on the application
+    /// object, so the load runs once the list has been filled.
+    /// </summary>
+    public class TimeZoneProvider
+    {
+        #region Public Methods
+
+        public void Initalize()
+        {
+            BrokerageService.BrokerageServiceClient getTimeZonesProxy = ((App)Application.Current).GetBrokerageServiceProxy();
+            // A new handler is attached on every Initalize call, and each call starts its own
+            // request.
+            getTimeZonesProxy.GetTimeZonesCompleted += new EventHandler<BrokerageService.GetTimeZonesCompletedEventArgs>(getTimeZonesProxy_GetTimeZonesCompleted);
+            getTimeZonesProxy.GetTimeZonesAsync();
+        }
+
+        /// <summary>
+        /// Both lists are replaced, not cleared. A second load therefore starts fresh instead of
+        /// appending duplicates. Anything holding the old collection keeps the old contents.
+        /// </summary>
+        private void getTimeZonesProxy_GetTimeZonesCompleted(object sender, BrokerageService.GetTimeZonesCompletedEventArgs e)
+        {
+            ((App)Application.Current).TimeZoneList = new ObservableCollection<SVTimeZoneInfo>();
+            ((App)Application.Current).TimeZoneStringList = new ObservableCollection<string>();
+
+            // Both lists are filled in the same order, so the display name at index i belongs to
+            // the zone at index i.
+            foreach (SVTimeZoneInfo zone in e.Result)
+            {
+                ((App)Application.Current).TimeZoneStringList.Add(zone.DisplayName);
+                ((App)Application.Current).TimeZoneList.Add(zone);
+            }
+        }
+
+        #endregion Public Methods
+
+        #region Public Properties
+
+        public ObservableCollection<string> DriverNameStringList
+        {
+            get
+            {
+                // While the list is null, a load is started and an empty collection is returned,
+                // so the binding sees nothing until the property is read again after the load
+                // completes. Every read before the answer arrives starts another request.
+                if ((((App)Application.Current)).TimeZoneStringList == null)
+                {
+                    Initalize();
+                    return new ObservableCollection<string>();
+                }
+                return ((App)Application.Current).DriverNameSummaryStringList;
+            }
+        }
+
+        public ObservableCollection<SVTimeZoneInfo> TimeZoneList
+        {
+            get
+            {
+                // Same lazy-load rule as above. The returned empty collection is not the one the
+                // load fills later.
+                if ((((App)Application.Current)).TimeZoneList == null)
+                {
+                    Initalize();
+                    return new ObservableCollection<SVTimeZoneInfo>();
+                }
+                return (((App)Application.Current)).TimeZoneList;
+            }
+        }
+
+        #endregion Public Properties
     }
 }

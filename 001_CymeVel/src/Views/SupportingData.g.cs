@@ -7,6 +7,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
+using CymeVel.PopupWindows;
+using CymeVel.SVServiceReference;
+using SchAlgoLib.Model;
+using SVModel;
 
 
 namespace CymeVel.Views {
@@ -479,43 +483,107 @@ namespace CymeVel.Views {
         }
         
         private void btnAddNewVehicle_Click(object sender, RoutedEventArgs e) {
-            if (_unEditableLinks.Any(link => string.Equals(link, "Vehicles(1)", StringComparison.InvariantCultureIgnoreCase))) {
+            // Adding vehicles is blocked by a "Vehicles(1)" entry, compared case-insensitively.
+            if (_unEditableLinks.Any(a => string.Equals(a, "Vehicles(1)", StringComparison.InvariantCultureIgnoreCase))) {
                 MessageBox.Show("You do not have permission to add a vehicle");
-                return;
-            }
-            SVModel.Vehicle vehicle = new SVModel.Vehicle() {
-                Name = string.Empty,
-                VIN = string.Empty,
-                Comment = string.Empty,
-                MDCLogin = string.Empty,
-                CapacityType = string.Empty,
-                LicencePlate = string.Empty,
-                ClientDefined1 = string.Empty,
-                Make = string.Empty,
-                Model = string.Empty,
-                Color = string.Empty,
-                Year = null,
-                LogisticareID = string.Empty
-            };
-            PopupWindows.NewVehicleWindows newVehicleWindow = new PopupWindows.NewVehicleWindows() { DataContext = vehicle };
-            newVehicleWindow.Closed += new EventHandler(addNewVehicleWindows_Closed);
-            newVehicleWindow.ShowDialog();
-        }
-        
-        private void addNewVehicleWindows_Closed(object sender, EventArgs e) {
-            PopupWindows.NewVehicleWindows newVehicleWindow = (PopupWindows.NewVehicleWindows)sender;
-            if (newVehicleWindow.DialogResult.HasValue) {
-                if (newVehicleWindow.DialogResult.Value) {
-                    SVModel.Vehicle vehicle = (SVModel.Vehicle)newVehicleWindow.DataContext;
-                    App app = (App)Application.Current;
-                    SVServiceReference.Service1Client client = app.GetSVServiceClient();
-                    client.AddNewVehicleCompleted += new EventHandler<AsyncCompletedEventArgs>(client_AddNewVehicleCompleted);
-                    client.AddNewVehicleAsync(app.WCFToken, app.User.SVClientId, vehicle, app.User.Email);
+            } else {
+
+                Vehicle v = new Vehicle {
+                    Name = string.Empty,
+                    VIN = string.Empty,
+                    Comment = string.Empty,
+                    MDCLogin = string.Empty,
+                    CapacityType = string.Empty,
+                    LicencePlate = string.Empty,
+                    ClientDefined1 = string.Empty,
+                    Make = string.Empty,
+                    Model = string.Empty,
+                    Color = string.Empty,
+                    Year = null,
+                    LogisticareID = string.Empty
+                };
+                NewVehicleWindows nvc = new NewVehicleWindows();
+                // ToDictionary needs unique VehicleIds, and Trim needs non-null names. Names are
+                // trimmed so that padded names compare equal. With no vehicles loaded, the
+                // property is left unset.
+                if (_vehicleList != null && _vehicleList.Any()) {
+                    Dictionary<int, string> namesAndIds = _vehicleList.ToDictionary(x => x.VehicleId, x => x.Name.Trim());
+                    nvc.ExisitngVehicleNamesAndIds = namesAndIds;
                 }
+
+                nvc.DataContext = v;
+                nvc.Closed += new EventHandler(addNewVehicleWindows_Closed);
+                nvc.ShowDialog();
             }
         }
         
-        private void client_AddNewVehicleCompleted(object sender, AsyncCompletedEventArgs e) {
+        private void addNewVehicleWindows_Closed(object sender, EventArgs e)
+        {
+            NewVehicleWindows child = (NewVehicleWindows)sender;
+            if (child.DialogResult == true)
+            {
+                Vehicle vehic = (Vehicle)child.DataContext;
+
+                // empty Expiration date field properly
+                if (vehic.MASExpDate != null)
+                {
+                    // A date equal to today's date is taken as an empty field and sent as null, so
+                    // the service stores no expiration date in that case.
+                    if (vehic.MASExpDate.Value.Date == DateTime.Now.Date)
+                    {
+                        vehic.MASExpDate = null;
+                    }
+                }
+
+                var proxy = ((App)Application.Current).GetSVServiceClient();
+                proxy.AddNewVehicleCompleted += client_AddNewVehicleCompleted;
+                // The login is kept in a field because the completion handler needs it to look up
+                // the new vehicle's id. Only one add can be tracked at a time.
+                _mdcLogin = vehic.MDCLogin;
+                proxy.AddNewVehicleAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, vehic, ((App)Application.Current).User.Email);
+            }
+        }
+        
+        /// <summary>
+        /// The service result is not inspected here. When the new vehicle has an MDC login it is
+        /// looked up by that login so the routing system can be told its id; otherwise the grid is
+        /// only refreshed.
+        /// </summary>
+        void client_AddNewVehicleCompleted(object sender, AsyncCompletedEventArgs e)
+        {
+
+            // run vehicle into GalbeVan
+            if (!string.IsNullOrEmpty(_mdcLogin))
+            {
+                var client =
+                ((App)Application.Current).GetSVServiceClient();
+                client.GetVehicleForMDCLoginCompleted += Client_GetVehicleForMDCLoginCompleted;
+                client.GetVehicleForMDCLoginAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, _mdcLogin);
+            }
+            else
+            {
+                BindVehicles();
+            }
+
+        }
+
+        void Client_GetVehicleForMDCLoginCompleted(object sender, GetVehicleForMDCLoginCompletedEventArgs e)
+        {
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message, "Error!", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
+            else if (e.Result != null)
+            {
+                // Only a vehicle found by its login is announced. A null result sends nothing but
+                // still refreshes the grid.
+                _localServiceBusTool.SendCreateVehicle(e.Result.VehicleId);
+            }
+
+            // Both fields are cleared here, after the lookup, so a later add or update does not
+            // reuse a stale login or id.
+            _vehicleId = null;
+            _mdcLogin = null;
             BindVehicles();
         }
         
@@ -536,22 +604,35 @@ namespace CymeVel.Views {
             spaceTypeWindow.ShowDialog();
         }
         
-        private void stcw_Closed(object sender, EventArgs e) {
-            PopupWindows.SpaceTypeChildWindow spaceTypeWindow = (PopupWindows.SpaceTypeChildWindow)sender;
-            if (spaceTypeWindow.DialogResult == true) {
-                App app = (App)Application.Current;
-                SVServiceReference.Service1Client client = app.GetSVServiceClient();
-                SchAlgoLib.Model.NSpaceType spaceType = (SchAlgoLib.Model.NSpaceType)spaceTypeWindow.DataContext;
-                client.AddNewSpaceTypeCompleted += new EventHandler<AsyncCompletedEventArgs>(client_AddNewSpaceTypeCompleted);
-                client.AddNewSpaceTypeAsync(app.WCFToken, app.User.SVClientId, spaceType);
+        void stcw_Closed(object sender, EventArgs e)
+        {
+            SpaceTypeChildWindow stcw = (SpaceTypeChildWindow)sender;
+
+            if (stcw.DialogResult == true)
+            {
+                var proxy = ((App) Application.Current).GetSVServiceClient();
+
+                
+                NSpaceType curspctype = (NSpaceType) stcw.DataContext;
+
+                proxy.AddNewSpaceTypeCompleted += client_AddNewSpaceTypeCompleted;
+                _nSpaceType = curspctype;
+                proxy.AddNewSpaceTypeAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, curspctype, ((App)Application.Current).User.Email);
             }
         }
         
-        private void client_AddNewSpaceTypeCompleted(object sender, AsyncCompletedEventArgs e) {
-            App app = (App)Application.Current;
-            SVServiceReference.Service1Client client = app.GetSVServiceClient();
-            client.GetSpaceTypesCompleted += new EventHandler<SVServiceReference.GetSpaceTypesCompletedEventArgs>(client_GetSpaceTypesCompleted);
-            client.GetSpaceTypesAsync(app.WCFToken, app.User.SVClientId);
+        void client_AddNewSpaceTypeCompleted(object sender, AsyncCompletedEventArgs e)
+        {
+            // send service bus message to MRS
+            if (_nSpaceType != null)
+            {
+                _localServiceBusTool.SendCreateSpaceType(_nSpaceType.SpaceType, _nSpaceType.Description);
+            }
+            _nSpaceType = null;
+
+            var proxy = ((App)Application.Current).GetSVServiceClient();
+            proxy.GetSpaceTypesCompleted += client_GetSpaceTypesCompleted;
+            proxy.GetSpaceTypesAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId);
         }
     }
 }

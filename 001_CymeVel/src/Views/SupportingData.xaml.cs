@@ -1,3 +1,4 @@
+using CymeVel.Model;
 using CymeVel.PopupWindows;
 using CymeVel.SVServiceReference;
 using SchAlgoLib.Model;
@@ -8,6 +9,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
@@ -173,70 +175,70 @@ namespace CymeVel.Views
 
         }
 
-        private void spaceType_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        void spaceType_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            // Setting Inactive back to false after a refused deactivation raises PropertyChanged
-            // again. This flag makes that one re-entry return early so the reverted value is not
-            // sent to the service.
-            if (SpaceTypeChangedBack == true)
+            // This flag swallows the single PropertyChanged raised when Inactive is set back to
+            // false below. It must be set before that assignment, or the revert would be saved as
+            // an update.
+            if (SpaceTypeChangedBack)
             {
                 SpaceTypeChangedBack = false;
                 return;
             }
 
-            SVServiceReference.Service1Client client = ((App)Application.Current).GetSVServiceClient();
-
+            var proxy = ((App)Application.Current).GetSVServiceClient();
             NSpaceType spaceType = (NSpaceType)sender;
 
-            if (spaceType.Inactive == true)
+            if (spaceType.Inactive)
             {
-                // confirm that space type is not in use for base vehicle capacity or space types windows
-                //
-                string retStr = client.CheckIfSpaceTypeIsBeingUsed(((App)Application.Current).WCFToken,
-                        ((App)Application.Current).User.SVClientId, spaceType);
-
-                if (!string.IsNullOrEmpty(retStr))
+                // This is a blocking service call on the UI thread. A non-empty reason means the
+                // space type is still in use and may not be deactivated.
+                var reason = proxy.CheckIfSpaceTypeIsBeingUsed(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, spaceType);
+                if (!string.IsNullOrEmpty(reason))
                 {
-                    // The flag must be set before Inactive is reset, because the reset fires this
-                    // handler again at once.
                     SpaceTypeChangedBack = true;
-                    MessageBox.Show(retStr, "Space Type in Use", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                    MessageBox.Show(reason, "Space Type in Use", MessageBoxButton.OK, MessageBoxImage.Warning);
                     spaceType.Inactive = false;
                     return;
                 }
             }
 
-            // Every update sent here, including the default-flag reset below, increments the
-            // counter. The completion handler decrements it and reloads only when it reaches zero,
-            // so a change that also clears another default reloads once rather than twice.
+            // The counter tracks outstanding updates. The grid is reloaded and the message shown
+            // only when it returns to zero, after both this update and any default-flag update
+            // have finished.
             _updateCounter++;
-            client.UpdateSpaceTypeCompleted += new EventHandler<AsyncCompletedEventArgs>(client_UpdateSpaceTypeCompleted);
-            client.UpdateSpaceTypeAsync(((App)Application.Current).WCFToken,
-                ((App)Application.Current).User.SVClientId, spaceType);
+            proxy.UpdateSpaceTypeCompleted += client_UpdateSpaceTypeCompleted;
 
-            // Only one space type may be the default primitive type. When this one becomes
-            // default, any other marked row is cleared and saved as well.
+            proxy.UpdateSpaceTypeAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, spaceType, ((App)Application.Current).User.Email);
+
+            // send to MRS
+            _localServiceBusTool.SendUpdateSpaceType(spaceType.SpaceType, spaceType.Description);
+
+            // Only one space type may be the default primitive one. When this one becomes the
+            // default, the previous default is cleared and saved too.
             if (spaceType.IsDefaultPrimitiveSpaceType)
             {
-                IEnumerable i = dgSpaceTypes.ItemsSource;
-                List<NSpaceType> list = new List<NSpaceType>();
-                foreach (object o in i)
+                var stCol = dgSpaceTypes.ItemsSource;
+                List<NSpaceType> stList = new List<NSpaceType>();
+                foreach (var nstypeobject in stCol)
                 {
-                    list.Add((NSpaceType)o);
+                    NSpaceType nstype = (NSpaceType) nstypeobject;
+                    stList.Add(nstype);
                 }
-
-                // The row being edited is matched by its SpaceType code, so it is not cleared
-                // along with the others.
-                var x = list.Where(s => s.IsDefaultPrimitiveSpaceType && s.SpaceType != spaceType.SpaceType).FirstOrDefault();
-                if (x != null)
+                var previousPrimSpaceType =
+                    stList
+                    .Where(s => s.IsDefaultPrimitiveSpaceType && s.SpaceType != spaceType.SpaceType)
+                    .FirstOrDefault();
+                if (previousPrimSpaceType != null)
                 {
-                    // Only the first UpdateSpaceTypeAsync on this client has the completed handler
-                    // attached. The second call reuses the same client, so its completion is
-                    // counted against the counter too.
                     _updateCounter++;
-                    x.IsDefaultPrimitiveSpaceType = false;
-                    client.UpdateSpaceTypeAsync(((App)Application.Current).WCFToken,
-                        ((App)Application.Current).User.SVClientId, x);
+                    // Clearing the flag on the previous default raises its own PropertyChanged, so
+                    // this handler runs again for that item.
+                    previousPrimSpaceType.IsDefaultPrimitiveSpaceType = false;
+                    proxy.UpdateSpaceTypeAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, previousPrimSpaceType, ((App)Application.Current).User.Email);
+
+                    // send to MRS
+                    _localServiceBusTool.SendUpdateSpaceType(spaceType.SpaceType, spaceType.Description);
                 }
             }
         }
@@ -265,90 +267,286 @@ namespace CymeVel.Views
 
         // Vehicles
 
-        void client_GetVehiclesCompleted(object sender, GetVehiclesCompletedEventArgs e)
+        private async void client_GetVehiclesCompleted(object sender, GetVehiclesCompletedEventArgs e)
         {
             foreach (Vehicle vehic in e.Result)
             {
-                // The capacity type object is resolved from the cached app list, which must
-                // already be loaded. When no code matches, TheCapacityType stays null and edits to
-                // that vehicle are refused.
-                vehic.TheCapacityType = ((App)Application.Current).CapacityTypeList.
-                                           Where(x => x.CapacityType == vehic.CapacityType).
-                                           FirstOrDefault();
-                vehic.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(vehic_PropertyChanged);
+                // Each vehicle is resolved to its capacity type object from the cached list. When
+                // no type matches, the result is null, and later edits of that vehicle are
+                // refused.
+                vehic.TheCapacityType =
+                    ((App)Application.Current).CapacityTypeList.Where(x => x.CapacityType == vehic.CapacityType).FirstOrDefault();
             }
 
-            bool showInactive = _checkBoxVehicInactive.IsChecked.Value;
-            VehicleGroup vehicGroup = null;
-            if (cboVehicGroup.SelectedItem!=null)
+            var showInactive = _checkBoxVehicInactive.IsChecked.Value;
+
+            VehicleGroup vehicGroup = null;    
+            if (cboVehicGroup.SelectedItem != null) // Vehicle group is not null
             {
                 vehicGroup = (VehicleGroup)cboVehicGroup.SelectedItem;
             }
 
-            // Inactive vehicles are shown only when the box is checked. A null group, or a group
-            // whose id is Guid.Empty, means all groups; otherwise only vehicles with a matching
-            // group id are kept.
-            _vehicleList = e.Result.Where(x => (showInactive == true || x.Inactive == false) &&
-                                                                          (vehicGroup == null || vehicGroup.VehicleGroupId.Equals(Guid.Empty) ||
-                                                                           (x.VehicleGroupId.HasValue && vehicGroup.VehicleGroupId.Equals(x.VehicleGroupId)))
-                                                                          ).ToList();
-            // Both grids share the same default view over one list, so sorting or filtering in one
-            // also applies to the other.
-            dgVehicles.ItemsSource = CollectionViewSource.GetDefaultView(_vehicleList);
-            dataGridBeldeLinVehicles.ItemsSource = CollectionViewSource.GetDefaultView(_vehicleList);
-            dataGridColumnTalsarexMatch.Visibility = Visibility.Collapsed;
+            // An empty group id, like no selection, means all groups. A vehicle with no group id
+            // passes only when no specific group is chosen.
+            _vehicleList = e.Result.Where(x =>
+                (showInactive || !x.Inactive) && // exclude inactive vehicles if inactive = false
+                (vehicGroup == null ||
+                vehicGroup.VehicleGroupId.Equals(Guid.Empty) ||
+                (x.VehicleGroupId != null && vehicGroup.VehicleGroupId.Equals(x.VehicleGroupId)))).ToList(); // Apply vehicle group filter
+
+            // The vehicles are converted to Vehicle2 so that each row can carry its MAS vehicle id
+            // from the broker settings. The handlers are attached after the conversion, so filling
+            // the rows raises no saves.
+            var vehicList = await CreateVehicleCollectionForDataGridAsync(_vehicleList);
+            foreach (var vehic in vehicList)
+            {
+                vehic.PropertyChanged += vehic_PropertyChanged;
+            }
+
+            // Both grids share one collection view, so sorting or filtering one also affects the
+            // other.
+            dgVehicles.ItemsSource = (ListCollectionView)CollectionViewSource.GetDefaultView(vehicList); 
+            dataGridBeldeLinVehicles.ItemsSource = (ListCollectionView)CollectionViewSource.GetDefaultView(vehicList); 
+            dataGridColumnLogisticareMatch.Visibility = Visibility.Collapsed;
+        }
+
+        async Task<List<Vehicle2>> CreateVehicleCollectionForDataGridAsync(List<Vehicle> vehicles)
+        {
+            using (var client = ((App)Application.Current).GetSVServiceClient())
+            {
+                var vehicleList = new List<Vehicle2>();
+
+
+                // The broker settings are fetched with a blocking call, which runs on a worker
+                // thread to keep the UI responsive. The client is disposed only after the await
+                // completes.
+                var vehicBrokerSettings = await Task.Run(() => client.GetAllVehicleBrokerSettingsForClient(
+                    ((App) Application.Current).WCFToken, ((App) Application.Current).User.SVClientId).ToList());
+
+                foreach (var vehicle in vehicles)
+                {
+                    Vehicle2 vehic = new Vehicle2()
+                {
+                    InspectionTemplates = vehicle.InspectionTemplates,
+                    VehicleId = vehicle.VehicleId,
+                    Name = vehicle.Name,
+                    CapacityType = vehicle.CapacityType,
+                    TheCapacityType = vehicle.TheCapacityType,
+                    Comment = vehicle.Comment,
+                    MDCLogin = vehicle.MDCLogin,
+                    VIN = vehicle.VIN,
+                    LastPingDateTime = vehicle.LastPingDateTime,
+                    LastLatitude = vehicle.LastLatitude,
+                    LastLongitude = vehicle.LastLongitude,
+                    LastAltitude = vehicle.LastAltitude,
+                    LastDirection = vehicle.LastDirection,
+                    LastSpeed = vehicle.LastSpeed,
+                    Inactive = vehicle.Inactive,
+                    VehicleGroupId = vehicle.VehicleGroupId,
+                    ImageURL = vehicle.ImageURL,
+                    LicencePlate = vehicle.LicencePlate,
+                    ClientDefined1 = vehicle.ClientDefined1,
+                    LogisticareID = vehicle.LogisticareID,
+                    IsLogisticareMatch = vehicle.IsLogisticareMatch,
+                    Make = vehicle.Make,
+                    Model = vehicle.Model,
+                    Color = vehicle.Color,
+                    Year = vehicle.Year,
+                    LogisticareLevelsOfService = vehicle.LogisticareLevelsOfService,
+                    LogisticareCredentialingStatus = vehicle.LogisticareCredentialingStatus,
+                    MASRegId = vehicle.MASRegId,
+                    MASExpDate = vehicle.MASExpDate,
+                    VehicleType = vehicle.VehicleType
+                };
+
+                // A vehicle with no broker setting gets a null MAS vehicle id. When there are
+                // several settings, the first one wins.
+                vehic.MASVehicleId = 
+                    vehicBrokerSettings.Where(x => x.VehicleId.Equals(vehic.VehicleId)).Select(x => x.SettingValue).FirstOrDefault();
+
+                    vehicleList.Add(vehic);
+                }
+
+                return vehicleList;
+            }
+        }
+
+        /// <summary>
+        /// This copy leaves out MASVehicleId, which is not sent with the vehicle and is saved
+        /// separately as a broker setting.
+        /// </summary>
+        Vehicle ConvertToVehicle(Vehicle2 vehicle)
+        {
+            return new Vehicle()
+            {
+                InspectionTemplates = vehicle.InspectionTemplates,
+                VehicleId = vehicle.VehicleId,
+                Name = vehicle.Name,
+                CapacityType = vehicle.CapacityType,
+                TheCapacityType = vehicle.TheCapacityType,
+                Comment = vehicle.Comment,
+                MDCLogin = vehicle.MDCLogin,
+                VIN = vehicle.VIN,
+                LastPingDateTime = vehicle.LastPingDateTime,
+                LastLatitude = vehicle.LastLatitude,
+                LastLongitude = vehicle.LastLongitude,
+                LastAltitude = vehicle.LastAltitude,
+                LastDirection = vehicle.LastDirection,
+                LastSpeed = vehicle.LastSpeed,
+                Inactive = vehicle.Inactive,
+                VehicleGroupId = vehicle.VehicleGroupId,
+                ImageURL = vehicle.ImageURL,
+                LicencePlate = vehicle.LicencePlate,
+                ClientDefined1 = vehicle.ClientDefined1,
+                LogisticareID = vehicle.LogisticareID,
+                IsLogisticareMatch = vehicle.IsLogisticareMatch,
+                Make = vehicle.Make,
+                Model = vehicle.Model,
+                Color = vehicle.Color,
+                Year = vehicle.Year,
+                LogisticareLevelsOfService = vehicle.LogisticareLevelsOfService,
+                LogisticareCredentialingStatus = vehicle.LogisticareCredentialingStatus,
+                MASRegId = vehicle.MASRegId,
+                MASExpDate = vehicle.MASExpDate,
+                VehicleType = vehicle.VehicleType
+            };
         }
 
         void vehic_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             try
             {
-                // While this flag is set, changes made by code are not sent to the service.
+                // This flag lets code change vehicle properties without saving them.
                 if (_ignoreVehicChange)
                 {
                     return;
                 }
 
-                Vehicle vehic = (Vehicle)(sender);
-                if (vehic.TheCapacityType != null)
+                Vehicle vehicle = null;
+                string masVehicleId = string.Empty;
+
+                // The exact type is compared, so only a Vehicle2 row supplies a MAS vehicle id.
+                // Any other sender must be a Vehicle, or the cast throws and the empty catch below
+                // silently drops the change.
+                if (sender.GetType() == typeof(Vehicle2))
                 {
-                    // The combo box binds to TheCapacityType. The code string is synced from it
-                    // before saving, so the service receives the selected type.
-                    if (!vehic.CapacityType.Equals(vehic.TheCapacityType.CapacityType))
+                    var vehicle2 = (Vehicle2) sender;
+                    masVehicleId = vehicle2.MASVehicleId;
+                    vehicle = ConvertToVehicle(vehicle2);
+                }
+                else
+                {
+                    vehicle = (Vehicle)sender;
+                }
+
+                // A MAS vehicle id change is saved as a broker setting. The code then goes on to
+                // save the vehicle as well.
+                if (e.PropertyName.Equals("MASVehicleId"))
+                {
+                    List<VehicleBrokerSetting> vBrokerSettingsList = new List<VehicleBrokerSetting>();
+                    var newVBrokerSetting = AddUniqueVehicleSetting(vehicle.VehicleId, masVehicleId);
+                    vBrokerSettingsList.Add(newVBrokerSetting);
+
+                    var svProxy = ((App) Application.Current).GetSVServiceClient();
+                    try
                     {
-                        vehic.CapacityType = vehic.TheCapacityType.CapacityType;
+                        // Removing the handler before adding it keeps one subscription on the
+                        // proxy. Removing a handler that is not attached does nothing.
+                        svProxy.BatchAddUpdateVehicleBrokerSettingsForClientCompleted -=
+                            Proxy_BatchAddUpdateVehicleBrokerSettingsForClientCompleted;
+                    }
+                    catch
+                    {
+                    }
+                    svProxy.BatchAddUpdateVehicleBrokerSettingsForClientCompleted +=
+                        Proxy_BatchAddUpdateVehicleBrokerSettingsForClientCompleted;
+                    svProxy.BatchAddUpdateVehicleBrokerSettingsForClientAsync(
+                        ((App) Application.Current).WCFToken,
+                        ((App) Application.Current).User.SVClientId,
+                        CollectionUtils.ToObservableCollection(vBrokerSettingsList));
+                }
+
+
+                if (vehicle.TheCapacityType != null)
+                {
+
+                    // The code is kept in step with the selected capacity type object, because the
+                    // grid edits the object while the service reads the code.
+                    if (!vehicle.CapacityType.Equals(vehicle.TheCapacityType.CapacityType))
+                    {
+                        vehicle.CapacityType = vehicle.TheCapacityType.CapacityType;
                     }
 
-                    SVServiceReference.Service1Client client = ((App)Application.Current).GetSVServiceClient();
-
-                    // Only Inactive changes wait for a result and rebind, so the service can
-                    // refuse the change and the grid shows the stored value again. Other edits are
-                    // sent without waiting.
+                    var proxy = ((App) Application.Current).GetSVServiceClient();
+                    // A completion handler is attached only for Inactive changes, so only those
+                    // announce the vehicle to the routing system and reload the grid. Other edits
+                    // are saved without a refresh.
                     if (e.PropertyName.ToUpper().Equals("INACTIVE"))
                     {
-                        client.UpdateVehicleCompleted += new EventHandler<UpdateVehicleCompletedEventArgs>(client_UpdateVehicleCompleted);
+                        proxy.UpdateVehicleCompleted += client_UpdateVehicleCompleted;
                     }
 
-                    client.UpdateVehicleAsync(((App)(Application.Current)).WCFToken, ((App)(Application.Current)).User.SVClientId,
-                        vehic, ((App)(Application.Current)).User.Email);
+                    // The id is shared through a field with the completion handler and the delete
+                    // handler, so overlapping updates overwrite one another.
+                    _vehicleId = vehicle.VehicleId;
+
+                    proxy.UpdateVehicleAsync(
+                        ((App) Application.Current).WCFToken,
+                        ((App) Application.Current).User.SVClientId,
+                        vehicle,
+                        ((App) Application.Current).User.Email);
                 }
                 else
                 {
                     MessageBox.Show("A Capacity Type must be specified to update a vehicle.");
                 }
-
             }
             catch
             {
+
+            }
+        }
+
+        /// <summary>
+        /// The MAS vehicle id is kept as the vehicle's "vehicleId" broker setting, the key that
+        /// MASAPITool writes and the vehicle grid reads back.
+        /// </summary>
+        private VehicleBrokerSetting AddUniqueVehicleSetting(int vehicleId, string masVehicleId)
+        {
+            return new VehicleBrokerSetting()
+            {
+                ScheduleViewerClientId = ((App)Application.Current).User.SVClientId,
+                VehicleId = vehicleId,
+                SettingKey = "vehicleId",
+                SettingValue = masVehicleId
+            };
+        }
+
+        private void Proxy_BatchAddUpdateVehicleBrokerSettingsForClientCompleted(object sender, BatchAddUpdateVehicleBrokerSettingsForClientCompletedEventArgs e)
+        {
+            // A failure is reported when the call throws or when the service returns an
+            // unsuccessful result. If there is no exception, only a generic message is shown.
+            if (e.Error != null || !e.Result.IsSuccessful)
+            {
+                MessageBox.Show("Unable to update MAS Vehicle Id" + "\r\n" + "\r\n" + (e.Error != null ? e.Error.Message : string.Empty),
+            "MAS Vehicle Id", MessageBoxButton.OK, MessageBoxImage.Warning);
             }
         }
 
         void client_UpdateVehicleCompleted(object sender, UpdateVehicleCompletedEventArgs e)
         {
+            // A refusal without a message is treated as success, so the vehicle is still
+            // announced.
             if (e.Result == false && !string.IsNullOrEmpty(e.errorMessage))
             {
                 MessageBox.Show(e.errorMessage, "Update Disallowed", MessageBoxButton.OK);
             }
+            else if (_vehicleId != null)
+            {
+                _localServiceBusTool.SendUpdateVehicle(_vehicleId.Value);
+            }
+
+            _vehicleId = null;
             BindVehicles();
         }
 
@@ -381,75 +579,126 @@ namespace CymeVel.Views
             BindVehicles();
         }
 
-        // Delete Vehicle
         private void buttonDeleteVehicle_Click(object sender, RoutedEventArgs e)
         {
+            #region VEHICLES ReadOnly
+            // The permission key includes "(1)". It is matched without regard to case against the
+            // links the user may not edit.
             if (_unEditableLinks.Any(a => string.Equals(a, "Vehicles(1)", StringComparison.InvariantCultureIgnoreCase)))
             {
                 MessageBox.Show("You don't have permission to delete vehicle");
                 return;
             }
-
-            Vehicle vehic = (Vehicle)((Button)sender).DataContext;
-            if (MessageBox.Show("Delete Vehicle: " + vehic.Name + "?", string.Empty, MessageBoxButton.OKCancel) 
-                == MessageBoxResult.OK)
+            #endregion
+            Vehicle vehicle =
+                (Vehicle)((Button)sender).DataContext;
+            var result = MessageBox.Show("Delete Vehicle: " + vehicle.Name + "?", string.Empty, MessageBoxButton.OKCancel);
+            if (result == MessageBoxResult.OK)
             {
-                
+                // The id is kept so that the delete completion handler can tell which vehicle was
+                // removed.
+                _vehicleId = vehicle.VehicleId;
 
-                SVServiceReference.Service1Client client = ((App)Application.Current).GetSVServiceClient();
-                client.DeleteVehicleCompleted += new EventHandler<DeleteVehicleCompletedEventArgs>(client_DeleteVehicleCompleted);
-                client.DeleteVehicleAsync(((App)(Application.Current)).WCFToken, ((App)(Application.Current)).User.SVClientId, vehic.VehicleId);
+                var proxy = ((App)Application.Current).GetSVServiceClient();
+                proxy.DeleteVehicleCompleted += client_DeleteVehicleCompleted;
+                proxy.DeleteVehicleAsync(
+                    ((App)Application.Current).WCFToken,
+                    ((App)Application.Current).User.SVClientId,
+                    vehicle.VehicleId);
             }
         }
 
-        void client_DeleteVehicleCompleted(object sender, DeleteVehicleCompletedEventArgs e)
+        /// <summary>
+        /// The error box appears only when the service refused and also gave a reason. Every other
+        /// outcome sends the vehicle delete notice on the local service bus.
+        /// </summary>
+        private void client_DeleteVehicleCompleted(object sender, DeleteVehicleCompletedEventArgs e)
         {
-            if (e.Result == false && !string.IsNullOrEmpty(e.errorMessage))
+            if (!e.Result && !string.IsNullOrEmpty(e.errorMessage))
             {
-                MessageBox.Show(e.errorMessage, "Delete Disallowed", MessageBoxButton.OK);
+                MessageBox.Show(e.errorMessage,"Delete Disallowed",MessageBoxButton.OK); 
             }
+            else
+            {
+                if (_vehicleId.HasValue) _localServiceBusTool.SendDeleteVehicle(_vehicleId.Value);
+            }
+            // _vehicleId is cleared on both paths so a later completion cannot reuse it. The
+            // vehicle list is rebound whatever the outcome.
+            _vehicleId = null;
             BindVehicles();
         }
 
 
         private void buttonDeleteSpaceType_Click(object sender, RoutedEventArgs e)
         {
-            if (_unEditableLinks.Any(a => string.Equals(a, "Space Types", StringComparison.InvariantCultureIgnoreCase)))
+            // A section name listed in _unEditableLinks makes that section read-only for this
+            // user. The match ignores case, so "space types" also blocks.
+            var access = _unEditableLinks.Any(a =>
+                String.Equals(a, "Space Types", StringComparison.InvariantCultureIgnoreCase));
+            if (access)
             {
                 MessageBox.Show("You don't have permission to delete space type");
                 return;
             }
-            NSpaceType spaceType = (NSpaceType)((Button)sender).DataContext;
-
-            // do not allow deleting the AMB space type
-            if (string.Equals(spaceType.SpaceType, "AMB"))
+            
+            NSpaceType st = (NSpaceType)((Button)sender).DataContext;
+            // This is an exact, case-sensitive match on the code. Only "AMB" itself is protected
+            // from deletion.
+            if (st.SpaceType == "AMB")
             {
                 MessageBox.Show("Deleting the AMB Space Type is not allowed.");
                 return;
             }
 
-            if (MessageBox.Show("Delete Space Type: " + spaceType.SpaceType + "?", string.Empty, MessageBoxButton.OKCancel)
-                == MessageBoxResult.OK)
+            
+            if (MessageBox.Show("Delete Space Type: " + st.SpaceType + "?", String.Empty, MessageBoxButton.OKCancel) ==
+                MessageBoxResult.OK)
             {
-                SVServiceReference.Service1Client client = ((App)Application.Current).GetSVServiceClient();
-                client.DeleteSpaceTypeCompleted += new EventHandler<DeleteSpaceTypeCompletedEventArgs>(client_DeleteSpaceTypeCompleted);
-                client.DeleteSpaceTypeAsync(((App)(Application.Current)).WCFToken, ((App)(Application.Current)).User.SVClientId, spaceType);
+                // The record is kept so the completion handler can broadcast its code and
+                // description. That handler clears it again.
+                _nSpaceType = st;
+                Service1Client client = ((App)Application.Current).GetSVServiceClient();
+                client.DeleteSpaceTypeCompleted += client_DeleteSpaceTypeCompleted;
+                client.DeleteSpaceTypeAsync(((App)(Application.Current)).WCFToken, ((App)(Application.Current)).User.SVClientId, st);
             }
         }
 
-        void client_DeleteSpaceTypeCompleted(object sender, DeleteSpaceTypeCompletedEventArgs e)
+        /// <summary>
+        /// Allows user to view the changes of a space type record
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void buttonSpaceTypeHistory_Click(object sender, RoutedEventArgs e)
         {
-            // On failure the list is not reloaded, and the grid keeps its current rows.
-            if (e.Result == true)
+            NSpaceType st = (NSpaceType)((Button) sender).DataContext;
+            ChangesChildWindow childWindow = new ChangesChildWindow();
+      
+            childWindow.Table = ChangeLog.ETableName.SpaceTypes;
+            childWindow.ObjectId = 0;
+            childWindow.HeaderText = st.SpaceType;
+            childWindow.ShowDialog();
+        }
+
+        private void client_DeleteSpaceTypeCompleted(object sender, DeleteSpaceTypeCompletedEventArgs e)
+        {
+            // On success the deletion is broadcast and the space type list is reloaded from the
+            // service. On failure the service's message is shown and nothing is reloaded.
+            if (e.Result)
             {
-                SVServiceReference.Service1Client client1 = ((App)Application.Current).GetSVServiceClient();
-                client1.GetSpaceTypesCompleted += new EventHandler<GetSpaceTypesCompletedEventArgs>(client_GetSpaceTypesCompleted);
-                client1.GetSpaceTypesAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId);
+                if (_nSpaceType != null)
+                {
+                    _localServiceBusTool.SendDeleteSpaceType(_nSpaceType.SpaceType, _nSpaceType.Description);
+                }
+                Service1Client client = ((App) Application.Current).GetSVServiceClient();
+                client.GetSpaceTypesCompleted += client_GetSpaceTypesCompleted;
+                client.GetSpaceTypesAsync(((App)(Application.Current)).WCFToken, ((App)(Application.Current)).User.SVClientId);
             }
             else
             {
                 MessageBox.Show(e.msg);
             }
+            // Cleared on both paths so a stale record is never broadcast by a later completion.
+            _nSpaceType = null;
         }
 
 

@@ -17,13 +17,10 @@ using System.Windows.Input;
 using System.Windows.Controls.Primitives;
 using ICSharpCode.SharpZipLib.Zip;
 using Xceed.Wpf.Toolkit;
-using SVDriverAdditions;
 using OxyPlot;
 using SchAlgoLib.Model;
-using SVService;
 using SVModel;
 using CymeVel.SVServiceReference2;
-using AlgorithmParameters = SVModel.AlgorithmParameters;
 using System.IO.Pipes;
 using CymeVel.Views;
 using Microsoft.Win32;
@@ -57,6 +54,9 @@ namespace CymeVel.Views
 		private string[] _unViewAbleLinks;
 		private string[] _unEditableLinks;
 		private bool SpaceTypeChangedBack;
+		private int? _vehicleId;
+		private string _mdcLogin;
+		private NSpaceType _nSpaceType;
 		#endregion
 
 		public SupportingData()
@@ -101,11 +101,41 @@ namespace CymeVel.Views
 			}
 			Loaded += SupportingData_Loaded;
 			((App)Application.Current).Exit += SupportingData_Exit;
+			_localServiceBusTool.OnCreateVehicle += _localServiceBusTool_OnCreateVehicle;
+			_localServiceBusTool.OnUpdateVehicle += _localServiceBusTool_OnUpdateVehicle;
+			_localServiceBusTool.OnDeleteVehicle += _localServiceBusTool_OnDeleteVehicle;
+			_localServiceBusTool.OnCreateSpaceType += _localServiceBusTool_OnCreateSpaceType;
+			_localServiceBusTool.OnUpdateSpaceType += _localServiceBusTool_OnUpdateSpaceType;
+			_localServiceBusTool.OnDeleteSpaceType += _localServiceBusTool_OnDeleteSpaceType;
 			// Only the customer and trip grids are handed to the column manager under this fixed
 			// grid name.
 			var dgManager = new DataGridColumnManager(GRID_NAME, GetDataGridList());
 			dgManager.OnInitializeComplete += dgManager_OnInitializeComplete;
 			dgManager.InitalizeGrids();
+		}
+
+		private void _localServiceBusTool_OnDeleteSpaceType(object sender)
+		{
+		}
+
+		private void _localServiceBusTool_OnUpdateSpaceType(object sender)
+		{
+		}
+
+		private void _localServiceBusTool_OnCreateSpaceType(object sender)
+		{
+		}
+
+		private void _localServiceBusTool_OnDeleteVehicle(object sender)
+		{
+		}
+
+		private void _localServiceBusTool_OnUpdateVehicle(object sender)
+		{
+		}
+
+		private void _localServiceBusTool_OnCreateVehicle(object sender)
+		{
 		}
 
 		/// <summary>

@@ -17,7 +17,6 @@ using Microsoft.Win32;
 using CymeVel.Model;
 using SchAlgoLib.Model;
 using SVModel;
-using SVSchedRouteTransactions;
 using BitMiracle.LibJpeg;
 using System.Collections.ObjectModel;
 using System.Windows.Data;

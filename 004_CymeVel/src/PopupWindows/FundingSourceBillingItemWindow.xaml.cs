@@ -1,6 +1,5 @@
 using CymeVel.Tools;
 using SchAlgoLib.Model;
-using CymeVel.Classes;
 using SVModel;
 using System;
 using System.Linq;

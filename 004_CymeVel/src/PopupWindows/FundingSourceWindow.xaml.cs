@@ -1,4 +1,3 @@
-using AddressParser;
 using BingMapsRESTToolkit;
 using CymeVel.SVServiceReference;
 using CymeVel.SVServiceReference2;
@@ -16,7 +15,6 @@ using System.Windows.Media;
 using System.Windows.Controls.Primitives;
 using Microsoft.Maps.MapControl.WPF;
 using SVModel;
-using SVModel.Logisticare;
 using SVModel.API.SpaceTypeMappings;
 using SVModel.API.SpaceTypeMappings.Logisticare;
 using SVModel.API.SpaceTypeMappings.MTM;
@@ -25,15 +23,12 @@ using SVModel.Brokerage;
 using SchAlgoLib;
 using System.Windows.Input;
 using SVModel.API.MTM;
-using SchAlgoLib1.Model;
 using SVModel.API;
 using CymeVel.Tools.MASAPI;
 using System.Diagnostics;
 using Application = System.Windows.Application;
 using System.Windows.Navigation;
-using CymeVel.PopupWindows.BrokerageWindows.Southeastrans;
 using MessageBox = System.Windows.MessageBox;
-using Point = AddressParser.Point;
 using Location = Microsoft.Maps.MapControl.WPF.Location;
 using HorizontalAlignment = System.Windows.HorizontalAlignment;
 using System.Windows.Threading;
@@ -190,7 +185,7 @@ namespace CymeVel.PopupWindows
 
             foreach (var mapping in mappings)
             {
-                if (mapping.BrokerageSource == SourceTypeMapping.Mtm)
+                if (mapping.BrokerageSource == SourceTypeMapping.MTM)
                 {
                     //existing mtm spacetype mappings on window load, clear the collection and reload it off existing mappings in the database
                     if (!mtmBrokerExists)
@@ -205,7 +200,7 @@ namespace CymeVel.PopupWindows
                         GalbevanSpaceType = mapping.GalbevanSpaceType
                     });
                 }
-                else if (mapping.BrokerageSource == SourceTypeMapping.Logisticare)
+                else if (mapping.BrokerageSource == SourceTypeMapping.LOGISTICARE)
                 {
                     //existing logisticare spacetype mappings on window load, clear the collection and reload it off existing mappings in the database
                     if (!logisticareBrokerExists)
@@ -220,7 +215,7 @@ namespace CymeVel.PopupWindows
                         GalbevanSpaceType = mapping.GalbevanSpaceType
                     });
                 }
-                else if (mapping.BrokerageSource == SourceTypeMapping.Kaiser || mapping.BrokerageSource == SourceTypeMapping.Vectorcare)
+                else if (mapping.BrokerageSource == SourceTypeMapping.KAISER || mapping.BrokerageSource == SourceTypeMapping.VECTORCARE)
                 {
                     //existing vectorcare spacetype mappings on window load, clear the collection and reload it off existing mappings in the database
                     if (!vectorcareBrokerExists)
@@ -659,7 +654,7 @@ namespace CymeVel.PopupWindows
                 var mappings = new ObservableCollection<NSpaceTypeMapping>();
 
                 if (myFundingSource.Brokerage.ToUpper().Trim()
-                    .Equals(SourceTypeMapping.Logisticare.ToString()))
+                    .Equals(SourceTypeMapping.LOGISTICARE.ToString()))
                 {
                     foreach (var item in logisticareSpaceTypeMappings)
                     {
@@ -667,7 +662,7 @@ namespace CymeVel.PopupWindows
                         {
                             mappings.Add(new NSpaceTypeMapping()
                             {
-                                BrokerageSource = SourceTypeMapping.Logisticare,
+                                BrokerageSource = SourceTypeMapping.LOGISTICARE,
                                 OtherBrokerageSource = string.Empty,
                                 BrokerageSpaceType = item.BrokerageSpaceType,
                                 GalbevanSpaceType = item.GalbevanSpaceType,
@@ -677,7 +672,7 @@ namespace CymeVel.PopupWindows
                     }
                 }
                 else if (myFundingSource.Brokerage.ToUpper().Trim()
-                    .Equals(SourceTypeMapping.Mtm.ToString()))
+                    .Equals(SourceTypeMapping.MTM.ToString()))
                 {
                     foreach (var item in mtmSpaceTypeMapping)
                     {
@@ -685,7 +680,7 @@ namespace CymeVel.PopupWindows
                         {
                             mappings.Add(new NSpaceTypeMapping()
                             {
-                                BrokerageSource = SourceTypeMapping.Mtm,
+                                BrokerageSource = SourceTypeMapping.MTM,
                                 OtherBrokerageSource = string.Empty,
                                 BrokerageSpaceType = item.BrokerageSpaceType,
                                 GalbevanSpaceType = item.GalbevanSpaceType,
@@ -694,10 +689,10 @@ namespace CymeVel.PopupWindows
                         }
                     }
                 }
-                else if (myFundingSource.Brokerage.ToUpper().Trim().Equals(SourceTypeMapping.Kaiser.ToString())
+                else if (myFundingSource.Brokerage.ToUpper().Trim().Equals(SourceTypeMapping.KAISER.ToString())
                          ||
                          myFundingSource.Brokerage.ToUpper().Trim()
-                             .Equals(SourceTypeMapping.Vectorcare.ToString()))
+                             .Equals(SourceTypeMapping.VECTORCARE.ToString()))
                 {
                     foreach (var item in vectorcareSpacetypeMapping)
                     {
@@ -706,9 +701,9 @@ namespace CymeVel.PopupWindows
                             mappings.Add(new NSpaceTypeMapping()
                             {
                                 BrokerageSource = myFundingSource.Brokerage.ToUpper().Trim()
-                                    .Equals(SourceTypeMapping.Kaiser.ToString())
-                                    ? SourceTypeMapping.Kaiser
-                                    : SourceTypeMapping.Vectorcare,
+                                    .Equals(SourceTypeMapping.KAISER.ToString())
+                                    ? SourceTypeMapping.KAISER
+                                    : SourceTypeMapping.VECTORCARE,
                                 OtherBrokerageSource = string.Empty,
                                 BrokerageSpaceType = item.BrokerageSpaceType,
                                 GalbevanSpaceType = item.GalbevanSpaceType,
@@ -725,7 +720,7 @@ namespace CymeVel.PopupWindows
                         {
                             mappings.Add(new NSpaceTypeMapping()
                             {
-                                BrokerageSource = SourceTypeMapping.Other,
+                                BrokerageSource = SourceTypeMapping.OTHER,
                                 OtherBrokerageSource = myFundingSource.Brokerage,
                                 BrokerageSpaceType = item.BrokerageSpaceType,
                                 GalbevanSpaceType = item.GalbevanSpaceType,
@@ -764,7 +759,7 @@ namespace CymeVel.PopupWindows
                                 }
                             }
                             mappings = CollectionUtils.ToObservableCollection(mtmMappings);
-                            svClient.AddUpdateMtmBrokerageApiKey(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, BrokerageType.Mtm, myFundingSource.FundingSourceId, myFundingSource.EDIProviderPayerId);
+                            svClient.AddUpdateMtmBrokerageApiKey(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, BrokerageType.MTM, myFundingSource.FundingSourceId, myFundingSource.EDIProviderPayerId);
                             // This sends each distinct mapped space type once. For example, rows
                             // mapped to AMB, AMB and WCH send [AMB, WCH].
                             svClient.AddApiImportAdjustmentFundingSourceBillingItems(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, myFundingSource.FundingSourceId, mappings.Select(s => s.GalbevanSpaceType).Distinct().ToObservableCollection(), ((App)Application.Current).Username);
@@ -774,7 +769,7 @@ namespace CymeVel.PopupWindows
                     }
                     else if (myFundingSource.UseATMSNewApi == 0)
                     {
-                        svClient.RevokeBrokerAPIKey(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, BrokerageType.Mtm, myFundingSource.FundingSourceId);
+                        svClient.RevokeBrokerAPIKey(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, BrokerageType.MTM, myFundingSource.FundingSourceId);
                     }
                 }
 
@@ -796,7 +791,7 @@ namespace CymeVel.PopupWindows
 
             switch (fundingSource.DistChargeCalcMode)
             {
-                case FundingSource.DistanceChargeCalcMode.EstimatedOnly:
+                case FundingSource.DistanceChargeCalcMode.Estimated:
                     radioEstimated.IsChecked = true;
                     break;
                 case FundingSource.DistanceChargeCalcMode.Routed:
@@ -1398,7 +1393,7 @@ namespace CymeVel.PopupWindows
         private void radioEstimated_Checked(object sender, RoutedEventArgs e)
         {
             FundingSource fundingSource = (FundingSource)this.DataContext;
-            fundingSource.DistChargeCalcMode = FundingSource.DistanceChargeCalcMode.EstimatedOnly;
+            fundingSource.DistChargeCalcMode = FundingSource.DistanceChargeCalcMode.Estimated;
         }
 
         private void radioRouted_Checked(object sender, RoutedEventArgs e)
@@ -1790,7 +1785,7 @@ namespace CymeVel.PopupWindows
                 {
                     var client = ((App)Application.Current).GetSVServiceClient();
                     client.RevokeBrokerAPIKeyCompleted += new EventHandler<AsyncCompletedEventArgs>(Srv_RevokeBrokerAPIKeyCompleted);
-                    client.RevokeBrokerAPIKeyAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, BrokerageType.Logisticare, fundingSource.FundingSourceId);
+                    client.RevokeBrokerAPIKeyAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, BrokerageType.LogistiCare, fundingSource.FundingSourceId);
 
                     this.Cursor = Cursors.Wait;
                 }
@@ -1803,7 +1798,7 @@ namespace CymeVel.PopupWindows
 
             var client = ((App)Application.Current).GetSVServiceClient();
             client.GenerateBrokerAPIKeyCompleted += new EventHandler<GenerateBrokerAPIKeyCompletedEventArgs>(Srv_GenerateBrokerAPIKeyCompleted);
-            client.GenerateBrokerAPIKeyAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, BrokerageType.Logisticare, fundingSource.FundingSourceId);
+            client.GenerateBrokerAPIKeyAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, BrokerageType.LogistiCare, fundingSource.FundingSourceId);
 
             this.Cursor = Cursors.Wait;
         }
@@ -2188,7 +2183,7 @@ namespace CymeVel.PopupWindows
                         {
                             mappings.Add(new SVModel.NSpaceTypeMapping()
                             {
-                                BrokerageSource = SVModel.API.SpaceTypeMappings.SourceTypeMapping.Mtm,
+                                BrokerageSource = SVModel.API.SpaceTypeMappings.SourceTypeMapping.MTM,
                                 BrokerageSpaceType = spacetypeMapping.BrokerageSpaceType,
                                 GalbevanSpaceType = spacetypeMapping.GalbevanSpaceType,
                                 FundingSourceId = fs.FundingSourceId

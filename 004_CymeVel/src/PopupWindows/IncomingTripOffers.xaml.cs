@@ -10,7 +10,6 @@ using Microsoft.Win32;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using SVModel;
-using SchedulerTool;
 using CymeVel.SVServiceReference;
 using System.Xml.Serialization;
 using SVInfrastructure.SvShared;
@@ -18,10 +17,6 @@ using DaltaLio.Models;
 using DaltaLio.Models.Enums;
 using DaltaLio.SDK.Models;
 using CymeVel.Tools;
-using CymeVel.ScheduleReportingToolControl;
-using CymeVel.PhoneServiceObjects;
-using CymeVel.Models;
-using HelperTools.Controls;
 
 namespace CymeVel.PopupWindows
 {

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Windows;
-using CymeVel.Services;
 using System.Runtime.CompilerServices;
 using System.ComponentModel;
 

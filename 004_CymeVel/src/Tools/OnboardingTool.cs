@@ -19,7 +19,7 @@ using SVModel;
 using CymeVel;
 using CymeVel.SVServiceReference;
 using SchAlgoLib.Model;
-using Model;
+using CymeVel.Model;
 
 namespace CymeVel.Tools
 {

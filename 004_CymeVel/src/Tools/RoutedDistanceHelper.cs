@@ -60,7 +60,7 @@ namespace CymeVel.Tools
                 switch (_routedDistanceNormalizaation)
                 {
                     case 0:
-                        if (_tripType == RunEventEnum.TripType.PickUp)
+                        if (_tripType == RunEventEnum.TripType.Appointment)
                             return _A2BrouteLine;
                         else
                             return _B2ArouteLine;
@@ -94,7 +94,7 @@ namespace CymeVel.Tools
                 switch (_routedDistanceNormalizaation)
                 {
                     case 0:
-                        if (_tripType == RunEventEnum.TripType.PickUp)
+                        if (_tripType == RunEventEnum.TripType.Appointment)
                             return _AtoBDistance;
                         else
                             return _BtoADistance;
@@ -124,7 +124,7 @@ namespace CymeVel.Tools
                 switch (_routedDistanceNormalizaation)
                 {
                     case 0:
-                        if (_tripType == RunEventEnum.TripType.PickUp)
+                        if (_tripType == RunEventEnum.TripType.Appointment)
                             return _AtoBDistance;
                         else
                             return _BtoADistance;

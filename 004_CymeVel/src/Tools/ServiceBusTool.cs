@@ -928,7 +928,7 @@ namespace CymeVel.Tools
 
                 // A dropoff with a NoLaterThan time marks the trip as PickupAt. Without one it is
                 // DropoffAt.
-                myTrip.TheTripType = myTrip.DropoffEvent.NoLaterThan.HasValue ? RunEventEnum.TripType.PickupAt : RunEventEnum.TripType.DropoffAt;
+                myTrip.TheTripType = myTrip.DropoffEvent.NoLaterThan.HasValue ? RunEventEnum.TripType.Appointment : RunEventEnum.TripType.Return;
             }
 
             myTrip.AuthorizationNumber = _editedTrip.AuthNo;

@@ -237,7 +237,7 @@ namespace CymeVel.Tools
                         CustomerId = this._dictCustomer[trip.ClientCode].CustomerId,
                         Comment = trip.PickupComment + " " + trip.PickupComment1 + " " + trip.PickupPhone,
                         EventLocation = s.EventLocation,
-                        EventType = SchAlgoLib.Model.RunEventEnum.RunEventType.PickUp,
+                        EventType = SchAlgoLib.Model.RunEventEnum.RunEventType.Pickup,
                         TripGUID = Guid.Empty,
                         RecurringParentId = Guid.Empty,
                         ToDate = null,
@@ -266,7 +266,7 @@ namespace CymeVel.Tools
                     {
                         CustomerId = this._dictCustomer[trip.ClientCode].CustomerId,
                         EventLocation = d.EventLocation,
-                        EventType = SchAlgoLib.Model.RunEventEnum.RunEventType.DropOff,
+                        EventType = SchAlgoLib.Model.RunEventEnum.RunEventType.Dropoff,
                         TripGUID = Guid.Empty,
                         RecurringParentId = Guid.Empty,
                         ToDate = null,

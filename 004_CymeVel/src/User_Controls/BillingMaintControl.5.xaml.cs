@@ -24,9 +24,7 @@ namespace CymeVel.User_Controls
 	using System.Windows.Markup;
 	using System.Windows.Threading;
 	using System.Windows.Forms;
-	using SVModel.ScheduleModel;
 	using Model;
-	using Model.LogisticareTripSheetHeader;
 
 	/// <summary>
 	/// Interaction logic for BillingMaintControl.xaml

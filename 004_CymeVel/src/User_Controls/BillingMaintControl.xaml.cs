@@ -25,7 +25,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
-using Model.LogisticareTripSheetHeader;
 using LogisticareLoginRequest = CymeVel.Model.LogisticareLoginRequest;
 using LogisticareLoginResponse = CymeVel.Model.LogisticareLoginResponse;
 

@@ -4,12 +4,10 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using CymeVel.ReportService;
-using CymeVel.ReportWpfControl;
-using CymeVel.SVServiceReference1;
 using CymeVel.SVServiceReference2;
 using CymeVel.Tools;
 using SVModel;
-using Setting = CymeVel.SVServiceReference1.Setting;
+using Setting = CymeVel.SVServiceReference2.Setting1;
 
 namespace CymeVel.User_Controls
 {

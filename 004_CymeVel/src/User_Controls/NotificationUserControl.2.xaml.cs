@@ -1,5 +1,3 @@
-using CsvHelper;
-using CsvHelper.Configuration;
 using CymeVel.Model;
 using CymeVel.SVServiceReference2;
 using Microsoft.Maps.MapControl.WPF;
@@ -8,7 +6,6 @@ using Newtonsoft.Json;
 using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Series;
-using OxyPlot.Wpf;
 using SVInfrastructure.SvShared;
 using SVModel;
 using System;

@@ -1,4 +1,3 @@
-using CymeVel.HelperClasses;
 using CymeVel.Properties;
 using CymeVel.SVServiceReference;
 using System;
@@ -9,11 +8,8 @@ using System.Timers;
 using System.Windows;
 using System.Windows.Controls;
 using Xceed.Wpf.Toolkit;
-using static CymeVel.User_Controls.ContactsUserControl;
-using static CymeVel.User_Controls.SingleDriverScheduler;
 using System.ServiceModel;
 using SVModel;
-using SVModel.Models;
 
 namespace CymeVel.User_Controls
 {

@@ -1,5 +1,3 @@
-using CymeVel.App_Start;
-using CymeVel.SVService;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -9,7 +7,6 @@ using System.Windows.Controls;
 using CymeVel.SVServiceReference2;
 using EmailAddressAttribute = System.ComponentModel.DataAnnotations.EmailAddressAttribute;
 using Cursors = System.Windows.Input.Cursors;
-using CymeVel.Models;
 using CymeVel.SVServiceReference;
 using CymeVel.Tools;
 using CymeVel.ReportService;

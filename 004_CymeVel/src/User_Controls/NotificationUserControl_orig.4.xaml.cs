@@ -10,7 +10,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 namespace CymeVel.User_Controls
 {
-	public partial class NotificationUserControl_orig : UserControl, System.Windows.Markup.IComponentConnector
+	public partial class NotificationUserControl_orig : UserControl
 	{
 		private void tcNotificationsInner_SelectionChanged(object sender, SelectionChangedEventArgs e)
 		{

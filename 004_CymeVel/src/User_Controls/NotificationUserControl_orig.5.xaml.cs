@@ -685,5 +685,179 @@ namespace CymeVel.User_Controls
                 }
             }
         }
+
+        void LivePriorDayNotificationsCompleted(object sender, CymeVel.ReportService.GetPriorDayNotificationsCompletedEventArgs e)
+
+        {
+            // Counts are added to each listed customer's existing totals and are not reset first,
+            // so loading the same results twice doubles them.
+            if (e.Result != null)
+            {
+                foreach (var priorDayNotify in e.Result)
+                {
+                    var customer = _LiveList.Where(x => x.CustomerId == priorDayNotify.CustomerId).FirstOrDefault();
+                    if (customer != null)
+                    {
+                        // Only "Email", "SMS" and "Voice" are counted; other notification types
+                        // and customers not in the live list are ignored.
+                        if (priorDayNotify.NotificationType.Equals("Email"))
+                        {
+                            customer.EmailCount++;
+                        }
+                        else if (priorDayNotify.NotificationType.Equals("SMS"))
+                        {
+                            customer.TextCount++;
+                        }
+                        else if (priorDayNotify.NotificationType.Equals("Voice"))
+                        {
+                            customer.VoiceCount++;
+                        }
+                    }
+                }
+            }
+            dgLiveCustomers.ItemsSource = _LiveList;
+            if (_LiveList.Count == 0)
+            {
+                borderLiveCustomers.Visibility = Visibility.Visible;
+                lblLiveCustomers.Text = "There are no customer trips available for the selected date.";
+                dgLiveCustomers.Visibility = Visibility.Hidden;
+                lPCustomerGridHeader.Text = "Customers With Trips For " ;
+            }
+            else
+            {
+                borderLiveCustomers.Visibility = Visibility.Hidden;
+                dgLiveCustomers.Visibility = Visibility.Visible;
+                lPCustomerGridHeader.Text =  _LiveList.Count + " Customers With Trips For ";
+            }
+            this.Cursor = Cursors.Arrow;
+        }
+
+        void NotificationTemplatesCompleted(object sender, CymeVel.ReportService.GetNotificationTemplatesCompletedEventArgs e)
+        {
+            _savedNotifyTemplateList.Clear();
+            try
+            {
+                if (e.Result != null)
+                {
+                    foreach (SVModel.NotificationTemplate template in e.Result)
+                    {
+                        _savedNotifyTemplateList.Add(template);
+                    }
+                    // When a template was just saved, its prefix is used to select it again after
+                    // the list reloads, and the prefix is cleared so later reloads do not repeat
+                    // this.
+                    if (!string.IsNullOrEmpty(_displayedTemplatePrefix))
+                    {
+                        cboSavedTemplates.ItemsSource = _savedNotifyTemplateList;
+                        var template = cboSavedTemplates.ItemsSource.Cast<SVModel.NotificationTemplate>().Where(x => x.PrefixCode == _displayedTemplatePrefix).Single();
+                        if (template != null)
+                        {
+                            cboSavedTemplates.SelectedItem = template;
+                            _selectedTemplate = template;
+                        }
+                        _displayedTemplatePrefix = null;
+                    }
+                    else
+                    {
+                        cboSavedTemplates.ItemsSource = _savedNotifyTemplateList;
+                    }
+                    // Each combo box's selection is read before its ItemsSource is replaced and is
+                    // then matched again by prefix code, because the reloaded list holds new
+                    // objects.
+                    var liveTemplateSelected = (NotificationTemplate)cboLiveProcessingSavedTemplates.SelectedItem;
+                    if (liveTemplateSelected != null)
+                    {
+
+                        cboLiveProcessingSavedTemplates.ItemsSource = _savedNotifyTemplateList;
+                        var template = cboLiveProcessingSavedTemplates.ItemsSource.Cast<SVModel.NotificationTemplate>().Where(x => x.PrefixCode == liveTemplateSelected.PrefixCode).Single();
+                        cboLiveProcessingSavedTemplates.SelectedItem = template;
+                    }
+                    else
+                    {
+                        cboLiveProcessingSavedTemplates.ItemsSource = _savedNotifyTemplateList;
+                    }
+
+                    var schTemplateSelected = (NotificationTemplate)cboScheduleNotificationTemplate.SelectedItem;
+                    if (schTemplateSelected != null)
+                    {
+
+                        cboScheduleNotificationTemplate.ItemsSource = _savedNotifyTemplateList;
+                        var template = cboScheduleNotificationTemplate.ItemsSource.Cast<SVModel.NotificationTemplate>().Where(x => x.PrefixCode == schTemplateSelected.PrefixCode).Single();
+                        cboScheduleNotificationTemplate.SelectedItem = template;
+                    }
+                    else
+                    {
+                        cboScheduleNotificationTemplate.ItemsSource = _savedNotifyTemplateList;
+                    }
+
+                    var previewTemplateSelected = (NotificationTemplate)cboPreviewSavedTemplates.SelectedItem;
+                    if (previewTemplateSelected != null)
+                    {
+
+                        cboPreviewSavedTemplates.ItemsSource = _savedNotifyTemplateList;
+                        var template = cboPreviewSavedTemplates.ItemsSource.Cast<SVModel.NotificationTemplate>().Where(x => x.PrefixCode == previewTemplateSelected.PrefixCode).Single();
+                        cboPreviewSavedTemplates.SelectedItem = template;
+                    }
+                    else
+                    {
+                        cboPreviewSavedTemplates.ItemsSource = _savedNotifyTemplateList;
+                    }
+
+                    var facilityTemplateSelected = (NotificationTemplate)cboFacilitySavedTemplates.SelectedItem;
+                    if (facilityTemplateSelected != null)
+                    {
+                        cboFacilitySavedTemplates.ItemsSource = _savedNotifyTemplateList;
+                        var template = cboFacilitySavedTemplates.ItemsSource.Cast<SVModel.NotificationTemplate>().Where(x => x.PrefixCode == facilityTemplateSelected.PrefixCode).Single();
+                        cboFacilitySavedTemplates.SelectedItem = template;
+                    }
+                    else
+                    {
+                        cboFacilitySavedTemplates.ItemsSource = _savedNotifyTemplateList;
+                    }
+                }
+            }
+            catch
+            {
+            }
+            this.Cursor = Cursors.Arrow;
+        }
+
+        void TSNotificationsLogByDateCompleted(object sender, CymeVel.ReportService.GetDaysTSNotificationLogByDateCompletedEventArgs e)
+        {
+            _tsNotificationLogList.Clear();
+            dgNotificationLog.ItemsSource = null;
+            if (e.Result != null)
+            {
+                foreach (var tsNotificationLog in e.Result)
+                {
+                    _tsNotificationLogList.Add(tsNotificationLog);
+                }
+                dgNotificationLog.ItemsSource = _tsNotificationLogList;
+            }
+            this.Cursor = Cursors.Arrow;
+
+        }
+
+        void TSNotificationsLogCompleted(object sender, CymeVel.ReportService.GetAllTSNotificationLogCompletedEventArgs e)
+        {
+            _tsNotificationLogList.Clear();
+            // The grid source is cleared before the shared list is refilled, and is set again only
+            // when the result is not null, so a null result leaves the grid empty.
+            dgNotificationLog.ItemsSource = null;
+            if (e.Result != null)
+            {
+                foreach (var tsNotificationLog in e.Result)
+                {
+                    _tsNotificationLogList.Add(tsNotificationLog);
+                }
+                dgNotificationLog.ItemsSource = _tsNotificationLogList;
+            }
+            this.Cursor = Cursors.Arrow;
+        }
+
+        private void buttonDisableNotification_Click(object sender, RoutedEventArgs e)
+        {
+            ChangeNotifcationStatus(true);
+        }
     }
 }

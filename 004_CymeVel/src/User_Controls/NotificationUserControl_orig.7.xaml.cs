@@ -3,12 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 
 using CymeVel.ReportService;
-using DaltaLio.Services.Interfaces;
-using DaltaLio.Services;
-using DaltaLio.SDK.Common;
-using DaltaLio.SDK.Public;
-using DaltaLio.SDK.Web.Entity;
-using DaltaLio.SDK.Util;
 
 
 namespace CymeVel.User_Controls
@@ -18,32 +12,6 @@ namespace CymeVel.User_Controls
 	/// </summary>
 	public partial class NotificationUserControl_orig : UserControl
 	{
-		/// <summary>
-		/// Values follow the order of the template tabs, Email first and Facility last.
-		/// </summary>
-		enum setupNotificationTab
-		{
-			EmailTab = 0,
-			TextTab = 1,
-			VoiceTab = 2,
-			ProximityTextTab = 3,
-			ProximityVoiceTab = 4,
-			FacilityTab = 5
-		}
-
-		/// <summary>
-		/// Tracks which subject or body box receives an inserted short URL on the email and
-		/// facility tabs.
-		/// </summary>
-		enum activeField
-		{
-			SubjectFieldIsActive = 0,
-			EmailBodyIsActive = 1,
-			FacilitySubjectFieldIsActive = 2,
-			FacilityEmailBodyIsActive = 3
-		}
-
-
         private void TestNotificaitonSchProxy_SendScheduledNotificationsCompleted(object sender, SendScheduledNotificationsCompletedEventArgs e)
         {
 			// Result reports whether the scheduled send succeeded; on failure errorMsg is appended

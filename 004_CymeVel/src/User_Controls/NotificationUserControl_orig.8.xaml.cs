@@ -5,14 +5,11 @@ using System.ServiceModel;
 using Microsoft.Win32;
 using System.Data.SqlClient;
 using CymeVel;
-using CymeVel.Services;
 using DaltaLio.Models;
 using SVModel;
 using System.Net.Http;
 using RestSharp;
 using Newtonsoft.Json;
-using CymeVel.MCore;
-using GalbeVanScheduleService;
 using WatermarkTextBox = Xceed.Wpf.Toolkit.WatermarkTextBox;
 using DateTimePicker = Xceed.Wpf.Toolkit.DateTimePicker;
 

@@ -6,11 +6,9 @@ using System.Windows.Controls.DataVisualization.Charting;
 using System.Windows.Media.Effects;
 using Microsoft.Maps.MapControl.WPF;
 using CymeVel.Model;
-using CymeVel.Resources.StaticClasses;
 using SVModel;
 using System.Timers;
 using System.Collections.ObjectModel;
-using WPF.JoshSmith.ServiceProviders.UI;
 using System.Windows.Interop;
 
 namespace CymeVel.User_Controls

@@ -2,7 +2,6 @@ using CymeVel.Model;
 using CymeVel.PopupWindows;
 using CymeVel.SVServiceReference;
 using CymeVel.Tools;
-using CymeVel.Ui_Models;
 using SchAlgoLib.Model;
 using SVModel;
 using System;

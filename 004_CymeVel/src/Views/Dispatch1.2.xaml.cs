@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using CymeVel.Tools;
 using System.Windows.Input;
-using CymeVel.PageConnector;
 using CymeVel.PopupWindows;
 using Color = System.Windows.Media.Color;
 using MessageBox = System.Windows.MessageBox;

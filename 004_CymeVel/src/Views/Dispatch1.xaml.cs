@@ -1,11 +1,8 @@
 using Microsoft.Maps.MapControl.WPF;
-using DaltaLio.Helpers;
-using SolraVikLibrary;
 using CymeVel.Model;
 using CymeVel.PopupWindows;
 using CymeVel.Properties;
 using CymeVel.SVServiceReference;
-using CymeVel.SVServiceReference1;
 using CymeVel.Tools;
 using CymeVel.User_Controls;
 using SchAlgoLib.Model;

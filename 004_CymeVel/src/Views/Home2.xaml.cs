@@ -1,13 +1,8 @@
-using CsvHelper;
 using Newtonsoft.Json;
 using OxyPlot;
 using RestSharp;
 using SchAlgoLib;
 using SchAlgoLib.Model;
-using SchAlgoLib1;
-using SchAlgoLib1.AutoScheduling;
-using SchAlgoLib1.Route;
-using SchAlgoLib1.Util;
 using SVInfrastructure.SvShared;
 using System.Collections.Generic;
 using System.ComponentModel;

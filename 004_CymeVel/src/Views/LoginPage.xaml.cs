@@ -418,7 +418,7 @@ namespace CymeVel.Views
 						case SchAlgoLib.Model.NViolationSet.SetType.Batch:
 							app.VioSetBatch = violationSet;
 							break;
-						case SchAlgoLib.Model.NViolationSet.SetType.Single:
+						case SchAlgoLib.Model.NViolationSet.SetType.SingleInsert:
 							app.VioSetSingle = violationSet;
 							break;
 						case SchAlgoLib.Model.NViolationSet.SetType.Force:
@@ -589,12 +589,55 @@ namespace CymeVel.Views
 			Cursor = Cursors.Arrow;
 			// Load-complete is raised before the notice page or first section is shown.
 			app.FireOnInitialDataLoadComplete();
+			CheckAgreement();
+		}
+
+		/// <summary>
+		/// Shows the client's pending agreement (pricing terms), if the service has one, before the
+		/// first page opens; an accepted agreement is recorded, and refusing one that cannot be
+		/// bypassed ends the session.
+		/// </summary>
+		private void CheckAgreement()
+		{
+			CymeVel.SVServiceReference.Service1Client client = CurrentApp.GetSVServiceClient();
+			client.GetClientAgreementsCompleted += client_GetClientAgreementsCompleted;
+			client.GetClientAgreementsAsync(CurrentApp.WCFToken, CurrentApp.ClientData, AgreementName);
+		}
+
+		private const string AgreementName = "September-2023";
+
+		private void client_GetClientAgreementsCompleted(object sender, CymeVel.SVServiceReference.GetClientAgreementsCompletedEventArgs e)
+		{
+			SVModel.Agreements agreement = e.Error == null ? e.Result : null;
+			if (agreement != null && agreement.IsActive)
+			{
+				AgreementWindow agreementWindow = new AgreementWindow(agreement);
+				agreementWindow.ShowDialog();
+				if (agreementWindow.Agrees)
+				{
+					CymeVel.SVServiceReference.Service1Client client = CurrentApp.GetSVServiceClient();
+					client.AcceptAgreementAsync(CurrentApp.WCFToken, new SVModel.AgreementsSigned
+					{
+						AgreementId = agreement.AgreementId,
+						SignedByEmployeeId = CurrentApp.User.EmployeeId,
+						ScheduleViewerClientId = CurrentApp.ClientData.ScheduleViewerClientId,
+						AgreedOnUtc = DateTime.UtcNow,
+						RecordedOnUtc = DateTime.UtcNow
+					});
+				}
+				else if (!agreementWindow.Unauthorized && !agreementWindow.CanBypass)
+				{
+					Application.Current.Shutdown();
+					return;
+				}
+			}
 			FinishLogin();
 		}
 
 		private void FinishLogin()
 		{
 			CurrentApp.TimeoutTimerEnabled = true;
+			CurrentApp.StartTripOfferPolling();
 			string notificationUrl = CurrentApp.NotificationURL;
 			// This checks the version of the running assembly, not VersionObject used in the
 			// constructor.

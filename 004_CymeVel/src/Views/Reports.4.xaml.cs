@@ -8,10 +8,8 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Threading;
 using CymeVel.Model;
-using SVService;
 using SVModel;
 using DaltaLio.Models;
-using SVService.ServiceRv;
 
 namespace CymeVel.Views
 {

@@ -17,9 +17,7 @@ using DaltaLio.Models;
 using OxyPlot.Annotations;
 using OxyPlot.Series;
 using RestSharp;
-using SchAlgoLib1;
 using SVModel;
-using SVModel.ViewModel;
 using Point = System.Windows.Point;
 using NEmployee = SVModel.NEmployee;
 

@@ -7,22 +7,13 @@ namespace CymeVel.Views
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Input;
-    using SV.Geography.MR;
-    using SV.InfrastructureHost.CommonServices;
-    using CymeVel.MRTripManagement;
-    using CymeVel.LicenseMgt;
-    using CymeVel.Views.Dialogs;
     using ValueWindow = CymeVel.Views.Dialogs.ValueWindow;
     using CymeVel.Tools;
     using Microsoft.Win32;
     using System.IO;
-    using CymeVel.Services;
     using System.Data;
     using CymeVel.Model;
-    using CsvHelper;
     using System.Collections.Concurrent;
-    using SV.Common.Tools.SV;
-    using CymeVel.Model.Contracts;
     using System.Windows.Threading;
     using System.Windows.Documents;
 

@@ -1,5 +1,4 @@
 using CymeVel.Model;
-using CymeVel.Services;
 using CymeVel.SVServiceReference;
 using CymeVel.SVServiceReference2;
 using Microsoft.Win32;

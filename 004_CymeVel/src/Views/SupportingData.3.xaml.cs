@@ -7,7 +7,6 @@ using System.Windows;
 using System.Windows.Data;
 using System.Threading.Tasks;
 using CymeVel.Tools;
-using CymeVel.Annotations;
 using CymeVel.Model;
 using CymeVel.PopupWindows;
 using SVModel;

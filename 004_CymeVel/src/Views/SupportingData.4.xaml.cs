@@ -10,7 +10,6 @@ using CymeVel.SVServiceReference;
 using CymeVel.Tools;
 using CymeVel.User_Controls;
 using Microsoft.Maps.MapControl.WPF;
-using Microsoft.Maps.MapControl.WPF.Design;
 using SchAlgoLib.Model;
 using SVModel;
 

@@ -113,5 +113,8 @@ namespace CymeVel.SVServiceReference2
         
         [System.Runtime.Serialization.EnumMember()]
         CustomerMobile = 2,
+        
+        [System.Runtime.Serialization.EnumMember()]
+        MDC_XREF_NUMBERS = 3,
     }
 }

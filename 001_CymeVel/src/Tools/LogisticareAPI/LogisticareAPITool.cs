@@ -782,7 +782,7 @@ namespace CymeVel.Tools.LogisticareAPI
 				ModivcareTripCancelModel model = new ModivcareTripCancelModel();
 				if (isCancel)
 				{
-					model.ActionType = EnumActionType.Cancellation;
+					model.ActionType = EnumActionType.Cancel;
 				}
 				else
 				{

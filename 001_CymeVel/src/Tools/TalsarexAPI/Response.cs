@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Serialization;
 
-namespace CymeVel.Tools.TalsarexAPI
+namespace CymeVel.Tools.LogisticareAPI
 {
     using System.Net.Http;
     using System.Net.Http.Headers;

@@ -485,7 +485,7 @@ namespace CymeVel.Tools.MASAPI
                     CreDateTime = DateTime.Now,
                     Note = note,
                     TripGUID = trip.TripGUID,
-                    Type = TripBillingHistory.BillingHistoryType.MASNote
+                    Type = TripBillingHistory.BillingHistoryType.Note
                 }
             };
             // The WCF client call is synchronous, so it runs on a worker thread. errorMessage is

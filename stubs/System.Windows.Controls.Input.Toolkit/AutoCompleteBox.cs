@@ -1,0 +1,84 @@
+// Stand-in for the WPF Toolkit's AutoCompleteBox: an editable combo box that narrows its items to those
+// starting with the typed text and opens its drop-down while any match.
+using System.ComponentModel;
+using System.Windows.Data;
+
+namespace System.Windows.Controls
+{
+    public enum AutoCompleteFilterMode
+    {
+        None,
+        StartsWith,
+        Contains
+    }
+
+    public class AutoCompleteBox : ComboBox
+    {
+        public static readonly DependencyProperty FilterModeProperty = DependencyProperty.Register(
+            "FilterMode", typeof(AutoCompleteFilterMode), typeof(AutoCompleteBox), new PropertyMetadata(AutoCompleteFilterMode.StartsWith));
+
+        public static readonly DependencyProperty ValueMemberPathProperty = DependencyProperty.Register(
+            "ValueMemberPath", typeof(string), typeof(AutoCompleteBox), new PropertyMetadata(null, (d, e) => TextSearch.SetTextPath(d, (string)e.NewValue)));
+
+        public AutoCompleteBox()
+        {
+            IsEditable = true;
+            IsTextSearchEnabled = false;
+            StaysOpenOnEdit = true;
+            AddHandler(System.Windows.Controls.Primitives.TextBoxBase.TextChangedEvent, new TextChangedEventHandler((s, e) => ApplyFilter()));
+        }
+
+        public AutoCompleteFilterMode FilterMode
+        {
+            get { return (AutoCompleteFilterMode)GetValue(FilterModeProperty); }
+            set { SetValue(FilterModeProperty, value); }
+        }
+
+        /// <summary>The item property whose text is shown and matched.</summary>
+        public string ValueMemberPath
+        {
+            get { return (string)GetValue(ValueMemberPathProperty); }
+            set { SetValue(ValueMemberPathProperty, value); }
+        }
+
+        private void ApplyFilter()
+        {
+            if (FilterMode == AutoCompleteFilterMode.None || !IsKeyboardFocusWithin)
+            {
+                return;
+            }
+            string text = Text ?? string.Empty;
+            ICollectionView view = CollectionViewSource.GetDefaultView(ItemsSource ?? Items);
+            if (view == null || !view.CanFilter)
+            {
+                return;
+            }
+            view.Filter = item => Matches(ItemText(item), text);
+            IsDropDownOpen = text.Length > 0 && !view.IsEmpty;
+        }
+
+        private bool Matches(string itemText, string text)
+        {
+            if (FilterMode == AutoCompleteFilterMode.Contains)
+            {
+                return itemText.IndexOf(text, StringComparison.CurrentCultureIgnoreCase) >= 0;
+            }
+            return itemText.StartsWith(text, StringComparison.CurrentCultureIgnoreCase);
+        }
+
+        private string ItemText(object item)
+        {
+            if (item == null)
+            {
+                return string.Empty;
+            }
+            if (string.IsNullOrEmpty(ValueMemberPath))
+            {
+                return item.ToString();
+            }
+            PropertyDescriptor p = TypeDescriptor.GetProperties(item)[ValueMemberPath];
+            object value = p == null ? null : p.GetValue(item);
+            return value == null ? string.Empty : value.ToString();
+        }
+    }
+}
