@@ -45,7 +45,7 @@ namespace BingMapsRESTToolkit
         public RouteOptimizationType Optimize { get; set; }
         public List<RouteAttributeType> RouteAttributes { get; set; }
         public TravelModeType TravelMode { get; set; }
-        public DateTime DateTime { get; set; }
+        public DateTime? DateTime { get; set; }
     }
 
     public class Coordinate

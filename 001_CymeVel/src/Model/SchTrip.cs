@@ -227,9 +227,9 @@ namespace CymeVel.Model
             get { return PickupEvent == null ? 0 : PickupEvent.ServiceId; }
         }
 
-        public int? CustomerId
+        public int CustomerId
         {
-            get { return TripCustomer == null ? PickupEvent.CustomerId : TripCustomer.CustomerId; }
+            get { return TripCustomer == null ? PickupEvent.CustomerId.GetValueOrDefault() : TripCustomer.CustomerId; }
         }
 
         public string CustomerName

@@ -104,7 +104,7 @@ namespace CymeVel.User_Controls
         /// apptTrip is the outbound leg and returnTrip the return leg; a null return leg marks the
         /// row one-way.
         /// </summary>
-        public void AddRow(SchTrip apptTrip, SchTrip returnTrip)
+        public void AddRow(SchTrip apptTrip = null, SchTrip returnTrip = null)
         {
             RowDefinition row = new RowDefinition();
             this.gridContent.RowDefinitions.Add(row);

@@ -81,7 +81,7 @@ namespace CymeVel.User_Controls
         /// Adds one printed row for an appointment trip with its return trip. A null apptTrip still
         /// adds the row but skips the address, comment and signature setup.
         /// </summary>
-        public void AddRow(SchTrip apptTrip, SchTrip returnTrip)
+        public void AddRow(SchTrip apptTrip = null, SchTrip returnTrip = null)
         {
             gridContent.RowDefinitions.Add(new RowDefinition());
 

@@ -42,9 +42,9 @@ namespace CymeVel.User_Controls
             // off the UI thread.
             this.dgIncomingMessages.Dispatcher.BeginInvoke((Action)(() =>
             {
-                // Only ADMIN messages are listed; the grid gets a new collection each time, so
+                // Only messages from the driver are listed; the grid gets a new collection each time, so
                 // later list edits need another rebind.
-                this.dgIncomingMessages.ItemsSource = myRun.PendingMessages.Where(x => x.MessageType == MDCMessage.Type.ADMIN).ToObservableCollection();
+                this.dgIncomingMessages.ItemsSource = myRun.PendingMessages.Where(x => x.MessageType == MDCMessage.Type.Driver).ToObservableCollection();
             }));
         }
 
@@ -52,9 +52,9 @@ namespace CymeVel.User_Controls
         {
             if (e.PropertyName == "PendingMessages")
             {
-                // Raised before the rebind, so the listener sees the run with no ADMIN messages
+                // Raised before the rebind, so the listener sees the run with no driver messages
                 // left.
-                if(((SchRun)this.DataContext).PendingMessages.Where(x => x.MessageType == MDCMessage.Type.ADMIN).Count() == 0)
+                if(((SchRun)this.DataContext).PendingMessages.Where(x => x.MessageType == MDCMessage.Type.Driver).Count() == 0)
                     this.OnAcknowlegeMessage?.Invoke(this);
                 this.BindMessages();
             }
@@ -103,8 +103,8 @@ namespace CymeVel.User_Controls
                 }
             }
 
-            // Non-ADMIN messages do not keep the panel open.
-            if (((SchRun)this.DataContext).PendingMessages.Where(x => x.MessageType == MDCMessage.Type.ADMIN).Count() == 0)
+            // Only messages from the driver keep the panel open.
+            if (((SchRun)this.DataContext).PendingMessages.Where(x => x.MessageType == MDCMessage.Type.Driver).Count() == 0)
             {
                 this.OnAcknowlegeMessage?.Invoke(this);
             }

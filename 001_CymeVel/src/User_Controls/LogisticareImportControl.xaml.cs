@@ -1638,7 +1638,7 @@ namespace CymeVel.User_Controls
                         case NViolationSet.SetType.Batch:
                             ((App)Application.Current).VioSetBatch = s;
                             break;
-                        case NViolationSet.SetType.Single:
+                        case NViolationSet.SetType.SingleInsert:
                             ((App)Application.Current).VioSetSingle = s;
                             break;
                         case NViolationSet.SetType.Force:

@@ -201,7 +201,7 @@ public partial class ScheduleControl : UserControl
 		// The header shows the event name on one line and its address below it.
 		changes.HeaderText = eventButtonClickedFrom.EventName + "\r\n" + eventButtonClickedFrom.EventLocation.AddressSummary;
 		changes.TripGUID = eventButtonClickedFrom.TripGUID;
-		changes.Table = ChangeLog.ETableName.TripExpanded;
+		changes.Table = ChangeLog.ETableName.Trip;
 		changes.Trip = eventButtonClickedFrom.EventTrip;
 		changes.ShowDialog();
 	}
@@ -215,7 +215,7 @@ public partial class ScheduleControl : UserControl
 		changes.HeaderText = trip.TripCustomer.NameSummary + "\r\n" + trip.PickupEvent.EventLocation.AddressSummary + " to " + "\r\n" + trip.DropoffEvent.EventLocation.AddressSummary;
 		changes.Trip = trip;
 		changes.TripGUID = trip.TripGUID;
-		changes.Table = ChangeLog.ETableName.TripExpanded;
+		changes.Table = ChangeLog.ETableName.Trip;
 		changes.ShowDialog();
 	}
 

@@ -1,4 +1,5 @@
 using Microsoft.Maps.MapControl.WPF;
+using ForceResult = CymeVel.Model.ForceResult;
 using IronXL;
 using CymeVel.Tools;
 using CymeVel.PopupWindows;
@@ -615,7 +616,7 @@ namespace CymeVel.User_Controls
 
         #region map bings
 
-        protected void CreateMapLayer(bool bMoveMap)
+        protected void CreateMapLayer(bool bMoveMap = true)
         {
             List<Location> locs = new List<Location>();
             myMap.MapLayerLocs.Children.Clear();

@@ -1,4 +1,5 @@
 using Microsoft.Maps.MapControl.WPF;
+using ForceResult = CymeVel.Model.ForceResult;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
@@ -201,11 +202,11 @@ namespace CymeVel.User_Controls
                             if (x.ExclusiveToFundingSourceIds.Count() == 0 || x.ExclusiveToFundingSourceIds.Contains(unschTrip.PickupEvent.FundingSourceId))
                             {
                                 // A run that is not on break and has no break end is kept only
-                                // when its GPS position is known and near its route; runs on
+                                // when its GPS position is known and not gone; runs on
                                 // break, or with a break end set, pass regardless of GPS status.
                                 if (x.CurrentLoginStatus != SchRun.LoginStatus.OnBreak && x.CurrentLoginStatus != SchRun.LoginStatus.OnBreakLate && x.BreakEnd == null) 
                                 {
-                                    return x.CurrentGPSPositionStatus != SchRun.GPSPositionStatus.FarFromRoute && x.CurrentGPSPositionStatus != SchRun.GPSPositionStatus.Unknown;
+                                    return x.CurrentGPSPositionStatus != SchRun.GPSPositionStatus.GPSGone && x.CurrentGPSPositionStatus != SchRun.GPSPositionStatus.Unknown;
                                 }
                                 return true;
                             }

@@ -544,7 +544,7 @@ namespace CymeVel.User_Controls
 				((App)System.Windows.Application.Current).AreScheduling = true;
 				// The AreScheduling flag surrounds only the search. It is cleared before the
 				// result is checked.
-				CymeVel.Model.ForceResult forceResult = SchAlgoLibHelper.FindBestForceForRun1((SchEvent)unschTrip.PickupEvent, (SchEvent)unschTrip.DropoffEvent, run, NViolationSet.SetType.Force, enforceImpossibleConstraints: false, autoAssignRun: false);
+				CymeVel.Model.ForceResult forceResult = SchAlgoLibHelper.FindBestForceForRun1((SchEvent)unschTrip.PickupEvent, (SchEvent)unschTrip.DropoffEvent, run, NViolationSet.SetType.Force, false, false);
 				((App)System.Windows.Application.Current).AreScheduling = false;
 				if (forceResult == null)
 				{

@@ -432,7 +432,7 @@ namespace CymeVel.User_Controls
             {
                 _ucTripFilter.OnDone += new TripFilterControl.Done(_ucTripFilter_OnDone);
                 _ucTripFilter.OnFilterChange += new TripFilterControl.FilterChange(_ucTripFilter_OnFilterChange);
-                _ucTripFilter.Initalize((_context == Context.Dispatch) ? TripFilter.TripFilterArea.DispatchSch : TripFilter.TripFilterArea.PreplanSch);
+                _ucTripFilter.Initalize((_context == Context.Dispatch) ? TripFilter.TripFilterArea.Dispatch : TripFilter.TripFilterArea.Schedule);
             }
         }
 

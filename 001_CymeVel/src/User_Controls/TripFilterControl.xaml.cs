@@ -50,14 +50,14 @@ namespace CymeVel.User_Controls
         {
             _appArea = area;
 
-            // The zip panel appears only in the Home, Schedule, DayView, BatchSchedule and
+            // The zip panel appears only in the Home, Schedule, BatchSchedule and
             // BatchScriptStep areas. The location panel also leaves out BatchScriptStep.
-            if (_appArea != TripFilter.TripFilterArea.Home && _appArea != TripFilter.TripFilterArea.Schedule && _appArea != TripFilter.TripFilterArea.DayView && _appArea != TripFilter.TripFilterArea.BatchSchedule && _appArea != TripFilter.TripFilterArea.BatchScriptStep)
+            if (_appArea != TripFilter.TripFilterArea.Home && _appArea != TripFilter.TripFilterArea.Schedule && _appArea != TripFilter.TripFilterArea.BatchSchedule && _appArea != TripFilter.TripFilterArea.BatchScriptStep)
             {
                 gridZipStuff.Visibility = Visibility.Collapsed;
             }
 
-            gridAddressSelectStuff.Visibility = _appArea == TripFilter.TripFilterArea.Home || _appArea == TripFilter.TripFilterArea.Schedule || _appArea == TripFilter.TripFilterArea.BatchSchedule || _appArea == TripFilter.TripFilterArea.DayView ? Visibility.Visible : Visibility.Collapsed;
+            gridAddressSelectStuff.Visibility = _appArea == TripFilter.TripFilterArea.Home || _appArea == TripFilter.TripFilterArea.Schedule || _appArea == TripFilter.TripFilterArea.BatchSchedule ? Visibility.Visible : Visibility.Collapsed;
 
             // notify the host that a change is needed
             if (OnFilterChange != null)
@@ -317,12 +317,12 @@ namespace CymeVel.User_Controls
             IEnumerable<string> selectedTripOtherFirst = tfHolder.SelectedTripOther.Where(x => x.Selected && x.TripOther.Category == 0).Select(x => x.TripOther.Value).Distinct();
             IEnumerable<string> selectedTripOtherSecond = tfHolder.SelectedTripOther.Where(x => x.Selected && x.TripOther.Category == 1).Select(x => x.TripOther.Value).Distinct();
 
-            // Only the schedule, day view and batch schedule areas of the scheduling control apply
+            // Only the schedule and batch schedule areas of the scheduling control apply
             // zip and location filters. Batch schedule also keeps trips that already have a run or
             // are canceled.
             if (isSchControl)
             {
-                if (_appArea == TripFilter.TripFilterArea.Schedule || _appArea == TripFilter.TripFilterArea.DayView || _appArea == TripFilter.TripFilterArea.BatchSchedule)
+                if (_appArea == TripFilter.TripFilterArea.Schedule || _appArea == TripFilter.TripFilterArea.BatchSchedule)
                 {
                     // Funding source id 0 always passes the funding check. Otherwise the trip
                     // passes when either its own funding source or its payee funding source is

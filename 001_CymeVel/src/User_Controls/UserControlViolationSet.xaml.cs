@@ -313,7 +313,7 @@ namespace CymeVel.User_Controls
                 {
                     HeaderText = violset.Name,
                     ObjectId = violset.ViolationSetId,
-                    Table = SVModel.ChangeLog.ETableName.ViolationSet
+                    Table = SVModel.ChangeLog.ETableName.VioSet
                 };
                 win.ShowDialog();
             }
@@ -325,7 +325,7 @@ namespace CymeVel.User_Controls
                 {
                     HeaderText = violset.Name,
                     ObjectId = violset.ViolationSetId,
-                    Table = SVModel.ChangeLog.ETableName.ViolationSet
+                    Table = SVModel.ChangeLog.ETableName.VioSet
                 };
                 win.ShowDialog();
            }

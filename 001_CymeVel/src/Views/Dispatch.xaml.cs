@@ -112,7 +112,7 @@ namespace CymeVel.Views
 
                 //for each vehicle group selected mark the runs
 
-                foreach (var runSel in _tfHolder.SelectedRuns.Where(x => cVehicleGroups.Contains(x.Run.VehicleGroupId)).ToList())
+                foreach (var runSel in _tfHolder.SelectedRuns.Where(x => x.Run.VehicleGroupId.HasValue && cVehicleGroups.Contains(x.Run.VehicleGroupId.Value)).ToList())
                 {
                     runSel.Selected = true;
                 }

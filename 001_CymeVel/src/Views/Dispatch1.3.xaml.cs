@@ -352,7 +352,7 @@ namespace CymeVel.Views
                               run.CurrentRunStatus == Model.SchRun.RunStatus.DoneWithSchedulePulledIn ||
                               run.CurrentGPSPositionStatus == Model.SchRun.GPSPositionStatus.GPSGone ||
                               run.CurrentGPSPositionStatus == Model.SchRun.GPSPositionStatus.Unknown ||
-                              run.CurrentGPSPositionStatus == Model.SchRun.GPSPositionStatus.GPSNotAvailable) ? 1 : 0;
+                              run.CurrentGPSPositionStatus == Model.SchRun.GPSPositionStatus.Idle) ? 1 : 0;
 
               numDuresseeOnBoard += (run.CurOnBoard > 0) ? 1 : 0;
 
@@ -466,7 +466,7 @@ namespace CymeVel.Views
         // excluded.
         if (run.CurrentGPSPositionStatus == Model.SchRun.GPSPositionStatus.GPSGone
           || run.CurrentGPSPositionStatus == Model.SchRun.GPSPositionStatus.GPSStale
-          || run.CurrentGPSPositionStatus == Model.SchRun.GPSPositionStatus.GPSNotAvailable
+          || run.CurrentGPSPositionStatus == Model.SchRun.GPSPositionStatus.Idle
           || run.CurrentGPSPositionStatus == Model.SchRun.GPSPositionStatus.Unknown)
         {
           isValidForMap = false;
@@ -676,8 +676,8 @@ namespace CymeVel.Views
       if (gridRerouteControl.Children.Count == 0)
       {
         turnBackUC = new TurnbackUserControl();
-        turnBackUC.HorizontalAlignment = HorizontalAlignment.Left;
-        turnBackUC.VerticalAlignment = VerticalAlignment.Top;
+        turnBackUC.HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
+        turnBackUC.VerticalAlignment = System.Windows.VerticalAlignment.Top;
         // Row 1 places it below the calls section of the grid.
         turnBackUC.SetValue(Grid.RowProperty, 1); // to position below "calls"
         gridRerouteControl.Children.Add(turnBackUC);

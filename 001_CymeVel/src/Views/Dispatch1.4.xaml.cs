@@ -541,7 +541,7 @@ namespace CymeVel.Views
 									+ " to \r\n" + trip.DropoffEvent.EventLocation.AddressSummary;
 			win.Trip = trip;
 			win.TripGUID = trip.TripGUID;
-			win.Table = ChangeLog.ETableName.Dispatch;
+			win.Table = ChangeLog.ETableName.Trip;
 			win.ShowDialog();
 		}
 

@@ -331,7 +331,7 @@ namespace CymeVel.Views
                         CreBy = msgInfo.UserName,
                         DispatchMessageId = msgInfo.MessageId,
                         ServiceId = msgInfo.ServiceId == 0? (int?)null : msgInfo.ServiceId,
-                        MessageType = MDCMessage.Type.other,
+                        MessageType = MDCMessage.Type.Driver,
                         IsScheduleChangeMessage = false,
                         MessageDateTime = msgInfo.EventActionTime,
                         MessageText = msgInfo.MsgText,

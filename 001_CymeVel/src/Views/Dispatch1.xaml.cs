@@ -56,12 +56,11 @@ namespace CymeVel.Views
 				return;
 			// Messages with the text "Driver Reorder" are hidden only when that option is set; the
 			// newest messages appear first.
-			dgIncomingMessages.ItemsSource = msgs.Where(x => x.MessageType == MDCMessage.Type.FromDriver && (!_disableDisplayOfDriverReorderMessages || x.MessageText != "Driver Reorder")).OrderByDescending(x => x.MessageDateTime);
-			dgSentMessages.ItemsSource = msgs.Where(x => x.MessageType == MDCMessage.Type.ToDriver).OrderByDescending(x => x.MessageDateTime);
+			dgIncomingMessages.ItemsSource = msgs.Where(x => x.MessageType == MDCMessage.Type.Driver && (!_disableDisplayOfDriverReorderMessages || x.MessageText != "Driver Reorder")).OrderByDescending(x => x.MessageDateTime);
+			dgSentMessages.ItemsSource = msgs.Where(x => x.MessageType == MDCMessage.Type.Dispatch).OrderByDescending(x => x.MessageDateTime);
 
             this.ucRunActivity.ResfreshDisplay(_schControl.GetSelectedRun(), this.myMapDetail.MapLayerCurGPS, 
-                this.myMapDetail.MapLayerCurGPS, this._schControl.GetSelectedTripGUID(), (Map)myMapDetail, 
-                refreshingLayers:true);
+                this.myMapDetail.MapLayerCurGPS, this._schControl.GetSelectedTripGUID(), (Map)myMapDetail, true);
 
             // Checked after _schControl was already used above, so a null _schControl would have
             // thrown before reaching here.
@@ -102,8 +101,7 @@ namespace CymeVel.Views
 		{
 			this.ucRunActivity.ResfreshDisplay(_schControl.GetSelectedRun(), 
                 this.myMapDetail.MapLayerCurGPS, 
-                this.myMapDetail.MapLayerCurGPS, this._schControl.GetSelectedTripGUID(), (Map)myMapDetail, 
-                refreshingLayers:true);
+                this.myMapDetail.MapLayerCurGPS, this._schControl.GetSelectedTripGUID(), (Map)myMapDetail, true);
 		}
 
 		void ucRunActivity_OnBack(object sender)
@@ -433,7 +431,7 @@ namespace CymeVel.Views
 
 					// Only messages from the driver count as pending; messages sent to the driver
 					// never raise the flag, popup or sound.
-					run.HasPendingMessages = run.PendingMessages.Where(x => x.MessageType == MDCMessage.Type.FromDriver).Count() > 0;
+					run.HasPendingMessages = run.PendingMessages.Where(x => x.MessageType == MDCMessage.Type.Driver).Count() > 0;
 					if (checkBoxDisablePopupMessages.IsChecked != true)
 					{
 						if (run.HasPendingMessages)

@@ -473,7 +473,7 @@ namespace CymeVel.Views {
                 // report; the others are just counted as done.
                 if ((val.TripList.Count > 0)) {
                     // The authorization is copied field by field into a new object. Any
-                    // CountInterval other than Monthly becomes Weekly in the copy.
+                    // CountInterval other than Monthly becomes Total in the copy.
                     this._tripAuthReportItemList.Add(new SVModel.TripAuthReportItem() {
                                 ExcessMiles = new System.Nullable<double>(val.ExcessMiles),
                                 TripAuth = new TripAuthorization() {
@@ -483,7 +483,7 @@ namespace CymeVel.Views {
                                             CaseManagerPhone = selAuth.CaseManagerPhone,
                                             ChargedMilesRemaining = selAuth.ChargedMilesRemaining,
                                             Comment = selAuth.Comment,
-                                            CountInterval = ((selAuth.CountInterval == TripAuthorization.TripCountInterval.Monthly) ? TripAuthorization.TripCountInterval.Monthly : TripAuthorization.TripCountInterval.Weekly),
+                                            CountInterval = ((selAuth.CountInterval == TripAuthorization.TripCountInterval.Monthly) ? TripAuthorization.TripCountInterval.Monthly : TripAuthorization.TripCountInterval.Total),
                                             CreBy = selAuth.CreBy,
                                             CreDateTime = selAuth.CreDateTime,
                                             CustomerId = selAuth.CustomerId,
@@ -542,7 +542,7 @@ namespace CymeVel.Views {
                                         CaseManagerPhone = this._tripAuthList[0].CaseManagerPhone,
                                         ChargedMilesRemaining = this._tripAuthList[0].ChargedMilesRemaining,
                                         Comment = this._tripAuthList[0].Comment,
-                                        CountInterval = ((this._tripAuthList[0].CountInterval == TripAuthorization.TripCountInterval.Monthly) ? TripAuthorization.TripCountInterval.Monthly : TripAuthorization.TripCountInterval.Weekly),
+                                        CountInterval = ((this._tripAuthList[0].CountInterval == TripAuthorization.TripCountInterval.Monthly) ? TripAuthorization.TripCountInterval.Monthly : TripAuthorization.TripCountInterval.Total),
                                         CreBy = this._tripAuthList[0].CreBy,
                                         CreDateTime = this._tripAuthList[0].CreDateTime,
                                         CustomerId = this._tripAuthList[0].CustomerId,

@@ -60,7 +60,7 @@ namespace CymeVel.Views
                     NEmployee driver = null;
                     // TryGetValue leaves driver null when the id is missing, which sets DriverUMPI
                     // to an empty string rather than null.
-                    _dictEmp.TryGetValue(schTrip.DriverEmployeeId, out driver);
+                    _dictEmp.TryGetValue(schTrip.DriverEmployeeId.GetValueOrDefault(), out driver);
                     if (driver != null)
                     {
                         schTrip.DriverUMPI = driver.UMPI;

@@ -665,9 +665,36 @@ namespace CymeVel.Views
             this.Cursor = Cursors.Arrow;
         }
 
+        /// <summary>
+        /// Writes the NEMSIS file of the billing grid's charges; the FIPS codes of their places
+        /// were looked up when the grid was filled.
+        /// </summary>
         private void _btnNemsisExport_Click(object sender, RoutedEventArgs e)
         {
-            MessageBox.Show("Call the car export.");
+            if (_NEMSISTool == null || _currentTripCharges == null)
+                return;
+
+            var sfd = new Microsoft.Win32.SaveFileDialog
+            {
+                DefaultExt = "xml",
+                Filter = "XML Files (*.xml)|*.xml|All files (*.*)|*.*",
+                FilterIndex = 1
+            };
+            if (sfd.ShowDialog() == true)
+            {
+                this.Cursor = Cursors.Wait;
+                string xml = _NEMSISTool.ExportBillingDataGridForNemsis(_currentTripCharges.ToList(), _runList == null ? new List<NRun>() : _runList.ToList());
+                this.Cursor = Cursors.Arrow;
+                try
+                {
+                    File.WriteAllText(sfd.FileName, xml);
+                    MessageBox.Show("File '" + sfd.SafeFileName + "' created.", "NEMSIS Export", MessageBoxButton.OK);
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message);
+                }
+            }
         }
 
         /// <summary>
@@ -676,7 +703,7 @@ namespace CymeVel.Views
         /// </summary>
         private void _btnZollExport_Click(object sender, RoutedEventArgs e)
         {
-            List<SchTrip> tripsNeeded = GetTripsForBillingReport();
+            List<SchTrip> tripsNeeded = GetTripsForBillingReport().ToList();
 
             var win = new ZollOptionsWindow() { TripList = tripsNeeded };
             win.ShowDialog();

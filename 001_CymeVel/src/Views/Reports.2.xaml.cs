@@ -87,12 +87,15 @@ namespace CymeVel.Views
 
         private void client_GetFundingSourcesCompleted(object sender, SVServiceReference.GetFundingSourcesCompletedEventArgs e)
         {
-            // This assumes FundingSourceIds is not null; a null list would throw here, unlike the
-            // null check in the other handler. The IsAdmin flag is not consulted either.
-            if (((App)App.Current).User.FundingSourceIds.Count > 0)
+            // This assumes FundingSourceIds and PayeeIds are not null; a null list would throw
+            // here, unlike the null check in the other handler. The IsAdmin flag is not consulted
+            // either. The user's payees are listed after the user's funding sources.
+            if (((App)App.Current).User.FundingSourceIds.Count > 0 || ((App)App.Current).User.PayeeIds.Count > 0)
             {
-                ((App)App.Current).FundingSourceList = CollectionUtils.ToObservableCollection<FundingSource>(e.Result.Where(
-                    f => ((App)App.Current).User.FundingSourceIds.Contains(f.FundingSourceId)));
+                List<FundingSource> fundingSources = e.Result.Where(
+                    f => ((App)App.Current).User.FundingSourceIds.Contains(f.FundingSourceId)).ToList();
+                fundingSources.AddRange(e.Result.Where(f => ((App)App.Current).User.PayeeIds.Contains(f.FundingSourceId)));
+                ((App)App.Current).FundingSourceList = CollectionUtils.ToObservableCollection<FundingSource>(fundingSources);
             }
             else
             {
@@ -129,7 +132,7 @@ namespace CymeVel.Views
                 // Trips without billing miles are set to 0 rather than keeping their previous
                 // value.
                 trip.ImportedDistance = item.BillingMiles != null ? (double)item.BillingMiles : 0;
-                ((SchEvent)trip.PickupEvent).SignatureStrokes = item.XAMLStrokes;
+                ((Model.SchEvent)trip.PickupEvent).SignatureStrokes = item.XAMLStrokes;
             }
 
             

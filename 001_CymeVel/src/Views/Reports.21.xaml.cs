@@ -424,6 +424,12 @@ namespace CymeVel.Views
             }
         }
 
+        private void radioAccess2Care_Checked(object sender, RoutedEventArgs e)
+        {
+            TripSheetDisplayOptions.LogisticareLogSheetStyle = TripSheetDisplayOptions.LogisticareStyle.Access2Care;
+            ClearResults();
+        }
+
         private void tcOperational_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             _isSchedulingDetailsReportSelected = false;

@@ -25,7 +25,7 @@ namespace CymeVel.Views
         /// </summary>
         private void CreateEmployeeTrips1(bool forceCreateBySelectedEmployees = false)
         {
-            int firstemployeeSelectedCount = _allEmployees.Where(tm => tm.IsSelected).Count();
+            int firstemployeeSelectedCount = _allEmployees.Where(tm => tm.Selected).Count();
             if (firstemployeeSelectedCount > 0 || forceCreateBySelectedEmployees == true)
             {
                 _employeeTriplist = new List<EmployeeTrips>();

@@ -58,15 +58,15 @@ namespace CymeVel.Views
                 // The TakeWhile predicate is evaluated lazily on each iteration, so setting
                 // continueRunning to false inside the loop stops the enumeration after the current
                 // run; with unscheduled trips shown, only the first run by name is ever processed.
-                var currRunList = GetValidRunList().OrderBy(x => x.Name).AsEnumerable().TakeWhile(x => continueRunning);
+                var currRunList = GetValidRunList().OrderBy(x => x.RunName).AsEnumerable().TakeWhile(x => continueRunning);
                 // Group by trip sheets by run
                 foreach (var value in currRunList)
                 {
                     // This is a deferred query, so each Count(), ElementAt and foreach below
                     // re-runs the sort and filter over _allTripsGetSchDay.
                     var tripsForThisRun = _allTripsGetSchDay
-                        .OrderBy(x => x.ScheduledTime)
-                        .ThenBy(x => x.TripRunningNum)
+                        .OrderBy(x => x.PickupEvent.ETA)
+                        .ThenBy(x => x.PickupEvent.EventSequence)
                         .Select(x => x);
 
                     if (!isUnscheduledTrips)
@@ -114,8 +114,8 @@ namespace CymeVel.Views
                         }
 
                         var distinctFundingSources = tripsForThisRun
-                            .Where(x => x.TripFundingSource != null)
-                            .Select(x => x.TripFundingSource)
+                            .Where(x => x.FundingSource != null)
+                            .Select(x => x.FundingSource)
                             .Distinct()
                             .ToList();
 
@@ -125,23 +125,22 @@ namespace CymeVel.Views
                         // exactly one source; with mixed or no sources hicfaForTF stays null.
                         if (distinctFundingSources.Count == 1)
                         {
-                            // The match against the funding source name ignores case.
+                            // The HICFA values are those of the funding source's company.
                             hicfaForTF = _hicfValues
-                                .Where(k => k.GuiKey.ToLower().Equals(distinctFundingSources[0].TripFundingSourceName.ToLower()))
+                                .Where(k => k.RowId == distinctFundingSources[0].AddlCoRowId)
                                 .FirstOrDefault();
                         }
 
                         // Get a list of all the drivers
-                        List<int> distinctDrivers = tripsForThisRun.Select(x => x.TripDriverId).Distinct().ToList();
+                        List<int> distinctDrivers = tripsForThisRun.Select(x => x.DriverId).Distinct().ToList();
 
-                        // Trips without a vehicle are dropped before GetValueOrDefault, so the -3
-                        // default is never produced.
+                        // Trips without a run, and so without a vehicle, are dropped.
                         List<int> distinctVehiclesId = tripsForThisRun
-                            .Where(x => x.TripVehicleId.HasValue).Select(x => x.TripVehicleId.GetValueOrDefault(-3)).Distinct().ToList();
+                            .Where(x => x.TripRun != null).Select(x => x.TripRun.VehicleId).Distinct().ToList();
 
                         // When no trip on the run has a vehicle, all vehicles are listed rather
                         // than none.
-                        List<VehicleSelect> vehicleSelects = _allVehicles.Where(k => distinctVehiclesId.Contains(k.VehicleId) || distinctVehiclesId.Count() == 0).ToList();
+                        List<VehicleSelect> vehicleSelects = _allVehicles.Where(k => distinctVehiclesId.Contains(k.Vehicle.VehicleId) || distinctVehiclesId.Count() == 0).ToList();
                         var empSelects = _allEmployees.Where(k => distinctDrivers.Contains(k.Employee.EmployeeId));
 
                         // Make lists of drivers and vehicles for alt columns
@@ -169,19 +168,19 @@ namespace CymeVel.Views
                             }
                         }
 
-                        foreach (var v in vehicleSelects.Select(r => r.Vehicle.Number).Distinct())
+                        foreach (var v in vehicleSelects.Select(r => r.Vehicle.Name).Distinct())
                         {
                             vehiclesForAlt += string.IsNullOrEmpty(vehiclesForAlt) ? string.Empty : ", ";
                             vehiclesForAlt += v;
                         }
 
-                        foreach (var v in vehicleSelects.Select(r => r.Vehicle.VehicleCapacityType).Distinct())
+                        foreach (var v in vehicleSelects.Select(r => r.Vehicle.CapacityType).Distinct())
                         {
                             vehiclesCapacityForAlt += string.IsNullOrEmpty(vehiclesCapacityForAlt) ? string.Empty : ", ";
                             vehiclesCapacityForAlt += v;
                         }
 
-                        foreach (var v in vehicleSelects.Select(r => r.Vehicle.LicencePlateNum).Distinct())
+                        foreach (var v in vehicleSelects.Select(r => r.Vehicle.LicencePlate).Distinct())
                         {
                             vehiclesLPForAlt += string.IsNullOrEmpty(vehiclesLPForAlt) ? string.Empty : ", ";
                             vehiclesLPForAlt += v;
@@ -190,7 +189,7 @@ namespace CymeVel.Views
 
                         // Null when the run's employee has no entry in the list; the broker
                         // layouts below dereference this value directly.
-                        EmployeeTrips driverToUseForDisplay = _employeeTriplist.Where(x => x.EmployeeId == value.RunEmployeeId).FirstOrDefault();
+                        EmployeeTrips driverToUseForDisplay = _employeeTriplist.Where(x => x.EmployeeId == value.EmployeeId).FirstOrDefault();
 
                         var printer = new TripSheetPrintPage1(datePickerTripSheet.SelectedDate.Value,
                             datePickerTripSheetTo.SelectedDate.Value,
@@ -301,12 +300,11 @@ namespace CymeVel.Views
                                 SchTrip tripPair = null;
                                 if (tripY.TheTripType == RunEventEnum.TripType.Appointment)
                                 {
-                                    // An appointment trip is paired with the return leg that
-                                    // shares its TripPairID, where that ID is above zero, and has
-                                    // the next running number, e.g. trip 4 pairs with leg 5.
-                                    tripPair = tripsForThisRun.Where(x => x.TripPairID.Equals(tripY.TripPairID) && x.TripPairID > 0
-                                        && x.TheTripType == RunEventEnum.TripType.Return
-                                        && x.TripRunningNum == tripY.TripRunningNum + 1).FirstOrDefault();
+                                    // An appointment trip is paired with the same customer's return
+                                    // leg on the same service date.
+                                    tripPair = tripsForThisRun.Where(x => x.TripCustomer.CustomerId == tripY.TripCustomer.CustomerId
+                                        && x.ServiceDate == tripY.ServiceDate
+                                        && x.TheTripType == RunEventEnum.TripType.Return).FirstOrDefault();
                                     if (tripPair != null)
                                     {
                                         // Blank these, so we don't add to total again!

@@ -36,7 +36,7 @@ namespace CymeVel.Views
             if ((from x in _allEmployees where x.Selected select x).Count() > 0)
             {
                 driverIds = (from x in _allTripsGetSchDay
-                             select x.DriverEmployeeId).Distinct().ToList();
+                             select x.DriverEmployeeId.GetValueOrDefault()).Distinct().ToList();
             }
             else
             {

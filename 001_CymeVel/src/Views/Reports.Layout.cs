@@ -81,7 +81,7 @@ namespace CymeVel.Views
             radioLogistiCareVA.Content = "Virginia";
             radioLogistiCareMA.Content = "Maine";
             radioAHCCCS.Content = "AHCCCS";
-            radioAHCCCSNew.Content = "ACCS";
+            radioAHCCCSNew.Content = "AHCCCS 2";
             radioLogistiCareRI.Content = "Rhode Island";
             radioHICF1500.Content = "CMS-1500";
             radio295.Content = "295";

@@ -1025,15 +1025,15 @@ namespace CymeVel.PopupWindows
                         break;
 
                     case 1:
-                        this._filter.ProviderType = ProviderType.MedicalBroker;
+                        this._filter.ProviderType = ProviderType.Broker;
                         break;
 
                     case 2:
-                        this._filter.ProviderType = ProviderType.AmbulanceAgency;
+                        this._filter.ProviderType = ProviderType.Facility;
                         break;
 
                     case 3:
-                        this._filter.ProviderType = ProviderType.NonMedical;
+                        this._filter.ProviderType = ProviderType.User;
                         break;
                 }
 
@@ -1400,7 +1400,7 @@ namespace CymeVel.PopupWindows
                         this.cboFundingSource.SelectedIndex = 0;
                     }
 
-                    else if (selectedIncomingTripOffer.ProviderType == ProviderType.NonMedical)
+                    else if (selectedIncomingTripOffer.ProviderType == ProviderType.User)
                     {
                         // For non-medical providers the choices are funding sources whose name
                         // equals the provider name. When none match, the general list below is

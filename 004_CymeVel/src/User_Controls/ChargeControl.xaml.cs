@@ -504,7 +504,7 @@ namespace CymeVel.User_Controls
                     if (schTrip.IsDryRun)
                     {
                         tbStatus.Text = "Dry Run";
-                        GetDriverNameFromServer(schTrip.DriverEmployeeId);
+                        GetDriverNameFromServer(schTrip.DriverEmployeeId.GetValueOrDefault());
                     }
                     else
                     {
@@ -512,7 +512,7 @@ namespace CymeVel.User_Controls
                             schTrip.DropoffEvent.PerformDateTime != null)
                         {
                             tbStatus.Text = "Performed";
-                            GetDriverNameFromServer(schTrip.DriverEmployeeId);
+                            GetDriverNameFromServer(schTrip.DriverEmployeeId.GetValueOrDefault());
                         }
                         else
                         {

@@ -153,9 +153,9 @@ namespace CymeVel.User_Controls
             // here.
             win.HeaderText = trip.TripCustomer.NameSummary + "\r\n" + trip.PickupEvent.EventLocation.AddressSummary + " to \r\n" + trip.DropoffEvent.EventLocation.AddressSummary;
             win.Trip = trip;
-            win.ObjectGUID = trip.TripGUID;
-            // The change log is looked up by the trip GUID with the table set to Unset.
-            win.Table = SVModel.ChangeLog.ETableName.Unset;
+            win.TripGUID = trip.TripGUID;
+            // The change log is looked up by the trip GUID in the trip table.
+            win.Table = SVModel.ChangeLog.ETableName.Trip;
             win.ShowDialog();
         }
 

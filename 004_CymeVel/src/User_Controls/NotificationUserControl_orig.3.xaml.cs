@@ -58,28 +58,28 @@ namespace CymeVel.User_Controls
                     {
                         App.Current.ClientData.VoiceNotify = (bool)checkBoxPhoneEnabled.IsChecked;
                         client.UpdateNotifySettingCompleted += client_UpdateNotifySettingsCompleted;
-                        client.UpdateNotifySettingAsync(App.Current.WCFToken, App.Current.ClientData.ScheduleViewerClientId, SVModel.SVClient.UpdateNotificationType.VoiceNotify, (bool)checkBoxPhoneEnabled.IsChecked);
+                        client.UpdateNotifySettingAsync(App.Current.WCFToken, App.Current.ClientData.ScheduleViewerClientId, SVModel.SVClient.UpdateNotificationType.UpdateVoiceNotify, (bool)checkBoxPhoneEnabled.IsChecked);
                         _clientNotifySettingsChanged = true;
                     }
                     if (checkBoxEmailEnabled.IsChecked != App.Current.ClientData.EmailNotify)
                     {
                         App.Current.ClientData.EmailNotify = (bool)checkBoxEmailEnabled.IsChecked;
                         client.UpdateNotifySettingCompleted += client_UpdateNotifySettingsCompleted;
-                        client.UpdateNotifySettingAsync(App.Current.WCFToken, App.Current.ClientData.ScheduleViewerClientId, SVModel.SVClient.UpdateNotificationType.EmailNotify, (bool)checkBoxEmailEnabled.IsChecked);
+                        client.UpdateNotifySettingAsync(App.Current.WCFToken, App.Current.ClientData.ScheduleViewerClientId, SVModel.SVClient.UpdateNotificationType.UpdateEmailNotify, (bool)checkBoxEmailEnabled.IsChecked);
                         _clientNotifySettingsChanged = true;
                     }
                     if (checkBoxTextEnabled.IsChecked != App.Current.ClientData.TextNotify)
                     {
                         App.Current.ClientData.TextNotify = (bool)checkBoxTextEnabled.IsChecked;
                         client.UpdateNotifySettingCompleted += client_UpdateNotifySettingsCompleted;
-                        client.UpdateNotifySettingAsync(App.Current.WCFToken, App.Current.ClientData.ScheduleViewerClientId, SVModel.SVClient.UpdateNotificationType.TextNotify, (bool)checkBoxTextEnabled.IsChecked);
+                        client.UpdateNotifySettingAsync(App.Current.WCFToken, App.Current.ClientData.ScheduleViewerClientId, SVModel.SVClient.UpdateNotificationType.UpdateTextNotify, (bool)checkBoxTextEnabled.IsChecked);
                         _clientNotifySettingsChanged = true;
                     }
                     if (checkBoxAtrEnabled.IsChecked != App.Current.ClientData.AtrNotify)
                     {
                         App.Current.ClientData.AtrNotify = (bool)checkBoxAtrEnabled.IsChecked;
                         client.UpdateNotifySettingCompleted += client_UpdateNotifySettingsCompleted;
-                        client.UpdateNotifySettingAsync(App.Current.WCFToken, App.Current.ClientData.ScheduleViewerClientId, SVModel.SVClient.UpdateNotificationType.AtrNotify, (bool)checkBoxAtrEnabled.IsChecked);
+                        client.UpdateNotifySettingAsync(App.Current.WCFToken, App.Current.ClientData.ScheduleViewerClientId, SVModel.SVClient.UpdateNotificationType.UpdateAtrNotify, (bool)checkBoxAtrEnabled.IsChecked);
                         _clientNotifySettingsChanged = true;
                     }
                 }

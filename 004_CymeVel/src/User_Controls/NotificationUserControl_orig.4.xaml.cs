@@ -218,14 +218,14 @@ namespace CymeVel.User_Controls
 					// A row is kept if any one criterion matches, not all of them. Text fields
 					// match the whole value exactly, ignoring case: "ann" matches "Ann" but not
 					// "Anna".
-					bool flag = !string.IsNullOrEmpty(formFirstName) && x.First_Name.Equals(formFirstName, StringComparison.OrdinalIgnoreCase);
-					bool flag2 = !string.IsNullOrEmpty(formLastName) && x.Last_Name.Equals(formLastName, StringComparison.OrdinalIgnoreCase);
-					bool flag3 = !string.IsNullOrEmpty(formPhone) && x.Home_Phone.Equals(formPhone, StringComparison.OrdinalIgnoreCase);
-					bool flag4 = !string.IsNullOrEmpty(formClientCode) && x.Policy.Equals(formClientCode, StringComparison.OrdinalIgnoreCase);
+					bool flag = !string.IsNullOrEmpty(formFirstName) && x.FirstName.Equals(formFirstName, StringComparison.OrdinalIgnoreCase);
+					bool flag2 = !string.IsNullOrEmpty(formLastName) && x.LastName.Equals(formLastName, StringComparison.OrdinalIgnoreCase);
+					bool flag3 = !string.IsNullOrEmpty(formPhone) && x.HomePhone.Equals(formPhone, StringComparison.OrdinalIgnoreCase);
+					bool flag4 = !string.IsNullOrEmpty(formClientCode) && x.ClientCode.Equals(formClientCode, StringComparison.OrdinalIgnoreCase);
 					bool fundingMatch = fundingSourceId != 0 && x.FundingSourceId == fundingSourceId;
-					return flag || flag2 || flag3 || flag4 || fundingMatch || (this.buttonNullEmailFilter.Visibility == Visibility.Visible && string.IsNullOrEmpty(x.EmailAddress)) || (this.buttonNullTextFilter.Visibility == Visibility.Visible && string.IsNullOrEmpty(x.CellPhone)) || (this.buttonNullVoiceFilter.Visibility == Visibility.Visible && string.IsNullOrEmpty(x.Home_Phone)) || (this.buttonNullOptoutFilter.Visibility == Visibility.Visible && (x.OutForDelivery == null || x.OutForDelivery == false)) || (this.buttonNullSentFilter.Visibility == Visibility.Visible && x.SentDateTime == null);
+					return flag || flag2 || flag3 || flag4 || fundingMatch || (this.buttonNullEmailFilter.Visibility == Visibility.Visible && string.IsNullOrEmpty(x.Email)) || (this.buttonNullTextFilter.Visibility == Visibility.Visible && string.IsNullOrEmpty(x.Mobile)) || (this.buttonNullVoiceFilter.Visibility == Visibility.Visible && string.IsNullOrEmpty(x.HomePhone)) || (this.buttonNullOptoutFilter.Visibility == Visibility.Visible && (x.OutForDelivery == null || x.OutForDelivery == false)) || (this.buttonNullSentFilter.Visibility == Visibility.Visible && x.SentDateTime == null);
 				})
-				orderby x.CustomerName, (x.AppointmentTimeSecondLeg != null) ? x.AppointmentTimeSecondLeg : x.AppointmentTime
+				orderby x.NameSummary, (x.AppointmentTimeSecondLeg != null) ? x.AppointmentTimeSecondLeg : x.AppointmentTime
 				select x;
 				foreach (NotificationLiveProcessView current in filtered)
 				{

@@ -702,15 +702,15 @@ namespace CymeVel.User_Controls
                         // and customers not in the live list are ignored.
                         if (priorDayNotify.NotificationType.Equals("Email"))
                         {
-                            customer.EmailCount++;
+                            customer.MessageEmailCount++;
                         }
                         else if (priorDayNotify.NotificationType.Equals("SMS"))
                         {
-                            customer.TextCount++;
+                            customer.MessageTextCount++;
                         }
                         else if (priorDayNotify.NotificationType.Equals("Voice"))
                         {
-                            customer.VoiceCount++;
+                            customer.MessageVoiceCount++;
                         }
                     }
                 }

@@ -244,7 +244,7 @@ namespace CymeVel.User_Controls
             }
             else if (radioProximityAlerts.IsChecked.GetValueOrDefault())
             {
-                setting = SVModel.Customer.NotificationSetting.SameDayATR; ;
+                setting = SVModel.Customer.NotificationSetting.Proximity; ;
             }
 
             List<int> customerIds = new List<int>();
@@ -262,7 +262,7 @@ namespace CymeVel.User_Controls
                         cust.OptOutNotification = p; break;
                     case SVModel.Customer.NotificationSetting.Email:
                         cust.EmailNotifyInactive = p; break;
-                    case SVModel.Customer.NotificationSetting.SameDayATR:
+                    case SVModel.Customer.NotificationSetting.Proximity:
                         cust.SameDayATR = p; break;
                 }
                 customerIds.Add(cust.CustomerId);
@@ -543,6 +543,191 @@ namespace CymeVel.User_Controls
             if (allThreeAreCompleted == 2)
             {
                 BindTwilioPhoneNumbers();
+            }
+        }
+
+        #region Send Facility Email
+        /// <summary>
+        /// Loads the facility locations of the chosen date's calendar trips into the facility grid.
+        /// </summary>
+        private void GetLocations()
+        {
+            if (!datePickForFacilityEmailCustomers.SelectedDate.HasValue)
+            {
+                return;
+            }
+            ReportingServiceClient report = ((App)Application.Current).GetReportServiceClient();
+            report.GetDistinctCalendarTripLocationsCompleted += report_GetDistinctCalendarTripLocationsCompleted;
+            report.GetDistinctCalendarTripLocationsAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId,
+                datePickForFacilityEmailCustomers.SelectedDate.Value.ToShortDateString());
+            this.Cursor = Cursors.Wait;
+        }
+
+        private void report_GetDistinctCalendarTripLocationsCompleted(object sender, GetDistinctCalendarTripLocationsCompletedEventArgs e)
+        {
+            this.Cursor = Cursors.Arrow;
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message);
+                return;
+            }
+            dgNotificationSendFacilityEmail.ItemsSource = e.Result;
+            facEmailCustomerGridHeader.Text = e.Result.Count + " Facilities With Trips For ";
+            lblFacilityEmailCustomers.Text = "There are no facility trips for the selected date.";
+            borderFacilityEmailCustomers.Visibility = e.Result.Count == 0 ? Visibility.Visible : Visibility.Hidden;
+        }
+
+        /// <summary>
+        /// Sets the facility tab's controls from its check boxes: the test address is used only in
+        /// test mode, and a saved template is picked only when the default is not used.
+        /// </summary>
+        private void BindFacilityDataProcessing()
+        {
+            bool isTest = facilityTest.IsChecked.GetValueOrDefault();
+            txtFacilityEmailAddressTest.IsEnabled = isTest;
+            btnTextSendFacilityEmail.Text = isTest ? "Send Test Facility Emails" : "Send Facility Emails";
+            sendFacilityEmailInfo.Text = isTest ? "Test emails go to the address above." : "Emails go to each facility's address.";
+            spSelectAnyFacilityTemplate.IsEnabled = !facilityCheckBoxUseDefaultTemplate.IsChecked.GetValueOrDefault();
+        }
+
+        private void facilityTest_Checked(object sender, RoutedEventArgs e)
+        {
+            BindFacilityDataProcessing();
+        }
+
+        private void facilityTest_Unchecked(object sender, RoutedEventArgs e)
+        {
+            BindFacilityDataProcessing();
+        }
+
+        private void facilityCheckBoxUseDefault_Checked(object sender, RoutedEventArgs e)
+        {
+            BindFacilityDataProcessing();
+        }
+
+        private void faciltiyCheckBoxUseDefault_Unchecked(object sender, RoutedEventArgs e)
+        {
+            BindFacilityDataProcessing();
+        }
+
+        private void buttonNullSelectedFacilityTemplate_Click(object sender, RoutedEventArgs e)
+        {
+            cboFacilitySavedTemplates.SelectedItem = null;
+            buttonNullSelectedFacilityTemplate.Visibility = Visibility.Hidden;
+        }
+
+        private void btnRefreshFacilityEmail_Click(object sender, RoutedEventArgs e)
+        {
+            GetLocations();
+        }
+
+        /// <summary>
+        /// Sends the facility emails of the chosen date, or in test mode sends them to the test
+        /// address. The grid's locations carry no id, so no location list narrows the send.
+        /// </summary>
+        private void btnSendFaciltiyEmails_Click(object sender, RoutedEventArgs e)
+        {
+            if (!datePickForFacilityEmailCustomers.SelectedDate.HasValue)
+            {
+                MessageBox.Show("Please select a date.");
+                return;
+            }
+            string templatePrefix = "Default";
+            SVModel.NotificationTemplate template = (SVModel.NotificationTemplate)cboFacilitySavedTemplates.SelectedItem;
+            if (!facilityCheckBoxUseDefaultTemplate.IsChecked.GetValueOrDefault() && template != null)
+            {
+                templatePrefix = template.PrefixCode;
+            }
+            var commonLocList = new System.Collections.ObjectModel.ObservableCollection<Guid>();
+            DateTime serviceDate = datePickForFacilityEmailCustomers.SelectedDate.Value;
+            ReportingServiceClient report = ((App)Application.Current).GetReportServiceClient();
+            if (facilityTest.IsChecked.GetValueOrDefault())
+            {
+                if (string.IsNullOrEmpty(txtFacilityEmailAddressTest.Text))
+                {
+                    MessageBox.Show("Please enter the test email address.");
+                    return;
+                }
+                report.SendTestFacilityEmailsCompleted += report_ProcessFacilityEmailsCompleted;
+                report.SendTestFacilityEmailsAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId,
+                    serviceDate, commonLocList, txtFacilityEmailAddressTest.Text, templatePrefix);
+            }
+            else
+            {
+                if (MessageBox.Show("Send facility emails for " + serviceDate.ToShortDateString() + "?", "Confirm Operation", MessageBoxButton.OKCancel) != MessageBoxResult.OK)
+                {
+                    return;
+                }
+                report.SendFacilityEmailsCompleted += report_ProcessSendFacilityEmailsCompleted;
+                report.SendFacilityEmailsAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId,
+                    commonLocList, serviceDate, templatePrefix, ((App)Application.Current).User.Email);
+            }
+            this.Cursor = Cursors.Wait;
+        }
+
+        /// <summary>
+        /// Copies the clicked text block's text to the clipboard.
+        /// </summary>
+        private void TextBlock_MouseRightButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            var textBlock = sender as TextBlock;
+            if (textBlock != null && !string.IsNullOrEmpty(textBlock.Text))
+            {
+                Clipboard.SetText(textBlock.Text);
+            }
+        }
+        #endregion
+
+        /// <summary>
+        /// Checking a filter radio turns its filter on: the pair's clear button shows, and the
+        /// flag records whether the "is disabled" side was chosen.
+        /// </summary>
+        private void radioButtons_CheckedChanged(object sender, RoutedEventArgs e)
+        {
+            if (sender == radioFilterCustEmailEnabled || sender == radioFilterCustEmailIsDisabled)
+            {
+                buttonNullCustEmailFilter.Visibility = Visibility.Visible;
+                isCustEmailInactiveFilter = sender == radioFilterCustEmailIsDisabled;
+            }
+            else if (sender == radioFilterCustTextEnabled || sender == radioFilterCustTextIsDisabled)
+            {
+                buttonNullCustTextFilter.Visibility = Visibility.Visible;
+                isCustTextInactiveFilter = sender == radioFilterCustTextIsDisabled;
+            }
+            else if (sender == radioFilterCustVoiceEnabled || sender == radioFilterCustVoiceIsDisabled)
+            {
+                buttonNullCustVoiceFilter.Visibility = Visibility.Visible;
+                isCustVoiceInactiveFilter = sender == radioFilterCustVoiceIsDisabled;
+            }
+            else if (sender == radioFilterCustOptoutEnabled || sender == radioFilterCustOptoutIsDisabled)
+            {
+                buttonNullCustOptoutFilter.Visibility = Visibility.Visible;
+                isCustOptOutFilter = sender == radioFilterCustOptoutIsDisabled;
+            }
+            else if (sender == radioFilterEmailEnabled || sender == radioFilterEmailIsDisabled)
+            {
+                buttonNullEmailFilter.Visibility = Visibility.Visible;
+                isEmailInactiveFilter = sender == radioFilterEmailIsDisabled;
+            }
+            else if (sender == radioFilterTextEnabled || sender == radioFilterTextIsDisabled)
+            {
+                buttonNullTextFilter.Visibility = Visibility.Visible;
+                isTextInactiveFilter = sender == radioFilterTextIsDisabled;
+            }
+            else if (sender == radioFilterVoiceEnabled || sender == radioFilterVoiceIsDisabled)
+            {
+                buttonNullVoiceFilter.Visibility = Visibility.Visible;
+                isVoiceInactiveFilter = sender == radioFilterVoiceIsDisabled;
+            }
+            else if (sender == radioFilterOptoutEnabled || sender == radioFilterOptoutIsDisabled)
+            {
+                buttonNullOptoutFilter.Visibility = Visibility.Visible;
+                isOptOutFilter = sender == radioFilterOptoutIsDisabled;
+            }
+            else if (sender == radioFilterSentEnabled || sender == radioFilterSentIsDisabled)
+            {
+                buttonNullSentFilter.Visibility = Visibility.Visible;
+                isNotificatonSentFilter = sender == radioFilterSentIsDisabled;
             }
         }
     }

@@ -642,9 +642,9 @@ namespace CymeVel.User_Controls
                 ChangesChildWindow popup = new ChangesChildWindow()
                 {
                     HeaderText = "Run Template: " + workTemplate.Name,
-                    FallbackRowKeyId = workTemplate.WorkTemplateId.ToString(),
-                    ObjectGUID = workTemplate.RowId,
-                    Table = ChangeLog.ETableName.Service_WorkTemplate
+                    ObjectId = workTemplate.WorkTemplateId,
+                    TripGUID = workTemplate.RowId,
+                    Table = ChangeLog.ETableName.TemplateRun
                 };
                 popup.ShowDialog();
             }
@@ -658,9 +658,9 @@ namespace CymeVel.User_Controls
                 ChangesChildWindow popup = new ChangesChildWindow()
                 {
                     HeaderText = "Run: " + workDay.Name,
-                    FallbackRowKeyId = workDay.WorkDayId.ToString(),
-                    ObjectGUID = workDay.RowId,
-                    Table = ChangeLog.ETableName.Service_WorkDay
+                    ObjectId = workDay.WorkDayId,
+                    TripGUID = workDay.RowId,
+                    Table = ChangeLog.ETableName.Run
                 };
                 popup.ShowDialog();
             }
