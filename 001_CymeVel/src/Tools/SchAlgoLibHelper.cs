@@ -327,13 +327,14 @@ namespace CymeVel.Tools
 
         /// <summary>
         /// Break positions are refreshed only when allowInsertBreak is true. Otherwise the existing
-        /// CanInsertBreak flags stay as they were.
+        /// CanInsertBreak flags stay as they were. Routed travel times the run holds (see the
+        /// schedule's run summary) are used in place of the speed table.
         /// </summary>
         public static void PublicFillInRunInfo(Model.SchRun run, NViolationSet.SetType setType, bool isSameDay, bool allowInsertBreak = false)
         {
             SchAlgoConstants constants = CreateConstants(setType);
             NViolationSet vioSet = GetVioSet(setType, constants);
-            new SchAlgoLib.SchAlgo1().PublicFillInRunInfo(run, isSameDay, constants, UtilTool.NowForClient());
+            new SchAlgoLib.SchAlgo1().PublicFillInRunInfo(run, isSameDay, constants, UtilTool.NowForClient(), run.TravelTimes);
             if (allowInsertBreak)
             {
                 UpdateCanInsertBreak(run);

@@ -29,6 +29,12 @@ namespace CymeVel.User_Controls
         SchTrip _selectedTrip;
         LocalServiceBusTool _localServiceBusTool;
 
+        /// <summary>The trip chosen in the rider's trip list, or null.</summary>
+        public SchTrip SelectedTrip
+        {
+            get { return _selectedTrip; }
+        }
+
         DateTime _localTZTime;
 
         public DALRORIXTripControl()

@@ -140,7 +140,8 @@ namespace CymeVel.Views
 
 		void _timerMainView_Tick(object sender, EventArgs e)
 		{
-			if (_ignoreTick)
+			// The schedule's auto refresh box turns the periodic refresh off.
+			if (_ignoreTick || (_schControl != null && !_schControl.AllowAutoRefresh))
 				return;
 			// The countdown is measured from when the last request was sent, not when it
 			// completed, so a slow response does not delay the next poll.

@@ -703,5 +703,100 @@ namespace CymeVel.Views
         }
         #endregion
 
+
+        #region Employees
+
+        /// <summary>
+        /// Loads the client's employees (drivers and staff) into the employees grid.
+        /// </summary>
+        private void BindEmployeeGrid()
+        {
+            var svc = ((App)Application.Current).GetSVServiceClient();
+            svc.GetEmployeesCompleted += client_GetEmployeesCompleted;
+            svc.GetEmployeesAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId);
+            this.Cursor = Cursors.Wait;
+        }
+
+        void client_GetEmployeesCompleted(object sender, GetEmployeesCompletedEventArgs e)
+        {
+            this.Cursor = Cursors.Arrow;
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message);
+                return;
+            }
+            dgEmployees.ItemsSource = e.Result;
+        }
+
+        private void btnAddEmployee_Click(object sender, RoutedEventArgs e)
+        {
+            var employeeWindow = new EmployeeWindow { DataContext = new NEmployee() };
+            employeeWindow.Closed += employeeWindow_Closed;
+            employeeWindow.ShowDialog();
+        }
+
+        private void buttonEditEmployee_Click(object sender, RoutedEventArgs e)
+        {
+            var employeeWindow = new EmployeeWindow { DataContext = (NEmployee)((Button)sender).DataContext };
+            employeeWindow.Closed += employeeWindow_Closed;
+            employeeWindow.ShowDialog();
+        }
+
+        /// <summary>
+        /// A new employee (id 0) is added, any other is updated. A cancelled window reloads the
+        /// grid so edits made in the window are dropped.
+        /// </summary>
+        void employeeWindow_Closed(object sender, EventArgs e)
+        {
+            var employeeWindow = (EmployeeWindow)sender;
+            if (employeeWindow.DialogResult != true)
+            {
+                BindEmployeeGrid();
+                return;
+            }
+            var employee = (NEmployee)employeeWindow.DataContext;
+            var svc = ((App)Application.Current).GetSVServiceClient();
+            if (employee.EmployeeId == 0)
+            {
+                svc.AddNewEmployeeV3Completed += client_AddNewEmployeeV3Completed;
+                svc.AddNewEmployeeV3Async(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, employee, employee.ValidEmail, ((App)Application.Current).User.Email);
+            }
+            else
+            {
+                svc.UpdateEmployeeCompleted += client_UpdateEmployeeCompleted;
+                svc.UpdateEmployeeAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, employee, ((App)Application.Current).User.Email);
+            }
+            this.Cursor = Cursors.Wait;
+        }
+
+        void client_AddNewEmployeeV3Completed(object sender, AddNewEmployeeV3CompletedEventArgs e)
+        {
+            this.Cursor = Cursors.Arrow;
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message, "Error Adding Employee.");
+            }
+            else if (!e.Result.WasSuccess)
+            {
+                MessageBox.Show(e.Result.ErrorMessage, "Error Adding Employee.");
+            }
+            BindEmployeeGrid();
+        }
+
+        void client_UpdateEmployeeCompleted(object sender, UpdateEmployeeCompletedEventArgs e)
+        {
+            this.Cursor = Cursors.Arrow;
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message, "Error Updating Employee.");
+            }
+            else if (e.Result != null && !e.Result.WasSuccess && !string.IsNullOrEmpty(e.Result.ErrorMsg))
+            {
+                MessageBox.Show(e.Result.ErrorMsg, "Error Updating Employee.");
+            }
+            BindEmployeeGrid();
+        }
+
+        #endregion
     }
 }

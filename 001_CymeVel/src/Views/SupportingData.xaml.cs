@@ -571,6 +571,11 @@ namespace CymeVel.Views
                 }
                 return;
             }
+
+            if (((TabControl)sender).SelectedItem == tiEmployees)
+            {
+                BindEmployeeGrid();
+            }
         }
 
         void client_GetCapacityTypesCompleted(object sender, GetCapacityTypesCompletedEventArgs e)
