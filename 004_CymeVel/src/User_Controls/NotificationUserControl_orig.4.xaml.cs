@@ -195,80 +195,108 @@ namespace CymeVel.User_Controls
 				this.dgtcSameDayAtr.Visibility = Visibility.Collapsed;
 			}
 		}
-		private void FilterLiveCustomers()
-		{
-			string formFirstName = this.tbFirstName2.Text;
-			string formLastName = this.tbLastName2.Text;
-			string formPhone = this.tbHomePhone2.Text;
-			string formClientCode = this.tbPolicy2.Text;
-			int fundingSourceId = 0;
-			fundingSourceId = (this._fundingSourceId2 ?? 0);
-			this.lPCustomerGridHeader.Text = "0 Customers With Trips For ";
-			// The filtered path runs only when at least one filter is active. A funding source id
-			// of 0 counts as no filter. With no filter active, the full live list is bound
-			// directly.
-			if ((!(formFirstName == "") && formFirstName != null) || (!(formLastName == "") && formLastName != null) || (!(formPhone == "") && formPhone != null) || (!(formClientCode == "") && formClientCode != null) || this.buttonNullEmailFilter.Visibility != Visibility.Collapsed || this.buttonNullTextFilter.Visibility != Visibility.Collapsed || this.buttonNullVoiceFilter.Visibility != Visibility.Collapsed || this.buttonNullOptoutFilter.Visibility != Visibility.Collapsed || this.buttonNullSentFilter.Visibility != Visibility.Collapsed || fundingSourceId != 0)
-			{
-				this.dgLiveCustomers.ItemsSource = null;
-				// The same _FilteredLiveList instance is cleared and refilled rather than
-				// replaced. ItemsSource is detached first and reattached after refilling.
-				this._FilteredLiveList.Clear();
-				IEnumerable<NotificationLiveProcessView> filtered = from x in this._LiveList.Where(delegate(NotificationLiveProcessView x)
-				{
-					// A row is kept if any one criterion matches, not all of them. Text fields
-					// match the whole value exactly, ignoring case: "ann" matches "Ann" but not
-					// "Anna".
-					bool flag = !string.IsNullOrEmpty(formFirstName) && x.FirstName.Equals(formFirstName, StringComparison.OrdinalIgnoreCase);
-					bool flag2 = !string.IsNullOrEmpty(formLastName) && x.LastName.Equals(formLastName, StringComparison.OrdinalIgnoreCase);
-					bool flag3 = !string.IsNullOrEmpty(formPhone) && x.HomePhone.Equals(formPhone, StringComparison.OrdinalIgnoreCase);
-					bool flag4 = !string.IsNullOrEmpty(formClientCode) && x.ClientCode.Equals(formClientCode, StringComparison.OrdinalIgnoreCase);
-					bool fundingMatch = fundingSourceId != 0 && x.FundingSourceId == fundingSourceId;
-					return flag || flag2 || flag3 || flag4 || fundingMatch || (this.buttonNullEmailFilter.Visibility == Visibility.Visible && string.IsNullOrEmpty(x.Email)) || (this.buttonNullTextFilter.Visibility == Visibility.Visible && string.IsNullOrEmpty(x.Mobile)) || (this.buttonNullVoiceFilter.Visibility == Visibility.Visible && string.IsNullOrEmpty(x.HomePhone)) || (this.buttonNullOptoutFilter.Visibility == Visibility.Visible && (x.OutForDelivery == null || x.OutForDelivery == false)) || (this.buttonNullSentFilter.Visibility == Visibility.Visible && x.SentDateTime == null);
-				})
-				orderby x.NameSummary, (x.AppointmentTimeSecondLeg != null) ? x.AppointmentTimeSecondLeg : x.AppointmentTime
-				select x;
-				foreach (NotificationLiveProcessView current in filtered)
-				{
-					this._FilteredLiveList.Add(current);
-				}
-				this.dgLiveCustomers.ItemsSource = this._FilteredLiveList;
-				if (this._FilteredLiveList.Count == 0)
-				{
-					this.borderLiveCustomers.Visibility = Visibility.Visible;
-					this.lblLiveCustomers.Text = "No customers were found matching your filter selections.";
-					this.dgLiveCustomers.Visibility = Visibility.Collapsed;
-					// With no matches, the header drops the count and the empty-result message is
-					// shown in place of the grid.
-					this.lPCustomerGridHeader.Text = "Customers With Trips For ";
-				}
-				else
-				{
-					this.borderLiveCustomers.Visibility = Visibility.Collapsed;
-					this.dgLiveCustomers.Visibility = Visibility.Visible;
-					this.lPCustomerGridHeader.Text = this._FilteredLiveList.Count.ToString() + " Customers With Trips For ";
-				}
-			}
-			else
-			{
-				this.dgLiveCustomers.ItemsSource = this._LiveList;
-				if (this._LiveList.Count == 0)
-				{
-					this.borderLiveCustomers.Visibility = Visibility.Visible;
-					this.lblLiveCustomers.Text = "There are no customer trips available for the selected date.";
-					this.dgLiveCustomers.Visibility = Visibility.Collapsed;
-					this.lPCustomerGridHeader.Text = "Customers With Trips For ";
-				}
-				else
-				{
-					this.borderLiveCustomers.Visibility = Visibility.Collapsed;
-					this.dgLiveCustomers.Visibility = Visibility.Visible;
-					this.lPCustomerGridHeader.Text = this._LiveList.Count.ToString() + " Customers With Trips For ";
-				}
-			}
-			// This resets the Wait cursor set by btnSearchLive_Click, since this filtering runs
-			// synchronously.
-			base.Cursor = Cursors.Arrow;
-		}
+        /// <summary>
+        /// Rebuilds the live-processing grid from _LiveList using the name, phone, client code,
+        /// funding source and toggle-button filters. The grid is bound to _FilteredLiveList only
+        /// when at least one filter is active; otherwise it is bound straight to _LiveList. The
+        /// header count and the empty-state message follow whichever list is bound. The method
+        /// always resets the cursor to Arrow, because btnSearchLive_Click sets Wait before calling
+        /// it.
+        /// </summary>
+        private void FilterLiveCustomers()
+        {
+            var formFirstName = tbFirstName2.Text;
+            var formLastName = tbLastName2.Text;
+            var formPhone = tbHomePhone2.Text;
+            var formClientCode = tbPolicy2.Text;
+
+            // A null funding source means no funding filter. Zero is used as "not set" both in the
+            // active-filter test and in the predicate.
+            var fundingSourceId = (_fundingSourceId2 == null) ? 0 : _fundingSourceId2.Value;
+
+            // Default header text. Both branches below overwrite it, so it only shows if the code
+            // in between throws.
+            lPCustomerGridHeader.Text = "0 Customers With Trips For ";
+
+            // Each null-filter button is visible exactly while its filter is on, so a visible
+            // button counts as an active filter. The Equals call runs before the null check, so a
+            // null Text would throw before the null test is reached.
+            if (!(formFirstName.Equals(string.Empty) || formFirstName == null)
+                || !(formLastName.Equals(string.Empty) || formLastName == null)
+                || !(formPhone.Equals(string.Empty) || formPhone == null)
+                || !(formClientCode.Equals(string.Empty) || formClientCode == null)
+                || buttonNullEmailFilter.Visibility != Visibility.Collapsed
+                || buttonNullTextFilter.Visibility != Visibility.Collapsed
+                || buttonNullVoiceFilter.Visibility != Visibility.Collapsed
+                || buttonNullOptoutFilter.Visibility != Visibility.Collapsed
+                || buttonNullSentFilter.Visibility != Visibility.Collapsed
+                || fundingSourceId != 0)
+            {
+                // Detach the grid before clearing and refilling the list, so the grid is not
+                // refreshed once per item added.
+                dgLiveCustomers.ItemsSource = null;
+                _FilteredLiveList.Clear();
+
+                // Name and client-code matches are case-insensitive substring matches; phone is a
+                // plain substring match. A customer with a blank field never matches a non-blank
+                // filter on that field. Results are ordered by last name, then first name.
+                foreach (var cust in _LiveList.Where(x => (string.IsNullOrWhiteSpace(formFirstName) || (!string.IsNullOrWhiteSpace(x.FirstName) && x.FirstName.ToUpper().Contains(formFirstName.ToUpper())))
+                                                            && (string.IsNullOrWhiteSpace(formLastName) || (!string.IsNullOrWhiteSpace(x.LastName) && x.LastName.ToUpper().Contains(formLastName.ToUpper())))
+                                                            && (string.IsNullOrWhiteSpace(formPhone) || (!string.IsNullOrWhiteSpace(x.HomePhone) && x.HomePhone.Contains(formPhone)))
+                                                            && (string.IsNullOrWhiteSpace(formClientCode) || (!string.IsNullOrWhiteSpace(x.ClientCode) && x.ClientCode.ToUpper().Contains(formClientCode.ToUpper())))
+                                                            && (fundingSourceId == 0 || x.FundingSourceId == fundingSourceId)
+                                                            && (buttonNullEmailFilter.Visibility == Visibility.Collapsed || x.NotificationEmailOptout == 0)
+                                                            && (buttonNullTextFilter.Visibility == Visibility.Collapsed || x.NotificationTextOptout == 0)
+                                                            && (buttonNullVoiceFilter.Visibility == Visibility.Collapsed || x.NotificationVoiceOptout == 0)
+                                                            && (buttonNullOptoutFilter.Visibility == Visibility.Collapsed || x.IsOptOut == false)
+                                                            && (buttonNullSentFilter.Visibility == Visibility.Collapsed || (x.MessageEmailCount == 0 && x.MessageTextCount == 0 && x.MessageVoiceCount == 0)))
+                                                            .OrderBy(x => x.LastName)
+                                                            .ThenBy(x => x.FirstName))
+                {
+                    _FilteredLiveList.Add(cust);
+                }
+                dgLiveCustomers.ItemsSource = _FilteredLiveList;
+
+                // An empty result here means the filters removed everything. The message differs
+                // from the unfiltered branch, which reports that the date has no trips.
+                if (_FilteredLiveList.Count == 0)
+                {
+                    borderLiveCustomers.Visibility = Visibility.Visible;
+                    lblLiveCustomers.Text = "No customers were found matching your filter selections.";
+                    dgLiveCustomers.Visibility = Visibility.Collapsed;
+                    lPCustomerGridHeader.Text = "Customers With Trips For ";
+                }
+                else
+                {
+                    borderLiveCustomers.Visibility = Visibility.Collapsed;
+                    dgLiveCustomers.Visibility = Visibility.Visible;
+                    lPCustomerGridHeader.Text = _FilteredLiveList.Count.ToString() + " Customers With Trips For ";
+                }
+            }
+            else
+            {
+                // With no filter active, the grid shows the whole live list in its loaded order,
+                // without the name sort used above.
+                dgLiveCustomers.ItemsSource = _LiveList;
+
+                if (_LiveList.Count == 0)
+                {
+                    borderLiveCustomers.Visibility = Visibility.Visible;
+                    lblLiveCustomers.Text = "There are no customer trips available for the selected date.";
+                    dgLiveCustomers.Visibility = Visibility.Collapsed;
+                    lPCustomerGridHeader.Text = "Customers With Trips For ";
+                }
+                else
+                {
+                    borderLiveCustomers.Visibility = Visibility.Collapsed;
+                    dgLiveCustomers.Visibility = Visibility.Visible;
+                    lPCustomerGridHeader.Text = _LiveList.Count.ToString() + " Customers With Trips For ";
+                }
+
+            }
+
+            this.Cursor = Cursors.Arrow;
+        }
 		private void dgCustomers_SelectionChanged(object sender, SelectionChangedEventArgs e)
 		{
 			// Only a single selection updates _curCust. Selecting none or several rows keeps the
