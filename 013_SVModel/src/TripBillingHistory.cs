@@ -23,13 +23,10 @@ namespace SVModel
       Discount,
       RideReceiptSent,
       RideReceiptFailed,
-      Paid,
-      SuppressedPaid,
       AmtBilled,
       AdjustAmtBilled,
       Adjustment,
-      ScheduledAdjustment,
-      PaymentRecd
+      ScheduledAdjustment
     }
 
     private int _TripBillingHistoryId;

@@ -7,7 +7,6 @@ namespace BingMapsRESTToolkit
     public abstract class BaseRestRequest
     {
         public string BingMapsKey { get; set; }
-        public string Culture { get; set; }
     }
 
     public class GeocodeRequest : BaseRestRequest
@@ -71,16 +70,6 @@ namespace BingMapsRESTToolkit
             Coordinate = coordinate;
         }
 
-        public SimpleWaypoint(string address)
-        {
-            Address = address;
-        }
-
-        public SimpleWaypoint(double latitude, double longitude)
-            : this(new Coordinate(latitude, longitude))
-        {
-        }
-
         public Coordinate Coordinate { get; set; }
         public string Address { get; set; }
     }
@@ -93,7 +82,6 @@ namespace BingMapsRESTToolkit
 
     public enum DistanceUnitType
     {
-        Kilometers,
         Miles
     }
 

@@ -13,57 +13,40 @@ namespace BingMapsRESTToolkit
 
     public class ResourceSet
     {
-        public long EstimatedTotal { get; set; }
         public Resource[] Resources { get; set; }
     }
 
     public class Resource
     {
-        public string Name { get; set; }
         public double[] BoundingBox { get; set; }
-        public string Type { get; set; }
     }
 
     public class Point
     {
-        public string Type { get; set; }
         public double[] Coordinates { get; set; }
-    }
-
-    public class GeocodePoint : Point
-    {
-        public string CalculationMethod { get; set; }
-        public string[] UsageTypes { get; set; }
     }
 
     public class Address
     {
         public string AddressLine { get; set; }
         public string AdminDistrict { get; set; }
-        public string AdminDistrict2 { get; set; }
-        public string CountryRegion { get; set; }
         public string FormattedAddress { get; set; }
         public string Locality { get; set; }
         public string PostalCode { get; set; }
-        public string Neighborhood { get; set; }
     }
 
     public class Location : Resource
     {
         public Point Point { get; set; }
         public Address Address { get; set; }
-        public string EntityType { get; set; }
         public string Confidence { get; set; }
-        public GeocodePoint[] GeocodePoints { get; set; }
+        public Point[] GeocodePoints { get; set; }
     }
 
     public class Route : Resource
     {
         public double TravelDistance { get; set; }
         public double TravelDuration { get; set; }
-        public double TravelDurationTraffic { get; set; }
-        public string DistanceUnit { get; set; }
-        public string DurationUnit { get; set; }
         public RouteLeg[] RouteLegs { get; set; }
         public RoutePath RoutePath { get; set; }
     }
@@ -81,7 +64,6 @@ namespace BingMapsRESTToolkit
 
     public class Line
     {
-        public string Type { get; set; }
         public double[][] Coordinates { get; set; }
     }
 

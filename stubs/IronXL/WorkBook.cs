@@ -33,7 +33,7 @@ namespace IronXL
         }
     }
 
-    public class WorkBook : IDisposable
+    public class WorkBook
     {
         private readonly XLWorkbook _book;
 
@@ -70,11 +70,6 @@ namespace IronXL
         {
             _book.Dispose();
         }
-
-        public void Dispose()
-        {
-            Close();
-        }
     }
 
     public class WorkSheetCollection
@@ -85,8 +80,6 @@ namespace IronXL
         {
             _book = book;
         }
-
-        public int Count { get { return _book.Worksheets.Count; } }
 
         public void Clear()
         {
@@ -124,28 +117,10 @@ namespace IronXL
             _cell = cell;
         }
 
+        /// <summary>The cell's text (the client writes text only).</summary>
         public object Value
         {
-            get
-            {
-                XLCellValue v = _cell.Value;
-                if (v.IsBlank) return null;
-                if (v.IsBoolean) return v.GetBoolean();
-                if (v.IsNumber) return v.GetNumber();
-                if (v.IsDateTime) return v.GetDateTime();
-                if (v.IsTimeSpan) return v.GetTimeSpan();
-                return v.ToString();
-            }
-            set
-            {
-                if (value == null) _cell.Value = Blank.Value;
-                else if (value is string) _cell.Value = (string)value;
-                else if (value is bool) _cell.Value = (bool)value;
-                else if (value is DateTime) _cell.Value = (DateTime)value;
-                else if (value is TimeSpan) _cell.Value = (TimeSpan)value;
-                else if (value is IConvertible && !(value is char) && !(value is Enum)) _cell.Value = Convert.ToDouble(value, System.Globalization.CultureInfo.InvariantCulture);
-                else _cell.Value = value.ToString();
-            }
+            set { _cell.Value = Convert.ToString(value); }
         }
     }
 }

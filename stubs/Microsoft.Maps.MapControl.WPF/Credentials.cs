@@ -22,8 +22,6 @@ namespace Microsoft.Maps.MapControl.WPF
 
     public class ApplicationIdCredentialsProvider : Core.CredentialsProvider
     {
-        public ApplicationIdCredentialsProvider() { }
-
         public ApplicationIdCredentialsProvider(string applicationId)
         {
             ApplicationId = applicationId;

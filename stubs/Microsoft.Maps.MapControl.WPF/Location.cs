@@ -41,11 +41,6 @@ namespace Microsoft.Maps.MapControl.WPF
         {
             return !(a == b);
         }
-
-        public override string ToString()
-        {
-            return Latitude.ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + Longitude.ToString(System.Globalization.CultureInfo.InvariantCulture);
-        }
     }
 
     public class LocationCollection : ObservableCollection<Location>
@@ -55,8 +50,6 @@ namespace Microsoft.Maps.MapControl.WPF
     /// <summary>A box of latitudes and longitudes (it does not cross the 180th meridian).</summary>
     public class LocationRect
     {
-        public LocationRect() { }
-
         public LocationRect(double north, double west, double south, double east)
         {
             North = north;
@@ -100,37 +93,25 @@ namespace Microsoft.Maps.MapControl.WPF
         public double Height { get { return North - South; } }
 
         public Location Center { get { return new Location((North + South) / 2, (East + West) / 2); } }
-        public Location Northeast { get { return new Location(North, East); } }
-        public Location Northwest { get { return new Location(North, West); } }
-        public Location Southeast { get { return new Location(South, East); } }
-        public Location Southwest { get { return new Location(South, West); } }
-
-        public bool Intersects(LocationRect rect)
-        {
-            return !(rect.West > East || rect.East < West || rect.South > North || rect.North < South);
-        }
     }
 
     /// <summary>Which point of an element sits on its location.</summary>
     public struct PositionOrigin
     {
-        public PositionOrigin(double x, double y)
+        internal PositionOrigin(double x, double y)
         {
             X = x;
             Y = y;
         }
 
-        public double X { get; set; }
-        public double Y { get; set; }
+        internal double X { get; set; }
+        internal double Y { get; set; }
 
         public static PositionOrigin TopLeft { get { return new PositionOrigin(0, 0); } }
         public static PositionOrigin TopCenter { get { return new PositionOrigin(0.5, 0); } }
         public static PositionOrigin TopRight { get { return new PositionOrigin(1, 0); } }
-        public static PositionOrigin CenterLeft { get { return new PositionOrigin(0, 0.5); } }
         public static PositionOrigin Center { get { return new PositionOrigin(0.5, 0.5); } }
-        public static PositionOrigin CenterRight { get { return new PositionOrigin(1, 0.5); } }
         public static PositionOrigin BottomLeft { get { return new PositionOrigin(0, 1); } }
         public static PositionOrigin BottomCenter { get { return new PositionOrigin(0.5, 1); } }
-        public static PositionOrigin BottomRight { get { return new PositionOrigin(1, 1); } }
     }
 }

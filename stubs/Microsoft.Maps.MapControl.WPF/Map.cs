@@ -17,25 +17,20 @@ namespace Microsoft.Maps.MapControl.WPF
 
     public class AerialMode : MapMode
     {
-        public AerialMode() { }
-
         public AerialMode(bool labels)
         {
-            Labels = labels;
         }
-
-        public bool Labels { get; set; }
     }
 
     public class MapEventArgs : EventArgs
     {
     }
 
-    public class MapCore : Grid
+    public class Map : Grid
     {
         private const double TileSize = 256;
 
-        public MapCore()
+        public Map()
         {
             Background = Brushes.Transparent;
             ClipToBounds = true;
@@ -51,7 +46,7 @@ namespace Microsoft.Maps.MapControl.WPF
         public MapMode Mode { get; set; }
 
         public static readonly DependencyProperty ZoomLevelProperty = DependencyProperty.Register(
-            "ZoomLevel", typeof(double), typeof(MapCore), new FrameworkPropertyMetadata(1.0, FrameworkPropertyMetadataOptions.AffectsArrange, OnViewChanged));
+            "ZoomLevel", typeof(double), typeof(Map), new FrameworkPropertyMetadata(1.0, FrameworkPropertyMetadataOptions.AffectsArrange, OnViewChanged));
 
         public double ZoomLevel
         {
@@ -59,10 +54,10 @@ namespace Microsoft.Maps.MapControl.WPF
             set { SetValue(ZoomLevelProperty, value); }
         }
 
-        public static readonly DependencyProperty CenterProperty = DependencyProperty.Register(
-            "Center", typeof(Location), typeof(MapCore), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsArrange, OnViewChanged));
+        private static readonly DependencyProperty CenterProperty = DependencyProperty.Register(
+            "Center", typeof(Location), typeof(Map), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsArrange, OnViewChanged));
 
-        public Location Center
+        internal Location Center
         {
             get { return (Location)GetValue(CenterProperty); }
             set { SetValue(CenterProperty, value); }
@@ -85,11 +80,6 @@ namespace Microsoft.Maps.MapControl.WPF
         {
             Center = center;
             ZoomLevel = zoomLevel;
-        }
-
-        public void SetView(Location center, double zoomLevel, double heading)
-        {
-            SetView(center, zoomLevel);
         }
 
         /// <summary>Centers the box and takes the highest zoom at which it fits the control.</summary>
@@ -140,7 +130,7 @@ namespace Microsoft.Maps.MapControl.WPF
 
         private static void OnViewChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            MapCore map = (MapCore)d;
+            Map map = (Map)d;
             foreach (UIElement child in map.Children)
             {
                 child.InvalidateArrange();
@@ -150,9 +140,5 @@ namespace Microsoft.Maps.MapControl.WPF
                 map.ViewChangeOnFrame(map, new MapEventArgs());
             }
         }
-    }
-
-    public class Map : MapCore
-    {
     }
 }

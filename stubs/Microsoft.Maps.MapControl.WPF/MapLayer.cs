@@ -21,17 +21,17 @@ namespace Microsoft.Maps.MapControl.WPF
             element.SetValue(PositionProperty, location);
         }
 
-        public static Location GetPosition(DependencyObject element)
+        private static Location GetPosition(DependencyObject element)
         {
             return (Location)element.GetValue(PositionProperty);
         }
 
-        public static void SetPositionOrigin(DependencyObject element, PositionOrigin origin)
+        private static void SetPositionOrigin(DependencyObject element, PositionOrigin origin)
         {
             element.SetValue(PositionOriginProperty, origin);
         }
 
-        public static PositionOrigin GetPositionOrigin(DependencyObject element)
+        private static PositionOrigin GetPositionOrigin(DependencyObject element)
         {
             return (PositionOrigin)element.GetValue(PositionOriginProperty);
         }
@@ -48,22 +48,22 @@ namespace Microsoft.Maps.MapControl.WPF
             AddChild(element, location);
         }
 
-        internal MapCore ParentMap
+        internal Map ParentMap
         {
             get
             {
                 DependencyObject d = VisualTreeHelper.GetParent(this);
-                while (d != null && !(d is MapCore))
+                while (d != null && !(d is Map))
                 {
                     d = VisualTreeHelper.GetParent(d);
                 }
-                return (MapCore)d;
+                return (Map)d;
             }
         }
 
         protected override Size ArrangeOverride(Size arrangeSize)
         {
-            MapCore map = ParentMap;
+            Map map = ParentMap;
             foreach (UIElement child in Children)
             {
                 Location location = GetPosition(child);
@@ -96,11 +96,11 @@ namespace Microsoft.Maps.MapControl.WPF
         {
             get
             {
-                MapCore map = null;
+                Map map = null;
                 DependencyObject d = VisualTreeHelper.GetParent(this);
                 while (d != null && map == null)
                 {
-                    map = d as MapCore;
+                    map = d as Map;
                     d = VisualTreeHelper.GetParent(d);
                 }
                 if (map == null || Locations == null || Locations.Count == 0)

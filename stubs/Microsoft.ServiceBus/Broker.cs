@@ -78,7 +78,7 @@ namespace Microsoft.ServiceBus.Messaging
                 }
             }
 
-            internal bool TryAddSubscription(SubscriptionDescription description, Filter filter)
+            internal bool TryAddSubscription(SubscriptionDescription description, CorrelationFilter filter)
             {
                 lock (_subscriptions)
                 {
@@ -113,7 +113,7 @@ namespace Microsoft.ServiceBus.Messaging
                 {
                     subs = _subscriptions.ToList();
                 }
-                foreach (Subscription sub in subs.Where(s => s.Filter.Match(message)))
+                foreach (Subscription sub in subs.Where(s => s.Filter == null || s.Filter.Match(message)))
                 {
                     if (!string.IsNullOrEmpty(sub.Description.ForwardTo))
                     {
@@ -137,14 +137,14 @@ namespace Microsoft.ServiceBus.Messaging
             private Func<BrokeredMessage, Task> _callback;
             private bool _pumping;
 
-            internal Subscription(SubscriptionDescription description, Filter filter)
+            internal Subscription(SubscriptionDescription description, CorrelationFilter filter)
             {
                 Description = description;
                 Filter = filter;
             }
 
             internal SubscriptionDescription Description { get; private set; }
-            internal Filter Filter { get; private set; }
+            internal CorrelationFilter Filter { get; private set; }
 
             internal void Enqueue(BrokeredMessage message)
             {

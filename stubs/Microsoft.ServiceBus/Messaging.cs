@@ -5,19 +5,9 @@ using System.Threading.Tasks;
 
 namespace Microsoft.ServiceBus.Messaging
 {
-    public class MessagingException : Exception
+    public class MessagingEntityAlreadyExistsException : Exception
     {
-        public MessagingException(string message) : base(message) { }
-    }
-
-    public class MessagingEntityAlreadyExistsException : MessagingException
-    {
-        public MessagingEntityAlreadyExistsException(string message) : base(message) { }
-    }
-
-    public class MessagingEntityNotFoundException : MessagingException
-    {
-        public MessagingEntityNotFoundException(string message) : base(message) { }
+        internal MessagingEntityAlreadyExistsException(string message) : base(message) { }
     }
 
     public class BrokeredMessage
@@ -25,15 +15,13 @@ namespace Microsoft.ServiceBus.Messaging
         public BrokeredMessage()
         {
             Properties = new Dictionary<string, object>();
-            MessageId = Guid.NewGuid().ToString("N");
             TimeToLive = TimeSpan.MaxValue;
         }
 
         public IDictionary<string, object> Properties { get; private set; }
         public string CorrelationId { get; set; }
-        public string MessageId { get; set; }
         public TimeSpan TimeToLive { get; set; }
-        public DateTime EnqueuedTimeUtc { get; internal set; }
+        internal DateTime EnqueuedTimeUtc { get; set; }
 
         internal Broker.Subscription Owner { get; set; }
 
@@ -47,7 +35,6 @@ namespace Microsoft.ServiceBus.Messaging
             BrokeredMessage copy = new BrokeredMessage
             {
                 CorrelationId = CorrelationId,
-                MessageId = MessageId,
                 TimeToLive = TimeToLive,
                 EnqueuedTimeUtc = EnqueuedTimeUtc,
                 Owner = owner
@@ -68,11 +55,6 @@ namespace Microsoft.ServiceBus.Messaging
             }
             return Task.CompletedTask;
         }
-
-        public void Complete()
-        {
-            CompleteAsync().Wait();
-        }
     }
 
     public class SubscriptionDescription
@@ -84,39 +66,19 @@ namespace Microsoft.ServiceBus.Messaging
             AutoDeleteOnIdle = TimeSpan.MaxValue;
         }
 
-        public string TopicPath { get; private set; }
-        public string Name { get; private set; }
+        internal string TopicPath { get; private set; }
+        internal string Name { get; private set; }
         /// <summary>A topic that every message this subscription takes is handed on to.</summary>
         public string ForwardTo { get; set; }
         public TimeSpan AutoDeleteOnIdle { get; set; }
     }
 
-    public abstract class Filter
-    {
-        public abstract bool Match(BrokeredMessage message);
-    }
-
-    public class TrueFilter : Filter
-    {
-        public override bool Match(BrokeredMessage message)
-        {
-            return true;
-        }
-    }
-
     /// <summary>Passes the messages whose CorrelationId equals the filter's.</summary>
-    public class CorrelationFilter : Filter
+    public class CorrelationFilter
     {
-        public CorrelationFilter() { }
-
-        public CorrelationFilter(string correlationId)
-        {
-            CorrelationId = correlationId;
-        }
-
         public string CorrelationId { get; set; }
 
-        public override bool Match(BrokeredMessage message)
+        internal bool Match(BrokeredMessage message)
         {
             return string.Equals(CorrelationId, message.CorrelationId, StringComparison.Ordinal);
         }
@@ -125,15 +87,14 @@ namespace Microsoft.ServiceBus.Messaging
     public class TopicClient
     {
         private readonly Broker.Namespace _ns;
+        private readonly string _path;
         private bool _closed;
 
         private TopicClient(Broker.Namespace ns, string path)
         {
             _ns = ns;
-            Path = path;
+            _path = path;
         }
-
-        public string Path { get; private set; }
 
         public static TopicClient CreateFromConnectionString(string connectionString, string path)
         {
@@ -146,18 +107,13 @@ namespace Microsoft.ServiceBus.Messaging
             {
                 throw new ObjectDisposedException("TopicClient");
             }
-            Broker.Topic topic = _ns.FindTopic(Path);
+            Broker.Topic topic = _ns.FindTopic(_path);
             if (topic == null)
             {
-                throw new MessagingEntityNotFoundException("The topic '" + Path + "' does not exist.");
+                throw new InvalidOperationException("The topic '" + _path + "' does not exist.");
             }
             message.EnqueuedTimeUtc = DateTime.UtcNow;
             topic.Publish(message);
-        }
-
-        public Task SendAsync(BrokeredMessage message)
-        {
-            return Task.Run(() => Send(message));
         }
 
         public void Close()
@@ -169,17 +125,16 @@ namespace Microsoft.ServiceBus.Messaging
     public class SubscriptionClient
     {
         private readonly Broker.Namespace _ns;
+        private readonly string _topicPath;
+        private readonly string _name;
         private Broker.Subscription _pumped;
 
         private SubscriptionClient(Broker.Namespace ns, string topicPath, string name)
         {
             _ns = ns;
-            TopicPath = topicPath;
-            Name = name;
+            _topicPath = topicPath;
+            _name = name;
         }
-
-        public string TopicPath { get; private set; }
-        public string Name { get; private set; }
 
         public static SubscriptionClient CreateFromConnectionString(string connectionString, string topicPath, string name)
         {
@@ -189,11 +144,11 @@ namespace Microsoft.ServiceBus.Messaging
         /// <summary>Hands each message of the subscription, one at a time and in order, to the callback.</summary>
         public void OnMessageAsync(Func<BrokeredMessage, Task> callback)
         {
-            Broker.Topic topic = _ns.FindTopic(TopicPath);
-            Broker.Subscription sub = topic == null ? null : topic.FindSubscription(Name);
+            Broker.Topic topic = _ns.FindTopic(_topicPath);
+            Broker.Subscription sub = topic == null ? null : topic.FindSubscription(_name);
             if (sub == null)
             {
-                throw new MessagingEntityNotFoundException("The subscription '" + Name + "' does not exist.");
+                throw new InvalidOperationException("The subscription '" + _name + "' does not exist.");
             }
             _pumped = sub;
             sub.StartPump(callback);

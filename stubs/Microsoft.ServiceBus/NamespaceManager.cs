@@ -6,10 +6,7 @@ namespace Microsoft.ServiceBus
 {
     public enum ConnectivityMode
     {
-        Tcp,
-        Http,
-        Https,
-        AutoDetect
+        Https
     }
 
     public class ConnectivitySettings
@@ -61,15 +58,16 @@ namespace Microsoft.ServiceBus
 
         public SubscriptionDescription CreateSubscription(SubscriptionDescription description)
         {
-            return CreateSubscription(description, new TrueFilter());
+            return CreateSubscription(description, null);
         }
 
-        public SubscriptionDescription CreateSubscription(SubscriptionDescription description, Filter filter)
+        /// <summary>A subscription takes the messages its filter passes; with no filter, every message.</summary>
+        public SubscriptionDescription CreateSubscription(SubscriptionDescription description, CorrelationFilter filter)
         {
             Broker.Topic topic = _ns.FindTopic(description.TopicPath);
             if (topic == null)
             {
-                throw new MessagingEntityNotFoundException("The topic '" + description.TopicPath + "' does not exist.");
+                throw new InvalidOperationException("The topic '" + description.TopicPath + "' does not exist.");
             }
             if (!topic.TryAddSubscription(description, filter))
             {
@@ -83,7 +81,7 @@ namespace Microsoft.ServiceBus
             Broker.Topic topic = _ns.FindTopic(topicPath);
             if (topic == null || !topic.RemoveSubscription(name))
             {
-                throw new MessagingEntityNotFoundException("The subscription '" + name + "' does not exist.");
+                throw new InvalidOperationException("The subscription '" + name + "' does not exist.");
             }
         }
     }

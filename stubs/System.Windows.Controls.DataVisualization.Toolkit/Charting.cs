@@ -4,19 +4,6 @@ using System.Collections.ObjectModel;
 using System.Windows.Data;
 using System.Windows.Markup;
 
-namespace System.Windows.Controls.DataVisualization
-{
-    /// <summary>The heading of a chart.</summary>
-    public class Title : ContentControl
-    {
-        public Title()
-        {
-            HorizontalContentAlignment = HorizontalAlignment.Center;
-            FontWeight = FontWeights.Bold;
-        }
-    }
-}
-
 namespace System.Windows.Controls.DataVisualization.Charting
 {
     [ContentProperty("Series")]
@@ -30,8 +17,8 @@ namespace System.Windows.Controls.DataVisualization.Charting
         public Chart()
         {
             StackPanel panel = new StackPanel();
-            DataVisualization.Title title = new DataVisualization.Title();
-            title.SetBinding(ContentProperty, new Binding("Title") { Source = this });
+            TextBlock title = new TextBlock { HorizontalAlignment = HorizontalAlignment.Center, FontWeight = FontWeights.Bold };
+            title.SetBinding(TextBlock.TextProperty, new Binding("Title") { Source = this });
             panel.Children.Add(title);
             _series.CollectionChanged += (s, e) =>
             {

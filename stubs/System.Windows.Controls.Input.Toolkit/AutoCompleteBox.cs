@@ -8,8 +8,7 @@ namespace System.Windows.Controls
     public enum AutoCompleteFilterMode
     {
         None,
-        StartsWith,
-        Contains
+        StartsWith
     }
 
     public class AutoCompleteBox : ComboBox
@@ -53,17 +52,8 @@ namespace System.Windows.Controls
             {
                 return;
             }
-            view.Filter = item => Matches(ItemText(item), text);
+            view.Filter = item => ItemText(item).StartsWith(text, StringComparison.CurrentCultureIgnoreCase);
             IsDropDownOpen = text.Length > 0 && !view.IsEmpty;
-        }
-
-        private bool Matches(string itemText, string text)
-        {
-            if (FilterMode == AutoCompleteFilterMode.Contains)
-            {
-                return itemText.IndexOf(text, StringComparison.CurrentCultureIgnoreCase) >= 0;
-            }
-            return itemText.StartsWith(text, StringComparison.CurrentCultureIgnoreCase);
         }
 
         private string ItemText(object item)

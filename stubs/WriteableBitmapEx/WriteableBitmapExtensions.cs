@@ -7,7 +7,6 @@ namespace System.Windows.Media.Imaging
     {
         public enum Interpolation
         {
-            NearestNeighbor,
             Bilinear
         }
 
@@ -20,7 +19,7 @@ namespace System.Windows.Media.Imaging
             scaled.Source = bmp;
             scaled.Transform = scale;
             scaled.EndInit();
-            RenderOptions.SetBitmapScalingMode(scaled, interpolation == Interpolation.NearestNeighbor ? BitmapScalingMode.NearestNeighbor : BitmapScalingMode.Linear);
+            RenderOptions.SetBitmapScalingMode(scaled, BitmapScalingMode.Linear);
             return new WriteableBitmap(scaled);
         }
 

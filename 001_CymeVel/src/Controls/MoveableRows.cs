@@ -20,20 +20,10 @@ namespace CymeVel.Controls
       public delegate void RowsMovedEventHandler(Object sender, RowsMovedEventArgs args);
 
       /// <summary>
-      /// Which rows were moved and where to, as IMoveRowsTarget.MoveRows is given them.
+      /// The arguments of RowsMovedEventHandler (nothing raises it).
       /// </summary>
       public class RowsMovedEventArgs : EventArgs
       {
-            public RowsMovedEventArgs(int start, int count, int dest)
-            {
-                  Start = start;
-                  Count = count;
-                  Dest = dest;
-            }
-
-            public int Start { get; private set; }
-            public int Count { get; private set; }
-            public int Dest { get; private set; }
       }
 
       #endregion

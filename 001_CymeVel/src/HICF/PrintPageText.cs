@@ -1,29 +1,41 @@
 using System.Windows.Controls;
 using System.Windows.Media;
+using SVModel;
 
 namespace CymeVel.HICF
 {
     /// <summary>
-    /// One piece of text printed at a fixed place on a form page. The place is given in inches
-    /// from the page's top left corner; Left and Top give it in WPF units (96 a inch).
+    /// One piece of text printed at a fixed place on a form page: a claim form text box
+    /// (HICFATextBoxPos) whose Value is the text and whose PosLeft and PosTop are inches from the
+    /// page's top left corner. Left and Top give the place in WPF units (96 a inch).
     /// </summary>
-    public class PrintPageText
+    public class PrintPageText : HICFATextBoxPos
     {
-        public const double UNITS_PER_INCH = 96.0;
-        public const double FONT_SIZE = 12.0;
+        private const double UNITS_PER_INCH = 96.0;
+        private const double FONT_SIZE = 12.0;
 
         public PrintPageText(string text, double leftInches, double topInches)
         {
-            Text = text;
-            Left = leftInches * UNITS_PER_INCH;
-            Top = topInches * UNITS_PER_INCH;
+            Value = text;
+            PosLeft = leftInches;
+            PosTop = topInches;
         }
 
-        public string Text { get; set; }
+        public string Text
+        {
+            get { return Value; }
+            set { Value = value; }
+        }
 
-        public double Left { get; private set; }
+        public double Left
+        {
+            get { return PosLeft * UNITS_PER_INCH; }
+        }
 
-        public double Top { get; private set; }
+        public double Top
+        {
+            get { return PosTop * UNITS_PER_INCH; }
+        }
 
         /// <summary>
         /// A new TextBlock, placed on its canvas by Canvas.Left and Canvas.Top, for each call.

@@ -14,6 +14,8 @@ namespace CymeVel.Model
     /// <summary>One of our vehicles, or the new vehicle described in VehicleMergeWindow.</summary>
     public class GalbevanVehicle
     {
+        /// <summary>0 for the new vehicle described in the window.</summary>
+        public int VehicleId { get; set; }
         public string Name { get; set; }
         public string MDCLogin { get; set; }
         public string LicensePlate { get; set; }
@@ -35,6 +37,8 @@ namespace CymeVel.Model
     /// <summary>One of our employees, or the new employee described in DriverMergeWindow.</summary>
     public class GalbevanEmployee
     {
+        /// <summary>0 for the new employee described in the window.</summary>
+        public int EmployeeId { get; set; }
         public string FirstName { get; set; }
         public string MiddleName { get; set; }
         public string LastName { get; set; }

@@ -71,7 +71,6 @@ namespace CymeVel.Model
             TripCharges = new ObservableCollection<TripCharge>();
             PayeeTripCharges = new ObservableCollection<TripCharge>();
             TripBillingHistory = new ObservableCollection<TripBillingHistory>();
-            TripBillingAdjustments = new ObservableCollection<TripBillingHistory>();
             ServiceDate = DateTime.Today;
             TheTripType = RunEventEnum.TripType.Appointment;
             FntWeight = "Normal";
@@ -137,7 +136,6 @@ namespace CymeVel.Model
             AmountPaid = trip.AmountPaid;
             TripCharges = trip.TripCharges ?? new ObservableCollection<TripCharge>();
             PayeeTripCharges = trip.PayeeTripCharges ?? new ObservableCollection<TripCharge>();
-            TripBillingAdjustments = trip.TripBillingAdjustments ?? new ObservableCollection<TripBillingHistory>();
             AuthorizationNumber = trip.AuthNo;
             Caller = trip.Caller;
             Other = trip.Other;
@@ -169,12 +167,6 @@ namespace CymeVel.Model
             }
             TheTripType = trip.DropoffEvent != null && trip.DropoffEvent.NoLaterThan.HasValue ? RunEventEnum.TripType.Appointment : RunEventEnum.TripType.Return;
             UpdateAdditionalPassengers();
-        }
-
-        /// <summary>A trip as the service returns it, with the rider it carries.</summary>
-        public SchTrip(NSchTrip trip)
-            : this(trip, trip.Customer)
-        {
         }
 
         /// <summary>A copy of another trip with copies of its two events, for editing.</summary>
@@ -222,11 +214,6 @@ namespace CymeVel.Model
 
         public RunEventEnum.TripType TheTripType { get; set; }
 
-        public int ServiceId
-        {
-            get { return PickupEvent == null ? 0 : PickupEvent.ServiceId; }
-        }
-
         public int CustomerId
         {
             get { return TripCustomer == null ? PickupEvent.CustomerId.GetValueOrDefault() : TripCustomer.CustomerId; }
@@ -237,7 +224,7 @@ namespace CymeVel.Model
             get { return TripCustomer == null ? string.Empty : TripCustomer.NameSummary; }
         }
 
-        public string SpaceType
+        private string SpaceType
         {
             get { return PickupEvent == null ? null : PickupEvent.SpaceType; }
         }
@@ -411,8 +398,6 @@ namespace CymeVel.Model
         /// <summary>Payments and adjustments recorded against the trip.</summary>
         public ObservableCollection<TripBillingHistory> TripBillingHistory { get; set; }
 
-        public ObservableCollection<TripBillingHistory> TripBillingAdjustments { get; set; }
-
         #endregion
 
         #region Distances
@@ -562,13 +547,6 @@ namespace CymeVel.Model
 
         #region Screen state
 
-        private bool _selected;
-        public bool Selected
-        {
-            get { return _selected; }
-            set { _selected = value; OnPropertyChanged("Selected"); }
-        }
-
         private string _fntWeight;
         /// <summary>"Bold" or "Normal": how the trip's row is written in the trip grids.</summary>
         public string FntWeight
@@ -651,7 +629,6 @@ namespace CymeVel.Model
             trip.TripCharges = TripCharges == null ? null : new ObservableCollection<TripCharge>(TripCharges);
             trip.PayeeTripCharges = PayeeTripCharges == null ? null : new ObservableCollection<TripCharge>(PayeeTripCharges);
             trip.TripBillingHistory = TripBillingHistory == null ? null : new ObservableCollection<TripBillingHistory>(TripBillingHistory);
-            trip.TripBillingAdjustments = TripBillingAdjustments == null ? null : new ObservableCollection<TripBillingHistory>(TripBillingAdjustments);
             trip.EstimatedDistance = EstimatedDistance;
             trip.ImportedDistance = ImportedDistance;
             trip.RoutedDistance = RoutedDistance;

@@ -59,7 +59,7 @@ namespace CymeVel.Tools
         {
             // The dateTime value here is today's short date with no time. The returned duration
             // and route path feed OnRouteCalculated.
-            Uri uri = new Uri("http://dev.virtualearth.net/REST/V1/Routes?wp.0=" + fromLoc.Latitude.ToString() +
+            Uri uri = new Uri(ConfigurationManager.AppSettings["BingRestUri"] + "Routes?wp.0=" + fromLoc.Latitude.ToString() +
                 "," + fromLoc.Longitude.ToString() + "&wp.1=" + toLoc.Latitude.ToString() + "," + toLoc.Longitude.ToString() +
                 "&optmz=timeWithTraffic&dateTime=" + DateTime.Today.ToShortDateString() + "&ra=excludeItinerary,routePath&distanceUnit=mile&key=" +
                 ((ApplicationIdCredentialsProvider)Application.Current.Resources["MapCredentials"]).ApplicationId);
@@ -195,7 +195,7 @@ namespace CymeVel.Tools
             {
                 // The dateTime value carries only the short time string. The traffic estimate is
                 // taken for that time of day, without the event's own date.
-                Uri uri = new Uri("http://dev.virtualearth.net/REST/V1/Routes?wp.0=" + fromLoc.Latitude.ToString() +
+                Uri uri = new Uri(ConfigurationManager.AppSettings["BingRestUri"] + "Routes?wp.0=" + fromLoc.Latitude.ToString() +
                     "," + fromLoc.Longitude.ToString() + "&wp.1=" + toLoc.Latitude.ToString() + "," + toLoc.Longitude.ToString() +
                     "&optmz=timeWithTraffic&dateTime=" + myDateTime.ToShortTimeString() + "&ra=routeSummariesOnly&distanceUnit=mile&key=" +
                     ((ApplicationIdCredentialsProvider)Application.Current.Resources["MapCredentials"]).ApplicationId);

@@ -407,7 +407,7 @@ namespace CymeVel.Tools
         /// </summary>
         public static async Task<DateTime> GetLocalDateTime(double latitude, double longitude, DateTime utcDate)
         {
-            var url = String.Format("https://dev.virtualearth.net/REST/v1/TimeZone/{0},{1}?key={2}", latitude, longitude, ((App)Application.Current).BingMapKey);
+            var url = String.Format(System.Configuration.ConfigurationManager.AppSettings["BingRestUri"] + "TimeZone/{0},{1}?key={2}", latitude, longitude, ((App)Application.Current).BingMapKey);
 
             HttpResponseMessage response = await _myHttpClient.GetAsync(url);
             if (!response.IsSuccessStatusCode)

@@ -544,10 +544,10 @@ namespace CymeVel.User_Controls
                     if (trip.TripBillingHistory != null)
                     {
                         int gridRowIndex = 0;
-                        // Only Paid and SuppressedPaid entries are listed. The note list includes
-                        // entries without an amount, while the amount list below skips them, so
-                        // the two lists can differ in length.
-                        foreach (var p in trip.TripBillingHistory.Where(x => x.Type == TripBillingHistory.BillingHistoryType.Paid || x.Type == TripBillingHistory.BillingHistoryType.SuppressedPaid))
+                        // Only payment entries (full and partial) are listed. The note list
+                        // includes entries without an amount, while the amount list below skips
+                        // them, so the two lists can differ in length.
+                        foreach (var p in trip.TripBillingHistory.Where(x => x.Type == TripBillingHistory.BillingHistoryType.FullPayment || x.Type == TripBillingHistory.BillingHistoryType.PartialPayment))
                         {
                             borderGridChild.RowDefinitions.Add(new RowDefinition());
                             TextBlock tbChild = new TextBlock();
@@ -566,7 +566,7 @@ namespace CymeVel.User_Controls
                     if (trip.TripBillingHistory != null)
                     {
                         int gridRowIndex = 0;
-                        foreach (var bi in trip.TripBillingHistory.Where(x => (x.Type == TripBillingHistory.BillingHistoryType.Paid || x.Type == TripBillingHistory.BillingHistoryType.SuppressedPaid) && x.Amount != null))
+                        foreach (var bi in trip.TripBillingHistory.Where(x => (x.Type == TripBillingHistory.BillingHistoryType.FullPayment || x.Type == TripBillingHistory.BillingHistoryType.PartialPayment) && x.Amount != null))
                         {
                             borderGridChild.RowDefinitions.Add(new RowDefinition());
                             TextBlock tbChild = new TextBlock();

@@ -67,11 +67,23 @@ public partial class ScheduleControl : UserControl
             ForceResult = null,
             ForceTrip = null
         };
-        ReorderInit();
+        // The break length is asked first; the reorder view then places the break.
+        var insertBreakWindow = new InsertBreakWindow();
+        insertBreakWindow.Closed += insertBreakWindow_Closed;
+        insertBreakWindow.ShowDialog();
     }
 
+    /// <summary>
+    /// The minutes given go to the reorder view's break minutes, read by its "Break After"
+    /// buttons; a cancel leaves the schedule as it was.
+    /// </summary>
     private void insertBreakWindow_Closed(object sender, EventArgs e)
     {
+        var insertBreakWindow = (InsertBreakWindow)sender;
+        if (insertBreakWindow.DialogResult != true)
+            return;
+        textBoxBreakMinutes.Text = insertBreakWindow.BreakMinutes.ToString();
+        ReorderInit();
     }
 
     private void buttonTemplateSchedulesNew_Click( object sender, RoutedEventArgs e )

@@ -76,10 +76,9 @@ namespace CymeVel.User_Controls
 				select x).FirstOrDefault<CymeVel.Model.SchRun>() != null)
 				{
 					CymeVel.SVServiceReference.Service1Client sVServiceClient = ((App)Application.Current).GetSVServiceClient();
-					sVServiceClient.GetRunAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, srid);
-					// The completed handler is attached after the async call starts; a new client
-					// is fetched per request, so handlers do not pile up on one client.
+					// A new client is fetched per request, so handlers do not pile up on one client.
 					sVServiceClient.GetRunCompleted += new EventHandler<CymeVel.SVServiceReference.GetRunCompletedEventArgs>(GetProxy_GetRunCompleted);
+					sVServiceClient.GetRunAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, srid);
 				}
 			}), new object[0]);
 		}

@@ -239,15 +239,14 @@ namespace CymeVel.Views
                 Service1Client client = ((App) Application.Current).GetSVServiceClient();
                 ObservableCollection<Guid> trips = new ObservableCollection<Guid>();
                 trips.Add(curRow.TripGUID);
-                // The completion handler is attached after the async call starts. Local cancel
-                // flags on the trip and both events are cleared at once, and a dry run mark is
-                // dropped, without waiting for the reply.
+                // Local cancel flags on the trip and both events are cleared at once, and a dry
+                // run mark is dropped, without waiting for the reply.
+                client.UnCancelTripsCompleted += client_UnCancelTripsCompleted;
                 client.UnCancelTripsAsync(((App) Application.Current).WCFToken,
                                         ((App) Application.Current).User.SVClientId,
                                         curRow.ServiceDate.ToShortDateString(),
                                         trips,
                                         ((App) Application.Current).User.Email);
-                client.UnCancelTripsCompleted += client_UnCancelTripsCompleted;
                 curRow.IsDryRun = false;
                 ((SchEvent)curRow.PickupEvent).IsCanceled = false;
                 ((SchEvent)curRow.DropoffEvent).IsCanceled = false;

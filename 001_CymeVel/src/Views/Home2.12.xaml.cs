@@ -50,6 +50,7 @@ namespace CymeVel.Views
                                      x.DropoffEvent.EventLocation.Latitude == 0 || x.DropoffEvent.EventLocation.Longitude == 0).Count() == 0)
             {
                 MessageBox.Show("No non-geocoded addresses present.");
+                DoneWithBulkAddressMatch();
                 return;
             }
 

@@ -238,7 +238,8 @@ namespace CymeVel.Views
                 
                 CancelTrip((SchTrip)ucTurnback.DataContext, "LG Reroute");
                 // A successful reroute cancels both legs under the same "LG Reroute" reason.
-                CancelTrip(ucTurnback.OtherTrip, "LG Reroute");
+                if (ucTurnback.OtherTrip != null)
+                    CancelTrip(ucTurnback.OtherTrip, "LG Reroute");
             }
             else
             {
@@ -270,7 +271,8 @@ namespace CymeVel.Views
                 // In the funding-source panel, a reroute cancel records the same outcome as a
                 // successful reroute and cancels both trips.
                 CancelTrip((SchTrip)ucTurnback.DataContext, "LG Reroute");
-                CancelTrip(ucTurnback.OtherTrip, "LG Reroute");
+                if (ucTurnback.OtherTrip != null)
+                    CancelTrip(ucTurnback.OtherTrip, "LG Reroute");
             }
             else
             {

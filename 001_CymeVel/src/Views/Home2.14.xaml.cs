@@ -631,7 +631,7 @@ namespace CymeVel.Views {
             // item display
             cboSpace.DisplayMemberPath = "SpaceType";
             cboTripOther.DisplayMemberPath = cboTripOther1.DisplayMemberPath = "Value";
-            cboRecentLocs.DisplayMemberPath = "AddressSummary";
+            cboRecentLocs.ItemTemplate = (DataTemplate)FindResource("RecentLocTemplate");
             cboAddressCandidates.DisplayMemberPath = "Address.FormattedAddress";
             cboTripType.DisplayMemberPath = "Description";
 

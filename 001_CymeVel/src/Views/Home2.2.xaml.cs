@@ -361,8 +361,8 @@ namespace CymeVel.Views
         #region Schedule Review
 
         /// <summary>
-        /// The appointment time is the pickup leg's NoLaterThan, and it drives the pickup
-        /// calculation.
+        /// The appointment time is the dropoff's NoLaterThan (which validation, the grid and the
+        /// pickup calculation read); the pickup's NoLaterThan takes the same time.
         /// </summary>
         private void timePickerAppt_ValueChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
         {
@@ -390,7 +390,7 @@ namespace CymeVel.Views
                             {
                                 _scheduleRelatedChangeMade = true;
                             }
-                            ((SchEvent)trip.PickupEvent).NoLaterThan = timePickerAppt.Value;
+                            ((SchEvent)trip.PickupEvent).NoLaterThan = trip.DropoffEvent.NoLaterThan = timePickerAppt.Value;
                         }
                     }
                 }
@@ -400,7 +400,7 @@ namespace CymeVel.Views
                     {
                         _scheduleRelatedChangeMade = true;
                     }
-                    ((SchEvent)trip.PickupEvent).NoLaterThan = timePickerAppt.Value;
+                    ((SchEvent)trip.PickupEvent).NoLaterThan = trip.DropoffEvent.NoLaterThan = timePickerAppt.Value;
                 }
                 // The pickup is recalculated only when schedule-related changes are not being
                 // suppressed. This keeps loading a trip into the form from rewriting its pickup.

@@ -27,7 +27,7 @@ namespace CymeVel.Views
             checkBoxWillCall.Visibility = Visibility.Visible;
 
             SVModel.Customer curPatient = (SVModel.Customer)ucPatientInfo.DataContext;
-            curTrip.TheTripType = SchAlgoLib.Model.RunEventEnum.TripType.Appointment;
+            curTrip.TheTripType = SchAlgoLib.Model.RunEventEnum.TripType.Return;
 
             curTrip.PickupEvent.EventName = curPatient.NameSummary + " - Pickup " + radioTripTypeReturn.Content.ToString();
             curTrip.DropoffEvent.EventName = curPatient.NameSummary + " - Dropoff " + radioTripTypeReturn.Content.ToString();

@@ -165,7 +165,7 @@ namespace CymeVel.Views
                 Amount = tripCharge,
                 CreDateTime = DateTime.Today.AddDays(-10),
                 Note = "Payment by check 101005",
-                Type = TripBillingHistory.BillingHistoryType.PaymentRecd,
+                Type = TripBillingHistory.BillingHistoryType.FullPayment,
             });
 
             // Sets the same name summary again through the trip. Because TripCustomer is the same

@@ -72,6 +72,13 @@ namespace CymeVel.Views
             // must stay the last tab.
             checkBoxDisplayUnscheduledTrips.Content = "Display unscheduled trips";
             btnAddNewCustomTripSheet.Content = "New Custom Trip Sheet";
+            // TripSheetDisplayTool.ConfigureDataGrid keeps the export grids' column 0 and puts the
+            // sheet definition's columns after it.
+            foreach (DataGrid exportGrid in new[] { dataGridExportCustom, dataGridExportStandard })
+            {
+                exportGrid.AutoGenerateColumns = false;
+                exportGrid.Columns.Add(new DataGridTextColumn());
+            }
             LayoutFill(dataGrid1, LayoutRow(checkBoxDisplayUnscheduledTrips, LayoutButton("Excel Export", btnExcelExportCustomDatagrid_Click)), dataGridExportCustom);
             scrollViewer1.Content = stackPanelScroll;
             TabControl customTabs = LayoutTabs(LayoutTab(new TabItem(), "Sheets", scrollViewer1), LayoutTab(new TabItem(), "Grid", dataGrid1));
@@ -226,6 +233,12 @@ namespace CymeVel.Views
             radioPOToFirstPickupUseBuffer.IsChecked = true;
             textBoxPickupBuffer.Text = textBoxDropoffBuffer.Text = "30";
             textBoxPickupBuffer.Width = textBoxDropoffBuffer.Width = 40;
+            // DriverStatTool.BindDataGrid names columns 9 to 34 after the space types (Col0..Col25).
+            dgDriverStatSummary.Columns.Add(new DataGridTextColumn());
+            LayoutColumns(dgDriverStatSummary, "DriverNameSummary", "VehicleNameSummary", "BillableMiles", "OdometerMiles",
+                "PercentBillableMiles", "PayableHours", "TotalTrips", "NoShowTrips");
+            for (int col = 0; col < 26; col++)
+                LayoutColumns(dgDriverStatSummary, "Col" + col);
             TabItem tabItemDrivers = LayoutTab(new TabItem(), "Drivers", LayoutDock(
                 LayoutRow(radioByDriverTrip, radioByDriverRun, LayoutLabel("Pickup buffer"), textBoxPickupBuffer, LayoutLabel("Dropoff buffer"), textBoxDropoffBuffer,
                     radioPOToFirstPickupUseBuffer, radioPOToFirstPickupUseActual),

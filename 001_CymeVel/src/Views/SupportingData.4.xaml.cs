@@ -417,6 +417,10 @@ namespace CymeVel.Views
 
         void getZipInfoProxy_GetZipInfoCompleted(object sender, ReportService.GetZipInfoCompletedEventArgs e)
         {
+            // The zips looked up are offered in the zip code group window, where groups of them
+            // are picked, added, edited and deleted.
+            var zipCodeGroupWindow = new ZipCodeGroupWindow { ZipCodeList = e.Result.ToList() };
+            zipCodeGroupWindow.ShowDialog();
         }
 
         void vehicleWindow_Closed(object sender, EventArgs e)
@@ -730,7 +734,7 @@ namespace CymeVel.Views
 
         private void btnAddEmployee_Click(object sender, RoutedEventArgs e)
         {
-            var employeeWindow = new EmployeeWindow { DataContext = new NEmployee() };
+            var employeeWindow = new EmployeeWindow { DataContext = NewEmployee() };
             employeeWindow.Closed += employeeWindow_Closed;
             employeeWindow.ShowDialog();
         }
@@ -793,6 +797,195 @@ namespace CymeVel.Views
             else if (e.Result != null && !e.Result.WasSuccess && !string.IsNullOrEmpty(e.Result.ErrorMsg))
             {
                 MessageBox.Show(e.Result.ErrorMsg, "Error Updating Employee.");
+            }
+            BindEmployeeGrid();
+        }
+
+        /// <summary>
+        /// A new employee with the empty permission list and home address that EmployeeWindow reads.
+        /// </summary>
+        private static NEmployee NewEmployee()
+        {
+            return new NEmployee
+            {
+                EmployeeId = 0,
+                SVClientId = ((App)Application.Current).User.SVClientId,
+                SVClientName = ((App)Application.Current).User.SVClientName,
+                FirstName = string.Empty,
+                MiddleName = string.Empty,
+                LastName = string.Empty,
+                Email = string.Empty,
+                ExcludeLinks = string.Empty,
+                HomeAddress = new SchAlgoLib.Model.NAddressLocation { Address = string.Empty, Address1 = string.Empty, City = string.Empty, LocationName = string.Empty, State = string.Empty, Zip = string.Empty },
+                HomePhone = string.Empty,
+                MobilePhone = string.Empty,
+                Password = string.Empty,
+                SmartphonePassCode = string.Empty,
+                RestrictToLocationNames = new List<string>()
+            };
+        }
+
+        #endregion
+
+        #region Broker merges
+
+        // How many days back the service looks for the broker's pending vehicle and driver changes.
+        private const int PENDING_MERGE_DAYS_LIMIT = 30;
+
+        /// <summary>
+        /// Each vehicle the broker sent that is not yet merged is matched to one of the listed
+        /// vehicles, or added as a new one, in VehicleMergeWindow.
+        /// </summary>
+        private void btnPendingVehicleMerges_Click(object sender, RoutedEventArgs e)
+        {
+            if (_unEditableLinks.Any(a => string.Equals(a, "Vehicles(1)", StringComparison.InvariantCultureIgnoreCase)))
+            {
+                MessageBox.Show(@"You don't have permission to edit vehicles");
+                return;
+            }
+            var svc = ((App)Application.Current).GetSVServiceClient();
+            svc.GetLogisticarePendingVehicleActionsCompleted += client_GetLogisticarePendingVehicleActionsCompleted;
+            svc.GetLogisticarePendingVehicleActionsAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, PENDING_MERGE_DAYS_LIMIT);
+            this.Cursor = Cursors.Wait;
+        }
+
+        void client_GetLogisticarePendingVehicleActionsCompleted(object sender, GetLogisticarePendingVehicleActionsCompletedEventArgs e)
+        {
+            this.Cursor = Cursors.Arrow;
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message);
+                return;
+            }
+            if (e.Result.Count == 0)
+            {
+                MessageBox.Show("No pending broker vehicles.");
+                return;
+            }
+
+            var vehicles = (_vehicleList ?? new List<Vehicle>()).Select(v => new GalbevanVehicle
+            {
+                VehicleId = v.VehicleId, Name = v.Name, MDCLogin = v.MDCLogin ?? string.Empty, LicensePlate = v.LicencePlate,
+                CapacityType = v.CapacityType, Color = v.Color, Make = v.Make, Model = v.Model, Year = v.Year
+            }).ToList();
+
+            foreach (var action in e.Result)
+            {
+                var mergeModel = new VehicleMergeModel
+                {
+                    Brokerage = "ModivCare",
+                    Vehicles = vehicles,
+                    BrokerageVehicle = new BrokerageVehicle { Name = action.Name, Year = action.Year, Make = action.Make, Model = action.Model, Color = action.Color, LicensePlate = action.LicensePlate }
+                };
+                if (new VehicleMergeWindow { DataContext = mergeModel }.ShowDialog() != true)
+                {
+                    continue;
+                }
+
+                var matched = mergeModel.MatchedVehicle;
+                var svc = ((App)Application.Current).GetSVServiceClient();
+                if (matched.VehicleId > 0)
+                {
+                    svc.MergeLogisticarePendingVehicleExistingCompleted += client_MergeLogisticarePendingVehicleCompleted;
+                    svc.MergeLogisticarePendingVehicleExistingAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, action, matched.VehicleId);
+                }
+                else
+                {
+                    var vehic = new Vehicle
+                    {
+                        Name = matched.Name, MDCLogin = matched.MDCLogin, LicencePlate = matched.LicensePlate, CapacityType = matched.CapacityType,
+                        Make = matched.Make, Model = matched.Model, Color = matched.Color, Year = matched.Year,
+                        VIN = string.Empty, Comment = string.Empty, ClientDefined1 = string.Empty, LogisticareID = string.Empty
+                    };
+                    svc.MergeLogisticarePendingVehicleNewCompleted += client_MergeLogisticarePendingVehicleCompleted;
+                    svc.MergeLogisticarePendingVehicleNewAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, action, vehic);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Each broker driver not yet merged is matched to one of the listed employees, or added as
+        /// a new employee, in DriverMergeWindow.
+        /// </summary>
+        private void btnPendingDriverMerges_Click(object sender, RoutedEventArgs e)
+        {
+            var svc = ((App)Application.Current).GetSVServiceClient();
+            svc.GetLogisticarePendingDriverActionsCompleted += client_GetLogisticarePendingDriverActionsCompleted;
+            svc.GetLogisticarePendingDriverActionsAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, PENDING_MERGE_DAYS_LIMIT);
+            this.Cursor = Cursors.Wait;
+        }
+
+        void client_GetLogisticarePendingDriverActionsCompleted(object sender, GetLogisticarePendingDriverActionsCompletedEventArgs e)
+        {
+            this.Cursor = Cursors.Arrow;
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message);
+                return;
+            }
+            if (e.Result.Count == 0)
+            {
+                MessageBox.Show("No pending broker drivers.");
+                return;
+            }
+
+            // Login is the user name (Email); Email is the address mail goes to (ValidEmail).
+            var employees = ((IEnumerable<NEmployee>)dgEmployees.ItemsSource ?? ((App)Application.Current).EmployeeList).Select(x => new GalbevanEmployee
+            {
+                EmployeeId = x.EmployeeId, FirstName = x.FirstName, MiddleName = x.MiddleName, LastName = x.LastName,
+                Login = x.Email ?? string.Empty, Email = x.ValidEmail, License = x.DLNumber, IsServiceTech = x.IsServiceTech
+            }).ToList();
+
+            foreach (var action in e.Result)
+            {
+                var mergeModel = new DriverMergeModel
+                {
+                    Brokerage = "ModivCare",
+                    Employees = employees,
+                    BrokerageDriver = new BrokerageDriver { DriverName = action.DriverName ?? string.Empty, License = action.License, Email = action.Email }
+                };
+                if (new DriverMergeWindow { DataContext = mergeModel }.ShowDialog() != true)
+                {
+                    continue;
+                }
+
+                var matched = mergeModel.MatchedEmployee;
+                var svc = ((App)Application.Current).GetSVServiceClient();
+                if (matched.EmployeeId > 0)
+                {
+                    svc.MergeLogisticarePendingDriverExistingCompleted += client_MergeLogisticarePendingDriverCompleted;
+                    svc.MergeLogisticarePendingDriverExistingAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, action, matched.EmployeeId);
+                }
+                else
+                {
+                    var employee = NewEmployee();
+                    employee.FirstName = matched.FirstName;
+                    employee.MiddleName = matched.MiddleName;
+                    employee.LastName = matched.LastName;
+                    employee.Email = matched.Login;
+                    employee.ValidEmail = matched.Email;
+                    employee.DLNumber = matched.License;
+                    employee.IsServiceTech = matched.IsServiceTech;
+                    svc.MergeLogisticarePendingDriverNewCompleted += client_MergeLogisticarePendingDriverCompleted;
+                    svc.MergeLogisticarePendingDriverNewAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, action, employee, employee.ValidEmail, ((App)Application.Current).User.Email);
+                }
+            }
+        }
+
+        void client_MergeLogisticarePendingVehicleCompleted(object sender, AsyncCompletedEventArgs e)
+        {
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message, "Vehicle Merge");
+            }
+            BindVehicles();
+        }
+
+        void client_MergeLogisticarePendingDriverCompleted(object sender, AsyncCompletedEventArgs e)
+        {
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message, "Driver Merge");
             }
             BindEmployeeGrid();
         }

@@ -310,16 +310,16 @@ namespace CymeVel.User_Controls
         private void InitializeComponent()
         {
             tcNotifications = new TabControl();
-            tcNotifications.Items.Add(NewTab(BuildSetupTab()));
-            tcNotifications.Items.Add(NewTab(BuildPreviewTab()));
-            tcNotifications.Items.Add(NewTab(BuildTripsTab()));
-            tcNotifications.Items.Add(NewTab(BuildCustomersTab()));
-            tcNotifications.Items.Add(NewTab(BuildLiveProcessingTab()));
-            tcNotifications.Items.Add(NewTab(BuildFacilityEmailTab()));
-            tcNotifications.Items.Add(NewTab(BuildScheduleTab()));
-            tcNotifications.Items.Add(NewTab(BuildResultsTab()));
-            tcNotifications.Items.Add(NewTab(BuildHistoryTab()));
-            tcNotifications.Items.Add(NewTab(BuildPhoneNumbersTab()));
+            tcNotifications.Items.Add(NewTab("Setup", BuildSetupTab()));
+            tcNotifications.Items.Add(NewTab("Preview & Test", BuildPreviewTab()));
+            tcNotifications.Items.Add(NewTab("Trips", BuildTripsTab()));
+            tcNotifications.Items.Add(NewTab("Customers", BuildCustomersTab()));
+            tcNotifications.Items.Add(NewTab("Live Processing", BuildLiveProcessingTab()));
+            tcNotifications.Items.Add(NewTab("Send Facility Email", BuildFacilityEmailTab()));
+            tcNotifications.Items.Add(NewTab("Schedule", BuildScheduleTab()));
+            tcNotifications.Items.Add(NewTab("Results", BuildResultsTab()));
+            tcNotifications.Items.Add(NewTab("History", BuildHistoryTab()));
+            tcNotifications.Items.Add(NewTab("Phone Numbers", BuildPhoneNumbersTab()));
             tcNotifications.SelectionChanged += tcNotificationsInner_SelectionChanged;
             Content = tcNotifications;
         }
@@ -343,9 +343,7 @@ namespace CymeVel.User_Controls
             lblNoteFieldsCustomerDO = new TextBlock();
             btnNoteDropOffDateTime = NewButton(btnNoteDropOffDateTime_Click);
             btnNoteDropOffDate = NewButton(btnNoteDropOffDate_Click);
-            // The handler here is the one given, kept as it stands. Check which placeholder it
-            // inserts before changing either button.
-            btnNoteDropOffTime = NewButton(btnNoteDropOffDate_Click);
+            btnNoteDropOffTime = NewButton(btnNoteDropOffTime_Click);
             btnNoteDropOffAddress = NewButton(btnNoteDropOffAddress_Click);
             lblNoteCompany = new TextBlock();
             btnNoteCompanyName = NewButton(btnNoteCompanyName_Click);
@@ -390,16 +388,16 @@ namespace CymeVel.User_Controls
             // stay after them in the Children list.
             borderBlankSetupArea = new Border();
             tcNotificationSetup = new TabControl();
-            tcNotificationSetup.Items.Add(NewTab(BuildEmailSetup()));
-            tcNotificationSetup.Items.Add(NewTab(BuildVoiceSetup()));
-            tcNotificationSetup.Items.Add(NewTab(BuildTextSetup()));
+            tcNotificationSetup.Items.Add(NewTab("Email", BuildEmailSetup()));
+            tcNotificationSetup.Items.Add(NewTab("Voice", BuildVoiceSetup()));
+            tcNotificationSetup.Items.Add(NewTab("Text", BuildTextSetup()));
             // The two proximity-alert tabs are kept in fields, unlike the other setup tabs, so
             // code can reach those TabItems directly, for example to hide or select them.
-            tiProximityAlertVoice = NewTab(BuildProximityVoiceSetup());
+            tiProximityAlertVoice = NewTab("Proximity Alert Voice", BuildProximityVoiceSetup());
             tcNotificationSetup.Items.Add(tiProximityAlertVoice);
-            tiProximityAlertText = NewTab(BuildProximityTextSetup());
+            tiProximityAlertText = NewTab("Proximity Alert Text", BuildProximityTextSetup());
             tcNotificationSetup.Items.Add(tiProximityAlertText);
-            tcNotificationSetup.Items.Add(NewTab(BuildFacilityEmailSetup()));
+            tcNotificationSetup.Items.Add(NewTab("Facility Email", BuildFacilityEmailSetup()));
             // One handler serves all six setup tabs. If you add, remove or reorder tabs here, it
             // may act on the wrong channel.
             tcNotificationSetup.SelectionChanged += tcNotificationsSetup_SelectionChanged;
@@ -655,10 +653,10 @@ namespace CymeVel.User_Controls
             tcNotificationPreview = new TabControl();
             // The preview tabs run email, voice, text, facility email.
             // tcNotificationsPreview_SelectionChanged depends on this order if it uses the index.
-            tcNotificationPreview.Items.Add(NewTab(NewStack(Orientation.Vertical, txtNoteEmailSubjectPreview, emailFrame)));
-            tcNotificationPreview.Items.Add(NewTab(txtNoteVoicePreview));
-            tcNotificationPreview.Items.Add(NewTab(txtNoteTextPreview));
-            tcNotificationPreview.Items.Add(NewTab(NewStack(Orientation.Vertical, txtNoteFacilityEmailSubjectPreview, facilityEmailFrame)));
+            tcNotificationPreview.Items.Add(NewTab("Email", NewStack(Orientation.Vertical, txtNoteEmailSubjectPreview, emailFrame)));
+            tcNotificationPreview.Items.Add(NewTab("Voice", txtNoteVoicePreview));
+            tcNotificationPreview.Items.Add(NewTab("Text", txtNoteTextPreview));
+            tcNotificationPreview.Items.Add(NewTab("Facility Email", NewStack(Orientation.Vertical, txtNoteFacilityEmailSubjectPreview, facilityEmailFrame)));
             tcNotificationPreview.SelectionChanged += tcNotificationsPreview_SelectionChanged;
 
             return NewStack(Orientation.Vertical,
@@ -1031,11 +1029,12 @@ namespace CymeVel.User_Controls
         }
 
         /// <summary>
-        /// Wraps content in a TabItem with no header. Any header is set elsewhere.
+        /// Wraps content in a TabItem. The selection handlers switch on the header text, so it
+        /// must match the names they test.
         /// </summary>
-        private static TabItem NewTab(UIElement content)
+        private static TabItem NewTab(string header, UIElement content)
         {
-            return new TabItem { Content = content };
+            return new TabItem { Header = header, Content = content };
         }
 
         /// <summary>

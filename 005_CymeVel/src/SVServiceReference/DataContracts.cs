@@ -1,6 +1,7 @@
 // Data contract proxies that IService1 and sv_Service name in this namespace and that no file holds.
-// No caller reads a member of the classes, so they carry what the service sends in ExtensionData and
-// send it back as is. KeyValuePairOfguidstring is svcutil's proxy of KeyValuePair<Guid, string>.
+// They carry what the service sends in ExtensionData and send it back as is; the two pending broker
+// merge models also hold the broker's vehicle and driver fields that the merge windows show.
+// KeyValuePairOfguidstring is svcutil's proxy of KeyValuePair<Guid, string>.
 namespace CymeVel.SVServiceReference {
     
     
@@ -9,6 +10,15 @@ namespace CymeVel.SVServiceReference {
     [System.Runtime.Serialization.DataContractAttribute(Name="ModivcarePendingDriverMergeModel", Namespace="http://schemas.datacontract.org/2004/07/SVModel")]
     [System.SerializableAttribute()]
     public partial class ModivcarePendingDriverMergeModel : object, System.Runtime.Serialization.IExtensibleDataObject {
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string DriverName { get; set; }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string License { get; set; }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string Email { get; set; }
         
         [System.NonSerializedAttribute()]
         private System.Runtime.Serialization.ExtensionDataObject extensionDataField;
@@ -49,6 +59,24 @@ namespace CymeVel.SVServiceReference {
     [System.Runtime.Serialization.DataContractAttribute(Name="ModivcarePendingVehicleMergeModel", Namespace="http://schemas.datacontract.org/2004/07/SVModel")]
     [System.SerializableAttribute()]
     public partial class ModivcarePendingVehicleMergeModel : object, System.Runtime.Serialization.IExtensibleDataObject {
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string Name { get; set; }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string Year { get; set; }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string Make { get; set; }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string Model { get; set; }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string Color { get; set; }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string LicensePlate { get; set; }
         
         [System.NonSerializedAttribute()]
         private System.Runtime.Serialization.ExtensionDataObject extensionDataField;

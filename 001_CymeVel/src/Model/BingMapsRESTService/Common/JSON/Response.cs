@@ -7,8 +7,6 @@ namespace CymeVel.Model.BingMapsRESTService.Common.JSON
     [KnownType(typeof(GoogleDistanceMatrixResult))]
     public class Response
     {
-        [DataMember(Name = "status", EmitDefaultValue = false)]
-        public string Status { get; set; }
     }
 
     /// <summary>A distance matrix answer (GoogleMapsRESTTool).</summary>
