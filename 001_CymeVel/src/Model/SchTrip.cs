@@ -231,11 +231,11 @@ namespace CymeVel.Model
 
         public List<ISpaceTypeCount> SpaceCountList { get; set; }
 
-        private string _authorizationNumber;
+        private string _authorizationNumber = string.Empty;
         public string AuthorizationNumber
         {
             get { return _authorizationNumber; }
-            set { _authorizationNumber = value; OnPropertyChanged("AuthorizationNumber"); }
+            set { _authorizationNumber = value ?? string.Empty; OnPropertyChanged("AuthorizationNumber"); }
         }
 
         public string Caller { get; set; }
@@ -520,8 +520,9 @@ namespace CymeVel.Model
         }
 
         /// <summary>
-        /// The extra riders of a trip as text, one "count space type" pair per space type with a count,
-        /// e.g. "1 AMB, 2 WC"; totalCount is the sum of the counts.
+        /// The extra riders of a trip as text in the form the scheduler (010) parses: one "space type|count"
+        /// entry per space type with a count, joined by ';', e.g. "AMB|1;WCH|2"; totalCount is the sum
+        /// of the counts.
         /// </summary>
         public static string CreateAdditionalPassengersString(IEnumerable<ISpaceTypeCount> spaceCountList, out int totalCount)
         {
@@ -538,9 +539,9 @@ namespace CymeVel.Model
                     continue;
                 }
                 totalCount += sc.Count.Value;
-                parts.Add(sc.Count.Value + " " + sc.SpaceType.SpaceType);
+                parts.Add(sc.SpaceType.SpaceType + "|" + sc.Count.Value);
             }
-            return string.Join(", ", parts);
+            return string.Join(";", parts);
         }
 
         #endregion

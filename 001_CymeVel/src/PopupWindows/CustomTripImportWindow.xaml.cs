@@ -151,11 +151,13 @@ namespace CymeVel.PopupWindows
 
 		void BindImportTool()
 		{
+			// SheetHeaders raises no change notice, so it is set before the rows are made; their
+			// column pickers read it when they bind.
+			this.SheetHeaders = ctiTool.SheetHeadersList;
 			// Reassigning ItemsSource and refreshing makes the grid show property changes made in
 			// code.
 			this.dgMapping.ItemsSource = this.ctiTool.TripSheetMapping;
 			this.dgMapping.Refresh();
-			this.SheetHeaders = ctiTool.SheetHeadersList;
 		}
 
 		private void buttonDone_Click(object sender, RoutedEventArgs e)

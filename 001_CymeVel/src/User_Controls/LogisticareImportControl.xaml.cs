@@ -2096,9 +2096,7 @@ namespace CymeVel.User_Controls
                     else if (radioAPIMASUpdateModeNewChanged.IsChecked == true)
                         updateMode = 2;
 
-                    // The trip roster asks only for trips changed since last viewed, or for the entire
-                    // schedule.
-                    _APIImportTrips = await tool.GetTrips(datePickerMASImport.SelectedDate.Value, updateMode != 3);
+                    _APIImportTrips = await tool.GetTrips(datePickerMASImport.SelectedDate.Value, updateMode);
 
                     textBlockMASAPIImportStatus.Text = _APIImportTrips.Count.ToString() + " trips fetched for the date of " + datePickerMASImport.SelectedDate.Value.ToShortDateString() + ".";
                     textBlockMASAPIImportStatus.Foreground = new SolidColorBrush(Colors.Black);

@@ -187,12 +187,12 @@ namespace CymeVel.Views
                 newReturnTrip.FromDate = DateTime.Today;
                 newReturnTrip.ToDate = DateTime.MaxValue;
                 newReturnTrip.TripCustomer = cust;
+                newReturnTrip.PickupEvent.CustomerId = newReturnTrip.DropoffEvent.CustomerId = cust.CustomerId;
 
                 // For a return trip the customer's home is the dropoff, the reverse of the
                 // outbound trip, where home is the pickup.
                 if (cust.Latitude != 0 && cust.Longitude != 0)
                 {
-                    newReturnTrip.DropoffEvent.CustomerId = cust.CustomerId;
                     newReturnTrip.DropoffEvent.EventLocation.LocationName = string.IsNullOrEmpty(cust.LocationName) ? string.Empty : cust.LocationName;
                     newReturnTrip.DropoffEvent.EventLocation.Address = cust.Address;
                     newReturnTrip.DropoffEvent.EventLocation.Address1 = cust.Address1;

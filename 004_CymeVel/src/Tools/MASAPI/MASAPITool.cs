@@ -48,6 +48,98 @@ namespace CymeVel.Tools.MASAPI
         #region Trips
 
         /// <summary>
+        /// Pulls the roster for a single day and turns each leg of each matching trip into its own
+        /// import trip.
+        /// </summary>
+        internal async Task<List<LogisticareImportTrip>> GetTrips(DateTime forDateTime, int updMode)
+        {
+            return await GetTripsInternal(forDateTime, updMode);
+        }
+
+        private async Task<List<LogisticareImportTrip>> GetTripsInternal(DateTime forDate, int updMode)
+        {
+            List<LogisticareImportTrip> ret = new List<LogisticareImportTrip>();
+            // Start and end dates are the same day, so the roster covers only forDate.
+            string sDt = forDate.ToString("MM-dd-yyyy");
+            string eDt = forDate.ToString("MM-dd-yyyy");
+            string updM = updMode.ToString();
+
+            string req = "<?xml version=\"1.0\" encoding=\"utf-8\"?>" +
+                "<TPRequest>" +
+                "<authentication>" + _auth + "</authentication>" +
+                "<PullRoster version=\"3\">" +
+                "<sessionIdentifier>" + _sessionId + "</sessionIdentifier>" +
+                "<attributes>" +
+                "<startdate>" + sDt + "</startdate>" +
+                "<enddate>" + eDt + "</enddate>" +
+                "<status>" + updM + "</status>" +
+                "<standingorder>No</standingorder>" +
+                "</attributes>" +
+                "</PullRoster>" +
+                "</TPRequest>";
+
+            TPGetTripsResponse resp = await MASRequest<TPGetTripsResponse>(req);
+
+            const string BILLING_TYPE_MEDICAID = "1";
+
+            // Only status "1000" with at least one trip yields results; any other status returns
+            // an empty list rather than throwing.
+            if (resp.response.responseStatus == "1000" && resp.response.trips.Count() > 0)
+            {
+                // Keeps only trips whose customer trip_status equals "1"; the constant's name
+                // calls this the Medicaid billing type.
+                foreach (MASTrip trp in resp.response.trips.Where(x => x.customer.trip_status == BILLING_TYPE_MEDICAID).ToList())
+                {
+                    foreach (MASLeg leg in trp.legs)
+                    {
+                        LogisticareImportTrip newTrip = new LogisticareImportTrip();
+                        // AuthNo joins invoice number and leg id with ';', e.g. "12345;2".
+                        // InvoiceAttestInternal splits on ';' to recover both, so neither part may
+                        // contain ';'.
+                        newTrip.AuthNo = trp.customer.invoice_number + ";" + leg.leg_id;
+                        newTrip.PickupAddress = leg.pickup_address;
+                        newTrip.PickupAddress1 = leg.pickup_detail;
+                        newTrip.PickupCity = leg.pickup_city;
+                        newTrip.PickupState = leg.pickup_state;
+                        newTrip.PickupZip = leg.pickup_zip;
+                        newTrip.DropoffAddress = leg.dropoff_address;
+                        newTrip.DropoffAddress1 = leg.dropoff_detail;
+                        newTrip.DropoffCity = leg.dropoff_city;
+                        newTrip.DropoffState = leg.dropoff_state;
+                        newTrip.DropoffZip = leg.dropoff_zip;
+                        newTrip.ImportMiles = (double)leg.mileage;
+                        newTrip.PickupComment = leg.instructions;
+
+                        if (DateTime.TryParse(trp.customer.birthdate, out DateTime dateOfBirth))
+                        {
+                            newTrip.DOB = dateOfBirth;
+                        }
+                        // Formats as "first,last middle"; Trim only drops a trailing space when
+                        // the middle name is empty.
+                        newTrip.CustomerName = string.Format("{0},{1} {2}", trp.customer.recipient_first, trp.customer.recipient_last, trp.customer.recipient_middle).Trim();
+                        newTrip.HomePhone = trp.customer.recipient_phone;
+                        // If pickup_date does not parse, ServiceDate keeps its default and the
+                        // times below are built on that date.
+                        if (DateTime.TryParse(leg.pickup_date, out DateTime serviceDate))
+                        {
+                            newTrip.ServiceDate = serviceDate.Date;
+                        }
+                        newTrip.PickupReqTime = FormatTime(newTrip.ServiceDate, leg.pickup_time);
+                        newTrip.DropoffNoLaterThan = FormatTime(newTrip.ServiceDate, leg.dropoff_time);
+                        newTrip.ClientCode = trp.customer.medicaid_number;
+                        newTrip.Gender = trp.customer.gender;
+                        // Any transport type containing "WHEELCHAIR", in any case, maps to WCH;
+                        // everything else becomes AMB.
+                        newTrip.SpaceType = (trp.customer.transport_type.ToUpper().Contains("WHEELCHAIR")) ? "WCH" : "AMB";
+
+                        ret.Add(newTrip);
+                    }
+                }
+            }
+            return ret;
+        }
+
+        /// <summary>
         /// Get trip records and convert to GalbeVan record format for importing when all Trips are submitted
         /// </summary>
         /// <param name="forDateTime">The date to retrieve</param>
