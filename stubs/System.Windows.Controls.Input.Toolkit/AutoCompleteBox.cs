@@ -1,5 +1,9 @@
-// Stand-in for the WPF Toolkit's AutoCompleteBox: an editable combo box that narrows its items to those
-// starting with the typed text and opens its drop-down while any match.
+// Stand-in for the WPF Toolkit's AutoCompleteBox: an editable combo box whose text box shows the item's
+// ValueMemberPath property (through TextSearch.TextPath). With FilterMode StartsWith (the default) it narrows
+// its items to those starting with the typed text and opens its drop-down while any match; with None it
+// leaves the items as the caller set them. Setting ItemsSource does not open the drop-down (nor does it in
+// the real control, which waits for typed text or PopulateComplete): the callers that search the service
+// themselves set IsDropDownOpen.
 using System.ComponentModel;
 using System.Windows.Data;
 

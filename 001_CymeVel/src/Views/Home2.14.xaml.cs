@@ -634,6 +634,15 @@ namespace CymeVel.Views {
             cboRecentLocs.ItemTemplate = (DataTemplate)FindResource("RecentLocTemplate");
             cboAddressCandidates.DisplayMemberPath = "Address.FormattedAddress";
             cboTripType.DisplayMemberPath = "Description";
+            // the two lookups search the service themselves, so the box keeps their matches unfiltered
+            autoCustLookup.FilterMode = autoCommonLocLookup.FilterMode = AutoCompleteFilterMode.None;
+            autoCustLookup.ValueMemberPath = "NameSummary";
+            autoCustLookup.ItemTemplate = (DataTemplate)FindResource("CustLookupTemplate");
+            autoCommonLocLookup.ValueMemberPath = "LocationName";
+            autoCommonLocLookup.ItemTemplate = (DataTemplate)FindResource("CommonLocLookupTemplate");
+            dgAdditionalSpaces.AutoGenerateColumns = dgAdditionalSpaces.CanUserAddRows = false;
+            dgAdditionalSpaces.Columns.Add(new DataGridTextColumn { Header = "Space Type", Binding = new Binding("SpaceType.Description"), IsReadOnly = true });
+            dgAdditionalSpaces.Columns.Add(new DataGridTextColumn { Header = "Count", Binding = new Binding("Count") });
 
             // trip detail boxes edit the trip in DataContext
             Bind(tbPickupName, TextBox.TextProperty, "PickupEvent.EventName");

@@ -349,6 +349,7 @@ namespace CymeVel.Views
             _bLookingForCommonAddresses = false;
             _strLookingForCommonAddressHint = string.Empty;
             autoCommonLocLookup.ItemsSource = e.Result;
+            autoCommonLocLookup.IsDropDownOpen = e.Result.Count > 0;
             tbCommonLocations.Text = "Common Locations (" + e.Result.Count.ToString() + ")";
             this.Cursor = Cursors.Arrow;
         }
