@@ -238,12 +238,10 @@ namespace CymeVel.User_Controls
             VirtualizingStackPanel.SetIsVirtualizing(DataGridReorder, false);
 
             tfHolder = tfHold;
-            // These handlers are attached to the bubbling MouseLeftButtonDown and Drop events,
-            // whatever their names say.
-            DataGrid1.MouseLeftButtonDown += new MouseButtonEventHandler(DataGrid1_PreviewMouseLeftButtonDown);
+            // The drag start is wired in the XAML to PreviewMouseLeftButtonDown, which DataGridCell
+            // cannot mark handled before it arrives.
             DataGrid1.Drop += new DragEventHandler(DataGrid1_Drop);
 
-            DataGridReorder.MouseLeftButtonDown += new MouseButtonEventHandler(DataGridReorder_PreviewMouseLeftButtonDown);
             DataGridReorder.Drop += new DragEventHandler(DataGridReorder_Drop);
 
             StoryboardEndSingleSch = (Storyboard)TryFindResource("StoryboardEndSingleSch");

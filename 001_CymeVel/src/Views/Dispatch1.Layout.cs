@@ -2,6 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Media;
+using System.Windows.Media.Animation;
 using CymeVel.Controls;
 using CymeVel.User_Controls;
 
@@ -70,6 +71,7 @@ namespace CymeVel.Views
             btnRunDataGridLayout.Click += btnRunDataGridLayout_Click;
             runsTab.Children.Add(btnRunDataGridLayout);
             dgRuns = NewDataGrid();
+            dgRuns.Name = "dgRuns";
             dgRuns.Columns.Add(TemplateColumn("Run", "RunNameCellTemplate"));
             dgRuns.Columns.Add(TemplateColumn("Driver Messages", "RunMessagesCellTemplate"));
             dgRuns.Columns.Add(TextColumn("Vehicle", "VehicleName"));
@@ -176,6 +178,7 @@ namespace CymeVel.Views
             gridTripFilter.Children.Add(_ucTripFilter);
 
             dgUnSch = NewDataGrid();
+            dgUnSch.Name = "dgUnSch";
             dgUnSch.Sorting += dgUnSch_Sorting;
             dgUnSch.Columns.Add(TemplateColumn(string.Empty, "UnschButtonsCellTemplate"));
             DataGridTemplateColumn patientColumn = TemplateColumn("Patient", "UnschPatientCellTemplate");
@@ -206,6 +209,7 @@ namespace CymeVel.Views
             #region messages of the selected run
 
             gridMessages = new Grid { Visibility = Visibility.Collapsed };
+            gridMessages.IsVisibleChanged += (s, e) => { if (gridMessages.IsVisible) ((Storyboard)Resources["StoryboardMessages"]).Begin(gridMessages); };
             gridMessages.RowDefinitions.Add(new RowDefinition { Height = new GridLength(2, GridUnitType.Star) });
             gridMessages.RowDefinitions.Add(new RowDefinition());
             LayoutRoot.Children.Add(gridMessages);
@@ -367,6 +371,7 @@ namespace CymeVel.Views
             btnDataGridAllEventsProp.Click += btnDataGridAllEventsProp_Click;
             eventsBar.Children.Add(btnDataGridAllEventsProp);
             dataGridAllEvents = NewDataGrid();
+            dataGridAllEvents.Name = "dataGridAllEvents";
             dataGridAllEvents.Columns.Add(TemplateColumn("Run", "AllEventsRunCellTemplate"));
             dataGridAllEvents.Columns.Add(TemplateColumn("Event", "AllEventsEventCellTemplate"));
             dataGridAllEvents.Columns.Add(TextColumn("Address", "Event.EventLocation.AddressSummary"));
