@@ -102,6 +102,8 @@ namespace CymeVel.PopupWindows
         void SpaceTypeChildWindow_Loaded(object sender, RoutedEventArgs e)
         {
             WindowAnimationTool.TintWindows();
+            cboPrimativeSpaceTypes.DisplayMemberPath = "Description";
+            cboPrimativeSpaceTypes.ItemsSource = CymeVel.Model.PrimitiveSpaceType.GetPrimitiveSpaceTypes();
         }
         
         private void OKButton_Click(object sender, RoutedEventArgs e)

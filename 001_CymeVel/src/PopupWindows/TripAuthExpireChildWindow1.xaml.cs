@@ -64,6 +64,7 @@ public partial class TripAuthExpireChildWindow1 : Window
         // position from this field.
         _authIndex = idx + 1;
         TripAuthorization tripAuth = AuthList[idx];
+        tripAuth.ToDate = ExpireDate;
 
         // A new client and handler per item means each completion fires exactly once for its own
         // request.

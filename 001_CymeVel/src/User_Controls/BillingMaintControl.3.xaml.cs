@@ -438,7 +438,7 @@ namespace CymeVel.User_Controls
                 // and finishes the batch.
                 _ediDateRange.Clear();
                 proxy.DoZirmedBatchClaimForDateAsync(((App)Application.Current).User.SVClientId, fromDate.ToShortDateString(), endDate.ToShortDateString(),
-                    fundingSourceId, customerId, true);
+                    fundingSourceId, customerId, _actuallySubmitClaims);
             }
             else
             {

@@ -148,9 +148,8 @@ namespace CymeVel.User_Controls
             // The claim name is both dates in yyyyMMdd form joined by a dash. For example March 5
             // to March 12, 2024 gives "20240305-20240312".
             _claimName = FormatDateString(_ediDatePickerFromDate.SelectedDate.Value) + "-" + FormatDateString(_ediDatePickerToDate.SelectedDate.Value);
-            // Set before the date list is built so the wait text reads as claim creation, and so
-            // EDIGetTripsComplete shows the "created" message and then clears the flag.
-            _actuallySubmitClaims = true;
+            // Cleared so the trips are only fetched, not submitted; Submit Claim sets it.
+            _actuallySubmitClaims = false;
             CreateDateListForEDI();
             if (_ediDateRange.Count > 0)
             {

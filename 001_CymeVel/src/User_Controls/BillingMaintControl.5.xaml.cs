@@ -358,6 +358,7 @@ namespace CymeVel.User_Controls
 			{
 				VehicleNameProvider.VehicleNameList.Add(vehicle.Name);
 			}
+			dgtVehicle.ItemsSource = VehicleNameProvider.VehicleNameList;
 			Service1Client sVServiceClient = ((App)Application.Current).GetSVServiceClient();
 			sVServiceClient.GetEmployeesQuickCompleted += new EventHandler<GetEmployeesQuickCompletedEventArgs>(this.getEmployeesProxy_GetEmployeesQuickCompleted);
 			sVServiceClient.GetEmployeesQuickAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId);
@@ -373,6 +374,7 @@ namespace CymeVel.User_Controls
 			{
 				EmployeeNameProvider.EmployeeNameList.Add(nemployee.NameSummary);
 			}
+			dgtDriver.ItemsSource = EmployeeNameProvider.EmployeeNameList;
 			this.GetLogisticareAPITrips();
 		}
 

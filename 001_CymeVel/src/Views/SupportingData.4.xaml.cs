@@ -230,7 +230,11 @@ namespace CymeVel.Views
                 Make = vehicle.Make,
                 Model = vehicle.Model,
                 Color = vehicle.Color,
-                Year = vehicle.Year
+                Year = vehicle.Year,
+                InspectionTemplates = vehicle.InspectionTemplates,
+                MASRegId = vehicle.MASRegId,
+                MASExpDate = vehicle.MASExpDate,
+                VehicleType = vehicle.VehicleType
             };
             vw.Closed += myWindow_Closed;
             vw.DataContext = newVehicle;

@@ -277,6 +277,8 @@ namespace CymeVel.Views
                 vehic.TheCapacityType =
                     ((App)Application.Current).CapacityTypeList.Where(x => x.CapacityType == vehic.CapacityType).FirstOrDefault();
             }
+            // The column's choices must be the same list the rows' types were taken from.
+            dataGridColumnCapacityType.ItemsSource = ((App)Application.Current).CapacityTypeList;
 
             var showInactive = _checkBoxVehicInactive.IsChecked.Value;
 

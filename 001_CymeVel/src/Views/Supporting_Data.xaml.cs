@@ -101,41 +101,11 @@ namespace CymeVel.Views
 			}
 			Loaded += SupportingData_Loaded;
 			((App)Application.Current).Exit += SupportingData_Exit;
-			_localServiceBusTool.OnCreateVehicle += _localServiceBusTool_OnCreateVehicle;
-			_localServiceBusTool.OnUpdateVehicle += _localServiceBusTool_OnUpdateVehicle;
-			_localServiceBusTool.OnDeleteVehicle += _localServiceBusTool_OnDeleteVehicle;
-			_localServiceBusTool.OnCreateSpaceType += _localServiceBusTool_OnCreateSpaceType;
-			_localServiceBusTool.OnUpdateSpaceType += _localServiceBusTool_OnUpdateSpaceType;
-			_localServiceBusTool.OnDeleteSpaceType += _localServiceBusTool_OnDeleteSpaceType;
 			// Only the customer and trip grids are handed to the column manager under this fixed
 			// grid name.
 			var dgManager = new DataGridColumnManager(GRID_NAME, GetDataGridList());
 			dgManager.OnInitializeComplete += dgManager_OnInitializeComplete;
 			dgManager.InitalizeGrids();
-		}
-
-		private void _localServiceBusTool_OnDeleteSpaceType(object sender)
-		{
-		}
-
-		private void _localServiceBusTool_OnUpdateSpaceType(object sender)
-		{
-		}
-
-		private void _localServiceBusTool_OnCreateSpaceType(object sender)
-		{
-		}
-
-		private void _localServiceBusTool_OnDeleteVehicle(object sender)
-		{
-		}
-
-		private void _localServiceBusTool_OnUpdateVehicle(object sender)
-		{
-		}
-
-		private void _localServiceBusTool_OnCreateVehicle(object sender)
-		{
 		}
 
 		/// <summary>

@@ -14,8 +14,21 @@ namespace CymeVel.Views
         public admin()
         {
             InitializeComponent();
-            // The onboarding import matches imported staff against the client's employees.
-            onBoardUserControl._curEmpList = ((App)Application.Current).EmployeeList.ToList();
+            // The onboarding import matches imported staff against the client's employees, which
+            // the login loads only when ShowDefaultDriver is on; otherwise they are fetched here.
+            App app = (App)Application.Current;
+            if (app.EmployeeList != null)
+                onBoardUserControl._curEmpList = app.EmployeeList.ToList();
+            else
+            {
+                CymeVel.SVServiceReference.Service1Client client = app.GetSVServiceClient();
+                client.GetEmployeesQuickCompleted += (s, e) =>
+                {
+                    if (e.Error == null)
+                        onBoardUserControl._curEmpList = e.Result.ToList();
+                };
+                client.GetEmployeesQuickAsync(app.WCFToken, app.User.SVClientId);
+            }
         }
 
         private void onBoardUserControl_OnCancelClick(object sender)
