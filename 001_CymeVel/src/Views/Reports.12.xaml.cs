@@ -432,7 +432,9 @@ namespace CymeVel.Views
             {
                 // The NEMSIS lookup is built from the trips of the current charge rows, with each
                 // trip appearing once per charge row before the places are made distinct.
+                _btnNemsisExport.IsEnabled = false;
                 _NEMSISTool = new NEMSISTool(GetDistinctCityStateInfo(_currentTripCharges.Select(c => c.Trip).ToList()));
+                _NEMSISTool.OnGetPlaceCodesCompletedObject += s => { if (s == _NEMSISTool) _btnNemsisExport.IsEnabled = true; };
                 _NEMSISTool.StartGetCodes();
             }
         }

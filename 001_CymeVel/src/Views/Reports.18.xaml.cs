@@ -666,8 +666,8 @@ namespace CymeVel.Views
         }
 
         /// <summary>
-        /// Writes the NEMSIS file of the billing grid's charges; the FIPS codes of their places
-        /// were looked up when the grid was filled.
+        /// Writes the NEMSIS file of the billing grid's charges; the button is enabled only once
+        /// the FIPS codes of their places, looked up when the grid was filled, have come back.
         /// </summary>
         private void _btnNemsisExport_Click(object sender, RoutedEventArgs e)
         {

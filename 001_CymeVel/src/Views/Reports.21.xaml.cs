@@ -20,8 +20,6 @@ namespace CymeVel.Views
     /// </summary>
     public partial class Reports : Page
     {
-        private bool _isSchedulingDetailsReportSelected;
-
         private List<SchedulingDetails> schedulingDeatilsReport;
 
         /// <summary>
@@ -428,17 +426,6 @@ namespace CymeVel.Views
         {
             TripSheetDisplayOptions.LogisticareLogSheetStyle = TripSheetDisplayOptions.LogisticareStyle.Access2Care;
             ClearResults();
-        }
-
-        private void tcOperational_SelectionChanged(object sender, SelectionChangedEventArgs e)
-        {
-            _isSchedulingDetailsReportSelected = false;
-            // The tab is matched by its header text, ignoring case. Renaming the "Scheduling
-            // Details" header would stop this flag from ever being set.
-            if (((TabItem)tcOperational.SelectedItem).Header.ToString().Equals("Scheduling Details", StringComparison.InvariantCultureIgnoreCase))
-            {
-                _isSchedulingDetailsReportSelected = true;
-            }
         }
     }
 

@@ -73,15 +73,15 @@ namespace CymeVel.Views
             checkBoxDisplayUnscheduledTrips.Content = "Display unscheduled trips";
             btnAddNewCustomTripSheet.Content = "New Custom Trip Sheet";
             // TripSheetDisplayTool.ConfigureDataGrid keeps the export grids' column 0 and puts the
-            // sheet definition's columns after it.
+            // sheet definition's columns after it; nothing fills column 0, so it is hidden.
             foreach (DataGrid exportGrid in new[] { dataGridExportCustom, dataGridExportStandard })
             {
                 exportGrid.AutoGenerateColumns = false;
-                exportGrid.Columns.Add(new DataGridTextColumn());
+                exportGrid.Columns.Add(new DataGridTextColumn { Visibility = Visibility.Collapsed });
             }
-            LayoutFill(dataGrid1, LayoutRow(checkBoxDisplayUnscheduledTrips, LayoutButton("Excel Export", btnExcelExportCustomDatagrid_Click)), dataGridExportCustom);
+            LayoutFill(dataGrid1, LayoutRow(checkBoxDisplayUnscheduledTrips, LayoutButton("Excel Export", btnExcelExportCustomDatagrid_Click)));
             scrollViewer1.Content = stackPanelScroll;
-            TabControl customTabs = LayoutTabs(LayoutTab(new TabItem(), "Sheets", scrollViewer1), LayoutTab(new TabItem(), "Grid", dataGrid1));
+            TabControl customTabs = LayoutTabs(LayoutTab(new TabItem(), "Sheets", scrollViewer1), LayoutTab(new TabItem(), "Grid", LayoutDock(dataGrid1, dataGridExportCustom)));
 
             radioLogistiCareStandard.Content = "Standard";
             radioLogistiCareAZ.Content = "Arizona";
@@ -233,8 +233,9 @@ namespace CymeVel.Views
             radioPOToFirstPickupUseBuffer.IsChecked = true;
             textBoxPickupBuffer.Text = textBoxDropoffBuffer.Text = "30";
             textBoxPickupBuffer.Width = textBoxDropoffBuffer.Width = 40;
-            // DriverStatTool.BindDataGrid names columns 9 to 34 after the space types (Col0..Col25).
-            dgDriverStatSummary.Columns.Add(new DataGridTextColumn());
+            // DriverStatTool.BindDataGrid names columns 9 to 34 after the space types (Col0..Col25);
+            // column 0 keeps that count and shows nothing, so it is hidden.
+            dgDriverStatSummary.Columns.Add(new DataGridTextColumn { Visibility = Visibility.Collapsed });
             LayoutColumns(dgDriverStatSummary, "DriverNameSummary", "VehicleNameSummary", "BillableMiles", "OdometerMiles",
                 "PercentBillableMiles", "PayableHours", "TotalTrips", "NoShowTrips");
             for (int col = 0; col < 26; col++)

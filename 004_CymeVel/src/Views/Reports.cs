@@ -517,9 +517,6 @@ namespace CymeVel.Views
 
       // Operational tabs
       tcOperational = new TabControl();
-      // The operational tab control has its own SelectionChanged handler, which can likewise
-      // receive events that bubble up from its child data grids and combo boxes.
-      tcOperational.SelectionChanged += tcOperational_SelectionChanged;
       _gridOTPControl = new Grid();
       tabItemSchedulingDetails = new TabItem();
       _datagridSchedulingDetails = new DataGrid();
