@@ -1,9 +1,9 @@
 // Stand-in for the WPF Toolkit's AutoCompleteBox: an editable combo box whose text box shows the item's
 // ValueMemberPath property (through TextSearch.TextPath). With FilterMode StartsWith (the default) it narrows
-// its items to those starting with the typed text and opens its drop-down while any match; with None it
-// leaves the items as the caller set them. Setting ItemsSource does not open the drop-down (nor does it in
-// the real control, which waits for typed text or PopulateComplete): the callers that search the service
-// themselves set IsDropDownOpen.
+// its items to those starting with the typed text; with None it leaves the items as the caller set them.
+// Either way typed text opens the drop-down while any item is left. Setting ItemsSource does not open it (nor
+// does it in the real control, which waits for typed text or PopulateComplete): the callers that search the
+// service themselves set IsDropDownOpen.
 using System.ComponentModel;
 using System.Windows.Data;
 
@@ -46,7 +46,8 @@ namespace System.Windows.Controls
 
         private void ApplyFilter()
         {
-            if (FilterMode == AutoCompleteFilterMode.None || !IsKeyboardFocusWithin)
+            // A pick writes the item's text into the box; that is not typed text.
+            if (!IsKeyboardFocusWithin || (SelectedItem != null && ItemText(SelectedItem) == Text))
             {
                 return;
             }
@@ -56,7 +57,10 @@ namespace System.Windows.Controls
             {
                 return;
             }
-            view.Filter = item => ItemText(item).StartsWith(text, StringComparison.CurrentCultureIgnoreCase);
+            if (FilterMode == AutoCompleteFilterMode.StartsWith)
+            {
+                view.Filter = item => ItemText(item).StartsWith(text, StringComparison.CurrentCultureIgnoreCase);
+            }
             IsDropDownOpen = text.Length > 0 && !view.IsEmpty;
         }
 
