@@ -102,7 +102,7 @@ namespace  CymeVel
             }
             set
             {
-                if (!string.IsNullOrEmpty(_IPHostAddress))
+                if (!string.IsNullOrEmpty(value))
                 {
                     _IPHostAddress = value;
                 }
@@ -716,7 +716,7 @@ namespace  CymeVel
                 //init NotifyEmailSubject
                 try
                 {
-                    Setting1 setting = _Settings.Where(x => x.Type == "NotifyEmailSubjectTemplate").Single();
+                    Setting1 setting = _NotificationSettings.Where(x => x.Type == "NotifyEmailSubjectTemplate").Single();
                     _settingNotifyEmailSubject = setting.Value;
                 }
                 catch
@@ -726,7 +726,7 @@ namespace  CymeVel
                 //init NotifyEmailBody
                 try
                 {
-                    Setting1 setting = _Settings.Where(x => x.Type == "NotifyEmailBodyTemplate").Single();
+                    Setting1 setting = _NotificationSettings.Where(x => x.Type == "NotifyEmailBodyTemplate").Single();
                     _settingNotifyEmailBody = setting.Value;
                 }
                 catch
@@ -736,7 +736,7 @@ namespace  CymeVel
                 //init NotifyEmailReplyToAddress
                 try
                 {
-                    Setting1 setting = _Settings.Where(x => x.Type == "NotifyEmailReplyToAddress").FirstOrDefault();
+                    Setting1 setting = _NotificationSettings.Where(x => x.Type == "NotifyEmailReplyToAddress").FirstOrDefault();
                     _settingNotifyEmailReplyToAddress = setting.Value;
                 }
                 catch
@@ -746,7 +746,7 @@ namespace  CymeVel
                 //init NotifyFacEmailSubject
                 try
                 {
-                    Setting1 setting = _Settings.Where(x => x.Type == "NotifyFacSubjectTemplate").Single();
+                    Setting1 setting = _NotificationSettings.Where(x => x.Type == "NotifyFacSubjectTemplate").Single();
                     _settingNotifyFacilityEmailSubject = setting.Value;
                 }
                 catch
@@ -756,7 +756,7 @@ namespace  CymeVel
                 //init NotifyFacEmailBody
                 try
                 {
-                    Setting1 setting = _Settings.Where(x => x.Type == "NotifyFacBodyTemplate").Single();
+                    Setting1 setting = _NotificationSettings.Where(x => x.Type == "NotifyFacBodyTemplate").Single();
                     _settingNotifyFacilityEmailBody = setting.Value;
                 }
                 catch
@@ -766,7 +766,7 @@ namespace  CymeVel
                 //init NotifyFacEmailReplyToAddress
                 try
                 {
-                    Setting1 setting = _Settings.Where(x => x.Type == "NotifyFacReplyToAddress").FirstOrDefault();
+                    Setting1 setting = _NotificationSettings.Where(x => x.Type == "NotifyFacReplyToAddress").FirstOrDefault();
                     _settingNotifyFacilityEmailReplyToAddress = setting.Value;
                 }
                 catch
@@ -776,7 +776,7 @@ namespace  CymeVel
                 //init NotifyVoice
                 try
                 {
-                    Setting1 setting = _Settings.Where(x => x.Type == "NotifyVoiceTemplate").Single();
+                    Setting1 setting = _NotificationSettings.Where(x => x.Type == "NotifyVoiceTemplate").Single();
                     _settingNotifyVoice = setting.Value;
                 }
                 catch {
@@ -785,7 +785,7 @@ namespace  CymeVel
                 //init NotifyTxtSmsSubject
                 try
                 {
-                    Setting1 setting = _Settings.Where(x => x.Type == "NotifyTextSMSTemplate").Single();
+                    Setting1 setting = _NotificationSettings.Where(x => x.Type == "NotifyTextSMSTemplate").Single();
                     _settingNotifyTxtSmsSubject = setting.Value;
                 }
                 catch
@@ -947,6 +947,7 @@ namespace  CymeVel
             }
             if (outTrip.PayeeTripCharges != null)
             {
+                outTrip.PayeeTripCharge = 0;
                 foreach (TripCharge tc in outTrip.PayeeTripCharges)
                 {
                     outTrip.PayeeTripCharge += tc.ExtAmount;
