@@ -144,7 +144,7 @@ namespace CymeVel.HICF
                 totalCharge += Convert.ToDecimal(Convert.ToDecimal(charge.ExtAmount));
 
                 //build a submission row
-                _chargeRowList.Add(new HICFChargeRow(rowIndex++, charge, hicfValues, myTrip.ServiceDate, fundingSource.DefaultPOS, fundingSource.DefaultProcedureCode));
+                _chargeRowList.Add(new HICFChargeRow(rowIndex++, charge, hicfValues, myTrip.ServiceDate, fundingSource?.DefaultPOS, fundingSource?.DefaultProcedureCode));
             }
 
 
@@ -205,8 +205,8 @@ namespace CymeVel.HICF
             _clientName.Text = hicfValues.CompanyName;
             _einCheck.Text = "X";
             _fedId.Text = hicfValues.FederalTaxId;
-            // The early null branch for the diagnosis code shows fundingSource may be null, but
-            // the ServiceDate-level lines above already dereference it when building rows.
+            // The early null branch for the diagnosis code shows fundingSource may be null; the
+            // row building above allows for that as well.
             if (fundingSource != null)
             {
                 _fundingSourceNameTop.Text = _fundingSourceName.Text = _fundingSourceName1.Text = fundingSource.Name;
@@ -307,8 +307,8 @@ namespace CymeVel.HICF
         }
 
         /// <summary>
-        /// The canvas is never measured or arranged here, so RenderSize may be zero and
-        /// RenderTargetBitmap needs a positive size.
+        /// The canvas is measured and arranged before rendering, since RenderTargetBitmap needs
+        /// a positive size.
         /// </summary>
         public BitmapSource ToBitmapSource(System.Windows.Size pageSize)
         {
@@ -419,6 +419,8 @@ namespace CymeVel.HICF
 
         private BitmapSource ConvertToBitmapSource(UIElement element)
         {
+            element.Measure(new System.Windows.Size(double.PositiveInfinity, double.PositiveInfinity));
+            element.Arrange(new System.Windows.Rect(element.DesiredSize));
             // Renders at 96 DPI so one device-independent unit maps to one pixel.
             var target = new RenderTargetBitmap((int)element.RenderSize.Width, (int)element.RenderSize.Height, 96, 96, PixelFormats.Pbgra32);
             var brush = new VisualBrush(element);
@@ -442,7 +444,10 @@ namespace CymeVel.HICF
                 BitmapEncoder enc = new BmpBitmapEncoder();
                 enc.Frames.Add(BitmapFrame.Create(bitmapsource));
                 enc.Save(outStream);
-                bitmap = new Bitmap(outStream);
+                using (Bitmap streamBitmap = new Bitmap(outStream))
+                {
+                    bitmap = new Bitmap(streamBitmap);
+                }
             }
             return bitmap;
         }
