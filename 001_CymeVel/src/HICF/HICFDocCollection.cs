@@ -92,6 +92,14 @@ namespace CymeVel.HICF
         void hicfClient_GetHICFAValuesCompleted(object sender, GetHICFAValuesCompletedEventArgs e)
         {
             // Settings are fetched once and reused for every pair.
+            if (e.Error != null || e.Cancelled)
+            {
+                if (OnProcessComplete != null)
+                {
+                    OnProcessComplete(this);
+                }
+                return;
+            }
             _hicfValues = e.Result;
 
             if (_customerDatePairList != null && _customerDatePairList.Count > 0)
@@ -149,8 +157,11 @@ namespace CymeVel.HICF
                 value = _hicfValues.Where(x => x.RowId.Equals(selFundingSource.AddlCoRowId.Value)).Single();
             }
 
-            HICFDoc doc = new HICFDoc(value, _curTrip, selFundingSource, _curTrip.TripCustomer, e.Result);
-            _HICFDocList.Add(doc);
+            if (e.Error == null && !e.Cancelled)
+            {
+                HICFDoc doc = new HICFDoc(value, _curTrip, selFundingSource, _curTrip.TripCustomer, e.Result);
+                _HICFDocList.Add(doc);
+            }
 
             if (_customerDatePairList != null && _customerDatePairList.Count > 0)
             {
