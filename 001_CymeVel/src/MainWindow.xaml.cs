@@ -237,8 +237,8 @@ namespace CymeVel
 
         public void SetNavLinks()
         {
-            // Builds the nav bar from the user's rights; call it once per login, because
-            // ApplicationLinks and the buttons are appended, not replaced.
+            // Builds the nav bar from the user's rights; call it once per login, because the
+            // buttons are appended, not replaced.
             textBlockUserName.Text = textBlockChangePassword.Text = string.Empty;
             char[] exclLinks = new char[]{','};
 
@@ -263,14 +263,6 @@ namespace CymeVel
                 linkStrings.Add("dispatch");
             }
 
-            // Schedule-viewer-only means exactly two links remain, and both are "schedules" and
-            // "dispatch".
-            if ((from x in ((App)Application.Current).ApplicationLinks where !x.Exclude select x).Count() == 2 &&
-                (from x in ((App)Application.Current).ApplicationLinks where !x.Exclude && scheduleViewerOnlyLinks.Contains(x.LinkName) select x).Count() == 2)
-            {
-                ((App)Application.Current).IsScheduleViewerOnly = true;
-            }
-
             stackPanelCompanyName.Opacity = 0.0;
 
             Title = UtilTool.GetProductName() + " " + VersionObject.APP_VERSION + " for " +
@@ -287,6 +279,7 @@ namespace CymeVel
 
             // ApplicationLinks is filled before excluded keys are removed, so it lists every link
             // with its Exclude flag.
+            ((App)Application.Current).ApplicationLinks.Clear();
             using (var enumerator = ((App)Application.Current).NavigationDict.Keys.GetEnumerator())
             {
                 while (enumerator.MoveNext())
@@ -301,6 +294,14 @@ namespace CymeVel
                         LinkName = keyvalue
                     });
                 }
+            }
+
+            // Schedule-viewer-only means exactly two links remain, and both are "schedules" and
+            // "dispatch".
+            if ((from x in ((App)Application.Current).ApplicationLinks where !x.Exclude select x).Count() == 2 &&
+                (from x in ((App)Application.Current).ApplicationLinks where !x.Exclude && scheduleViewerOnlyLinks.Contains(x.LinkName) select x).Count() == 2)
+            {
+                ((App)Application.Current).IsScheduleViewerOnly = true;
             }
 
             // Removing from NavigationDict means excluded links get no button and can't be
@@ -331,7 +332,7 @@ namespace CymeVel
 
             ((App)Application.Current).IsSuperUser = (from x in linkStrings where x == "super user" select x).Count() == 1;
 
-            if (((App)Application.Current).IsSuperUser)
+            if (((App)Application.Current).IsSuperUser && isMainPage)
             {
                 PopupWindows.SuperUser suWindow = new PopupWindows.SuperUser();
                 suWindow.Closed += suWindow_Closed;
