@@ -76,7 +76,7 @@ namespace CymeVel.Model
 
             }
 
-            return new BoundingBox(swLat, neLon, neLat, swLon);
+            return new BoundingBox(swLat, swLon, neLat, neLon);
         }
     }
 }
