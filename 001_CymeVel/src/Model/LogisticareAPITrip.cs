@@ -124,12 +124,14 @@ namespace CymeVel.Model
         }
 
         /// <summary>
-        /// This builds a new BitmapImage on every read and expects SignatureImage to be set.
+        /// This builds a new BitmapImage on every read, or returns null when SignatureImage is not set.
         /// </summary>
         public ImageSource imageSource
         {
             get
             {
+                    if (this.SignatureImage == null)
+                        return null;
                     BitmapImage bmpImg = new BitmapImage();
                     bmpImg.BeginInit();
                     bmpImg.StreamSource = new MemoryStream(this.SignatureImage.ToByteArray());
