@@ -844,7 +844,7 @@ namespace CymeVel.Model
             // Written to the field so that no IsCanceled change notification is raised.
             _isCanceled = bIsCanceled;
             this.CustomerId = schEvent.CustomerId;
-            this.SpaceType = schEvent.SpaceType;
+            this.SpaceType = spaceType;
             this.EventName = schEvent.EventName;
             // The location must be set before the arrive and perform coordinates below. The
             // distance setters skip the calculation while EventLocation is null.
