@@ -2382,6 +2382,8 @@ namespace CymeVel.Model
         {
             //The only thing that calculated is OTP (realtime performance).
             //Only the legs not performed yet are counted.
+            myRun.OTPSchEarlyViolationTotalMinutes = 0;
+            myRun.OTPSchLateViolationTotalMinutes = 0;
             foreach (var legRun in myRun.Events.Where(x=>x.PerformDateTime == null).ToList())
             {
                 myRun.OTPSchEarlyViolationTotalMinutes += legRun.SchEarlyViolationTotalMinutes;
