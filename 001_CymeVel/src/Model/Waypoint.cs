@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 
@@ -45,8 +46,8 @@ namespace CymeVel.Model
             string[] coords = waypoint.Split(',');
             if (coords.Count() == 2)
             {
-                this.Lat = double.Parse(coords[0].Trim());
-                this.Lon = double.Parse(coords[1].Trim());
+                this.Lat = double.Parse(coords[0].Trim(), CultureInfo.InvariantCulture);
+                this.Lon = double.Parse(coords[1].Trim(), CultureInfo.InvariantCulture);
             }
 
 
