@@ -65,6 +65,11 @@ namespace CymeVel.PopupWindows
         {
             // Kept unfiltered for the duplicate-name check, and assumes the service result is an
             // ObservableCollection.
+            if (e.Error != null)
+            {
+                MessageBox.Show("The Violation Sets could not be loaded: " + e.Error.Message);
+                return;
+            }
             _allExistingVioSets = (ObservableCollection<NViolationSet>)e.Result;
             // The set named "Force" cannot be used as a copy source.
             this.cboCopyFromVioSet.ItemsSource = e.Result.Where(x => x.Name != "Force").ToObservableCollection<NViolationSet>();
