@@ -376,8 +376,8 @@ namespace CymeVel.PopupWindows
 
         /// <summary>
         /// Assigns the selected authorization to every selected charge in both grids. For client id
-        /// 2228, a bare charge code with a multi-part authorization code only takes the modifiers,
-        /// and its AuthNo is left as it was.
+        /// 2228, a bare charge code with a multi-part authorization code also takes the modifiers
+        /// along with the AuthNo.
         /// </summary>
         private void dgFundingSourceTripAuth_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
@@ -406,6 +406,7 @@ namespace CymeVel.PopupWindows
                                     break;
                             }
                         }
+                        tc.AuthNo = tripAuth.AuthNo;
                     }
                     else
                     {
@@ -436,6 +437,7 @@ namespace CymeVel.PopupWindows
                                     break;
                             }
                         }
+                        tc.AuthNo = tripAuth.AuthNo;
                     }
                     else
                     {
