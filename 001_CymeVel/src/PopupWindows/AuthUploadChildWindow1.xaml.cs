@@ -121,7 +121,7 @@ namespace CymeVel.PopupWindows
                             tripAuth.FundingSourceId = FundingSourceId;
                             tripAuth.FundingSourceName = FundingSourceName;
 
-                            var fields = ParseLine(lines[i]);
+                            var fields = ParseLine(lines[i].TrimEnd('\r'));
 
                             // Rows whose field count differs from the header row are dropped
                             // silently, which also removes blank lines and a trailing empty line.
@@ -214,7 +214,7 @@ namespace CymeVel.PopupWindows
         {
             // A null result means no customer has this client code; the row keeps no CustomerId
             // and is counted as unmatched.
-            if (e.Result != null)
+            if (e.Error == null && e.Result != null)
             {
                 _tripAuths[_tripAuthIndx].CustomerId = e.Result.CustomerId;
             }
@@ -253,6 +253,8 @@ namespace CymeVel.PopupWindows
 
         private void btnUploadAuths_Click(object sender, RoutedEventArgs e)
         {
+            btnUploadAuths.IsEnabled = false;
+            btnSelectFile.IsEnabled = false;
             this._importMessage = string.Empty;
             UploadAuth(0);
         }
@@ -288,17 +290,26 @@ namespace CymeVel.PopupWindows
         void addTripAuthProxy_AddNewTripAutorizationCompleted(object sender, AddNewTripAutorizationCompletedEventArgs e)
         {
             // An empty errorMsg means the row was added and the next one is sent.
-            if (string.IsNullOrEmpty(e.errorMsg))
+            if (e.Error != null)
+            {
+                textBlockStatus.Text = string.Empty;
+                btnUploadAuths.IsEnabled = true;
+                btnSelectFile.IsEnabled = true;
+                MessageBox.Show(e.Error.Message);
+            }
+            else if (string.IsNullOrEmpty(e.errorMsg))
             {
                 UploadAuth(_tripAuthIndx + 1);
             }
             else
             {
                 // Any error other than an "Existing" one stops the chain at this row: the
-                // remaining rows are not sent and the buttons stay as they were.
+                // remaining rows are not sent and the buttons are enabled again.
                 if (!e.errorMsg.StartsWith("Existing"))
                 {
                     textBlockStatus.Text = string.Empty;
+                    btnUploadAuths.IsEnabled = true;
+                    btnSelectFile.IsEnabled = true;
                     MessageBox.Show(e.errorMsg);
                 }
                 else
