@@ -37,8 +37,8 @@ namespace CymeVel.PopupWindows
         private void getTemplateSchProxy_GetTemplateSchedulesCompleted(object sender, GetTemplateSchedulesCompletedEventArgs e)
         {
             // The calendar template row is hidden when the service returns null or an empty list.
-            stackPanelTemplate.Visibility = (e.Result != null && e.Result.Count > 0 ? Visibility.Visible : Visibility.Collapsed);
-            cboTempateSchedule.ItemsSource = e.Result;
+            stackPanelTemplate.Visibility = (e.Error == null && !e.Cancelled && e.Result != null && e.Result.Count > 0 ? Visibility.Visible : Visibility.Collapsed);
+            cboTempateSchedule.ItemsSource = (e.Error == null && !e.Cancelled ? e.Result : null);
 
             // The customer template request starts only after the calendar templates arrive, so
             // the wait cursor stays on until the second reply restores it.
@@ -49,8 +49,8 @@ namespace CymeVel.PopupWindows
 
         private void getTemplateSchProxyNew_GetTemplateSchedulesNewCompleted(object sender, GetTemplateSchedulesNewCompletedEventArgs e)
         {
-            stackPanelTemplateNew.Visibility = (e.Result != null && e.Result.Count > 0 ? Visibility.Visible : Visibility.Collapsed);
-            cboTempateScheduleNew.ItemsSource = e.Result;
+            stackPanelTemplateNew.Visibility = (e.Error == null && !e.Cancelled && e.Result != null && e.Result.Count > 0 ? Visibility.Visible : Visibility.Collapsed);
+            cboTempateScheduleNew.ItemsSource = (e.Error == null && !e.Cancelled ? e.Result : null);
 
             // Vehicle groups are bound last, once both template lists are in place.
             cboVehicGroup.ItemsSource = ((App)App.Current).VehicleGroupsForDropDown;
