@@ -139,10 +139,16 @@ namespace CymeVel.PopupWindows
         }
 
         /// <summary>
-        /// Returns to list mode after the save reply. The reply result is not checked.
+        /// Returns to list mode after a successful save reply. A failed reply is reported and the
+        /// edit view stays open.
         /// </summary>
         void saveScriptProxy_InsertUpdateBatchScheduleScriptCompleted(object sender, CymeVel.ReportService.InsertUpdateBatchScheduleScriptCompletedEventArgs e)
         {
+            if (e.Error != null || !e.Result)
+            {
+                MessageBox.Show("Save failed: " + (e.Error != null ? e.Error.Message : e.errorMessage));
+                return;
+            }
             BindScriptDatagrid();
             // The list grid is made visible at opacity 0 and then faded in over the edit grid. The
             // edit grid is hidden only when the fade completes.
@@ -211,11 +217,11 @@ namespace CymeVel.PopupWindows
         }
 
         /// <summary>
-        /// Adds the step whenever the step window closes. The step window's result is not checked
-        /// here, so a step is appended even when that window is dismissed.
+        /// Adds the step when the step window closes with a positive result.
         /// </summary>
         void wnd_Closed(object sender, EventArgs e)
         {
+            if (((Window)sender).DialogResult != true) return;
             BatchScheduleScriptDetail bss = (BatchScheduleScriptDetail)((BatchSchScriptStepChildWindow1)sender).DataContext;
 
             ((BatchScheduleScript)this.DataContext).ScriptDetailList.Add(bss);
@@ -283,6 +289,8 @@ namespace CymeVel.PopupWindows
             datePickerEndDate.IsEnabled = true;
         }
 
+        BatchScheduleScriptDetail editedScriptStep;
+
         /// <summary>
         /// The step window is given a copy that has its own filter lists, so edits made in that
         /// window do not touch the script's step until wndEditScriptStep_Closed copies them back.
@@ -290,6 +298,7 @@ namespace CymeVel.PopupWindows
         private void btnEditScriptStep_Click(object sender, RoutedEventArgs e)
         {
             var scriptStep = (BatchScheduleScriptDetail)((Button)sender).DataContext;
+            editedScriptStep = scriptStep;
 
             var bss = new BatchScheduleScriptDetail()
             {
@@ -352,15 +361,14 @@ namespace CymeVel.PopupWindows
         }
 
         /// <summary>
-        /// Writes the edited copy back onto the step in the script that has the same
-        /// BatchScheduleScriptDetailRowId. Single() throws if none match or if more than one does.
-        /// New unsaved steps all share Guid.Empty, so editing one of them while another unsaved
-        /// step exists throws here.
+        /// Writes the edited copy back onto the step that was opened for editing, only when the
+        /// step window closes with a positive result.
         /// </summary>
         void wndEditScriptStep_Closed(object sender, EventArgs e)
         {
+            if (((Window)sender).DialogResult != true) return;
             BatchScheduleScriptDetail scriptStep = (BatchScheduleScriptDetail)((Window)sender).DataContext;
-            BatchScheduleScriptDetail bss = ((BatchScheduleScript)this.DataContext).ScriptDetailList.Where(x => x.BatchScheduleScriptDetailRowId == scriptStep.BatchScheduleScriptDetailRowId).Single();
+            BatchScheduleScriptDetail bss = editedScriptStep;
 
             bss.AttemptLoadBallance = scriptStep.AttemptLoadBallance;
             bss.BatchScheduleScriptDetailRowId = scriptStep.BatchScheduleScriptDetailRowId;
@@ -436,16 +444,21 @@ namespace CymeVel.PopupWindows
 
             var bss = (BatchScheduleScript)this.DataContext;
 
-            // Removal matches on row id and stops at the first match. Unsaved steps all carry
-            // Guid.Empty, so the first unsaved step is removed, which may not be the one clicked.
-            // The remaining sequences are not renumbered.
+            // Removal matches the clicked step instance and stops at the first match. The
+            // remaining sequences are then renumbered 1..n.
             for (int i = 0; i < bss.ScriptDetailList.Count; i++)
             {
-                if (scriptStep.BatchScheduleScriptDetailRowId == bss.ScriptDetailList[i].BatchScheduleScriptDetailRowId)
+                if (ReferenceEquals(scriptStep, bss.ScriptDetailList[i]))
                 {
                     bss.ScriptDetailList.RemoveAt(i);
                     break;
                 }
+            }
+
+            int sequence = 1;
+            foreach (BatchScheduleScriptDetail step in bss.ScriptDetailList.OrderBy(x => x.Sequence).ToList())
+            {
+                step.Sequence = sequence++;
             }
 
             // Points the display grid's steps at the edited script's list.
@@ -484,8 +497,10 @@ namespace CymeVel.PopupWindows
             this.DataContext = script;
 
             // Setting IsChecked raises Checked or Unchecked. Unchecked overwrites RunDateEnd with
-            // today plus 30 days when the previous state was checked.
+            // today plus 30 days when the previous state was checked, so the value is restored.
+            DateTime runDateEnd = script.RunDateEnd;
             checkBoxIndef.IsChecked = script.RunDateEnd.Date == DateTime.MaxValue.Date;
+            script.RunDateEnd = runDateEnd;
             datePickerEndDate.IsEnabled = script.RunDateEnd.Date != DateTime.MaxValue.Date;
 
             StoryboardEditScriptIn.Completed += new EventHandler(StoryboardEditScriptIn_Completed);
@@ -674,18 +689,23 @@ namespace CymeVel.PopupWindows
             {
                 CymeVel.BrokerageService.BrokerageServiceClient runScriptProxy = ((App)Application.Current).GetBrokerageServiceProxy();
                 runScriptProxy.EnqueueRunBatchScriptForDateCompleted += new EventHandler<CymeVel.BrokerageService.EnqueueRunBatchScriptForDateCompletedEventArgs>(runScriptProxy_EnqueueRunBatchScriptForDateCompleted);
-                runScriptProxy.EnqueueRunBatchScriptForDateAsync(((App)Application.Current).User.SVClientId, script.BatchScheduleScriptRowId, datePickerRunScript.SelectedDate.Value.ToShortDateString());
+                string runDate = datePickerRunScript.SelectedDate.Value.ToShortDateString();
+                runScriptProxy.EnqueueRunBatchScriptForDateAsync(((App)Application.Current).User.SVClientId, script.BatchScheduleScriptRowId, runDate, "Enqueued script: " + script.Name + " for date:" + runDate);
             }
         }
 
         /// <summary>
-        /// Reads the selection and the date at the time the reply arrives, so the message reflects
-        /// any change made after enqueueing.
+        /// Reports the script and date captured when the run was enqueued, or the error if the
+        /// call failed.
         /// </summary>
         void runScriptProxy_EnqueueRunBatchScriptForDateCompleted(object sender, CymeVel.BrokerageService.EnqueueRunBatchScriptForDateCompletedEventArgs e)
         {
-            BatchScheduleScript script = (BatchScheduleScript)dataGridSchScripts.SelectedItem;
-            MessageBox.Show("Enqueued script: " + script.Name + " for date:" + datePickerRunScript.SelectedDate.Value.ToShortDateString());
+            if (e.Error != null)
+            {
+                MessageBox.Show("Enqueue failed: " + e.Error.Message);
+                return;
+            }
+            MessageBox.Show((string)e.UserState);
         }
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
