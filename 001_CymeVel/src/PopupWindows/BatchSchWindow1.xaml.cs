@@ -271,8 +271,13 @@ namespace CymeVel.PopupWindows
 
             // Template matching is offered only when the service returned at least one template
             // schedule.
-            stackPanelTemplateSchNew.Visibility = e.Result.Count == 0 ? Visibility.Collapsed : Visibility.Visible;
-            cboTempateScheduleNew.ItemsSource = e.Result;
+            if (e.Error != null)
+                stackPanelTemplateSchNew.Visibility = Visibility.Collapsed;
+            else
+            {
+                stackPanelTemplateSchNew.Visibility = e.Result.Count == 0 ? Visibility.Collapsed : Visibility.Visible;
+                cboTempateScheduleNew.ItemsSource = e.Result;
+            }
 
             this.IsEnabled = true;
             this.Cursor = Cursors.Arrow;
@@ -344,8 +349,9 @@ namespace CymeVel.PopupWindows
 
             stackPanelStatus.Opacity = 0;
             stackPanelStatus.Visibility = Visibility.Visible;
-            // The handler is added on every click, so repeated clicks on the same storyboard would
-            // start the batch more than once.
+            // The handler is removed before it is added, so repeated clicks on the same storyboard
+            // attach it only once.
+            StoryboardStatusIn.Completed -= new EventHandler(StoryboardStatusIn_Completed);
             StoryboardStatusIn.Completed += new EventHandler(StoryboardStatusIn_Completed);
             StoryboardStatusIn.Begin();
 
@@ -660,11 +666,13 @@ namespace CymeVel.PopupWindows
 
                 var constants = SchAlgoLibHelper.CreateConstants(constType);
 
-                // Built from the trip and run lists captured before the day was reloaded; the
-                // freshly loaded lists are not passed in, only the new unscheduled run id.
+                // Built from the freshly loaded lists, limited to the runs selected and the trips
+                // left unmatched before the day was reloaded, with the new unscheduled run id.
+                _runList = origRunList.Where(x => _runList.Any(r => r.RunId == x.RunId)).ToList();
+                _allTrips = origAllTrips.Where(x => _tripsToSch.Contains(x.TripGUID)).ToList();
                 _bsNew = new BatchScheduler(_runList.Cast<IRun>().ToList(),
                                             _allTrips.Cast<ITrip>().ToList(),
-                                            _origallTrips.Cast<ITrip>().ToList(),
+                                            origAllTrips.Cast<ITrip>().ToList(),
                                             unschRunId,
                                             _forDate,
                                             constants);
