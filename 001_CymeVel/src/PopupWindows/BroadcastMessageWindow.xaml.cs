@@ -26,15 +26,19 @@ namespace CymeVel.PopupWindows
             // The date goes as a short date string in the current culture, so its format follows
             // the machine's settings.
             ws.GetMobileVesionsStatsForDateAsync(((App)Application.Current).WCFToken, DateTime.Today.Date.ToShortDateString());
-            // The wait cursor stays until the completed handler runs; a failed call never restores
-            // it.
+            // The wait cursor stays until the completed handler runs.
             this.Cursor = Cursors.Wait;
         }
 
         void getLoginStatsProxy_GetMobileVesionsStatsForDateCompleted(object sender, GetMobileVesionsStatsForDateCompletedEventArgs e)
         {
             this.Cursor = Cursors.Arrow;
-            // Reading e.Result throws if the call failed, so errors surface here on the UI thread.
+            // A failed call is reported here on the UI thread instead of reading e.Result.
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message);
+                return;
+            }
             dataGridMobileStats.ItemsSource = e.Result;
         }
 
@@ -85,6 +89,11 @@ namespace CymeVel.PopupWindows
         void broadcaseMessageProxy_SendMessageToSpecificVersionCompleted(object sender, SendMessageToSpecificVersionCompletedEventArgs e)
         {
             this.Cursor = Cursors.Arrow;
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message);
+                return;
+            }
             // The service's reply text is shown as is, success or not.
             MessageBox.Show(e.Result);
         }
