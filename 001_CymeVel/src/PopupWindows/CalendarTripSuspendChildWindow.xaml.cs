@@ -198,7 +198,10 @@ namespace CymeVel.PopupWindows
         {
             // Replaces the collection wholesale, so any dates the user picked before the reply
             // arrives are lost.
-            _selectedDates = e.Result;
+            if (e.Error == null && !e.Cancelled)
+                _selectedDates = e.Result;
+            else if (e.Error != null)
+                MessageBox.Show("Loading the suspended dates failed: " + e.Error.Message);
             this.UpdateCalendarUI();
             this.Cursor = Cursors.Arrow;
         }
@@ -231,7 +234,7 @@ namespace CymeVel.PopupWindows
         {
             // Single-trip path: save the dates, then regenerate each selected date in the
             // completion handler.
-            if (CalendarTripList == null)
+            if (CalendarTripList == null || CalendarTripList.Count == 0)
             {
                 SchTrip schTrip = (SchTrip)this.DataContext;
                 _schTrip = ((App)Application.Current).CreateNSchTripForUpdate(schTrip);
@@ -345,6 +348,12 @@ namespace CymeVel.PopupWindows
 
         void updateSuspenedProxy_UpdateFutureSuspendedDatesForCalendarTripCompleted(object sender, SVServiceReference.UpdateFutureSuspendedDatesForCalendarTripCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                this.Cursor = Cursors.Arrow;
+                MessageBox.Show("Saving the suspended dates failed: " + e.Error.Message);
+                return;
+            }
             // Nothing to regenerate, so close at once; otherwise the counter below would never
             // reach the total.
             if (_selectedDates.Count == 0)
@@ -367,12 +376,21 @@ namespace CymeVel.PopupWindows
         /// selected dates.
         /// </summary>
         int dateCounter;
+        bool dateFailed;
         void UpdateProxy2_UpdateCalendarTripForDateCompleted(object sender, SVServiceReference.UpdateCalendarTripForDateCompletedEventArgs e)
         {
             dateCounter++;
+            if (e.Error != null)
+                dateFailed = true;
             if (dateCounter >= _selectedDates.Count)
             {
                 this.Cursor = Cursors.Arrow;
+                if (dateFailed)
+                {
+                    MessageBox.Show("Updating one or more calendar trip dates failed.");
+                    DialogResult = false;
+                    return;
+                }
                 DialogResult = true;
             }
         }
