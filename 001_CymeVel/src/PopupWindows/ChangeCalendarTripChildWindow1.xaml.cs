@@ -154,6 +154,13 @@ namespace CymeVel.PopupWindows
 
         private void getLocsProxy_GetDistinctCalendarTripLocationsCompleted(object sender, GetDistinctCalendarTripLocationsCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                this.Cursor = System.Windows.Input.Cursors.Arrow;
+                MessageBox.Show("Error: " + e.Error.Message);
+                return;
+            }
+
             _addressList = e.Result;
 
             _dgAddresses.ItemsSource = _addressList;
@@ -163,6 +170,12 @@ namespace CymeVel.PopupWindows
         private void reschProxy_RescheduleCalendarTripsForLocationCompleted(object sender, RescheduleCalendarTripsForLocationCompletedEventArgs e)
         {
             this.Cursor = System.Windows.Input.Cursors.Arrow;
+
+            if (e.Error != null)
+            {
+                MessageBox.Show("Error: " + e.Error.Message);
+                return;
+            }
 
             if (e.Result)
             {
