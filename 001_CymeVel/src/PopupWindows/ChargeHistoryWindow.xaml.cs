@@ -64,6 +64,12 @@ namespace CymeVel.PopupWindows
                     e.Cancel = true;
                     return;
                 }
+                if (!datePickerHistory.SelectedDate.HasValue)
+                {
+                    MessageBox.Show("You must select a date");
+                    e.Cancel = true;
+                    return;
+                }
                 // An empty or unparsable amount is recorded as 0 rather than blocking the save,
                 // e.g. "12,50x" saves 0.
                 decimal amt = 0;
