@@ -105,6 +105,11 @@ namespace CymeVel.PopupWindows
         /// </summary>
         void runTaskProxy_DoMTMImportCompleted(object sender, DoMTMImportCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message);
+                return;
+            }
             if (!e.Result)
             {
                 MessageBox.Show(e.errorMsg);
