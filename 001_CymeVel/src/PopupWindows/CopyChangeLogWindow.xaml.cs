@@ -100,7 +100,7 @@ namespace CymeVel.PopupWindows
             _totalChanged += e.Result;
             progress1.Value++;
             // Finished when the last boundary of the To date has been used as a window end.
-            if (_curCopyDate.Date == datePickerTo.SelectedDate.Value && _hourWindowIndex == _dateTimeArray.Count() - 1)
+            if (_curCopyDate.Date >= datePickerTo.SelectedDate.Value && _hourWindowIndex == _dateTimeArray.Count() - 1)
             {
                 //Done
                 OKButton.IsEnabled = CancelButton.IsEnabled = true;
