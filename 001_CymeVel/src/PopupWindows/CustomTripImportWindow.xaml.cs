@@ -140,8 +140,11 @@ namespace CymeVel.PopupWindows
                     return;
                 }
 			}
-			// Runs even when the dialog is cancelled or reading fails earlier, so cancelling
-			// replaces the tool with one built from an empty string.
+			else
+			{
+				return;
+			}
+			// Runs only when a file was chosen and read successfully.
 			ctiTool = new CustomTripImportTool(sheetText);
 			var customImportDef = (CustomImportDef)this.DataContext;
 			customImportDef.Header = ctiTool.SheetHeadersString;
@@ -215,7 +218,7 @@ namespace CymeVel.PopupWindows
 			try
 			{
 				// Calling ToString on a null selection throws; in the PickupReqTime path the catch
-				// swallows it, in the other two paths it propagates.
+				// swallows it.
 				if (string.IsNullOrEmpty(otherComboBox.ToString()))
 				{
 					defMapping.MapFrom = string.Empty;
@@ -244,7 +247,7 @@ namespace CymeVel.PopupWindows
 
 		private void SetOneApptPerClientOptions(CustomImportDefMapping defMapping, string otherComboBox)
 		{
-			if (string.IsNullOrEmpty(otherComboBox.ToString()))
+			if (string.IsNullOrEmpty(otherComboBox))
 			{
 				defMapping.MapFrom = string.Empty;
 				defMapping.ShowOneApptPerClient = false;
@@ -265,7 +268,7 @@ namespace CymeVel.PopupWindows
 
 		private void SetNumPCAOptions(CustomImportDefMapping defMapping, string otherComboBox)
 		{
-			if (string.IsNullOrEmpty(otherComboBox.ToString()))
+			if (string.IsNullOrEmpty(otherComboBox))
 			{
 				defMapping.MapFrom = string.Empty;
 				defMapping.ShowIncludeCustomer = false;
