@@ -92,6 +92,10 @@ namespace CymeVel.PopupWindows
         /// </summary>
         void client_GetFundingSourcesCompleted(object sender, GetFundingSourcesCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                return;
+            }
             //Filter Funding Source
             if (((App)Application.Current).User.FundingSourceIds.Count > 0)
             {
@@ -141,8 +145,12 @@ namespace CymeVel.PopupWindows
         private void cboFundingSource_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             // Setting ItemsSource or clearing the selection raises this with a null SelectedItem,
-            // which would throw on the next lines.
+            // which is ignored.
             FundingSource fs = (FundingSource)((ComboBox)sender).SelectedItem;
+            if (fs == null)
+            {
+                return;
+            }
             Customer cust = (Customer)this.DataContext;
             cust.FundingSourceId = fs.FundingSourceId;
             cust.FundingSourceName = fs.Name;
