@@ -274,9 +274,9 @@ namespace CymeVel.PopupWindows
 
 			foreach (var item in tabs)
 			{
-				// Contains is a substring test on the whole string, so a title that is part of an
-				// existing entry is treated as already listed.
-				if (!item.IsViewable && !emp.ExcludeLinks.Contains(item.Title))
+				// Each comma-separated entry is compared whole and case-insensitively, so only a
+				// title that is itself an existing entry is treated as already listed.
+				if (!item.IsViewable && !emp.ExcludeLinks.Split(',').Any(x => String.Equals(x, item.Title, StringComparison.InvariantCultureIgnoreCase)))
 				{
 					emp.ExcludeLinks += emp.ExcludeLinks.Length > 0 ? "," : string.Empty;
 					emp.ExcludeLinks += item.Title;
@@ -588,7 +588,8 @@ namespace CymeVel.PopupWindows
 			{
 				item.Selected = false;
 			}
-			var selectedGroup = (VehicleGroup)cboVehicGroup.SelectedItem;
+			var selectedGroupSelect = cboVehicGroup.SelectedItem as VehicleGroupSelect;
+			VehicleGroup selectedGroup = selectedGroupSelect == null ? null : selectedGroupSelect.VehicleGroup;
 			// A null selection or the Guid.Empty group selects every vehicle. Otherwise only the
 			// vehicles in that group are selected.
 			foreach (VehicleSelect vehicSel in ((List<VehicleSelect>)dataGridVehicles.ItemsSource).Where(x => selectedGroup == null || selectedGroup.VehicleGroupId.Equals(Guid.Empty) || x.Vehicle.VehicleGroupId != null && x.Vehicle.VehicleGroupId.Value.Equals(selectedGroup.VehicleGroupId)).ToList())
