@@ -203,6 +203,12 @@ namespace CymeVel.PopupWindows
         {
             cboSpaceType.ItemsSource = ((App)(Application.Current)).SpaceTypes;
 
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message);
+                return;
+            }
+
             if (_chargeType == ChargeType.Trip)
             {
                 // Only payee funding sources may pick PERCENT charges.
@@ -387,7 +393,11 @@ namespace CymeVel.PopupWindows
         /// </summary>
         private void client_AddNewFundingSourceBillingItemCompleted(object sender, AddNewFundingSourceBillingItemCompletedEventArgs e)
         {
-            if (!e.Result)
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message);
+            }
+            else if (!e.Result)
             {
                 MessageBox.Show(e.errorMessage);
             }
