@@ -131,9 +131,9 @@ namespace CymeVel.PopupWindows
 
             if (!string.IsNullOrEmpty(myFs.Brokerage))
             {
-                // If the saved brokerage is not in the server list, this indexer throws
-                // KeyNotFoundException.
-                cboBrokerage.SelectedIndex = indexOfEachFundingSource[myFs.Brokerage];
+                // If the saved brokerage is not in the server list, the selection is left as is.
+                if (indexOfEachFundingSource.TryGetValue(myFs.Brokerage, out int brokerageIndex))
+                    cboBrokerage.SelectedIndex = brokerageIndex;
 
                 stackPanelLOgisticare.Visibility = stackPanelSoutheastrans.Visibility = stackPanelMTM.Visibility =
                     stackPanelMAS.Visibility = stackPanelKaiser.Visibility = stackPanelMediTrans.Visibility =
@@ -349,6 +349,11 @@ namespace CymeVel.PopupWindows
         /// </summary>
         private void getCompaniesProxy_GetHICFAValuesCompleted(object sender, GetHICFAValuesCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
+            }
             cboCompanySelection.ItemsSource = e.Result;
 
             // Select the correct default value in the drop-down list
@@ -392,8 +397,8 @@ namespace CymeVel.PopupWindows
                 var spaceTypes = new ObservableCollection<NSpaceTypeMapping>();
                 foreach (var t in logisticareSpaceTypeMappings)
                 {
-                    // A row whose Galbevan type is null throws here. That can happen for an MTM
-                    // default with no matching name.
+                    // A row whose Galbevan type is null throws here. An MTM default with no
+                    // matching name is null and is skipped in the MTM loop below.
                     if (!t.GalbevanSpaceType.Equals("N/A"))
                     {
                         spaceTypes.Add(new NSpaceTypeMapping
@@ -407,7 +412,7 @@ namespace CymeVel.PopupWindows
                 }
                 foreach (var t in mtmSpaceTypeMapping)
                 {
-                    if (!t.GalbevanSpaceType.Equals("N/A"))
+                    if (t.GalbevanSpaceType != null && !t.GalbevanSpaceType.Equals("N/A"))
                     {
                         spaceTypes.Add(new NSpaceTypeMapping
                         {
@@ -430,8 +435,8 @@ namespace CymeVel.PopupWindows
                         if (mtmSpaceTypeMapping.Any(a => a.GalbevanSpaceType == "N/A"))
                         {
                             MessageBox.Show("Please map all Space Types");
-                            // Returning leaves e.Cancel false, so the window still closes, but
-                            // neither the MTM calls nor the mapping update are sent.
+                            // Closing is stopped so the rows can be mapped before saving.
+                            e.Cancel = true;
                             return;
                         }
                         else
