@@ -43,8 +43,7 @@ namespace CymeVel.PopupWindows
         /// </summary>
         void HICFPrintDialog_Loaded(object sender, RoutedEventArgs e)
         {
-            // The wait cursor stays until the charges arrive; it is restored only in the second
-            // completion handler.
+            // The wait cursor stays until the charges arrive or a load fails.
             this.Cursor = System.Windows.Input.Cursors.Wait;
 
             CymeVel.SVServiceReference.Service1Client httpSVClient = ((App)Application.Current).GetSVServiceClient();
@@ -54,8 +53,13 @@ namespace CymeVel.PopupWindows
 
         private void hicfClient_GetHICFAValuesCompleted(object sender, SVServiceReference.GetHICFAValuesCompletedEventArgs e)
         {
-            // e.Result throws if the service call failed, so the charges request is never made and
-            // the cursor stays on wait.
+            // If the service call failed, the error is shown and the charges request is never made.
+            if (e.Error != null)
+            {
+                this.Cursor = System.Windows.Input.Cursors.Arrow;
+                MessageBox.Show("Exception encountered loading HICF values:\n\n" + e.Error.Message);
+                return;
+            }
             _hicfValues = e.Result;
 
             CymeVel.SVServiceReference.Service1Client httpSVClient = ((App)Application.Current).GetSVServiceClient();
@@ -67,6 +71,12 @@ namespace CymeVel.PopupWindows
 
         private void hicfClient_GetConsolidatedTripChargesCompleted(object sender, SVServiceReference.GetConsolidatedTripChargesCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                this.Cursor = System.Windows.Input.Cursors.Arrow;
+                MessageBox.Show("Exception encountered loading HICF charges:\n\n" + e.Error.Message);
+                return;
+            }
             _hicfCharges = e.Result;
 
             this.Cursor = System.Windows.Input.Cursors.Arrow;
@@ -133,6 +143,10 @@ namespace CymeVel.PopupWindows
                     var canvas = new HICFDoc(values, _curTrip, selFundingSource, _curCust, _hicfCharges).ToCanvas(printSize);
 
                     pd.PrintVisual(canvas, "HICF 1500");
+                }
+                else
+                {
+                    return;
                 }
             }
             catch (Exception ex)
