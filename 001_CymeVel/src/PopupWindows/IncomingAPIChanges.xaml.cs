@@ -221,8 +221,13 @@ namespace CymeVel.PopupWindows
         {
             this.Cursor = Cursors.Arrow;
 
-            // Announces the cancel on the service bus whether or not the call failed, since the
-            // completion does not look at e.Error.
+            // Announces the cancel on the service bus only when the call succeeded. On failure
+            // the local canceled mark is taken back.
+            if (e.Error != null)
+            {
+                curSelectedTripForEdit.IsCanceled = false;
+                return;
+            }
             localServiceBusTool.SendTripCanceled(curSelectedTripForEdit.TripGUID);
         }
 
@@ -247,9 +252,8 @@ namespace CymeVel.PopupWindows
 
         private void btnConfirmChange_Click(object sender, RoutedEventArgs e)
         {
-            // This uses the grid's selected row rather than the clicked button's row, so the row
-            // clicked must already be selected.
-            NSchTrip trip = (NSchTrip)dgIncomingChanges.SelectedItem;
+            // This uses the clicked button's row, whether or not that row is selected.
+            NSchTrip trip = (NSchTrip)((Button)sender).DataContext;
 
             if (!hsAcknowledgedChanges.Contains(trip.TripGUID))
             {
@@ -420,6 +424,10 @@ namespace CymeVel.PopupWindows
         private void dpFromDate_SelectedDateChanged(object sender, SelectionChangedEventArgs e)
         {
             // if we find that the from date is greater than the to date reset the to date to the from date
+            if (!dpFromDate.SelectedDate.HasValue)
+            {
+                return;
+            }
             fromDate = dpFromDate.SelectedDate.Value;
             // The date pickers only change the stored range. New data is loaded only on Refresh.
             if (toDate < fromDate)
@@ -479,8 +487,8 @@ namespace CymeVel.PopupWindows
 
         private void Client_GetIncomingApiTripChangesCompleted(object sender, GetIncomingApiTripChangesCompletedEventArgs e)
         {
-            // The flag is set before the error check, so a failed call still releases the wait in
-            // the trip completion. In that case the change list stays empty and the grid shows no
+            // The flag is set before the error check, so a failed call still lets the trip list
+            // be shown. In that case the change list stays empty and the grid shows no
             // trips.
             this.apiEventComplete = true;
             this.dictChangesDescription.Clear();
@@ -511,6 +519,11 @@ namespace CymeVel.PopupWindows
                     }
                 }
             }
+
+            if (this.tripEventComplete)
+            {
+                ShowApiTrips();
+            }
         }
 
         private void IncomingAPIChanges_Closed(object sender, EventArgs e)
@@ -527,15 +540,23 @@ namespace CymeVel.PopupWindows
         {
             this.tripEventComplete = true;
             // Replaces the list instead of filling it, so the Clear in RefreshTrips only matters
-            // until this completion arrives. A failed call leaves e.Result unreadable, and this
-            // handler does not check e.Error first.
-            this.allTripsForDateRange = e.Result.NSchTripList.ToList();
-            // Blocks until the broker-change list has arrived, because the trip list is filtered
-            // against it. Both completions are raised on the UI thread, so if the trip list comes
-            // back first this loop holds that thread while the other completion is still waiting
-            // for it to be free.
-            while (!this.apiEventComplete) { }      // Wait for the apitrip list to finish        
+            // until this completion arrives. A failed call leaves the list empty.
+            if (e.Error == null)
+            {
+                this.allTripsForDateRange = e.Result.NSchTripList.ToList();
+            }
+            // The trip list is filtered against the broker-change list. If that list has not
+            // arrived yet, its completion finishes the work.
+            if (!this.apiEventComplete)
+            {
+                return;
+            }
 
+            ShowApiTrips();
+        }
+
+        private void ShowApiTrips()
+        {
             // Only trips that have at least one incoming broker change are kept. A trip with
             // several change records still appears once, because the filter runs over the trip
             // list and not over the change list.
