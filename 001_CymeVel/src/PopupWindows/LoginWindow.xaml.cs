@@ -133,13 +133,14 @@ namespace CymeVel.PopupWindows {
         }
 
         private void Client_LoginV3Completed(object sender, LoginV3CompletedEventArgs e) {
-            NEmployeeLoginResult returnedValue = e.Result;
+            NEmployeeLoginResult returnedValue = null;
             this.Cursor = Cursors.Arrow;
             try {
+                returnedValue = e.Result;
                 if (returnedValue != null && returnedValue.RequiresPasswordReset) {
                     lastLoginResult = returnedValue;
                     ShowPasswordResetScreen();
-                } else if (returnedValue != null && !returnedValue.LoginMessage.Contains("!!!INACTIVE!!!")) {
+                } else if (returnedValue != null && (returnedValue.LoginMessage == null || !returnedValue.LoginMessage.Contains("!!!INACTIVE!!!"))) {
                     if (!returnedValue.IsValidPassword) {
                         if (returnedValue.AccessCode == "LOCKOUT") {
                             MessageBox.Show("Login failed: Invalid credentials.\n\nToo many login attempts. Your account has been temporarily locked. Please try again later.", "Login Result", MessageBoxButton.OK);
@@ -230,12 +231,12 @@ namespace CymeVel.PopupWindows {
         }
 
         private void Client_LoginWithPasswordResetCompleted(object sender, LoginWithPasswordResetCompletedEventArgs e) {
-            NEmployeeLoginResult result = e.Result;
+            NEmployeeLoginResult result = (e.Error == null && !e.Cancelled) ? e.Result : null;
             this.txtNewPassword.IsEnabled = true;
             this.txtRepeatPassword.IsEnabled = true;
             this.btnLoginWithPasswordReset.IsEnabled = true;
-            if (!result.IsValidPassword) {
-                this.txtResetPasswordError.Text = result.LoginMessage;
+            if (result == null || !result.IsValidPassword) {
+                this.txtResetPasswordError.Text = result == null ? "Login failed" : result.LoginMessage;
                 return;
             }
             ((App)Application.Current).User = result;
