@@ -105,9 +105,8 @@ namespace CymeVel.PopupWindows
                 return;
             }
 
-            // Ownership is decided by a case-insensitive name match, so a vehicle whose name
-            // matches the owner's keeps its own login when edited.
-            if (((Vehicle)DataContext).Name.Equals(e.Result.Name, StringComparison.OrdinalIgnoreCase))
+            // Ownership is decided by the vehicle id, so a vehicle keeps its own login when edited.
+            if (((Vehicle)DataContext).VehicleId == e.Result.VehicleId)
             {
                 DialogResult = true;
                 return;
@@ -149,12 +148,22 @@ namespace CymeVel.PopupWindows
             {
                 if (dialogOK.Value == true)
                 {
-                    FileInfo tempFileInfo = new FileInfo(openFileDialog.FileName);
-                    JpegImage img = new JpegImage(tempFileInfo.OpenRead());
-
                     MemoryStream ms = new MemoryStream();
-                    img.WriteJpeg(ms);
-                    string data = Convert.ToBase64String(ms.ToArray());
+                    string data;
+                    try
+                    {
+                        FileInfo tempFileInfo = new FileInfo(openFileDialog.FileName);
+                        JpegImage img = new JpegImage(tempFileInfo.OpenRead());
+
+                        img.WriteJpeg(ms);
+                        data = Convert.ToBase64String(ms.ToArray());
+                    }
+                    catch (Exception ex)
+                    {
+                        tbImageLoading.Visibility = Visibility.Collapsed;
+                        MessageBox.Show(ex.Message);
+                        return;
+                    }
 
                     if (((Vehicle) DataContext).VehicleId > 0)
                     {
@@ -192,6 +201,12 @@ namespace CymeVel.PopupWindows
         void saveImageProxy_SaveVehicleImageCompleted(object sender, SaveVehicleImageCompletedEventArgs e)
         {
             this.Cursor = System.Windows.Input.Cursors.Arrow;
+            if (e.Error != null)
+            {
+                tbImageLoading.Visibility = Visibility.Collapsed;
+                MessageBox.Show(e.Error.Message);
+                return;
+            }
             if(!e.Result)
             {
                 tbImageLoading.Visibility = Visibility.Collapsed; 
@@ -212,11 +227,15 @@ namespace CymeVel.PopupWindows
             tbImageLoading.Visibility = Visibility.Collapsed; 
             try
             {
-                 byte[] bytes = new byte[e.Result.Length];
-                e.Result.Read(bytes, 0, bytes.Length);
+                // The download stream cannot seek or report its length, so it is copied first.
+                MemoryStream bytes = new MemoryStream();
+                e.Result.CopyTo(bytes);
+                bytes.Position = 0;
               
                 BitmapImage bmp = new BitmapImage();
-                bmp.StreamSource = e.Result;
+                bmp.BeginInit();
+                bmp.StreamSource = bytes;
+                bmp.EndInit();
                 WriteableBitmap wbitmap = new WriteableBitmap(bmp);
                 imageVehic.Source = wbitmap;
               
