@@ -46,6 +46,8 @@ namespace CymeVel.PopupWindows
 
         void client_GetTimeZonesCompleted(object sender, SVServiceReference.GetTimeZonesCompletedEventArgs e)
         {
+            if (e.Error != null || e.Cancelled)
+                return;
             cboTimeZone.ItemsSource = e.Result;
             SVModel.SVClient client = (SVModel.SVClient)this.DataContext;
             if (!string.IsNullOrEmpty(client.TimeZoneId))
