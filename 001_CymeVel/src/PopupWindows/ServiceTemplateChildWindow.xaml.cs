@@ -405,6 +405,8 @@ namespace CymeVel.PopupWindows
 
         void client_GetVehiclesCompleted(object sender, GetVehiclesCompletedEventArgs e)
         {
+            if (e.Error != null)
+                return;
             var vehicles = e.Result;
             // Only active vehicles are offered for selection.
             this.cboVehicle.ItemsSource = vehicles.Where(x => x.Inactive == false);
@@ -421,6 +423,8 @@ namespace CymeVel.PopupWindows
 
         void client_GetEmployeesCompleted(object sender, GetEmployeesCompletedEventArgs e)
         {
+            if (e.Error != null)
+                return;
             var employees = e.Result;
             // The "(none)" placeholder has IsServiceTech = true so it passes the driver filter
             // below. Being inserted at index 0, it is listed first.
@@ -461,6 +465,11 @@ namespace CymeVel.PopupWindows
 
         void Svc_GetRunByMDCLoginCompleted(object sender, GetRunByMDCLoginCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message);
+                return;
+            }
             ServiceWorkTemplate swt = (ServiceWorkTemplate)this.DataContext;
             // A null result means no run uses this login. A result with this template's own
             // WorkTemplateId is the login this run already holds. Only in those two cases does the
