@@ -38,6 +38,13 @@ namespace CymeVel.PopupWindows
 
         void client_GetSVClientsCompleted(object sender, SVServiceReference.GetSVClientsCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message);
+                return;
+            }
+            if (e.Cancelled)
+                return;
             cboCompany.ItemsSource = e.Result;
         }
 
