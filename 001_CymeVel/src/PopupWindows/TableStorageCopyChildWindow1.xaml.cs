@@ -74,6 +74,11 @@ namespace CymeVel.PopupWindows
         void copyProxy_CopyChangeLogToTableStorageCompleted(object sender, CopyChangeLogToTableStorageCompletedEventArgs e)
         {
             this.Cursor = System.Windows.Input.Cursors.Arrow;
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message);
+                return;
+            }
             // The service's message is shown whether the copy worked or failed.
             MessageBox.Show(e.errorMsg);
         }
