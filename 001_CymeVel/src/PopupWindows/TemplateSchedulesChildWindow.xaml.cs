@@ -86,6 +86,16 @@ namespace CymeVel.PopupWindows
 
         private void GetRunsProxy_GetServiceWorkTemplatesCompleted(object sender, SVServiceReference.GetServiceWorkTemplatesCompletedEventArgs e)
         {
+            if (e.Error != null || e.Cancelled)
+            {
+                this.Cursor = Cursors.Arrow;
+                if (e.Error != null)
+                {
+                    MessageBox.Show(e.Error.Message);
+                }
+                return;
+            }
+
             _templateRunList.Clear();
 
             if (!((App)App.Current).IsAdmin && ((App)App.Current).User.VehicleIds != null && ((App)App.Current).User.VehicleIds.Count > 0)
@@ -313,6 +323,11 @@ namespace CymeVel.PopupWindows
 
         void proxy_CreateTemplateScheduleNewCompleted(object sender, CreateTemplateScheduleNewCompletedEventArgs e)
         {
+            if (e.Error != null || e.Cancelled)
+            {
+                AfterCreate(false, e.Error != null ? e.Error.Message : "The request was cancelled.");
+                return;
+            }
             AfterCreate(e.Result, e.errorMessage);
         }
         
