@@ -68,6 +68,10 @@ public partial class TripAuthChildWindow : Window
     {
         // Once any trip is counted against the authorization, its terms are locked; admins may
         // still change the trip and mile limits.
+        if (e.Error != null || e.Cancelled)
+        {
+            return;
+        }
         _textBlockTripsAssociated.Text = e.Result.ToString() + " total trips associated";
         if (e.Result > 0)
         {
