@@ -77,7 +77,12 @@ public partial class TripAuthExpireChildWindow1 : Window
 
     void updateTripAuthProxy_UpdateNewTripAutorizationCompleted(object sender, CymeVel.SVServiceReference.UpdateNewTripAutorizationCompletedEventArgs e)
     {
-        // The result is not checked; a failed update still moves on to the next item.
+        // A failed or cancelled update is reported and stops the run; otherwise it moves on to the next item.
+        if (e.Error != null || e.Cancelled)
+        {
+            txtBlockMsg.Text = "Update failed on " + _authIndex.ToString() + " of " + AuthList.Count.ToString() + (e.Error != null ? ": " + e.Error.Message : "");
+            return;
+        }
         ExpireAuth(_authIndex);
     }
 
