@@ -28,6 +28,7 @@ namespace CymeVel.PopupWindows
 
         private bool _isPickupAddressGeocoded = true;
         private bool _isDropoffAddressGeocoded = true;
+        private bool _lastGeocodeSucceeded;
 
         public TripEditWindow1(bool editCharagesOnly)
         {
@@ -482,7 +483,7 @@ namespace CymeVel.PopupWindows
 
             if ((SchTrip)DataContext != null)
             {
-                timePickerPickupTimeNoSooner.IsEnabled = ((SchTrip)DataContext).WillCallStat == SchTrip.WillCallStatus.IsWillCall ? false : true;
+                timePickerPickupTimeNoSooner.IsEnabled = bEnabled && (((SchTrip)DataContext).WillCallStat == SchTrip.WillCallStatus.IsWillCall ? false : true);
             }
         }
 
@@ -793,15 +794,16 @@ namespace CymeVel.PopupWindows
                 BingMapsKey = String.IsNullOrEmpty(myMapDO._mapSessionId) ? ((App)Application.Current).BingMapKey : myMapDO._mapSessionId
             };
 
+            _lastGeocodeSucceeded = false;
             await ProcessGeoRequest(request);
 
-            // The header is read again after the await because the user may have switched tabs
-            // while the request was running.
-            if (((TabItem)tcMain.SelectedItem).Header.ToString() == "Pickup")
+            // The tab name taken before the await is used because the user may have switched tabs
+            // while the request was running. The flag is set only when the geocode succeeded.
+            if (_lastGeocodeSucceeded && tabName == "Pickup")
             {
                 _isPickupAddressGeocoded = true;
             }
-            else if (((TabItem)tcMain.SelectedItem).Header.ToString() == "Dropoff")
+            else if (_lastGeocodeSucceeded && tabName == "Dropoff")
             {
                 _isDropoffAddressGeocoded = true;
             }
@@ -849,6 +851,7 @@ namespace CymeVel.PopupWindows
                         // corner in [0],[1] and the opposite corner in [2],[3].
                         curLocation.Latitude = location.Point.Coordinates[0];
                         curLocation.Longitude = location.Point.Coordinates[1];
+                        _lastGeocodeSucceeded = true;
 
                         // Pin this location
                         // and add a tool tip
@@ -1202,7 +1205,7 @@ namespace CymeVel.PopupWindows
                 if (_curMap.Cursor == Cursors.Pen)
                 {
                     Map m = (Map)sender;
-                    Location loc = m.ViewportPointToLocation(e.GetPosition(this));
+                    Location loc = m.ViewportPointToLocation(e.GetPosition(m));
 
                     NAddressLocation curLocation = (NAddressLocation)m.DataContext;
                     curLocation.Latitude = (double)loc.Latitude;
