@@ -354,18 +354,20 @@ namespace CymeVel.PopupWindows
 
 		void Client_IsTripScheduledCompleted(object sender, IsTripScheduledCompletedEventArgs e)
 		{
+			if (e.Error != null || e.Cancelled)
+				return;
 			SetControlsEnabled(!e.Result);
 		}
 
 		void SetControlsEnabled(bool bEnabled)
 		{
-			// The will-call rule runs last and overrides the pickup picker's state whenever a trip
-			// is bound. The dropoff picker follows the scheduled flag alone.
+			// The will-call rule runs last and can only further disable the pickup picker when a
+			// trip is bound. The dropoff picker follows the scheduled flag alone.
 			this.timePickerPickupTimeNoSooner.IsEnabled = this.timePickerDropoffTimeNoLater.IsEnabled = bEnabled;
 			SchTrip trip = (SchTrip)this.DataContext;
 			if (trip != null)
 			{
-				this.timePickerPickupTimeNoSooner.IsEnabled = (trip.WillCallStat == SchTrip.WillCallStatus.IsWillCall) ? false : true;
+				this.timePickerPickupTimeNoSooner.IsEnabled = bEnabled && trip.WillCallStat != SchTrip.WillCallStatus.IsWillCall;
 			}
 		}
 
