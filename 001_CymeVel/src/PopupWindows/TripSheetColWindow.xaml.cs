@@ -46,7 +46,7 @@ namespace CymeVel.PopupWindows
             this.dataGridColDef.Drop += dataGridColDef_Drop;
             // The drag begins on mouse-down. The row it starts from is kept in startrow for the
             // Drop handler.
-            this.dataGridColDef.MouseLeftButtonDown += dataGridColDef_PreviewMouseLeftButtonDown;
+            this.dataGridColDef.PreviewMouseLeftButtonDown += dataGridColDef_PreviewMouseLeftButtonDown;
         }
 
         //no-op
@@ -195,6 +195,7 @@ namespace CymeVel.PopupWindows
                     Header = col.Header,
                     PrimaryFieldType = col.PrimaryFieldType,
                     SubHeader = col.SubHeader,
+                    TripSheeColId = col.TripSheeColId
                 });
             }
 
@@ -248,6 +249,7 @@ namespace CymeVel.PopupWindows
                         Header = curCol.Header,
                         PrimaryFieldType = curCol.PrimaryFieldType,
                         SubHeader = curCol.SubHeader,
+                        TripSheeColId = curCol.TripSheeColId
                     });
                 }
             }
@@ -315,7 +317,7 @@ namespace CymeVel.PopupWindows
         }
 
         /// <summary>
-        /// Despite its name, the constructor attaches this to MouseLeftButtonDown.
+        /// The constructor attaches this to PreviewMouseLeftButtonDown.
         /// </summary>
         private void dataGridColDef_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
