@@ -159,8 +159,10 @@ namespace CymeVel.PopupWindows
         void GetRunStatusProxy_IsRunTodayAndPulledOutCompleted(object sender, global::CymeVel.ReportService.IsRunTodayAndPulledOutCompletedEventArgs e)
         {
             Cursor = Cursors.Arrow;
-            btnSaveWithoutUnsch.IsEnabled = !e.Result;
-            txtBlockMsg.Text = GetScheduleTripMessage(e.Result);
+            // When the status could not be read, keep the restrictive choice.
+            bool isRunTodayAndPulledOut = e.Error != null || e.Cancelled || e.Result;
+            btnSaveWithoutUnsch.IsEnabled = !isRunTodayAndPulledOut;
+            txtBlockMsg.Text = GetScheduleTripMessage(isRunTodayAndPulledOut);
         }
 
 
