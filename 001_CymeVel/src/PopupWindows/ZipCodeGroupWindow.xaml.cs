@@ -90,6 +90,11 @@ namespace CymeVel.PopupWindows
         private void getZipCodeGroupProxy_GetZipCodeGroupsCompleted(object sender, GetZipCodeGroupsCompletedEventArgs e)
         {
             this.Cursor = System.Windows.Input.Cursors.Arrow;
+            if (e.Error != null)
+            {
+                MessageBox.Show("Unable to load Zip Code Groups: " + e.Error.Message);
+                return;
+            }
             cboZipCodeGroups.ItemsSource = e.Result;
             // Clears all selections after each refresh, since the combo box loses its selected
             // group when ItemsSource is replaced.
@@ -158,8 +163,13 @@ namespace CymeVel.PopupWindows
         private void addZipCodeGroupProxy_SaveZipCodeGroupCompleted(object sender,  System.ComponentModel.AsyncCompletedEventArgs e)
         {
             this.Cursor = System.Windows.Input.Cursors.Arrow;
+            if (e.Error != null)
+            {
+                MessageBox.Show("Unable to save Zip Code Group: " + e.Error.Message);
+                return;
+            }
             // Reloading the groups also leaves edit mode and clears selections through the
-            // completion handler. No error in e is inspected.
+            // completion handler.
             BindZipCodeGroups();
         }
 
@@ -300,6 +310,11 @@ namespace CymeVel.PopupWindows
         private void getSpecificZipProxy_GetZipInfoCompleted(object sender, GetZipInfoCompletedEventArgs e)
         {
 
+            if (e.Error != null)
+            {
+                MessageBox.Show("Unable to look up Zip Code: " + e.Error.Message);
+                return;
+            }
             // Reads the textbox text now, which may differ from the text that was looked up.
             if ((e.Result == null) || (e.Result.Count == 0))
             {
