@@ -51,8 +51,12 @@ namespace CymeVel.PopupWindows
 
         void GetEmployeesProoxy_GetEmployeesQuickCompleted(object sender, GetEmployeesQuickCompletedEventArgs e)
         {
-            _EmployeeList = e.Result.ToList();
             Cursor = Cursors.Arrow;
+            if (e.Error != null || e.Cancelled)
+            {
+                return;
+            }
+            _EmployeeList = e.Result.ToList();
         }
 
         private void BtnExport_Click(object sender, RoutedEventArgs e)
