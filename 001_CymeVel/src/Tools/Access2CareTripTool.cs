@@ -337,7 +337,7 @@ namespace CymeVel.Tools
                     TripPurpose = string.Empty,
                     TripCharges = new System.Collections.ObjectModel.ObservableCollection<TripCharge>(),
                     PayeeTripCharges = new System.Collections.ObjectModel.ObservableCollection<TripCharge>(),
-                    TripCharge = Convert.ToDecimal(logisticareImportTrip.CoPay),
+                    TripCharge = decimal.TryParse(logisticareImportTrip.CoPay, out decimal coPay) ? coPay : 0,
                     TripBillingAdjustments = new System.Collections.ObjectModel.ObservableCollection<TripBillingHistory>(),
                     TravelTime = new TimeSpan(),
                     SpaceType = _dictCustomer[logisticareImportTrip.ClientCode].SpaceType,
