@@ -180,6 +180,18 @@ namespace CymeVel.Tools
                                         }
                                         break;
                                    
+                                    case "Scheduled pickup":
+                                        if (!string.IsNullOrEmpty(s_index))
+                                        {
+                                            var prt = DateTime.Parse(s_index);
+                                            ti.PickupReqTime = new DateTime(ti.ServiceDate.Year,
+                                                ti.ServiceDate.Month,
+                                                ti.ServiceDate.Day,
+                                                prt.Hour, prt.Minute,
+                                                prt.Second);
+                                        }
+                                        break;
+
                                     case "Scheduled Dropoff":
                                        
                                         if (!string.IsNullOrEmpty(s_index))
