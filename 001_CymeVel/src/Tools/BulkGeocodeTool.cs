@@ -130,6 +130,13 @@ namespace CymeVel.Tools
 
         void updatePickupTimeProxy_UpdateEventField1Completed(object sender, SVServiceReference.UpdateEventField1CompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                MessageBox.Show("Updating pickup time failed: " + e.Error.Message);
+                OnUpdatePickupTimeComplete(this);
+                return;
+            }
+
             // because this uses a client proxy, we have to use a function
             _curAddressIdx++;
             UpdatePickupTime(_curAddressIdx);
@@ -169,6 +176,13 @@ namespace CymeVel.Tools
 
         void updateGeocodeProxy_UpdateEventLatLonCompleted(object sender, AsyncCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                MessageBox.Show("Saving geocode failed: " + e.Error.Message);
+                OnBulkGeocodeComplete(this);
+                return;
+            }
+
             // because this uses a client proxy, we have to use a function
             _curAddressIdx++;
 
