@@ -198,15 +198,15 @@ namespace CymeVel.Tools
                             SpaceType = trip.SpaceType.StartsWith("W") ? "WCH" : "AMB"
                         };                            
                         // For a new customer whose pickup location name starts with CLIENT, the
-                        // home address is taken from the drop-off side. This throws if
+                        // home address is taken from the pickup side. This throws if
                         // PickupLocationName is null, and that exception is caught below.
                         if (trip.PickupLocationName.ToUpper().StartsWith("CLIENT")) // Use Client's Home in demand if exists
                         {
-                            cust.Address = trip.DropoffAddress;
-                            cust.Address1 = trip.DropoffAddress1;
-                            cust.City = trip.DropoffCity;
-                            cust.State = trip.DropoffState;
-                            cust.Zip = trip.DropoffZip;										
+                            cust.Address = trip.PickupAddress;
+                            cust.Address1 = trip.PickupAddress1;
+                            cust.City = trip.PickupCity;
+                            cust.State = trip.PickupState;
+                            cust.Zip = trip.PickupZip;										
                         }
                         _dictCustomer.Add(trip.ClientCode, cust);
                     }
