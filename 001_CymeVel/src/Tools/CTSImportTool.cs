@@ -146,7 +146,7 @@ namespace CymeVel.Tools
                             obj.NumPCA = int.Parse(num);
                             // When field 6 gives only one space type, escorts use the patient's
                             // own space type.
-                            obj.NumPCASpactType = GetSpaceType((spaceType.Length > 1) ? spaceType[1] : obj.SpaceType);
+                            obj.NumPCASpactType = GetSpaceType((spaceType.Length > 1) ? spaceType[1].Trim() : obj.SpaceType);
                         }
                     }
                     obj.ImportMiles = Convert.ToDouble(parsedArray[11]);
@@ -368,14 +368,14 @@ namespace CymeVel.Tools
                         };
 
                         // When pickup is at a client location, the customer's address is set from
-                        // the dropoff side.
+                        // the pickup side.
                         if (trip.PickupLocationName.ToUpper().StartsWith("CLIENT"))
                         {
-                            newCust.Address = trip.DropoffAddress;
-                            newCust.Address1 = trip.DropoffAddress1;
-                            newCust.City = trip.DropoffCity;
-                            newCust.State = trip.DropoffState;
-                            newCust.Zip = trip.DropoffZip;
+                            newCust.Address = trip.PickupAddress;
+                            newCust.Address1 = trip.PickupAddress1;
+                            newCust.City = trip.PickupCity;
+                            newCust.State = trip.PickupState;
+                            newCust.Zip = trip.PickupZip;
                         }
 
                         _dictCustomer.Add(trip.ClientCode, newCust);
