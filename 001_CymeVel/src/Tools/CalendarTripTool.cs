@@ -88,6 +88,13 @@ namespace CymeVel.Tools {
 		}
 
 		private void Client_UpdateSchTrip2Completed(object sender, UpdateSchTrip2CompletedEventArgs e) {
+			if (e.Error != null) {
+				StatusMessage = e.Error.Message;
+				if (OnStatusChange != null) {
+					OnStatusChange(this);
+				}
+				return;
+			}
 			if (OnStatusChange != null) {
 				StatusMessage = "Updating calendar trips...";
 				foreach (var field in _fields) {
@@ -368,7 +375,7 @@ namespace CymeVel.Tools {
 
 		void UpdateCalendarTripsInBulkProxy1_UpdateFieldsForFutureCalendarTripsCompleted(object sender, UpdateFieldsForFutureCalendarTripsCompletedEventArgs e) {
 			if (OnStatusChange != null) {
-				StatusMessage = "Updating Calendar Trips completed!";
+				StatusMessage = e.Error != null ? e.Error.Message : "Updating Calendar Trips completed!";
 				OnStatusChange(this);
 			}
 		}
@@ -461,8 +468,8 @@ namespace CymeVel.Tools {
 		void updateCalendarTripProxy_UpdateCalendarTripForDate2Completed(object sender, UpdateCalendarTripForDate2CompletedEventArgs e) {
 			// On failure the server's error message is shown and the remaining dates stay queued
 			// unprocessed.
-			if (!e.Result) {	// something was wrong, stop now
-				StatusMessage = e.errorMessage;
+			if (e.Error != null || !e.Result) {	// something was wrong, stop now
+				StatusMessage = e.Error != null ? e.Error.Message : e.errorMessage;
 				if (OnStatusChange != null) {
 					OnStatusChange(this);
 				}
@@ -494,8 +501,8 @@ namespace CymeVel.Tools {
 		void addCalendarTripProxy_AddCalendarTripForDateCompleted(object sender, AddCalendarTripForDateCompletedEventArgs e) {
 			// Stops at the first failed date; the dates already added remain, and later ones are
 			// not attempted.
-			if (!e.Result) {	// something was wrong, stop now
-				StatusMessage = e.errorMessage;
+			if (e.Error != null || !e.Result) {	// something was wrong, stop now
+				StatusMessage = e.Error != null ? e.Error.Message : e.errorMessage;
 				if (OnStatusChange != null) {
 					OnStatusChange(this);
 				}
