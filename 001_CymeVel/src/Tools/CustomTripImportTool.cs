@@ -1652,7 +1652,7 @@ namespace CymeVel.Tools
             // Character 65279 is U+FEFF, the byte order mark. Only text that starts with it gets
             // the blank-line removal and line re-joining below. Other pastes keep every split
             // piece as it is.
-            if (_fileLines[0].ElementAt(0) == 65279)
+            if (_fileLines[0].Length > 0 && _fileLines[0].ElementAt(0) == 65279)
             {
                 hasBOM = true;
             }
@@ -1676,7 +1676,7 @@ namespace CymeVel.Tools
                         //Assume it is an address line broken up by crlf.
                         _fileLines[i - 1] += _fileLines[i];
                         // remove the line just appended to the proceeding line.
-                        _fileLines = _fileLines.Where(w => w != _fileLines[i]).ToArray();
+                        _fileLines = _fileLines.Where((w, idx) => idx != i).ToArray();
                         i--;
                     }
                 }
