@@ -60,6 +60,10 @@ namespace CymeVel.Tools
             // with potentially new Action parameters           
             if (curTime.Subtract(timerStarted).TotalMilliseconds < interval)
                 interval -= (int) curTime.Subtract(timerStarted).TotalMilliseconds;
+            else
+                // The start time is only reset when a new window begins, so steady calls
+                // do not push the deadline forward.
+                timerStarted = curTime;
                           
             timer = new DispatcherTimer(TimeSpan.FromMilliseconds(interval), priority, (s, e) =>
             {
@@ -72,9 +76,6 @@ namespace CymeVel.Tools
             }, disp);
 
             timer.Start();
-            // The start time is reset on every call, so steady calls keep pushing the deadline
-            // forward.
-            timerStarted = curTime;
         }
     }
 }
