@@ -178,7 +178,7 @@ namespace CymeVel.Tools
                                     br.PickupComment1 = cellString;
                                     break;
                                 case "ESTIMATED MILES":
-                                    br.ImportMiles = Convert.ToDouble(cellString);
+                                    br.ImportMiles = string.IsNullOrWhiteSpace(cellString) ? 0 : Convert.ToDouble(cellString);
                                     break;
                                 default:
                                     break;
