@@ -93,6 +93,7 @@ namespace CymeVel.Tools
             // Only runs already in the constructor's list are updated; a run returned by the
             // service that was not passed in is ignored, and its events are copied onto the local
             // run by reference.
+            if (e.Error == null && !e.Cancelled)
             foreach (NRun run in e.Result.NRunList)
             {
                 var tbuRun = _runList.Where(x => x.RunId.Equals(run.RunId)).FirstOrDefault();
