@@ -20,11 +20,11 @@ namespace CymeVel.Tools
         {
             WebClient client = new WebClient();
             client.OpenReadCompleted += new OpenReadCompletedEventHandler((o, a) => {
-                if (callback != null)
+                if (callback != null && a.Error == null && !a.Cancelled)
                 {
-                    // Reads the body as Response and then casts it with "as", so the handler gets
-                    // null unless the parsed object is a GoogleDistanceMatrixResult.
-                    var ser = new DataContractJsonSerializer(typeof(Model.BingMapsRESTService.Common.JSON.Response));
+                    // Reads the body as GoogleDistanceMatrixResult and then casts it with "as"
+                    // for the handler.
+                    var ser = new DataContractJsonSerializer(typeof(Model.BingMapsRESTService.Common.JSON.GoogleDistanceMatrixResult));
                     callback(ser.ReadObject(a.Result) as Model.BingMapsRESTService.Common.JSON.GoogleDistanceMatrixResult);
                 }
             });
