@@ -51,7 +51,7 @@ namespace CymeVel.Tools.LogisticareAPI
 					{
 						// SignatureImageURL is downloaded and its content re-encoded as a PNG data
 						// URL, which is stored on the employee as well as sent.
-						employee.ImageBase64String = "data:image/png;base64," + Convert.ToBase64String(Encoding.Default.GetBytes(webClient.DownloadString(employee.SignatureImageURL)));
+						employee.ImageBase64String = "data:image/png;base64," + Convert.ToBase64String(webClient.DownloadData(employee.SignatureImageURL));
 					}
 
 
@@ -84,6 +84,7 @@ namespace CymeVel.Tools.LogisticareAPI
 					try
 					{
 						WebResponse response = webRequest.GetResponse();
+						response.Close();
 						numUpdated++;
 					}
 
@@ -518,8 +519,8 @@ namespace CymeVel.Tools.LogisticareAPI
 				{
 					using (WebClient webClient = new WebClient())
 					{
-						string contents = await webClient.DownloadStringTaskAsync(puSignatureImage);
-						tripCompletion.SignatureImage = "data:image/png;base64," + Convert.ToBase64String(Encoding.Default.GetBytes(contents));
+						byte[] contents = await webClient.DownloadDataTaskAsync(puSignatureImage);
+						tripCompletion.SignatureImage = "data:image/png;base64," + Convert.ToBase64String(contents);
 						tripCompletion.RiderSignatureReceived = "Rider Signature Received";
 					}
 				}
@@ -862,12 +863,12 @@ namespace CymeVel.Tools.LogisticareAPI
 
 			byte[] byteArray = Encoding.UTF8.GetBytes("");
 			webRequest.ContentLength = byteArray.Length;
-			Stream newStream = webRequest.GetRequestStream();
-			newStream.Write(byteArray, 0, byteArray.Length);
-			newStream.Close();
 
 			try
 			{
+				Stream newStream = webRequest.GetRequestStream();
+				newStream.Write(byteArray, 0, byteArray.Length);
+				newStream.Close();
 				WebResponse response = webRequest.GetResponse();
 				Stream responseStream = response.GetResponseStream();
 				StreamReader reader = new StreamReader(responseStream);
@@ -1138,7 +1139,7 @@ namespace CymeVel.Tools.LogisticareAPI
 
 			// The file is uploaded from the temp folder, so the caller must have written it there
 			// under this name first.
-			fileClient.UploadFile(uri, "PUT", tempDirectory + filename);
+			fileClient.UploadData(uri, "PUT", File.ReadAllBytes(tempDirectory + filename));
 
 
 
@@ -1154,7 +1155,7 @@ namespace CymeVel.Tools.LogisticareAPI
 
 			if (response.StatusCode != HttpStatusCode.Created)
 			{
-				return response.ErrorMessage;
+				return string.IsNullOrEmpty(response.ErrorMessage) ? response.StatusCode.ToString() + " " + response.StatusDescription : response.ErrorMessage;
 			}
 
 
