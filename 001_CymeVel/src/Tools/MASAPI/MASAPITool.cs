@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Security;
 using System.Text;
 using System.Threading.Tasks;
 using System.Xml;
@@ -215,7 +216,9 @@ namespace CymeVel.Tools.MASAPI
 
                 dataStream.Close();
 
-                StreamReader rdr = new StreamReader(Req.GetResponse().GetResponseStream());
+                using (WebResponse webResp = Req.GetResponse())
+                using (StreamReader rdr = new StreamReader(webResp.GetResponseStream()))
+                {
                 var ser = new XmlSerializer(typeof(T));
 
                 // DTDs are prohibited and external resolution is disabled, so the reply cannot
@@ -224,6 +227,7 @@ namespace CymeVel.Tools.MASAPI
                 using (XmlReader xmlRdr = XmlReader.Create(rdr, settings))
                 {
                     ret = (T)ser.Deserialize(xmlRdr);
+                }
                 }
             });
             await Task.WhenAll(new Task[] { t1 });
@@ -329,7 +333,7 @@ namespace CymeVel.Tools.MASAPI
                             "<Vehicles>" +
                             "<Vehicle>" +
                             $"<Status>{(vehic.Inactive?"0":"1")}</Status>" +
-                            $"<VehicleName>{vehic.Name}</VehicleName>" +
+                            $"<VehicleName>{SecurityElement.Escape(vehic.Name)}</VehicleName>" +
                             $"<VehicleType>{vehic.TheCapacityType.Description}</VehicleType>" +
                             $"<RegistrationID>{vehicRegId}</RegistrationID>" +
                             $"<ExpirationDate>{vehicExpDate}</ExpirationDate>" +
@@ -359,8 +363,8 @@ namespace CymeVel.Tools.MASAPI
                             "<Drivers>" +
                             "<Driver>" +
                             $"<Status>{(emp.Inactive ? "0" : "1")}</Status>" +
-                            $"<FirstName>{emp.FirstName}</FirstName>" +
-                            $"<LastName>{emp.LastName}</LastName>" +
+                            $"<FirstName>{SecurityElement.Escape(emp.FirstName)}</FirstName>" +
+                            $"<LastName>{SecurityElement.Escape(emp.LastName)}</LastName>" +
                             $"<MotoristID>{emp.DLNumber}</MotoristID>" +
                             $"<ExpirationDate>{(emp.DriversLicenseExpirationDate.HasValue ? emp.DriversLicenseExpirationDate.Value.ToString("MM/dd/yyyy") : string.Empty)}</ExpirationDate>" +
                             "</Driver>" +
