@@ -15,7 +15,7 @@ namespace CymeVel.Tools.MASAPI
         /// under the root, with no wrapping element.
         /// </summary>
         [System.Xml.Serialization.XmlElement(ElementName = "runs")]
-        public IEnumerable<Run> Runs { get; set; }
+        public List<Run> Runs { get; set; }
 
         [System.Xml.Serialization.XmlAttribute(AttributeName = "rowsetMode")]
         public string RowsetMode { get; set; }
