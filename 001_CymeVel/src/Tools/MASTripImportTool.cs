@@ -169,7 +169,7 @@ namespace CymeVel.Tools
                                         // A will-call pickup leaves PickupReqTime at its default.
                                         // CreateTrips reads an hour and minute of zero as "no
                                         // requested time".
-                                        if (rowVal.ToUpper().Contains("CALL"))
+                                        if (string.IsNullOrEmpty(rowVal) || rowVal.ToUpper().Contains("CALL"))
                                             break;
                                         // The time is expected as four digits HHmm, for example
                                         // "0930" becomes "09:30". DateTime.Parse attaches today's
@@ -300,7 +300,7 @@ namespace CymeVel.Tools
                         if (!trip.AuthNo.Contains(";"))
                             trip.AuthNo += "-B";
                     }
-                    trip.Gender = string.IsNullOrEmpty(trip.Gender) ? "M" : "F";
+                    trip.Gender = string.IsNullOrWhiteSpace(trip.Gender) ? "M" : trip.Gender.Trim().Substring(0, 1).ToUpper();
 
                     string lastName = string.Empty;
                     string firstName = string.Empty;
