@@ -2146,7 +2146,17 @@ namespace CymeVel.User_Controls
             {
                 this.Cursor = Cursors.Wait;
                 MTMAPITool tool = new MTMAPITool();
-                _APIImportTrips = await tool.GetTrips(fs, datePickerMTMImport.SelectedDate.Value);
+                try
+                {
+                    _APIImportTrips = await tool.GetTrips(fs, datePickerMTMImport.SelectedDate.Value);
+                }
+                catch (Exception ex)
+                {
+                    // A failed token or trip request is reported instead of showing an empty day.
+                    this.Cursor = Cursors.Arrow;
+                    MessageBox.Show("There was a problem getting the MTM trips: " + ex.Message);
+                    return;
+                }
 
                 textBlockMTMAPIImportStatus.Text = _APIImportTrips.Count.ToString() + " trips fetched for the date of " + datePickerMTMImport.SelectedDate.Value.ToShortDateString() + ".";
                 textBlockMTMAPIImportStatus.Foreground = new SolidColorBrush(Colors.Black);

@@ -17,8 +17,8 @@ namespace CymeVel.Tools.MTMAPI
         }
 
         /// <summary>
-        /// Obtains a token through the client-credentials grant. On failure it returns an empty
-        /// string, so later calls go out with a bearer header that has no token.
+        /// Obtains a token through the client-credentials grant. On failure it throws, so no
+        /// later call goes out with a bearer header that has no token.
         /// </summary>
         private async Task<string> RequestBearerToken(string client_id, string client_secret, string scope)
         {
@@ -38,6 +38,8 @@ namespace CymeVel.Tools.MTMAPI
                     var authorizeResponse = JsonConvert.DeserializeObject<Response>(response.Content);
                     BearerToken = authorizeResponse.AccessToken;
                 }
+                else
+                    throw new InvalidOperationException("Token request failed: " + response.StatusCode);
             });
             // Waiting on a single task means any exception from the request or the deserialisation
             // is raised to the caller here.
@@ -103,10 +105,10 @@ namespace CymeVel.Tools.MTMAPI
 
                     foreach (var trip in trips)
                     {
-                        // The appointment date part comes from DateTime.Parse, which can shift it
-                        // by time zone. The time of day is taken from the raw string, so it keeps
+                        // The appointment date part comes from DateTimeOffset.Parse, which keeps it
+                        // as written. The time of day is taken from the raw string, so it keeps
                         // the wall-clock value.
-                        var apptDateTime = System.DateTime.Parse(trip.appointmentDateTime);
+                        var apptDateTime = System.DateTimeOffset.Parse(trip.appointmentDateTime).DateTime;
 
                         // This expects a form such as "2024-01-05T14:30:00Z", which gives
                         // 14:30:00. A value without a 'T' or without seconds throws.
@@ -146,7 +148,7 @@ namespace CymeVel.Tools.MTMAPI
                                 PickupCity = trip.pickupCity,
                                 PickupPhone = trip.memberPhoneNumber,
                                 DropoffPhone = trip.dropPhoneNumber,
-                                ServiceDate = System.DateTime.Parse(trip.appointmentDateTime).Date,
+                                ServiceDate = System.DateTimeOffset.Parse(trip.appointmentDateTime).Date,
                                 SpaceType = trip.passengerType.ToUpper().Contains("AMB") ? "AMB" : "WCH",
                                 ImportMiles = System.Convert.ToDouble(trip.tripMileage),
                                 PickupComment = string.IsNullOrEmpty(trip.specialNeeds) ? string.Empty : trip.specialNeeds,
@@ -157,6 +159,8 @@ namespace CymeVel.Tools.MTMAPI
                             });
                     }
                 } // Got a Response
+                else
+                    throw new InvalidOperationException("Trip request failed: " + tripResponse.StatusCode);
             }); // End Task Action 
             await Task.WhenAll(task1);
             return result;
