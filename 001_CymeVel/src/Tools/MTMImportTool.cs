@@ -146,10 +146,10 @@ namespace CymeVel.Tools
                 // fix any issues with lines being broken up
                 for (int i = 1; i < strLines.Length; i++)
                 {
-                    // A row with no '\r' is treated as broken, for example by a line break inside
-                    // a quoted field, and the next row is appended to it. The last row is never
-                    // merged because there is nothing after it.
-                    if (strLines[i].LastIndexOf('\r') == -1 && i + 1 < strLines.Length)
+                    // When the file uses CRLF endings, a row with no '\r' is treated as broken, for
+                    // example by a line break inside a quoted field, and the next row is appended
+                    // to it. The last row is never merged because there is nothing after it.
+                    if (_importString.IndexOf('\r') != -1 && strLines[i].LastIndexOf('\r') == -1 && i + 1 < strLines.Length)
                     {
                         strLines[i] += strLines[i + 1];
                         // This drops only the element at index i+1, matching on both value and
@@ -325,7 +325,9 @@ namespace CymeVel.Tools
                                     importTrip.DropoffPhone = csvField;
                                     break;
                                 case "Trip Mileage":
-                                    importTrip.ImportMiles = Convert.ToDouble(csvField);
+                                    double tripMiles;
+                                    if (!double.TryParse(csvField, out tripMiles)) { continue; }
+                                    importTrip.ImportMiles = tripMiles;
                                     break;
                                 case "Trip Cost":
                                     decimal tripCost;
