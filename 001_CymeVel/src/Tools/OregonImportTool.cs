@@ -45,8 +45,8 @@ namespace CymeVel.Tools
             // repeats, its first column wins.
             for (var i = 0; i < headerLine.Count; i++)
             {
-                if (!dictPosition.ContainsKey(headerLine[i].ToUpper()))
-                    dictPosition.Add(headerLine[i].ToUpper(), i);
+                if (!dictPosition.ContainsKey(headerLine[i].Trim().ToUpper()))
+                    dictPosition.Add(headerLine[i].Trim().ToUpper(), i);
             }
 
             // These two sit outside the try so the catch can report the row and the last value
