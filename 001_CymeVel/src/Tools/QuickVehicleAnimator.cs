@@ -49,6 +49,8 @@ namespace CymeVel.Tools
         /// </summary>
         private List<int> _pingIdxList = new List<int>();
 
+        private List<DispatcherTimer> _dTimerList = new List<DispatcherTimer>();
+
         #region Member Variables
 
         /// <summary>
@@ -199,6 +201,7 @@ namespace CymeVel.Tools
 		    				maxTimeText.SetValue(Canvas.LeftProperty, point2.X);
 
 		    				TransformGroup transformGroup = new TransformGroup();
+		    				transformGroup.Children.Add(new TranslateTransform());
 
 		    				maxTimeText.SetValue(UIElement.RenderTransformProperty, transformGroup);
 
@@ -212,6 +215,7 @@ namespace CymeVel.Tools
 		    				button.SetValue(Canvas.LeftProperty, point2.X);
 
 		    				TransformGroup transformGroup2 = new TransformGroup();
+		    				transformGroup2.Children.Add(new TranslateTransform());
 
 		    				button.SetValue(UIElement.RenderTransformProperty, transformGroup2);
 
@@ -231,19 +235,19 @@ namespace CymeVel.Tools
 		    			{
 		    				doubleAnimationUsingKeyFrames3 = new DoubleAnimationUsingKeyFrames();
 		    				doubleAnimationUsingKeyFrames3.SetValue(Storyboard.TargetNameProperty, "txtDspControl");
-		    				doubleAnimationUsingKeyFrames3.SetValue(Storyboard.TargetPropertyProperty, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[0].(CompositeTransform.TranslateX)"));
+		    				doubleAnimationUsingKeyFrames3.SetValue(Storyboard.TargetPropertyProperty, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[0].(TranslateTransform.X)"));
 		    				doubleAnimationUsingKeyFrames4 = new DoubleAnimationUsingKeyFrames();
 		    				doubleAnimationUsingKeyFrames4.SetValue(Storyboard.TargetNameProperty, "txtDspControl");
-		    				doubleAnimationUsingKeyFrames4.SetValue(Storyboard.TargetPropertyProperty, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[0].(CompositeTransform.TranslateY)"));
+		    				doubleAnimationUsingKeyFrames4.SetValue(Storyboard.TargetPropertyProperty, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[0].(TranslateTransform.Y)"));
 		    				storyboard.Children.Add(doubleAnimationUsingKeyFrames3);
 		    				storyboard.Children.Add(doubleAnimationUsingKeyFrames4);
 
 		    				doubleAnimationUsingKeyFrames = new DoubleAnimationUsingKeyFrames();
 		    				doubleAnimationUsingKeyFrames.SetValue(Storyboard.TargetNameProperty, button.Name);
-		    				doubleAnimationUsingKeyFrames.SetValue(Storyboard.TargetPropertyProperty, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[0].(CompositeTransform.TranslateX)"));
+		    				doubleAnimationUsingKeyFrames.SetValue(Storyboard.TargetPropertyProperty, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[0].(TranslateTransform.X)"));
 		    				doubleAnimationUsingKeyFrames2 = new DoubleAnimationUsingKeyFrames();
 		    				doubleAnimationUsingKeyFrames2.SetValue(Storyboard.TargetNameProperty, button.Name);
-		    				doubleAnimationUsingKeyFrames2.SetValue(Storyboard.TargetPropertyProperty, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[0].(CompositeTransform.TranslateY)"));
+		    				doubleAnimationUsingKeyFrames2.SetValue(Storyboard.TargetPropertyProperty, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[0].(TranslateTransform.Y)"));
 		    				storyboard2.Children.Add(doubleAnimationUsingKeyFrames);
 		    				storyboard2.Children.Add(doubleAnimationUsingKeyFrames2);
 		    			}
@@ -334,6 +338,14 @@ namespace CymeVel.Tools
 		    	}
 
 		    	_canvas.Visibility = Visibility.Visible;
+
+                foreach (var oldTimer in _dTimerList)
+                {
+                    oldTimer.Stop();
+                    oldTimer.Tick -= myTimer_Tick;
+                }
+                _pingIdxList.RemoveRange(0, _pingIdxList.Count - dTimerList.Count);
+                _dTimerList = dTimerList;
 
                 _pingIdx = 0;
                 // The label starts at the first ping of the whole list, before any timer fires.
