@@ -161,8 +161,12 @@ namespace CymeVel.Tools
                                     break;
 
                                 case "RequestTime":
-                                    obj.PickupReqTime = DateTime.Parse(str);
-                                    obj.ServiceDate = obj.PickupReqTime.Date;
+                                    DateTime reqTime;
+                                    if (DateTime.TryParse(str, out reqTime))
+                                    {
+                                        obj.PickupReqTime = reqTime;
+                                        obj.ServiceDate = obj.PickupReqTime.Date;
+                                    }
                                     break;
 
                                 case("EndDateTime"):
