@@ -237,7 +237,7 @@ namespace CymeVel.Tools
             try
             {
                 // This is an async void method, so failures cannot reach the caller. They are
-                // caught below into ErrorMessage without raising OnDistanceCalcError.
+                // caught below into ErrorMessage and reported through OnDistanceCalcError.
                 Response response = await ServiceManager.GetResponseAsync(request);
 
                 if (response.StatusCode == 200 && response.ResourceSets.Count() > 0)
@@ -246,8 +246,8 @@ namespace CymeVel.Tools
                     return;
                 }
 
-                // Only this exact "no route" message triggers a retry. Any other status ends here
-                // with no event raised.
+                // Only this exact "no route" message triggers a retry. Any other status raises
+                // OnDistanceCalcError.
                 if (response.StatusCode == 404 && response.ErrorDetails[0].Equals("No route was found for the waypoints provided.") && tryRouteTimes > 0)
                 {
 					RouteRequest req = request as RouteRequest;
@@ -255,12 +255,15 @@ namespace CymeVel.Tools
 					// The retry rounds only the latitudes to 3 decimals (about 111 m of latitude
 					// per 0.001 degree); longitudes are sent unchanged. tryRouteTimes is shared by
 					// both legs and is not reset between calls.
-					Retry(tryRouteTimes, () => {
-						CalcDistance(Math.Round(req.Waypoints[0].Coordinate.Latitude, 3), req.Waypoints[0].Coordinate.Longitude, 
-							Math.Round(req.Waypoints[1].Coordinate.Latitude, 3), req.Waypoints[1].Coordinate.Longitude, 
-							req.RouteOptions.DateTime, isLocationChanged);
-						tryRouteTimes--;
-					});
+					if (tryRouteTimes > 1)
+						Retry(tryRouteTimes, () => {
+							CalcDistance(Math.Round(req.Waypoints[0].Coordinate.Latitude, 3), req.Waypoints[0].Coordinate.Longitude, 
+								Math.Round(req.Waypoints[1].Coordinate.Latitude, 3), req.Waypoints[1].Coordinate.Longitude, 
+								req.RouteOptions.DateTime, isLocationChanged);
+							tryRouteTimes--;
+						});
+					else
+						tryRouteTimes = 0;
 
 					// Once the retry budget is used up, the endpoints are sent swapped.
 					// _calcingA2B is unchanged, so the result is stored under the current leg.
@@ -269,10 +272,18 @@ namespace CymeVel.Tools
 						    req.Waypoints[0].Coordinate.Latitude, req.Waypoints[0].Coordinate.Longitude,
                             req.RouteOptions.DateTime, isLocationChanged);
                 }
+                else
+                {
+                    ErrorMessage = response.StatusDescription;
+                    if (OnDistanceCalcError != null)
+                        OnDistanceCalcError(this);
+                }
             }
             catch (Exception e)
             {
                 ErrorMessage = e.Message;
+                if (OnDistanceCalcError != null)
+                    OnDistanceCalcError(this);
             }
             
               
@@ -313,10 +324,11 @@ namespace CymeVel.Tools
                 else
                     _B2ArouteLine = routeLine;
 
-                if (!_calcingA2B && OnDistanceCalcComplete != null)
+                if (!_calcingA2B)
                 {
                     // Invoke the call back now that we have the answer.
-                    OnDistanceCalcComplete(this, isLocationChanged);
+                    if (OnDistanceCalcComplete != null)
+                        OnDistanceCalcComplete(this, isLocationChanged);
                 }
                 else
                 {
