@@ -419,7 +419,7 @@ namespace CymeVel.Tools
                     TotalDistanceDifference = fr.TotalDistanceDifference,
                     DropoffIndex = fr.DropoffIndex,
                     HasCapacityViolation = fr.HasCapacityViolation,
-                    HasOBTViolation = fr.HasCapacityViolation,
+                    HasOBTViolation = fr.HasOBTViolation,
                 };
 
                 // The violation flags combine appointment and return checks. The late flag also
@@ -490,7 +490,7 @@ namespace CymeVel.Tools
                     DistanceToPickup = fr.DistanceToPickup,
                     DropoffIndex = fr.DropoffIndex,
                     HasCapacityViolation = fr.HasCapacityViolation,
-                    HasOBTViolation = fr.HasCapacityViolation,
+                    HasOBTViolation = fr.HasOBTViolation,
 
                     HasPickupSchLateViolation = (fr.HasApptPickupAllowedSchLateViolation || fr.HasReturnPickupAllowedSchLateViolation),
                     HasSchEarlyViolation = (fr.HasApptPickupAllowedSchEarlyViolation || fr.HasReturnPickupAllowedSchEarlyViolation),
