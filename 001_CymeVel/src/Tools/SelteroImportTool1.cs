@@ -109,7 +109,7 @@ namespace CymeVel.Tools
                         talsarexImportTrip.PickupLocationName = arrayTimes[1];
                         talsarexImportTrip.PickupAddress = arrayTrip[7];
                         // The city line reads "City, ST 12345". The zip is optional for the
-                        // pickup, but the drop-off parsing below assumes it is present.
+                        // pickup and for the drop-off parsed below.
                         arrayTimes = arrayTrip[8].Split(new char[] { ',' });
                         talsarexImportTrip.PickupCity = arrayTimes[0];
                         arrayTimes = arrayTimes[1].Trim().Split(new char[] { ' ' });
@@ -135,7 +135,8 @@ namespace CymeVel.Tools
                         talsarexImportTrip.DropoffCity = arrayTimes[0];
                         arrayTimes = arrayTimes[1].Trim().Split(new char[] { ' ' });
                         talsarexImportTrip.DropoffState = arrayTimes[0];
-                        talsarexImportTrip.DropoffZip = arrayTimes[1];
+                        if (arrayTimes.Length > 1)
+                            talsarexImportTrip.DropoffZip = arrayTimes[1];
                         talsarexImportTrip.DropoffAddress = arrayTrip[iDropoff - 1];
                         // The line two above the drop-off city holds the pickup phone, then the
                         // drop-off location name.
@@ -284,16 +285,16 @@ namespace CymeVel.Tools
                             SpaceType = trip.SpaceType
                         };
 
-                        // A trip with a drop-off deadline is treated as an appointment, and that
-                        // destination becomes the customer's home address. A midnight deadline
+                        // A trip with a drop-off deadline is treated as an appointment, and its
+                        // pickup becomes the customer's home address. A midnight deadline
                         // counts as none.
                         if (trip.DropoffNoLaterThan.Hour != 0 || trip.DropoffNoLaterThan.Minute != 0)
                         {
-                            newCustomer.Address = trip.DropoffAddress;
-                            newCustomer.Address1 = trip.DropoffAddress1;
-                            newCustomer.City = trip.DropoffCity;
-                            newCustomer.State = trip.DropoffState;
-                            newCustomer.Zip = trip.DropoffZip;
+                            newCustomer.Address = trip.PickupAddress;
+                            newCustomer.Address1 = trip.PickupAddress1;
+                            newCustomer.City = trip.PickupCity;
+                            newCustomer.State = trip.PickupState;
+                            newCustomer.Zip = trip.PickupZip;
                         }
 
                         _dictCustomer.Add(trip.ClientCode, newCustomer);
