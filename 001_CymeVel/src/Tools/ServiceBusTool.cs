@@ -370,7 +370,7 @@ namespace CymeVel.Tools
                 case "TripChange":
                     if (msgInfo.TripGUID != Guid.Empty)
                     {
-                        _msgInfoTripChange = new TripMsgInfo()
+                        var changeInfo = new TripMsgInfo()
                         {
                             TripGUID = msgInfo.TripGUID,
                             Hash = msgInfo.Hash,
@@ -382,7 +382,7 @@ namespace CymeVel.Tools
                         // A handler is added to each proxy returned by GetReportServiceClient. If
                         // that returns a shared proxy, the handlers add up and one reply raises
                         // the event several times.
-                        reportProxy.GetSpecificTripCompleted += GetTripProxy_GetSpecificTripCompleted;
+                        reportProxy.GetSpecificTripCompleted += (s, e) => { _msgInfoTripChange = changeInfo; GetTripProxy_GetSpecificTripCompleted(s, e); };
                         reportProxy.GetSpecificTripAsync(Convert.ToInt32(_svClientId), (Guid)msg.Properties["TripGUID"]);
                     }
                     break;
@@ -441,9 +441,9 @@ namespace CymeVel.Tools
                     if (msgInfo.TripGUID != Guid.Empty)
                     {
 
-                        // This is kept until GetSpecificTripsCompleted fires. A later add message
-                        // replaces it.
-                        _msgInfoTripAdd = new TripMsgInfo()
+                        // This is handed to the handler when GetSpecificTripsCompleted fires for
+                        // this request.
+                        var addInfo = new TripMsgInfo()
                         {
                             TripGUID = msgInfo.TripGUID,
                             Hash = msgInfo.Hash,
@@ -451,9 +451,9 @@ namespace CymeVel.Tools
                             SubscriptionName = msgInfo.SubscriptionName,
                             Source = msgInfo.Source
                         };
-                        _msgInfoTripAdd.ServiceDate = DateTime.Parse((string)msg.Properties["ServiceDate"]);
+                        addInfo.ServiceDate = DateTime.Parse((string)msg.Properties["ServiceDate"]);
                         var reportProxy = ((App)Application.Current).GetReportServiceClient();
-                        reportProxy.GetSpecificTripsCompleted += GetAddedProxy_GetSpecificTripsCompleted1;
+                        reportProxy.GetSpecificTripsCompleted += (s, e) => { _msgInfoTripAdd = addInfo; GetAddedProxy_GetSpecificTripsCompleted1(s, e); };
                         var tripGuids = new List<Guid>();
                         tripGuids.Add((Guid)msg.Properties["TripGUID"]);
                         reportProxy.GetSpecificTripsAsync(Convert.ToInt32(_svClientId), CollectionUtils.ToObservableCollection(tripGuids));
@@ -471,7 +471,7 @@ namespace CymeVel.Tools
                         break;
                     }
 
-                    _msgInfoTripAdd = new TripMsgInfo()
+                    var addListInfo = new TripMsgInfo()
                     {
                         TripGUIDList = msgInfo.TripGUIDList,
                         TripGUID = msgInfo.TripGUID,
@@ -481,10 +481,10 @@ namespace CymeVel.Tools
                         Source = msgInfo.Source
                     };
 
-                    _msgInfoTripAdd.ServiceDate = DateTime.Parse((string)msg.Properties["ServiceDate"]);
+                    addListInfo.ServiceDate = DateTime.Parse((string)msg.Properties["ServiceDate"]);
                     var reportProxy2 = ((App)Application.Current).GetReportServiceClient();
-                    reportProxy2.GetSpecificTripsCompleted += GetAddedProxy_GetSpecificTripsCompleted1;
-                    reportProxy2.GetSpecificTripsAsync(Convert.ToInt32(_svClientId), CollectionUtils.ToObservableCollection(_msgInfoTripAdd.TripGUIDList));
+                    reportProxy2.GetSpecificTripsCompleted += (s, e) => { _msgInfoTripAdd = addListInfo; GetAddedProxy_GetSpecificTripsCompleted1(s, e); };
+                    reportProxy2.GetSpecificTripsAsync(Convert.ToInt32(_svClientId), CollectionUtils.ToObservableCollection(addListInfo.TripGUIDList));
                     break;
 
                 case "Arrive":
