@@ -249,6 +249,9 @@ namespace CymeVel.Tools
             }
             catch(Exception ex)
             {
+                SignatureImage = CreateBlankImage();
+                if (OnSignatureCreated != null)
+                    OnSignatureCreated(this);
             }
 
             
@@ -303,8 +306,8 @@ namespace CymeVel.Tools
 
                 foreach (var stroke2 in strokeX)
                 {
-                    double PointX = Convert.ToDouble(stroke2.Attribute("X").Value);
-                    double PointY = Convert.ToDouble(stroke2.Attribute("Y").Value);
+                    double PointX = Convert.ToDouble(stroke2.Attribute("X").Value, System.Globalization.CultureInfo.InvariantCulture);
+                    double PointY = Convert.ToDouble(stroke2.Attribute("Y").Value, System.Globalization.CultureInfo.InvariantCulture);
                     pts.Add(new System.Windows.Input.StylusPoint((PointX < 0 ? (-PointX) : PointX), (PointY < 0 ? (-PointY) : PointY)));
                 }
 
