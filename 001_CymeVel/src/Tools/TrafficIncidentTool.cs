@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using CymeVel.Model;
 using Microsoft.Maps.MapControl.WPF;
 using Microsoft.Maps.MapControl.WPF;
@@ -42,7 +43,12 @@ namespace CymeVel.Tools
             {
                 foreach (SchRun run in runs)
                 {
-                    BoundingBox currentRun = BoundingBox.CreateBoundingBoxFromWaypoints(this.GetWaypointsForRun(run));
+                    List<Waypoint> runWaypoints = this.GetWaypointsForRun(run);
+                    if (runWaypoints.Count == 0)
+                    {
+                        continue;
+                    }
+                    BoundingBox currentRun = BoundingBox.CreateBoundingBoxFromWaypoints(runWaypoints);
                     // A run whose own box is still too large falls back to route-based lookup,
                     // which queries only along the driven path.
                     if (this.BoundingBoxExceedsLimit(currentRun))
@@ -96,7 +102,7 @@ namespace CymeVel.Tools
                 throw new Exception(String.Format("Unable to get BingRestUri configuration setting: {0}", e.Message));
             }
 
-            string wayPointsUrl = string.Format("Routes/Driving?wp.0={0},{1}&wp.1={2},{3}", 
+            string wayPointsUrl = string.Format(CultureInfo.InvariantCulture, "Routes/Driving?wp.0={0},{1}&wp.1={2},{3}", 
                 startPoint.Lat,
                 startPoint.Lon,
                 endPoint.Lat,
@@ -116,8 +122,8 @@ namespace CymeVel.Tools
                     // comma-separated parts are taken in that order.
                     string gfg = Regex.Replace(coord.ToString(), @"[^0-9/.,-]+", "");
                     string[] cords = gfg.Split(',');
-                    Double lat = Double.Parse(cords[0]);
-                    Double lon = Double.Parse(cords[1]);
+                    Double lat = Double.Parse(cords[0], CultureInfo.InvariantCulture);
+                    Double lon = Double.Parse(cords[1], CultureInfo.InvariantCulture);
                     LocationCollecton.Add(new Location(lat, lon));
                 }
             }
@@ -220,7 +226,7 @@ namespace CymeVel.Tools
 
             // The bounding box is written south, west, north, east, the order the
             // Traffic/Incidents path expects. Only severity levels 2, 3 and 4 are requested.
-            string format = string.Format("Traffic/Incidents/{0},{1},{2},{3}?severity=2,3,4&key={4}",
+            string format = string.Format(CultureInfo.InvariantCulture, "Traffic/Incidents/{0},{1},{2},{3}?severity=2,3,4&key={4}",
                 boundingBox.SouthWest.Lat,
                 boundingBox.SouthWest.Lon,
                 boundingBox.NorthEast.Lat,
@@ -301,7 +307,7 @@ namespace CymeVel.Tools
             {
                 // Waypoints are numbered wp.0, wp.1 and so on in list order. Every pair is
                 // followed by "&", so the remaining parameters can be appended directly.
-                wayPointsUrl += string.Format("wp.{0}={1},{2}&", wayPointIndex++, waypoint.Lat, waypoint.Lon);
+                wayPointsUrl += string.Format(CultureInfo.InvariantCulture, "wp.{0}={1},{2}&", wayPointIndex++, waypoint.Lat, waypoint.Lon);
             }
             format = string.Format("Routes/Driving?{0}avoid=minimizeTolls&routeAttributes=routePath&routePathOutput=Points&key={1}", wayPointsUrl, key);
 
