@@ -342,8 +342,8 @@ namespace CymeVel.Tools
                     });
                 }
 
-                // Throws if the pickup geocode returned null or an address with no Address value.
-                if (trip.PickupEvent.EventLocation.Address.Equals(trip.Customer.Address))
+                // Skipped if the pickup geocode returned null or an address with no Address value.
+                if (trip.PickupEvent.EventLocation?.Address?.Equals(trip.Customer.Address) == true)
                 {
                     trip.PickupEvent.Phone = trip.Customer.Phone;
                 }
