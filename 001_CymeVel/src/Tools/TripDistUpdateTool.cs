@@ -78,8 +78,7 @@ namespace CymeVel.Tools
         {
             _eventList = eventList;
             // Starts at 1 because each leg runs from the event before the index to the event at
-            // it. A list with one event completes at once. An empty list never reaches the end
-            // check.
+            // it. A list with one event completes at once, and so does an empty list.
             _curTripIndex = 1;
             UpdateEventDistance(_curTripIndex);
         }
@@ -107,7 +106,7 @@ namespace CymeVel.Tools
         {
             // Reaching the count means every leg is done. The last status message is followed by
             // the completion event.
-            if (idx == _eventList.Count)
+            if (idx >= _eventList.Count)
             {
                 if (OnStatusChanged != null)
                     OnStatusChanged("Verifying distance " + (idx + 1).ToString() + " of " + _eventList.Count.ToString());
@@ -380,6 +379,7 @@ namespace CymeVel.Tools
         {
             // Each leg takes the pings between the two events' ETAs, with both ends included. The
             // distance is stored on the later event, the same as the routed version.
+            if (e.Error == null && !e.Cancelled)
             for (int i = 1; i < _eventList.Count; ++i)
             {
                 IRunEvent toEvent = _eventList[i];
