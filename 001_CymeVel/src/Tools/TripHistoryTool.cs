@@ -87,6 +87,15 @@ namespace CymeVel.Tools
         {
             var tripGUID = _dictTripHistory.Keys.ElementAt(_curIndex);
 
+            if (e.Error != null || e.Cancelled)
+            {
+                // A failed fetch ends the run with its message kept, so the caller submits nothing.
+                StatusMessage = "Getting the history of trip changes failed" + (e.Error != null ? ": " + e.Error.Message : ".");
+                OnStatusMessageChange?.Invoke(this);
+                OnGetTripHistoryComplete?.Invoke(this);
+                return;
+            }
+
             var tmpChanges = e.Result.ToList();
 
             // Without a dropoff-perform entry, this is DateTime.MinValue and every change except

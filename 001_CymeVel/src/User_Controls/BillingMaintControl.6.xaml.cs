@@ -646,6 +646,13 @@ namespace CymeVel.User_Controls
             this.IsEnabled = true;
 
             var tripHistoryTool = (TripHistoryTool)sender;
+            // The tool clears its status when every history was fetched; a failure leaves its message.
+            if (!string.IsNullOrEmpty(tripHistoryTool.StatusMessage))
+            {
+                this.Cursor = System.Windows.Input.Cursors.Arrow;
+                System.Windows.MessageBox.Show(tripHistoryTool.StatusMessage, "Submission Error");
+                return;
+            }
 
             List<SVModel.SETransCompletedTrip> compeltedTrips = await CreateSETransCompletedTripList(_completedTripGUIDList);
             string strResult = string.Empty;
