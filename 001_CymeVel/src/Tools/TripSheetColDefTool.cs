@@ -126,6 +126,7 @@ namespace CymeVel.Tools
                 matchedDef.UseMailingAddress = tripSheetDef.UseMailingAddress;
                 // A fresh list is filled from the incoming columns, so later edits to the caller's
                 // list do not reach the cached layout.
+                var incomingColDefs = tripSheetDef.ColDefList.ToList();
                 matchedDef.ColDefList = new List<TripSheetColumn>();
                 matchedDef.Context = tripSheetDef.Context;
                 matchedDef.FontSize = tripSheetDef.FontSize;
@@ -139,7 +140,7 @@ namespace CymeVel.Tools
                 matchedDef.TimeFormatString = tripSheetDef.TimeFormatString;
                 matchedDef.UseMailingAddress = tripSheetDef.UseMailingAddress;
 
-                foreach (var colDef in tripSheetDef.ColDefList)
+                foreach (var colDef in incomingColDefs)
                 {
                     matchedDef.ColDefList.Add(colDef);
                 }
