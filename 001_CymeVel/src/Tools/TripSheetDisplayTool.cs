@@ -252,8 +252,8 @@ namespace CymeVel.Tools
                         path = "Caller";
                         break;
                     }
-                // A null TripRun makes this binding yield no value. In the export this one TripRun
-                // field is checked for null explicitly.
+                // A null TripRun makes this binding yield no value. In the export a null TripRun
+                // gives an empty value.
                 case SVModel.TripSheetColumn.FieldType.PerformedByVehicleLicense:
                     {
                         path = "TripRun.VehicleLPNum";
@@ -653,7 +653,7 @@ namespace CymeVel.Tools
         /// <summary>
         /// Returns the CSV text for one field of a trip. Types without a case, such as
         /// NotUsedForToday, return an empty string. Several cases dereference PickupEvent,
-        /// DropoffEvent, EventLocation, TripCustomer or TripRun without a null check, so those
+        /// DropoffEvent, EventLocation or TripCustomer without a null check, so those
         /// objects must be present for any column that uses them.
         /// </summary>
         private static string GetFieldValue(SchTrip trip, TripSheetColumn.FieldType fieldType)
@@ -878,7 +878,7 @@ namespace CymeVel.Tools
                         }
                         else
                         {
-                            // The only TripRun field here with an explicit null check on TripRun.
+                            // A null TripRun gives an empty value, as for the other TripRun fields.
                             retVal = string.IsNullOrEmpty(trip.TripRun.VehicleLPNum) ? string.Empty : trip.TripRun.VehicleLPNum;
                         }
 
@@ -932,25 +932,25 @@ namespace CymeVel.Tools
                     }
                 case SVModel.TripSheetColumn.FieldType.PerformedByVehicleCapacityType:
                     {
-                        // Assumes TripRun is non-null.
-                        retVal = trip.TripRun.CapacityType;
+                        // A null TripRun gives an empty value.
+                        retVal = trip.TripRun == null ? string.Empty : trip.TripRun.CapacityType;
                         break;
                     }
                 case SVModel.TripSheetColumn.FieldType.TotalOdometer:
                     {
                         // Empty unless both readings are present. Otherwise the difference is End
                         // minus Begin, for example 10500 - 10320 gives "180".
-                        retVal = trip.TripRun.OdometerBegin == null ? string.Empty : (trip.TripRun.OdometerEnd == null ? string.Empty : (trip.TripRun.OdometerEnd.Value - trip.TripRun.OdometerBegin.Value).ToString());
+                        retVal = trip.TripRun == null || trip.TripRun.OdometerBegin == null ? string.Empty : (trip.TripRun.OdometerEnd == null ? string.Empty : (trip.TripRun.OdometerEnd.Value - trip.TripRun.OdometerBegin.Value).ToString());
                         break;
                     }
                 case SVModel.TripSheetColumn.FieldType.ActualOdometerBegin:
                     {
-                        retVal = trip.TripRun.OdometerBegin == null ? string.Empty : trip.TripRun.OdometerBegin.Value.ToString();
+                        retVal = trip.TripRun == null || trip.TripRun.OdometerBegin == null ? string.Empty : trip.TripRun.OdometerBegin.Value.ToString();
                         break;
                     }
                 case SVModel.TripSheetColumn.FieldType.ActualOdometerEnd:
                     {
-                        retVal = trip.TripRun.OdometerEnd == null ? string.Empty : trip.TripRun.OdometerEnd.Value.ToString();
+                        retVal = trip.TripRun == null || trip.TripRun.OdometerEnd == null ? string.Empty : trip.TripRun.OdometerEnd.Value.ToString();
                         break;
                     }
                 case SVModel.TripSheetColumn.FieldType.IsDryRun:
@@ -1376,7 +1376,7 @@ namespace CymeVel.Tools
                     }
                     break;
                 // "No Show" is filled from IsDryRun. The begin, end and total odometer columns
-                // come from TripRun, so TripRun must be non-null for every exported trip.
+                // come from TripRun and are empty for a trip without a TripRun.
                 case TripSheetDisplayOptions.LogisticareStyle.MTMTX:
                     {
                         string[] headerArray = new string[]
