@@ -488,7 +488,10 @@ namespace CymeVel.Tools
                                     break;
                                 case 33:
                                     string result = Regex.Replace(col.ToString(), @"[^0-9/.]+", "");
-                                    trip.ImportMiles = Convert.ToDouble(result);
+                                    if (result.Any(char.IsDigit))
+                                    {
+                                        trip.ImportMiles = Convert.ToDouble(result);
+                                    }
                                     break;
                                 case 34:
                                     trip.PickupComment1 = col;
@@ -625,7 +628,7 @@ namespace CymeVel.Tools
                 }
                 if (subParts.Length > 1)
                 {
-                    dispatchPickupComment = ((!string.IsNullOrEmpty(subParts[1])) ? ", " : string.Empty) + subParts[0];
+                    dispatchPickupComment = subParts[1] + ((!string.IsNullOrEmpty(subParts[1])) ? ", " : string.Empty) + subParts[0];
                 }
                 NSchTrip newTrip = new NSchTrip
                 {
