@@ -151,9 +151,9 @@ namespace CymeVel.Tools
                                         impTrip.ServiceDate = impTrip.PickupReqTime.Date;
                                         break;
                                     case "TRIP TYPE": //"WC","AM",
-                                        // Any value starting with "AMB" counts as ambulatory.
+                                        // Any value starting with "AM" counts as ambulatory.
                                         // Everything else, including blanks, becomes wheelchair.
-                                        impTrip.SpaceType = strColName.Trim().ToUpper().StartsWith("AMB") ? "AMB" : "WCH";
+                                        impTrip.SpaceType = strColName.Trim().ToUpper().StartsWith("AM") ? "AMB" : "WCH";
                                         break;
                                     case "MILES":
                                         impTrip.ImportMiles = Convert.ToDouble(strColName);
