@@ -60,7 +60,7 @@ namespace CymeVel.Tools
                 textFileContent.Append("CallReceivedTime=" + (item.WillCallTime.HasValue ? item.WillCallTime.Value.ToString("HH:mm:ss") : "00:00:00") + Environment.NewLine);
                 NSpaceType spaceType;
                 ((App)Application.Current).SpaceTypeDictionary.TryGetValue(item.PickupEvent.SpaceType, out spaceType);
-                textFileContent.Append("CallType=" + spaceType.Description + Environment.NewLine);
+                textFileContent.Append("CallType=" + (spaceType != null ? spaceType.Description : string.Empty) + Environment.NewLine);
                 textFileContent.Append("ChiefComplaint=" + Environment.NewLine);
                 textFileContent.Append("Company=" + ((App)Application.Current).ClientData.CompanyName + Environment.NewLine);
                 textFileContent.Append("CompleteDate=" + item.ServiceDate.ToString("yyyy-MM-dd") + Environment.NewLine);
