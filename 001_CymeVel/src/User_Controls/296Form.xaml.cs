@@ -38,7 +38,10 @@ namespace CymeVel.User_Controls
                     var img = new Image();
                     MemoryStream ms = new MemoryStream(hicfValues.SignatueImageBytes);
                     var bi = new BitmapImage();
+                    bi.BeginInit();
+                    bi.CacheOption = BitmapCacheOption.OnLoad;
                     bi.StreamSource = ms;
+                    bi.EndInit();
                     img.Source = bi;
                     boderTranspCoSig.Child = img;
                 }
