@@ -110,8 +110,8 @@ namespace CymeVel.User_Controls
             this.gridContent.RowDefinitions.Add(row);
 
             AHCCCSTripSheetRow_2 newRow = new AHCCCSTripSheetRow_2(returnTrip);
-            // The sheet's DataContext becomes the newest row, which SchEvent_PropertyChanged
-            // relies on to find its target.
+            // The sheet's DataContext becomes the newest row; SchEvent_PropertyChanged draws a
+            // later signature on the sheet itself, as AddRow does.
             this.DataContext = newRow;
             newRow.DataContext = apptTrip;
 
@@ -192,7 +192,7 @@ namespace CymeVel.User_Controls
         {
             if (e.PropertyName.Equals("SignatureImage"))
             {
-                ((AHCCCSTripSheetRow_2)DataContext).DrawApptSig((SchEvent)sender);
+                this.DrawApptSig((SchEvent)sender);
             }
         }
 
