@@ -87,8 +87,7 @@ namespace CymeVel.User_Controls
 
             ACCSTripSheetRow row = new ACCSTripSheetRow(returnTrip);
             // The sheet's own DataContext becomes the latest row. SchEvent_PropertyChanged draws
-            // into it, so a signature change on an earlier row's events lands on the last row
-            // added.
+            // into the row whose trip owns the changed event.
             DataContext = row;
             row.DataContext = apptTrip;
             row.SetValue(Grid.RowProperty, (gridContent.RowDefinitions.Count() - 1));
@@ -147,9 +146,14 @@ namespace CymeVel.User_Controls
         {
             if (e.PropertyName.Equals("SignatureImage"))
             {
-                var row = this.DataContext as ACCSTripSheetRow;
-                row.DrawApptSig(sender as SchEvent);
+                var row = gridContent.Children.OfType<ACCSTripSheetRow>().LastOrDefault(r => OwnsEvent(r.DataContext as SchTrip, sender));
+                if (row != null) row.DrawApptSig(sender as SchEvent);
             }
+        }
+
+        private static bool OwnsEvent(SchTrip trip, object evt)
+        {
+            return trip != null && (ReferenceEquals(trip.PickupEvent, evt) || ReferenceEquals(trip.DropoffEvent, evt));
         }
 
         /// <summary>
