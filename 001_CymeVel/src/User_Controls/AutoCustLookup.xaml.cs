@@ -132,12 +132,22 @@ namespace CymeVel.User_Controls
         void client_GetCustomersWithHintForWheresMyRideCompleted(object sender, GetCustomersWithHintForWheresMyRideCompletedEventArgs e)
         {
             this.Cursor = Cursors.Arrow;
+            if (e.Error != null || e.Cancelled)
+            {
+                ProcessCustomers(new List<Customer>());
+                return;
+            }
             ProcessCustomers(e.Result.ToList());
         }
 
         private void client_GetCustomersWithHintCompleted(object sender, GetCustomersWithHintCompletedEventArgs e)
         {
             this.Cursor = Cursors.Arrow;
+            if (e.Error != null || e.Cancelled)
+            {
+                ProcessCustomers(new List<Customer>());
+                return;
+            }
             ProcessCustomers(e.Result.ToList());
         }
 
