@@ -143,6 +143,11 @@ namespace CymeVel.User_Controls
         void getTripAuthProxy_GetTripAuthorizationsCompleted(object sender, GetTripAuthorizationsCompletedEventArgs e)
         {
             Cursor = Cursors.Arrow;
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message, "Error getting trip authorizations", MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
+            }
             // For 4 results this reads ", 4 Trip Authorizations valid for:".
             _textBlockTripAuthHeading.Text = ", " + e.Result.Count.ToString() + " Trip Authorizations valid for:";
             this.dgFundingSourceTripAuth.ItemsSource = e.Result;
@@ -506,9 +511,12 @@ namespace CymeVel.User_Controls
             }
             else
             {
-                // On an error the batch is not continued, and the wait indicator and main grid are
-                // left as they were; only the cursor is reset.
+                // On an error the batch is not continued; the main grid is shown again and the
+                // wait indicator is stopped.
                 Cursor = Cursors.Arrow;
+                this.gridEDIMain.Visibility = System.Windows.Visibility.Visible;
+                borderEDIWait.Visibility = System.Windows.Visibility.Collapsed;
+                this.indicatorWait.Stop();
                 this.scrollViewerFileLinks.Visibility = this.stackPanelDownloadLinks.Children.Count > 0 ?
                    Visibility.Visible : Visibility.Collapsed;
                 MessageBox.Show(e.msg);
