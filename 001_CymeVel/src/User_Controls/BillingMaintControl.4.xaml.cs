@@ -30,9 +30,8 @@ namespace CymeVel.User_Controls
     public partial class BillingMaintControl : UserControl
     {
         /// <summary>
-        /// Shared between the click handler and the async download callback: the callback writes
-        /// into whichever file this dialog last chose, so a second click before the first download
-        /// finishes redirects the first file's bytes.
+        /// Shared between the click handler and the async download callback: each download's
+        /// handler puts back the dialog chosen for its own click before the callback writes.
         /// </summary>
 
         private void tbEDIFile_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
@@ -54,7 +53,8 @@ namespace CymeVel.User_Controls
                     ReportingServiceClient downloadFileProxy = ((App)Application.Current).GetReportServiceClient();
                     // A fresh proxy is taken per click, so each download gets its own completion
                     // handler and no handler accumulates on a shared client.
-                    downloadFileProxy.DownloadFileCompleted += new EventHandler<DownloadFileCompletedEventArgs>(downloadFileProxy_DownloadFileCompleted);
+                    SaveFileDialog dialog = _dialog;
+                    downloadFileProxy.DownloadFileCompleted += (s, args) => { _dialog = dialog; downloadFileProxy_DownloadFileCompleted(s, args); };
                     // The call returns at once; the bytes arrive in
                     // downloadFileProxy_DownloadFileCompleted on the UI thread, which restores the
                     // cursor.
@@ -348,9 +348,9 @@ namespace CymeVel.User_Controls
             sb.Append(SchTrip.ReportHeader1());
             sb.Append(",\"Charge\",\"Unit\",\"Qty\",\"Rate\",\"Ext Amount\",\"Payment Type\",\"Payment Amount\",\"Adjustment Type\",\"Adjustment Amount\",\"DOB\",\"Authorization\",\"Procedure Code\",\"FS Account No\",\"Trip Id\"");
             sb.Append("\r\n");
-            // Iterates the grid's ItemsSource, which throws when the results were cleared, since
-            // ItemsSource is then null.
-            foreach (SchTripCharge sTrip in dgEDITrips.ItemsSource)
+            // Iterates the grid's ItemsSource; when the results were cleared only the header is
+            // written.
+            foreach (SchTripCharge sTrip in dgEDITrips.ItemsSource ?? Enumerable.Empty<SchTripCharge>())
             {
                 sb.Append(sTrip.Trip.ReportRow1());
                 sb.Append(",\"");
@@ -670,6 +670,11 @@ namespace CymeVel.User_Controls
         private void client_SaveTripChargesCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
         {
             this.Cursor = Cursors.Arrow;
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message);
+                return;
+            }
             _wasChargeChange = false;
             if (_wasPaidChange)
             {
