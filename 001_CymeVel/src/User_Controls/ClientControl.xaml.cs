@@ -105,12 +105,15 @@ namespace CymeVel.User_Controls
         }
 
         /// <summary>
-        /// Runs for success and failure alike, because e.Error is not checked, so the message
-        /// appears either way.
+        /// Runs for success and failure alike; e.Error decides which message
+        /// appears.
         /// </summary>
         void client_UpdateSVClientCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
         {
-            MessageBox.Show("Updated Client Data Completed");
+            if (e.Error != null)
+                MessageBox.Show("Updating Client Data failed: " + e.Error.Message);
+            else
+                MessageBox.Show("Updated Client Data Completed");
             this.Cursor = Cursors.Arrow;
         }
 
