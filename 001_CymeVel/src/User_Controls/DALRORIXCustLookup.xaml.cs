@@ -114,12 +114,18 @@ namespace CymeVel.User_Controls
         {
             this.Cursor = Cursors.Arrow;
 
+            if (e.Error != null || e.Cancelled)
+                return;
+
             ProcessCustomers(e.Result.ToList());
         }
 
         private void client_GetCustomersWithHintCompleted(object sender, GetCustomersWithHintCompletedEventArgs e)
         {
             this.Cursor = Cursors.Arrow;
+
+            if (e.Error != null || e.Cancelled)
+                return;
 
             ProcessCustomers(e.Result.ToList());
         }
