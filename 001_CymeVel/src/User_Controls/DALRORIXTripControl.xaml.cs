@@ -475,7 +475,7 @@ namespace CymeVel.User_Controls
         private void getLastVehiclePingAfterGetRunProxy1_GetLastPingForVehicleCompleted(object sender, GetLastPingForVehicleCompletedEventArgs e)
         {
 
-            if (e.Result != null)
+            if (e.Error == null && e.Result != null)
             {
                 if (e.Result.Latitude != 0)
                 {
@@ -588,12 +588,12 @@ namespace CymeVel.User_Controls
 
         void ClientWillCall_UpdateTimeZoneWillCallTimeCompleted(object sender, UpdateTimeZoneWillCallTimeCompletedEventArgs e)
         {
-            UIUpdateAfterWillCallTimeSet(e.Result, e.errorMessage);
+            UIUpdateAfterWillCallTimeSet(e.Error == null && e.Result, e.Error == null ? e.errorMessage : e.Error.Message);
         }
 
         void clientWillCall_UpdateEventField1Completed(object sender, UpdateEventField1CompletedEventArgs e)
         {
-            UIUpdateAfterWillCallTimeSet(e.Result, e.errorMessage);
+            UIUpdateAfterWillCallTimeSet(e.Error == null && e.Result, e.Error == null ? e.errorMessage : e.Error.Message);
         }
 
         void UIUpdateAfterWillCallTimeSet(bool wasSuccess, String errorMsg)
