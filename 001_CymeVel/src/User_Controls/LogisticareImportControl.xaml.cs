@@ -611,6 +611,9 @@ namespace CymeVel.User_Controls
             }
             else if (fileContents.StartsWith("Trips,,,,,,,"))
             {
+                tabItemOptions.IsEnabled = true;
+                MessageBox.Show("This file format is not supported. Import canceled.");
+                return;
             }
             else if (fileContents.StartsWith("Trip ID"))
             {
@@ -644,6 +647,12 @@ namespace CymeVel.User_Controls
                 else if (Regex.Matches(fileContents.ToUpper(), "Book Id: ".ToUpper()).Count > 0)
                 {
                     _importTool = new CTSImportTool(fileContents);
+                }
+                else
+                {
+                    tabItemOptions.IsEnabled = true;
+                    MessageBox.Show("This file format is not supported. Import canceled.");
+                    return;
                 }
             }
             else
@@ -937,6 +946,12 @@ namespace CymeVel.User_Controls
             // On error the chain stops and no trips are uploaded.
             if (e.Error != null)
             {
+                MessageBox.Show(e.Error.Message);
+                return;
+            }
+
+            if (!string.IsNullOrEmpty(e.errorMsg))
+            {
                 MessageBox.Show(e.errorMsg);
                 return;
             }
@@ -1089,6 +1104,8 @@ namespace CymeVel.User_Controls
             {
                 MessageBox.Show(!string.IsNullOrWhiteSpace(e.errorMsg) ? e.errorMsg : "Funding source id return 0");
                 this.Cursor = Cursors.Arrow;
+                ((App)Application.Current).TimeoutTimerEnabled = true;
+                buttonReturnFromImport.Visibility = System.Windows.Visibility.Visible;
                 return;
             }
 
@@ -1233,11 +1250,14 @@ namespace CymeVel.User_Controls
                     UploadTrip(_curTripIdx);
                 }
             }
-            catch
+            catch (Exception exc)
             {
-                // An exception while handling a completion sends the same trip again without
-                // advancing the index.
-                UploadTrip(_curTripIdx);
+                // An exception while handling a completion ends the import, like a server error.
+                MessageBox.Show(e.Error != null ? e.Error.Message : exc.Message, "Import Error");
+                this.Cursor = Cursors.Arrow;
+                ((App)Application.Current).TimeoutTimerEnabled = true;
+                buttonReturnFromImport.Visibility = System.Windows.Visibility.Visible;
+                progressBarImport.Visibility = System.Windows.Visibility.Hidden;
             }
         }
 
