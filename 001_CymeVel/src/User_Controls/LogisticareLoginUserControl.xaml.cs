@@ -78,9 +78,10 @@ namespace CymeVel.User_Controls
 
                 // Parsing assumes access_token is the first query parameter and the refresh token
                 // is the value of the last "=". With "...?access_token=A&x=B", code is "A" and
-                // refreshToken is "B". With no "&", firstAmpersand is -1 and the Substring length
-                // goes negative, which throws.
+                // refreshToken is "B". With no "&", code runs to the end of the URL and
+                // refreshToken holds the same value.
                 int firstAmpersand = responseString.IndexOf('&');
+                if (firstAmpersand < 0) firstAmpersand = responseString.Length;
                 int firstEqual = responseString.IndexOf('=');
                 int lastEqual = responseString.LastIndexOf('=');
 
