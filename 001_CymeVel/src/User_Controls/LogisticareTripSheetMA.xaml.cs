@@ -188,9 +188,9 @@ namespace CymeVel.User_Controls
                         textBlock.Text = trip.TripCustomer.NameSummary;
                         break;
                     case 3:
-                        // Shows only the first letter of the space type; an empty string throws
-                        // here.
-                        textBlock.Text = trip.PickupEvent.SpaceType.Substring(0, 1);
+                        // Shows only the first letter of the space type; an empty or missing value
+                        // shows nothing.
+                        textBlock.Text = string.IsNullOrEmpty(trip.PickupEvent.SpaceType) ? string.Empty : trip.PickupEvent.SpaceType.Substring(0, 1);
                         break;
                     case 4:
                         textBlock.Text = trip.PickupEvent.PerformDateTime.HasValue ? trip.PickupEvent.PerformDateTime.Value.ToString(CymeVel.Tools.UtilTool.GetAppReference().TimeFormatString) : string.Empty;
