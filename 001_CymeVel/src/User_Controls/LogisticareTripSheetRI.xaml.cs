@@ -175,8 +175,8 @@ namespace CymeVel.User_Controls
                         break;
                     case 3:
                         // Only the first letter of the space type is printed; an empty value
-                        // throws.
-                        textBlock.Text = trip.PickupEvent.SpaceType.Substring(0, 1);
+                        // prints nothing.
+                        textBlock.Text = string.IsNullOrEmpty(trip.PickupEvent.SpaceType) ? string.Empty : trip.PickupEvent.SpaceType.Substring(0, 1);
                         break;
                     case 4:
                         textBlock.Text = trip.PickupEvent.PerformDateTime.HasValue ? trip.PickupEvent.PerformDateTime.Value.ToString(CymeVel.Tools.UtilTool.GetAppReference().TimeFormatString) : string.Empty;
