@@ -190,7 +190,7 @@ namespace CymeVel.User_Controls
 
         private void listBoxRerouteReason_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            listBoxCancelReason.SelectedItem = null;
+            if (listBoxRerouteReason.SelectedItem != null) listBoxCancelReason.SelectedItem = null;
             btnCancelOk.IsEnabled = listBoxRerouteReason.SelectedItem != null;
 
             // A reason code changes only when an item is selected; clearing a selection leaves
@@ -209,7 +209,7 @@ namespace CymeVel.User_Controls
 
         private void listBoxCancelReason_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            listBoxRerouteReason.SelectedItem = null;
+            if (listBoxCancelReason.SelectedItem != null) listBoxRerouteReason.SelectedItem = null;
             btnCancelOk.IsEnabled = listBoxCancelReason.SelectedItem != null;
 
             CancelReasons reason = (CancelReasons)listBoxCancelReason.SelectedItem;
@@ -301,6 +301,7 @@ namespace CymeVel.User_Controls
         private void UnschTripProxy_UnscheduleTrips1Completed(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
         {
             this.Cursor = Cursors.Arrow;
+            if (e.Error != null || e.Cancelled) return;
 
             // After completion the trip is treated as off its run, matching InitUI's branch for an
             // empty RunName, so cancel becomes available.
