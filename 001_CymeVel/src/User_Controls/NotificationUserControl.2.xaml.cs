@@ -473,6 +473,12 @@ namespace CymeVel.User_Controls
         /// </summary>
         private void client_GetCustomersWithHint2Completed(object sender, CymeVel.SVServiceReference.GetCustomersWithHint2CompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                this.Cursor = Cursors.Arrow;
+                return;
+            }
+
             // If a company has multiple FundingSources, drivers and administrators should only be able to see/manage customers from their assigned funding source(s).
             if (!((App)Application.Current).IsAdmin && ((App)Application.Current).User.FundingSourceIds != null && ((App)Application.Current).User.FundingSourceIds.Count > 0)
             {
