@@ -85,6 +85,7 @@ namespace CymeVel.User_Controls
                     // A Default template's prefix is built from its language alone. For example,
                     // code "es" gives "Des", so there is one Default prefix per language.
                     updateLanguageTemplate.PrefixCode = "D" + updateLanguageTemplate.LanguageCode;
+                    prefixNotificationSettings = updateLanguageTemplate.PrefixCode;
                 }
                 else
                 {
@@ -132,6 +133,8 @@ namespace CymeVel.User_Controls
                     // type or language change that the previous branch skipped.
                     if (_displayedTemplate != null && _displayedTemplate.IsResponseRequired != checkBoxRequireResponse.IsChecked.Value)
                     {
+                        _displayedTemplate.LanguageCode = _templateLanguageSelected.Code;
+                        _displayedTemplate.TemplateType = _selectedTemplateType.TemplateType;
                         if (_selectedTemplateType.TemplateType.Equals("Custom"))
                         {
                             _displayedTemplate.Name = txtTemplateName.Text.Trim();
@@ -224,12 +227,10 @@ namespace CymeVel.User_Controls
                 Setting1 updateSettingBody = new Setting1();
                 updateSettingBody.Type = notifyEmailBodyTemplateKey;
                 updateSettingBody.Value = txtNoteEmailBody.Text;
-                myProxy.UpdateSettingCompleted += new EventHandler<UpdateSettingCompletedEventArgs>(service2Proxy_UpdateSettingCompleted);
                 myProxy.UpdateSettingAsync(((App) (Application.Current)).User.SVClientId, ((App) (Application.Current)).User.Email, updateSettingBody);
                 Setting1 updateSettingSender = new Setting1();
                 updateSettingSender.Type = notifyEmailReplyToAddressKey;
                 updateSettingSender.Value = txtNoteEmailFromAddress.Text;
-                myProxy.UpdateSettingCompleted += new EventHandler<UpdateSettingCompletedEventArgs>(service2Proxy_UpdateSettingCompleted);
                 myProxy.UpdateSettingAsync(((App) (Application.Current)).User.SVClientId, ((App) (Application.Current)).User.Email, updateSettingSender);
             }
             else
@@ -275,12 +276,10 @@ namespace CymeVel.User_Controls
                             Setting1 updateSettingFacBody = new Setting1();
                             updateSettingFacBody.Type = notifyFacBodyTemplateKey;
                             updateSettingFacBody.Value = txtNoteFacilityEmailBody.Text;
-                            myProxy.UpdateSettingCompleted += new EventHandler<UpdateSettingCompletedEventArgs>(service2Proxy_UpdateSettingCompleted);
                             myProxy.UpdateSettingAsync(((App) (Application.Current)).User.SVClientId, ((App) (Application.Current)).User.Email, updateSettingFacBody);
                             Setting1 updateSettingFacSender = new Setting1();
                             updateSettingFacSender.Type = notifyFacReplyToAddressKey;
                             updateSettingFacSender.Value = txtNoteFacilityEmailFromAddress.Text;
-                            myProxy.UpdateSettingCompleted += new EventHandler<UpdateSettingCompletedEventArgs>(service2Proxy_UpdateSettingCompleted);
                             myProxy.UpdateSettingAsync(((App) (Application.Current)).User.SVClientId, ((App) (Application.Current)).User.Email, updateSettingFacSender);
                         }
                         else
@@ -322,17 +321,17 @@ namespace CymeVel.User_Controls
         {
             // On failure the server's message is shown and no counter is consumed. The reload
             // below still runs.
-            if (!e.Result)
+            if (e.Error != null || !e.Result)
             {
-                MessageBox.Show(e.errorMsg);
+                MessageBox.Show(e.Error != null ? e.Error.Message : e.errorMsg);
             }
             else
             {
                 if (settingsType == NotificationUserControl.NotificationSettingsType.EmailSettingsType)
                 {
-                    // This is a post-decrement: the value is compared before it is lowered, so
-                    // with a start of 3 the comparison sees 3, 2 and 1 on three completions.
-                    if (allCallsCompleted-- == 0)
+                    // This is a pre-decrement: the value is lowered before it is compared, so
+                    // with a start of 3 the comparison sees 2, 1 and 0 on three completions.
+                    if (--allCallsCompleted == 0)
                         MessageBox.Show("Setting updated successfully!");
                 }
                 else
@@ -394,8 +393,11 @@ namespace CymeVel.User_Controls
         /// <param name="e"></param>
         private void myProxy_GetNotificationSettingsCompleted(object sender, GetNotificationSettingsCompletedEventArgs e)
         {
-            ((App) (Application.Current)).NotificationSettings = e.Result;
-            ((App)(Application.Current)).Settings = e.Result;
+            if (e.Error == null)
+            {
+                ((App) (Application.Current)).NotificationSettings = e.Result;
+                ((App)(Application.Current)).Settings = e.Result;
+            }
             Cursor = Cursors.Arrow;
         }
 
@@ -407,7 +409,8 @@ namespace CymeVel.User_Controls
         private void myProxy_GetAllNotificationSettingsCompleted(object sender, GetAllNotificationSettingsCompletedEventArgs e)
         {
             // The list is replaced by the service result rather than merged into it.
-            _notificationSettingsList = e.Result;
+            if (e.Error == null)
+                _notificationSettingsList = e.Result;
             Cursor = Cursors.Arrow;
         }
 
