@@ -283,8 +283,12 @@ namespace CymeVel.User_Controls
 
             if (ckbxSchExpire.IsChecked == true)
             {
-                // The cast throws if the expire box is checked but no date was picked, because the
-                // save check above does not test the expire date.
+                // The save check above does not test the expire date, so it is tested here.
+                if (dateSchedExpireDate.Value == null)
+                {
+                    MessageBox.Show("Missing required expire date.");
+                    return;
+                }
                 sched.ExpireDate = (DateTime)dateSchedExpireDate.Value;
             }
             else
@@ -323,9 +327,15 @@ namespace CymeVel.User_Controls
 
             if (!string.IsNullOrEmpty(txtSchNumDays.Text))
             {
-                // int.Parse throws on non-numeric text. The earlier check only rejects empty
+                // Non-numeric text is rejected here. The earlier check only rejects empty
                 // input.
-                sched.NumberDaysInAdvance = int.Parse(txtSchNumDays.Text);
+                int numDays;
+                if (!int.TryParse(txtSchNumDays.Text, out numDays))
+                {
+                    MessageBox.Show("Number of days in advance must be a whole number.");
+                    return;
+                }
+                sched.NumberDaysInAdvance = numDays;
 
             }
             else
@@ -431,8 +441,8 @@ namespace CymeVel.User_Controls
                 _selectedSavedSchedule.FundingSourceName = sched.FundingSourceName;
                 _selectedSavedSchedule.IsEnabled = sched.IsEnabled;
                 _selectedSavedSchedule.Locked = sched.Locked;
-                // AddRange appends to the saved schedule's existing list rather than replacing it,
-                // so funding sources picked on earlier saves stay in the list.
+                // The saved schedule's list is cleared and refilled, so it matches the string list.
+                _selectedSavedSchedule.FundingSourceList.Clear();
                 _selectedSavedSchedule.FundingSourceList.AddRange(sched.FundingSourceList);
                 _selectedSavedSchedule.FundingSourceStringList = sched.FundingSourceStringList;
                 _selectedSavedSchedule.ModBy = ((App)Application.Current).User.Email;
