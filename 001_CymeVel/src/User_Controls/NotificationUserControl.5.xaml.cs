@@ -346,7 +346,7 @@ namespace CymeVel.User_Controls
             // The list is replaced on every completion but is not filled here.
             _allPreviewNotifications = new List<string>();
             int i = 0;
-            if (string.IsNullOrEmpty(e.errorMsg) && e.Result != null)
+            if (e.Error == null && string.IsNullOrEmpty(e.errorMsg) && e.Result != null)
             {
                 foreach (string notice in e.Result)
                 {
