@@ -422,11 +422,11 @@ namespace CymeVel.User_Controls
                         liveview.OptOutNotification = _liveDictCustomer[cutomerId].OptOutNotification;
                         liveview.Phone = _liveDictCustomer[cutomerId].Phone;
                         // City, state, pickup phone and pickup time come from the pickup event,
-                        // unlike the customer lookup above, which tolerates a missing pickup.
-                        liveview.City = trip.PickupEvent.EventLocation.City;
-                        liveview.State = trip.PickupEvent.EventLocation.State;
-                        liveview.PickupPhone = trip.PickupEvent.Phone;
-                        liveview.PickupTime = trip.PickupEvent.ReqTime.Value.ToString("HH:mm");
+                        // and stay empty when the trip has no pickup, like the customer lookup above.
+                        liveview.City = trip.PickupEvent?.EventLocation.City;
+                        liveview.State = trip.PickupEvent?.EventLocation.State;
+                        liveview.PickupPhone = trip.PickupEvent?.Phone;
+                        liveview.PickupTime = trip.PickupEvent?.ReqTime.Value.ToString("HH:mm");
                         // ToString on an empty nullable gives an empty string, so this test is
                         // true only when the dropoff has a no-later-than time; otherwise the
                         // appointment column stays blank.
