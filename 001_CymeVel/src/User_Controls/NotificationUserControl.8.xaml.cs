@@ -317,7 +317,7 @@ namespace CymeVel.User_Controls
             btnNotePickupAddress.Click += btnNotePickupAddress_Click;
             btnNoteDropOffDateTime.Click += btnNoteDropOffDateTime_Click;
             btnNoteDropOffDate.Click += btnNoteDropOffDate_Click;
-            btnNoteDropOffTime.Click += btnNoteDropOffDate_Click;
+            btnNoteDropOffTime.Click += btnNoteDropOffTime_Click;
             btnNoteDropOffAddress.Click += btnNoteDropOffAddress_Click;
             btnNoteCompanyName.Click += btnNoteCompanyName_Click;
             btnNoteCompanyPhone.Click += btnNoteCompanyPhone_Click;
