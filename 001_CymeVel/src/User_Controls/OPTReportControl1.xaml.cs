@@ -259,7 +259,7 @@ namespace CymeVel.User_Controls
             // Each reply holds one day's rows and is summed into _otpStat by index, so every reply
             // is assumed to have the same row count and hour order as the first. A reply with more
             // rows than the first would index past the end of the list.
-            for (int i = 0; i < e.Result.Count; i++)
+            for (int i = 0; e.Error == null && i < e.Result.Count; i++)
             {
                 // The first reply to arrive, whichever day it is for, seeds the totals. Its rows
                 // are deep-copied and zeroed so that the add below counts that reply exactly once,
