@@ -45,6 +45,8 @@ namespace CymeVel.User_Controls
         {
             // An empty FundingSourceIds list means the user is not restricted and gets every
             // funding source.
+            if (e.Error != null || e.Cancelled)
+                return;
             if (((App)App.Current).User.FundingSourceIds.Count > 0)
             {
                 ((App)App.Current).FundingSourceList = e.Result.Where(f => ((App)App.Current).User.FundingSourceIds.Contains(f.FundingSourceId)).ToObservableCollection();
@@ -162,18 +164,16 @@ namespace CymeVel.User_Controls
                     MaxResults = 5,
                     BingMapsKey = ((App)App.Current).BingMapKey
                 };
-                ProcessGeoRequest(request);
-                // This runs after ProcessGeoRequest has already reached its first await, so the
-                // wait cursor stays up until that method sets it back.
+                // The wait cursor stays up until ProcessGeoRequest sets it back.
                 this.Cursor = Cursors.Wait;
+                ProcessGeoRequest(request);
             }
         }
 
         private async void ProcessGeoRequest(BaseRestRequest request)
         {
-            // Resets the cursor to an arrow before awaiting the request; the caller then sets Wait
-            // right after this method yields.
-            this.Cursor = Cursors.Arrow;
+            // Resets the cursor to an arrow once the request has finished, whether it succeeded
+            // or failed.
             try
             {
                 var response = await ServiceManager.GetResponseAsync(request);
@@ -208,6 +208,10 @@ namespace CymeVel.User_Controls
             catch (Exception e)
             {
                 MessageBox.Show(e.Message, "Geocode Error", MessageBoxButton.OK);
+            }
+            finally
+            {
+                this.Cursor = Cursors.Arrow;
             }
         }
 
