@@ -336,6 +336,10 @@ namespace CymeVel.User_Controls
             {
                 MessageBox.Show(ex.Message, "Geocode Error", MessageBoxButton.OK);
             }
+            finally
+            {
+                Cursor = System.Windows.Input.Cursors.Arrow;
+            }
         }
 
         async void ProcessGeoRequest1(BaseRestRequest request)
@@ -847,6 +851,12 @@ namespace CymeVel.User_Controls
         {
             _bLookingForCommonAddresses = false;
             _strLookingForCommonAddressHint = string.Empty;
+            if (e.Error != null || e.Cancelled)
+            {
+                tbCommonLocations.Text = "Common Location Lookup";
+                this.Cursor = System.Windows.Input.Cursors.Arrow;
+                return;
+            }
             autoCommonLocLookup.ItemsSource = e.Result;
             _selectedCommonLoc = false;
             // For example "Common Location Lookup (4)" when four locations come back.
@@ -872,6 +882,7 @@ namespace CymeVel.User_Controls
                 cust.LocationName = location.LocationName;
                 cust.Latitude = location.Latitude;
                 cust.Longitude = location.Longitude;
+                _selectedCommonLoc = false;
             }
             // Raised even when the selection was cleared, with the address fields unchanged.
             OnHomeAddressChange(this);
