@@ -37,6 +37,10 @@ namespace CymeVel.User_Controls {
         /// in the grid reaches the server.
         /// </summary>
         void getDataProxy_GetRemoteIPAddressesCompleted(object sender, GetRemoteIPAddressesCompletedEventArgs e) {
+            if (e.Error != null) {
+                MessageBox.Show(e.Error.Message);
+                return;
+            }
             foreach (RemoteIPAddress address in e.Result) {
                 address.PropertyChanged += addr_PropertyChanged;
             }
@@ -67,6 +71,7 @@ namespace CymeVel.User_Controls {
 
             if (selectedIPAddress != null) {
                 textBlockIPAddressLabel.Text = selectedIPAddress.Name;
+                if (datePickerFromDate.SelectedDate == null || datePickerToDate.SelectedDate == null) return;
                 Service1Client getLoginHistoryProxy = ((App)Application.Current).GetSVServiceClient();
                 getLoginHistoryProxy.GetLoginLogsForAddressCompleted += getLoginHistoryProxy_GetLoginLogsForAddressCompleted;
                 // The From and To dates go to the service as short date strings in the current
@@ -180,7 +185,7 @@ namespace CymeVel.User_Controls {
             StreamReader strReaderToken = new StreamReader(objStreamToken);
             string tokenValue = strReaderToken.ReadToEnd();
 
-            string tlprebeta_url = "https://api.broker.example/ext/auth/oauth/v2/authorize HTTP/1.1";
+            string tlprebeta_url = "https://api.broker.example/ext/auth/oauth/v2/authorize";
 
             WebRequest tlPreBetaRequest = WebRequest.Create(tlprebeta_url);
             tlPreBetaRequest.Method = "POST";
