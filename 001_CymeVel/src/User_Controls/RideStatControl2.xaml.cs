@@ -204,6 +204,13 @@ namespace CymeVel.User_Controls
       
         void proxy_GetSchTripsForCustomerCompleted(object sender, GetSchTripsForCustomerCompletedEventArgs e)
         {
+            if (e.Error != null || e.Cancelled)
+            {
+                indicatorWait.Stop();
+                gridWait.Visibility = System.Windows.Visibility.Collapsed;
+                return;
+            }
+
             Dictionary<int, Customer> customerDictionary = new Dictionary<int, Customer>();
             ((App)Application.Current).BuildCustomerDictionary(e.Result.CustomerList.ToList(), out customerDictionary);
             _allTrips = new ObservableCollection<SchTrip>();
@@ -426,9 +433,12 @@ namespace CymeVel.User_Controls
                 gridTodaysTrips.Children.Add(eventControl1);
             }
 
-            // Selecting a trip can start a run load whose completion calls this method again. The
-            // _gettingRuns guard in the selection handler stops this from looping.
-            if (foundTripNotArrived != null)
+            // Selecting a trip can start a run load whose completion calls this method again. A
+            // trip that is already selected and shown stays selected.
+            SchTrip currentTrip = tlFiltered.FirstOrDefault(x => x.TripGUID == SelectedTripGUID);
+            if (currentTrip != null)
+                eventControl_OnTripSelected(currentTrip);
+            else if (foundTripNotArrived != null)
                 eventControl_OnTripSelected(foundTripNotArrived);
             else if (schTripFirst != null)
                 eventControl_OnTripSelected(schTripFirst);
@@ -463,9 +473,9 @@ namespace CymeVel.User_Controls
             }
             else
             {
-                // A run is fetched only if no loaded run has an event for the selected trip.
-                // Otherwise the one already in memory is shown.
-                if (!SelectedTripRunPresent())
+                // A run is fetched only if no loaded run has the trip's run id or an event for the
+                // selected trip. Otherwise the one already in memory is shown.
+                if (schRun == null && !SelectedTripRunPresent())
                     GetTripRun(schTrip);
                 else
                     DisplaySelectedRun();
@@ -518,20 +528,22 @@ namespace CymeVel.User_Controls
             gridWait.Visibility = System.Windows.Visibility.Hidden;
             _gettingRuns = false;
 
-            // Unlike the other ping callbacks this one does not check for null, so a null result
-            // throws here.
-            _myRun.LastPing = new NGPSPing
+            // A null ping result leaves LastPing unset. Travel times are still calculated.
+            if (e.Result != null)
             {
-                Altitude = e.Result.Altitude,
-                DateTime = e.Result.DateTime,
-                Direction = e.Result.Direction,
-                GPSPingId = e.Result.GPSPingId,
-                Latitude = e.Result.Latitude,
-                Longitude = e.Result.Longitude,
-                MDCID = e.Result.MDCID,
-                Speed = e.Result.Speed,
-                VehicleId = e.Result.VehicleId
-            };
+                _myRun.LastPing = new NGPSPing
+                {
+                    Altitude = e.Result.Altitude,
+                    DateTime = e.Result.DateTime,
+                    Direction = e.Result.Direction,
+                    GPSPingId = e.Result.GPSPingId,
+                    Latitude = e.Result.Latitude,
+                    Longitude = e.Result.Longitude,
+                    MDCID = e.Result.MDCID,
+                    Speed = e.Result.Speed,
+                    VehicleId = e.Result.VehicleId
+                };
+            }
 
             GeneralUtils.UpdateCanceledDropoffs(_myRun);
 
