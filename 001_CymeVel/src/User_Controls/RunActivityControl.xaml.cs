@@ -276,12 +276,20 @@ namespace CymeVel.User_Controls
             }
         }
         /// <summary>
-        /// This runs when the service call completes. A non-empty Result is shown to the
-        /// dispatcher, but the local break state is updated either way.
+        /// This runs when the service call completes. A failed or canceled call only resets the
+        /// break row. Otherwise a non-empty Result is shown to the dispatcher, but the local
+        /// break state is updated either way.
         /// </summary>
         private void sendBreakMessageProxy_AddNewMDCDispatchMessageCompleted(object sender, CymeVel.SVServiceReference.AddNewMDCDispatchMessageCompletedEventArgs e)
         {
             this.Cursor = Cursors.Arrow;
+            if (e.Error != null || e.Cancelled)
+            {
+                if (e.Error != null)
+                    MessageBox.Show(e.Error.Message);
+                SetBreakUI();
+                return;
+            }
             if (!string.IsNullOrEmpty(e.Result))
             {
                 MessageBox.Show(e.Result);
