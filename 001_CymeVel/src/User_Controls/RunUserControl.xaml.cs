@@ -140,9 +140,8 @@ namespace CymeVel.User_Controls
                 // template is added.
                 if (latestVersion.WorkTemplateId > 0)
                 {
-                    // The existing version is taken from the grid's selected row. This assumes the
-                    // row being edited is the selected one.
-                    var currentVersion = (ServiceWorkTemplate)dgWorkTemplates.SelectedItem;
+                    // The existing version is the grid row with the same template id.
+                    var currentVersion = dgWorkTemplates.ItemsSource.Cast<ServiceWorkTemplate>().FirstOrDefault(t => t.WorkTemplateId == latestVersion.WorkTemplateId);
                     string resultMessage;
                     // Changes to times, garage coordinates, vehicle or funding source require
                     // future trips to be unscheduled, so the user must confirm them first.
@@ -232,6 +231,8 @@ namespace CymeVel.User_Controls
         void client_UpdateServiceWorkTemplateCompleted(object sender, AsyncCompletedEventArgs e)
         {
             this.Cursor = System.Windows.Input.Cursors.Arrow;
+            if (e.Error != null)
+                MessageBox.Show(e.Error.Message);
             
 
             // The list is reloaded after each save, so the grid shows the server's copy and new
@@ -424,7 +425,7 @@ namespace CymeVel.User_Controls
                 _selWorkDay = workDay;
                 CymeVel.SVServiceReference.Service1Client proxy = ((App)Application.Current).GetSVServiceClient();
                 proxy.UpdateServiceWorkDayInActiveCompleted += new EventHandler<UpdateServiceWorkDayInActiveCompletedEventArgs>(client_UpdateServiceWorkDayInActiveCompleted);
-                proxy.UpdateServiceWorkDayInActiveAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, workDay.WorkDayId, workDay.IsInactive, ((App)Application.Current).User.Email);
+                proxy.UpdateServiceWorkDayInActiveAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, workDay.WorkDayId, workDay.IsInactive, ((App)Application.Current).User.Email, workDay);
             }
             else if (e.PropertyName == "FromTime")
             {
@@ -483,6 +484,7 @@ namespace CymeVel.User_Controls
                     // The daily grid stays disabled until the cancel completes, which prevents
                     // further toggles that would overwrite _selWorkDay.
                     this.dgServiceWorkDays.IsEnabled = false;
+                    _selWorkDay = (ServiceWorkDay)e.UserState;
                     serviceProxy.CancelRunUnscheduleTripsCompleted += new EventHandler<CancelRunUnscheduleTripsCompletedEventArgs>(reportServiceProxy_CancelRunUnscheduleTripsCompleted);
                     // This uses _selWorkDay, meaning the day whose toggle produced this response.
                     serviceProxy.CancelRunUnscheduleTripsAsync(((App)Application.Current).User.SVClientId, _selWorkDay.WorkDayId, ((App)Application.Current).User.Email);
