@@ -529,6 +529,16 @@ namespace CymeVel.User_Controls
             this.Cursor = Cursors.Arrow;
             _lastGetSchDay = DateTime.Now;
 
+            if (e.Error != null || e.Cancelled)
+            {
+                this.indicatorWait.Stop();
+                this.gridWait.Visibility = System.Windows.Visibility.Collapsed;
+                // Forgets the day, so the next Initalize fetches it again instead of drawing the
+                // runs of the day loaded before.
+                _getSchDayDate = null;
+                return;
+            }
+
             _localSchDay = e.Result;
             string summary;
             ((App)(Application.Current)).BuildInternalData(_localSchDay, true, out _unscheduledRunId, false, out _runList, out _allTrips, out _dictCustomer, out summary);
