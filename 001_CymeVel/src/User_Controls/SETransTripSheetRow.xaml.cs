@@ -41,8 +41,8 @@ namespace CymeVel.User_Controls
             if (DesignerProperties.GetIsInDesignMode(this) ||
                 trip == null) return;
             // Only the first letter of the pickup space type picks the box to outline: A, W or S.
-            // Any other letter outlines none, and an empty string throws.
-            switch (trip.PickupEvent.SpaceType[0])
+            // Any other letter, or an empty or unset type, outlines none.
+            switch (string.IsNullOrEmpty(trip.PickupEvent.SpaceType) ? '\0' : trip.PickupEvent.SpaceType[0])
             {
                 case 'A':
                     // Boxes are only ever set to black, never reset, so a mark once drawn stays
