@@ -204,8 +204,13 @@ namespace CymeVel.User_Controls
                         double schBreakMinutes = ((DateTime)insertedBreakEvents[1].NoLaterThan - (DateTime)insertedBreakEvents[0].ReqTime).TotalMinutes;
                         // The event picked here is the first one sequenced after the second break
                         // event; its ServiceId is sent to the service along with the break.
-                        // First() throws if the break pair is the last thing in the run.
-                        IRunEvent EventBeforeBreakStart = _reorderRunPackage.ReorderRun.Events.Where(x => x.EventSequence > insertedBreakEvents[1].EventSequence).First();
+                        // No such event exists if the break pair is the last thing in the run.
+                        IRunEvent EventBeforeBreakStart = _reorderRunPackage.ReorderRun.Events.Where(x => x.EventSequence > insertedBreakEvents[1].EventSequence).FirstOrDefault();
+                        if (EventBeforeBreakStart == null)
+                        {
+                            MessageBox.Show("A break cannot be placed after the last event of the run.");
+                            return;
+                        }
 
                         ReportingServiceClient proxy = ((App)Application.Current).GetReportServiceClient();
                         proxy.InsertBreakCompleted += new EventHandler<InsertBreakCompletedEventArgs>(insertBreakProxy_InsertBreakCompleted);
@@ -234,7 +239,7 @@ namespace CymeVel.User_Controls
         {
             Cursor = Cursors.Arrow;
 
-            if (string.IsNullOrEmpty(e.errorMsg) && (e.Result != null))
+            if (e.Error == null && string.IsNullOrEmpty(e.errorMsg) && (e.Result != null))
             {
                 // The same ServiceId 0 / "[BRK]" filter as the OK handler is used to find the pair
                 // again; the first item gets the pickup id and the second the dropoff id, so their
@@ -263,7 +268,8 @@ namespace CymeVel.User_Controls
                 return;
             }
 
-            MessageBox.Show(e.errorMsg);
+            MessageBox.Show(e.Error != null ? e.Error.Message
+                : (string.IsNullOrEmpty(e.errorMsg) ? "There was a problem inserting the break." : e.errorMsg));
             _gridMain.Visibility = Visibility.Visible;
             _gridMain.Opacity = 0;
             StoryboardReorderFadeOut.Completed += new EventHandler(StoryboardReorderFadeOut_Completed);
@@ -283,13 +289,14 @@ namespace CymeVel.User_Controls
                 {
                     // Each reordered event is matched back to the original run by ServiceId;
                     // Single() throws on a missing or duplicated id, which aborts the save with a
-                    // message and leaves selRun.Events only partly rebuilt.
+                    // message and puts the original event list back on selRun.
                     IRunEvent eventOld = oldEvents.Where(x => x.ServiceId == ev.ServiceId).Single();
                     eventOld.EventSequence = ev.EventSequence;
                     selRun.Events.Add(eventOld);
                 }
                 catch
                 {
+                    selRun.Events = oldEvents;
                     MessageBox.Show("There was a problem saving the reordered run. Please cancel and try again.");
                     return;
                 }
