@@ -16,6 +16,10 @@ namespace CymeVel.User_Controls
 		{
 			Dispatcher.BeginInvoke(new Action(() =>
 			{
+				if (e.Error != null || e.Result == null)
+				{
+					return;
+				}
 				// A run that left the list while the request was pending is ignored.
 				int num = this._runList.ToList<CymeVel.Model.SchRun>().FindIndex((CymeVel.Model.SchRun r) => r.RunId == e.Result.RunId);
 				if (num >= 0)
@@ -173,7 +177,7 @@ namespace CymeVel.User_Controls
 		/// </summary>
 		private void GetVehicleProxy_GetSpecificVehicleCompleted(object sender, CymeVel.SVServiceReference.GetSpecificVehicleCompletedEventArgs e)
 		{
-			if (e.Result != null)
+			if (e.Error == null && e.Result != null)
 			{
 				this._vehicleChangeRun.VehicleId = e.Result.VehicleId;
 				this._vehicleChangeRun.VehicleLPNum = e.Result.LicencePlate;
