@@ -356,7 +356,7 @@ namespace CymeVel.User_Controls
 
         /// <summary>
         /// Runs after the schedule load and resolves each event's driver from the employee
-        /// dictionary. DriverEmployeeId.Value throws if an event has no driver id.
+        /// dictionary. Events with no driver id are skipped.
         /// </summary>
         private void getEmployeeProxy_GetEmployeesQuickCompleted(object sender, GetEmployeesQuickCompletedEventArgs e)
         {
@@ -366,7 +366,7 @@ namespace CymeVel.User_Controls
             {
                 foreach (IRunEvent re in r.Events)
                 {
-                    if (((App)(Application.Current)).EmployeeDict.ContainsKey(((SchEvent)re).DriverEmployeeId.Value))
+                    if (((SchEvent)re).DriverEmployeeId.HasValue && ((App)(Application.Current)).EmployeeDict.ContainsKey(((SchEvent)re).DriverEmployeeId.Value))
                     {
                         ((SchEvent)re).Driver = ((App)(Application.Current)).EmployeeDict[((SchEvent)re).DriverEmployeeId.Value];
                     }
@@ -484,11 +484,11 @@ namespace CymeVel.User_Controls
                 selectedRun.ButtonStyle = string.Empty;
                 selectedRun.MapDisplay = false;
                 var dgprp = selectedRun.Events;
-                // A handler is added each time the run is selected and none is removed, so events
-                // of a run selected again have stacked handlers and can send the same update more
-                // than once.
+                // The handler is removed before it is added, so a run selected again keeps a
+                // single handler per event.
                 foreach (IRunEvent re in dgprp)
                 {
+                    ((SchEvent)re).PropertyChanged -= schEvent_PropertyChanged;
                     ((SchEvent)re).PropertyChanged += schEvent_PropertyChanged;
                 }
                 // Canceled events are never shown. Events that are both arrived and performed are
