@@ -113,19 +113,20 @@ namespace CymeVel.User_Controls
 			// GPS range is empty.
 			_gpsFromDateTime = DateTime.MaxValue;
 			_gpsToDateTime = DateTime.MinValue;
+			List<SchEvent> selectedInRowOrder = DataGrid1.SelectedItems.Cast<SchEvent>().OrderBy(x => DataGrid1.Items.IndexOf(x)).ToList();
 
 			if (DataGrid1.SelectedItems.Count > 1)
 			{
-				SchEvent first = (SchEvent)DataGrid1.SelectedItems[0];
-				SchEvent last = (SchEvent)DataGrid1.SelectedItems[DataGrid1.SelectedItems.Count - 1];
-				// These assume SelectedItems is in row order and that both ETAs are set; .Value
+				SchEvent first = selectedInRowOrder[0];
+				SchEvent last = selectedInRowOrder[selectedInRowOrder.Count - 1];
+				// These use the selection in row order and assume both ETAs are set; .Value
 				// throws on a null ETA.
 				_gpsFromDateTime = first.ETA.Value;
 				_gpsToDateTime = last.ETA.Value;
 			}
 
 			int count = 0;
-			foreach(SchEvent ev in DataGrid1.SelectedItems)
+			foreach(SchEvent ev in selectedInRowOrder)
 			{
 				// The route request is capped at 24 waypoints plus the last selected stop, so the
 				// route always ends at the final selection. With 30 stops selected, the first 24
@@ -499,7 +500,8 @@ namespace CymeVel.User_Controls
 					this.IsEnabled = false;
 					this.Cursor = Cursors.Wait;
 					// A new client per call, so each handler is attached only once.
-					clientUnscheduleOne.UnscheduleTrips1Completed += new EventHandler<System.ComponentModel.AsyncCompletedEventArgs>(clientUnscheduleOne_UnscheduleTrips1Completed);
+					var unschTrip = _unscheduledTrip;
+					clientUnscheduleOne.UnscheduleTrips1Completed += (s, args) => { _unscheduledTrip = unschTrip; clientUnscheduleOne_UnscheduleTrips1Completed(s, args); };
 					clientUnscheduleOne.UnscheduleTrips1Async(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, trips, this._unscheduledRunId, ((App)Application.Current).User.Email);
 					_bMoveMapOverride = false;
 				}
@@ -518,14 +520,19 @@ namespace CymeVel.User_Controls
 			this.IsEnabled = true;
 			this.Cursor = Cursors.Arrow;
 			_savingSchedulingResult = false;
+			if (e.Error != null)
+			{
+				MessageBox.Show("There was an error unscheduling the trip: " + e.Error.Message);
+				return;
+			}
 			// if Break delete the trip
-			if (_unscheduledTrip.PickupEvent.SpaceType == "[BRK]")
+			if (_unscheduledTrip != null && _unscheduledTrip.PickupEvent.SpaceType == "[BRK]")
 			{
 				Service1Client deleteBRKTripProxy = ((App)Application.Current).GetSVServiceClient();
 				deleteBRKTripProxy.DeleteTripCompleted += new EventHandler<AsyncCompletedEventArgs>(deleteBRKTripProxy_DeleteTripCompleted);
 				deleteBRKTripProxy.DeleteTripAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, _unscheduledTrip.TripGUID, ((App)Application.Current).User.Email);
 			}
-			else
+			else if (_unscheduledTrip != null)
 			{
 				OnUnscheduleComplete?.Invoke(_unscheduledTrip);
 			}
