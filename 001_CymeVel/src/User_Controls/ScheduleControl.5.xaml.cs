@@ -176,9 +176,9 @@ namespace CymeVel.User_Controls
 
                 gridSchResults.Visibility = Visibility.Collapsed;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                // silence
+                MessageBox.Show("There has been a problem with this operation. Please try again.\n" + ex.Message);
             }
         }
 
