@@ -33,10 +33,9 @@ namespace CymeVel.User_Controls
             {
                 if (run.MapDisplayPolygon)
                 {
-                    // Returns rather than skips, so a flagged run with no polygon stops every
-                    // later run from being drawn.
+                    // A flagged run with no polygon is skipped, so later runs are still drawn.
                     if (run.ServiceAreaPolygon == null)
-                        return;
+                        continue;
                     SolidColorBrush colorBrush = new SolidColorBrush(Colors.Black);
                     MapPolygon boundPoly = new MapPolygon();
                     boundPoly.Locations = new LocationCollection();
@@ -364,6 +363,11 @@ namespace CymeVel.User_Controls
             Cursor = Cursors.Arrow;
             this.IsEnabled = true;
             _savingSchedulingResult = false;
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message);
+                return;
+            }
             // Other users are told of the change only after the save has returned.
             _localServiceBusTool.SendRunChanged(_savingRunId);
             if (OnSaveRunComplete != null)
@@ -417,6 +421,12 @@ namespace CymeVel.User_Controls
 
         private void updateRunClient_UpdateServiceWorkDayCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                Cursor = Cursors.Arrow;
+                MessageBox.Show(e.Error.Message);
+                return;
+            }
             // The selection is read before it is cleared so the same run can be recalculated and
             // reselected after the combo is rebound.
             SchRun selRun = (SchRun)ComboBoxRun.SelectedItem;
