@@ -301,6 +301,11 @@ namespace CymeVel.User_Controls
             if (!String.IsNullOrEmpty(e.errorMessage))
             {
                 MessageBox.Show("There was an error, results are not valid. Do not perform any operation (unschedule, schedule, etc) on this data. Contact ZenleVio support. Error message:" + e.errorMessage);
+                this.Cursor = Cursors.Arrow;
+                if (OnLoadScheduleComplete != null)
+                {
+                    OnLoadScheduleComplete(this);
+                }
                 return;
             }
 
@@ -625,6 +630,13 @@ namespace CymeVel.User_Controls
         /// </summary>
         private void unscheduleOneProxy_UnscheduleTrips1Completed(object sender, AsyncCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message, "Error", MessageBoxButton.OK);
+                DoneWithUnschedule();
+                return;
+            }
+
             int batchCount = Math.Min(_tripsToUnschedule.Count, 10);
             for (int iii = 0; iii < batchCount; iii++)
             {
