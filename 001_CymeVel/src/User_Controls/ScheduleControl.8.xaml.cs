@@ -540,9 +540,9 @@ namespace CymeVel.User_Controls
 
                 foreach (var run in _runList)
                 {
-                    // DictVehicleLastGPS is keyed by VehicleId, but this lookup uses RunId. Runs
-                    // with no trips always get their LastPing cleared.
-                    if (((App)Application.Current).DictVehicleLastGPS.ContainsKey(run.RunId) && run.NumTrip > 0)
+                    // DictVehicleLastGPS is keyed by VehicleId, so the run's vehicle is looked up.
+                    // Runs with no trips always get their LastPing cleared.
+                    if (((App)Application.Current).DictVehicleLastGPS.ContainsKey(run.VehicleId) && run.NumTrip > 0)
                     {
                         RunBreakInfo runBrInfo = null;
                         if (dictRunBreaks.ContainsKey(run.RunId))
@@ -554,7 +554,7 @@ namespace CymeVel.User_Controls
                             run.MaxBreakMinutes = runBrInfo.MaxBreakMinutes;
                         }
 
-                        var p = ((App)Application.Current).DictVehicleLastGPS[run.RunId];
+                        var p = ((App)Application.Current).DictVehicleLastGPS[run.VehicleId];
                         // The ping is copied field by field into the run's own NGPSPing, so the
                         // run does not share the cached object.
                         run.LastPing = new NGPSPing()
