@@ -315,6 +315,11 @@ namespace CymeVel.User_Controls
 
 		private void gpsClient_GetGPSCompleted(object sender, GetGPSCompletedEventArgs e)
 		{
+			if (e.Error != null || e.Cancelled)
+			{
+				this.Cursor = System.Windows.Input.Cursors.Arrow;
+				return;
+			}
 			// The reply is filtered again against the current window fields, which may differ from
 			// the range that was requested.
 			DateTime gpsFromDateTime = _gpsFromDateTime;
