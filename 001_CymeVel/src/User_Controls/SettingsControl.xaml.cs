@@ -180,6 +180,9 @@ namespace CymeVel.User_Controls
                     
                     comboBoxValidValues.ItemsSource = list;
 
+                    textBoxValue.Visibility = System.Windows.Visibility.Collapsed;
+                    comboBoxValidValues.Visibility = Visibility.Visible;
+
 
                     if (string.IsNullOrEmpty(selSetting.Value) || selSetting.Value.Equals("N/A", StringComparison.OrdinalIgnoreCase))
                     {
@@ -277,8 +280,8 @@ namespace CymeVel.User_Controls
                 int digitsOnly;
                 Int32.TryParse(textBoxValue.Text, out digitsOnly);
 
-                // Only positive numbers are range-checked. For example, 3 and 101 are rejected and
-                // 15 is accepted.
+                // Positive numbers are range-checked; zero, negatives and non-numeric text are
+                // rejected. For example, 3 and 101 are rejected and 15 is accepted.
                 if (digitsOnly > 0)
                 {
                     if (digitsOnly < 5 || digitsOnly > 100)
@@ -288,6 +291,11 @@ namespace CymeVel.User_Controls
                     }
 
                     newSetting.Value = textBoxValue.Text;
+                }
+                else
+                {
+                    MessageBox.Show("The allowed time is between 5 and 100 minutes.");
+                    return;
                 }
 
             }
@@ -312,7 +320,11 @@ namespace CymeVel.User_Controls
         /// </summary>
         void service2Proxy_UpdateSettingCompleted(object sender, UpdateSettingCompletedEventArgs e)
         {
-            if(!e.Result)
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message);
+            }
+            else if(!e.Result)
             {
                 MessageBox.Show(e.errorMsg);
             }
