@@ -28,12 +28,11 @@ namespace CymeVel.User_Controls
             }
             set
             {
-                // This compares against the value last set through this setter, not the current
-                // dependency property value.
-                if (OldValue != value)
+                // This compares against the current dependency property value. SetValue raises
+                // ValueBindingChanged, which updates the text and notifies subscribers.
+                if (Value != value)
                 {
                     this.SetValue(TimeValue, value);
-                    UpdateTime(new RoutedPropertyChangedEventArgs<object>(OldValue, value));
                     OldValue = Value;
                 }
             }
@@ -46,7 +45,7 @@ namespace CymeVel.User_Controls
 
         /// <summary>
         /// The one second makes this sentinel differ from null and from every parsed time, whose
-        /// seconds are always 0. As a result, the first assignment always goes through.
+        /// seconds are always 0. As a result, it never matches a value before the first assignment.
         /// </summary>
         DateTime? OldValue = new DateTime(1900, 1, 1, 00, 00, 01);
 
