@@ -862,13 +862,30 @@ namespace CymeVel.User_Controls
 
         /// <summary>
         /// Clearing is done by nulling the group selection, which reaches
-        /// cboZipCodeGroups_SelectionChanged and unticks the zips there.
+        /// cboZipCodeGroups_SelectionChanged and unticks the zips there. With no group
+        /// selected, the zips of the visible grid are unticked here instead.
         /// </summary>
         private void btnDeselectAllZipCodes_Click(object sender, RoutedEventArgs e)
         {
             this.cboZipCodeGroups.Dispatcher.BeginInvoke(new Action(() =>
             {
-                this.cboZipCodeGroups.SelectedItem = null;
+                if (this.cboZipCodeGroups.SelectedItem != null)
+                {
+                    this.cboZipCodeGroups.SelectedItem = null;
+                    return;
+                }
+
+                List<ZipInfo> allZips = (List<ZipInfo>)GetCurVisibleZipDataGrid().ItemsSource;
+                if (allZips == null)
+                    return;
+
+                _ignoreZipSelectChange = true;
+                foreach (ZipInfo zi in allZips)
+                    zi.Selected = false;
+                _ignoreZipSelectChange = false;
+
+                if (OnFilterChange != null)
+                    OnFilterChange(this);
             }));
         }
 
