@@ -106,6 +106,11 @@ namespace CymeVel.User_Controls
         {
             // This resets the wait cursor that BindVioSetCombo set before the request.
             this.Cursor = Cursors.Arrow;
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message);
+                return;
+            }
             _allViolationSets = e.Result;
             ((App)Application.Current).AllViolationSets = e.Result.ToList();
             // The "Force" set is left out of the combo only. It stays in _allViolationSets and in
@@ -116,7 +121,9 @@ namespace CymeVel.User_Controls
             {
                 // Single throws unless exactly one set carries the name just entered, so names
                 // must be unique for a newly created set to be selected.
-                NViolationSet newlyCreated = e.Result.Where(x => x.Name == _newVioSetName).Single();
+                string insertedName = _newVioSetName;
+                _newVioSetName = string.Empty;
+                NViolationSet newlyCreated = e.Result.Where(x => x.Name == insertedName).Single();
                 SelectedViolationSetId = newlyCreated.ViolationSetId;
             }
             else
@@ -222,6 +229,11 @@ namespace CymeVel.User_Controls
 
         void deleteViolationSetProxy_DeleteViolationSetCompleted(object sender, DeleteViolationSetCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message);
+                return;
+            }
             if (e.Result)
             {
                 MessageBox.Show("Violation Set deleted successfully.");
