@@ -432,7 +432,14 @@ namespace CymeVel.User_Controls
                     Cursor = Cursors.Wait;
                 }else {
                     ReportingServiceClient zipCodeGroupProxy = ((App)Application.Current).GetReportServiceClient();
-                    zipCodeGroupProxy.SaveZipCodeGroupCompleted += updateZipCodeGroupProxy_SaveZipCodeGroupCompleted;
+                    zipCodeGroupProxy.SaveZipCodeGroupCompleted += (s, args) => {
+                        selZipGroup.RowId = args.Result;
+                        Cursor = Cursors.Arrow;
+                        if (dataGridCodeGroups.SelectedItem == selZipGroup) {
+                            dataGridAvailableZips.SelectedItems.Clear();
+                            UpdateUI();
+                        }
+                    };
                     zipCodeGroupProxy.SaveZipCodeGroupAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, selZipGroup);
                     Cursor = Cursors.Wait;
                 }
