@@ -29,10 +29,9 @@ namespace CymeVel.Utils
             _employeeTriplist = employeeTriplist;
             _hicfValues = hicfValues;
             _tripDayList = new List<DayTrips>();
-            // Service dates are taken as full DateTime values but compared by Date below, so two
-            // trips on the same day with different times yield the same day twice and that day's
-            // trips are added twice.
-            foreach (var serviceDate in tripList.Select(x => x.ServiceDate).Distinct().ToList())
+            // Service dates are taken by calendar day, so each day is handled once even when
+            // trips on that day carry different times.
+            foreach (var serviceDate in tripList.Select(x => x.ServiceDate.Date).Distinct().ToList())
             {
                 // Drivers are ordered by the surname of their first trip's customer; Distinct
                 // keeps the first position of each driver. Trips with DriverEmployeeId 0 are left
@@ -81,8 +80,8 @@ namespace CymeVel.Utils
                 EmployeeTrips employeeTrip = _employeeTriplist.Where(x => x.EmployeeId == dayTrips.TripList[0].DriverEmployeeId).Single();
                 // FirstOrDefault gives null when no HICFA row matches the funding source, and that
                 // null is passed to the sheet.
-                HICFAValues hicf = _hicfValues.Where(x => x.RowId == dayTrips.TripList[0].FundingSource.AddlCoRowId).FirstOrDefault();
-                CymeVel.User_Controls.AHCCCSTripSheet_2 tsheet = new CymeVel.User_Controls.AHCCCSTripSheet_2(dayTrips.TripList[0].ServiceDate, dayTrips.TripList[0].ServiceDate, employeeTrip.FirstName + " " + employeeTrip.LastName, employeeTrip.VehicleName, employeeTrip.CapacityType, employeeTrip, hicf, dayTrips.TripList[0]);
+                HICFAValues hicf = _hicfValues.Where(x => x.RowId == dayTrips.TripList[_tripIndex].FundingSource.AddlCoRowId).FirstOrDefault();
+                CymeVel.User_Controls.AHCCCSTripSheet_2 tsheet = new CymeVel.User_Controls.AHCCCSTripSheet_2(dayTrips.TripList[_tripIndex].ServiceDate, dayTrips.TripList[_tripIndex].ServiceDate, employeeTrip.FirstName + " " + employeeTrip.LastName, employeeTrip.VehicleName, employeeTrip.CapacityType, employeeTrip, hicf, dayTrips.TripList[_tripIndex]);
                 // _tripIndex walks within the current group, so each call prints one row, and a
                 // group can take more than one page.
                 var trip = dayTrips.TripList[_tripIndex];
