@@ -22,7 +22,7 @@ namespace CymeVel.Utils
             _employeeTriplist = employeeTriplist;
             _hicfValues = hicfValues;
             _tripDayList = new List<DayTrips>();
-            foreach (var serviceDate in tripList.Select(x => x.ServiceDate).Distinct().ToList())
+            foreach (var serviceDate in tripList.Select(x => x.ServiceDate.Date).Distinct().ToList())
             {
                 // Drivers are ordered by the customer name of their first trip on that day; trips
                 // with no driver (0) are not printed.
