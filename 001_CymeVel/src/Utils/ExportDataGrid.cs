@@ -47,11 +47,14 @@ namespace CymeVel.Utils
             IEnumerable collection = grid.ItemsSource as IEnumerable;
 
             // This returns only when there is no ItemsSource and the grid has no items. If there
-            // is no ItemsSource but the grid holds items, collection is still null and the loop
-            // below throws.
+            // is no ItemsSource but the grid holds items, the grid's own items are exported.
             if (collection == null && grid.Items.Count == 0)
             {
                 return;
+            }
+            if (collection == null)
+            {
+                collection = grid.Items;
             }
 
             List<string> headers = new List<string>();
@@ -88,7 +91,7 @@ namespace CymeVel.Utils
                         {
                             // Only the first segment of the binding path is read, through
                             // GetProperty. A dotted path such as "A.B" finds no property, and that
-                            // cell is left out of the row altogether.
+                            // cell is written as an empty field.
                             string fieldName = ((Binding)(((DataGridBoundColumn)col).Binding)).Path.Path;
 
                             PropertyInfo info = item.GetType().GetProperty(fieldName);
@@ -104,6 +107,8 @@ namespace CymeVel.Utils
                                 }
                                 catch { cells.Add(string.Empty); }
                             }
+                            else
+                                cells.Add(string.Empty);
                         }
                     }
                     else if (col is DataGridTemplateColumn)
@@ -112,7 +117,7 @@ namespace CymeVel.Utils
                         {
                             // Among template columns only the one headed "Signature" is exported,
                             // taken from SignatureImageURL. Any other visible template column
-                            // still gets a header but no cell.
+                            // with a header gets an empty cell.
                             if (col.Header != null && col.Header.Equals("Signature"))
                             {
                                 PropertyInfo info = item.GetType().GetProperty("SignatureImageURL");
@@ -127,6 +132,10 @@ namespace CymeVel.Utils
                                     catch
                                     { cells.Add(string.Empty); }
                                 }
+                            }
+                            else if (col.Header != null && !string.IsNullOrEmpty(col.Header.ToString()))
+                            {
+                                cells.Add(string.Empty);
                             }
                         }
                     }
@@ -153,6 +162,10 @@ namespace CymeVel.Utils
             if (collection == null && grid.Items.Count == 0)
             {
                 return;
+            }
+            if (collection == null)
+            {
+                collection = grid.Items;
             }
 
             var headers = CreateHeaders(grid);
