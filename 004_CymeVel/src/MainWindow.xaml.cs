@@ -254,14 +254,6 @@ namespace CymeVel
                 ls.Add("dispatch");
             }
 
-            // A user whose only two enabled links are schedules and dispatch is treated as a
-            // schedule viewer only.
-            if (((App)Application.Current).ApplicationLinks.Where(x => !x.Exclude).Count() == 2 && ((App)Application.Current).ApplicationLinks.Where(x => !x.Exclude && scheduleViewerOnlyLinks.Contains(x.LinkName)).Count() == 2)
-            {
-                ((App)Application.Current).IsScheduleViewerOnly = true;
-            }
-
-
             stackPanelCompanyName.Opacity = 0;
             Title = UtilTool.GetProductName() + " " + VersionObject.APP_VERSION + " for " + ((App)Application.Current).User.SVClientName;
 
@@ -271,12 +263,18 @@ namespace CymeVel
 
             ((App)Application.Current).IsAdmin = true;
             ((App)Application.Current).InitNavigationDict();
-            // Links are appended, not replaced, so calling this again adds duplicate entries to
-            // ApplicationLinks.
+            ((App)Application.Current).ApplicationLinks.Clear();
             foreach (string pageName in ((App)Application.Current).NavigationDict.Keys)
             {
                 ((App)Application.Current).ApplicationLinks.Add(new ApplicationLink { Exclude = ls.Where(x => x == pageName).Count() > 0, LinkName = pageName });
             }
+            // A user whose only two enabled links are schedules and dispatch is treated as a
+            // schedule viewer only.
+            if (((App)Application.Current).ApplicationLinks.Where(x => !x.Exclude).Count() == 2 && ((App)Application.Current).ApplicationLinks.Where(x => !x.Exclude && scheduleViewerOnlyLinks.Contains(x.LinkName)).Count() == 2)
+            {
+                ((App)Application.Current).IsScheduleViewerOnly = true;
+            }
+
             foreach (string lwt in ls)
             {
                 // An empty exclusion string splits into one empty entry, which this skips.
@@ -304,7 +302,7 @@ namespace CymeVel
 
             // Check for the super user permission
             ((App)Application.Current).IsSuperUser = linksToDeny.Where(x => x == "super user").Count() == 1;
-            if (((App)Application.Current).IsSuperUser)
+            if (((App)Application.Current).IsSuperUser && isMainPage)
             {
                 SuperUser controller = new SuperUser();
                 controller.Closed += suWindow_Closed;
