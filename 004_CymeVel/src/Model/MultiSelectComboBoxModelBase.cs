@@ -2,7 +2,7 @@ using System.ComponentModel;
 
 namespace CymeVel.Model
 {
-	public class MultiSelectComboBoxModelBase
+	public class MultiSelectComboBoxModelBase : INotifyPropertyChanged
 	{
 		public event PropertyChangedEventHandler PropertyChanged;
 
