@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 
@@ -17,12 +18,12 @@ namespace CymeVel.Model
         {
             // take out removable chars, then 2 elements remain: (1) lat and (2) lon.
             string[] waypointArray = Regex.Replace(waypoint, "[^0-9/.,-]+", "").Split(',');
-            // With any other number of parts, Lat and Lon stay 0. double.Parse uses the current
-            // culture and throws on an empty part.
+            // With any other number of parts, Lat and Lon stay 0. double.Parse throws on an empty
+            // part.
             if (waypointArray.Count() == 2)
             {
-                Lat = double.Parse(waypointArray[0].Trim());
-                Lon = double.Parse(waypointArray[1].Trim());
+                Lat = double.Parse(waypointArray[0].Trim(), CultureInfo.InvariantCulture);
+                Lon = double.Parse(waypointArray[1].Trim(), CultureInfo.InvariantCulture);
             }
         }
     }
