@@ -155,10 +155,11 @@ namespace CymeVel.PopupWindows
 
         private void Client_LoginV4Completed(object sender, LoginV4CompletedEventArgs e)
 		{            
-			NEmployeeLoginResult result = e.Result;
+			NEmployeeLoginResult result = null;
 			Cursor = Cursors.Arrow;
 			try
 			{
+                result = e.Result;
                 if(result != null && result.JwtToken != null)
                 {
                     (Application.Current as App).JwtToken = result.JwtToken;
@@ -168,7 +169,7 @@ namespace CymeVel.PopupWindows
                     lastLoginResult = result;
                     ShowPasswordResetScreen();
                 } 
-				else if (result != null && result.LoginMessage.Contains("!!!INACTIVE!!!") == false)
+				else if (result != null && (result.LoginMessage == null || result.LoginMessage.Contains("!!!INACTIVE!!!") == false))
 				{
 					if (result.IsValidPassword == false)
 					{
@@ -303,16 +304,16 @@ namespace CymeVel.PopupWindows
 
         private void Client_LoginWithPasswordResetCompleted(object sender, LoginWithPasswordResetCompletedEventArgs e)
         {
-            NEmployeeLoginResult result = e.Result;
+            NEmployeeLoginResult result = (e.Error == null && !e.Cancelled) ? e.Result : null;
 
             Cursor = Cursors.Arrow;
             txtNewPassword.IsEnabled = true;
             txtRepeatPassword.IsEnabled = true;     
             btnLoginWithPasswordReset.IsEnabled = true;
 
-            if (result.IsValidPassword == false)
+            if (result == null || result.IsValidPassword == false)
             {
-                this.txtResetPasswordError.Text = result.LoginMessage;
+                this.txtResetPasswordError.Text = result == null ? "Login failed" : result.LoginMessage;
                 return;
             }
 
