@@ -286,6 +286,8 @@ namespace CymeVel.PopupWindows
         /// </summary>
         void updateProxy_UpdateFutureSuspendedDatesForCalendarTripCompleted(object sender, SVServiceReference.UpdateFutureSuspendedDatesForCalendarTripCompletedEventArgs e)
         {
+            if (e.Error != null)
+                dateFailed = true;
             _schTrip = ((App)Application.Current).CreateNSchTripForUpdate(CalendarTripList[_tripIdx]);
 
             _curUpdateDate = DateTime.Now.Date;
@@ -301,10 +303,13 @@ namespace CymeVel.PopupWindows
 
         /// <summary>
         /// Walks each day from today through today + CalendarCreateDaysInAdvance, then moves to the
-        /// next trip; after the last trip the dialog closes with true.
+        /// next trip; after the last trip the dialog closes with true, or reports a failed call and
+        /// closes with false.
         /// </summary>
         void updateCalendarTripProxy_UpdateCalendarTripForDateCompleted(object sender, SVServiceReference.UpdateCalendarTripForDateCompletedEventArgs e)
         {
+            if (e != null && e.Error != null)
+                dateFailed = true;
             // iterate to next day in advance
             _curUpdateDate = _curUpdateDate.AddDays(1);
             // With CalendarCreateDaysInAdvance = 30 the last day handled is today + 30, so 31 days
@@ -328,7 +333,9 @@ namespace CymeVel.PopupWindows
                 else
                 {
                     this.Cursor = Cursors.Arrow;
-                    DialogResult = true;
+                    if (dateFailed)
+                        MessageBox.Show("Updating one or more calendar trip dates failed.");
+                    DialogResult = !dateFailed;
                 }
             }
             else
