@@ -77,6 +77,11 @@ namespace CymeVel.PopupWindows
         {
             textBlockNoChanges.Text = "No changes found.";
             Cursor = System.Windows.Input.Cursors.Arrow;
+            if (e.Error != null || e.Cancelled)
+            {
+                textBlockNoChanges.Text = "Unable to get change history.";
+                return;
+            }
             dataGridChanges.ItemsSource = e.Result;
             dataGridChanges.Visibility = e.Result.Count > 0 ? Visibility.Visible : Visibility.Collapsed;
             textBlockNoChanges.Visibility = e.Result.Count == 0 ? Visibility.Visible : Visibility.Collapsed;
