@@ -319,10 +319,9 @@ namespace CymeVel.PopupWindows
 
             foreach (SVTabItem tab in tabs)
             {
-                // A hidden tab is added only if its title is not already in the string. The check
-                // is a plain substring test, so a title contained in another title is also
-                // skipped.
-                if (!tab.IsViewable && !emp.ExcludeLinks.Contains(tab.Title))
+                // A hidden tab is added only if its title is not already an entry in the string.
+                // Each comma-separated entry is compared whole and case-insensitively.
+                if (!tab.IsViewable && !emp.ExcludeLinks.Split(',').Any(x => string.Equals(x, tab.Title, StringComparison.InvariantCultureIgnoreCase)))
                 {
                     emp.ExcludeLinks += emp.ExcludeLinks.Length > 0 ? "," : string.Empty;
                     emp.ExcludeLinks += tab.Title;
