@@ -157,6 +157,11 @@ namespace CymeVel.PopupWindows
         void client_GetBillingItemsCompleted(object sender, SVServiceReference.GetBillingItemsCompletedEventArgs e)
         {
             this.cboSpaceType.ItemsSource = ((App)Application.Current).SpaceTypes;
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message);
+                return;
+            }
             if (_chargeType == ChargeType.Trip)
             {
                 if (_fundingSource.IsPayee)
@@ -284,7 +289,11 @@ namespace CymeVel.PopupWindows
 
         private void client_AddNewFundingSourceBillingItemCompleted(object sender, SVServiceReference.AddNewFundingSourceBillingItemCompletedEventArgs e)
         {
-            if (!e.Result)
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message);
+            }
+            else if (!e.Result)
             {
                 MessageBox.Show(e.errorMessage);
             }
