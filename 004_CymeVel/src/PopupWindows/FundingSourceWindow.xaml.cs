@@ -107,16 +107,23 @@ namespace CymeVel.PopupWindows
 
         private void getCompaniesProxy_GetHICFAValuesCompleted(object sender, CymeVel.SVServiceReference.GetHICFAValuesCompletedEventArgs e)
         {
-            cboCompanySelection.ItemsSource = e.Result;
-            SVModel.FundingSource fs = (SVModel.FundingSource)this.DataContext;
-            // With no stored company, the first returned company is preselected.
-            if (!fs.AddlCoRowId.HasValue || fs.AddlCoRowId.Value.Equals(Guid.Empty))
-                cboCompanySelection.SelectedItem = e.Result[0];
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
             else
             {
-                // Single requires exactly one company with the stored id. A missing or duplicated
-                // id throws.
-                cboCompanySelection.SelectedItem = e.Result.Where(x => { return x.RowId.Equals(fs.AddlCoRowId.Value); }).Single();
+                cboCompanySelection.ItemsSource = e.Result;
+                SVModel.FundingSource fs = (SVModel.FundingSource)this.DataContext;
+                // With no stored company, the first returned company is preselected.
+                if (!fs.AddlCoRowId.HasValue || fs.AddlCoRowId.Value.Equals(Guid.Empty))
+                    cboCompanySelection.SelectedItem = e.Result[0];
+                else
+                {
+                    // Single requires exactly one company with the stored id. A missing or duplicated
+                    // id throws.
+                    cboCompanySelection.SelectedItem = e.Result.Where(x => { return x.RowId.Equals(fs.AddlCoRowId.Value); }).Single();
+                }
             }
 
             // The loads are chained in a fixed order: companies, time zones, MTM provider ids,
@@ -402,8 +409,9 @@ namespace CymeVel.PopupWindows
             {
                 // Stored brokerages are looked up by their combo position. Index 0 is "(none
                 // selected)", so the first server entry is at 1. A brokerage missing from the
-                // server list throws here.
-                cboBrokerage.SelectedIndex = dictindex[fs.Brokerage];
+                // server list leaves the selection as is.
+                if (dictindex.TryGetValue(fs.Brokerage, out int brokerageIndex))
+                    cboBrokerage.SelectedIndex = brokerageIndex;
                 try
                 {
                     // Brokerages without an id-scan entry keep their current RequiresIdScan value.
@@ -676,7 +684,7 @@ namespace CymeVel.PopupWindows
                 {
                     foreach (var item in mtmSpaceTypeMapping)
                     {
-                        if (!item.GalbevanSpaceType.Equals("N/A"))
+                        if (item.GalbevanSpaceType != null && !item.GalbevanSpaceType.Equals("N/A"))
                         {
                             mappings.Add(new NSpaceTypeMapping()
                             {
@@ -738,11 +746,11 @@ namespace CymeVel.PopupWindows
                         try
                         {
                             // For the MTM API mode, every MTM row needs a real space type.
-                            // Returning here stops the API key, billing-item and mapping updates
-                            // below, but it does not cancel the close.
+                            // Closing is stopped so the rows can be mapped before saving.
                             if (mtmSpaceTypeMapping.Any(a => a.GalbevanSpaceType == "N/A"))
                             {
                                 MessageBox.Show("Please map all Space Types");
+                                e.Cancel = true;
                                 return;
                             }
                             var mtmMappings = new List<NSpaceTypeMapping>();
