@@ -256,9 +256,9 @@ A unique vehicle name is required.", "Unique Vehicle Name Required", MessageBoxB
 				thisVehicle.LicencePlate = thisVehicle.MASRegId;
 			}
 
-			// The login is also accepted when the owning vehicle has the same name, ignoring case,
-			// or when an existing vehicle is being edited.
-			if (thisVehicle.Name.Equals(e.Result.Name, StringComparison.OrdinalIgnoreCase) ||
+			// The login is also accepted when the owning vehicle is this one, judged by id, or
+			// when an existing vehicle is being edited.
+			if (thisVehicle.VehicleId == e.Result.VehicleId ||
 			    (!this.existingVehicleId.Equals(0) && thisVehicle.VehicleId.Equals(this.existingVehicleId)))
 			{
 				this.DialogResult = true;
@@ -292,14 +292,24 @@ Please enter a different login.", e.Result.Name), "Login Already Exists", Messag
 
 			if (dlgResult == true)
 			{
-				FileInfo fi = new FileInfo(findFiles.FileName);
-				// The chosen file is read as JPEG and re-encoded; a file that is not a JPEG throws
-				// here.
-				JpegImage myJpegImage = new JpegImage(fi.OpenRead());
 				MemoryStream stream = new MemoryStream();
+				string b64Img;
+				try
+				{
+					FileInfo fi = new FileInfo(findFiles.FileName);
+					// The chosen file is read as JPEG and re-encoded; a file that cannot be read
+					// is reported and nothing is saved.
+					JpegImage myJpegImage = new JpegImage(fi.OpenRead());
 
-				myJpegImage.WriteJpeg(stream);
-				string b64Img = Convert.ToBase64String(stream.ToArray());
+					myJpegImage.WriteJpeg(stream);
+					b64Img = Convert.ToBase64String(stream.ToArray());
+				}
+				catch (Exception ex)
+				{
+					this.tbImageLoading.Visibility = Visibility.Collapsed;
+					MessageBox.Show(ex.Message);
+					return;
+				}
 				var vehic = (SVModel.Vehicle)this.DataContext;
 
 				// A saved vehicle uploads the image at once; a new one has no id yet, so the
@@ -328,6 +338,12 @@ Please enter a different login.", e.Result.Name), "Login Already Exists", Messag
 			// The server reply carries an error message on failure and the image URL on success.
 			this.Cursor = System.Windows.Input.Cursors.Arrow;
 
+			if (e.Error != null)
+			{
+				this.tbImageLoading.Visibility = Visibility.Collapsed;
+				MessageBox.Show(e.Error.Message);
+				return;
+			}
 			if (!e.Result)
 			{
 				this.tbImageLoading.Visibility = Visibility.Collapsed;
@@ -348,11 +364,17 @@ Please enter a different login.", e.Result.Name), "Login Already Exists", Messag
 			tbImageLoading.Visibility = Visibility.Collapsed;
 			try
 			{
-				byte[] buffer = new byte[e.Result.Length];
-				e.Result.Read(buffer, 0, buffer.Length);
+				// The download stream cannot seek or report its length, so it is copied first.
+				MemoryStream buffer = new MemoryStream();
+				e.Result.CopyTo(buffer);
+				buffer.Position = 0;
 				// Displays the image downloaded from the returned URL; any read or decode error is
 				// swallowed.
-				WriteableBitmap bmp = new WriteableBitmap(new BitmapImage() { StreamSource = e.Result });
+				BitmapImage bmpImage = new BitmapImage();
+				bmpImage.BeginInit();
+				bmpImage.StreamSource = buffer;
+				bmpImage.EndInit();
+				WriteableBitmap bmp = new WriteableBitmap(bmpImage);
 				imageVehic.Source = bmp;
 			}
 			catch
