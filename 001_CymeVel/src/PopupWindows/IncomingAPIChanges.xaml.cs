@@ -438,6 +438,10 @@ namespace CymeVel.PopupWindows
 
         private void dpToDate_SelectedDateChanged(object sender, SelectionChangedEventArgs e)
         {
+            if (!dpToDate.SelectedDate.HasValue)
+            {
+                return;
+            }
             DateTime rptToDate = dpToDate.SelectedDate.Value;
 
             // If the new to-date comes before the from-date, the from-date is pulled back to it.
