@@ -93,6 +93,8 @@ namespace CymeVel.User_Controls
 
         void client_GetFundingSourcesCompleted(object sender, GetFundingSourcesCompletedEventArgs e)
         {
+            if (e.Error != null || e.Cancelled)
+                return;
             // A user with no FundingSourceIds sees every funding source. Otherwise the list is
             // limited to the ids the user holds.
             if (((App)Application.Current).User.FundingSourceIds.Count>0)
@@ -393,6 +395,10 @@ namespace CymeVel.User_Controls
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, "Geocode Error", MessageBoxButton.OK);
+            }
+            finally
+            {
+                Cursor = System.Windows.Input.Cursors.Arrow;
             }
         }
 
