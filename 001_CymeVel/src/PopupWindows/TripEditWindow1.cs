@@ -461,6 +461,10 @@ namespace CymeVel.PopupWindows
 
         private void client_IsTripScheduledCompleted(object sender, IsTripScheduledCompletedEventArgs e)
         {
+            if (e.Error != null || e.Cancelled)
+            {
+                return;
+            }
             // Enable/disable controls appropriately
             SetControlsEnabled(!e.Result);
         }
