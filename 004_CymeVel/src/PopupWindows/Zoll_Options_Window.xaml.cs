@@ -67,11 +67,12 @@ namespace CymeVel.PopupWindows
 
         private void GetEmployeesProoxy_GetEmployeesQuickCompleted(object sender, GetEmployeesQuickCompletedEventArgs e)
         {
-            // e.Result is read without checking e.Error, so a failed call throws here and the
-            // cursor stays on Wait.
-            _EmployeeList = ((IEnumerable<NEmployee>)e.Result).ToList();
-
             Cursor = Cursors.Arrow;
+            if (e.Error != null || e.Cancelled)
+            {
+                return;
+            }
+            _EmployeeList = ((IEnumerable<NEmployee>)e.Result).ToList();
         }
 
         /// <summary>
