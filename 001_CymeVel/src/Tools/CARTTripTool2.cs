@@ -264,23 +264,20 @@ namespace CymeVel.Tools
                         cust.IsFemale = appt.Gender.Trim().CompareTo("F") == 0;
                         cust.ClientCode = appt.ClientCode;
 
-                        //Default address of a customer is the drop off address as in some
-                        //file types pickup address is location name. This is of course a rough
-                        //and tumble approach. -- which can be fixed if needed once e see the data.
                         cust.FundingSourceId = FundingSourceId;
                         // The rider's space type comes from their first row only. Every later trip
                         // for that rider uses it, whatever those rows say.
                         cust.SpaceType = appt.SpaceType.StartsWith("W") ? "WCH" : "AMB";
 
                         // When the pickup place is named as the client, the rider's home is taken
-                        // from the drop-off address instead.
+                        // from the pickup address.
                         if (appt.PickupLocationName.ToUpper().StartsWith("CLIENT"))
                         {
-                            cust.Address = appt.DropoffAddress;
-                            cust.Address1 = appt.DropoffAddress1;
-                            cust.City = appt.DropoffCity;
-                            cust.State = appt.DropoffState;
-                            cust.Zip = appt.DropoffZip;
+                            cust.Address = appt.PickupAddress;
+                            cust.Address1 = appt.PickupAddress1;
+                            cust.City = appt.PickupCity;
+                            cust.State = appt.PickupState;
+                            cust.Zip = appt.PickupZip;
                         }
                         this._dictCustomer.Add(appt.ClientCode, cust);
                     }
