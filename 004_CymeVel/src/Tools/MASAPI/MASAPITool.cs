@@ -477,17 +477,18 @@ namespace CymeVel.Tools.MASAPI
 
                 requestStream.Write(data, 0, data.Length);
                 requestStream.Close();
-                var responseStream = new System.IO.StreamReader(request.GetResponse().GetResponseStream());
-
-                if (useJSON)
+                using (var responseStream = new System.IO.StreamReader(request.GetResponse().GetResponseStream()))
                 {
-                    json = responseStream.ReadToEnd();
-                    returnObj = JsonConvert.DeserializeObject<T>(json);
-                }
-                else
-                {
-                    XmlSerializer serializer = new XmlSerializer(typeof(T));
-                    returnObj = (T)serializer.Deserialize(responseStream);
+                    if (useJSON)
+                    {
+                        json = responseStream.ReadToEnd();
+                        returnObj = JsonConvert.DeserializeObject<T>(json);
+                    }
+                    else
+                    {
+                        XmlSerializer serializer = new XmlSerializer(typeof(T));
+                        returnObj = (T)serializer.Deserialize(responseStream);
+                    }
                 }
             });
 
