@@ -288,7 +288,7 @@ namespace CymeVel.Tools
                         importTrip.AuthNo = importTrip.AuthNo + "-B";
                     }
 
-                    importTrip.Gender = string.IsNullOrEmpty(importTrip.Gender) ? "M" : "F";
+                    importTrip.Gender = string.IsNullOrWhiteSpace(importTrip.Gender) ? "M" : importTrip.Gender.Trim().Substring(0, 1).ToUpper();
                     string last, first, middle;
                     ParseName(importTrip.CustomerName, out last, out first, out middle);
 
