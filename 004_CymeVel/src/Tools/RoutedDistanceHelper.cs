@@ -230,12 +230,15 @@ namespace CymeVel.Tools
                     // The retry keeps the longitude and rounds only the latitude to 3 places, e.g.
                     // 40.712776 becomes 40.713. Each attempt lowers the shared counter, which is
                     // never reset, so later requests on this instance get fewer retries.
-                    Retry(tryRouteTimes, () =>
-                    {
-                        CalcDistance(Math.Round(rr.Waypoints[0].Coordinate.Latitude, 3), rr.Waypoints[0].Coordinate.Longitude,
-                    Math.Round(rr.Waypoints[1].Coordinate.Latitude, 3), rr.Waypoints[1].Coordinate.Longitude, rr.RouteOptions.DateTime, isLocationChanged);
-                        tryRouteTimes--;
-                    });
+                    if (tryRouteTimes > 1)
+                        Retry(tryRouteTimes, () =>
+                        {
+                            CalcDistance(Math.Round(rr.Waypoints[0].Coordinate.Latitude, 3), rr.Waypoints[0].Coordinate.Longitude,
+                        Math.Round(rr.Waypoints[1].Coordinate.Latitude, 3), rr.Waypoints[1].Coordinate.Longitude, rr.RouteOptions.DateTime, isLocationChanged);
+                            tryRouteTimes--;
+                        });
+                    else
+                        tryRouteTimes = 0;
                     // Once the counter reaches zero, the same leg is asked for again with its
                     // waypoints swapped.
                     if (tryRouteTimes == 0)
@@ -245,10 +248,18 @@ namespace CymeVel.Tools
 
                     }
                 }
+                else
+                {
+                    ErrorMessage = r.StatusDescription;
+                    if (OnDistanceCalcError != null)
+                        OnDistanceCalcError(this);
+                }
             }
             catch (Exception ex)
             {
                 ErrorMessage = ex.Message;
+                if (OnDistanceCalcError != null)
+                    OnDistanceCalcError(this);
             }
         }
 
