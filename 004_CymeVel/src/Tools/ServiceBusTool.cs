@@ -390,10 +390,7 @@ namespace CymeVel.Tools
                 case "TripChange":
                     if (msgInfo.TripGUID != Guid.Empty)
                     {
-                        // This field is shared. If two edits arrive before the first lookup
-                        // returns, the completion handler raises with whichever info was stored
-                        // last.
-                        _msgInfoTripChange = new TripMsgInfo()
+                        var changeInfo = new TripMsgInfo()
                         {
                             TripGUID = msgInfo.TripGUID,
                             Hash = msgInfo.Hash,
@@ -406,7 +403,7 @@ namespace CymeVel.Tools
                         // The handler is attached to the proxy returned by GetReportServiceClient.
                         // Whether that proxy is new or shared decides how many times one
                         // completion is handled.
-                        proxy.GetSpecificTripCompleted += GetTripProxy_GetSpecificTripCompleted;
+                        proxy.GetSpecificTripCompleted += (s, e) => { _msgInfoTripChange = changeInfo; GetTripProxy_GetSpecificTripCompleted(s, e); };
 
                         var clientId = Convert.ToInt32(_svClientId);
                         proxy.GetSpecificTripAsync(clientId, (Guid)msg.Properties["TripGUID"]);
@@ -471,9 +468,9 @@ namespace CymeVel.Tools
                 case "TripAddNew":
                     if (msgInfo.TripGUID != Guid.Empty)
                     {
-                        // As with edits, the add info is a single field that the next add
-                        // overwrites. SBOnTripAddNew fires from the lookup's completion handler.
-                        _msgInfoTripAdd = new TripMsgInfo()
+                        // SBOnTripAddNew fires from this lookup's completion handler with this
+                        // message's info.
+                        var addInfo = new TripMsgInfo()
                         {
                             TripGUID = msgInfo.TripGUID,
                             Hash = msgInfo.Hash,
@@ -482,10 +479,10 @@ namespace CymeVel.Tools
                             Source = msgInfo.Source
                         };
 
-                        _msgInfoTripAdd.ServiceDate = DateTime.Parse((string)msg.Properties["ServiceDate"]);
+                        addInfo.ServiceDate = DateTime.Parse((string)msg.Properties["ServiceDate"]);
 
                         var proxy = ((App)App.Current).GetReportServiceClient();
-                        proxy.GetSpecificTripsCompleted += GetAddedProxy_GetSpecificTripsCompleted1;
+                        proxy.GetSpecificTripsCompleted += (s, e) => { _msgInfoTripAdd = addInfo; GetAddedProxy_GetSpecificTripsCompleted1(s, e); };
 
                         var clientId = Convert.ToInt32(_svClientId);
 
@@ -502,7 +499,7 @@ namespace CymeVel.Tools
                         if (msgInfo.TripGUIDList.Count <= 0 || SubscriptionName.Split('-')[2].Equals(msgInfo.MsgOriginator))
                             break;
 
-                        _msgInfoTripAdd = new TripMsgInfo()
+                        var addListInfo = new TripMsgInfo()
                         {
                             TripGUIDList = msgInfo.TripGUIDList,
                             TripGUID = msgInfo.TripGUID,
@@ -512,13 +509,13 @@ namespace CymeVel.Tools
                             Source = msgInfo.Source
                         };
 
-                        _msgInfoTripAdd.ServiceDate = DateTime.Parse((string)msg.Properties["ServiceDate"]);
+                        addListInfo.ServiceDate = DateTime.Parse((string)msg.Properties["ServiceDate"]);
 
                         var proxy = ((App)App.Current).GetReportServiceClient();
-                        proxy.GetSpecificTripsCompleted += GetAddedProxy_GetSpecificTripsCompleted1;
+                        proxy.GetSpecificTripsCompleted += (s, e) => { _msgInfoTripAdd = addListInfo; GetAddedProxy_GetSpecificTripsCompleted1(s, e); };
 
                         var clientId = Convert.ToInt32(_svClientId);
-                        proxy.GetSpecificTripsAsync(clientId, _msgInfoTripAdd.TripGUIDList.ToObservableCollection());
+                        proxy.GetSpecificTripsAsync(clientId, addListInfo.TripGUIDList.ToObservableCollection());
                     }
                     break;
 
