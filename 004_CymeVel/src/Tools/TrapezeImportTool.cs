@@ -330,9 +330,9 @@ namespace CymeVel.Tools
                     t.SpaceCountList.Add(new SchAlgoLib.Model.NSpaceTypeCount() { Count = trip.NumPCA, SpaceType = new SchAlgoLib.Model.NSpaceType() { SpaceType = "AMB" } });
                 }
 
-                // Throws if the pickup location has no address, which includes a failed geocode
+                // Skipped if the pickup location has no address, which includes a failed geocode
                 // that returned null.
-                if (t.PickupEvent.EventLocation.Address.Equals(t.Customer.Address))
+                if (t.PickupEvent.EventLocation?.Address?.Equals(t.Customer.Address) == true)
                 {
                     t.PickupEvent.Phone = t.Customer.Phone;
                 }
