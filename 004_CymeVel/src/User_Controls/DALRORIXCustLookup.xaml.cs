@@ -116,12 +116,17 @@ namespace CymeVel.User_Controls
         {
             this.Cursor = Cursors.Arrow;
 
+            if (e.Error != null || e.Cancelled)
+                return;
+
             ProcessCustomers(e.Result.ToList());
         }
 
         void client_GetCustomersWithHintCompleted(object sender, GetCustomersWithHintCompletedEventArgs e)
         {
             this.Cursor = Cursors.Arrow;
+            if (e.Error != null || e.Cancelled)
+                return;
             ProcessCustomers(e.Result.ToList());
         }
 
