@@ -110,6 +110,11 @@ namespace CymeVel.User_Controls
 		private void client_SaveTripChargesCompleted(object sender, AsyncCompletedEventArgs e)
 		{
 			this.Cursor = Cursors.Arrow;
+			if (e.Error != null)
+			{
+				MessageBox.Show(e.Error.Message);
+				return;
+			}
 			this._wasChargeChange = false;
 			LogisticareAPITrip logisticareAPITrip = null;
 			// In ModivCare mode the trip comes from the Logisticare grid and the charge control
