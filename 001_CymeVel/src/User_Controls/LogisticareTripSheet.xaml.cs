@@ -254,8 +254,8 @@ namespace CymeVel.User_Controls
 
                     case 3:
                         // Shows the first letter of the seating type. An empty or null SpaceType
-                        // throws here.
-                        tempLabel.Text = trip.PickupEvent.SpaceType.Substring(0, 1);
+                        // shows nothing.
+                        tempLabel.Text = string.IsNullOrEmpty(trip.PickupEvent.SpaceType) ? string.Empty : trip.PickupEvent.SpaceType.Substring(0, 1);
                         break;
 
                     case 4:
