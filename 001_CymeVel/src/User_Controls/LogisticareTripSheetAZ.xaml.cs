@@ -195,7 +195,7 @@ namespace CymeVel.User_Controls
                         break;
 
                     case 3:
-                        tempLabel.Text = trip.PickupEvent.SpaceType.Substring(0, 1);
+                        tempLabel.Text = string.IsNullOrEmpty(trip.PickupEvent.SpaceType) ? string.Empty : trip.PickupEvent.SpaceType.Substring(0, 1);
                         break;
 
                     case 4:
