@@ -144,9 +144,9 @@ namespace CymeVel.User_Controls {
 
 					case 2: tb.Text = trip.TripCustomer.NameSummary;
 						break;
-					// Takes the first character of the space type, so an empty SpaceType throws
-					// here.
-					case 3: tb.Text = trip.PickupEvent.SpaceType.Substring(0, 1);
+					// Takes the first character of the space type; an empty or missing SpaceType
+					// shows nothing.
+					case 3: tb.Text = string.IsNullOrEmpty(trip.PickupEvent.SpaceType) ? string.Empty : trip.PickupEvent.SpaceType.Substring(0, 1);
 						break;
 					case 4: tb.Text = trip.IsDryRun ? "X" : string.Empty;
 						break;
