@@ -161,7 +161,7 @@ namespace CymeVel.User_Controls
                     if (updatedTemplate.WorkTemplateId > 0)
                     {
                         //check if driver belongs to another route
-                        ServiceWorkTemplate existingWorkTemplate = (ServiceWorkTemplate)dgWorkTemplates.SelectedItem;
+                        ServiceWorkTemplate existingWorkTemplate = _workTemplates.FirstOrDefault(t => t.WorkTemplateId == updatedTemplate.WorkTemplateId);
                         if (updatedTemplate.Driver != null)
                         {
                             // Looks for another template with the same driver, excluding the one
@@ -285,6 +285,8 @@ namespace CymeVel.User_Controls
 
         private void client_UpdateServiceWorkTemplateCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
         {
+            if (e.Error != null)
+                MessageBox.Show(e.Error.Message);
             // Only edits saved through the dialog set _currentWorkTemplate. Saves triggered
             // directly by property changes skip the route-change refresh.
             if (_currentWorkTemplate != null)
@@ -508,7 +510,7 @@ namespace CymeVel.User_Controls
                 _selWorkDay = workDay;
                 Service1Client proxy = ((App)Application.Current).GetSVServiceClient();
                 proxy.UpdateServiceWorkDayInActiveCompleted += new EventHandler<UpdateServiceWorkDayInActiveCompletedEventArgs>(client_UpdateServiceWorkDayInActiveCompleted);
-                proxy.UpdateServiceWorkDayInActiveAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, workDay.WorkDayId, workDay.IsInactive, ((App)Application.Current).User.Email);
+                proxy.UpdateServiceWorkDayInActiveAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, workDay.WorkDayId, workDay.IsInactive, ((App)Application.Current).User.Email, workDay);
 
             }
             else if (e.PropertyName == "FromTime")
@@ -577,6 +579,7 @@ namespace CymeVel.User_Controls
                             tbSelectedWorkTemplate.Text = "working...";
                         }));
                         dgServiceWorkDays.IsEnabled = false;
+                        _selWorkDay = (ServiceWorkDay)e.UserState;
                         proxy.CancelRunUnscheduleTripsCompleted += new EventHandler<CymeVel.ReportService.CancelRunUnscheduleTripsCompletedEventArgs>(reportServiceProxy_CancelRunUnscheduleTripsCompleted);
                         proxy.CancelRunUnscheduleTripsAsync(((App)Application.Current).User.SVClientId, _selWorkDay.WorkDayId, ((App)Application.Current).User.Email);
                     }
