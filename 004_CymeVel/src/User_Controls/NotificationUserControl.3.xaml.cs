@@ -496,6 +496,12 @@ namespace CymeVel.User_Controls
         /// </summary>
         private void client_GetCustomersWithHint2Completed(object sender, GetCustomersWithHint2CompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                Cursor = System.Windows.Input.Cursors.Arrow;
+                return;
+            }
+
             // A non-admin user with at least one funding source id sees only customers tied to
             // those ids. Admins, and users whose list is null or empty, get the full result
             // unfiltered. So an empty list means no restriction, not "show nothing".
