@@ -147,6 +147,7 @@ namespace CymeVel.User_Controls
                     // A default template's prefix comes from its language alone, so each language
                     // has one default prefix. For example, code "en-US" gives "Den-US".
                     template.PrefixCode = "D" + template.LanguageCode;
+                    prefixNotificationSettings = template.PrefixCode;
                 }
                 else
                 {
@@ -470,9 +471,9 @@ namespace CymeVel.User_Controls
             // A failed call does not decrement the counter, so the success message never appears
             // for that batch. The template list is still reloaded after every completion, whether
             // it failed or succeeded.
-            if (e.Result == false)
+            if (e.Error != null || e.Result == false)
             {
-                MessageBox.Show(e.errorMsg);
+                MessageBox.Show(e.Error != null ? e.Error.Message : e.errorMsg);
             }
             else
             {
@@ -528,14 +529,18 @@ namespace CymeVel.User_Controls
         /// </summary>
         private void myProxy_GetNotificationSettingsCompleted(object sender, SVServiceReference2.GetNotificationSettingsCompletedEventArgs e)
         {
-            ((App)Application.Current).NotificationSettings = e.Result;
-            ((App)Application.Current).Settings = e.Result;
+            if (e.Error == null)
+            {
+                ((App)Application.Current).NotificationSettings = e.Result;
+                ((App)Application.Current).Settings = e.Result;
+            }
             Cursor = Cursors.Arrow;
         }
 
         private void myProxy_GetAllNotificationSettingsCompleted(object sender, SVServiceReference2.GetAllNotificationSettingsCompletedEventArgs e)
         {
-            _notificationSettingsList = e.Result;
+            if (e.Error == null)
+                _notificationSettingsList = e.Result;
             Cursor = Cursors.Arrow;
         }
 
