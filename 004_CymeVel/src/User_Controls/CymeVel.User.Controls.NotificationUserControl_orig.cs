@@ -159,7 +159,12 @@ namespace CymeVel.User_Controls
             if (ckbxSchExpire.IsChecked == true)
             {
                 // This is used only when the expiry box is checked. The value comes straight from
-                // the expiry picker.
+                // the expiry picker; the save check above does not test it, so it is tested here.
+                if (dateSchedExpireDate.Value == null)
+                {
+                    MessageBox.Show("Missing required expire date.");
+                    return;
+                }
                 schedNotifySetting.ExpireDate = dateSchedExpireDate.Value.Value;
             }
             else
@@ -198,9 +203,14 @@ namespace CymeVel.User_Controls
 
             if (!String.IsNullOrEmpty(txtSchNumDays.Text))
             {
-                // int.Parse throws FormatException on non-numeric input such as "3d", and
-                // OverflowException on values beyond the int range.
-                schedNotifySetting.NumberDaysInAdvance = int.Parse(txtSchNumDays.Text);
+                // Non-numeric input such as "3d", or a value beyond the int range, is rejected here.
+                int numDays;
+                if (!int.TryParse(txtSchNumDays.Text, out numDays))
+                {
+                    MessageBox.Show("Number of days in advance must be a whole number.");
+                    return;
+                }
+                schedNotifySetting.NumberDaysInAdvance = numDays;
             }
             else
             {
@@ -313,8 +323,9 @@ namespace CymeVel.User_Controls
                 _selectedSavedSchedule.FundingSourceName = schedNotifySetting.FundingSourceName;
                 _selectedSavedSchedule.IsEnabled = schedNotifySetting.IsEnabled;
                 _selectedSavedSchedule.Locked = schedNotifySetting.Locked;
-                // AddRange appends the new sources to whatever FundingSourceList already holds.
-                // FundingSourceStringList on the next line replaces its value outright.
+                // The list is cleared and refilled, so it matches FundingSourceStringList on the
+                // next line.
+                _selectedSavedSchedule.FundingSourceList.Clear();
                 _selectedSavedSchedule.FundingSourceList.AddRange(schedNotifySetting.FundingSourceList);
                 _selectedSavedSchedule.FundingSourceStringList = schedNotifySetting.FundingSourceStringList;
                 _selectedSavedSchedule.ModBy = ((App)Application.Current).User.Email;
