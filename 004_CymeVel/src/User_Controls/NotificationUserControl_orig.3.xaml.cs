@@ -130,7 +130,7 @@ namespace CymeVel.User_Controls
         {
             _allPreviewNotifications = new List<string>();
             int i = 0;
-            if (string.IsNullOrEmpty(e.errorMsg))
+            if (e.Error == null && string.IsNullOrEmpty(e.errorMsg))
             {
                 if (e.Result != null)
                 {
