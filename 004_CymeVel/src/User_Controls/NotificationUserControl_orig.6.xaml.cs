@@ -53,10 +53,10 @@ namespace CymeVel.User_Controls
                             newLivePrice.NotificationStatus = trip.NotificationStatus;
                             newLivePrice.OptOutNotification = _liveDictCustomer[custId].OptOutNotification;
                             newLivePrice.Phone = _liveDictCustomer[custId].Phone;
-                            newLivePrice.City = trip.PickupEvent.EventLocation.City;
-                            newLivePrice.State = trip.PickupEvent.EventLocation.State;
-                            newLivePrice.PickupPhone = trip.PickupEvent.Phone;
-                            newLivePrice.PickupTime = trip.PickupEvent.ReqTime.Value.ToString("HH:mm");
+                            newLivePrice.City = trip.PickupEvent?.EventLocation.City;
+                            newLivePrice.State = trip.PickupEvent?.EventLocation.State;
+                            newLivePrice.PickupPhone = trip.PickupEvent?.Phone;
+                            newLivePrice.PickupTime = trip.PickupEvent?.ReqTime.Value.ToString("HH:mm");
 
                             // A Nullable with no value formats as an empty string, so this branch
                             // runs only when NoLaterThan has a value.
