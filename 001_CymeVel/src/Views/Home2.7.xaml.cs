@@ -601,11 +601,10 @@ namespace CymeVel.Views
             {
                 if (run.MapDisplayPolygon)
                 {
-                    // A marked run without a polygon ends the loop, so runs after it in the list
-                    // are not drawn.
+                    // A marked run without a polygon is skipped, so runs after it are still drawn.
                     if (run.ServiceAreaPolygon == null)
                     {
-                        return;
+                        continue;
                     }
                     var solidBrush = new SolidColorBrush(Colors.Black);
 
