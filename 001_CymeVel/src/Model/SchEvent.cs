@@ -819,16 +819,15 @@ namespace CymeVel.Model
         public void Initalize(NSchEvent schEvent, string spaceType, bool bIsCanceled, string authNo, string other, string other1, string otherMulti,
             decimal? tripCharge, decimal? payeeTripCharge, bool inDispatch)
         {
-            // These four lines read schEvent before the null check below.
-            this.FundingSourceId = schEvent.FundingSourceId;
-            this.FundingSourceName = this.GetFundingSourceName(schEvent.FundingSourceId);
-            this.PayeeFundingSourceId = schEvent.PayeeFundingSourceId;
             this.InDispatch = inDispatch;
 
             if (schEvent == null)
             {
                 return;
             }
+            this.FundingSourceId = schEvent.FundingSourceId;
+            this.FundingSourceName = this.GetFundingSourceName(schEvent.FundingSourceId);
+            this.PayeeFundingSourceId = schEvent.PayeeFundingSourceId;
             this.TripType = schEvent.TripType;
             this.Other = other;
             this.Other1 = other1;
