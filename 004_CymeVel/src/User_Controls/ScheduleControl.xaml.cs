@@ -509,11 +509,11 @@ namespace CymeVel.User_Controls
                     }
                 }
                 // Looks up the vehicle-position dictionary, keyed by ping.VehicleId, using
-                // run.RunId, so a run only gets a LastPing when an entry exists under its RunId.
+                // run.VehicleId, so a run gets the last ping of its own vehicle.
                 // Runs with no trips, or with no entry, have LastPing cleared to null.
                 foreach (SchRun run in _runList)
                 {
-                    if (((App)(System.Windows.Application.Current)).DictVehicleLastGPS.ContainsKey(run.RunId)
+                    if (((App)(System.Windows.Application.Current)).DictVehicleLastGPS.ContainsKey(run.VehicleId)
                         && run.NumTrip > 0)
                     {
                         RunBreakInfo breakInfo = null;
@@ -524,7 +524,7 @@ namespace CymeVel.User_Controls
                             run.BreakEnd = breakInfo.BreakEnd;
                             run.MaxBreakMinutes = breakInfo.MaxBreakMinutes;
                         }
-                        GPSPing ping = ((App)(System.Windows.Application.Current)).DictVehicleLastGPS[run.RunId];
+                        GPSPing ping = ((App)(System.Windows.Application.Current)).DictVehicleLastGPS[run.VehicleId];
                         run.LastPing =
                              new SchAlgoLib.Model.NGPSPing()
                              {
