@@ -279,7 +279,12 @@ namespace CymeVel.User_Controls
 						// The break length runs from the start event's ReqTime to the end event's
 						// NoLaterThan. For example, 12:00 to 12:30 gives 30 minutes.
 						double breakMinutes = (insertedBreakEvents[1].NoLaterThan.Value - insertedBreakEvents[0].ReqTime.Value).TotalMinutes;
-						IRunEvent nextEvent = this._reorderRunPackage.ReorderRun.Events.Where((IRunEvent x) => x.EventSequence > insertedBreakEvents[1].EventSequence).First<IRunEvent>();
+						IRunEvent nextEvent = this._reorderRunPackage.ReorderRun.Events.Where((IRunEvent x) => x.EventSequence > insertedBreakEvents[1].EventSequence).FirstOrDefault<IRunEvent>();
+						if (nextEvent == null)
+						{
+							MessageBox.Show("A break cannot be placed after the last event of the run.");
+							return;
+						}
 						ReportingServiceClient client = ((App)Application.Current).GetReportServiceClient();
 						client.InsertBreakCompleted += this.insertBreakProxy_InsertBreakCompleted;
 						client.InsertBreakAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, curRun.RunId, breakMinutes, ((App)Application.Current).User.Email, insertedBreakEvents[0].ReqTime.Value.ToString(), nextEvent.ServiceId);
@@ -303,7 +308,7 @@ namespace CymeVel.User_Controls
 		private void insertBreakProxy_InsertBreakCompleted(object sender, InsertBreakCompletedEventArgs e)
 		{
 			this.Cursor = Cursors.Arrow;
-			if (string.IsNullOrEmpty(e.errorMsg) && e.Result != null)
+			if (e.Error == null && string.IsNullOrEmpty(e.errorMsg) && e.Result != null)
 			{
 				List<IRunEvent> insertedBreakEvents = this._reorderRunPackage.ReorderRun.Events.Where((IRunEvent x) => x.ServiceId == 0 && x.SpaceType == "[BRK]").ToList<IRunEvent>();
 				// Giving the break events their server ServiceIds means the re-entry of
@@ -330,7 +335,8 @@ namespace CymeVel.User_Controls
 			}
 			// On a server error or a null result, the reorder view is closed without saving
 			// anything.
-			MessageBox.Show(e.errorMsg);
+			MessageBox.Show(e.Error != null ? e.Error.Message
+				: (string.IsNullOrEmpty(e.errorMsg) ? "There was a problem inserting the break." : e.errorMsg));
 			this._gridMain.Visibility = Visibility.Visible;
 			this._gridMain.Opacity = 0.0;
 			this.StoryboardReorderFadeOut.Completed += this.StoryboardReorderFadeOut_Completed;
@@ -359,6 +365,7 @@ namespace CymeVel.User_Controls
 					}
 					catch
 					{
+						selRun.Events = existingEvents;
 						MessageBox.Show("There was a problem saving the reordered run. Please cancel and try again.");
 						return;
 					}
