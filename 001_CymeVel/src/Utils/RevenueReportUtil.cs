@@ -167,6 +167,16 @@ namespace CymeVel.Utils
                 }
             }
 
+            if (_dateList.Count() == 0)
+            {
+                GenKPI();
+                if (OnDataLoaded != null)
+                {
+                    OnDataLoaded(this);
+                }
+                return;
+            }
+
             // Starts a chain of loads that requests one day at a time. Each completion requests
             // the next date.
             GetKPIForCurrentDate();
@@ -213,7 +223,7 @@ namespace CymeVel.Utils
                 // on the same culture format.
                 e.Result.BatchStatus = _dateList.ElementAt(0).ToShortDateString();
                 var schDay = e.Result;
-                if (schDay != null)
+                if (schDay != null && _vehicleGroupExpression != null)
                 {
                     // Runs outside the selected filter are dropped before any totals are built, so
                     // every figure covers only the kept runs.
@@ -233,6 +243,8 @@ namespace CymeVel.Utils
                     // saved as the estimated baseline. Choosing Estimated later restores these
                     // values.
                     _estDistances = new List<RunDistance>();
+                    _routedDistances = null;
+                    _gpsDistances = null;
                     foreach (var day in _schDayList)
                     {
                         foreach (var run in day.NRunList)
@@ -299,7 +311,7 @@ namespace CymeVel.Utils
 
         /// <summary>
         /// Same count keyed by space type. A space type that appears on any trip gets an entry,
-        /// even if its count is 0.
+        /// even if its count is 0. Trips with no space type get no entry.
         /// </summary>
         private Dictionary<String, int> CalculateUnscheduledTripsForSpaceType(NSchDay schDay)
         {
@@ -308,7 +320,10 @@ namespace CymeVel.Utils
             foreach (String spaceType in spaceTypeList)
             {
                 int numUnSch = schDay.NSchTripList.Where(c => !c.IsScheduled && !c.IsCanceled && c.SpaceType == spaceType).Count();
-                numUnscheduledTrips.Add(spaceType, numUnSch);
+                if (spaceType != null)
+                {
+                    numUnscheduledTrips.Add(spaceType, numUnSch);
+                }
             }
 
             return numUnscheduledTrips;
@@ -548,9 +563,9 @@ namespace CymeVel.Utils
 
                 if (_dictDriverName.ContainsKey(run.EmployeeId))
                 {
-                    // Driver-by-run hours are overwritten by each run. A driver with several runs
-                    // keeps only the hours of the last run processed.
-                    dictDriverRun[_dictDriverName[run.EmployeeId]].TotalHours = dictRuns[run.RunName].TotalHours;
+                    // Driver-by-run hours add up the hours of every run the driver has on the day.
+                    KPIRevenue driverKpi = dictDriverRun[_dictDriverName[run.EmployeeId]];
+                    driverKpi.TotalHours = driverKpi.TotalHours == null ? dictRuns[run.RunName].TotalHours : driverKpi.TotalHours + dictRuns[run.RunName].TotalHours;
                 }
             }
 
@@ -561,14 +576,20 @@ namespace CymeVel.Utils
             foreach (String spaceType in listSpaceTypes)
             {
                 int numUnscheduledSt = 0;
-                dictUnscheduledSpaceType.TryGetValue(spaceType, out numUnscheduledSt);
+                if (spaceType != null)
+                {
+                    dictUnscheduledSpaceType.TryGetValue(spaceType, out numUnscheduledSt);
+                }
                 UpdateKPIStringDict(dictSpaceType, null, null, spaceType, numUnscheduled: numUnscheduledSt);
             }
 
             foreach (String fundingSource in listFundingSources)
             {
                 int numUnscheduledFs = 0;
-                dictUnscheduledFundingSource.TryGetValue(fundingSource, out numUnscheduledFs);
+                if (fundingSource != null)
+                {
+                    dictUnscheduledFundingSource.TryGetValue(fundingSource, out numUnscheduledFs);
+                }
                 UpdateKPIStringDict(dictFundingSource, null, null, fundingSource, numUnscheduled: numUnscheduledFs);
             }
 
@@ -580,8 +601,8 @@ namespace CymeVel.Utils
             kpiByDay.KPIRun = dictRuns.Values.ToList();
             kpiByDay.KPIByVehicle = dictKPIByVehicle.Values.ToList();
 
-            // The size of the trip list is added to the pickup count from the events.
-            kpiByDay.NumTrip += schDay.NSchTripList.Count();
+            // Trips not scheduled on a run are added to the pickup count from the events.
+            kpiByDay.NumTrip += schDay.NSchTripList.Where(x => !x.IsScheduled).Count();
             List<NSchTrip> canceled = schDay.NSchTripList.Where(x => x.IsCanceled).ToList();
             foreach (NSchTrip trip in canceled)
             {
@@ -969,8 +990,8 @@ namespace CymeVel.Utils
                         exisiting.TotalMiles += kr.TotalMiles;
                         exisiting.NumUnPerformedTrip += kr.NumUnPerformedTrip;
                         exisiting.TotalRevenue += kr.TotalRevenue;
-                        // A null on either side makes the sum null.
-                        exisiting.RunRevenue += kr.RunRevenue;
+                        // Missing run revenue counts as 0 in the sum.
+                        exisiting.RunRevenue = (exisiting.RunRevenue ?? 0) + (kr.RunRevenue ?? 0);
                     }
                 }
                 foreach (KPIRevenue kpbv in kpiDay.KPIByVehicle)
@@ -1345,7 +1366,7 @@ namespace CymeVel.Utils
         /// </summary>
         private void UpdateNextRunDistanceRouted()
         {
-            if (_updateDistRunIndex >= _schDayList[_updateDistSchDayIndex].NRunList.Count)
+            while (_updateDistRunIndex >= _schDayList[_updateDistSchDayIndex].NRunList.Count)
             {
                 _updateDistSchDayIndex++;
                 if (_updateDistSchDayIndex == _schDayList.Count)
@@ -1476,7 +1497,7 @@ namespace CymeVel.Utils
         /// </summary>
         private void UpdateNextRunDistanceGPS()
         {
-            if (_updateDistRunIndex >= _schDayList[_updateDistSchDayIndex].NRunList.Count)
+            while (_updateDistRunIndex >= _schDayList[_updateDistSchDayIndex].NRunList.Count)
             {
                 _updateDistSchDayIndex++;
                 if (_updateDistSchDayIndex == _schDayList.Count)
