@@ -46,12 +46,14 @@ namespace CymeVel.Utils
         void getTimeKeepingDataProxy_GetEmployeeTimeByDateCompleted(object sender, ReportService.GetEmployeeTimeByDateCompletedEventArgs e)
         {
             EmployeeTimeList = new ObservableCollection<EmployeeTimeByDateExt>();
-            // e.Result is read without checking e.Error; a failed call throws here, and
-            // OnDataLoaded is not raised.
-            foreach (SVModel.EmployeeTimeByDate item in e.Result)
+            // A failed or cancelled call leaves the list empty; OnDataLoaded is still raised.
+            if (e.Error == null && !e.Cancelled)
             {
-                EmployeeTimeByDateExt xItrip = new EmployeeTimeByDateExt(item);
-                EmployeeTimeList.Add(new EmployeeTimeByDateExt(item));
+                foreach (SVModel.EmployeeTimeByDate item in e.Result)
+                {
+                    EmployeeTimeByDateExt xItrip = new EmployeeTimeByDateExt(item);
+                    EmployeeTimeList.Add(new EmployeeTimeByDateExt(item));
+                }
             }
 
             if (OnDataLoaded != null)
