@@ -293,7 +293,7 @@ namespace CymeVel.Views
                 {
                     // checkBoxMissingMsg.IsChecked.Value throws if the box is in the indeterminate
                     // state.
-                    dgRuns.ItemsSource = _schControl.RunList.Where(x => !x.IsCanceled && this.RunConformsToFilters(x) && (!checkBoxMissingMsg.IsChecked.Value || _RunsIdsWithUnAckSchChanges.Contains(x.RunId)));
+                    dgRuns.ItemsSource = _schControl.RunList.Where(x => !x.IsCanceled && this.RunConformsToFilters(x) && (!checkBoxMissingMsg.IsChecked.Value || _RunsIdsWithUnAckSchChanges == null || _RunsIdsWithUnAckSchChanges.Contains(x.RunId)));
                     return;
                 }
 
