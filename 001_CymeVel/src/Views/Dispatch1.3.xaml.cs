@@ -701,8 +701,14 @@ namespace CymeVel.Views
       turnBackUC.InitUI();
       this.Cursor = Cursors.Arrow;
 
-      // Handlers are added on each call; each result handler removes only its own event when it
-      // fires.
+      // Handlers are removed and then added on each call, so each is attached once; each result
+      // handler removes only its own event when it fires.
+      turnBackUC.OnRerouteCancel -= TurnBackUC_OnRerouteCancel;
+      turnBackUC.OnCancelFailure -= TurnBackUC_OnCancelFailure;
+      turnBackUC.OnCancelSuccess -= TurnBackUC_OnCancelSuccess;
+      turnBackUC.OnRerouteFailure -= TurnBackUC_OnRerouteFailure;
+      turnBackUC.OnRerouteSuccess -= TurnBackUC_OnRerouteSuccess;
+      turnBackUC.OnBack -= TurnBackUC_OnBack;
       turnBackUC.OnRerouteCancel += TurnBackUC_OnRerouteCancel;
       turnBackUC.OnCancelFailure += TurnBackUC_OnCancelFailure;
       turnBackUC.OnCancelSuccess += TurnBackUC_OnCancelSuccess;
@@ -732,6 +738,7 @@ namespace CymeVel.Views
 
         //reset the ui
         dgUnSch.Visibility = Visibility.Visible;
+        tabControlUnSch.Visibility = Visibility.Visible;
         gridRerouteControl.Visibility = Visibility.Collapsed;
 
         // A successful reroute cancels both the selected trip and the paired trip, with reason
@@ -762,6 +769,7 @@ namespace CymeVel.Views
 
 
         dgUnSch.Visibility = Visibility.Visible;
+        tabControlUnSch.Visibility = Visibility.Visible;
         gridRerouteControl.Visibility = Visibility.Collapsed;
         MessageBox.Show(tbuc.RerouteErrorMsg);
         // Cancels the trip stored when Cancel was clicked, not the control's DataContext.
@@ -787,6 +795,7 @@ namespace CymeVel.Views
         tbuc.OnCancelSuccess -= TurnBackUC_OnCancelSuccess;
 
         dgUnSch.Visibility = Visibility.Visible;
+        tabControlUnSch.Visibility = Visibility.Visible;
         gridRerouteControl.Visibility = Visibility.Collapsed;
         // Both trips of the pair are cancelled with reason "Cancel".
         CancelTrip(((Model.SchTrip)tbuc.DataContext), "Cancel");
