@@ -544,12 +544,16 @@ namespace CymeVel.Views
 				else
 				{
 					// A will-call trip can only be made ready on its service date; on other days
-					// no dialog opens and the lock taken above stays in place.
+					// no dialog opens and the lock taken above is released.
 					if (tripClone.ServiceDate.Date == UtilTool.NowForClient().Date)
 					{
 						var quickWillCallSetReadyChildWindow = new QuickWillCallSetReadyChildWindow { DataContext = tripClone };
 						quickWillCallSetReadyChildWindow.Closed += willCallReadyWindow_Closed;
 						quickWillCallSetReadyChildWindow.ShowDialog();
+					}
+					else
+					{
+						_localServiceBusTool.LockTrip(Guid.Empty);
 					}
 				}
 			}
