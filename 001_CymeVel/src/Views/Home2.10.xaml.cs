@@ -150,15 +150,15 @@ namespace CymeVel.Views
                         if (System.Windows.MessageBox.Show("Are you sure you want to cancel?\r\n\r\nThis will cancel the trip in GalbeVan AND will immediately report the cancelation to the broker via our real time integration(API)", "Cancel Trip", MessageBoxButton.YesNo, MessageBoxImage.Warning) == MessageBoxResult.Yes)
                         {
                             CancelTrip(curRow, string.Empty);
+                            return;
                         }
                         else
                         {
                             return;
                         }
                     }
-                    // Runs after the broker confirmation as well. A trip with another broker that
-                    // passes this test therefore calls CancelTrip twice, once after the Yes and
-                    // once here.
+                    // Reached only when no broker confirmation was shown, so CancelTrip is called
+                    // once per cancel.
                     if (curRow.FundingSource.Brokerage != "Logisticare" && curRow.FundingSource.UseATMSNewApi != 2)
                     {
                         CancelTrip(curRow, string.Empty);
@@ -226,8 +226,14 @@ namespace CymeVel.Views
         void client_CancelTripsCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
         {
             this.Cursor = Cursors.Arrow;
-            // The completion handler does not look at e.Error, so other desks get the cancel
-            // notice even if the server call failed.
+            // When the server call failed, the error is shown, the local cancel mark is undone and
+            // other desks are not told.
+            if (e.Error != null)
+            {
+                _curSelectedTripForEdit.IsCanceled = false;
+                System.Windows.MessageBox.Show(e.Error.Message);
+                return;
+            }
             _localServiceBusTool.SendTripCanceled(_curSelectedTripForEdit.TripGUID);
         }
         
@@ -486,9 +492,8 @@ namespace CymeVel.Views
                 {
                     SchTrip curTrip = (SchTrip)this.DataContext;
                    
-                    // SelectedItem is cast without a null check, so clearing the selection while
-                    // the detail panel is open would throw here.
-                    if (curTrip != null && ((SchEvent)curTrip.PickupEvent).SpaceType != (((NSpaceType)cboSpace.SelectedItem).SpaceType))
+                    // An empty selection is ignored.
+                    if (curTrip != null && cboSpace.SelectedItem != null && ((SchEvent)curTrip.PickupEvent).SpaceType != (((NSpaceType)cboSpace.SelectedItem).SpaceType))
                     {
                         // Unless such changes are suppressed, a new space type is flagged as
                         // schedule-related. It is then written to the pickup and dropoff of every
