@@ -32,10 +32,15 @@ namespace CymeVel.Views
 
             SchTrip trip = (SchTrip)DataContext;
 
+            if (!datePickerSubFromDate.SelectedDate.HasValue || !datePickerSubToDate.SelectedDate.HasValue)
+            {
+                MessageBox.Show("Please select both a From and a To date.");
+                return;
+            }
+
             Service1Client client = ((App)Application.Current).GetSVServiceClient();
             client.CalendarTripSchChangeCompleted += client_CalendarTripSchChangeCompleted;
             // Both dates go to the server as short date strings in the current culture.
-            // SelectedDate.Value throws if either picker has no date selected.
             client.CalendarTripSchChangeAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, trip.TripGUID, _curDOWTemplate, datePickerSubFromDate.SelectedDate.Value.ToShortDateString(), datePickerSubToDate.SelectedDate.Value.ToShortDateString(), ((App)Application.Current).User.Email);
 
             Cursor = Cursors.Wait;
@@ -47,7 +52,7 @@ namespace CymeVel.Views
             // is shown.
             Cursor = Cursors.Arrow;
 
-            MessageBox.Show(e.msg);
+            MessageBox.Show(e.Error != null ? e.Error.Message : e.msg);
             _bForceGridRefresh = true;
             GetSchTrips();
             StoryboardMapSlideOut.Begin();
