@@ -60,9 +60,16 @@ namespace CymeVel.Views
             turnBackUC.InitUI();
             this.Cursor = Cursors.Arrow;
 
-            // Handlers are attached after loading. Each handler detaches itself when it fires, so
-            // the next time the panel opens it can attach again without raising the same event
-            // twice.
+            // Handlers are attached after loading. The panel is reused, and each handler detaches
+            // only itself when it fires, so all are removed before being added again; each event
+            // is then raised once however the panel was left.
+            turnBackUC.OnRerouteCancel -= TurnBackUC_OnRerouteCancel;
+            turnBackUC.OnRerouteSuccess -= TurnBackUC_OnRerouteSuccess;
+            turnBackUC.OnRerouteFailure -= TurnBackUC_OnRerouteFailure;
+            turnBackUC.OnCancelFailure -= TurnBackUC_OnCancelFailure;
+            turnBackUC.OnCancelSuccess -= TurnBackUC_OnCancelSuccess;
+            turnBackUC.OnUnschedule -= TurnBackUC_OnUnschedule;
+            turnBackUC.OnBack -= TurnBackUC_OnBack;
             turnBackUC.OnRerouteCancel += TurnBackUC_OnRerouteCancel;
             turnBackUC.OnRerouteSuccess += TurnBackUC_OnRerouteSuccess;
             turnBackUC.OnRerouteFailure += TurnBackUC_OnRerouteFailure;
@@ -109,6 +116,12 @@ namespace CymeVel.Views
             await turnBackUC.InitAsync();
             turnBackUC.InitUI();
             this.Cursor = Cursors.Arrow;
+            turnBackUC.OnRerouteCancel -= TurnBackUC_OnRerouteCancel;
+            turnBackUC.OnCancelFailure -= TurnBackUC_OnCancelFailure;
+            turnBackUC.OnCancelSuccess -= TurnBackUC_OnCancelSuccess;
+            turnBackUC.OnRerouteFailure -= TurnBackUC_OnRerouteFailure;
+            turnBackUC.OnRerouteSuccess -= TurnBackUC_OnRerouteSuccess;
+            turnBackUC.OnBack -= TurnBackUC_OnBack;
             turnBackUC.OnRerouteCancel += TurnBackUC_OnRerouteCancel;
             turnBackUC.OnCancelFailure += TurnBackUC_OnCancelFailure;
             turnBackUC.OnCancelSuccess += TurnBackUC_OnCancelSuccess;
@@ -264,7 +277,7 @@ namespace CymeVel.Views
             if (sender.GetType().Equals(typeof(TurnbackUserControl)))
             {
                 TurnbackUserControl ucTurnback = (TurnbackUserControl)sender;
-                ucTurnback.OnRerouteSuccess -= TurnBackUC_OnRerouteSuccess;
+                ucTurnback.OnRerouteCancel -= TurnBackUC_OnRerouteCancel;
                 dgAllTrips.Visibility = Visibility.Visible;
                 gridRerouteControl.Visibility = Visibility.Hidden;
 
