@@ -267,6 +267,12 @@ namespace CymeVel.Views
 
         void client_GetCustomerUniqueTripAddressesCompleted(object sender, GetCustomerUniqueTripAddressesCompletedEventArgs e)
         {
+            if (e.Error != null || e.Cancelled)
+            {
+                cboRecentLocs.ItemsSource = null;
+                stackPanelRecentLocs.Visibility = Visibility.Collapsed;
+                return;
+            }
             cboRecentLocs.ItemsSource = e.Result;
             // When the server returns no past addresses the recent locations panel is hidden
             // rather than shown empty.
@@ -523,6 +529,12 @@ namespace CymeVel.Views
         /// </summary>
         private void client_UpdateCustomerCompleted(object sender, UpdateCustomerCompletedEventArgs e)
         {
+            if (e.Error != null || e.Cancelled)
+            {
+                MessageBox.Show("The customer could not be saved. " + (e.Error != null ? e.Error.Message : string.Empty), "Save Customer", MessageBoxButton.OK);
+                btnNewPatient.Visibility = btnSavePatient.Visibility = Visibility.Visible;
+                return;
+            }
             Service1Client client = ((App)Application.Current).GetSVServiceClient();
             client.GetSpecificCustomerCompleted += new EventHandler<GetSpecificCustomerCompletedEventArgs>(client_GetSpecificCustomerCompleted);
             client.GetSpecificCustomerAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, e.Result);
