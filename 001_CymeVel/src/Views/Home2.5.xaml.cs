@@ -84,6 +84,8 @@ namespace CymeVel.Views
         private void client_GetSpecificCustomerCompleted(object sender, SVServiceReference.GetSpecificCustomerCompletedEventArgs e)
         {
             btnNewPatient.Visibility = btnSavePatient.Visibility = Visibility.Visible;
+            if (e.Error != null)
+                return;
             SelCustChange(e.Result);
             // With the trip detail closed, a pending new-patient request opens a new trip at once.
             // Otherwise the selected patient's trips are shown in bold.
@@ -348,6 +350,11 @@ namespace CymeVel.Views
             // The busy flag is reset on completion so the next debounced KeyUp can query again.
             _bLookingForCommonAddresses = false;
             _strLookingForCommonAddressHint = string.Empty;
+            if (e.Error != null)
+            {
+                this.Cursor = Cursors.Arrow;
+                return;
+            }
             autoCommonLocLookup.ItemsSource = e.Result;
             autoCommonLocLookup.IsDropDownOpen = e.Result.Count > 0;
             tbCommonLocations.Text = "Common Locations (" + e.Result.Count.ToString() + ")";
