@@ -95,7 +95,11 @@ namespace CymeVel.Views
             // reason.
             if (curTripFilterHolder.SelectedSpaceTypes.Where(x => x.SpaceType.SpaceType == datacontextTrip.PickupEvent.SpaceType && x.Selected).Count() == 0)
             {
-                curTripFilterHolder.SelectedSpaceTypes.Where(x => x.SpaceType.SpaceType == datacontextTrip.PickupEvent.SpaceType).FirstOrDefault().Selected = true;
+                var curSpaceType = curTripFilterHolder.SelectedSpaceTypes.Where(x => x.SpaceType.SpaceType == datacontextTrip.PickupEvent.SpaceType).FirstOrDefault();
+                if (curSpaceType != null)
+                {
+                    curSpaceType.Selected = true;
+                }
             }
 
             // All category 0 and category 1 "other" filters are cleared, as are all address
@@ -204,6 +208,7 @@ namespace CymeVel.Views
                         popupWindow.PopupTitle = (chargeTrip.ServiceDate.Year == 1900 ? "Master Calendar Trip" : "Scheduled Trip");
                         popupWindow.Closed += UnschQuestionPopup_Closed;
                         popupWindow.ShowDialog();
+                        ChargeControl.IgnoreEventChanges = false;
                         return;
                     }
                     else
@@ -389,6 +394,7 @@ namespace CymeVel.Views
                         }
                         Cursor = Cursors.Arrow;
                         ChargeControl.IgnoreEventChanges = false;
+                        SetEnableOfSaveButtons(true);
                         break;
                     }
                 case UnschQuestionWindow.UnschQuestionResponse.SaveWithoutUnsch:
@@ -415,6 +421,11 @@ namespace CymeVel.Views
                             var TripList = new ObservableCollection<Guid>();
                             TripList.Add(nschTripForUpdate.TripGUID);
                             clientUnsch.UnscheduleTrips1Async(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, TripList, 0, ((App)Application.Current).User.Email);
+                        }
+                        else
+                        {
+                            Cursor = Cursors.Arrow;
+                            SetEnableOfSaveButtons(true);
                         }
                         break;
                     }
@@ -448,6 +459,20 @@ namespace CymeVel.Views
             if (!string.IsNullOrEmpty(e.errorMessage))
             {
                 MessageBox.Show(e.errorMessage);
+                if (_curDOWTemplate.Length > 0 && _curDOWTemplate.IndexOf('1') >= 0)
+                {
+                    indicatorWait1.Stop();
+                    gridWait1.Visibility = Visibility.Hidden;
+                    gridWait.Visibility = Visibility.Hidden;
+                    checkBoxShowCharges1.Visibility = Visibility.Visible;
+                    btnUndoTripCreation.Visibility = Visibility.Visible;
+                    autoCustLookup.IsEnabled = true;
+                    dgAllTrips.Opacity = 1;
+                    StoryboardGridMainFadeIn.Begin();
+                    SetEnableOfSaveButtons(true);
+                    Cursor = Cursors.Arrow;
+                    return;
+                }
             }
             btnSaveTrip.IsEnabled = true;
             // For a recurring add, the service returns the new GUIDs in list order: index 0 is the
@@ -628,6 +653,13 @@ namespace CymeVel.Views
 
         private void clientUnschTripBeforeUpdate_UnscheduleTrips1Completed(object sender, AsyncCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message);
+                Cursor = Cursors.Arrow;
+                SetEnableOfSaveButtons(true);
+                return;
+            }
 
             var client = ((App)Application.Current).GetSVServiceClient();
             // The run id is captured before the holder's run fields are cleared below, so the
