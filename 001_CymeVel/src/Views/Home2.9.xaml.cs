@@ -186,6 +186,16 @@ namespace CymeVel.Views
         void client_GetSchTripsAsSchDayCompleted(object sender, GetSchTripsAsSchDayCompletedEventArgs e)
         {
 
+            if (e.Error != null || e.Cancelled)
+            {
+                _bForceGridRefresh = true;
+                indicatorWait.Stop();
+                gridWait.Visibility = Visibility.Collapsed;
+                dgAllTrips.Opacity = 1;
+                autoCustLookup.IsEnabled = true;
+                Cursor = Cursors.Arrow;
+                return;
+            }
             GetTripsCompeted(e.Result.CustomerList.ToList<Customer>(), e.Result.NSchTripList.ToList<NSchTrip>());
 
         }
@@ -194,6 +204,15 @@ namespace CymeVel.Views
         {
             ucPatientInfo.IsEnabled = true;
             autoCustLookup.IsEnabled = true;
+            if (e.Error != null || e.Cancelled)
+            {
+                _bForceGridRefresh = true;
+                indicatorWait.Stop();
+                gridWait.Visibility = Visibility.Collapsed;
+                dgAllTrips.Opacity = 1;
+                Cursor = Cursors.Arrow;
+                return;
+            }
 
             ObservableCollection<Customer> oc = new ObservableCollection<Customer>();
             oc.Add((Customer)ucPatientInfo.DataContext);
