@@ -57,10 +57,10 @@ namespace CymeVel.Views
             StoryboardImportFadeIn.Completed += StoryboardImportFadeIn_Completed;
             StoryboardImportFadeOut.Completed += StoryboardImportFadeOut_Completed;
 
-            // The grid shows only active space types and hides the "[BRK]" entry. This line
-            // dereferences SpaceTypeCountList even when the null check above has only shown a
-            // message, so a null list throws here.
-            dgAdditionalSpaces.ItemsSource = ((App)Application.Current).SpaceTypeCountList.Where(s => !s.SpaceType.SpaceType.Equals("[BRK]") && !s.SpaceType.Inactive);
+            // The grid shows only active space types and hides the "[BRK]" entry. The grid is
+            // left unbound when SpaceTypeCountList is null.
+            if (((App)Application.Current).SpaceTypeCountList != null)
+                dgAdditionalSpaces.ItemsSource = ((App)Application.Current).SpaceTypeCountList.Where(s => !s.SpaceType.SpaceType.Equals("[BRK]") && !s.SpaceType.Inactive);
             // The flag is set and cleared straight away, so date changes are not suppressed after
             // this point.
             _bIgnoreDateChange = true;
