@@ -400,7 +400,14 @@ namespace CymeVel.Views
 
         private void getEmployeeProxy_GetEmployeesQuickCompleted(object sender, GetEmployeesQuickCompletedEventArgs e)
         {
-            ((App)App.Current).EmployeeList = e.Result;
+            try
+            {
+                ((App)App.Current).EmployeeList = e.Result;
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Error 4:" + ex.Message);
+            }
             this.Dispatcher.Invoke((Action)(() => { textBlockLoading1.Text = "Getting Funding Sources..."; }));
             Service1Client client = ((App)App.Current).GetSVServiceClient();
             client.GetFundingSourcesCompleted += (client_GetFundingSourcesCompleted);
@@ -409,7 +416,15 @@ namespace CymeVel.Views
 
         private void client_GetFundingSourcesCompleted(object sender, GetFundingSourcesCompletedEventArgs e)
         {
-            ((App)App.Current).CompleteFundingSourceList = e.Result.ToList();
+            try
+            {
+                ((App)App.Current).CompleteFundingSourceList = e.Result.ToList();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Error 5:" + ex.Message);
+                ((App)App.Current).CompleteFundingSourceList = new List<FundingSource>();
+            }
             
             ObservableCollection<FundingSource> fundingSourceList = new ObservableCollection<FundingSource>();
             foreach (FundingSource fs in ((App)App.Current).CompleteFundingSourceList)
