@@ -98,6 +98,8 @@ namespace CymeVel.Views {
                                 return;
                             }
                             this.cboEmployee.SelectedItem = null;
+                            selVehicle = System.Linq.Enumerable.First(System.Linq.Enumerable.Select(System.Linq.Enumerable.Where(selVehicles, (CymeVel.Model.VehicleSelect x) => x.Selected), 
+                                            x => x.Vehicle));
                         }
                         else {
                             // This branch is reached when only one kind is selected. A single
@@ -301,6 +303,11 @@ namespace CymeVel.Views {
                         // generated.
                         _ucRevControl.RevReportUtil.ClearSchDays();
 
+                        _ucRevControl.RevReportUtil.OnDataLoaded -= new RevenueReportUtil.DataLoaded(this.revReportUtil_OnDataLoaded);
+                        _ucRevControl.RevReportUtil.OnLoadStatusdChanged -= new RevenueReportUtil.DataLoaded(this.revReportUtil_OnLoadStatusdChanged);
+                        _ucRevControl.RevReportUtil.OnUpdateDistanceStart -= new RevenueReportUtil.UpdateDistanceStart(this.RevReportUtil_OnUpdateDistanceStart);
+                        _ucRevControl.RevReportUtil.OnUpdateDistanceEnd -= new RevenueReportUtil.UpdateDistanceEnd(this.RevReportUtil_OnUpdateDistanceEnd);
+                        _ucRevControl.RevReportUtil.OnUpdateDistanceStatus -= new RevenueReportUtil.UpdateDistanceStatus(this.RevReportUtil_OnUpdateDistanceStatus);
                         _ucRevControl.RevReportUtil.OnDataLoaded += new RevenueReportUtil.DataLoaded(this.revReportUtil_OnDataLoaded);
                         _ucRevControl.RevReportUtil.OnLoadStatusdChanged += new RevenueReportUtil.DataLoaded(this.revReportUtil_OnLoadStatusdChanged);
                         _ucRevControl.RevReportUtil.OnUpdateDistanceStart += new RevenueReportUtil.UpdateDistanceStart(this.RevReportUtil_OnUpdateDistanceStart);
@@ -418,6 +425,12 @@ namespace CymeVel.Views {
         private void getAuthProxy_GetTripAuthorizationsCompleted(object sender, CymeVel.SVServiceReference.GetTripAuthorizationsCompletedEventArgs e) {
             // The progress maximum is the number of authorizations. Each one checked advances the
             // bar by one in the batch handler.
+            if ((e.Error != null)) {
+                this.tabControlMain.IsEnabled = true;
+                this.Cursor = System.Windows.Input.Cursors.Arrow;
+                System.Windows.MessageBox.Show(e.Error.Message);
+                return;
+            }
             if ((e.Result.Count > 0)) {
                 this.textBlockProgressStatus.Text = (" Checking " 
                             + (e.Result.Count + " authorizations"));
