@@ -166,6 +166,12 @@ namespace CymeVel.Views
 
         private void myProxy_GetLoginLogsCompleted(object sender, CymeVel.SVServiceReference.GetLoginLogsCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                this.Cursor = System.Windows.Input.Cursors.Arrow;
+                MessageBox.Show(e.Error.Message);
+                return;
+            }
             if (e.Result.Count == 0)
             {
                 // An empty result for a date range ending on or before the culled date gets an
