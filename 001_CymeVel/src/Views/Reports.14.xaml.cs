@@ -273,7 +273,7 @@ namespace CymeVel.Views
 				stringWriter.Append("\",\"");
 				// Requested Arrival Time
 
-				stringWriter.Append(trip.PickupEvent.ReqTime.Value.ToString(((App)Application.Current).TimeFormatString));
+				stringWriter.Append(trip.PickupEvent.ReqTime.HasValue ? trip.PickupEvent.ReqTime.Value.ToString(((App)Application.Current).TimeFormatString) : string.Empty);
 				stringWriter.Append("\",\"");
 
 				// Appointment Time
@@ -437,9 +437,8 @@ namespace CymeVel.Views
 
 				if (authNumber != 0)
 				{
-					// FundingSource is read without a null check, so an authorized trip lacking
-					// one throws.
-					string medicaidNo = trip.FundingSource.AccountNumber;
+					// An authorized trip lacking a funding source gets an empty provider id.
+					string medicaidNo = trip.FundingSource != null ? trip.FundingSource.AccountNumber : string.Empty;
 					// PROVIDER ID
 					stringWriter.Append(String.Format(doubleQuoteAndCommaFormatString, medicaidNo));
 					stringWriter.Append("|");
