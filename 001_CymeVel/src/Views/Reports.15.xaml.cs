@@ -156,7 +156,8 @@ namespace CymeVel.Views
 
         void getLoginDetailProxy_GetVehicleLoginCountDetailCompleted(object sender, CymeVel.ReportService.GetVehicleLoginCountDetailCompletedEventArgs e)
         {
-            _dataGridVehicLoginDetail.ItemsSource = e.Result;
+            if (e.Error == null && !e.Cancelled)
+                _dataGridVehicLoginDetail.ItemsSource = e.Result;
         }
 
         private void btnExcelExportVehicLogin_Click(object sender, RoutedEventArgs e)
