@@ -332,15 +332,22 @@ namespace CymeVel.Views
             bool successFileSave = false;
             if (sfd.ShowDialog() == true)
             {
-                using (Stream s = sfd.OpenFile())
+                try
                 {
-                    using (StreamWriter sw = new StreamWriter(s))
+                    using (Stream s = sfd.OpenFile())
                     {
-                        sw.Write(sb.ToString());
-                        sw.Close();
+                        using (StreamWriter sw = new StreamWriter(s))
+                        {
+                            sw.Write(sb.ToString());
+                            sw.Close();
+                        }
+                        s.Close();
+                        successFileSave = true;
                     }
-                    s.Close();
-                    successFileSave = true;
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message);
                 }
             }
 
