@@ -73,7 +73,7 @@ namespace CymeVel.Views
                     {
                         // Without this filter every trip of the day lands on one sheet, which is
                         // the intended behaviour only when unscheduled trips are displayed.
-                        tripsForThisRun = tripsForThisRun.Where(x => x.TripRun.RunId > 0) // Require them to have runs attached
+                        tripsForThisRun = tripsForThisRun.Where(x => x.TripRun != null && x.TripRun.RunId > 0) // Require them to have runs attached
                         .Where(x => x.TripRun.RunId == value.RunId); // Only want the ones for this run
                     }
                     else if (isUnscheduledTrips && continueRunning)
@@ -266,6 +266,7 @@ namespace CymeVel.Views
                                 break;
                         }
 
+                        HashSet<SchTrip> pairedTrips = new HashSet<SchTrip>();
                         foreach (var tripY in tripsForThisRun)
                         {
                             // Every trip shown goes into the export grid, whichever sheet layout
@@ -294,7 +295,7 @@ namespace CymeVel.Views
                             {
                                 logisticareTripSheetMA.AddRow(tripY);
                             }
-                            else if (ahcccsTripSheet != null && !tripY.ServiceLevel.Equals("DONE"))
+                            else if (ahcccsTripSheet != null && !pairedTrips.Contains(tripY))
                             {
                                 // Group odom/returns together
                                 SchTrip tripPair = null;
@@ -307,8 +308,8 @@ namespace CymeVel.Views
                                         && x.TheTripType == RunEventEnum.TripType.Return).FirstOrDefault();
                                     if (tripPair != null)
                                     {
-                                        // Blank these, so we don't add to total again!
-                                        tripPair.ServiceLevel = "DONE";
+                                        // Mark these, so we don't add to total again!
+                                        pairedTrips.Add(tripPair);
                                     }
                                 }
                                 ahcccsTripSheet.AddRow(tripY, tripPair);
