@@ -145,10 +145,9 @@ namespace CymeVel.Views {
 									myTrip.TripRun = new Model.SchRun(myRun, false);
 							}
 
-							// This assumes TripRun is set by now. It can still be null here when
-							// the first trip has no run and no matching run is found in _runList,
-							// and then this line throws.
-							totalCharges = chargesPerRun.ContainsKey(myTrip.TripRun.RunId) ? chargesPerRun[myTrip.TripRun.RunId] : 0;
+							// TripRun can still be null here when the first trip has no run and
+							// no matching run is found in _runList, and then the total is 0.
+							totalCharges = (myTrip.TripRun != null && chargesPerRun.ContainsKey(myTrip.TripRun.RunId)) ? chargesPerRun[myTrip.TripRun.RunId] : 0;
 
 							odoBegin = (myTrip.TripRun?.PulloutDateTime != null) ? myTrip.TripRun.PulloutDateTime.Value.ToString((Application.Current as App).TimeFormatString) : string.Empty;
 							odoEnd = (myTrip.TripRun?.PullinDateTime != null) ? myTrip.TripRun.PullinDateTime.Value.ToString((Application.Current as App).TimeFormatString) : string.Empty;
@@ -171,7 +170,7 @@ namespace CymeVel.Views {
 						// one funding source. With several sources, or none, hicfa stays null.
 						if (distinctFundingSources.Count == 1) {
 							hicfa = _hicfValues
-								.Where(x => x.RowId == distinctFundingSources[0].AddlCoRowId)
+								.Where(x => (x.RowId == Guid.Empty && distinctFundingSources[0].AddlCoRowId == null) || x.RowId == distinctFundingSources[0].AddlCoRowId)
 								.FirstOrDefault();
 						}
 
@@ -246,6 +245,7 @@ namespace CymeVel.Views {
 								break;
 						}
 
+						HashSet<Model.SchTrip> pairedReturnTrips = new HashSet<Model.SchTrip>();
 						foreach (Model.SchTrip schTrip in driverTrips) {
 							allTripsUsed.Add(schTrip);
 							dataGridList.Add(schTrip);
@@ -265,7 +265,7 @@ namespace CymeVel.Views {
 								maTripSheetUserControl.AddRow(schTrip);
 							} else if (ahcccsUserControl != null) {
 								// Trips already taken in as a return leg are skipped.
-								if (!schTrip.ServiceLevel.Equals("DONE")) {
+								if (!pairedReturnTrips.Contains(schTrip)) {
 									Model.SchTrip returnTrip = null;
 									if (schTrip.TheTripType == SchAlgoLib.Model.RunEventEnum.TripType.Appointment) {
 										// Pair a one-way leg with the same customer's return leg
@@ -276,12 +276,10 @@ namespace CymeVel.Views {
 												x.ServiceDate == schTrip.ServiceDate && x.TheTripType == SchAlgoLib.Model.RunEventEnum.TripType.Return)
 											.FirstOrDefault();
 										if (returnTrip != null) {
-											// Marking the return leg "DONE" makes the check above
+											// Recording the return leg makes the check above
 											// skip it when the loop reaches it, so it is not
-											// printed twice. This changes the shared trip object,
-											// not a copy, and a later run over the same trips
-											// still sees the mark.
-											returnTrip.ServiceLevel = "DONE";
+											// printed twice.
+											pairedReturnTrips.Add(returnTrip);
 										}
 									}
 
