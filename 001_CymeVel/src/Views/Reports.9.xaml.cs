@@ -436,6 +436,14 @@ namespace CymeVel.Views
             {
                 currentReport = logiVAAHCCCSPart2;
             }
+            else if (logiME != null)
+            {
+                currentReport = logiME;
+            }
+            else if (logiRI != null)
+            {
+                currentReport = logiRI;
+            }
             return currentReport;
         }
         /// <summary>
