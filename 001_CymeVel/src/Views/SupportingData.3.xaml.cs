@@ -353,7 +353,9 @@ namespace CymeVel.Views
             bool? userClickedOK = dialog.ShowDialog();
             if (userClickedOK == true)
             {
-                // Unlike the customer export, errors here are not caught.
+                // Errors from opening or writing the file are shown to the user, as in the customer export.
+                try
+                {
                 using (System.IO.Stream fileStream = dialog.OpenFile())
                 {
                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fileStream))
@@ -363,6 +365,11 @@ namespace CymeVel.Views
                     }
                     fileStream.Close();
                     MessageBox.Show("File '" + dialog.SafeFileName + "' created.", "Excel Export", MessageBoxButton.OK);
+                }
+                }
+                catch (Exception exc)
+                {
+                    MessageBox.Show(exc.Message);
                 }
             }
         }
@@ -586,6 +593,10 @@ namespace CymeVel.Views
         private void _btnDoDaily_Click(object sender, RoutedEventArgs e)
         {
             var client = (SVClient)dgClients.SelectedItem;
+            if (client == null)
+            {
+                return;
+            }
             if (MessageBox.Show("Do daily task for:" + client.CompanyName + "?", string.Empty, MessageBoxButton.OKCancel) == MessageBoxResult.OK)
             {
                 MessageBox.Show("Daily task not supported.");
