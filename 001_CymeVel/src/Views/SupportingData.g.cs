@@ -32,6 +32,9 @@ namespace CymeVel.Views {
         
         private void client_GetTripsForCustomerCompleted(object sender, SVServiceReference.GetTripsForCustomerCompletedEventArgs e) {
             this.Cursor = Cursors.Arrow;
+            if (e.Error != null || e.Cancelled) {
+                return;
+            }
             ObservableCollection<Model.SchTrip> trips = new ObservableCollection<Model.SchTrip>();
             foreach (SVModel.NSchTrip trip in e.Result) {
                 trips.Add(new Model.SchTrip(trip, _curCust));
@@ -340,7 +343,10 @@ namespace CymeVel.Views {
         }
         
         protected void CopyUpdatedCustToGridCust(SVModel.Customer cust) {
-            SVModel.Customer gridCust = (SVModel.Customer)dgCustomers.SelectedItems[0];
+            SVModel.Customer gridCust = dgCustomers.Items.OfType<SVModel.Customer>().FirstOrDefault(x => x.CustomerId == cust.CustomerId);
+            if (gridCust == null) {
+                return;
+            }
             gridCust.Address = cust.Address;
             gridCust.Address1 = cust.Address1;
             gridCust.AddressSummary = cust.AddressSummary;
