@@ -248,12 +248,19 @@ namespace CymeVel.Views
             try
             {
                 _updateCounter--;
+                if (e.Error != null)
+                {
+                    MessageBox.Show("Error updating space type. " + e.Error.Message);
+                }
                 // The refresh and message run only after the last outstanding update returns. If a
                 // completion never arrives, the counter stays above zero and later updates never
                 // trigger a reload.
                 if (_updateCounter == 0)
                 {
-                    MessageBox.Show("Space type updated.");
+                    if (e.Error == null)
+                    {
+                        MessageBox.Show("Space type updated.");
+                    }
                     SVServiceReference.Service1Client client = ((App)Application.Current).GetSVServiceClient();
                     client.GetSpaceTypesCompleted += new EventHandler<GetSpaceTypesCompletedEventArgs>(client_GetSpaceTypesCompleted);
                     client.GetSpaceTypesAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId);
