@@ -410,6 +410,12 @@ namespace CymeVel.Views
 			
 			
 			Cursor = Cursors.Arrow;
+			if (e.Error != null || e.Cancelled)
+			{
+				if (e.Error != null)
+					System.Windows.MessageBox.Show(e.Error.Message);
+				return;
+			}
 			// Admins, and users with no funding-source list or an empty one, see every customer
 			// the service returned. Other users see only customers whose funding source is in
 			// their list.
