@@ -24,8 +24,8 @@ namespace CymeVel.Views
     {
         private void cboNotificationStatus_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            // Any failure, including no trip selected in dgUnSch, is swallowed without a message
-            // and without resetting the cursor.
+            // Any failure, including no trip selected in dgUnSch, resets the cursor and shows
+            // an error message.
             try
             {
                 ComboBox cb = (ComboBox)sender;
@@ -81,7 +81,11 @@ namespace CymeVel.Views
                         ((App)Application.Current).User.Email, tr.TripGUID);
                 }
             }
-            catch { }
+            catch
+            {
+                this.Cursor = System.Windows.Input.Cursors.Arrow;
+                MessageBox.Show("Unable to change the notification status", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
 
         /// <summary>
