@@ -64,7 +64,7 @@ namespace CymeVel.PopupWindows
         /// <returns></returns>
         private bool IsValidEmail(string email)
         {
-            string pattern = @"^([a-zA-Z0-9_\-\.]+)@([a-zA-Z0-9_\-]+)(\.[a-zA-Z]{2,5}){1,2}$";
+            string pattern = @"^([a-zA-Z0-9_\-\.]+)@([a-zA-Z0-9_\-]+)(\.[a-zA-Z0-9_\-]+)*(\.[a-zA-Z]{2,})$";
             return Regex.IsMatch(email, pattern);
         }
 
