@@ -481,6 +481,12 @@ namespace CymeVel.PopupWindows
         {
             // On an error message nothing below runs, so role boxes and verification flags keep
             // their defaults.
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message);
+                return;
+            }
+
             if (!String.IsNullOrEmpty(e.Result.ErrorMessage))
             {
                 MessageBox.Show(e.Result.ErrorMessage);
@@ -746,8 +752,9 @@ namespace CymeVel.PopupWindows
                 vehicle.Selected = false;
             }
 
-            VehicleGroup vehicGroup = (VehicleGroup)cboVehicGroup.SelectedItem;
-            // Here SelectedItem is treated as a VehicleGroup. A null item or an empty-Guid group
+            VehicleGroupSelect vehicGroupSel = cboVehicGroup.SelectedItem as VehicleGroupSelect;
+            VehicleGroup vehicGroup = vehicGroupSel == null ? null : vehicGroupSel.VehicleGroup;
+            // SelectedItem is a VehicleGroupSelect wrapper. A null item or an empty-Guid group
             // selects every vehicle.
             foreach (VehicleSelect vehicle in myVehicles.Where(x => vehicGroup == null || vehicGroup.VehicleGroupId.Equals(Guid.Empty) || (x.Vehicle.VehicleGroupId.HasValue && x.Vehicle.VehicleGroupId.Value.Equals(vehicGroup.VehicleGroupId))).ToList())
             {
@@ -808,8 +815,12 @@ namespace CymeVel.PopupWindows
                 {
                     ((NEmployee)DataContext).ImageBase64String = b64;
 
+                    _image.Position = 0;
                     BitmapImage bi = new BitmapImage();
+                    bi.BeginInit();
+                    bi.CacheOption = BitmapCacheOption.OnLoad;
                     bi.StreamSource = _image;
+                    bi.EndInit();
                     imageEmployee.Source = bi;
                     tbImageLoading.Visibility = Visibility.Collapsed;
                 }
@@ -1389,9 +1400,9 @@ namespace CymeVel.PopupWindows
         private void cbIsDesktopUser_Checked(object sender, RoutedEventArgs e)
         {
             // _isDesktopUser reflects the role loaded from the server.
-            if (!_isDesktopUser)
+            NEmployee employee = (NEmployee)DataContext;
+            if (!_isDesktopUser || !employee.IsDesktopUser)
             {
-                NEmployee employee = (NEmployee)DataContext;
                 employee.IsDesktopUser = true;
                 cbIsDriver.IsEnabled = true;
             }
