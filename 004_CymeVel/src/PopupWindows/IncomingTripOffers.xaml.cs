@@ -114,11 +114,13 @@ namespace CymeVel.PopupWindows
             this.proxy.GetBrokeragesAsync(((App)System.Windows.Application.Current).WCFToken, ((App)System.Windows.Application.Current).User.SVClientId);
 
             this.Loaded += IncomingTripOffers_Loaded;
+
+            this.Closed += IncomingTripOffers_Closed;
         }
 
         /// <summary>
         /// The application-wide offer timer is stopped while this window is open. It is restarted
-        /// only by the Close button.
+        /// when the window closes.
         /// </summary>
         private void IncomingTripOffers_Loaded(object sender, RoutedEventArgs e)
         {
@@ -380,13 +382,6 @@ namespace CymeVel.PopupWindows
                     // past the end is replaced by what the service returns.
                     var resultModel = await this._tripOfferTool.GetTripsInOffersQueueForClientAsync(((App)Application.Current).TripOfferApiKey, this._filter, Math.Max(this._pageNumber, 1), this._tripsPerPage);
 
-                    // This runs on a thread-pool thread and replaces the contents of the list
-                    // shared with the App object, so other users of App.IncomingTripOffers see the
-                    // new page too.
-                    this._incomingTripOfferList.Clear();
-
-                    this._incomingTripOfferList.AddRange(resultModel.Data);
-
                     this._resultModel = resultModel;
 
                     this._pageNumber = resultModel.Page;
@@ -395,10 +390,17 @@ namespace CymeVel.PopupWindows
 
                     this._totalTrips = resultModel.TotalResults;
 
-                    // Only the text blocks are updated through the Dispatcher. The grid itself is
-                    // rebuilt by the caller on the UI thread.
+                    // The shared list and the text blocks are updated through the Dispatcher, so
+                    // the list is only changed on the UI thread. The grid itself is rebuilt by the
+                    // caller on the UI thread.
                     this.Dispatcher.Invoke(() =>
                     {
+                        // Replaces the contents of the list shared with the App object, so other
+                        // users of App.IncomingTripOffers see the new page too.
+                        this._incomingTripOfferList.Clear();
+
+                        this._incomingTripOfferList.AddRange(resultModel.Data);
+
                         this.txtPageCount.Text = String.Format("Page {0} of {1}", this._pageNumber, this._lastPage);
 
                         this.txtResults.Text = String.Format("Total trips: {0}", this._totalTrips.ToString("N0"));
@@ -445,8 +447,8 @@ namespace CymeVel.PopupWindows
 
             this._tripOfferList.Clear();
 
-            // ToList() takes a snapshot because the timer task may clear and refill the shared
-            // list on another thread while this loop runs.
+            // ToList() takes a snapshot of the shared list, which the timer task refills on the
+            // UI thread.
             foreach (DaltaLio.Models.TripModel offer in this._incomingTripOfferList.ToList())
             {
                 DateTime tripDateLocal = TimeZoneInfo.ConvertTimeFromUtc(offer.TripStartDateUtc, this._tzi);
@@ -605,8 +607,6 @@ namespace CymeVel.PopupWindows
         {
             List<TripOffer> listOffers = this._tripOfferList;
 
-            TimeSpan nowTimeOfDay = UtilTool.NowForClient().TimeOfDay;
-
             foreach (TripOffer offer in listOffers)
             {
                 if (!offer.Status.Equals(TripOffer.TripOfferStatus.Accepted))
@@ -614,9 +614,8 @@ namespace CymeVel.PopupWindows
                         if (!offer.Status.Equals(TripOffer.TripOfferStatus.Expired))
                         {
                             // An explicit auto-reject time takes priority. Without it, the
-                            // appointment time and then the pickup time are compared by time of
-                            // day only, ignoring the date. At 14:00, an offer whose appointment is
-                            // at 09:00 on any date counts as expired.
+                            // appointment time and then the pickup time are compared with the
+                            // current client date and time.
                             if (offer.OfferExpires.HasValue)
                             {
                                 if (UtilTool.NowForClient() > offer.OfferExpires) offer.Status = TripOffer.TripOfferStatus.Expired;
@@ -624,12 +623,12 @@ namespace CymeVel.PopupWindows
 
                             else if (offer.ApptTime.HasValue)
                             {
-                                if (nowTimeOfDay > offer.ApptTime.Value.TimeOfDay) offer.Status = TripOffer.TripOfferStatus.Expired;
+                                if (UtilTool.NowForClient() > offer.ApptTime.Value) offer.Status = TripOffer.TripOfferStatus.Expired;
                             }
 
                             else if (offer.PickupTime.HasValue)
                             {
-                                if (nowTimeOfDay > offer.PickupTime.Value.TimeOfDay) offer.Status = TripOffer.TripOfferStatus.Expired;
+                                if (UtilTool.NowForClient() > offer.PickupTime.Value) offer.Status = TripOffer.TripOfferStatus.Expired;
                             }
                         }
             }
@@ -952,8 +951,8 @@ namespace CymeVel.PopupWindows
         }
 
         /// <summary>
-        /// The main application timer is restarted only here. Closing the window any other way
-        /// leaves it stopped.
+        /// The main application timer is restarted here. Closing the window any other way
+        /// restarts it in IncomingTripOffers_Closed.
         /// </summary>
         private void btnClose_Click(object sender, RoutedEventArgs e)
         {
@@ -964,6 +963,17 @@ namespace CymeVel.PopupWindows
             ((App)Application.Current).tripOfferMainTimer.Start();
 
             this.Close();
+        }
+
+        private void IncomingTripOffers_Closed(object sender, EventArgs e)
+        {
+            if (this._tripOfferTimer == null) return;
+
+            this._tripOfferTimer.Stop();
+
+            this._tripOfferTimer.Tick -= this.TripOfferTimer_Tick;
+
+            ((App)Application.Current).tripOfferMainTimer.Start();
         }
 
         private void cboBroker_SelectionChanged(object sender, SelectionChangedEventArgs e)
