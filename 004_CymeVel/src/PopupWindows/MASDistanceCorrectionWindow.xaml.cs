@@ -79,12 +79,27 @@ namespace CymeVel.PopupWindows
             }
 
             MASAPITool tool = new MASAPITool();
-            await tool.StartSession(this.trip.FundingSource.ATMSAPIKey);
-            var results = (await tool.SendMileageCorrectionAsync(invoiceNo, reason, this.trip.ImportedDistance, txtMileageUpgradeDescription.Text.Trim()));
-            await tool.EndSession();
+            try
+            {
+                await tool.StartSession(this.trip.FundingSource.ATMSAPIKey);
+                var resultsTask = tool.SendMileageCorrectionAsync(invoiceNo, reason, this.trip.ImportedDistance, txtMileageUpgradeDescription.Text.Trim());
+                try
+                {
+                    await resultsTask;
+                }
+                finally
+                {
+                    await tool.EndSession();
+                }
+                var results = (await resultsTask);
 
-            MessageBox.Show(results, "Mileage Correction Results", MessageBoxButton.OK);
-            this.DialogResult = true;
+                MessageBox.Show(results, "Mileage Correction Results", MessageBoxButton.OK);
+                this.DialogResult = true;
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "Mileage Correction Error", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
 
         private void btnCancel_Click(object sender, RoutedEventArgs e)
