@@ -675,6 +675,7 @@ namespace CymeVel.Tools.MASAPI
             switch (vehicle.VehicleType.ToUpper().Trim())
             {
                 case "AMULANCE":
+                case "AMBULANCE":
                 case "LIVERY":
                 case "PERSONAL CAR":
                 case "SPECIALTY":
@@ -1079,7 +1080,7 @@ namespace CymeVel.Tools.MASAPI
             string xml = "<?xml version=\"1.0\" encoding=\"utf-8\"?> " +
                          "<TPRequest> " +
                             "<refuseTrip version=\"1\">" +
-                                $"<sessionIdentifier>{_auth}</sessionIdentifier> " +
+                                $"<sessionIdentifier>{_sessionId}</sessionIdentifier> " +
                                 $"<invoiceNumber>{invoiceNumber.ToString()}</invoiceNumber> " +
                                 $"<tripRefusalReasonId>{refusalReason.ToString()}</tripRefusalReasonId>" +
                             "</refuseTrip>" +
@@ -1126,7 +1127,7 @@ namespace CymeVel.Tools.MASAPI
             string xml = "<?xml version=\"1.0\" encoding=\"utf-8\"?> " +
                          "<TPRequest>" +
                             "<newCorrectionRequest version=\"1\">" +
-                                $"<sessionIdentifier>{_auth}</sessionIdentifier>" +
+                                $"<sessionIdentifier>{_sessionId}</sessionIdentifier>" +
                                 $"<invoiceNumber>{invoiceNumber.ToString()}</invoiceNumber>" +
                                 "<correctionTypeId>10</correctionTypeId>" +
                                 $"<correctionDescription>{SecurityElement.Escape(correctionDescription)}</correctionDescription>" +
