@@ -147,6 +147,10 @@ namespace CymeVel.Tools
 		{
 			var searchString = "\"" + searchFor + "\":";
 			int searchForIndex = jSonString.IndexOf(searchString);
+			if (searchForIndex < 0)
+			{
+				return string.Empty;
+			}
 			int searchForLength = searchString.Length;
 			int firstQuoteIndex;
 			int secondQuoteIndex;
@@ -270,7 +274,7 @@ namespace CymeVel.Tools
 						string newVal = orig.Replace(',', ' ');
 						newVal = newVal.Replace("\"", string.Empty);
 						line = line.Replace(orig, newVal);
-						iStart = iClose + 1;
+						iStart = iStart + newVal.Length;
 					}
 
 					cols = line.Split(new char[] { ',' });
@@ -382,7 +386,7 @@ namespace CymeVel.Tools
 						}
 						cc++;
 						// "No" in the first column of the next record ends the vehicle list.
-						if ((cc > cols.Length || (cols[cc] == "No"))) break;
+						if ((cc >= cols.Length || (cols[cc] == "No"))) break;
 					}
 					
 
@@ -428,7 +432,7 @@ namespace CymeVel.Tools
 						string newVal = orig.Replace(',', ' ');
 						newVal = newVal.Replace("\"", string.Empty);
 						line = line.Replace(orig, newVal);
-						iStart = iClose + 1;
+						iStart = iStart + newVal.Length;
 					}
 
 					cols = line.Split(new char[] { ',' });
@@ -774,7 +778,7 @@ namespace CymeVel.Tools
 		{
 			// A server-side error is written onto the sheet row, and the chain moves to the next
 			// employee either way.
-			if (!string.IsNullOrEmpty(e.Result.ErrorMessage) && _curAddedUser != null)
+			if (e.Error == null && !e.Cancelled && !string.IsNullOrEmpty(e.Result.ErrorMessage) && _curAddedUser != null)
 			{
 				_curAddedUser.ErrorMessage = e.Result.ErrorMessage;
 			}
