@@ -45,6 +45,7 @@ namespace CymeVel.Tools
 
             _schRun = run;
             _schRun.TravelTimes = new Dictionary<int, TimeSpan>();
+            _routeLegDictionary.Clear();
 
             await GetBingTravelTimeUseRoute();
         }
@@ -118,6 +119,15 @@ namespace CymeVel.Tools
                         _routeLegDictionary.Add(legCount++, null);
 
                     haveAddedVehicleLocationAsWaypoint = true;
+
+                    if (routeRequest.Waypoints.Count == 25)
+                    {
+                        await ProcessRouteRequest(routeRequest);
+                        routeRequest.Waypoints.Clear();
+                        routeRequest.Waypoints.Add(swp);   // keep last point as first
+                        legCount = 0;
+                        _routeLegDictionary.Clear();
+                    }
                 }
 
                 routeRequest.Waypoints.Add(((App)System.Windows.Application.Current).SchEventToWaypoint(se));
