@@ -558,11 +558,10 @@ namespace CymeVel.User_Controls
 
         private void _tripAutDateToPicker_SelectedDateChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
-            if (_tripAutDatePicker.SelectedDate.HasValue)
+            if (_tripAutDatePicker.SelectedDate.HasValue && _tripAutDateToPicker.SelectedDate.HasValue)
             {
-                // The upper bound is read without a HasValue check, so this line throws if the
-                // to-picker is empty while the from-picker has a date. When the from date is later
-                // than the to date it is pulled back to the to date. That assignment raises
+                // The dates are compared only when both pickers have a date. When the from date is
+                // later than the to date it is pulled back to the to date. That assignment raises
                 // SelectedDateChanged again, and the grid is rebound from that second event, so
                 // this pass returns without binding.
                 if (this._tripAutDatePicker.SelectedDate.Value.Date > this._tripAutDateToPicker.SelectedDate.Value.Date)
@@ -642,17 +641,16 @@ namespace CymeVel.User_Controls
 
                 // CustomerName is expected as "Last,First": the part after the comma goes to the
                 // first-name column and the part before it to the last-name column. A name with no
-                // comma has only one part, so parts[1] throws and the whole export ends in the
-                // catch. Any text after a second comma is dropped.
+                // comma has only one part, so the first-name column is left empty. Any text after
+                // a second comma is dropped.
                 string[] parts = tripAuthorization.CustomerName.Split(new char[] { ',' });
-                lineData.Add(parts[1]);
+                lineData.Add(parts.Length > 1 ? parts[1] : string.Empty);
                 lineData.Add(parts[0]);
 
                 lineData.Add(tripAuthorization.AuthNo);
-                // Unlike the funding source export, these text fields are joined raw, not passed
-                // through FormatCSVField. A comma in a description, comment or case manager name
-                // therefore shifts every later column of that row.
-                lineData.Add(tripAuthorization.Description);
+                // As in the funding source export, the description, comment and case manager name
+                // are passed through FormatCSVField, so a comma in them stays within its column.
+                lineData.Add(SchTrip.FormatCSVField(tripAuthorization.Description));
                 lineData.Add(tripAuthorization.FromDate.ToShortDateString());
                 lineData.Add(tripAuthorization.ToDate.ToShortDateString());
                 lineData.Add(tripAuthorization.NumTrip.ToString());
@@ -662,9 +660,9 @@ namespace CymeVel.User_Controls
                 lineData.Add(tripAuthorization.UnauthorizedTrips.ToString());
                 lineData.Add(tripAuthorization.CountInterval.ToString());
                 lineData.Add(tripAuthorization.ProcedureCode);
-                lineData.Add(tripAuthorization.CaseManagerName);
+                lineData.Add(SchTrip.FormatCSVField(tripAuthorization.CaseManagerName));
                 lineData.Add(tripAuthorization.CaseManagerPhone);
-                lineData.Add(tripAuthorization.Comment);
+                lineData.Add(SchTrip.FormatCSVField(tripAuthorization.Comment));
                 lineData.Add(tripAuthorization.MaxChargedMiles.ToString());
                 lineData.Add(tripAuthorization.PastPerformedMiles.ToString());
                 lineData.Add(tripAuthorization.FutureMiles.ToString());
