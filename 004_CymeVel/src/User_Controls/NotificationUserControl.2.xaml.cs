@@ -215,6 +215,10 @@ namespace CymeVel.User_Controls
             {
                 this.defaultNotificationLanguage = "en-US";
             }
+            else
+            {
+                this.defaultNotificationLanguage = defaultLanguage;
+            }
         }
 
         /// <summary>
