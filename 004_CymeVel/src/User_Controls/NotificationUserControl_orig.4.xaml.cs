@@ -548,10 +548,6 @@ namespace CymeVel.User_Controls
 				this._displayedTemplate = this._selectedTemplate;
 				if (this._selectedTemplate != null)
 				{
-					this._selectedTemplateType.TemplateType = this._selectedTemplate.TemplateType;
-				}
-				if (this._selectedTemplate != null)
-				{
 					this.buttonNullSelectedTemplate.Visibility = Visibility.Visible;
 					this.clearSelectedTemplate.Visibility = Visibility.Visible;
 					// The "Den-US" template cannot be deleted. This is the prefix built for the
@@ -573,6 +569,9 @@ namespace CymeVel.User_Controls
 					// _selectedTemplate because the template's language matches the new language.
 					this.cboTemplateLanguage.SelectedItem = item;
 					NotificationTemplateType item2 = ((IEnumerable<NotificationTemplateType>)this.cboTemplateType.ItemsSource).Where((NotificationTemplateType x) => x.TemplateType == this._selectedTemplate.TemplateType).Single<NotificationTemplateType>();
+					// Taking the template's type first lets the type handler see no change, so it
+					// keeps the displayed template.
+					this._selectedTemplateType = item2;
 					this.cboTemplateType.SelectedItem = item2;
 					// Custom templates take their prefix from the saved template and refresh the
 					// settings UI. Default templates use an empty prefix for en-US and "D" plus
