@@ -176,7 +176,7 @@ namespace CymeVel.User_Controls
                 // The comma-separated id list takes precedence over FundingSourceId. For example,
                 // "3,7" selects sources 3 and 7, and an empty entry such as a trailing comma makes
                 // int.Parse throw.
-                if (_selectedSavedSchedule.FundingSourceStringList != null)
+                if (!string.IsNullOrEmpty(_selectedSavedSchedule.FundingSourceStringList))
                 {
                     string[] fSources = _selectedSavedSchedule.FundingSourceStringList.Split(',');
                     if (fSources.Count() > 0)
