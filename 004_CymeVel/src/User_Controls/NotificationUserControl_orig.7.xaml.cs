@@ -210,9 +210,9 @@ namespace CymeVel.User_Controls
 			string notifyBodyName = (sender as Xceed.Wpf.Toolkit.WatermarkTextBox).Name;
 			if (notifyBodyName.Equals("txtNoteProximityTextMsgBody"))
 			{
-				int countCharacters = txtNoteTextMsgBody.Text.Length;
+				int countCharacters = txtNoteProximityTextMsgBody.Text.Length;
 				// The 1600 shown is the character cap this screen displays for a text body.
-				lblNoteTextMessage.Text = $"Text Message ({countCharacters}/1600)";
+				lblNoteProximityTextMessage.Text = $"Text Message ({countCharacters}/1600)";
 			}
 		}
 
