@@ -513,6 +513,7 @@ namespace CymeVel.User_Controls
                         columnSeries4.DependentValuePath = "Value.NumPerformedTrip";
                         columnSeries5.Title = "Unperformed";
                         columnSeries5.DependentValuePath = "Value.NumUnPerformedTrip";
+                        columnSeries1.Visibility = columnSeries2.Visibility = columnSeries3.Visibility = Visibility.Visible;
                         columnSeries4.Visibility = Visibility.Visible;
                         columnSeries5.Visibility = Visibility.Visible;
                         break;
@@ -523,12 +524,13 @@ namespace CymeVel.User_Controls
                         columnSeries2.DependentValuePath = "Value.CapacitatedMiles";
                         columnSeries3.Title = "Empty Miles";
                         columnSeries3.DependentValuePath = "Value.EmptyMiles";
+                        columnSeries1.Visibility = columnSeries2.Visibility = columnSeries3.Visibility = Visibility.Visible;
                         columnSeries4.Visibility = Visibility.Collapsed;
                         columnSeries5.Visibility = Visibility.Collapsed;
                         break;
                     case "REVENUE":
                         // When revenue is hidden, all five series are collapsed. Switching back to
-                        // Trips or Miles makes only series 4 and 5 visible again.
+                        // Trips or Miles makes the series that view uses visible again.
                         if (hideRevenue)
                         {
                             this.columnSeries1.Visibility =
