@@ -367,12 +367,12 @@ namespace CymeVel.User_Controls
             tgArray.Add(curTrip.TripGUID);
             var canceler = ((App)Application.Current).User.Email + (String.IsNullOrEmpty(addlAction) ? "" : " [" + addlAction + "]");
             // This holds only the most recent trip to be canceled. The completion handler
-            // broadcasts whatever GUID is stored here.
+            // uses the trip passed as the call's user state.
             _canceldTripGUID = curTrip.TripGUID;
             // A new completion handler is added to the client that GetSVServiceClient returns,
             // each time a cancel is performed.
             client.CancelTripsCompleted += new EventHandler<System.ComponentModel.AsyncCompletedEventArgs>(client_CancelTripsCompleted);
-            client.CancelTripsAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, curTrip.ServiceDate.ToShortDateString(), tgArray, canceler);
+            client.CancelTripsAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, curTrip.ServiceDate.ToShortDateString(), tgArray, canceler, curTrip);
             curTrip.IsCanceled = true;
             OnCancelTripComplete?.Invoke(curTrip);
         }
@@ -391,9 +391,8 @@ namespace CymeVel.User_Controls
         }
 
         /// <summary>
-        /// Reuses the first child of the reroute grid if one exists and creates it otherwise. The
-        /// child is cast to the type this method expects, so the grid must hold a control of that
-        /// type.
+        /// Reuses the first child of the reroute grid if one exists and creates it otherwise. A
+        /// child of another type is replaced by a new control of the type this method expects.
         /// </summary>
         private async void SetupTurnbackUI()
         {
@@ -402,8 +401,9 @@ namespace CymeVel.User_Controls
             LogisticareTurnbackUserControl turnBackUC;
             // The cursor stays on wait until InitAsync and InitUI finish. The result handlers are
             // attached only after that, so no result can arrive before they are attached.
-            if (gridRerouteControl.Children.Count == 0)
+            if (gridRerouteControl.Children.Count == 0 || !(gridRerouteControl.Children[0] is LogisticareTurnbackUserControl))
             {
+                gridRerouteControl.Children.Clear();
                 turnBackUC = new LogisticareTurnbackUserControl();
                 turnBackUC.HorizontalAlignment = HorizontalAlignment.Left;
                 turnBackUC.VerticalAlignment = VerticalAlignment.Top;
@@ -424,6 +424,12 @@ namespace CymeVel.User_Controls
             turnBackUC.InitUI();
             this.Cursor = Cursors.Arrow;
 
+            turnBackUC.OnRerouteCancel -= new LogisticareTurnbackUserControl.RerouteCancel(TurnBackUC_OnRerouteCancel);
+            turnBackUC.OnCancelFailure -= new LogisticareTurnbackUserControl.CancelFailure(TurnBackUC_OnCancelFailure);
+            turnBackUC.OnCancelSuccess -= new LogisticareTurnbackUserControl.CancelSuccess(TurnBackUC_OnCancelSuccess);
+            turnBackUC.OnRerouteFailure -= new LogisticareTurnbackUserControl.RerouteFailure(TurnBackUC_OnRerouteFailure);
+            turnBackUC.OnRerouteSuccess -= new LogisticareTurnbackUserControl.RerouteSuccess(TurnBackUC_OnRerouteSuccess);
+            turnBackUC.OnBack -= new LogisticareTurnbackUserControl.Back(TurnBackUC_OnBack);
             turnBackUC.OnRerouteCancel += new LogisticareTurnbackUserControl.RerouteCancel(TurnBackUC_OnRerouteCancel);
             turnBackUC.OnCancelFailure += new LogisticareTurnbackUserControl.CancelFailure(TurnBackUC_OnCancelFailure);
             turnBackUC.OnCancelSuccess += new LogisticareTurnbackUserControl.CancelSuccess(TurnBackUC_OnCancelSuccess);
@@ -441,8 +447,9 @@ namespace CymeVel.User_Controls
             this.gridUnschMain.Visibility = Visibility.Collapsed;
             this.gridRerouteControl.Visibility = Visibility.Visible;
             TurnbackUserControl turnBackUC;
-            if (gridRerouteControl.Children.Count == 0)
+            if (gridRerouteControl.Children.Count == 0 || !(gridRerouteControl.Children[0] is TurnbackUserControl))
             {
+                gridRerouteControl.Children.Clear();
                 turnBackUC = new TurnbackUserControl();
                 turnBackUC.HorizontalAlignment = HorizontalAlignment.Left;
                 turnBackUC.VerticalAlignment = VerticalAlignment.Top;
@@ -466,6 +473,12 @@ namespace CymeVel.User_Controls
             turnBackUC.InitUI();
             this.Cursor = Cursors.Arrow;
 
+            turnBackUC.OnRerouteCancel -= new TurnbackUserControl.RerouteCancel(TurnBackUC_OnRerouteCancel);
+            turnBackUC.OnCancelFailure -= new TurnbackUserControl.CancelFailure(TurnBackUC_OnCancelFailure);
+            turnBackUC.OnCancelSuccess -= new TurnbackUserControl.CancelSuccess(TurnBackUC_OnCancelSuccess);
+            turnBackUC.OnRerouteFailure -= new TurnbackUserControl.RerouteFailure(TurnBackUC_OnRerouteFailure);
+            turnBackUC.OnRerouteSuccess -= new TurnbackUserControl.RerouteSuccess(TurnBackUC_OnRerouteSuccess);
+            turnBackUC.OnBack -= new TurnbackUserControl.Back(TurnBackUC_OnBack);
             turnBackUC.OnRerouteCancel += new TurnbackUserControl.RerouteCancel(TurnBackUC_OnRerouteCancel);
             turnBackUC.OnCancelFailure += new TurnbackUserControl.CancelFailure(TurnBackUC_OnCancelFailure);
             turnBackUC.OnCancelSuccess += new TurnbackUserControl.CancelSuccess(TurnBackUC_OnCancelSuccess);
@@ -593,13 +606,21 @@ namespace CymeVel.User_Controls
         }
 
         /// <summary>
-        /// This handler runs whether or not the service call succeeded, and it does not look at
-        /// e.Error. Other clients are told the trip was canceled, and the grid is then re-enabled
-        /// and refreshed.
+        /// This handler runs whether or not the service call succeeded. On success other clients
+        /// are told the trip was canceled; on error the trip is unmarked and the error is shown.
+        /// The grid is then re-enabled and refreshed.
         /// </summary>
         void client_CancelTripsCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
         {
-            _localServiceBusTool.SendTripCanceled(_canceldTripGUID);
+            var canceledTrip = e.UserState as SchTrip;
+            if (e.Error != null)
+            {
+                if (canceledTrip != null)
+                    canceledTrip.IsCanceled = false;
+                MessageBox.Show(e.Error.Message, "Cancel Trip");
+            }
+            else
+                _localServiceBusTool.SendTripCanceled(canceledTrip != null ? canceledTrip.TripGUID : _canceldTripGUID);
             this.Cursor = Cursors.Arrow;
             DataGridUnsch.IsEnabled = true;
             UpdateUnschGrid();
