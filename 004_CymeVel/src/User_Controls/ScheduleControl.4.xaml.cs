@@ -263,10 +263,10 @@ public partial class ScheduleControl : UserControl
 
     public void SetSelectedDate(DateTime selDate)
     {
-        // The picker is updated later through BeginInvoke, so SelectedDate copied on the next line
-        // is still the old value.
+        // The picker is updated later through BeginInvoke, so SelectedDate is still the old value
+        // here and the helper takes selDate directly.
         Dispatcher.BeginInvoke(new Action(() => DatePicker1.SelectedDate = selDate));
-        HelperSchControl.ScheduleControlDateTimeSelected = SelectedDate;
+        HelperSchControl.ScheduleControlDateTimeSelected = selDate;
     }
 
 
