@@ -137,18 +137,26 @@ namespace CymeVel.User_Controls
         }
 
         /// <summary>
-        /// async void: exceptions here are not observed by the constructor; failures surface
-        /// through the initialization-completed handler.
+        /// async void: exceptions here are not observed by the constructor; failures are caught
+        /// here and reported the same way as in the initialization-completed handler.
         /// </summary>
         private async void InitializeWebView()
         {
-            var userAgent = ((App)App.Current).WebDirectory;
-            // The user-data folder must exist before the environment is created; CreateDirectory
-            // does nothing if it already exists.
-            Directory.CreateDirectory(userAgent);
-            CoreWebView2Environment webEnv = await CoreWebView2Environment.CreateAsync(userDataFolder: userAgent);
-            WebView.CoreWebView2InitializationCompleted += WebView_CoreWebView2InitializationCompleted;
-            await WebView.EnsureCoreWebView2Async(webEnv);
+            try
+            {
+                var userAgent = ((App)App.Current).WebDirectory;
+                // The user-data folder must exist before the environment is created; CreateDirectory
+                // does nothing if it already exists.
+                Directory.CreateDirectory(userAgent);
+                CoreWebView2Environment webEnv = await CoreWebView2Environment.CreateAsync(userDataFolder: userAgent);
+                WebView.CoreWebView2InitializationCompleted += WebView_CoreWebView2InitializationCompleted;
+                await WebView.EnsureCoreWebView2Async(webEnv);
+            }
+            catch (Exception)
+            {
+                tbPleaseWait.Text = "Error initializing Web View";
+                loadError = true;
+            }
         }
 
         private async void WebView_CoreWebView2InitializationCompleted(object sender, CoreWebView2InitializationCompletedEventArgs e)
@@ -242,6 +250,7 @@ namespace CymeVel.User_Controls
 					}
                     catch (TaskCanceledException tce)
                     {
+	                    SetDesktopAction("none");
 	                    OnLoginFailure?.Invoke(this, new LoginResultEventArgs { Message = "Web Login Timed Out." });
                     }
 
