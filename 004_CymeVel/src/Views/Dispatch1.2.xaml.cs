@@ -44,7 +44,7 @@ namespace CymeVel.Views
                 {
                     TrafficIncidentTool tool = new TrafficIncidentTool();
                     locations = tool.GetPointsForDrawLine(inc.FromPoint, inc.ToPoint);
-                    if (inc.IncidentId.HasValue) ((App)App.Current).IncidentLocations.Add(inc.IncidentId.Value, locations);
+                    if (inc.IncidentId.HasValue && locations != null) ((App)App.Current).IncidentLocations.Add(inc.IncidentId.Value, locations);
                 }
 
                 // The polyline tool may return no points. In that case nothing is drawn, but the
@@ -136,8 +136,8 @@ namespace CymeVel.Views
                         "Confirm Changing Trip Notification Status", MessageBoxButton.OKCancel) == MessageBoxResult.Cancel)
                         return;
 
-                    // The wait cursor is only reset in the completion handler. If the async call
-                    // throws here, the empty catch leaves the wait cursor showing.
+                    // The wait cursor is reset in the completion handler, or in the catch below if
+                    // the async call throws here.
                     this.Cursor = System.Windows.Input.Cursors.Wait;
                     CymeVel.ReportService.ReportingServiceClient report = ((App)App.Current).GetReportServiceClient();
                     // Removing the handler before adding it keeps exactly one subscription on the
@@ -148,7 +148,11 @@ namespace CymeVel.Views
                     report.UpdateTripNotificationStatusAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, trip.ServiceDate, trip.CustomerId, status, ((App)App.Current).User.Email, trip.TripGUID);
                 }
             }
-            catch { };
+            catch
+            {
+                this.Cursor = System.Windows.Input.Cursors.Arrow;
+                MessageBox.Show("Unable to change the notification status", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+            };
         }
 
         void report_UpdateTripNotificationStatusCompleted(object sender, ReportService.UpdateTripNotificationStatusCompletedEventArgs e)
