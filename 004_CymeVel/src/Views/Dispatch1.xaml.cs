@@ -258,6 +258,7 @@ namespace CymeVel.Views
 			// Only runs picked in the trip filter that are also in the loaded run list are asked
 			// for. Duplicate selections are removed first.
 			var selectedRuns = _tfHolder.SelectedRuns.Where(x => x.Selected == true).Select(x => x.Run.RunId).Distinct();
+			if (_schControl.RunList != null)
 			foreach (SchRun r in _schControl.RunList.Where(x => selectedRuns.Contains(x.RunId)))
 			{
 				lastRunIds.Add(r.RunId);
