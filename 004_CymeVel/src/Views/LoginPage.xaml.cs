@@ -558,7 +558,14 @@ namespace CymeVel.Views
 
 		private void getEmployeeProxy_GetEmployeesQuickCompleted(object sender, CymeVel.SVServiceReference.GetEmployeesQuickCompletedEventArgs e)
 		{
-			CurrentApp.EmployeeList = CollectionUtils.ToObservableCollection<SVModel.NEmployee>(e.Result);
+			try
+			{
+				CurrentApp.EmployeeList = CollectionUtils.ToObservableCollection<SVModel.NEmployee>(e.Result);
+			}
+			catch (Exception ex)
+			{
+				MessageBox.Show("Error 4:" + ex.Message);
+			}
 			Dispatcher.Invoke(new Action(() =>
 			{
 				textBlockLoading1.Text = "Getting Funding Sources...";
@@ -571,7 +578,15 @@ namespace CymeVel.Views
 		private void client_GetFundingSourcesCompleted(object sender, CymeVel.SVServiceReference.GetFundingSourcesCompletedEventArgs e)
 		{
 			App app = CurrentApp;
-			app.CompleteFundingSourceList = e.Result.ToList();
+			try
+			{
+				app.CompleteFundingSourceList = e.Result.ToList();
+			}
+			catch (Exception ex)
+			{
+				MessageBox.Show("Error 5:" + ex.Message);
+				app.CompleteFundingSourceList = new List<SVModel.FundingSource>();
+			}
 			ObservableCollection<SVModel.FundingSource> fundingSources = new ObservableCollection<SVModel.FundingSource>();
 			foreach (SVModel.FundingSource fundingSource in app.CompleteFundingSourceList)
 			{
