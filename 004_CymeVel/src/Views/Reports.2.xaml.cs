@@ -25,6 +25,11 @@ namespace CymeVel.Views
         void client_GetRunsCompleted(object sender, CymeVel.SVServiceReference.GetRunsCompletedEventArgs e)
         {
             progressBar2.Value++;
+            if (e.Error != null || e.Cancelled)
+            {
+                FadeOutProgress();
+                return;
+            }
             foreach (var run in e.Result)
             {
                 _runList.Add(run);
@@ -410,6 +415,7 @@ namespace CymeVel.Views
         void getEmployeeBreaksProxy_GetEmployeeBreakMinutesCompleted(object sender, CymeVel.ReportService.GetEmployeeBreakMinutesCompletedEventArgs e)
         {
             this.Cursor = Cursors.Arrow;
+            if (e.Error == null && !e.Cancelled)
             foreach (var employeeTrip in _employeeTriplist)
             {
                 if (e.Result.ContainsKey(employeeTrip.EmployeeId))
