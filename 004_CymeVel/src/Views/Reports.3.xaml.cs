@@ -105,7 +105,7 @@ namespace CymeVel.Views
                             myTrip = trips.ElementAt(0);
                             // If the trip has no run, one is rebuilt from _runList using the
                             // pickup event's RunId. When no run matches, TripRun stays null and
-                            // the TripRun.RunId lookup on the next statement throws.
+                            // the odometer total is taken as zero.
                             if (myTrip.TripRun == null)
                             {
                                 NRun run = _runList.Where(x => x.RunId.Equals(myTrip.PickupEvent.RunId)).FirstOrDefault();
@@ -114,7 +114,7 @@ namespace CymeVel.Views
                                     myTrip.TripRun = new SchRun(run, false);
                                 }
                             }
-                            totalOdometer = geoCoordTotal.ContainsKey(myTrip.TripRun.RunId) ? geoCoordTotal[myTrip.TripRun.RunId] : 0;
+                            totalOdometer = myTrip.TripRun != null && geoCoordTotal.ContainsKey(myTrip.TripRun.RunId) ? geoCoordTotal[myTrip.TripRun.RunId] : 0;
 
                             mils = myTrip.TripRun?.PulloutDateTime != null ? myTrip.TripRun.PulloutDateTime.Value.ToString(((App)Application.Current).TimeFormatString) : string.Empty;
 
@@ -222,6 +222,7 @@ namespace CymeVel.Views
                                 break;
                         }
                         
+                        HashSet<SchTrip> pairedPicks = new HashSet<SchTrip>();
                         foreach (var trip in trips)
                         {
                             // Every trip placed on a sheet is collected here, and once the loop
@@ -252,19 +253,19 @@ namespace CymeVel.Views
                             {
                                 logistiCareTripSheet_MA.AddRow(trip);
                             }
-                            else if (ahccccsTripSheet_AZ != null && !trip.ServiceLevel.Equals("DONE"))
+                            else if (ahccccsTripSheet_AZ != null && !pairedPicks.Contains(trip))
                             {
                                 SchTrip immediateTrip = null;
                                 if (trip.TheTripType == RunEventEnum.TripType.Drop)
                                 {
                                     // The pick for the same customer on the same service date is
                                     // paired with this drop on a single row. The pick is then
-                                    // flagged "DONE" so it is not printed again if it comes later
-                                    // in the order.
+                                    // recorded as paired so it is not printed again if it comes
+                                    // later in the order.
                                     immediateTrip = trips.Where(x => x.TripCustomer.CustomerId == trip.TripCustomer.CustomerId && x.ServiceDate == trip.ServiceDate && x.TheTripType == RunEventEnum.TripType.Pick).FirstOrDefault();
                                     if (immediateTrip != null)
                                     {
-                                        immediateTrip.ServiceLevel = "DONE";
+                                        pairedPicks.Add(immediateTrip);
                                     }
                                     
                                 }
