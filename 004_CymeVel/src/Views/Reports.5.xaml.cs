@@ -352,14 +352,18 @@ namespace CymeVel.Views
 						StoryboardProgressFadeIn.Begin();
 
 						_ucRevControl.RevReportUtil.ClearSchDays();
-						// Handlers are added on every click and never removed here, so after
-						// several Revenue runs on the same RevReportUtil each event fires the
-						// handler once per click, and progress goes up by more than one per step.
+						// Each handler is removed before it is added, so after several Revenue
+						// runs on the same RevReportUtil each event still fires the handler once.
+						_ucRevControl.RevReportUtil.OnDataLoaded -= revReportUtil_OnDataLoaded;
 						_ucRevControl.RevReportUtil.OnDataLoaded += revReportUtil_OnDataLoaded;
+						_ucRevControl.RevReportUtil.OnLoadStatusdChanged -= revReportUtil_OnLoadStatusdChanged;
 						_ucRevControl.RevReportUtil.OnLoadStatusdChanged += revReportUtil_OnLoadStatusdChanged;
 
+						_ucRevControl.RevReportUtil.OnUpdateDistanceStart -= RevReportUtil_OnUpdateDistanceStart;
 						_ucRevControl.RevReportUtil.OnUpdateDistanceStart += RevReportUtil_OnUpdateDistanceStart;
+						_ucRevControl.RevReportUtil.OnUpdateDistanceEnd -= RevReportUtil_OnUpdateDistanceEnd;
 						_ucRevControl.RevReportUtil.OnUpdateDistanceEnd += RevReportUtil_OnUpdateDistanceEnd;
+						_ucRevControl.RevReportUtil.OnUpdateDistanceStatus -= RevReportUtil_OnUpdateDistanceStatus;
 						_ucRevControl.RevReportUtil.OnUpdateDistanceStatus += RevReportUtil_OnUpdateDistanceStatus;
 
 						var _expression = GetVehicleGroupExpression();
@@ -462,6 +466,14 @@ namespace CymeVel.Views
 		private void getAuthProxy_GetTripAuthorizationsCompleted(object sender,
 			GetTripAuthorizationsCompletedEventArgs e)
 		{
+			if (e.Error != null)
+			{
+				tabControlMain.IsEnabled = true;
+				Cursor = Cursors.Arrow;
+				MessageBox.Show(e.Error.Message);
+				return;
+			}
+
 			// An empty result ends the report here, re-enabling the tabs and restoring the cursor,
 			// because no batch loop will start to do it.
 			if (e.Result.Count > 0)
