@@ -94,12 +94,12 @@ namespace CymeVel.Views
         {
             // The user's allowed funding sources and payees are combined. A source listed in both
             // FundingSourceIds and PayeeIds is added twice.
-            if (((App)Application.Current).User.FundingSourceIds.Count > 0 || ((App)Application.Current).User.PayeeIds.Count > 0)
+            if ((((App)Application.Current).User.FundingSourceIds != null && ((App)Application.Current).User.FundingSourceIds.Count > 0) || (((App)Application.Current).User.PayeeIds != null && ((App)Application.Current).User.PayeeIds.Count > 0))
             {
                 List<FundingSource> fundingSourceList = new List<FundingSource>();
-                if (((App)Application.Current).User.FundingSourceIds.Count > 0)
+                if (((App)Application.Current).User.FundingSourceIds != null && ((App)Application.Current).User.FundingSourceIds.Count > 0)
                     fundingSourceList = ((IEnumerable<FundingSource>)e.Result).Where<FundingSource>((Func<FundingSource, bool>)(f => ((App)Application.Current).User.FundingSourceIds.Contains<int>(f.FundingSourceId))).ToList<FundingSource>();
-                if (((App)Application.Current).User.PayeeIds.Count > 0)
+                if (((App)Application.Current).User.PayeeIds != null && ((App)Application.Current).User.PayeeIds.Count > 0)
                 {
                     List<FundingSource> collection = ((IEnumerable<FundingSource>)e.Result).Where<FundingSource>((Func<FundingSource, bool>)(f => ((App)Application.Current).User.PayeeIds.Contains<int>(f.FundingSourceId))).ToList<FundingSource>();
                     fundingSourceList.AddRange((IEnumerable<FundingSource>)collection);
