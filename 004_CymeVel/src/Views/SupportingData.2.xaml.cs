@@ -88,7 +88,7 @@ namespace CymeVel.Views {
 
         #region Trips
         protected void BindCustomerTrips() {
-            if (_curCust != null) {
+            if (_curCust != null && dpFromDate.SelectedDate.HasValue && dpToDate.SelectedDate.HasValue) {
                 Service1Client client = ((App)Application.Current).GetSVServiceClient();
                 client.GetTripsForCustomerCompleted += new EventHandler<GetTripsForCustomerCompletedEventArgs>(client_GetTripsForCustomerCompleted);
                 this.Cursor = Cursors.Wait;
@@ -170,7 +170,7 @@ namespace CymeVel.Views {
                     ut.DOWTemplate = string.Empty;
                     ut.PickupEvent.RecurringParentId = ut.DropoffEvent.RecurringParentId = Guid.Empty;
                     // This variant also pushes the trip's customer back into the selected grid
-                    // row, so it needs a customer still selected.
+                    // row, so it needs that customer still in the grid.
                     CopyUpdatedCustToGridCust(t.TripCustomer);
 
                     var ett = new TripEditTool();
@@ -360,7 +360,11 @@ namespace CymeVel.Views {
             dgCustomers.IsEnabled = true;
             // e.Result is the number of customers deleted. The grid is then reloaded so those rows
             // disappear.
-            MessageBox.Show(e.Result.ToString() + " customers deleted.");
+            if (e.Error != null) {
+                MessageBox.Show(e.Error.Message);
+            } else {
+                MessageBox.Show(e.Result.ToString() + " customers deleted.");
+            }
             //rebind Grid
             BindCustomerGrid();
         }
@@ -483,16 +487,21 @@ namespace CymeVel.Views {
         }
 
         private void client_UpdateCustomerCompleted(object sender, UpdateCustomerCompletedEventArgs e) {
-
+            if (e.Error != null) {
+                MessageBox.Show("Customer update failed: " + e.Error.Message);
+            }
         }
 
         /// <summary>
-        /// Requires a selected customer row, since SelectedItems[0] is read directly. The row is
-        /// taken from the selection, not matched by CustomerId. Only the fields listed are copied;
+        /// The grid row is matched by CustomerId; if no row matches, nothing is copied. Only the
+        /// fields listed are copied;
         /// ids, mailing, insurance and comment fields on the row are left as they were.
         /// </summary>
         protected void CopyUpdatedCustToGridCust(Customer cust) {
-            Customer gridCust = ((Customer)dgCustomers.SelectedItems[0]);
+            Customer gridCust = dgCustomers.Items.OfType<Customer>().FirstOrDefault(x => x.CustomerId == cust.CustomerId);
+            if (gridCust == null) {
+                return;
+            }
             gridCust.Address = cust.Address;
             gridCust.Address1 = cust.Address1;
             gridCust.AddressSummary = cust.AddressSummary;
