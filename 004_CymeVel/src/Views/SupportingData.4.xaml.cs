@@ -172,7 +172,7 @@ namespace CymeVel.Views
         }
 
         /// <summary>
-        /// An empty list changes nothing: the grid keeps its previous rows, column headers and
+        /// An empty list clears the grid's rows; the grid keeps its previous column headers and
         /// visibility.
         /// </summary>
         private void PopulateCapMatrixDataGrid(List<CapacityMatrixRow> capMatLst, DataGrid paramDgCapMatrixDetail)
@@ -557,6 +557,10 @@ namespace CymeVel.Views
 
                 // The source is assigned after the columns are set up, so rows appear under the
                 // right headers.
+                paramDgCapMatrixDetail.ItemsSource = capMatLst;
+            }
+            else
+            {
                 paramDgCapMatrixDetail.ItemsSource = capMatLst;
             }
         }
