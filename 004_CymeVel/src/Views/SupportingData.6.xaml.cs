@@ -95,6 +95,8 @@ namespace CymeVel.Views
         {
             // Details are always added to the type selected in dgCapacities.
             NCapcityType nCapacity = this.dgCapacities.SelectedItem as NCapcityType;
+            if (nCapacity == null)
+                return;
 
             NCapacityDetail nCD;
 
@@ -154,6 +156,8 @@ namespace CymeVel.Views
         private void btnAddPrimitiveCapacityDetail_Click(object sender, RoutedEventArgs e)
         {
             NCapcityType nCapacity = this.dgCapacities.SelectedItem as NCapcityType;
+            if (nCapacity == null)
+                return;
 
             NCapacityDetail nCD;
 
@@ -295,6 +299,9 @@ namespace CymeVel.Views
         /// </summary>
         private void getTimeZonesProxy_GetTimeZonesCompleted(object sender, GetTimeZonesCompletedEventArgs e)
         {
+            if (e.Error != null || e.Cancelled)
+                return;
+
             ((App)Application.Current).TimeZoneList = new ObservableCollection<SVTimeZoneInfo>();
             ((App)Application.Current).TimeZoneStringList = new ObservableCollection<string>();
 
