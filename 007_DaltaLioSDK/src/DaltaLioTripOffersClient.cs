@@ -92,11 +92,10 @@ namespace DaltaLio.SDK
                 url += $"/{filters.ProviderType}";
             }
 
-            // Query values are not URL-encoded, so a name containing '&', '=' or spaces changes
-            // the query string.
+            // Query values are otherwise sent as-is, so the provider name is URL-encoded here.
             if (!string.IsNullOrEmpty(filters.ProviderName))
             {
-                urlParameters.Add("providername", filters.ProviderName);
+                urlParameters.Add("providername", Uri.EscapeDataString(filters.ProviderName));
             }
 
             var response = await GetContent(apiKey, url, urlParameters);
