@@ -44,9 +44,9 @@ namespace SchAlgoLib.Model
             get
             {
                 // Assumes two bracketing events besides the trips' pickup and dropoff pairs, e.g.
-                // 8 events gives (8 - 2) / 2 = 3 trips. With fewer than two events the integer
-                // division truncates toward zero, so 1 event gives 0.
-                if (Events != null) return (Events.Count - 2) / 2; else return 0;
+                // 8 events gives (8 - 2) / 2 = 3 trips. With fewer than two events the count is
+                // held at 0.
+                if (Events != null) return Math.Max(0, (Events.Count - 2) / 2); else return 0;
             }
         }
 
