@@ -69,8 +69,8 @@ namespace SchAlgoLib
                 {
                     // Pickups already on runs are counted from their event fields, as they may not
                     // appear in _allTripList; a trip on a run that also appears in _allTripList
-                    // makes Add throw.
-                    _spaceTypeCountDict.Add(e.TripGUID, CreateSpaceCountDict(e.SpaceType, e.AdditionalPassengerString));
+                    // takes its count from that run's event.
+                    _spaceTypeCountDict[e.TripGUID] = CreateSpaceCountDict(e.SpaceType, e.AdditionalPassengerString);
                 }
 
                 _validRunPerTripDict.Add(r.RunId, new List<Guid>());
@@ -516,7 +516,7 @@ namespace SchAlgoLib
             foreach (int driverId in theTrips.Where(x => x.DefaultDriverId != null).Select(x => x.DefaultDriverId.Value).Distinct())
             {
                 // A driver with no run is skipped, so those trips stay pending.
-                IRun run = _runList.Where(x => x.EmployeeId == driverId).FirstOrDefault();
+                IRun run = _runList.Where(x => x.EmployeeId == driverId && !x.IsCanceled).FirstOrDefault();
                 if (run != null)
                 {
                     foreach (ITrip trip in theTrips.Where(x => x.DefaultDriverId == driverId))
@@ -814,9 +814,10 @@ namespace SchAlgoLib
         /// </summary>
         protected void BatchThread1(List<IRunEvent> exSaveAllServiceTable, double? deadHeadMax, SchAlgo1 schAlgo)
         {
-            ManualResetEvent resetEvent = new ManualResetEvent(false);
-            int toProcess = _runList.Count;
-            foreach (var run in _runList)
+            List<IRun> activeRuns = _runList.Where(x => !x.IsCanceled).ToList();
+            ManualResetEvent resetEvent = new ManualResetEvent(activeRuns.Count == 0);
+            int toProcess = activeRuns.Count;
+            foreach (var run in activeRuns)
             {
                 // Each thread works only on its own run; runs must not share event lists.
                 new Thread(() =>
@@ -1270,11 +1271,11 @@ namespace SchAlgoLib
 
         /// <summary>
         /// Sums the counts in a passenger string such as "A|2;B|1", giving 3. Malformed entries are
-        /// skipped; an unknown space type throws on the dictionary lookup; a null string throws.
+        /// skipped; an unknown space type throws on the dictionary lookup; a null string gives 0.
         /// </summary>
         private int GetAddlPass(string addPassString, SchAlgoConstants constants)
         {
-            string[] p = addPassString.Split(';');
+            string[] p = (addPassString ?? string.Empty).Split(';');
             int cnt = 0;
             for(int i = 0; i < p.Length; i++)
             {
@@ -1317,8 +1318,8 @@ namespace SchAlgoLib
 
             int seedForSchedulingPriority = 1;
             // Rebuilt here, not reused from the constructor, because runs may have gained events
-            // since then; a trip already sitting on a run as a pickup makes Dictionary.Add throw
-            // on the duplicate key.
+            // since then; a trip already sitting on a run as a pickup takes its count from that
+            // run's event.
             _spaceTypeCountDict = new Dictionary<Guid, Dictionary<ISpaceType, int>>();
             _validRunPerTripDict = new Dictionary<int, List<Guid>>();
 
@@ -1331,7 +1332,7 @@ namespace SchAlgoLib
             {
                 foreach (var e in r.Events.Where(x => x.EventType == RunEventEnum.RunEventType.Pickup).ToList())
                 {
-                    _spaceTypeCountDict.Add(e.TripGUID, CreateSpaceCountDict(e.SpaceType, e.AdditionalPassengerString));
+                    _spaceTypeCountDict[e.TripGUID] = CreateSpaceCountDict(e.SpaceType, e.AdditionalPassengerString);
                 }
 
                 _validRunPerTripDict.Add(r.RunId, new List<Guid>());
