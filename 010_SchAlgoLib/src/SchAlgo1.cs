@@ -478,8 +478,8 @@ namespace SchAlgoLib
                     // the run's whole distance.
                     if (isSameDay)
                     {
-                        oneDayRun.Events.Insert(i + 1, puEvent);
-                        oneDayRun.Events.Insert(j + 1, doEvent);
+                        oneDayRun.Events.Insert(i + 1 + count, puEvent);
+                        oneDayRun.Events.Insert(j + 1 + count, doEvent);
                         FillInRunDistances(oneDayRun);
 
                         tempRun.EstimatedDistanceInMiles = oneDayRun.EstimatedDistanceInMiles;
@@ -1510,7 +1510,7 @@ namespace SchAlgoLib
                     {
                         // For example, with NoLaterThan 10:00, an offset of 0, 10 minutes allowed
                         // late and an ETA of 10:25, the breach is 15 minutes.
-                        TimeSpan lateness = (TimeSpan)(evRow.ETA - ((DateTime)evRow.NoLaterThan).AddMinutes(-vioSet.ApptTimeOffset).AddMinutes(-vioSet.ApptDropoffAllowedSchLateMinutes));
+                        TimeSpan lateness = (TimeSpan)(evRow.ETA - ((DateTime)evRow.NoLaterThan).AddMinutes(-vioSet.ApptTimeOffset).AddMinutes(vioSet.ApptDropoffAllowedSchLateMinutes));
                         evRow.Violation += evRow.Violation.Length > 0 ? "," : string.Empty;
                         run.ApptDropoffSchLateViolationTotalMinute += evRow.ArriveDateTime == null ? lateness.TotalMinutes : 0;
                         evRow.SchLateViolationTotalMinutes += lateness.TotalMinutes;
