@@ -36,10 +36,11 @@ namespace SVInfrastructure.Azure.Storage.Queues
         public QueueClient CreateQueue(string queueName, IDictionary<string, string> metadata = null, CancellationToken cancellationToken = default(CancellationToken))
         {
             QueueClient cachedClient;
-            // A cached name skips the create call entirely, so metadata passed on a later call is
-            // never applied.
+            // A cached name only gets a create-if-missing call, so metadata passed on a later call
+            // is not applied to a queue that already exists.
             if (_queueClients.TryGetValue(queueName, out cachedClient))
             {
+                cachedClient.CreateIfNotExists(metadata, cancellationToken);
                 return cachedClient;
             }
 
@@ -70,10 +71,11 @@ namespace SVInfrastructure.Azure.Storage.Queues
             CancellationToken cancellationToken = default(CancellationToken))
         {
             QueueClient cachedClient;
-            // Same cache rule as CreateQueue: a cached name returns at once without a service
-            // call.
+            // Same cache rule as CreateQueue: a cached name gets a create-if-missing call and
+            // then returns the cached client.
             if (_queueClients.TryGetValue(queueName, out cachedClient))
             {
+                await cachedClient.CreateIfNotExistsAsync(metadata, cancellationToken);
                 return cachedClient;
             }
 
@@ -94,7 +96,7 @@ namespace SVInfrastructure.Azure.Storage.Queues
         public QueueClient GetQueueClient(string queueName)
         {
             // Gives a client without creating the queue; this entry is then returned by
-            // CreateQueue, which skips creation for that name.
+            // CreateQueue, which still creates the queue if it is missing.
             return _queueClients.GetOrAdd(queueName, k =>
             {
                 return _queueServiceClient.GetQueueClient(queueName);
