@@ -19,6 +19,7 @@ namespace SVInfrastructure.Azure.Storage.Tables
         private readonly TableServiceClient _tableServiceClient;
         public TableServiceClient ServiceClient => _tableServiceClient;
         private readonly ConcurrentDictionary<string, TableClient> _tableClients;
+        private readonly ConcurrentDictionary<string, bool> _createdTables = new ConcurrentDictionary<string, bool>();
 
         /// <summary>
         /// 实例化SVTableClient对象
@@ -40,13 +41,17 @@ namespace SVInfrastructure.Azure.Storage.Tables
         /// <returns></returns>
         public TableClient GetTableClientIfNotExists(string tableName, CancellationToken cancellationToken = default(CancellationToken))
         {
-            // The create call runs inside the factory, so a table is created at most once per name
-            // per instance while it stays cached. GetOrAdd may run the factory on two threads at
+            // The create call runs inside a factory keyed by the created table names, so a table is
+            // created at most once per name per instance. GetOrAdd may run the factory on two threads at
             // once, so the create call can still be sent twice for the same name.
+            _createdTables.GetOrAdd(tableName, k =>
+            {
+                // If this throws, nothing is recorded and the next call tries again.
+                _tableServiceClient.CreateTableIfNotExists(tableName: tableName, cancellationToken: cancellationToken);
+                return true;
+            });
             return _tableClients.GetOrAdd(tableName, k =>
             {
-                // If this throws, nothing is cached and the next call tries again.
-                _tableServiceClient.CreateTableIfNotExists(tableName: tableName, cancellationToken: cancellationToken);
                 return _tableServiceClient.GetTableClient(tableName);
             });
         }
