@@ -79,7 +79,7 @@ namespace SVModel
         public string NameSummary
         {
             get { return _NameSummary; }
-            set { this._NameSummary = value; }
+            set { this._NameSummary = value; OnPropertyChanged("NameSummary"); }
         }
         private string _AddressSummary;
         public string AddressSummary
