@@ -74,7 +74,7 @@ namespace SVModel
             "<ACCIDENTCNTRYCODE/>/r/n" +
             "<ACCIDENTSTATE/>/r/n" +
             "<ADJUSTEDREPRICEDCLAIM/>/r/n" +
-            "<AMBULANCECERTIFICATION>/r/n" +
+            "<AMBULANCECERTIFICATION/>/r/n" +
             "<AMBULANCECONDITION1/>/r/n" +
             "<AMBULANCECONDITION2/>/r/n" +
             "<AMBULANCECONDITION3/>/r/n" +
@@ -187,7 +187,7 @@ namespace SVModel
             "<FACILITYADDR1/>/r/n" +
             "<FACILITYADDR2/>/r/n" +
             "<FACILITYCITY/>/r/n" +
-            "<FACILITYSTATE/>%FACILITYSTATE%</FACILITYSTATE>/r/n" +
+            "<FACILITYSTATE>%FACILITYSTATE%</FACILITYSTATE>/r/n" +
             "<FACILITYZIP>%FACILITYZIP%</FACILITYZIP>/r/n" +
             "<FACILITYCNTRYCODE>%FACILITYCNTRYCODE%</FACILITYCNTRYCODE>/r/n" +
             "<FACILITYCNTRYSUBCODE>%FACILITYCNTRYSUBCODE%</FACILITYCNTRYSUBCODE>/r/n" +
