@@ -23,7 +23,7 @@ namespace SVManager
 
 		/// <summary>
 		/// Leaves the shared MileagePrecision as it stands, so it keeps whatever an earlier
-		/// constructor or rounding call set.
+		/// constructor set.
 		/// </summary>
 		public ChargeTool(ObservableCollection<FundingSourceBillingItem> billingItems)
 		{
@@ -192,24 +192,25 @@ namespace SVManager
 
 
 		/// <summary>
-		/// Any value other than -1 overwrites the shared static precision, so it stays in effect
-		/// for later calls. At precision 0 halves round up (2.5 gives 3); otherwise decimal.Round
+		/// Any value other than -1 is used for this call only; -1 uses the shared static
+		/// precision. At precision 0 halves round up (2.5 gives 3); otherwise decimal.Round
 		/// uses banker's rounding (2.25 at one place gives 2.2).
 		/// </summary>
 		public static double DistanceRoundedUp(double dist, int overrideMileagePrecisison = -1)
 		{
+			int precision = ChargeTool.MileagePrecision;
 			if (overrideMileagePrecisison != -1)
 			{
-				ChargeTool.MileagePrecision = overrideMileagePrecisison;
+				precision = overrideMileagePrecisison;
 			}
 			decimal d = Convert.ToDecimal(dist);
-			if (ChargeTool.MileagePrecision == 0)
+			if (precision == 0)
 			{
 				return (double)((d - decimal.Truncate(d) >= 0.5M) ? decimal.Truncate(d) + 1M : decimal.Truncate(d));
 			}
 			else
 			{
-				return (double)decimal.Round(d, ChargeTool.MileagePrecision);
+				return (double)decimal.Round(d, precision);
 			}
 		}
 
