@@ -51,7 +51,7 @@ namespace SVModel
         protected DateTime? _arriveDateTime;
         protected double? _arriveLat;
         protected double? _arriveLon;
-        protected static TimeSpan _tsOffset;
+        protected TimeSpan _tsOffset;
 
         public int? ServiceEventId
         {
@@ -172,7 +172,7 @@ namespace SVModel
             }
 
             // With no offset supplied, the server's local offset at this moment is used. The
-            // result is static, so the last parsed message sets it for every instance.
+            // result is kept per message, so each message's times use its own offset.
             _tsOffset = !utcOffset.HasValue ? TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now) : utcOffset.Value;
             // TimeZoneFudgeFactor is whole hours added on top of the offset; for example, an
             // offset of -5h with a factor of 1 gives -4h.
@@ -350,12 +350,12 @@ namespace SVModel
             get { return LongToDateTime(_msgId); }
         }
 
-        protected static DateTime LongToDateTime(long lVal)
+        protected DateTime LongToDateTime(long lVal)
         {
             // Milliseconds become ticks; for example, 1000 ms is 10,000,000 ticks, or one second
             // after the epoch.
             TimeSpan ts = new TimeSpan(lVal * TimeSpan.TicksPerMillisecond);
-            // The result is local time in the current static offset, not UTC.
+            // The result is local time in this message's offset, not UTC.
             return DateTimeEpoch + ts + _tsOffset;
         }
 
