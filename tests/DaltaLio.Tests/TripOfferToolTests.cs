@@ -88,6 +88,26 @@ namespace DaltaLio.Tests
         }
 
         [Fact]
+        public async Task ListsOffersForClientByAProviderNameWithAnAmpersand()
+        {
+            await Publish(Jan(16));
+            var trip = Trip(Jan(16));
+            trip.TripProviderName = "Smith & Sons";
+            var offered = await _tool.AddTripToTripOffersAsync(_key, trip);
+
+            var filter = new TripFilterDescription
+            {
+                ScheduleViewerClientId = _clientId,
+                ProviderName = "Smith & Sons",
+                TripDateFromUtc = new DateTime(2025, 1, 1),
+                TripDateToUtc = new DateTime(2025, 1, 31)
+            };
+            var listed = await _tool.GetTripsInOffersQueueForClientAsync(_key, filter, 1, 10);
+
+            Assert.Equal(offered.TripGUID, Assert.Single(listed.Data).TripGUID);
+        }
+
+        [Fact]
         public async Task ListsOffersForApiKey()
         {
             var first = await Publish(Jan(3));
