@@ -54,6 +54,60 @@ namespace SchAlgoLib.Tests
         }
 
         [Fact]
+        public void Batch_LeavesCancelledRunsEmpty()
+        {
+            var day = new Day();
+            var cancelled = day.AddRun(1);
+            cancelled.IsCanceled = true;
+            var open = day.AddRun(2);
+            day.AddTrip(Day.At(8), Day.At(9), 2, 0, 2, 6);
+            day.AddTrip(Day.At(13), null, 2, 6, 2, 0);
+            foreach (var run in day.Runs) day.Fill(run);
+            var toSchedule = day.Trips.Select(t => t.TripGUID).ToList();
+
+            var scheduler = new BatchScheduler(day.Runs, day.Trips, day.Trips, 0, Day.Date, day.Constants);
+            scheduler.Batch(toSchedule, false);
+            WaitUntilDone(scheduler);
+
+            Assert.Empty(TripIdsOn(cancelled));
+            Assert.All(day.Trips, t => Assert.Same(open, t.TripRun));
+        }
+
+        [Fact]
+        public void Batch_PlacesTripsWithoutAnExtraPassengerString()
+        {
+            var day = new Day();
+            var run = day.AddRun(1);
+            var trip = day.AddTrip(Day.At(8), Day.At(9), 2, 0, 2, 6, addlPassengers: null);
+            day.Fill(run);
+            var toSchedule = new List<Guid> { trip.TripGUID };
+
+            var scheduler = new BatchScheduler(day.Runs, day.Trips, day.Trips, 0, Day.Date, day.Constants);
+            scheduler.Batch(toSchedule, false);
+            WaitUntilDone(scheduler);
+
+            Assert.Same(run, trip.TripRun);
+        }
+
+        [Fact]
+        public void Batch_ASecondBatchKeepsTheTripsAlreadyOnRunsAndPlacesTheNewOne()
+        {
+            var day = new Day();
+            var run = day.AddRun(1);
+            var first = day.AddTrip(Day.At(8), Day.At(9), 2, 0, 2, 6);
+            day.Put(first, run, 1, 2);
+            var added = day.AddTrip(Day.At(13), null, 2, 6, 2, 0);
+            var toSchedule = new List<Guid> { added.TripGUID };
+
+            var scheduler = new BatchScheduler(day.Runs, day.Trips, day.Trips, 0, Day.Date, day.Constants);
+            scheduler.Batch(toSchedule, false);
+            WaitUntilDone(scheduler);
+
+            Assert.Equal(new List<Guid> { first.TripGUID, added.TripGUID }, TripIdsOn(run));
+            Assert.Same(run, added.TripRun);
+        }
+
+        [Fact]
         public void ForceReturnsToApptRuns_PutsEachReturnOnTheRunOfItsAppointmentTrip()
         {
             var day = new Day();
