@@ -198,6 +198,24 @@ namespace SchAlgoLib.Tests
         }
 
         [Fact]
+        public void FindBestForceForRun_SameDayGivesTheDistanceOfThePositionItReturns()
+        {
+            var day = new Day();
+            var run = day.AddRun(1);
+            day.Put(day.AddTrip(Day.At(8), Day.At(9), 2, 0, 2, 6), run, 1, 2);
+            day.Put(day.AddTrip(Day.At(13), null, 2, 6, 2, 0), run, 3, 4);
+            // The pull-out and the morning trip are done; the van waits at the garage.
+            foreach (var e in run.Events.Take(3)) e.ArriveDateTime = e.PerformDateTime = Day.At(9);
+            run.LastPing = new NGPSPing { DateTime = Day.At(10), Latitude = Day.GarageLat, Longitude = Day.GarageLon };
+            var trip = day.AddTrip(Day.At(13, 10), null, 2, 6, 2, 1);
+
+            var result = new SchAlgo1().FindBestForceForRun(trip.PickupEvent, trip.DropoffEvent, run, true, false, day.Constants, true);
+
+            day.Put(trip, run, result.PickupIndex, result.DropoffIndex);
+            Assert.Equal(run.TotalEstimatedDistanceInMiles, result.TotalDistanceAfterForce.Value, 2);
+        }
+
+        [Fact]
         public void FindBestForceForRun_RejectsARunWithNoSeatOfTheTripsTypeWhileFindBestForceForRun1ReportsIt()
         {
             var day = new Day();
