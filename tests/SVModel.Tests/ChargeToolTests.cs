@@ -58,12 +58,25 @@ namespace SVModel.Tests
         [Fact]
         public void DistanceRoundsHalfUpAtPrecisionZeroElseToEven()
         {
+            int shared = ChargeTool.MileagePrecision;
             Assert.Equal(3.0, ChargeTool.DistanceRoundedUp(2.5, 0));
             Assert.Equal(2.0, ChargeTool.DistanceRoundedUp(2.49, 0));
             Assert.Equal(2.2, ChargeTool.DistanceRoundedUp(2.25, 1));
             Assert.Equal(2.4, ChargeTool.DistanceRoundedUp(2.35, 1));
-            // The last precision given stays in effect.
-            Assert.Equal(2.4, ChargeTool.DistanceRoundedUp(2.35));
+            // A precision given holds for that call only.
+            Assert.Equal(shared, ChargeTool.MileagePrecision);
+        }
+
+        [Fact]
+        public void AnItemsOwnPrecisionDoesNotCarryToTheNextItem()
+        {
+            var own = Item("Base mileage", "MILE", 1M);
+            own.MileageRoundingDecimalPrecision = 0;
+            var items = new ObservableCollection<FundingSourceBillingItem> { own, Item("Mileage", "MILE", 2M) };
+
+            var lines = new ChargeTool(items, 2).GetTripCharges(Trip(12.25), string.Empty);
+
+            Assert.Equal(new[] { (12.0, 12M), (12.25, 24.5M) }, lines.Select(x => (x.Qty, x.ExtAmount)));
         }
 
         [Fact]
