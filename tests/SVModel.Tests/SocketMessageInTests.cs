@@ -18,6 +18,8 @@ namespace SVModel.Tests
         public void PerformMessageGivesPositionEventAndArrival()
         {
             var m = Parse("1700000000000|P|33.5|-112.25|300|100|5|45|123|1700000060000|33.6|-112.3");
+            // A later message from a client in another time zone leaves this one's times alone.
+            new SocketMessageIn("1700000000000|GPS|1|2|3|4|5|6|0", TimeSpan.FromHours(-5));
 
             Assert.Equal(SocketMessageIn.MessageType.PERFORM, m.TheMessageType);
             Assert.Equal(1700000000000L, m.MessageId);
