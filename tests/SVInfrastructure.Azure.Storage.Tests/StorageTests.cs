@@ -33,6 +33,19 @@ namespace SVInfrastructure.Azure.Storage.Tests
         }
 
         [Fact]
+        public async Task Queue_FromGetQueueClient_IsCreatedByCreateQueue()
+        {
+            var queues = Azurite.NewClient().SVQueueClient;
+            var name = Azurite.Name("q");
+            var asyncName = Azurite.Name("q");
+            queues.GetQueueClient(name);
+            queues.GetQueueClient(asyncName);
+
+            await queues.CreateQueue(name).SendMessageAsync("hello");
+            await (await queues.CreateQueueAsync(asyncName)).SendMessageAsync("hello");
+        }
+
+        [Fact]
         public async Task Container_IsCreated_AndBlobIsUploadedAndDownloaded()
         {
             var blobs = Azurite.NewClient().SVBlobClient;
@@ -85,6 +98,16 @@ namespace SVInfrastructure.Azure.Storage.Tests
             await tables.CreateTableIfNotExistsAsync(name);
             await tables.GetTableClient(name).AddEntityAsync(new Row("p", "r", "x"));
             Assert.Equal("x", tables.GetTableClient(name).GetEntity<Row>("p", "r").Value.Note);
+        }
+
+        [Fact]
+        public async Task Table_FromGetTableClient_IsCreatedByGetTableClientIfNotExists()
+        {
+            var tables = Azurite.NewClient().SVTableClient;
+            var name = Azurite.Name("t");
+            tables.GetTableClient(name);
+
+            await tables.GetTableClientIfNotExists(name).AddEntityAsync(new Row("p", "r", "x"));
         }
 
         [Fact]
