@@ -92,6 +92,11 @@ namespace CymeVel.User_Controls
 		private void client_SaveTripBillingHistoryCompleted(object sender, AsyncCompletedEventArgs e)
 		{
 			this.Cursor = Cursors.Arrow;
+			if (e.Error != null)
+			{
+				MessageBox.Show(e.Error.Message);
+				return;
+			}
 			this._wasPaidChange = false;
 			if (this._modivCareChargeChange)
 			{
@@ -211,9 +216,8 @@ namespace CymeVel.User_Controls
 				FundingSource fundingSource = (FundingSource)this.cboEDIElectronicFundingSource.SelectedItem;
 				this.textBoxLogiticareEDIUserName.Text = fundingSource.ATMSUserName;
 				this.btnSubmitTrips.IsEnabled = !string.IsNullOrEmpty(fundingSource.Brokerage);
-				// Brokerage is compared directly, so a null Brokerage throws here even though the
-				// line above allows an empty one.
-				if (fundingSource.Brokerage.Equals("MAS"))
+				// Brokerage is compared with ==, so a null Brokerage simply does not match.
+				if (fundingSource.Brokerage == "MAS")
 				{
 					this.checkBoxUseArrive.IsChecked = new bool?(false);
 					this.checkBoxUseArrive.IsEnabled = false;
@@ -230,14 +234,14 @@ namespace CymeVel.User_Controls
 				this._forDateText.Text = "For Date";
 				this._toDateText.Visibility = Visibility.Collapsed;
 				this._ediModivcareDatePickerToDate.Visibility = Visibility.Collapsed;
-				if (fundingSource.Brokerage.Equals("Logisticare"))
+				if (fundingSource.Brokerage == "Logisticare")
 				{
 					this._forDateText.Text = "From Date";
 					this._toDateText.Visibility = Visibility.Visible;
 					this._ediModivcareDatePickerToDate.Visibility = Visibility.Visible;
 				}
 				this.tbAPIName.Text = fundingSource.Brokerage;
-				this.stackPanelLogisticarePortalUserName.Visibility = (fundingSource.Brokerage.Equals("Logisticare") && fundingSource.UseATMSNewApi == 0) ? Visibility.Visible : Visibility.Hidden;
+				this.stackPanelLogisticarePortalUserName.Visibility = (fundingSource.Brokerage == "Logisticare" && fundingSource.UseATMSNewApi == 0) ? Visibility.Visible : Visibility.Hidden;
 				this.textBoxSETest.Text = string.Empty;
 				// The SE test box and its panel share one visibility and appear only for
 				// Southeastrans.
@@ -286,6 +290,11 @@ namespace CymeVel.User_Controls
 		private void btnExpireAuths_Click(object sender, RoutedEventArgs e)
 		{
 			DateTime? selectedDate = this._tripAutDatePicker.SelectedDate;
+			if (!selectedDate.HasValue)
+			{
+				MessageBox.Show("Please select a date.");
+				return;
+			}
 			ObservableCollection<TripAuthorization> authList = (ObservableCollection<TripAuthorization>)this.dgFundingSourceTripAuth.ItemsSource;
 			new TripAuthExpireChildWindow1
 			{
@@ -417,9 +426,9 @@ namespace CymeVel.User_Controls
 			this._logisticareSignaturesUpdated = 0;
 			this._logisticareTripsWithSignature = 0;
 			sVServiceClient.GetSchTripsAsSchDayWithStrokesCompleted += new EventHandler<GetSchTripsAsSchDayWithStrokesCompletedEventArgs>(this.client_GetSchTripsAsSchDayWithStrokesCompleted);
-			// Both pickers must hold a date, because the To picker's .Value is read even when it
-			// is hidden for non-Logisticare brokerages. btnGetData only checks the From picker.
-			sVServiceClient.GetSchTripsAsSchDayWithStrokesAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, this._ediDatePickerForDate.SelectedDate.Value.ToShortDateString(), this._ediModivcareDatePickerToDate.SelectedDate.Value.ToShortDateString(), fundingSourceIds, new ObservableCollection<int>(), new ObservableCollection<int>(), new ObservableCollection<int>(), new ObservableCollection<string>(), 0, Guid.Empty);
+			// When the To picker has no date, as when it is hidden for non-Logisticare
+			// brokerages, the From date is used for both. btnGetData only checks the From picker.
+			sVServiceClient.GetSchTripsAsSchDayWithStrokesAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, this._ediDatePickerForDate.SelectedDate.Value.ToShortDateString(), (this._ediModivcareDatePickerToDate.SelectedDate ?? this._ediDatePickerForDate.SelectedDate).Value.ToShortDateString(), fundingSourceIds, new ObservableCollection<int>(), new ObservableCollection<int>(), new ObservableCollection<int>(), new ObservableCollection<string>(), 0, Guid.Empty);
 		}
 
 		private void client_GetSchTripsAsSchDayWithStrokesCompleted(object sender, GetSchTripsAsSchDayWithStrokesCompletedEventArgs e)
@@ -499,8 +508,8 @@ namespace CymeVel.User_Controls
 					Customer = ((nSchTrip.PickupEvent.CustomerId == null) ? null : customers[nSchTrip.PickupEvent.CustomerId.Value]),
 					Distance = nSchTrip.ImportDistanceDouble,
 					VehicleName = nSchTrip.PerformedByVehicleName,
-					DriverName = ((nSchTrip.DriverEmployeeId == null) ? string.Empty : this._dictEmp[nSchTrip.DriverEmployeeId.Value].NameSummary),
-					DriverDLNumber = ((nSchTrip.DriverEmployeeId == null) ? string.Empty : this._dictEmp[nSchTrip.DriverEmployeeId.Value].DLNumber),
+					DriverName = ((nSchTrip.DriverEmployeeId.GetValueOrDefault() == 0) ? string.Empty : this._dictEmp[nSchTrip.DriverEmployeeId.Value].NameSummary),
+					DriverDLNumber = ((nSchTrip.DriverEmployeeId.GetValueOrDefault() == 0) ? string.Empty : this._dictEmp[nSchTrip.DriverEmployeeId.Value].DLNumber),
 					VehicleRegId = vehicleRegId,
 					PickupLat = (this.checkBoxUseArrive.IsChecked.GetValueOrDefault() ? nSchTrip.PickupEvent.ArriveLat.GetValueOrDefault(0.0) : nSchTrip.PickupEvent.PerformLat.GetValueOrDefault(0.0)),
 					PickupLon = (this.checkBoxUseArrive.IsChecked.GetValueOrDefault() ? nSchTrip.PickupEvent.ArriveLon.GetValueOrDefault(0.0) : nSchTrip.PickupEvent.PerformLon.GetValueOrDefault(0.0)),
