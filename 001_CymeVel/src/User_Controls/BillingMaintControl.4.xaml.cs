@@ -652,6 +652,11 @@ namespace CymeVel.User_Controls
         private void client_SaveTripBillingHistoryCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
         {
             this.Cursor = Cursors.Arrow;
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message);
+                return;
+            }
             _wasPaidChange = false;
             if (_modivCareChargeChange)
             {
@@ -776,9 +781,8 @@ namespace CymeVel.User_Controls
 				FundingSource fundingSource = (FundingSource)this.cboEDIElectronicFundingSource.SelectedItem;
 				this.textBoxLogiticareEDIUserName.Text = fundingSource.ATMSUserName;
 				this.btnSubmitTrips.IsEnabled = !string.IsNullOrEmpty(fundingSource.Brokerage);
-				// Brokerage is compared directly, so a null Brokerage throws here even though the
-				// line above allows an empty one.
-				if (fundingSource.Brokerage.Equals("MAS"))
+				// Brokerage is compared with ==, so a null Brokerage simply does not match.
+				if (fundingSource.Brokerage == "MAS")
 				{
 					this.checkBoxUseArrive.IsChecked = new bool?(false);
 					this.checkBoxUseArrive.IsEnabled = false;
@@ -795,14 +799,14 @@ namespace CymeVel.User_Controls
 				this._forDateText.Text = "For Date";
 				this._toDateText.Visibility = Visibility.Collapsed;
 				this._ediModivcareDatePickerToDate.Visibility = Visibility.Collapsed;
-				if (fundingSource.Brokerage.Equals("Logisticare"))
+				if (fundingSource.Brokerage == "Logisticare")
 				{
 					this._forDateText.Text = "From Date";
 					this._toDateText.Visibility = Visibility.Visible;
 					this._ediModivcareDatePickerToDate.Visibility = Visibility.Visible;
 				}
 				this.tbAPIName.Text = fundingSource.Brokerage;
-				this.stackPanelLogisticarePortalUserName.Visibility = (fundingSource.Brokerage.Equals("Logisticare") && fundingSource.UseATMSNewApi == 0) ? Visibility.Visible : Visibility.Hidden;
+				this.stackPanelLogisticarePortalUserName.Visibility = (fundingSource.Brokerage == "Logisticare" && fundingSource.UseATMSNewApi == 0) ? Visibility.Visible : Visibility.Hidden;
 				this.textBoxSETest.Text = string.Empty;
 				// The SE test box and its panel share one visibility and appear only for
 				// Southeastrans.
