@@ -32,6 +32,11 @@ namespace CymeVel.User_Controls
 		private void btnExpireAuths_Click(object sender, RoutedEventArgs e)
 		{
 			DateTime? selectedDate = this._tripAutDatePicker.SelectedDate;
+			if (!selectedDate.HasValue)
+			{
+				MessageBox.Show("Please select a date.");
+				return;
+			}
 			ObservableCollection<TripAuthorization> authList = (ObservableCollection<TripAuthorization>)this.dgFundingSourceTripAuth.ItemsSource;
 			new TripAuthExpireChildWindow1
 			{
@@ -107,17 +112,16 @@ namespace CymeVel.User_Controls
 
                 // CustomerName is expected as "Last,First": the part after the comma goes to the
                 // first-name column and the part before it to the last-name column. A name with no
-                // comma has only one part, so parts[1] throws and the whole export ends in the
-                // catch. Any text after a second comma is dropped.
+                // comma has only one part, so the first-name column is left empty. Any text after
+                // a second comma is dropped.
                 string[] parts = tripAuthorization.CustomerName.Split(new char[] { ',' });
-                lineData.Add(parts[1]);
+                lineData.Add(parts.Length > 1 ? parts[1] : string.Empty);
                 lineData.Add(parts[0]);
 
                 lineData.Add(tripAuthorization.AuthNo);
-                // Unlike the funding source export, these text fields are joined raw, not passed
-                // through FormatCSVField. A comma in a description, comment or case manager name
-                // therefore shifts every later column of that row.
-                lineData.Add(tripAuthorization.Description);
+                // As in the funding source export, the description, comment and case manager name
+                // are passed through FormatCSVField, so a comma in them stays within its column.
+                lineData.Add(SchTrip.FormatCSVField(tripAuthorization.Description));
                 lineData.Add(tripAuthorization.FromDate.ToShortDateString());
                 lineData.Add(tripAuthorization.ToDate.ToShortDateString());
                 lineData.Add(tripAuthorization.NumTrip.ToString());
@@ -127,9 +131,9 @@ namespace CymeVel.User_Controls
                 lineData.Add(tripAuthorization.UnauthorizedTrips.ToString());
                 lineData.Add(tripAuthorization.CountInterval.ToString());
                 lineData.Add(tripAuthorization.ProcedureCode);
-                lineData.Add(tripAuthorization.CaseManagerName);
+                lineData.Add(SchTrip.FormatCSVField(tripAuthorization.CaseManagerName));
                 lineData.Add(tripAuthorization.CaseManagerPhone);
-                lineData.Add(tripAuthorization.Comment);
+                lineData.Add(SchTrip.FormatCSVField(tripAuthorization.Comment));
                 lineData.Add(tripAuthorization.MaxChargedMiles.ToString());
                 lineData.Add(tripAuthorization.PastPerformedMiles.ToString());
                 lineData.Add(tripAuthorization.FutureMiles.ToString());
@@ -142,11 +146,10 @@ namespace CymeVel.User_Controls
 
         private void _tripAutDateToPicker_SelectedDateChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
-            if (_tripAutDatePicker.SelectedDate.HasValue)
+            if (_tripAutDatePicker.SelectedDate.HasValue && _tripAutDateToPicker.SelectedDate.HasValue)
             {
-                // The upper bound is read without a HasValue check, so this line throws if the
-                // to-picker is empty while the from-picker has a date. When the from date is later
-                // than the to date it is pulled back to the to date. That assignment raises
+                // The dates are compared only when both pickers have a date. When the from date is
+                // later than the to date it is pulled back to the to date. That assignment raises
                 // SelectedDateChanged again, and the grid is rebound from that second event, so
                 // this pass returns without binding.
                 if (this._tripAutDatePicker.SelectedDate.Value.Date > this._tripAutDateToPicker.SelectedDate.Value.Date)
@@ -389,9 +392,9 @@ namespace CymeVel.User_Controls
 			this._logisticareSignaturesUpdated = 0;
 			this._logisticareTripsWithSignature = 0;
 			sVServiceClient.GetSchTripsAsSchDayWithStrokesCompleted += new EventHandler<GetSchTripsAsSchDayWithStrokesCompletedEventArgs>(this.client_GetSchTripsAsSchDayWithStrokesCompleted);
-			// Both pickers must hold a date, because the To picker's .Value is read even when it
-			// is hidden for non-Logisticare brokerages. btnGetData only checks the From picker.
-			sVServiceClient.GetSchTripsAsSchDayWithStrokesAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, this._ediDatePickerForDate.SelectedDate.Value.ToShortDateString(), this._ediModivcareDatePickerToDate.SelectedDate.Value.ToShortDateString(), fundingSourceIds, new ObservableCollection<int>(), new ObservableCollection<int>(), new ObservableCollection<int>(), new ObservableCollection<string>(), 0, Guid.Empty);
+			// When the To picker has no date, as when it is hidden for non-Logisticare
+			// brokerages, the From date is used for both. btnGetData only checks the From picker.
+			sVServiceClient.GetSchTripsAsSchDayWithStrokesAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, this._ediDatePickerForDate.SelectedDate.Value.ToShortDateString(), (this._ediModivcareDatePickerToDate.SelectedDate ?? this._ediDatePickerForDate.SelectedDate).Value.ToShortDateString(), fundingSourceIds, new ObservableCollection<int>(), new ObservableCollection<int>(), new ObservableCollection<int>(), new ObservableCollection<string>(), 0, Guid.Empty);
 		}
 
 		private void client_GetSchTripsAsSchDayWithStrokesCompleted(object sender, GetSchTripsAsSchDayWithStrokesCompletedEventArgs e)
@@ -471,8 +474,8 @@ namespace CymeVel.User_Controls
 					Customer = ((nSchTrip.PickupEvent.CustomerId == null) ? null : customers[nSchTrip.PickupEvent.CustomerId.Value]),
 					Distance = nSchTrip.ImportDistanceDouble,
 					VehicleName = nSchTrip.PerformedByVehicleName,
-					DriverName = ((nSchTrip.DriverEmployeeId == null) ? string.Empty : this._dictEmp[nSchTrip.DriverEmployeeId.Value].NameSummary),
-					DriverDLNumber = ((nSchTrip.DriverEmployeeId == null) ? string.Empty : this._dictEmp[nSchTrip.DriverEmployeeId.Value].DLNumber),
+					DriverName = ((nSchTrip.DriverEmployeeId.GetValueOrDefault() == 0) ? string.Empty : this._dictEmp[nSchTrip.DriverEmployeeId.Value].NameSummary),
+					DriverDLNumber = ((nSchTrip.DriverEmployeeId.GetValueOrDefault() == 0) ? string.Empty : this._dictEmp[nSchTrip.DriverEmployeeId.Value].DLNumber),
 					VehicleRegId = vehicleRegId,
 					PickupLat = (this.checkBoxUseArrive.IsChecked.GetValueOrDefault() ? nSchTrip.PickupEvent.ArriveLat.GetValueOrDefault(0.0) : nSchTrip.PickupEvent.PerformLat.GetValueOrDefault(0.0)),
 					PickupLon = (this.checkBoxUseArrive.IsChecked.GetValueOrDefault() ? nSchTrip.PickupEvent.ArriveLon.GetValueOrDefault(0.0) : nSchTrip.PickupEvent.PerformLon.GetValueOrDefault(0.0)),
