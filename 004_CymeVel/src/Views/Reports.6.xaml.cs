@@ -254,9 +254,7 @@ namespace CymeVel.Views
                 sb.Append("\",\"");
                 sb.Append(credit.DropoffEvent.EventLocation.AddressSummary);
                 sb.Append("\",\"");
-                // ReqTime is read without a null check, unlike the other time columns, so a trip
-                // with no requested pickup time throws and aborts the whole export.
-                sb.Append(credit.PickupEvent.ReqTime.Value.ToString(((App)Application.Current).TimeFormatString));
+                sb.Append(credit.PickupEvent.ReqTime == null ? String.Empty : credit.PickupEvent.ReqTime.Value.ToString(((App)Application.Current).TimeFormatString));
                 sb.Append("\",\"");
                 sb.Append(credit.DropoffEvent.NoLaterThan == null ? String.Empty : credit.DropoffEvent.NoLaterThan.Value.ToString(((App)Application.Current).TimeFormatString));
                 sb.Append("\",\"");
@@ -385,10 +383,8 @@ namespace CymeVel.Views
                 }
                 else
                 {
-                    // FundingSource is dereferenced without a null check here, unlike the billing
-                    // history and CallTheCar exports, so a trip with an authorization but no
-                    // funding source throws and the whole export fails.
-                    var accountNumber = trip.FundingSource.AccountNumber;
+                    // A trip with an authorization but no funding source gets an empty provider id.
+                    var accountNumber = trip.FundingSource == null ? string.Empty : trip.FundingSource.AccountNumber;
                     sb.Append(string.Format(txt, accountNumber));
                     sb.Append("|");
                     var clientName = ((App)Application.Current).ClientInfo.ClientData.CompanyName;
