@@ -87,14 +87,14 @@ namespace CymeVel.Views
 
         private void client_GetFundingSourcesCompleted(object sender, SVServiceReference.GetFundingSourcesCompletedEventArgs e)
         {
-            // This assumes FundingSourceIds and PayeeIds are not null; a null list would throw
-            // here, unlike the null check in the other handler. The IsAdmin flag is not consulted
-            // either. The user's payees are listed after the user's funding sources.
-            if (((App)App.Current).User.FundingSourceIds.Count > 0 || ((App)App.Current).User.PayeeIds.Count > 0)
+            // A null FundingSourceIds or PayeeIds list counts as empty, as in the other handler.
+            // The IsAdmin flag is not consulted. The user's payees are listed after the user's
+            // funding sources.
+            if ((((App)App.Current).User.FundingSourceIds != null && ((App)App.Current).User.FundingSourceIds.Count > 0) || (((App)App.Current).User.PayeeIds != null && ((App)App.Current).User.PayeeIds.Count > 0))
             {
                 List<FundingSource> fundingSources = e.Result.Where(
-                    f => ((App)App.Current).User.FundingSourceIds.Contains(f.FundingSourceId)).ToList();
-                fundingSources.AddRange(e.Result.Where(f => ((App)App.Current).User.PayeeIds.Contains(f.FundingSourceId)));
+                    f => ((App)App.Current).User.FundingSourceIds != null && ((App)App.Current).User.FundingSourceIds.Contains(f.FundingSourceId)).ToList();
+                fundingSources.AddRange(e.Result.Where(f => ((App)App.Current).User.PayeeIds != null && ((App)App.Current).User.PayeeIds.Contains(f.FundingSourceId)));
                 ((App)App.Current).FundingSourceList = CollectionUtils.ToObservableCollection<FundingSource>(fundingSources);
             }
             else
@@ -147,6 +147,11 @@ namespace CymeVel.Views
         private void client_GetRunsCompleted(object sender, SVServiceReference.GetRunsCompletedEventArgs e)
         {
             progressBar2.Value += 1;
+            if (e.Error != null || e.Cancelled)
+            {
+                FadeOutProgress();
+                return;
+            }
             foreach (var item in e.Result)
             {
                 _runList.Add(item);
@@ -381,6 +386,7 @@ namespace CymeVel.Views
         private void getEmployeeBreaksProxy_GetEmployeeBreakMinutesCompleted(object sender, ReportService.GetEmployeeBreakMinutesCompletedEventArgs e)
         {
             this.Cursor = Cursors.Arrow;
+            if (e.Error == null && !e.Cancelled)
             foreach (var et in _employeeTriplist)
             {
                 // Employees missing from the result keep whatever BreakMinutes they already had.
