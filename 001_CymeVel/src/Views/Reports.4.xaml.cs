@@ -127,7 +127,7 @@ namespace CymeVel.Views
                         {
                             // The HICFA values are those of the funding source's company.
                             hicfaForTF = _hicfValues
-                                .Where(k => k.RowId == distinctFundingSources[0].AddlCoRowId)
+                                .Where(k => (k.RowId == Guid.Empty && distinctFundingSources[0].AddlCoRowId == null) || k.RowId == distinctFundingSources[0].AddlCoRowId)
                                 .FirstOrDefault();
                         }
 
