@@ -95,7 +95,7 @@ namespace CymeVel.Views
             // shares the same one. With zero sources, or two or more, val stays null.
             if (distinctFundingSources.Count == 1)
             {
-                val = this._hicfValues.Where(x => x.RowId == distinctFundingSources[0].AddlCoRowId).FirstOrDefault();
+                val = this._hicfValues.Where(x => (x.RowId == Guid.Empty && distinctFundingSources[0].AddlCoRowId == null) || x.RowId == distinctFundingSources[0].AddlCoRowId).FirstOrDefault();
             }
 
             string drivrname = string.Empty;
