@@ -108,7 +108,7 @@ namespace CymeVel.Views
                 List<SVModel.FundingSource> distinctFundingSources = tripsForPrint.Where(x => x.FundingSource != null).Select(x => x.FundingSource).Distinct().ToList();
                 if (distinctFundingSources.Count == 1)
                 {
-                    funderForAHCCCSCategory = _hicfValues.Where(x => x.RowId == distinctFundingSources[0].AddlCoRowId).FirstOrDefault();
+                    funderForAHCCCSCategory = _hicfValues.Where(x => (x.RowId == Guid.Empty && distinctFundingSources[0].AddlCoRowId == null) || x.RowId == distinctFundingSources[0].AddlCoRowId).FirstOrDefault();
                 }
             }
             int runCount = 0;
