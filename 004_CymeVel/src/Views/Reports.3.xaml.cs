@@ -135,7 +135,7 @@ namespace CymeVel.Views
                         HICFAValues additionalInfo = null;
                         if (distinctFundingSources.Count == 1)
                         {
-                            additionalInfo = _hicfValues.Where(x => x.RowId == distinctFundingSources[0].AddlCoRowId).FirstOrDefault();
+                            additionalInfo = _hicfValues.Where(x => (x.RowId == Guid.Empty && distinctFundingSources[0].AddlCoRowId == null) || x.RowId == distinctFundingSources[0].AddlCoRowId).FirstOrDefault();
                         }
 
                         // Records which drivers actually received a sheet. The list is reset at
