@@ -30,6 +30,7 @@ namespace CymeVel.Views
 				turnBackUC.OnCancelFailure -= TurnBackUC_OnCancelFailure;
 
 				dgUnSch.Visibility = Visibility.Visible;
+				tabControlUnSch.Visibility = Visibility.Visible;
 				gridRerouteControl.Visibility = Visibility.Collapsed;
 
 				MessageBox.Show(turnBackUC.RerouteErrorMsg);
@@ -64,6 +65,7 @@ namespace CymeVel.Views
 				turnBackUC.OnRerouteSuccess -= TurnBackUC_OnRerouteSuccess;
 
 				dgUnSch.Visibility = Visibility.Visible;
+				tabControlUnSch.Visibility = Visibility.Visible;
 				gridRerouteControl.Visibility = Visibility.Collapsed;
 
 				CancelTrip((SchTrip)turnBackUC.DataContext, "Reroute");
