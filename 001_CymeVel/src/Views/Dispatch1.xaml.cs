@@ -165,6 +165,7 @@ namespace CymeVel.Views
 			// Distinct guards against a run selected more than once; only runs still present in
 			// RunList are sent.
 			IEnumerable<int> selectedRuns = _tfHolder.SelectedRuns.Where(x => x.Selected == true).Select(x => x.Run.RunId).Distinct();
+			if (_schControl.RunList != null)
 			foreach (SchRun run in _schControl.RunList.Where(x => selectedRuns.Contains(x.RunId)))
 			{
 				runIdList.Add(run.RunId);
