@@ -142,13 +142,13 @@ namespace CymeVel.User_Controls {
 			ObservableCollection<Guid> guids = new ObservableCollection<Guid> { curTrip.TripGUID };
 			CymeVel.SVServiceReference.Service1Client proxy = (Application.Current as App).GetSVServiceClient();
 			var userName = (Application.Current as App).User.Email + (string.IsNullOrEmpty(addlAction) ? string.Empty : " [" + addlAction + "]");
-			// Only one GUID is kept. When two trips are cancelled back to back, as in the
-			// reroute handlers, the completion handler sees the last one assigned.
+			// Only one GUID is kept; the completion handler uses the trip passed as the call's
+			// user state.
 			this._canceldTripGUID = curTrip.TripGUID;
 			// A new handler is attached on each call. If the proxy returned by
 			// GetSVServiceClient is reused, completions fire once per earlier attachment.
 			proxy.CancelTripsCompleted += new EventHandler<System.ComponentModel.AsyncCompletedEventArgs>(client_CancelTripsCompleted);
-			proxy.CancelTripsAsync((Application.Current as App).WCFToken, (Application.Current as App).User.SVClientId, curTrip.ServiceDate.ToShortDateString(), guids, userName);
+			proxy.CancelTripsAsync((Application.Current as App).WCFToken, (Application.Current as App).User.SVClientId, curTrip.ServiceDate.ToShortDateString(), guids, userName, curTrip);
 
 			// Set as soon as the async call starts, not when it completes. Listeners are told
 			// of the cancel before the server has answered.
@@ -171,9 +171,8 @@ namespace CymeVel.User_Controls {
 		}
 
 		/// <summary>
-		/// Reuses the child already in gridRerouteControl if one exists. The cast assumes that
-		/// child is a LogisticareTurnbackUserControl, so mixing this screen with the circulation
-		/// turnback in the same grid would throw.
+		/// Reuses the child already in gridRerouteControl if one exists. A child of another type
+		/// is replaced by a new LogisticareTurnbackUserControl.
 		/// </summary>
 		private async void SetupTurnbackUI() {
 
@@ -182,7 +181,8 @@ namespace CymeVel.User_Controls {
 
 			// Add Turnback UC control to grid
 			LogisticareTurnbackUserControl turnBackUC;
-			if (this.gridRerouteControl.Children.Count == 0) {
+			if (this.gridRerouteControl.Children.Count == 0 || !(this.gridRerouteControl.Children[0] is LogisticareTurnbackUserControl)) {
+				this.gridRerouteControl.Children.Clear();
 				turnBackUC = new LogisticareTurnbackUserControl();
 				turnBackUC.HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
 				turnBackUC.VerticalAlignment = System.Windows.VerticalAlignment.Top;
@@ -202,8 +202,13 @@ namespace CymeVel.User_Controls {
 			await turnBackUC.InitAsync();
 			turnBackUC.InitUI();
 			this.Cursor = Cursors.Arrow;
-			// Handlers are attached after every setup, but each handler removes only its own event
-			// when it fires. The others stay attached and can add up over repeated opens.
+			// Handlers are removed and then attached after every setup, so each is attached once.
+			turnBackUC.OnRerouteCancel -= new LogisticareTurnbackUserControl.RerouteCancel(TurnBackUC_OnRerouteCancel);
+			turnBackUC.OnCancelFailure -= new LogisticareTurnbackUserControl.CancelFailure(TurnBackUC_OnCancelFailure);
+			turnBackUC.OnCancelSuccess -= new LogisticareTurnbackUserControl.CancelSuccess(TurnBackUC_OnCancelSuccess);
+			turnBackUC.OnRerouteFailure -= new LogisticareTurnbackUserControl.RerouteFailure(TurnBackUC_OnRerouteFailure);
+			turnBackUC.OnRerouteSuccess -= new LogisticareTurnbackUserControl.RerouteSuccess(TurnBackUC_OnRerouteSuccess);
+			turnBackUC.OnBack -= new LogisticareTurnbackUserControl.Back(TurnBackUC_OnBack);
 			turnBackUC.OnRerouteCancel += new LogisticareTurnbackUserControl.RerouteCancel(TurnBackUC_OnRerouteCancel);
 			turnBackUC.OnCancelFailure += new LogisticareTurnbackUserControl.CancelFailure(TurnBackUC_OnCancelFailure);
 			turnBackUC.OnCancelSuccess += new LogisticareTurnbackUserControl.CancelSuccess(TurnBackUC_OnCancelSuccess);
@@ -214,8 +219,8 @@ namespace CymeVel.User_Controls {
 		}
 
 		/// <summary>
-		/// Same flow as SetupTurnbackUI, but it also passes the funding source. The cast on a
-		/// reused child assumes it is a TurnbackUserControl.
+		/// Same flow as SetupTurnbackUI, but it also passes the funding source. A reused child of
+		/// another type is replaced by a new TurnbackUserControl.
 		/// </summary>
 		private async void SetupCircualtionTurnbackUI() {
 
@@ -224,7 +229,8 @@ namespace CymeVel.User_Controls {
 
 			// Add Turnback UC control to grid
 			TurnbackUserControl turnBackUC;
-			if (this.gridRerouteControl.Children.Count == 0) {
+			if (this.gridRerouteControl.Children.Count == 0 || !(this.gridRerouteControl.Children[0] is TurnbackUserControl)) {
+				this.gridRerouteControl.Children.Clear();
 				turnBackUC = new TurnbackUserControl();
 				turnBackUC.HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
 				turnBackUC.VerticalAlignment = System.Windows.VerticalAlignment.Top;
@@ -244,6 +250,12 @@ namespace CymeVel.User_Controls {
 			await turnBackUC.InitAsync();
 			turnBackUC.InitUI();
 			this.Cursor = Cursors.Arrow;
+			turnBackUC.OnRerouteCancel -= new TurnbackUserControl.RerouteCancel(TurnBackUC_OnRerouteCancel);
+			turnBackUC.OnCancelFailure -= new TurnbackUserControl.CancelFailure(TurnBackUC_OnCancelFailure);
+			turnBackUC.OnCancelSuccess -= new TurnbackUserControl.CancelSuccess(TurnBackUC_OnCancelSuccess);
+			turnBackUC.OnRerouteFailure -= new TurnbackUserControl.RerouteFailure(TurnBackUC_OnRerouteFailure);
+			turnBackUC.OnRerouteSuccess -= new TurnbackUserControl.RerouteSuccess(TurnBackUC_OnRerouteSuccess);
+			turnBackUC.OnBack -= new TurnbackUserControl.Back(TurnBackUC_OnBack);
 			turnBackUC.OnRerouteCancel += new TurnbackUserControl.RerouteCancel(TurnBackUC_OnRerouteCancel);
 			turnBackUC.OnCancelFailure += new TurnbackUserControl.CancelFailure(TurnBackUC_OnCancelFailure);
 			turnBackUC.OnCancelSuccess += new TurnbackUserControl.CancelSuccess(TurnBackUC_OnCancelSuccess);
@@ -367,11 +379,19 @@ namespace CymeVel.User_Controls {
 		}
 
 		/// <summary>
-		/// Runs on completion whether or not the service call failed. It reports the last stored
-		/// GUID and unlocks the unscheduled grid.
+		/// Runs on completion whether or not the service call failed. On success it reports the
+		/// cancelled trip; on error it unmarks the trip and shows the error. It then unlocks the
+		/// unscheduled grid.
 		/// </summary>
 		void client_CancelTripsCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e) {
-			this._localServiceBusTool.SendTripCanceled(this._canceldTripGUID);
+			var canceledTrip = e.UserState as SchTrip;
+			if (e.Error != null) {
+				if (canceledTrip != null)
+					canceledTrip.IsCanceled = false;
+				MessageBox.Show(e.Error.Message, "Cancel Trip");
+			} else {
+				this._localServiceBusTool.SendTripCanceled(canceledTrip != null ? canceledTrip.TripGUID : this._canceldTripGUID);
+			}
 			this.Cursor = Cursors.Arrow;
 			this.DataGridUnsch.IsEnabled = true;
 			this.UpdateUnschGrid();
@@ -663,15 +683,15 @@ namespace CymeVel.User_Controls {
 		}
 
 		/// <summary>
-		/// The picker is set asynchronously, so SelectedDate read on the next line may still be the
-		/// previous date.
+		/// The picker is set asynchronously, so SelectedDate may still be the previous date here
+		/// and the helper takes selDate directly.
 		/// </summary>
 		public void SetSelectedDate(DateTime selDate)
 		{
 			this.Dispatcher.BeginInvoke(new Action(() => {
 				DatePicker1.SelectedDate = selDate;
 			}), null);
-			HelperSchControl.ScheduleControlDateTimeSelected = SelectedDate;
+			HelperSchControl.ScheduleControlDateTimeSelected = selDate;
 		}
 
 		private void checkBoxShowAllVehicles_Checked(object sender, RoutedEventArgs e) {
