@@ -145,10 +145,10 @@ namespace CymeVel.User_Controls
         private ObservableCollection<RunAbstract> CreateRunAbstractList(out ObservableCollection<Guid> unschTripsGUIDS)
         {
             ObservableCollection<RunAbstract> abstractList = new ObservableCollection<RunAbstract>();
-            // Dereferences tfHolder.SelectedRuns with no null check, so this throws when
-            // SelectedRuns is null.
-            IEnumerable<int> selectedRuns =
-                      tfHolder.SelectedRuns.Where(x => x.Selected).Select(x => x.Run.RunId).Distinct();
+            // With no run selection, every run is treated as selected.
+            IEnumerable<int> selectedRuns = tfHolder.SelectedRuns == null
+                      ? _runList.Select(x => x.RunId).Distinct()
+                      : tfHolder.SelectedRuns.Where(x => x.Selected).Select(x => x.Run.RunId).Distinct();
             // Only selected, non-cancelled runs are reported, each with its LastModDateTime, so
             // the server can return only runs that changed since then. Unscheduled trips are
             // reported by GUID, so the server can say which to remove and which to add.
