@@ -108,7 +108,7 @@ namespace CymeVel.User_Controls
 
         private void btnAddNewWorkTemplate_Click(object sender, RoutedEventArgs e)
         {
-            if (_unViewAbleLinks.Any(a => String.Equals(a, "Template", StringComparison.InvariantCultureIgnoreCase)))
+            if (_unEditableLinks.Any(a => String.Equals(a, "Template", StringComparison.InvariantCultureIgnoreCase)))
             {
                 MessageBox.Show("You do not have permission to edit or add Template");
                 return;
