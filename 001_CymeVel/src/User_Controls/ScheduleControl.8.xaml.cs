@@ -161,8 +161,11 @@ namespace CymeVel.User_Controls
             var runAbstractList = new ObservableCollection<RunAbstract>();
 
             // Only selected, non-canceled runs are sent with their last-modified times, so the
-            // server can return just the runs that changed since then.
-            IEnumerable<int> selectedRuns = (from x in tfHolder.SelectedRuns where x.Selected == true select x.Run.RunId).Distinct();
+            // server can return just the runs that changed since then. With no run selection,
+            // every run is treated as selected.
+            IEnumerable<int> selectedRuns = tfHolder.SelectedRuns == null
+                ? _runList.Select(x => x.RunId).Distinct()
+                : (from x in tfHolder.SelectedRuns where x.Selected == true select x.Run.RunId).Distinct();
             foreach (var run in _runList.Where(x => !x.IsCanceled && selectedRuns.Contains(x.RunId)).ToList())
             {
                 var ra = new RunAbstract()
