@@ -291,7 +291,7 @@ namespace CymeVel.Views
 
         private void clientGetCustForEditTrip_GetSpecificCustomerCompleted(object sender, GetSpecificCustomerCompletedEventArgs e)
         {
-            if (e.Result != null)
+            if (e.Error == null && e.Result != null)
             {
                 this.autoCustLookup.Text = e.Result.NameSummary;
                 this.tbNumPatientFound.Text = string.Empty;
