@@ -212,6 +212,12 @@ namespace CymeVel.Views
 
         private void clientUnschTripBeforeCancel_UnscheduleTrips1Completed(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                System.Windows.MessageBox.Show(e.Error.Message);
+                this.Cursor = Cursors.Arrow;
+                return;
+            }
             // Other desks are told about the unschedule before the cancel is sent, and RunName is
             // cleared so the grid no longer shows the trip on a run.
             _localServiceBusTool.SendUnschedule(
