@@ -41,8 +41,8 @@ namespace CymeVel.Views
 			InitializeComponent();
 			if (CurrentApp.CanRenderWebComponent)
 			{
-				// This is not awaited. The CoreWebView2 settings may still be unset when the page
-				// loads, and any exception here goes to the dispatcher instead of the constructor.
+				// This is not awaited, so the CoreWebView2 settings may still be unset when the page
+				// loads. A failure inside it hides the browser, as when no runtime is installed.
 				InitializeWebbrowserAsync();
 			}
 			else
@@ -65,14 +65,21 @@ namespace CymeVel.Views
 
 		private async void InitializeWebbrowserAsync()
 		{
-			string webDirectory = CurrentApp.WebDirectory;
-			Directory.CreateDirectory(webDirectory);
-			CoreWebView2Environment environment = await CoreWebView2Environment.CreateAsync(null, webDirectory, null);
-			await webBrowserAd.EnsureCoreWebView2Async(environment);
-			webBrowserAd.CoreWebView2.Settings.AreDefaultContextMenusEnabled = false;
-			webBrowserAd.CoreWebView2.Settings.AreDevToolsEnabled = false;
-			webBrowserAd.CoreWebView2.Profile.PreferredTrackingPreventionLevel = CoreWebView2TrackingPreventionLevel.Strict;
-			webBrowserAd.CoreWebView2.ContextMenuRequested += CoreWebView2_ContextMenuRequested;
+			try
+			{
+				string webDirectory = CurrentApp.WebDirectory;
+				Directory.CreateDirectory(webDirectory);
+				CoreWebView2Environment environment = await CoreWebView2Environment.CreateAsync(null, webDirectory, null);
+				await webBrowserAd.EnsureCoreWebView2Async(environment);
+				webBrowserAd.CoreWebView2.Settings.AreDefaultContextMenusEnabled = false;
+				webBrowserAd.CoreWebView2.Settings.AreDevToolsEnabled = false;
+				webBrowserAd.CoreWebView2.Profile.PreferredTrackingPreventionLevel = CoreWebView2TrackingPreventionLevel.Strict;
+				webBrowserAd.CoreWebView2.ContextMenuRequested += CoreWebView2_ContextMenuRequested;
+			}
+			catch (Exception)
+			{
+				webBrowserAd.Visibility = Visibility.Collapsed;
+			}
 		}
 
 		private void CoreWebView2_ContextMenuRequested(object sender, CoreWebView2ContextMenuRequestedEventArgs e)
