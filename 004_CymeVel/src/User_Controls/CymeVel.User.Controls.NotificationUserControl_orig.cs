@@ -147,8 +147,8 @@ namespace CymeVel.User_Controls
         private void btnSaveNotificationSchedule_Click(object sender, RoutedEventArgs e)
         {
             // This check requires a start date, a days-in-advance value and at least one channel.
-            // It does not check that a template item is actually selected.
-            if (cboScheduleNotificationTemplate == null || dateSchedStartDate == null || dateSchedStartDate.Value == null
+            // It also checks that a template item is actually selected.
+            if (cboScheduleNotificationTemplate == null || cboScheduleNotificationTemplate.SelectedItem == null || dateSchedStartDate == null || dateSchedStartDate.Value == null
                 || string.IsNullOrEmpty(txtSchNumDays.Text) || (chkScheduleEmail.IsChecked == false && chkScheduleText.IsChecked == false && chkScheduleVoice.IsChecked == false))
             {
                 MessageBox.Show("Missing Required fields: notification template, start date, number of days in advance and notification type (any one or more of the following options: email, text or voice) ");
@@ -218,8 +218,6 @@ namespace CymeVel.User_Controls
                 return;
             }
 
-            // If nothing is selected, Template and TemplatePrefixCode stay unset on the new
-            // schedule.
             var chosenNotificationTemplate = (NotificationTemplate)cboScheduleNotificationTemplate.SelectedItem;
             if (chosenNotificationTemplate != null)
             {
