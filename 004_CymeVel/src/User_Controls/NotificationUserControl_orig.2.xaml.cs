@@ -164,9 +164,8 @@ namespace CymeVel.User_Controls
                     // _selectedTemplate.
                     prefixNotificationSettings = template.PrefixCode;
                     template.Description = txtTemplateDescription.Text.Trim();
-                    // For custom templates in this branch, the name is taken from the description
-                    // box.
-                    template.Name = txtTemplateDescription.Text.Trim();
+                    // For custom templates in this branch, the name is taken from the name box.
+                    template.Name = txtTemplateName.Text.Trim();
                 }
                 reportProxy.UpdateNotificationTemplateCompleted += reportProxy_NotificationTemplateCompleted;
                 reportProxy.UpdateNotificationTemplateAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, ((App)Application.Current).User.Email, template);
