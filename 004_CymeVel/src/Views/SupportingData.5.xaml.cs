@@ -472,6 +472,8 @@ namespace CymeVel.Views
             dlg.FilterIndex = 1;
             if (dlg.ShowDialog().GetValueOrDefault() == true)
             {
+                try
+                {
                 using (Stream fileStream = dlg.OpenFile())
                 {
                     using (StreamWriter sw = new StreamWriter(fileStream))
@@ -483,6 +485,11 @@ namespace CymeVel.Views
                     fileStream.Close();
                     MessageBox.Show("File '" + dlg.SafeFileName + "' created.",
                         "Excel Export", MessageBoxButton.OK);
+                }
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message);
                 }
             }
         }
