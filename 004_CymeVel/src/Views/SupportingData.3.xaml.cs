@@ -366,9 +366,16 @@ namespace CymeVel.Views
                 // Every completed call decrements the counter, whether it succeeded or failed. A
                 // failed update still counts toward the reload.
                 _updateCounter--;
+                if (e.Error != null)
+                {
+                    MessageBox.Show("Error updating space type. " + e.Error.Message);
+                }
                 if (_updateCounter == 0)
                 {
-                    MessageBox.Show("Space type updated.");
+                    if (e.Error == null)
+                    {
+                        MessageBox.Show("Space type updated.");
+                    }
                     var proxy = ((App)Application.Current).GetSVServiceClient();
                     proxy.GetSpaceTypesCompleted += client_GetSpaceTypesCompleted;
                     proxy.GetSpaceTypesAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId);
