@@ -102,6 +102,9 @@ namespace CymeVel.Views {
 
         private void client_GetTripsForCustomerCompleted(object sender, GetTripsForCustomerCompletedEventArgs e) {
             this.Cursor = Cursors.Arrow;
+            if (e.Error != null || e.Cancelled) {
+                return;
+            }
             ObservableCollection<SchTrip> schTrip = new ObservableCollection<SchTrip>();
             foreach (NSchTrip trip in e.Result) {
                 // Each trip is paired with whichever customer is current when the reply arrives.
