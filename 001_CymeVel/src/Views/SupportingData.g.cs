@@ -233,7 +233,11 @@ namespace CymeVel.Views {
         private void client_DeleteCustomersWithNoTripsCompleted(object sender, SVServiceReference.DeleteCustomersWithNoTripsCompletedEventArgs e) {
             this.Cursor = Cursors.Arrow;
             dgCustomers.IsEnabled = true;
-            MessageBox.Show(e.Result.ToString() + " customers deleted.");
+            if (e.Error != null) {
+                MessageBox.Show(e.Error.Message);
+            } else {
+                MessageBox.Show(e.Result.ToString() + " customers deleted.");
+            }
             BindCustomerGrid();
         }
         
@@ -340,6 +344,9 @@ namespace CymeVel.Views {
         }
         
         private void client_UpdateCustomerCompleted(object sender, SVServiceReference.UpdateCustomerCompletedEventArgs e) {
+            if (e.Error != null) {
+                MessageBox.Show("Customer update failed: " + e.Error.Message);
+            }
         }
         
         protected void CopyUpdatedCustToGridCust(SVModel.Customer cust) {
