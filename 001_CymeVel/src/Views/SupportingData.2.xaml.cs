@@ -21,8 +21,8 @@ namespace CymeVel.Views
         /// <summary>
         /// Binds a capacity matrix to one of the detail grids. Grid column 0 holds something other
         /// than matrix data, so matrix column ColN is always shown in grid column N + 1, and the
-        /// grid must have at least 52 columns. An empty list leaves the grid untouched, including
-        /// its previous ItemsSource.
+        /// grid must have at least 52 columns. An empty list clears the grid's rows and leaves its
+        /// columns untouched.
         /// </summary>
         void PopulateCapMatrixDataGrid(List<CapacityMatrixRow> capMatLst, DataGrid paramDgCapMatrixDetail)
         {
@@ -191,6 +191,8 @@ namespace CymeVel.Views
                 // the final headers and visibility.
                 paramDgCapMatrixDetail.ItemsSource = capMatLst;
             }
+            else
+                paramDgCapMatrixDetail.ItemsSource = capMatLst;
 
         }
 
