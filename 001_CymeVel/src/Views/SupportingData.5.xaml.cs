@@ -249,6 +249,9 @@ namespace CymeVel.Views
         /// </summary>
         private void getTimeZonesProxy_GetTimeZonesCompleted(object sender, BrokerageService.GetTimeZonesCompletedEventArgs e)
         {
+            if (e.Error != null || e.Cancelled)
+                return;
+
             ((App)Application.Current).TimeZoneList = new ObservableCollection<SVTimeZoneInfo>();
             ((App)Application.Current).TimeZoneStringList = new ObservableCollection<string>();
 
