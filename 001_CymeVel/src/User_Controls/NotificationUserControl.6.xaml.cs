@@ -412,8 +412,7 @@ namespace CymeVel.User_Controls
         /// <summary>
         /// Selecting a saved template drives the language and type combos to match it. That in turn
         /// fires their SelectionChanged handlers, which can recompute the prefix, so the prefix is
-        /// set again afterwards. When the selection is cleared, the type is dereferenced before the
-        /// null check, so the exception is swallowed and the else branch is not reached.
+        /// set again afterwards.
         /// </summary>
         private void cboSavedTemplates_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
@@ -421,9 +420,6 @@ namespace CymeVel.User_Controls
             {
                 _selectedTemplate = (NotificationTemplate)cboSavedTemplates.SelectedItem;
                 _displayedTemplate = _selectedTemplate;
-                // This writes into the shared NotificationTemplateType object from the type combo,
-                // not into a copy of it.
-                _selectedTemplateType.TemplateType = _selectedTemplate.TemplateType;
                 if (_selectedTemplate != null)
                 {
                     checkBoxRequireResponse.IsChecked = _selectedTemplate.IsResponseRequired;
@@ -450,6 +446,9 @@ namespace CymeVel.User_Controls
                     cboTemplateLanguage.SelectedItem = language;
 
                     NotificationTemplateType templateType = ((IEnumerable<NotificationTemplateType>)cboTemplateType.ItemsSource).Where(x => x.TemplateType == _selectedTemplate.TemplateType).Single();
+                    // Taking the template's type first lets the type handler see no change, so it
+                    // keeps the displayed template.
+                    _selectedTemplateType = templateType;
                     cboTemplateType.SelectedItem = templateType;   
 
                     if(_selectedTemplate.TemplateType.Equals("Custom"))
@@ -491,7 +490,7 @@ namespace CymeVel.User_Controls
         /// <summary>
         /// Despite its name, this handler reads cboSavedTemplates and not a schedule-specific
         /// combo. Apart from that, it does the same setup as the saved-template handler, minus the
-        /// type overwrite and the delete buttons.
+        /// early type assignment and the delete buttons.
         /// </summary>
         private void cboSchTemplate_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
