@@ -76,7 +76,7 @@ namespace CymeVel.User_Controls
 				}
 				txtSchNumDays.Text = _selectedSavedSchedule.NumberDaysInAdvance.ToString();
 				//Funding Source
-				if (_selectedSavedSchedule.FundingSourceStringList!=null)
+				if (!string.IsNullOrEmpty(_selectedSavedSchedule.FundingSourceStringList))
 				{
 					// The funding source list is comma-separated ids; int.Parse throws on an empty
 					// or non-numeric entry, such as one from a trailing comma.
