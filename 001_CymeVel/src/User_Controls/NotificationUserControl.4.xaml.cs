@@ -264,9 +264,10 @@ namespace CymeVel.User_Controls
         /// <param name="e">Event arguments.</param>
         private void btnSaveNotificationSchedule_Click(object sender, RoutedEventArgs e)
         {
-            // The save needs a template combo, a start date, days in advance and at least one of
-            // email, text or voice.
+            // The save needs a selected template, a start date, days in advance and at least one
+            // of email, text or voice.
             if (cboScheduleNotificationTemplate == null ||
+                    cboScheduleNotificationTemplate.SelectedItem == null ||
                     dateSchedStartDate == null ||
                     dateSchedStartDate.Value == null ||
                     string.IsNullOrEmpty(txtSchNumDays.Text) ||
