@@ -386,6 +386,11 @@ namespace CymeVel.PopupWindows
 		}
 		private void SvServiceProxy_GetEmployeeAuthorizationDetailsCompleted(object sender, GetEmployeeAuthorizationDetailsCompletedEventArgs e)
 		{
+			if (e.Error != null)
+			{
+				MessageBox.Show(e.Error.Message);
+				return;
+			}
 			if (!string.IsNullOrEmpty(e.Result.ErrorMessage))
 			{
 				MessageBox.Show(e.Result.ErrorMessage);
