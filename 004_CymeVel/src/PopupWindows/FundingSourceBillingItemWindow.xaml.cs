@@ -292,10 +292,12 @@ namespace CymeVel.PopupWindows
             if (e.Error != null)
             {
                 MessageBox.Show(e.Error.Message);
+                return;
             }
             else if (!e.Result)
             {
                 MessageBox.Show(e.errorMessage);
+                return;
             }
             SVModel.FundingSourceBillingItem fsbi = (SVModel.FundingSourceBillingItem)this.DataContext;
             fsbi.FundingSourceBillingItemId = 0;
