@@ -396,10 +396,12 @@ namespace CymeVel.PopupWindows
             if (e.Error != null)
             {
                 MessageBox.Show(e.Error.Message);
+                return;
             }
             else if (!e.Result)
             {
                 MessageBox.Show(e.errorMessage);
+                return;
             }
             FundingSourceBillingItem fso = (FundingSourceBillingItem)DataContext;
 
