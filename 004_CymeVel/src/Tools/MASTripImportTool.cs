@@ -40,7 +40,7 @@ namespace CymeVel.Tools
 
             // The order of this list decides the order in which the columns are applied, not the
             // file's own column order. First Name must come before Middle Initial and Last Name,
-            // because those two append to the name it starts. Telephone must come before Contact
+            // because those two add to the name it starts. Telephone must come before Contact
             // Phone so that Telephone wins when both are filled.
             String[] headers = new String[]{"Export ID",	"Record_Number",			"Invoice Number",	"Record Type"	,"First Name",	"Middle Initial",		"Last Name",	"CIN",	"Gender",	"Telephone",	"Birthdate",	"Medical Provider"	,"Provider ID",		"Ordering Provider ID"	, "Transport Company",	"Transport Type",	"Procedure Code"	, "Procedure Code",		"Modifier",	"Service Starts"	, "Service Ends"	, "Standing Order",	 "Trips Approved",	"Days Approved",	"Wheelchair"	, "Contact Name",	"Contact Phone" ,"Total/Calculated Mileage"	, "Pick-up Date"	, "Pick-up Time"	, "Pick-up Address"	, "Pick-up Ste/Apt"	, "Pick-up City"	, "Pick-up State"	, "Pick-up Zip",	"Drop-off Date"	, "Drop-off Time", "Drop-off Address"	, "Drop-off Ste/Apt"	, "Drop-off City"	, "Drop-off State", "Drop-off Zip"	,"Leg Mileage"	, "Instructions"	, "Secondary Service",	"Changed",		"Contact Phone"};
 
@@ -108,13 +108,13 @@ namespace CymeVel.Tools
 
                                         break;
                                     case "Middle Initial":
-                                        // The name is built as "First,Middle,Last", for example
-                                        // "JOHN,Q,DOE". ParseName splits it again on commas and
+                                        // The name is built as "Last,First,Middle", for example
+                                        // "DOE,JOHN,Q". ParseName splits it again on commas and
                                         // spaces.
                                         importTrip.CustomerName = importTrip.CustomerName + "," + value;
                                         break;
                                     case "Last Name":
-                                        importTrip.CustomerName = importTrip.CustomerName + "," + value;
+                                        importTrip.CustomerName = value + "," + importTrip.CustomerName;
                                         break;
                                     case "CIN":
                                         importTrip.ClientCode = value;
