@@ -187,12 +187,10 @@ namespace CymeVel.Views
                     else
                         paramDgCapMatrixDetail.Columns[i + 1].Visibility = Visibility.Collapsed;
                 }
-                // The items are bound after the columns are set up, so the grid first renders with
-                // the final headers and visibility.
-                paramDgCapMatrixDetail.ItemsSource = capMatLst;
             }
-            else
-                paramDgCapMatrixDetail.ItemsSource = capMatLst;
+            // The items are bound after the columns are set up, so the grid first renders with
+            // the final headers and visibility.
+            paramDgCapMatrixDetail.ItemsSource = capMatLst;
 
         }
 

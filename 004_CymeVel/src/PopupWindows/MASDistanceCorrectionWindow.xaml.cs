@@ -82,16 +82,15 @@ namespace CymeVel.PopupWindows
             try
             {
                 await tool.StartSession(this.trip.FundingSource.ATMSAPIKey);
-                var resultsTask = tool.SendMileageCorrectionAsync(invoiceNo, reason, this.trip.ImportedDistance, txtMileageUpgradeDescription.Text.Trim());
+                string results;
                 try
                 {
-                    await resultsTask;
+                    results = await tool.SendMileageCorrectionAsync(invoiceNo, reason, this.trip.ImportedDistance, txtMileageUpgradeDescription.Text.Trim());
                 }
                 finally
                 {
                     await tool.EndSession();
                 }
-                var results = (await resultsTask);
 
                 MessageBox.Show(results, "Mileage Correction Results", MessageBoxButton.OK);
                 this.DialogResult = true;

@@ -554,15 +554,11 @@ namespace CymeVel.Views
                         paramDgCapMatrixDetail.Columns[i + 1].Visibility = System.Windows.Visibility.Collapsed;
                     }
                 }
+            }
 
-                // The source is assigned after the columns are set up, so rows appear under the
-                // right headers.
-                paramDgCapMatrixDetail.ItemsSource = capMatLst;
-            }
-            else
-            {
-                paramDgCapMatrixDetail.ItemsSource = capMatLst;
-            }
+            // The source is assigned after the columns are set up, so rows appear under the
+            // right headers.
+            paramDgCapMatrixDetail.ItemsSource = capMatLst;
         }
 
         /// <summary>

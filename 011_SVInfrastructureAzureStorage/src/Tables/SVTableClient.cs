@@ -41,9 +41,9 @@ namespace SVInfrastructure.Azure.Storage.Tables
         /// <returns></returns>
         public TableClient GetTableClientIfNotExists(string tableName, CancellationToken cancellationToken = default(CancellationToken))
         {
-            // The create call runs inside a factory keyed by the created table names, so a table is
-            // created at most once per name per instance. GetOrAdd may run the factory on two threads at
-            // once, so the create call can still be sent twice for the same name.
+            // The create call runs inside a factory keyed by the created table names, so a table
+            // is created at most once per name per instance. GetOrAdd may run the factory on two
+            // threads at once, so the create call can still be sent twice for the same name.
             _createdTables.GetOrAdd(tableName, k =>
             {
                 // If this throws, nothing is recorded and the next call tries again.
