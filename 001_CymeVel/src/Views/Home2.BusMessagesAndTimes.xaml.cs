@@ -384,13 +384,13 @@ namespace CymeVel.Views
                     if (timePickerAppt.Value != null)
                     {
                         //350 bit this seems to come in as base date in v4. handle it.
-                        if (((SchEvent)trip.PickupEvent).NoLaterThan.Value.ToShortTimeString() != timePickerAppt.Value.Value.ToShortTimeString())
+                        if (trip.PickupEvent.NoLaterThan.Value.ToShortTimeString() != timePickerAppt.Value.Value.ToShortTimeString())
                         {
                             if (_bIgnoreSchRelatedChanges == false)
                             {
                                 _scheduleRelatedChangeMade = true;
                             }
-                            ((SchEvent)trip.PickupEvent).NoLaterThan = trip.DropoffEvent.NoLaterThan = timePickerAppt.Value;
+                            trip.PickupEvent.NoLaterThan = trip.DropoffEvent.NoLaterThan = timePickerAppt.Value;
                         }
                     }
                 }
@@ -400,7 +400,7 @@ namespace CymeVel.Views
                     {
                         _scheduleRelatedChangeMade = true;
                     }
-                    ((SchEvent)trip.PickupEvent).NoLaterThan = trip.DropoffEvent.NoLaterThan = timePickerAppt.Value;
+                    trip.PickupEvent.NoLaterThan = trip.DropoffEvent.NoLaterThan = timePickerAppt.Value;
                 }
                 // The pickup is recalculated only when schedule-related changes are not being
                 // suppressed. This keeps loading a trip into the form from rewriting its pickup.
@@ -429,12 +429,12 @@ namespace CymeVel.Views
                         // Calculate mode needs an appointment time and both locations geocoded. A
                         // latitude of 0 is treated as not geocoded, and in that case the pickup is
                         // left as it was.
-                        if (timePickerAppt.Value != null && ((SchEvent)trip.PickupEvent).EventLocation != null && ((SchEvent)trip.DropoffEvent).EventLocation != null &&
-                            ((SchEvent)trip.PickupEvent).EventLocation.Latitude != 0 && ((SchEvent)trip.DropoffEvent).EventLocation.Latitude != 0)
+                        if (timePickerAppt.Value != null && trip.PickupEvent.EventLocation != null && trip.DropoffEvent.EventLocation != null &&
+                            trip.PickupEvent.EventLocation.Latitude != 0 && trip.DropoffEvent.EventLocation.Latitude != 0)
                         {
                             GeometricsBLL gbll = new GeometricsBLL();
-                            WorldPoint wpPickup = gbll.ToWorld(((SchEvent)trip.PickupEvent).EventLocation.Latitude, ((SchEvent)trip.PickupEvent).EventLocation.Longitude);
-                            WorldPoint wpDropoff = gbll.ToWorld(((SchEvent)trip.DropoffEvent).EventLocation.Latitude, ((SchEvent)trip.DropoffEvent).EventLocation.Longitude);
+                            WorldPoint wpPickup = gbll.ToWorld(trip.PickupEvent.EventLocation.Latitude, trip.PickupEvent.EventLocation.Longitude);
+                            WorldPoint wpDropoff = gbll.ToWorld(trip.DropoffEvent.EventLocation.Latitude, trip.DropoffEvent.EventLocation.Longitude);
                             // The appointment's clock time is joined to the trip's service date so
                             // travel time is worked out for the right day, not the picker's base
                             // date.
@@ -460,7 +460,7 @@ namespace CymeVel.Views
                                 // as zero minutes.
                                 newReqPickupTime -= ((App)Application.Current).VioSetBatch == null ? TimeSpan.FromMinutes(0) : TimeSpan.FromMinutes(((App)Application.Current).VioSetBatch.ApptTimeOffset);
 
-                                var st = ((App)Application.Current).SpaceTypeDictionary[((SchEvent)trip.PickupEvent).SpaceType];
+                                var st = ((App)Application.Current).SpaceTypeDictionary[trip.PickupEvent.SpaceType];
                                 newReqPickupTime -= st.LoadTime;
                                 timePickerPickup.Dispatcher.Invoke(new Action(() =>
                                 {
@@ -514,7 +514,7 @@ namespace CymeVel.Views
                         NAddressLocation theTripLoc = null;
                         if (trip.TheTripType == RunEventEnum.TripType.Appointment)
                         {
-                            theTripLoc = ((SchEvent)trip.PickupEvent).EventLocation;
+                            theTripLoc = trip.PickupEvent.EventLocation;
                         }
                         else
                         {
@@ -578,13 +578,13 @@ namespace CymeVel.Views
                             // Only a different short time counts as a change. ReqTime and
                             // NoSoonerThan are always set together, so the pickup window opens at
                             // the requested time.
-                            if (((SchEvent)trip.PickupEvent).ReqTime.Value.ToShortTimeString() != timePickerPickup.Value.Value.ToShortTimeString())
+                            if (trip.PickupEvent.ReqTime.Value.ToShortTimeString() != timePickerPickup.Value.Value.ToShortTimeString())
                             {
                                 if (_bIgnoreSchRelatedChanges == false)
                                 {
                                     _scheduleRelatedChangeMade = true;
                                 }
-                                ((SchEvent)trip.PickupEvent).ReqTime = ((SchEvent)trip.PickupEvent).NoSoonerThan = timePickerPickup.Value; //350 bit this seems to come in as base date in v4. handle it.
+                                trip.PickupEvent.ReqTime = trip.PickupEvent.NoSoonerThan = timePickerPickup.Value; //350 bit this seems to come in as base date in v4. handle it.
                             }
                         }
                     }
@@ -594,7 +594,7 @@ namespace CymeVel.Views
                         {
                             _scheduleRelatedChangeMade = true;
                         }
-                        ((SchEvent)trip.PickupEvent).ReqTime = ((SchEvent)trip.PickupEvent).NoSoonerThan = timePickerPickup.Value;
+                        trip.PickupEvent.ReqTime = trip.PickupEvent.NoSoonerThan = timePickerPickup.Value;
                     }
                     // With a second leg on the form and no will-call set, the return time follows
                     // the appointment plus the return offset. Example: appointment 10:00 with
@@ -658,13 +658,13 @@ namespace CymeVel.Views
                         {
                             if (timePickerReturn.Value != null)
                             {
-                                if (timePickerReturn.Value.Value.ToShortTimeString() != ((SchEvent)trip.PickupEvent).ReqTime.Value.ToShortTimeString())
+                                if (timePickerReturn.Value.Value.ToShortTimeString() != trip.PickupEvent.ReqTime.Value.ToShortTimeString())
                                 {
                                     if (_bIgnoreSchRelatedChanges == false)
                                     {
                                         _scheduleRelatedChangeMade = true;
                                     }
-                                    ((SchEvent)trip.PickupEvent).ReqTime = ((SchEvent)trip.PickupEvent).NoSoonerThan = timePickerReturn.Value; //350 bit this seems to come in as base date in v4. handle it.
+                                    trip.PickupEvent.ReqTime = trip.PickupEvent.NoSoonerThan = timePickerReturn.Value; //350 bit this seems to come in as base date in v4. handle it.
                                 }
                             }
                         }
@@ -674,7 +674,7 @@ namespace CymeVel.Views
                             {
                                 _scheduleRelatedChangeMade = true;
                             }
-                            ((SchEvent)trip.PickupEvent).ReqTime = ((SchEvent)trip.PickupEvent).NoSoonerThan = timePickerReturn.Value;
+                            trip.PickupEvent.ReqTime = trip.PickupEvent.NoSoonerThan = timePickerReturn.Value;
                         }
                     }
                     else if (trip.TripGUID == Guid.Empty && tabControlCharges.Items.Count > 1)

@@ -66,7 +66,7 @@ namespace CymeVel.Views
         private void btnDeleteTrip_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             SchTrip trip = (SchTrip)((Button)sender).DataContext;
-            if (MessageBox.Show("Delete trip: " + trip.ServiceDate.ToShortDateString() + " " + ((SchEvent)trip.PickupEvent).EventName + " --> " + ((SchEvent)trip.DropoffEvent).EventName + "?", "Delete Trip", MessageBoxButton.OKCancel) == MessageBoxResult.OK)
+            if (MessageBox.Show("Delete trip: " + trip.ServiceDate.ToShortDateString() + " " + trip.PickupEvent.EventName + " --> " + trip.DropoffEvent.EventName + "?", "Delete Trip", MessageBoxButton.OKCancel) == MessageBoxResult.OK)
             {
                 // The customer id is kept so the completion handler can tell whose trip was
                 // deleted.
@@ -229,7 +229,7 @@ namespace CymeVel.Views
             SchTrip trip = (SchTrip)((Button)sender).DataContext;
             Service1Client client = ((App)Application.Current).GetSVServiceClient();
             client.GetRecurringTripCompleted += client_GetRecurringTripCompleted;
-            client.GetRecurringTripAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, ((SchEvent)trip.PickupEvent).RecurringParentId, ((SchEvent)trip.DropoffEvent).RecurringParentId, ((App)Application.Current).ClientId);
+            client.GetRecurringTripAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, trip.PickupEvent.RecurringParentId, trip.DropoffEvent.RecurringParentId, ((App)Application.Current).ClientId);
         }
 
         private void checkBoxWillCall_Click(object sender, RoutedEventArgs e)
@@ -277,11 +277,11 @@ namespace CymeVel.Views
             if (curTrip != null)
             {
                 curTrip.WillCallStat = SchTrip.WillCallStatus.IsWillCall;
-                ((SchEvent)curTrip.PickupEvent).NoSoonerThan = ((SchEvent)curTrip.PickupEvent).ReqTime = new DateTime(curTrip.ServiceDate.Year,
+                curTrip.PickupEvent.NoSoonerThan = curTrip.PickupEvent.ReqTime = new DateTime(curTrip.ServiceDate.Year,
                     curTrip.ServiceDate.Month, curTrip.ServiceDate.Day, 23, 59, 59);
                 // The picker is updated through the dispatcher after the current event finishes,
                 // then disabled so the placeholder time cannot be edited.
-                timePickerReturn.Dispatcher.BeginInvoke(new System.Action(() => { timePickerReturn.Value =  ((SchEvent)curTrip.PickupEvent).ReqTime; }));
+                timePickerReturn.Dispatcher.BeginInvoke(new System.Action(() => { timePickerReturn.Value =  curTrip.PickupEvent.ReqTime; }));
                 timePickerReturn.IsEnabled = false;
             }
         }
@@ -308,7 +308,7 @@ namespace CymeVel.Views
                 // is unchecked from code while a trip loads, the trip's stored times are kept.
                 if (isUserInitiated)
                 {
-                    ((SchEvent)curTrip.PickupEvent).NoSoonerThan = ((SchEvent)curTrip.PickupEvent).ReqTime = null;
+                    curTrip.PickupEvent.NoSoonerThan = curTrip.PickupEvent.ReqTime = null;
                     // Invoke runs synchronously here, so the picker is already cleared before it
                     // is re-enabled.
                     timePickerReturn.Dispatcher.Invoke(new System.Action(() => { timePickerReturn.Value = null; }));

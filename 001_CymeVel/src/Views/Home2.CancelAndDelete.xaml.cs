@@ -110,12 +110,12 @@ namespace CymeVel.Views
                     {
                         return;
                     }
-                    if (((SchEvent)curRow.PickupEvent).ReqTime.HasValue)
+                    if (curRow.PickupEvent.ReqTime.HasValue)
                     {
                         // With a requested pickup 30 minutes or less away, or already past (a
                         // negative span), this screen refuses the change. Without a requested time
                         // the check is skipped and the unschedule goes ahead.
-                        if ((((SchEvent)curRow.PickupEvent).ReqTime.Value - DateTime.Now).TotalMinutes <= 30)
+                        if ((curRow.PickupEvent.ReqTime.Value - DateTime.Now).TotalMinutes <= 30)
                         {
                             System.Windows.MessageBox.Show("The requested pickup time is in less than 30 minutes. All scheduling activity must be performed in dispatch.",
                                    "Scheduled Trip",
@@ -260,8 +260,8 @@ namespace CymeVel.Views
                                         trips,
                                         ((App) Application.Current).User.Email);
                 curRow.IsDryRun = false;
-                ((SchEvent)curRow.PickupEvent).IsCanceled = false;
-                ((SchEvent)curRow.DropoffEvent).IsCanceled = false;
+                curRow.PickupEvent.IsCanceled = false;
+                curRow.DropoffEvent.IsCanceled = false;
                 curRow.IsCanceled = false;
                 _curSelectedTripForEdit = curRow;
             }
@@ -333,12 +333,12 @@ namespace CymeVel.Views
                 // Old handlers are detached first so a stale trip never keeps sending updates.
                 if(_curGridSelectedTrip != null)
                 {
-                    ((SchEvent)_curGridSelectedTrip.PickupEvent).PropertyChanged -=Event_PropertyChanged;
-                    ((SchEvent)_curGridSelectedTrip.DropoffEvent).PropertyChanged -= Event_PropertyChanged;
+                    _curGridSelectedTrip.PickupEvent.PropertyChanged -=Event_PropertyChanged;
+                    _curGridSelectedTrip.DropoffEvent.PropertyChanged -= Event_PropertyChanged;
                 }
                 _curGridSelectedTrip = curTrip;
-                ((SchEvent)curTrip.PickupEvent).PropertyChanged += Event_PropertyChanged;
-                ((SchEvent)curTrip.DropoffEvent).PropertyChanged += Event_PropertyChanged;
+                curTrip.PickupEvent.PropertyChanged += Event_PropertyChanged;
+                curTrip.DropoffEvent.PropertyChanged += Event_PropertyChanged;
                 List<SchTrip> tripList = new List<SchTrip>();
                 _bAddingNewCust = false; 
                 // The editor gets a copy of the selected trip, so edits in the charge tabs do not
@@ -397,11 +397,11 @@ namespace CymeVel.Views
                     // that is not the pickup is treated as the dropoff.
                     if (chgdEvent == selTrip.PickupEvent)
                     {
-                        pmEvent = (SchEvent)pmTrip.PickupEvent;
+                        pmEvent = pmTrip.PickupEvent;
                     }
                     else
                     {
-                        pmEvent = (SchEvent)pmTrip.DropoffEvent;
+                        pmEvent = pmTrip.DropoffEvent;
                     }
 
                     switch (e.PropertyName)
@@ -482,7 +482,7 @@ namespace CymeVel.Views
                 {
                     var spaceType =
                         ((App)Application.Current).SpaceTypes.Where(
-                            x => x.SpaceType == ((SchEvent)curTrip.PickupEvent).SpaceType && !x.Inactive).FirstOrDefault();
+                            x => x.SpaceType == curTrip.PickupEvent.SpaceType && !x.Inactive).FirstOrDefault();
                 }
 
             }
@@ -499,7 +499,7 @@ namespace CymeVel.Views
                     SchTrip curTrip = (SchTrip)this.DataContext;
                    
                     // An empty selection is ignored.
-                    if (curTrip != null && cboSpace.SelectedItem != null && ((SchEvent)curTrip.PickupEvent).SpaceType != (((NSpaceType)cboSpace.SelectedItem).SpaceType))
+                    if (curTrip != null && cboSpace.SelectedItem != null && curTrip.PickupEvent.SpaceType != (((NSpaceType)cboSpace.SelectedItem).SpaceType))
                     {
                         // Unless such changes are suppressed, a new space type is flagged as
                         // schedule-related. It is then written to the pickup and dropoff of every
@@ -511,7 +511,7 @@ namespace CymeVel.Views
                         foreach (TabItem tabItem in tabControlCharges.Items)
                         {
                             SchTrip trip = (SchTrip)((ChargeControl)tabItem.Content).DataContext;
-                            ((SchEvent)trip.PickupEvent).SpaceType = ((SchEvent)trip.DropoffEvent).SpaceType = ((NSpaceType)cboSpace.SelectedItem).SpaceType;
+                            trip.PickupEvent.SpaceType = trip.DropoffEvent.SpaceType = ((NSpaceType)cboSpace.SelectedItem).SpaceType;
                         }
 
                     }
@@ -574,8 +574,8 @@ namespace CymeVel.Views
                 {
                     if (System.Windows.MessageBox.Show(
                         "Also delete trip: " + otherTripForCustomer.ServiceDate.ToShortDateString() + " " +
-                        ((SchEvent)otherTripForCustomer.PickupEvent).EventName
-                        + " --> " + ((SchEvent)otherTripForCustomer.DropoffEvent).EventName + "?",
+                        otherTripForCustomer.PickupEvent.EventName
+                        + " --> " + otherTripForCustomer.DropoffEvent.EventName + "?",
                         "Delete Additional Trips", MessageBoxButton.YesNo, MessageBoxImage.Question) ==
                         MessageBoxResult.Yes)
                     {
@@ -697,13 +697,13 @@ namespace CymeVel.Views
             // map point are filled from that event, and nulls show as empty text.
             if (_curLocType == RunEventEnum.RunEventType.Pickup)
             {
-                curLoc = ((SchEvent)pmTrip.PickupEvent).EventLocation;
-                curEvent = (SchEvent)pmTrip.PickupEvent;
+                curLoc = pmTrip.PickupEvent.EventLocation;
+                curEvent = pmTrip.PickupEvent;
             }
             else
             {
                 curLoc = pmTrip.DropoffEvent.EventLocation;
-                curEvent = (SchEvent)pmTrip.DropoffEvent;
+                curEvent = pmTrip.DropoffEvent;
             }
             ((TextBox)tbNewLocName).Text = string.IsNullOrEmpty(curLoc.LocationName) ? string.Empty : curLoc.LocationName;
             ((TextBox)tbNewLocAddress).Text = curLoc.Address == null ? string.Empty : curLoc.Address;

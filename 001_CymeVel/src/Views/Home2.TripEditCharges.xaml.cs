@@ -72,7 +72,7 @@ namespace CymeVel.Views
             {
                 cboSpace.ItemsSource = ((App)Application.Current).SpaceTypes.Where(x => !x.Inactive && !x.SpaceType.Equals("[BRK]")).ToList();
             }
-            this.cboSpace.SelectedItem = ((App)Application.Current).SpaceTypes.Where(x => x.SpaceType == ((SchEvent)curTrip.PickupEvent).SpaceType && x.Inactive == false).FirstOrDefault();
+            this.cboSpace.SelectedItem = ((App)Application.Current).SpaceTypes.Where(x => x.SpaceType == curTrip.PickupEvent.SpaceType && x.Inactive == false).FirstOrDefault();
 
             if (((SchTrip)curTrip).TheTripType == RunEventEnum.TripType.Appointment)
             {
@@ -187,13 +187,13 @@ namespace CymeVel.Views
 
             // A latitude of zero marks a location without coordinates, so the map is drawn only
             // when both ends have one.
-            if (this.mapMain != null && ((SchEvent)curTrip.PickupEvent).EventLocation.Latitude != 0 && ((SchEvent)curTrip.DropoffEvent).EventLocation.Latitude != 0)
+            if (this.mapMain != null && curTrip.PickupEvent.EventLocation.Latitude != 0 && curTrip.DropoffEvent.EventLocation.Latitude != 0)
             {
                 ShowTripOnMap(curTrip, false);
             }
 
 
-            this.btnCalendarTrip.Visibility = ((SchEvent)curTrip.PickupEvent).RecurringParentId == Guid.Empty ? Visibility.Collapsed : Visibility.Visible;
+            this.btnCalendarTrip.Visibility = curTrip.PickupEvent.RecurringParentId == Guid.Empty ? Visibility.Collapsed : Visibility.Visible;
 
             UpdateLocLabel();
             // A return trip's pickup time is its return time, so it goes to the return picker;
@@ -286,7 +286,7 @@ namespace CymeVel.Views
             _bIgnoreSchRelatedChanges = false;
             // The return radio is labelled "Return" for calendar trips or when the dropoff event's
             // name contains RETURN, and "One Way" otherwise.
-            this.radioTripTypeReturn.Content = curTrip.PickupEvent.TripType == RunEventEnum.RunEventTripType.Subsequent || ((SchEvent)curTrip.DropoffEvent).EventName.ToUpper().Contains("RETURN") ? "Return" : "One Way";
+            this.radioTripTypeReturn.Content = curTrip.PickupEvent.TripType == RunEventEnum.RunEventTripType.Subsequent || curTrip.DropoffEvent.EventName.ToUpper().Contains("RETURN") ? "Return" : "One Way";
         }
 
         private void clientGetCustForEditTrip_GetSpecificCustomerCompleted(object sender, GetSpecificCustomerCompletedEventArgs e)
@@ -325,7 +325,7 @@ namespace CymeVel.Views
             // After the space type is saved, the dropoff event takes the pickup event's space type
             // so both legs agree.
             var curTrip = (SchTrip)this.DataContext;
-            ((SchEvent)curTrip.DropoffEvent).SpaceType = ((SchEvent)curTrip.PickupEvent).SpaceType;
+            curTrip.DropoffEvent.SpaceType = curTrip.PickupEvent.SpaceType;
         }
 
         protected void UpdateSchTripCharges(SchTrip selTrip)
@@ -351,7 +351,7 @@ namespace CymeVel.Views
                 int SVClientId = ((App)Application.Current).User.SVClientId;
                 string fromDate = DateTime.Today.AddDays(-1.0).ToShortDateString();
                 string toDate = DateTime.Today.AddDays(45.0).ToShortDateString();
-                seriviceClient.GetRecurringSchTripsAsync(WCFToken, SVClientId, fromDate, toDate, ((SchEvent)curTrip.PickupEvent).RecurringParentId, ((SchEvent)curTrip.DropoffEvent).RecurringParentId, ((App)Application.Current).User.Email, true);
+                seriviceClient.GetRecurringSchTripsAsync(WCFToken, SVClientId, fromDate, toDate, curTrip.PickupEvent.RecurringParentId, curTrip.DropoffEvent.RecurringParentId, ((App)Application.Current).User.Email, true);
             }
             else
             {
