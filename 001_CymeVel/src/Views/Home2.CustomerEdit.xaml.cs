@@ -145,7 +145,7 @@ namespace CymeVel.Views
                 newPickupTrip.PickupEvent.Phone = cust.Phone;
                 // The space type lookup is wrapped so an unknown or empty customer space type
                 // leaves the event's space type as it was instead of stopping setup.
-                try { newPickupTrip.PickupEvent.SpaceType = ((App)App.Current).SpaceTypeDictionary[cust.SpaceType].SpaceType; }
+                try { newPickupTrip.PickupEvent.SpaceType = App.Current.SpaceTypeDictionary[cust.SpaceType].SpaceType; }
                 catch { }
 
                 if (!string.IsNullOrEmpty(cust.ServiceLevel))
@@ -168,7 +168,7 @@ namespace CymeVel.Views
                 newPickupTrip.DropoffEvent.EventName = cust.NameSummary + " - Dropoff Appt.";
                 // Pickup and dropoff both get the customer's space type; a failed lookup leaves
                 // both unchanged.
-                try { newPickupTrip.PickupEvent.SpaceType = newPickupTrip.DropoffEvent.SpaceType = ((App)App.Current).SpaceTypeDictionary[cust.SpaceType].SpaceType; }
+                try { newPickupTrip.PickupEvent.SpaceType = newPickupTrip.DropoffEvent.SpaceType = App.Current.SpaceTypeDictionary[cust.SpaceType].SpaceType; }
                 catch { }
             }
 

@@ -73,7 +73,7 @@ namespace CymeVel.Views
 		/// and changes to it never reach the setting; it throws if the running application is not
 		/// App.
 		/// </summary>
-		public List<string> TripOtherStringList { get { return (((App)App.Current).TripOtherStringList).ToList<string>(); } }
+		public List<string> TripOtherStringList { get { return App.Current.TripOtherStringList.ToList<string>(); } }
 	}
 
 	public class TripOther1Provider
@@ -81,6 +81,6 @@ namespace CymeVel.Views
 		/// <summary>
 		/// Same as TripOtherStringList but for the second label list; each get builds a new copy.
 		/// </summary>
-		public List<string> TripOther1StringList { get { return (((App)App.Current).TripOther1StringList).ToList<string>(); } }
+		public List<string> TripOther1StringList { get { return App.Current.TripOther1StringList.ToList<string>(); } }
 	}
 }

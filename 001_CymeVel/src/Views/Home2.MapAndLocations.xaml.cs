@@ -72,7 +72,7 @@ namespace CymeVel.Views
             int tabCnt = 0;
             foreach (TabItem tab in tabControlCharges.Items)
             {
-                CymeVel.User_Controls.ChargeControl cc = (CymeVel.User_Controls.ChargeControl)tab.Content as User_Controls.ChargeControl;
+                CymeVel.User_Controls.ChargeControl cc = (CymeVel.User_Controls.ChargeControl)tab.Content;
                 totalTripCharge += cc.ChargeTotal;
                 tabCnt++;
             }
@@ -150,7 +150,7 @@ namespace CymeVel.Views
             }
             _lastTripShownOnMap = schTrip;
 
-            App app = (App)App.Current;
+            App app = App.Current;
             if (mapMain.Visibility == Visibility.Visible)
             {
                 ApplicationIdCredentialsProvider applicationIdProvider =
@@ -273,7 +273,7 @@ namespace CymeVel.Views
                             {
                                 foreach (TabItem tab in tabControlCharges.Items)
                                 {
-                                    CymeVel.User_Controls.ChargeControl cc = (CymeVel.User_Controls.ChargeControl)tab.Content as User_Controls.ChargeControl;
+                                    CymeVel.User_Controls.ChargeControl cc = (CymeVel.User_Controls.ChargeControl)tab.Content;
                                     SchTrip cloneTrip = (SchTrip)cc.DataContext;
 
                                     if (curTrip != cloneTrip && cloneTrip.TheTripType == RunEventEnum.TripType.Return && cloneTrip.RoutedDistance != dh.B2ADistanceInMiles)
@@ -336,11 +336,11 @@ namespace CymeVel.Views
                 // picked.
                 autoCommonLocLookup.ItemsSource = null;
 
-                Service1Client client = ((App)App.Current).GetSVServiceClient();
+                Service1Client client = App.Current.GetSVServiceClient();
                 client.GetUniqueAppointmentLocationsWithHintCompleted += new EventHandler<GetUniqueAppointmentLocationsWithHintCompletedEventArgs>(client_GetUniqueAppointmentLocationsWithHintCompleted);
                 client.GetUniqueAppointmentLocationsWithHintAsync(
-                                ((App)App.Current).WCFToken,
-                                ((App)App.Current).User.SVClientId,
+                                App.Current.WCFToken,
+                                App.Current.User.SVClientId,
                                 autoCommonLocLookup.Text);
             }, null, DispatcherPriority.ApplicationIdle);
         }
@@ -429,7 +429,7 @@ namespace CymeVel.Views
                 SchTrip cloneTrip = null;
                 foreach (TabItem tab in tabControlCharges.Items)
                 {
-                    CymeVel.User_Controls.ChargeControl cc = (CymeVel.User_Controls.ChargeControl)tab.Content as User_Controls.ChargeControl;
+                    CymeVel.User_Controls.ChargeControl cc = (CymeVel.User_Controls.ChargeControl)tab.Content;
                     SchTrip dropoffTrip = (SchTrip)cc.DataContext;
                     // The first Pickup-type trip on another tab is taken as the return leg of this
                     // trip.

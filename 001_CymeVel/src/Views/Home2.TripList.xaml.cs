@@ -27,7 +27,7 @@ namespace CymeVel.Views
             // The list is being replaced, so distances must be routed again before the next
             // export.
             _routedDistancesUpdated = false;
-            App svApp = (App)App.Current;
+            App svApp = App.Current;
             svApp.BuildCustomerDictionary(e.custList.ToList(), out _dictCustomer);
 
             _allTrips = new List<SchTrip>();
@@ -61,7 +61,7 @@ namespace CymeVel.Views
 
         void client_GetRecurringSchTripsCompleted(object sender, GetRecurringSchTripsCompletedEventArgs e)
         {
-            App svApp = (App)App.Current;
+            App svApp = App.Current;
             svApp.BuildCustomerDictionary(e.custList.ToList(), out _dictCustomer);
 
             _allTrips = new List<SchTrip>();
@@ -256,7 +256,7 @@ namespace CymeVel.Views
             StoryboardLoad.Begin();
             Customer newCustFromRelatedPage = (Customer)ucPatientInfo.DataContext;
             _curSelectedTripForEdit = null;
-            App svApp = (App)App.Current;
+            App svApp = App.Current;
             svApp.BuildCustomerDictionary(custList, out _dictCustomer);
 
             _allTrips = new List<SchTrip>();
@@ -554,7 +554,7 @@ namespace CymeVel.Views
                 Dispatcher.BeginInvoke(new Action<bool>(SetDistUpdateUI), new Object[] { true });
                 // The map's session id is preferred as the routing credential, with the app's Bing
                 // Maps key used when there is no session.
-                TripDistUpdateTool tdut = new TripDistUpdateTool(string.IsNullOrEmpty(mapMain._mapSessionId) ? ((App)App.Current).BingMapKey : mapMain._mapSessionId);
+                TripDistUpdateTool tdut = new TripDistUpdateTool(string.IsNullOrEmpty(mapMain._mapSessionId) ? App.Current.BingMapKey : mapMain._mapSessionId);
                 tdut.OnDistanceUpdateComplete += new TripDistUpdateTool.DistanceUpdateComplete(distUpdateTool_OnDistanceUpdateComplete);
                 tdut.OnStatusChanged += new TripDistUpdateTool.StatusChanged(distUpdateTool_OnStatusChanged);
                 tdut.UpdateTripDistances(allTrips);

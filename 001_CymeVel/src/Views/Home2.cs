@@ -572,7 +572,7 @@ namespace CymeVel.Views
             mPropertyChangedEventSubscribed = true;
 
             // Trips for the passenger are loaded only when the selection came from the home page.
-            if (((App)App.Current).JustCustomerSelectedOnHome)
+            if (App.Current.JustCustomerSelectedOnHome)
             {
                 GetSchTrips();
             }
