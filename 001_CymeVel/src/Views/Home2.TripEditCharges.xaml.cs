@@ -217,7 +217,7 @@ namespace CymeVel.Views
             // The assignment sets the recurring tab's visibility and tests it in one step; the
             // calendar note and hidden calendar button apply only when a recurring trip is
             // selected.
-            if ((((TabItem)((this.tabControlTripDetail)).Items[5]).Visibility = ((this._bSelectedRecurringTrip) ? Visibility.Visible : Visibility.Collapsed)) == Visibility.Visible)
+            if ((((TabItem)((this.tabControlTripDetail)).Items[(int)TripDetailTabTab.CalendarTripTab]).Visibility = ((this._bSelectedRecurringTrip) ? Visibility.Visible : Visibility.Collapsed)) == Visibility.Visible)
             {
                 this.textBlockCalendarComment.Text = "This is a calendar trip. Changes made will be reflected in future trips based on this original template.";
                 this.btnCalendarTrip.Visibility = Visibility.Hidden;

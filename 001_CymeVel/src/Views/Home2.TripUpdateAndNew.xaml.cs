@@ -325,7 +325,7 @@ namespace CymeVel.Views
 
                 btnCalendarTrip.Visibility = curTrip.PickupEvent.RecurringParentId == Guid.Empty ? Visibility.Collapsed : Visibility.Visible;
                 // keep the calendar date when the trip still has the default service date, otherwise use the trip date.
-                calendarTripDate.SelectedDate = curTrip.ServiceDate.ToShortDateString() == new DateTime(1900, 1, 1).ToShortDateString() ? calendarTripDate.SelectedDate : curTrip.ServiceDate;
+                calendarTripDate.SelectedDate = curTrip.ServiceDate.ToShortDateString() == _nullDate.ToShortDateString() ? calendarTripDate.SelectedDate : curTrip.ServiceDate;
 
                 // The page's data context becomes the selected leg, so later handlers that read
                 // DataContext act on this leg.
