@@ -293,9 +293,9 @@ namespace CymeVel.Views
             {
                 //Hit problem where bot times were equal, but when u cleared the clear, pickup time changed and appt did not. appt was eq return 
                 _ignoreReturnTimeValueChange = true;
-                var t = timePickerReturn.Value;
+                var returnTime = timePickerReturn.Value;
                 timePickerReturn.Value = null;
-                timePickerReturn.Value = t;
+                timePickerReturn.Value = returnTime;
                 _ignoreReturnTimeValueChange = false;
             }));
         }
@@ -315,7 +315,7 @@ namespace CymeVel.Views
         }
         #endregion
 
-        private void Home1_KeyUp(object sender, KeyEventArgs e)
+        private void Home2_KeyUp(object sender, KeyEventArgs e)
         {
             if (e.Key == Key.LeftCtrl || e.Key == Key.RightCtrl)
             {
@@ -323,7 +323,7 @@ namespace CymeVel.Views
             }
         }
 
-        private void Home1_KeyDown(object sender, KeyEventArgs e)
+        private void Home2_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.Key == Key.LeftCtrl || e.Key == Key.RightCtrl)
             {
@@ -733,7 +733,7 @@ namespace CymeVel.Views
             }
         }
         #endregion
-        private void Home1_Loaded(object sender, RoutedEventArgs e)
+        private void Home2_Loaded(object sender, RoutedEventArgs e)
         {
             // Loaded can fire more than once for a page, for example on navigating back, so LoadIt
             // runs only the first time.

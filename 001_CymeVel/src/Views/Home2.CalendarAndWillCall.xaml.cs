@@ -60,7 +60,7 @@ namespace CymeVel.Views
 
         private void btnNewAddressLookup_Click(object sender, RoutedEventArgs e)
         {
-            NewLocAddressLookup1();
+            NewLocAddressLookup();
         }
 
         private void btnDeleteTrip_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)

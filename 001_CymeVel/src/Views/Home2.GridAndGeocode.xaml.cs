@@ -140,12 +140,12 @@ namespace CymeVel.Views
         /// </summary>
         private void bgt_OnStatusChanged(object sender)
         {
-            Dispatcher.BeginInvoke(new Action<string>(UpdateStatusText1), sender.ToString());
+            Dispatcher.BeginInvoke(new Action<string>(UpdateGeocodeStatusText), sender.ToString());
         }
 
-        private void UpdateStatusText1(string obj)
+        private void UpdateGeocodeStatusText(string statusText)
         {
-            textBlockLoading1.Text = obj;
+            textBlockLoading1.Text = statusText;
         }
 
         private void btnFilter_Click(object sender, RoutedEventArgs e)

@@ -171,23 +171,23 @@ namespace CymeVel.Views
                                 new Microsoft.Maps.MapControl.WPF.Location(schTrip.DropoffEvent.EventLocation.Latitude,
                                     schTrip.DropoffEvent.EventLocation.Longitude);
 
-                Button btnPin = new Button();
-                Button btnPin2 = new Button();
-                btnPin.Style = (Style)app.Resources["PickupButton"];
-                btnPin2.Style = (Style)app.Resources["DropoffButton"];
+                Button btnPickupPin = new Button();
+                Button btnDropoffPin = new Button();
+                btnPickupPin.Style = (Style)app.Resources["PickupButton"];
+                btnDropoffPin.Style = (Style)app.Resources["DropoffButton"];
 
                 this.mapMain.mapLayerSelected.Children.Clear();
 
                 if (pickupLoc != null)
                 {
-                    ToolTipService.SetToolTip(btnPin, schTrip.PickupEvent.EventLocation.AddressSummary);
-                    this.mapMain.mapLayerSelected.AddChild(btnPin, pickupLoc, PositionOrigin.Center);
+                    ToolTipService.SetToolTip(btnPickupPin, schTrip.PickupEvent.EventLocation.AddressSummary);
+                    this.mapMain.mapLayerSelected.AddChild(btnPickupPin, pickupLoc, PositionOrigin.Center);
                     viewCoords.Add(pickupLoc);
                 }
                 if (dropoffLoc != null)
                 {
-                    ToolTipService.SetToolTip(btnPin2, schTrip.DropoffEvent.EventLocation.AddressSummary);
-                    this.mapMain.mapLayerSelected.AddChild(btnPin2, dropoffLoc, PositionOrigin.Center);
+                    ToolTipService.SetToolTip(btnDropoffPin, schTrip.DropoffEvent.EventLocation.AddressSummary);
+                    this.mapMain.mapLayerSelected.AddChild(btnDropoffPin, dropoffLoc, PositionOrigin.Center);
                     viewCoords.Add(dropoffLoc);
                 }
                 try

@@ -212,10 +212,10 @@ namespace CymeVel.Views
         /// </summary>
         private void tbNewLocAddress_TextChanged(object sender, TextChangedEventArgs e)
         {
-            string reversedCurAddress = Reverse2(tbNewLocAddress.Text);
+            string reversedCurAddress = Reverse(tbNewLocAddress.Text);
             if(_checkBoxOverrideAddress.IsChecked != true && !_doingManualGeoCode)
             {
-                if (string.IsNullOrEmpty(_lastAddress) || !reversedCurAddress.StartsWith(Reverse2(_lastAddress)))
+                if (string.IsNullOrEmpty(_lastAddress) || !reversedCurAddress.StartsWith(Reverse(_lastAddress)))
                 {
                     btnSaveNewCommonLoc1.Visibility = Visibility.Hidden;
                 }
@@ -228,7 +228,7 @@ namespace CymeVel.Views
         /// <summary>
         /// Returns the characters of s in reverse order. It throws on null.
         /// </summary>
-        public static string Reverse2(string s)
+        public static string Reverse(string s)
         {
             char[] charArray = s.ToCharArray();
             Array.Reverse(charArray);
@@ -276,7 +276,7 @@ namespace CymeVel.Views
         /// A lookup needs a street line plus a state or a zip; otherwise it does nothing. Empty
         /// parts still keep their commas, for example "1 MAIN ST,,ST,12345".
         /// </summary>
-        private void NewLocAddressLookup1()
+        private void NewLocAddressLookup()
         {
             string fullAddress;
 

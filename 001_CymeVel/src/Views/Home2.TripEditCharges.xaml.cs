@@ -385,7 +385,7 @@ namespace CymeVel.Views
                     cc.OnUpdatingChargesBegin += cc_OnUpdatingChargesBegin;
                     cc.OnUpdatingChargesEnd += cc_OnUpdatingChargesEnd;
                     cc.OnTotalChargeChange += cc_OnTotalChargeChange;
-                    cc.OnInitialGetCharges += Cc_OnInitialGetCharges1;
+                    cc.OnInitialGetCharges += Cc_OnInitialGetCharges;
                     #region Allow Update Charge
                     // When charge updates need unlocking, address and space editing stay hidden
                     // until the charge control's Allow Update is checked.
@@ -478,7 +478,7 @@ namespace CymeVel.Views
         /// When a recurring trip's charges first load, a field-by-field copy of them is kept on the
         /// recurring copy, so later edits to the live list do not change it.
         /// </summary>
-        private void Cc_OnInitialGetCharges1(object sender)
+        private void Cc_OnInitialGetCharges(object sender)
         {
             SchTrip trip = (SchTrip)((ChargeControl)sender).DataContext;
             if (_recurringTripCopy != null && _recurringTripCopy.TripGUID == trip.TripGUID)

@@ -378,19 +378,19 @@ namespace CymeVel.Views
             Customer cust = (Customer)ucPatientInfo.DataContext;
             TripTypeSelect tts = (TripTypeSelect)cboTripType.SelectedItem;
 
-            TripFilterHolder gah = _ucTripFilter.tfHolder;
+            TripFilterHolder filterHolder = _ucTripFilter.tfHolder;
 
 
 
 
             // Space type has no "none selected means all" rule. If nothing is ticked, every trip
             // is filtered out.
-            var selectedSpaceTypes = gah.SelectedSpaceTypes.Where(x => x.Selected).Select(x => x.SpaceType.SpaceType).Distinct();
-            var selectedFundingSources = gah.SelectedFundingSources.Where(x => x.Selected).Select(x => x.FundingSource.FundingSourceId).Distinct();
-            var selectedTripOther = gah.SelectedTripOther.Where(x => x.Selected && x.TripOther.Category == 0).Select(x => x.TripOther.Value).Distinct();
-            var selectedTripOther1 = gah.SelectedTripOther.Where(x => x.Selected && x.TripOther.Category == 1).Select(x => x.TripOther.Value).Distinct();
+            var selectedSpaceTypes = filterHolder.SelectedSpaceTypes.Where(x => x.Selected).Select(x => x.SpaceType.SpaceType).Distinct();
+            var selectedFundingSources = filterHolder.SelectedFundingSources.Where(x => x.Selected).Select(x => x.FundingSource.FundingSourceId).Distinct();
+            var selectedTripOther = filterHolder.SelectedTripOther.Where(x => x.Selected && x.TripOther.Category == 0).Select(x => x.TripOther.Value).Distinct();
+            var selectedTripOther1 = filterHolder.SelectedTripOther.Where(x => x.Selected && x.TripOther.Category == 1).Select(x => x.TripOther.Value).Distinct();
 
-            var selectedAddresses = gah.SelectedAddress.Where(x => x.Selected).Select(x => x.Address).ToList<string>();
+            var selectedAddresses = filterHolder.SelectedAddress.Where(x => x.Selected).Select(x => x.Address).ToList<string>();
 
             // A trip with FundingSourceId 0 always passes the funding filter. Empty "other" and
             // address selections let all trips through. Canceled trips pass only when the include

@@ -76,12 +76,12 @@ namespace CymeVel.Views
             gridCharges.Visibility = System.Windows.Visibility.Collapsed;
             colCharges.Width = new GridLength(0);
 
-            List<TripTypeSelect> il = new List<TripTypeSelect>();
-            il.Add(new TripTypeSelect() { Description = "Both", TripType = null });
-            il.Add(new TripTypeSelect() { Description = "Appointment", TripType = SchAlgoLib.Model.RunEventEnum.TripType.Appointment });
-            il.Add(new TripTypeSelect() { Description = "Return", TripType = SchAlgoLib.Model.RunEventEnum.TripType.Return });
-            il.Add(new TripTypeSelect() { Description = "Dry Run", IsDryRun = true });
-            cboTripType.ItemsSource = il;
+            List<TripTypeSelect> tripTypes = new List<TripTypeSelect>();
+            tripTypes.Add(new TripTypeSelect() { Description = "Both", TripType = null });
+            tripTypes.Add(new TripTypeSelect() { Description = "Appointment", TripType = SchAlgoLib.Model.RunEventEnum.TripType.Appointment });
+            tripTypes.Add(new TripTypeSelect() { Description = "Return", TripType = SchAlgoLib.Model.RunEventEnum.TripType.Return });
+            tripTypes.Add(new TripTypeSelect() { Description = "Dry Run", IsDryRun = true });
+            cboTripType.ItemsSource = tripTypes;
 
             SVServiceReference2.Setting1 setting;
             // Single() throws if the settings list has no "PickupTimeCalcMode" entry or has more
@@ -239,27 +239,27 @@ namespace CymeVel.Views
                     // type is expected to appear at most once.
                     if (!listCreated)
                     {
-                        int i2;
-                        for (i2 = 0; i2 < trip.SpaceCountList.Count; i2++)
+                        int spaceIndex;
+                        for (spaceIndex = 0; spaceIndex < trip.SpaceCountList.Count; spaceIndex++)
                         {
-                            if (trip.SpaceCountList[i2].SpaceType.SpaceType == spaceTypeCount.SpaceType.SpaceType)
+                            if (trip.SpaceCountList[spaceIndex].SpaceType.SpaceType == spaceTypeCount.SpaceType.SpaceType)
                             {
                                 if (spaceTypeCount.Count != null && spaceTypeCount.Count > 0)
                                 {
-                                    trip.SpaceCountList[i2].Count = spaceTypeCount.Count.Value;
+                                    trip.SpaceCountList[spaceIndex].Count = spaceTypeCount.Count.Value;
                                 }
                                 else
                                 {
-                                    trip.SpaceCountList.RemoveAt(i2);
+                                    trip.SpaceCountList.RemoveAt(spaceIndex);
                                 }
                                 break;
                             }
                         }
 
-                        // i2 equals Count only when no entry matched, so a positive count is added
-                        // as a new entry. After a RemoveAt, i2 may also equal the shorter Count,
+                        // spaceIndex equals Count only when no entry matched, so a positive count is added
+                        // as a new entry. After a RemoveAt, spaceIndex may also equal the shorter Count,
                         // but the count is not positive then, so nothing is added.
-                        if (i2 == trip.SpaceCountList.Count && spaceTypeCount != null)
+                        if (spaceIndex == trip.SpaceCountList.Count && spaceTypeCount != null)
                         {
                             if (spaceTypeCount.Count != null && spaceTypeCount.Count > 0)
                             {
@@ -361,16 +361,16 @@ namespace CymeVel.Views
         {
             borderCalendarTrip.Visibility = Visibility.Visible;
 
-            var o = (SchTrip)DataContext;
+            var curTrip = (SchTrip)DataContext;
 
             try
             {
                 // ToDate is checked against DateTime.MaxValue by date only. A MaxValue date means
                 // an open-ended subscription, so the end date picker is disabled. A null ToDate
                 // throws, and the catch below ignores it.
-                checkBoxSubIndefinite.IsChecked = o.ToDate.Value.ToShortDateString() == DateTime.MaxValue.ToShortDateString();
+                checkBoxSubIndefinite.IsChecked = curTrip.ToDate.Value.ToShortDateString() == DateTime.MaxValue.ToShortDateString();
 
-                datePickerSubToDate.IsEnabled = (o.ToDate.Value.ToShortDateString() != DateTime.MaxValue.ToShortDateString());
+                datePickerSubToDate.IsEnabled = (curTrip.ToDate.Value.ToShortDateString() != DateTime.MaxValue.ToShortDateString());
             }
             catch (Exception x)
             {

@@ -180,7 +180,7 @@ namespace CymeVel.Views
 
             checkBoxJustCustomer.IsChecked = ((App) Application.Current).JustCustomerSelectedOnHome;
 
-            Loaded += Home1_Loaded;
+            Loaded += Home2_Loaded;
 
             mapMain.SizeChanged += mapMain_SizeChanged;
             ucPatientInfo.OnHomeAddressChange += ucPatientInfo_OnHomeAddressChange;
@@ -190,8 +190,8 @@ namespace CymeVel.Views
             gridWait.Opacity = 1;
             gridWait.Visibility = Visibility.Visible;
 
-            KeyDown += Home1_KeyDown;
-            KeyUp += Home1_KeyUp;
+            KeyDown += Home2_KeyDown;
+            KeyUp += Home2_KeyUp;
 
             // Clearing the BrowseBack gestures stops the navigation frame from leaving this page
             // on the back key or mouse gesture.
