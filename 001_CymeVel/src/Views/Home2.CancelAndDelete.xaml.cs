@@ -15,8 +15,6 @@ using CymeVel.User_Controls;
 using SchAlgoLib.Model;
 #region Aliases
 
-using MRTrip = CymeVel.Model.SchTrip;
-using MRLocation = SchAlgoLib.Model.NAddressLocation;
 using SchTrip = CymeVel.Model.SchTrip;
 using SchEvent = CymeVel.Model.SchEvent;
 using Color = System.Windows.Media.Color;
@@ -70,7 +68,7 @@ namespace CymeVel.Views
 
         private void btnCancelTrip_Click_1(object sender, RoutedEventArgs e)
         {
-            MRTrip curRow = (MRTrip)((Button)sender).DataContext;
+            SchTrip curRow = (SchTrip)((Button)sender).DataContext;
             if (curRow.TripGUID != Guid.Empty)
             {
                 _curSelectedTripForEdit = curRow;
@@ -188,7 +186,7 @@ namespace CymeVel.Views
         /// server reply. A non-empty addAction is added in brackets after the scheduler email, e.g.
         /// "user@host [Unscheduled Before Cancel]".
         /// </summary>
-        private void CancelTrip(MRTrip curTrip, string addAction)
+        private void CancelTrip(SchTrip curTrip, string addAction)
         {
             Service1Client client = ((App)Application.Current).GetSVServiceClient();
             ObservableCollection<Guid> trips = new ObservableCollection<Guid>();
@@ -245,7 +243,7 @@ namespace CymeVel.Views
         
         private void btnUncancelTrip_Click(object sender, RoutedEventArgs e)
         {
-            MRTrip curRow = (MRTrip)((Button)sender).DataContext;
+            SchTrip curRow = (SchTrip)((Button)sender).DataContext;
             if (curRow.TripGUID != Guid.Empty)
             {
                 Service1Client client = ((App) Application.Current).GetSVServiceClient();
@@ -347,7 +345,7 @@ namespace CymeVel.Views
 
                 bool wasRecurringTrip = _bSelectedRecurringTrip;
                 _bSelectedRecurringTrip = false;
-                MRTrip newSchTrip = CreateChargeTabItems(tripList);
+                SchTrip newSchTrip = CreateChargeTabItems(tripList);
                 SetTripForEdit(newSchTrip, false);
 
                 // After leaving a recurring trip, the calendar jumps to the selected trip's date
@@ -691,7 +689,7 @@ namespace CymeVel.Views
         void StoryboardFadeInNewLoc_Completed(object sender, EventArgs e)
         {
             SchTrip pmTrip = (SchTrip)this.DataContext;
-            MRLocation curLoc = null;
+            NAddressLocation curLoc = null;
             SchEvent curEvent = null;
             // Any location type other than pickup is treated as dropoff. The address fields and
             // map point are filled from that event, and nulls show as empty text.
