@@ -352,9 +352,9 @@ namespace CymeVel.Views
             {
                 var dgs = new List<DataGrid>();
                 dgs.Add(dgAllTrips);
-                var m = new DataGridColumnManager(GRID_NAME, dgs);
-                m.OnInitializeComplete += dgManager_OnInitializeComplete;
-                m.InitalizeGrids();
+                var columnManager = new DataGridColumnManager(GRID_NAME, dgs);
+                columnManager.OnInitializeComplete += dgManager_OnInitializeComplete;
+                columnManager.InitalizeGrids();
             }
         }
 

@@ -459,12 +459,12 @@ namespace CymeVel.Views
 
         void clientTripGridSelChange_GetSpecificCustomerCompleted(object sender, GetSpecificCustomerCompletedEventArgs e)
         {
-            SVModel.Customer novoCustomer = e.Result;
+            SVModel.Customer selectedCustomer = e.Result;
             foreach (SchTrip tripItem in _allTrips)
             {
                 // Trips for the selected customer are shown in bold in the grid, and all others in
                 // normal weight.
-                tripItem.FntWeight = tripItem.TripCustomer.CustomerId == novoCustomer.CustomerId ? "Bold" : "Normal";
+                tripItem.FntWeight = tripItem.TripCustomer.CustomerId == selectedCustomer.CustomerId ? "Bold" : "Normal";
             }
             SelCustChange(e.Result);
         }

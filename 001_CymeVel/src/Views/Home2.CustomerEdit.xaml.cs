@@ -716,10 +716,10 @@ namespace CymeVel.Views
             SchTrip curTrip = (SchTrip)this.DataContext;
             SVModel.Customer curCust = (SVModel.Customer)(ucPatientInfo.DataContext);
 
-            HICFPrintDialog hidFormOne = new HICFPrintDialog(curTrip, curCust);
+            HICFPrintDialog hicfPrintDialog = new HICFPrintDialog(curTrip, curCust);
 
-            hidFormOne.Closed += new EventHandler(hicfPrintDiag_Closed);
-            hidFormOne.ShowDialog();
+            hicfPrintDialog.Closed += new EventHandler(hicfPrintDiag_Closed);
+            hicfPrintDialog.ShowDialog();
         }
 
         void hicfPrintDiag_Closed(object sender, EventArgs e)

@@ -67,7 +67,7 @@ namespace CymeVel.Views
             // This snapshot must be taken before any pickup field changes. Without it, the
             // drop-off side would receive the drop-off values back, and both ends would hold the
             // same address.
-            NAddressLocation tempCurLand = new NAddressLocation()
+            NAddressLocation tempCurLoc = new NAddressLocation()
             {
                 LocationName = curTrip.PickupEvent.EventLocation.LocationName,
                 Address = curTrip.PickupEvent.EventLocation.Address,
@@ -124,17 +124,17 @@ namespace CymeVel.Views
                 serviceClient.UpdateEventLocationAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, curTrip.PickupEvent.ServiceId, loc);
             }
 
-            curTrip.DropoffEvent.EventLocation.LocationName = tempCurLand.LocationName;
-            curTrip.DropoffEvent.EventLocation.Address = tempCurLand.Address;
-            curTrip.DropoffEvent.EventLocation.Address1 = tempCurLand.Address1;
-            curTrip.DropoffEvent.EventLocation.City = tempCurLand.City;
-            curTrip.DropoffEvent.EventLocation.State = tempCurLand.State;
-            curTrip.DropoffEvent.EventLocation.X = tempCurLand.X;
-            curTrip.DropoffEvent.EventLocation.Y = tempCurLand.Y;
-            curTrip.DropoffEvent.EventLocation.Latitude = tempCurLand.Latitude;
-            curTrip.DropoffEvent.EventLocation.Longitude = tempCurLand.Longitude;
-            curTrip.DropoffEvent.EventLocation.Zip = tempCurLand.Zip;
-            curTrip.DropoffEvent.EventLocation.Phone = tempCurLand.Phone;
+            curTrip.DropoffEvent.EventLocation.LocationName = tempCurLoc.LocationName;
+            curTrip.DropoffEvent.EventLocation.Address = tempCurLoc.Address;
+            curTrip.DropoffEvent.EventLocation.Address1 = tempCurLoc.Address1;
+            curTrip.DropoffEvent.EventLocation.City = tempCurLoc.City;
+            curTrip.DropoffEvent.EventLocation.State = tempCurLoc.State;
+            curTrip.DropoffEvent.EventLocation.X = tempCurLoc.X;
+            curTrip.DropoffEvent.EventLocation.Y = tempCurLoc.Y;
+            curTrip.DropoffEvent.EventLocation.Latitude = tempCurLoc.Latitude;
+            curTrip.DropoffEvent.EventLocation.Longitude = tempCurLoc.Longitude;
+            curTrip.DropoffEvent.EventLocation.Zip = tempCurLoc.Zip;
+            curTrip.DropoffEvent.EventLocation.Phone = tempCurLoc.Phone;
             curTrip.DropoffEvent.Phone = tempCurPhone;
             curTrip.DropoffEvent.Comment = tempCurComment;
 

@@ -345,13 +345,13 @@ namespace CymeVel.Views
             if (_bSelectedRecurringTrip)
             {
                 var curTrip = (SchTrip)this.DataContext;
-                var seriviceClient = ((App)Application.Current).GetSVServiceClient();
-                seriviceClient.GetRecurringSchTripsCompleted += serviceClient_GetRecurringSchTripsCompleted;
+                var serviceClient = ((App)Application.Current).GetSVServiceClient();
+                serviceClient.GetRecurringSchTripsCompleted += serviceClient_GetRecurringSchTripsCompleted;
                 string WCFToken = ((App)Application.Current).WCFToken;
                 int SVClientId = ((App)Application.Current).User.SVClientId;
                 string fromDate = DateTime.Today.AddDays(-1.0).ToShortDateString();
                 string toDate = DateTime.Today.AddDays(45.0).ToShortDateString();
-                seriviceClient.GetRecurringSchTripsAsync(WCFToken, SVClientId, fromDate, toDate, curTrip.PickupEvent.RecurringParentId, curTrip.DropoffEvent.RecurringParentId, ((App)Application.Current).User.Email, true);
+                serviceClient.GetRecurringSchTripsAsync(WCFToken, SVClientId, fromDate, toDate, curTrip.PickupEvent.RecurringParentId, curTrip.DropoffEvent.RecurringParentId, ((App)Application.Current).User.Email, true);
             }
             else
             {

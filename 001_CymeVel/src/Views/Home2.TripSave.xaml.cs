@@ -83,10 +83,10 @@ namespace CymeVel.Views
             // filter list is left alone.
             if (curTripFilterHolder.SelectedFundingSources.Where(x => x.FundingSource.FundingSourceId == datacontextTrip.FundingSourceId && x.Selected).Count() == 0)
             {
-                var curXelected = curTripFilterHolder.SelectedFundingSources.Where(x => x.FundingSource.FundingSourceId == datacontextTrip.FundingSourceId).FirstOrDefault();
-                if (curXelected != null)
+                var curFundingSource = curTripFilterHolder.SelectedFundingSources.Where(x => x.FundingSource.FundingSourceId == datacontextTrip.FundingSourceId).FirstOrDefault();
+                if (curFundingSource != null)
                 {
-                    curXelected.Selected = true;
+                    curFundingSource.Selected = true;
                 }
 
             }
