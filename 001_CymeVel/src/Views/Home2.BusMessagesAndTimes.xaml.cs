@@ -383,7 +383,7 @@ namespace CymeVel.Views
                 {
                     if (timePickerAppt.Value != null)
                     {
-                        //350 bit this seems to come in as base date in v4. handle it.
+                        //this seems to come in as base date in v4. handle it.
                         if (trip.PickupEvent.NoLaterThan.Value.ToShortTimeString() != timePickerAppt.Value.Value.ToShortTimeString())
                         {
                             if (_bIgnoreSchRelatedChanges == false)
@@ -454,7 +454,7 @@ namespace CymeVel.Views
                             }));
                             try
                             {
-                                //350 bit adjust for vio system settings
+                                //adjust for vio system settings
                                 var newReqPickupTime = timePickerPickup.Value.Value;
                                 // When no batch settings are loaded, the appointment offset counts
                                 // as zero minutes.
@@ -502,7 +502,7 @@ namespace CymeVel.Views
         /// </summary>
         private void ucPatientInfo_OnHomeAddressChange(object sender)
         {
-            //351 bit not exactly how i would want it. i put an address in, save, and if they edit that address it is not persisted to the trip
+            //not exactly how i would want it. i put an address in, save, and if they edit that address it is not persisted to the trip
             if (_bTripDetailVisible == true)
             {
                 foreach (TabItem ti in tabControlCharges.Items)
@@ -584,7 +584,7 @@ namespace CymeVel.Views
                                 {
                                     _scheduleRelatedChangeMade = true;
                                 }
-                                trip.PickupEvent.ReqTime = trip.PickupEvent.NoSoonerThan = timePickerPickup.Value; //350 bit this seems to come in as base date in v4. handle it.
+                                trip.PickupEvent.ReqTime = trip.PickupEvent.NoSoonerThan = timePickerPickup.Value; //this seems to come in as base date in v4. handle it.
                             }
                         }
                     }
@@ -664,7 +664,7 @@ namespace CymeVel.Views
                                     {
                                         _scheduleRelatedChangeMade = true;
                                     }
-                                    trip.PickupEvent.ReqTime = trip.PickupEvent.NoSoonerThan = timePickerReturn.Value; //350 bit this seems to come in as base date in v4. handle it.
+                                    trip.PickupEvent.ReqTime = trip.PickupEvent.NoSoonerThan = timePickerReturn.Value; //this seems to come in as base date in v4. handle it.
                                 }
                             }
                         }
@@ -702,7 +702,7 @@ namespace CymeVel.Views
                                         {
                                             _scheduleRelatedChangeMade = true;
                                         }
-                                        tripAfter.PickupEvent.ReqTime = tripAfter.PickupEvent.NoSoonerThan = timePickerReturn.Value; //350 bit this seems to come in as base date in v4. handle it.
+                                        tripAfter.PickupEvent.ReqTime = tripAfter.PickupEvent.NoSoonerThan = timePickerReturn.Value; //this seems to come in as base date in v4. handle it.
                                     }
                                 }
                             }
