@@ -74,11 +74,11 @@ namespace CymeVel.Views
             }
             this.cboSpace.SelectedItem = ((App)Application.Current).SpaceTypes.Where(x => x.SpaceType == curTrip.PickupEvent.SpaceType && x.Inactive == false).FirstOrDefault();
 
-            if (((SchTrip)curTrip).TheTripType == RunEventEnum.TripType.Appointment)
+            if (curTrip.TheTripType == RunEventEnum.TripType.Appointment)
             {
                 // An existing appointment trip shown with a single charge tab hides the will-call
                 // box; other appointment trips leave its visibility as it was.
-                if (this.tabControlCharges.Items.Count == 1 && ((SchTrip)curTrip).TripGUID != Guid.Empty)
+                if (this.tabControlCharges.Items.Count == 1 && curTrip.TripGUID != Guid.Empty)
                 {
                     this.checkBoxWillCall.Visibility = Visibility.Hidden;
                 }
@@ -90,7 +90,7 @@ namespace CymeVel.Views
                 this.checkBoxWillCall.IsChecked = curTrip.WillCallStat == SchTrip.WillCallStatus.IsWillCall;
                 // A will-call return has no fixed return time, so the return time picker is
                 // disabled while will-call is set.
-                this.timePickerReturn.IsEnabled = ((SchTrip)curTrip).WillCallStat == SchTrip.WillCallStatus.IsWillCall ? false : true;
+                this.timePickerReturn.IsEnabled = curTrip.WillCallStat == SchTrip.WillCallStatus.IsWillCall ? false : true;
             }
 
 
@@ -173,8 +173,8 @@ namespace CymeVel.Views
             }
 
             tabControlTripDetail.SelectedIndex = 0;
-            this.stackPanelReturnTime.Visibility = (((SchTrip)curTrip).TheTripType == RunEventEnum.TripType.Return || curTrip.TripGUID == Guid.Empty) ? Visibility.Visible : Visibility.Collapsed;
-            this.stackPanelApptTime.Visibility = ((SchTrip)curTrip).TheTripType == RunEventEnum.TripType.Appointment ? Visibility.Visible : Visibility.Collapsed;
+            this.stackPanelReturnTime.Visibility = (curTrip.TheTripType == RunEventEnum.TripType.Return || curTrip.TripGUID == Guid.Empty) ? Visibility.Visible : Visibility.Collapsed;
+            this.stackPanelApptTime.Visibility = curTrip.TheTripType == RunEventEnum.TripType.Appointment ? Visibility.Visible : Visibility.Collapsed;
 
             var customerInfo = (SVModel.Customer)this.ucPatientInfo.DataContext;
 
@@ -420,11 +420,11 @@ namespace CymeVel.Views
                     // "Calendar" instead of a date.
                     if (schTrip.ServiceDate != _nullDate)
                     {
-                        ti.Header = (((SchTrip)schTrip).TheTripType == RunEventEnum.TripType.Appointment ? "Appt" : "Return") + " " + schTrip.ServiceDate.ToShortDateString() + " " + fromTime;
+                        ti.Header = (schTrip.TheTripType == RunEventEnum.TripType.Appointment ? "Appt" : "Return") + " " + schTrip.ServiceDate.ToShortDateString() + " " + fromTime;
                     }
                     else
                     {
-                        ti.Header = (((SchTrip)schTrip).TheTripType == RunEventEnum.TripType.Appointment ? "Appt" : "Return") + " " + "Calendar" + " " + calendarTime;
+                        ti.Header = (schTrip.TheTripType == RunEventEnum.TripType.Appointment ? "Appt" : "Return") + " " + "Calendar" + " " + calendarTime;
                     }
 
                     ti.Content = cc;
