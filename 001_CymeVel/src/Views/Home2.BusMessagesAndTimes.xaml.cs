@@ -338,7 +338,7 @@ namespace CymeVel.Views
 
         private void dgManager_OnInitializeComplete(object sender)
         {
-            _allTripsGridInitalized = true;
+            _allTripsGridInitialized = true;
         }
 
         private void StoryboardLoad_Completed(object sender, EventArgs e)
@@ -348,7 +348,7 @@ namespace CymeVel.Views
             gridWait.Visibility = Visibility.Hidden;
             // The column manager is set up only once. Its completion callback sets the flag that
             // guards this.
-            if (_allTripsGridInitalized == false)
+            if (_allTripsGridInitialized == false)
             {
                 var dgs = new List<DataGrid>();
                 dgs.Add(dgAllTrips);

@@ -202,7 +202,7 @@ namespace CymeVel.Views
                         timePickerAppt.Text = _justSelectedTripForEdit.DropoffEvent.NoLaterThan.Value.ToShortTimeString();
                     }
                 }
-                _editingExitingTrip = true;
+                _editingExistingTrip = true;
                 SetEditTripUI();
             }
         } 

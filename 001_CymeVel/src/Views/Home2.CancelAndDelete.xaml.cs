@@ -302,7 +302,7 @@ namespace CymeVel.Views
             // Selection changes are ignored while a trip is being created or edited, while the
             // grid is being bound, or while the detail panel is open. This keeps the edit target
             // from being swapped mid-edit.
-            if (_creatingNewTrip || _editingExitingTrip || _bindingDataGrid || _bTripDetailVisible)
+            if (_creatingNewTrip || _editingExistingTrip || _bindingDataGrid || _bTripDetailVisible)
             {
                 return;
             }
@@ -522,7 +522,7 @@ namespace CymeVel.Views
         /// True only when both pickup and dropoff have arrive and perform times. The pickup event
         /// is null-checked but the dropoff event is not.
         /// </summary>
-        private bool CheckIfTripWasPerfomed(SchTrip curTrip)
+        private bool CheckIfTripWasPerformed(SchTrip curTrip)
         {
             bool status = false;
             if (curTrip != null && curTrip.PickupEvent != null)
@@ -720,7 +720,7 @@ namespace CymeVel.Views
 
         private void btnDataGridLayout_Click(object sender, RoutedEventArgs e)
         {
-            if (_allTripsGridInitalized)
+            if (_allTripsGridInitialized)
             {
                 DataGridLayoutWindow dgLayout = new DataGridLayoutWindow(dgAllTrips, GRID_NAME);
                 dgLayout.ShowDialog();

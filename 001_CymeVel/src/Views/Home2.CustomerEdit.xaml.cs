@@ -631,7 +631,7 @@ namespace CymeVel.Views
 
                 // The To date change made below comes from the calendar, so its handler is told to
                 // skip it while a trip is being created or edited.
-                if (_creatingNewTrip || _editingExitingTrip)
+                if (_creatingNewTrip || _editingExistingTrip)
                     _bIgnoreToDateChange = true;
                 datePickerToDate.SelectedDate = datePickerFromDate.SelectedDate = calendarTripDate.SelectedDate;
                 GetSchTrips();

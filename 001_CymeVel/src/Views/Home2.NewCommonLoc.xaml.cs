@@ -456,7 +456,7 @@ namespace CymeVel.Views
         private void btnUndoTripCreation_Click(object sender, RoutedEventArgs e)
         {
             _creatingNewTrip = false;
-            _editingExitingTrip = false;
+            _editingExistingTrip = false;
 
             Model.SchTrip curTrip = (Model.SchTrip)this.DataContext;
             if ((curTrip != null) && (curTrip.TripGUID != Guid.Empty))

@@ -227,7 +227,7 @@ namespace CymeVel.Views
             {
                 SetNewTripUI();
             }
-            else if ((_editingExitingTrip && !_dateChangedWhileEditingATrip) | bJaTrip)
+            else if ((_editingExistingTrip && !_dateChangedWhileEditingATrip) | bJaTrip)
             {
                 // Non-short-circuit | evaluates both sides. With no remembered trip, or after an
                 // add, the trip with the highest dropoff ServiceId is taken as the newest.
@@ -240,7 +240,7 @@ namespace CymeVel.Views
                 {
                     SetEditTripUI();
                     dgAllTrips.SelectedItem = _justSelectedTripForEdit;
-                    _editingExitingTrip = true;
+                    _editingExistingTrip = true;
                 }
             }
             _dateChangedWhileEditingATrip = false;
@@ -460,7 +460,7 @@ namespace CymeVel.Views
 
                 // The map view and its layers are reset only when no trip is being created or
                 // edited, so an edit keeps its current map.
-                if (_creatingNewTrip == false && _editingExitingTrip == false)
+                if (_creatingNewTrip == false && _editingExistingTrip == false)
                 {
                     if (locationList.Count > 0)
                     {

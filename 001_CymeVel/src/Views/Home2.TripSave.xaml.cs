@@ -191,7 +191,7 @@ namespace CymeVel.Views
                     // schedule-related field changed, the date is today or later, and the trip is
                     // on a run. The dialog then owns the rest of the save, so this method returns
                     // without handling any later tabs.
-                    if (!CheckIfTripWasPerfomed(chargeTrip) &&
+                    if (!CheckIfTripWasPerformed(chargeTrip) &&
                         _scheduleRelatedChangeMade &&
                         chargeTrip.ServiceDate >= DateTime.Today &&
                         !string.IsNullOrEmpty(nschTripForUpdate.RunName))
@@ -500,7 +500,7 @@ namespace CymeVel.Views
             {
                 Cursor = Cursors.Arrow;
                 _bJustAddedTrip = true;
-                _creatingNewTrip = false; _editingExitingTrip = false;
+                _creatingNewTrip = false; _editingExistingTrip = false;
                 GetSchTrips();
             }
 
@@ -589,7 +589,7 @@ namespace CymeVel.Views
             {
                 MessageBox.Show(e.errorMsg);
             }
-            _editingExitingTrip = false;
+            _editingExistingTrip = false;
 
             IsEnabled = true;
             SetEnableOfSaveButtons(true);

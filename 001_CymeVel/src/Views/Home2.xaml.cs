@@ -78,9 +78,9 @@ namespace CymeVel.Views
         private Guid _updateTripGuid;
         private bool _creatingNewTrip;
         private bool _dateChangedWhileEditingATrip;
-        private bool _editingExitingTrip;
+        private bool _editingExistingTrip;
         SchTrip _justSelectedTripForEdit;
-        private bool _allTripsGridInitalized;
+        private bool _allTripsGridInitialized;
         private bool _bindingDataGrid;
         private bool _bSelectedRecurringTrip;
         private Setting1 _settingPickupTimeCalcMode;
