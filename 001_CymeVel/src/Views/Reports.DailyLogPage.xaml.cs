@@ -20,7 +20,7 @@ namespace CymeVel.Views
         /// _printEmployeeTripIndex, _printEmployeeIndex and _curPage, so the begin-print handler
         /// must reset them first. A _driverIdForPrint of -1 means there is nothing left to print.
         /// </summary>
-        private System.Windows.UIElement myTripSheetPrintDoc_GetNextPage1(System.Windows.Controls.PrintDialog dlg, out bool HasMorePages)
+        private System.Windows.UIElement myTripSheetPrintDoc_GetNextDailyLogPage(System.Windows.Controls.PrintDialog dlg, out bool HasMorePages)
         {
             SchRun curRun = new SchRun();
             HasMorePages = false;
@@ -458,7 +458,7 @@ namespace CymeVel.Views
                 MessageBox.Show("Done printing Trip Sheets for " + datePickerTripSheet.SelectedDate.Value.ToShortDateString() + " - " + datePickerTripSheetTo.SelectedDate.Value.ToShortDateString());
             }
         }
-        private void myTripSheetPrintDoc_EndPrint1()
+        private void myTripSheetPrintDoc_EndPrintDailyLog()
         {
             this.Cursor = Cursors.Arrow;
             if (_curPage > 0)
@@ -474,7 +474,7 @@ namespace CymeVel.Views
             _curPage = 0;
             this.Cursor = Cursors.Wait;
         }
-        private void myTripSheetPrintDoc_BeginPrint1()
+        private void myTripSheetPrintDoc_BeginPrintDailyLog()
         {
             _lastPrintEmployeeIndex = _printEmployeeIndex = 0;
             // Starts at the first driver in _driversForTrips. This throws if the list is empty, so

@@ -401,14 +401,14 @@ namespace CymeVel.Views
             }
         }
 
-        private void myTripSheetPrintDoc_Print1()
+        private void myTripSheetPrintDoc_PrintDailyLog()
         {
             var prtDlg = new System.Windows.Controls.PrintDialog();
             if (prtDlg.ShowDialog() != true)
             {
                 return;
             }
-            myTripSheetPrintDoc_BeginPrint1();
+            myTripSheetPrintDoc_BeginPrintDailyLog();
             // Since our form does not require scaling, the entire form is printed at once
             FixedDocument myFixedDocument = new FixedDocument();
 
@@ -422,7 +422,7 @@ namespace CymeVel.Views
             int page = 0;
             while (moreToPrint)
             {
-                UIElement mailCanvas = myTripSheetPrintDoc_GetNextPage1(prtDlg, out moreToPrint);
+                UIElement mailCanvas = myTripSheetPrintDoc_GetNextDailyLogPage(prtDlg, out moreToPrint);
                 if (mailCanvas != null)
                 {
                     myFixedPage.Children.Add(mailCanvas);
@@ -440,7 +440,7 @@ namespace CymeVel.Views
             {
                 prtDlg.PrintDocument(myFixedDocument.DocumentPaginator, "GalbeVan Trip Sheets " + this.datePickerTripSheet.SelectedDate.Value.ToShortDateString() + " - " +
                     this.datePickerTripSheetTo.SelectedDate.Value.ToShortDateString());
-                myTripSheetPrintDoc_EndPrint1();
+                myTripSheetPrintDoc_EndPrintDailyLog();
             }
             else
             {

@@ -262,7 +262,7 @@ namespace CymeVel.Views
 
         }
 
-        private void myTripSheetPrintDoc_Print1()
+        private void myTripSheetPrintDoc_PrintDailyLog()
         {
 
             System.Windows.Controls.PrintDialog pd1 = new PrintDialog();
@@ -270,7 +270,7 @@ namespace CymeVel.Views
             if (pd1.ShowDialog() != true)
                 return;
 
-            myTripSheetPrintDoc_BeginPrint1();
+            myTripSheetPrintDoc_BeginPrintDailyLog();
 
             FixedDocument pageDocument = new FixedDocument();
 
@@ -285,7 +285,7 @@ namespace CymeVel.Views
 
             while (newPage)
             {
-                var v1 = myTripSheetPrintDoc_GetNextPage1(pd1, out newPage);
+                var v1 = myTripSheetPrintDoc_GetNextDailyLogPage(pd1, out newPage);
 
                 if (v1 != null)
                 {
@@ -309,7 +309,7 @@ namespace CymeVel.Views
             {
                 pd1.PrintDocument(pageDocument.DocumentPaginator, "GalbeVan Trip Sheets " + datePickerTripSheet.SelectedDate.Value.ToShortDateString() + " - " + datePickerTripSheetTo.SelectedDate.Value.ToShortDateString());
 
-                myTripSheetPrintDoc_EndPrint1();
+                myTripSheetPrintDoc_EndPrintDailyLog();
             }
             else
                 this.Cursor = System.Windows.Input.Cursors.Arrow;
