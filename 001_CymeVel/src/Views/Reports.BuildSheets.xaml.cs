@@ -78,7 +78,7 @@ namespace CymeVel.Views {
 		/// pages for the styles that page themselves. All rendered trips are also placed in the
 		/// export grid for the active tab.
 		/// </summary>
-		void CreateTripSheetReport1() {
+		void CreateTripSheetReport() {
 
 			bool isNotLogRun = UserLookingAtStandardTab();
 

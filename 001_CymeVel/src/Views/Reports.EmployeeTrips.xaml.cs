@@ -23,7 +23,7 @@ namespace CymeVel.Views
         /// when forced, the list follows the drivers of the day's trips; otherwise it follows
         /// GetValidRunList().
         /// </summary>
-        private void CreateEmployeeTrips1(bool forceCreateBySelectedEmployees = false)
+        private void CreateEmployeeTrips(bool forceCreateBySelectedEmployees = false)
         {
             int firstemployeeSelectedCount = _allEmployees.Where(tm => tm.Selected).Count();
             if (firstemployeeSelectedCount > 0 || forceCreateBySelectedEmployees == true)

@@ -122,7 +122,7 @@ namespace CymeVel.Views
             
         }
 
-        private void GetSigAction1(List<Signature> sigs)
+        private void ApplySignatures(List<Signature> sigs)
         {
             foreach (var item in sigs)
             {
@@ -265,21 +265,21 @@ namespace CymeVel.Views
                         stackPanelScroll.Children.Clear();
                         // Passing true builds employee trips for the AHCCCS form. The form also
                         // uses _hicfValues as it stands at this point.
-                        CreateEmployeeTrips1(true);
+                        CreateEmployeeTrips(true);
                         _ahcccsPrintTool = new Utils.AHCCCSPrintUtil(_allTripsGetSchDay.ToList(), _hicfValues.ToList(), _employeeTriplist);
                         _ahcccsPrintTool.FillStackPanel(stackPanelLogisticareScroll);
                     }
                     else if (this.UserLookingAtStandardTab() && Model.TripSheetDisplayOptions.LogisticareLogSheetStyle == TripSheetDisplayOptions.LogisticareStyle.AHCCCSArizona2)
                     {
                         stackPanelScroll.Children.Clear();
-                        CreateEmployeeTrips1(true);
+                        CreateEmployeeTrips(true);
                         _ahcccs2PrintTool = new Utils.AHCCCS2PrintUtil(_allTripsGetSchDay.ToList(), _hicfValues.ToList(), _employeeTriplist);
                         _ahcccs2PrintTool.FillStackPanel(stackPanelLogisticareScroll);
                     }
 
                     else
                     {
-                        CreateEmployeeTrips1(false);
+                        CreateEmployeeTrips(false);
 
 
                         // When employees are selected, the trip sheet waits for their break
@@ -398,7 +398,7 @@ namespace CymeVel.Views
             // Runs are updated from the break data before the sheet is built, because the sheet
             // reads those values.
             UpdateTripRuns();
-            CreateTripSheetReport1();
+            CreateTripSheetReport();
         }
 
         

@@ -146,15 +146,15 @@ namespace CymeVel.Views
                         {
                             stackPanelScroll.Children.Clear();
                             // The AHCCCS print tools take _employeeTriplist, so
-                            // CreateEmployeeTrips1 has to run before they are built.
-                            CreateEmployeeTrips1(showbreak: true);
+                            // CreateEmployeeTrips has to run before they are built.
+                            CreateEmployeeTrips(showbreak: true);
                             _ahcccsPrintTool = new AHCCCSPrintUtil(_allTripsGetSchDay.ToList(), _hicfValues.ToList(), _employeeTriplist);
                             _ahcccsPrintTool.FillStackPanel(stackPanelLogisticareScroll);
                         }
                         else if (UserLookingAtStandardTab() && Model.TripSheetDisplayOptions.LogisticareLogSheetStyle == Model.TripSheetDisplayOptions.LogisticareStyle.AHCCCSArizona2)
                         {
                             stackPanelScroll.Children.Clear();
-                            CreateEmployeeTrips1(showbreak: true);
+                            CreateEmployeeTrips(showbreak: true);
                             _ahcccs2PrintTool = new AHCCCS2PrintUtil(_allTripsGetSchDay.ToList(), _hicfValues.ToList(),
                                 _employeeTriplist);
                             _ahcccs2PrintTool.FillStackPanel(stackPanelLogisticareScroll);
@@ -166,7 +166,7 @@ namespace CymeVel.Views
                             // filled in later by
                             // getEmployeeBreaksProxy_GetEmployeeBreakMinutesCompleted, which then
                             // builds the sheet.
-                            CreateEmployeeTrips1(showbreak: false);
+                            CreateEmployeeTrips(showbreak: false);
                             //Start Logic Dependent on Setting and Sending Request to ReportService
                             var listEmployees = _allEmployees.Where(x => x.Selected).Select(x => x.Employee.EmployeeId).ToList();
                             // With no employees selected there are no break minutes to fetch, so
@@ -424,11 +424,11 @@ namespace CymeVel.Views
                 }
             }
 
-            // Runs are refreshed after breaks are set so CreateTripSheetReport1 uses the updated
+            // Runs are refreshed after breaks are set so CreateTripSheetReport uses the updated
             // break minutes.
             UpdateTripRuns();
 
-            CreateTripSheetReport1();
+            CreateTripSheetReport();
         }
 
         #endregion

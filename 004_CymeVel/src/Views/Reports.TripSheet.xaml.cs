@@ -39,7 +39,7 @@ namespace CymeVel.Views
         /// matching export grid. Both scroll panels are cleared first, so each call replaces the
         /// previous output instead of appending to it.
         /// </summary>
-        private void CreateTripSheetReport1()
+        private void CreateTripSheetReport()
         {
             var isUserLookingAtStandardTab = this.UserLookingAtStandardTab();
             this.stackPanelScroll.Children.Clear();

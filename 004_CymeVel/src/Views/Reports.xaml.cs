@@ -131,7 +131,7 @@ namespace CymeVel.Views
         {
         }
 
-        private void GetSigAction1(
+        private void ApplySignatures(
           List<SVServiceReference2.Signature> sigs)
         {
             foreach (SVServiceReference2.Signature sig in sigs)
