@@ -80,7 +80,7 @@ namespace CymeVel.Views {
 		/// </summary>
 		void CreateTripSheetReport() {
 
-			bool isNotLogRun = UserLookingAtStandardTab();
+			bool isStandardSheet = UserLookingAtStandardTab();
 
 			// Both panels are cleared first so that output from an earlier run does not stack up.
 			stackPanelScroll.Children.Clear();
@@ -95,7 +95,7 @@ namespace CymeVel.Views {
 			// refilled here.
 			if (_allTripsGetSchDay.Count <= Reports.MAX_TRIP_FOR_PRINT) {
 
-				if (!isNotLogRun) {
+				if (!isStandardSheet) {
 					Tools.TripSheetDisplayTool.ConfigureDataGrid(this.dataGridExportCustom, Tools.TripSheetColDefTool.CurActiveTripSheetDef);
 				} else {
 					Tools.TripSheetDisplayTool.ConfigureDataGrid(this.dataGridExportStandard, Model.TripSheetDisplayOptions.LogisticareLogSheetStyle);
@@ -253,7 +253,7 @@ namespace CymeVel.Views {
 							// whatever style is chosen. Otherwise only the one control built by
 							// the switch is non-null, so the first non-null branch is the right
 							// one.
-							if (!isNotLogRun) {
+							if (!isStandardSheet) {
 								tripSheetUserControl.AddRow(schTrip);
 							} else if (standardTripSheetUserControl != null) {
 								standardTripSheetUserControl.AddRow(schTrip);
@@ -324,7 +324,7 @@ namespace CymeVel.Views {
 							}
 						}  // each employees trip
 
-						if (!isNotLogRun) {
+						if (!isStandardSheet) {
 							Border b = new Border();
 							// 816 and 1056 px are 8.5 in and 11 in at WPF's 96 DIP per inch, so
 							// the sheet is a portrait or landscape letter page.
@@ -358,7 +358,7 @@ namespace CymeVel.Views {
 				// driver is not in _employeeTriplist are removed from later use.
 				this._allTripsGetSchDay = allTripsUsed;
 
-				if (!isNotLogRun) {
+				if (!isStandardSheet) {
 					dataGridExportCustom.ItemsSource = dataGridList;
 				} else {
 					dataGridExportStandard.ItemsSource = dataGridList;
