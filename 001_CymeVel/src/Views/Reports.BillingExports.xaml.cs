@@ -391,8 +391,7 @@ namespace CymeVel.Views
 				stringWriter.Append("\",\"");
 				stringWriter.Append(charge.Charge == null ? string.Empty : charge.Charge.ProcedureCode);
 				stringWriter.Append("\",\"");
-				// TripRun is cast to SchRun, so any run of another type throws here.
-				stringWriter.Append(charge.Trip.TripRun == null || string.IsNullOrEmpty(((SchRun)charge.Trip.TripRun).VehicleName) ? string.Empty : ((SchRun)charge.Trip.TripRun).VehicleName);
+				stringWriter.Append(charge.Trip.TripRun == null || string.IsNullOrEmpty(charge.Trip.TripRun.VehicleName) ? string.Empty : charge.Trip.TripRun.VehicleName);
 				stringWriter.Append("\",\"");
 				stringWriter.Append(string.IsNullOrEmpty(charge.Trip.TripCustomer.ClientDefined1) ? string.Empty : charge.Trip.TripCustomer.ClientDefined1);
 				stringWriter.Append("\",\"");
@@ -569,9 +568,7 @@ namespace CymeVel.Views
 				stringWriter.Append("|");
 				stringWriter.Append(trip.PickupEvent.PerformDateTime.HasValue ? trip.PickupEvent.PerformDateTime.Value.ToString(((App)Application.Current).TimeFormatString) : string.Empty);
 				stringWriter.Append("|");
-				// Odometer is only on SchEvent, so both events must be SchEvent instances or the
-				// cast throws.
-				stringWriter.Append(((SchEvent)trip.PickupEvent).Odometer.HasValue ? ((SchEvent)trip.PickupEvent).Odometer.ToString() : string.Empty);
+				stringWriter.Append(trip.PickupEvent.Odometer.HasValue ? trip.PickupEvent.Odometer.ToString() : string.Empty);
 				stringWriter.Append("|");
 				stringWriter.Append(trip.DropoffEvent.ArriveDateTime.HasValue ? trip.DropoffEvent.ArriveDateTime.Value.ToString(((App)Application.Current).TimeFormatString) : string.Empty);
 				stringWriter.Append("|");
@@ -581,7 +578,7 @@ namespace CymeVel.Views
 				stringWriter.Append("|");
 				stringWriter.Append(trip.DropoffEvent.PerformDateTime.HasValue ? trip.DropoffEvent.PerformDateTime.Value.ToString(((App)Application.Current).TimeFormatString) : string.Empty);
 				stringWriter.Append("|");
-				stringWriter.Append(((SchEvent)trip.DropoffEvent).Odometer.HasValue ? ((SchEvent)trip.DropoffEvent).Odometer.ToString() : string.Empty);
+				stringWriter.Append(trip.DropoffEvent.Odometer.HasValue ? trip.DropoffEvent.Odometer.ToString() : string.Empty);
 				stringWriter.Append("|");
 
 				stringWriter.Append(trip.DriverDLNumber);
@@ -591,7 +588,7 @@ namespace CymeVel.Views
 
 				// has signature
 				byte hasSignature = 0;
-				if (!string.IsNullOrEmpty(((SchEvent)trip.PickupEvent).SignatureStrokes) || !string.IsNullOrEmpty(((SchEvent)trip.DropoffEvent).SignatureStrokes))
+				if (!string.IsNullOrEmpty(trip.PickupEvent.SignatureStrokes) || !string.IsNullOrEmpty(trip.DropoffEvent.SignatureStrokes))
 				{
 					hasSignature = 1;
 				}

@@ -132,7 +132,7 @@ namespace CymeVel.Views
                 // Trips without billing miles are set to 0 rather than keeping their previous
                 // value.
                 trip.ImportedDistance = item.BillingMiles != null ? (double)item.BillingMiles : 0;
-                ((Model.SchEvent)trip.PickupEvent).SignatureStrokes = item.XAMLStrokes;
+                trip.PickupEvent.SignatureStrokes = item.XAMLStrokes;
             }
 
             

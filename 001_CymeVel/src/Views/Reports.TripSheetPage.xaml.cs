@@ -118,7 +118,7 @@ namespace CymeVel.Views
                 run = _runList[_printEmployeeIndex];
                 // If the run slot at this index is null, the run is taken from the first trip
                 // instead.
-                myRun = run == null ? (SchRun)theTripList[0].TripRun : new SchRun(run,false); 
+                myRun = run == null ? theTripList[0].TripRun : new SchRun(run,false); 
 
                 if (printBy == PrintBy.Run)
                 {
@@ -148,7 +148,7 @@ namespace CymeVel.Views
                     // _runList replaces it only if a run with the same RunId exists there.
                     if (theTripList[0].TripRun != null)
                     {
-                        myRun = (SchRun)theTripList[0].TripRun;
+                        myRun = theTripList[0].TripRun;
                         var matchingRun = this._runList.Where(r => r.RunId == myRun.RunId).FirstOrDefault();
                         if (matchingRun != null)
                         {
