@@ -338,18 +338,18 @@ namespace CymeVel.Views
 
                     TimeSpan pu_buffer = TimeSpan.FromMinutes(30);
                     TimeSpan do_buffer = TimeSpan.FromMinutes(30);
-                    double num;
+                    double bufferMinutes;
                     // If a buffer box does not parse as a number, it is reset to 30 minutes and
                     // shown as 30.
-                    if (double.TryParse(this.textBoxPickupBuffer.Text, out num))
+                    if (double.TryParse(this.textBoxPickupBuffer.Text, out bufferMinutes))
                     {
-                        pu_buffer = TimeSpan.FromMinutes(num);
+                        pu_buffer = TimeSpan.FromMinutes(bufferMinutes);
                     }
                     else
                         this.textBoxPickupBuffer.Text = "30";
-                    if (double.TryParse(this.textBoxDropoffBuffer.Text, out num))
+                    if (double.TryParse(this.textBoxDropoffBuffer.Text, out bufferMinutes))
                     {
-                        do_buffer = TimeSpan.FromMinutes(num);
+                        do_buffer = TimeSpan.FromMinutes(bufferMinutes);
                     }
                     else
                         this.textBoxDropoffBuffer.Text = "30";

@@ -28,8 +28,8 @@ namespace CymeVel.Views {
             // still keeps the user's checkbox choices.
             SaveCheckboxLocalSettings();
             if ((selTabItem != null)) {
-                string str = selTabItem.Header.ToString().ToUpper();
-                switch (str) {
+                string tabHeader = selTabItem.Header.ToString().ToUpper();
+                switch (tabHeader) {
                     case "RUNS":
                     case "TRIP SHEET":
                     case "DRIVERS":

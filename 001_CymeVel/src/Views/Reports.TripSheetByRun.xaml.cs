@@ -95,22 +95,22 @@ namespace CymeVel.Views
                         if (tripsForThisRun.Count() > 0)
                         {
                             var firstOneForTitle = tripsForThisRun.ElementAt(0);
-                            string tempStarting = "";
-                            string tempPulloutTime = "";
+                            string pulloutText = "";
+                            string pullinText = "";
                             string tempPullinTime = "";
                             string formatedDateTime = value?.PulloutDateTime != null ? value.PulloutDateTime.Value.ToString(((App)System.Windows.Application.Current).TimeFormatString) : string.Empty;
-                            tempStarting = formatedDateTime;
+                            pulloutText = formatedDateTime;
                             string formatedPullinDateTime = value?.PullinDateTime != null ? value.PullinDateTime.Value.ToString(((App)System.Windows.Application.Current).TimeFormatString) : string.Empty;
-                            tempPulloutTime = formatedPullinDateTime;
+                            pullinText = formatedPullinDateTime;
                             // Produces text such as "07:30, Odometer:1234" or just "Odometer:"
                             // when no pullout time is set; the odometer value is left blank when
                             // null.
-                            tempStarting += string.IsNullOrEmpty(tempStarting) ? "Odometer:" : ", Odometer:";
-                            tempPulloutTime += string.IsNullOrEmpty(tempPulloutTime) ? "Odometer:" : ", Odometer:";
-                            tempStarting = tempStarting + (value.OdometerBegin == null ? string.Empty : value.OdometerBegin.ToString());
-                            tempPulloutTime = tempPulloutTime + (value.OdometerEnd == null ? string.Empty : value.OdometerEnd.ToString());
-                            odom = tempStarting;
-                            odomEnd = tempPulloutTime;
+                            pulloutText += string.IsNullOrEmpty(pulloutText) ? "Odometer:" : ", Odometer:";
+                            pullinText += string.IsNullOrEmpty(pullinText) ? "Odometer:" : ", Odometer:";
+                            pulloutText = pulloutText + (value.OdometerBegin == null ? string.Empty : value.OdometerBegin.ToString());
+                            pullinText = pullinText + (value.OdometerEnd == null ? string.Empty : value.OdometerEnd.ToString());
+                            odom = pulloutText;
+                            odomEnd = pullinText;
                         }
 
                         var distinctFundingSources = tripsForThisRun
