@@ -505,12 +505,10 @@ namespace CymeVel.Views
 
             foreach (var schedulingDetails in schedulingDeatilsReport)
             {
-                var Passenger_FirstName = schedulingDetails.PassengerFirstName;
-                sb.Append(string.Format(txt, Passenger_FirstName));  
+                sb.Append(string.Format(txt, schedulingDetails.PassengerFirstName));  
                 sb.Append(",");
 
-                var Passenger_LastName = schedulingDetails.PassengerLastName;
-                sb.Append(string.Format(txt, Passenger_LastName));
+                sb.Append(string.Format(txt, schedulingDetails.PassengerLastName));
                 sb.Append(",");
 
                 sb.Append(string.Format(txt, schedulingDetails.DateOfService.ToShortDateString()));
