@@ -689,10 +689,10 @@ namespace CymeVel.Views
             tabControlMain.IsEnabled = false;
             indicatorWait.Start();
             // The map session id is used when one exists, with the Bing Maps key as the fallback.
-            TripDistUpdateTool x = new TripDistUpdateTool(string.IsNullOrEmpty(mapGPS._mapSessionId) ? ((App)Application.Current).BingMapKey : mapGPS._mapSessionId);
-            x.OnStatusChanged += new TripDistUpdateTool.StatusChanged(distUpdateTool_OnStatusChanged);
-            x.OnDistanceUpdateComplete += new TripDistUpdateTool.DistanceUpdateComplete(distUpdateTool_OnDistanceUpdateComplete);
-            x.UpdateTripDistances(_allTripsGetSchDay.ToList());
+            TripDistUpdateTool distUpdateTool = new TripDistUpdateTool(string.IsNullOrEmpty(mapGPS._mapSessionId) ? ((App)Application.Current).BingMapKey : mapGPS._mapSessionId);
+            distUpdateTool.OnStatusChanged += new TripDistUpdateTool.StatusChanged(distUpdateTool_OnStatusChanged);
+            distUpdateTool.OnDistanceUpdateComplete += new TripDistUpdateTool.DistanceUpdateComplete(distUpdateTool_OnDistanceUpdateComplete);
+            distUpdateTool.UpdateTripDistances(_allTripsGetSchDay.ToList());
         }
 
         void distUpdateTool_OnStatusChanged(object sender)

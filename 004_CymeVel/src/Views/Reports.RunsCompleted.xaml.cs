@@ -254,7 +254,7 @@ namespace CymeVel.Views
                         // asked for once.
                         var uniqueGuids = new HashSet<Guid>(trips.Select(g => g.TripGUID).ToList());
 
-                        var nowait = Task.Run(() =>
+                        var changeLogTask = Task.Run(() =>
                         {
                             return getHistoryProxy.GetChangeLogByTripGuids(((App) Application.Current).User.SVClientId,
                                 fromDate.ToShortDateString(), DateTime.Today.AddYears(1).ToShortDateString(),
@@ -263,14 +263,14 @@ namespace CymeVel.Views
 
                         // Task.Run followed by Wait blocks the UI thread until the call finishes;
                         // a service fault comes out of Wait as an AggregateException.
-                        nowait.Wait();
+                        changeLogTask.Wait();
 
                         List<ChangeLog> changeLog_list = new List<ChangeLog>();
                         
-                        // nowait is never null here; a null Result from the service would fail on
+                        // changeLogTask is never null here; a null Result from the service would fail on
                         // ToList.
-                        if(nowait != null)
-                            changeLog_list = nowait.Result.ToList();
+                        if(changeLogTask != null)
+                            changeLog_list = changeLogTask.Result.ToList();
 
 
                         foreach (var trip in trips)
