@@ -24,11 +24,11 @@ namespace CymeVel.Views
 
             myBillingPrintDoc_BeginPrint();
 
-            System.Windows.Controls.PrintDialog pd1 = new PrintDialog();
+            System.Windows.Controls.PrintDialog prtDlg = new PrintDialog();
 
             // A value of -1 means no client has trips in the range, so the job ends before
             // anything is built.
-            if (_printBillingCustomerIndex == -1 || pd1.ShowDialog() != true)
+            if (_printBillingCustomerIndex == -1 || prtDlg.ShowDialog() != true)
             {    //End Print
                 myBillingPrintDoc_EndPrint();
                 return;
@@ -37,7 +37,7 @@ namespace CymeVel.Views
 
             // A portrait printable area with a landscape sheet definition cancels the job. This
             // exit skips the end-print step, so no completion message is shown.
-            if(pd1.PrintableAreaWidth < pd1.PrintableAreaHeight && !Tools.TripSheetColDefTool.CurActiveBillingSheetDef.IsPortrait)
+            if(prtDlg.PrintableAreaWidth < prtDlg.PrintableAreaHeight && !Tools.TripSheetColDefTool.CurActiveBillingSheetDef.IsPortrait)
             {
                 MessageBox.Show("This report is designed for Landscape mode. Print job canceled.");
                 this.Cursor = System.Windows.Input.Cursors.Arrow;
@@ -46,7 +46,7 @@ namespace CymeVel.Views
             }
 
             FixedDocument pageDocument = new FixedDocument();
-            pageDocument.DocumentPaginator.PageSize = new Size(pd1.PrintableAreaWidth, pd1.PrintableAreaHeight);
+            pageDocument.DocumentPaginator.PageSize = new Size(prtDlg.PrintableAreaWidth, prtDlg.PrintableAreaHeight);
 
             // Rows per page is the page height divided by the row height, minus one row for the
             // header; e.g. 816 / 20 = 40.8 rounds to 41, giving 40 trips.
@@ -98,21 +98,21 @@ namespace CymeVel.Views
                     // new page on the next loop pass.
                     for (int i = _printBillingCustomerTripIndex; i < tripList.Count() && j < tripsToDisplay; i++, j++)
                     {
-                        var cntrl11 = tripList.ToArray()[i];
+                        var ctrip = tripList.ToArray()[i];
 
-                        vc1.AddRow(cntrl11);
+                        vc1.AddRow(ctrip);
 
                         // Pushes a render-priority pass through the dispatcher so the new row is
                         // laid out before the control is measured again.
                         vc1.Dispatcher.Invoke(DispatcherPriority.Render, EmptyDelegate);
-                        vc1.Measure(new Size(pd1.PrintableAreaWidth, double.PositiveInfinity));
+                        vc1.Measure(new Size(prtDlg.PrintableAreaWidth, double.PositiveInfinity));
 
                         _printBillingCustomerTripIndex++;
                     }
 
                     Border outerBorderVersion11 = new Border();
-                    outerBorderVersion11.Height = pd1.PrintableAreaHeight;
-                    outerBorderVersion11.Width = pd1.PrintableAreaWidth;
+                    outerBorderVersion11.Height = prtDlg.PrintableAreaHeight;
+                    outerBorderVersion11.Width = prtDlg.PrintableAreaWidth;
                     outerBorderVersion11.Background = new SolidColorBrush(Colors.White);
                     outerBorderVersion11.Child = vc1;
 
@@ -137,7 +137,7 @@ namespace CymeVel.Views
                 }
             }
 
-            pd1.PrintDocument(pageDocument.DocumentPaginator, "GalbeVan Billing Report " + datePickerTripSheet.SelectedDate.Value.ToShortDateString() + " - " + datePickerTripSheetTo.SelectedDate.Value.ToShortDateString());
+            prtDlg.PrintDocument(pageDocument.DocumentPaginator, "GalbeVan Billing Report " + datePickerTripSheet.SelectedDate.Value.ToShortDateString() + " - " + datePickerTripSheetTo.SelectedDate.Value.ToShortDateString());
 
             myBillingPrintDoc_EndPrint();
         }
@@ -181,18 +181,18 @@ namespace CymeVel.Views
         private void myTripSheetPrintDoc_Print(PrintBy printBy)
         {
 
-            System.Windows.Controls.PrintDialog pd1 = new PrintDialog();
+            System.Windows.Controls.PrintDialog prtDlg = new PrintDialog();
 
             // Cancelling the dialog returns before the begin step, so no state is reset and the
             // cursor is left unchanged.
-            if (pd1.ShowDialog() != true)
+            if (prtDlg.ShowDialog() != true)
                 return;
 
             myTripSheetPrintDoc_BeginPrint();
 
             FixedDocument pageDocument = new FixedDocument();
 
-            pageDocument.DocumentPaginator.PageSize = new Size(pd1.PrintableAreaWidth, pd1.PrintableAreaHeight);
+            pageDocument.DocumentPaginator.PageSize = new Size(prtDlg.PrintableAreaWidth, prtDlg.PrintableAreaHeight);
 
             FixedPage p1 = new FixedPage();
             p1.Height = pageDocument.DocumentPaginator.PageSize.Height;
@@ -227,12 +227,12 @@ namespace CymeVel.Views
             // null page is skipped and not counted.
             while (newPage)
             {
-                var v1 = myTripSheetPrintDoc_GetNextPage(pd1, tripsToDisplay, out newPage, printBy);
+                var mailCanvas = myTripSheetPrintDoc_GetNextPage(prtDlg, tripsToDisplay, out newPage, printBy);
 
-                if (v1 != null)
+                if (mailCanvas != null)
                 {
 
-                    p1.Children.Add(v1);
+                    p1.Children.Add(mailCanvas);
 
                     PageContent pc = new PageContent();
                     ((System.Windows.Markup.IAddChild)pc).AddChild(p1);
@@ -253,7 +253,7 @@ namespace CymeVel.Views
             // reset.
             if (printPageCount != 0)
             {
-                pd1.PrintDocument(pageDocument.DocumentPaginator, "GalbeVan Trip Sheets " + datePickerTripSheet.SelectedDate.Value.ToShortDateString() + " - " + datePickerTripSheetTo.SelectedDate.Value.ToShortDateString());
+                prtDlg.PrintDocument(pageDocument.DocumentPaginator, "GalbeVan Trip Sheets " + datePickerTripSheet.SelectedDate.Value.ToShortDateString() + " - " + datePickerTripSheetTo.SelectedDate.Value.ToShortDateString());
 
                 myTripSheetPrintDoc_EndPrint();
             }
@@ -265,16 +265,16 @@ namespace CymeVel.Views
         private void myTripSheetPrintDoc_PrintDailyLog()
         {
 
-            System.Windows.Controls.PrintDialog pd1 = new PrintDialog();
+            System.Windows.Controls.PrintDialog prtDlg = new PrintDialog();
 
-            if (pd1.ShowDialog() != true)
+            if (prtDlg.ShowDialog() != true)
                 return;
 
             myTripSheetPrintDoc_BeginPrintDailyLog();
 
             FixedDocument pageDocument = new FixedDocument();
 
-            pageDocument.DocumentPaginator.PageSize = new Size(pd1.PrintableAreaWidth, pd1.PrintableAreaHeight);
+            pageDocument.DocumentPaginator.PageSize = new Size(prtDlg.PrintableAreaWidth, prtDlg.PrintableAreaHeight);
 
             FixedPage p1 = new FixedPage();
             p1.Height = pageDocument.DocumentPaginator.PageSize.Height;
@@ -285,12 +285,12 @@ namespace CymeVel.Views
 
             while (newPage)
             {
-                var v1 = myTripSheetPrintDoc_GetNextDailyLogPage(pd1, out newPage);
+                var mailCanvas = myTripSheetPrintDoc_GetNextDailyLogPage(prtDlg, out newPage);
 
-                if (v1 != null)
+                if (mailCanvas != null)
                 {
 
-                    p1.Children.Add(v1);
+                    p1.Children.Add(mailCanvas);
 
                     PageContent pc = new PageContent();
                     ((System.Windows.Markup.IAddChild)pc).AddChild(p1);
@@ -307,7 +307,7 @@ namespace CymeVel.Views
 
             if (printPageCount != 0)
             {
-                pd1.PrintDocument(pageDocument.DocumentPaginator, "GalbeVan Trip Sheets " + datePickerTripSheet.SelectedDate.Value.ToShortDateString() + " - " + datePickerTripSheetTo.SelectedDate.Value.ToShortDateString());
+                prtDlg.PrintDocument(pageDocument.DocumentPaginator, "GalbeVan Trip Sheets " + datePickerTripSheet.SelectedDate.Value.ToShortDateString() + " - " + datePickerTripSheetTo.SelectedDate.Value.ToShortDateString());
 
                 myTripSheetPrintDoc_EndPrintDailyLog();
             }
