@@ -21,18 +21,18 @@ namespace CymeVel.User_Controls {
 		/// 0. Example: on a Friday at 10:00, a trip Monday at 10:00 is 72 hours out and passes.
 		/// </summary>
 		public static bool IsCirculationTurnbackOkay(SchTrip trip) {
-			bool flag = false;
+			bool isTurnbackOkay = false;
 			DateTime now = CymeVel.Tools.UtilTool.NowForClient();
 			DateTime tripDate = trip.PickupEvent.ReqTime.GetValueOrDefault();
 			// The first branch covers Monday to Thursday. It passes a next-day trip only when it
 			// is before 15:00 and still 24 or more hours away. Thursday can match here with only
 			// 24 hours, before its own 96-hour branch below is reached.
 			if (((int)now.DayOfWeek) > 0 && ((int)(now.DayOfWeek)) <= 4 && IsNextDay(tripDate, now) && now.TimeOfDay < TimeSpan.Parse("15:00:00") && (tripDate.Subtract(now).TotalHours) >= 24) {
-				flag = true;
+				isTurnbackOkay = true;
 			} else if (((int)now.DayOfWeek) >= 1 && ((int)(now.DayOfWeek)) < 4) {
 				if (!IsNextDay(tripDate, now)) {
 					if ((tripDate.Subtract(now).TotalHours) >= 24) {
-						flag = true;
+						isTurnbackOkay = true;
 					}
 				}
 			} else if (now.DayOfWeek == DayOfWeek.Thursday) {
@@ -40,20 +40,20 @@ namespace CymeVel.User_Controls {
 				// the 15:00 cutoff, which IsNextDay already checks.
 				if (IsNextDay(tripDate, now) && now.TimeOfDay < TimeSpan.Parse("15:00:00") && tripDate.Subtract(now).TotalHours >= 96 ||
 					!IsNextDay(tripDate, now) && tripDate.Subtract(now).TotalHours >= 96) {
-					flag = true;
+					isTurnbackOkay = true;
 				}
 			} else if (now.DayOfWeek == DayOfWeek.Friday) {
 				if (IsNextDay(tripDate, now) && now.TimeOfDay < TimeSpan.Parse("15:00:00") && tripDate.Subtract(now).TotalHours >= 72 ||
 					!IsNextDay(tripDate, now) && tripDate.Subtract(now).TotalHours >= 72) {
-					flag = true;
+					isTurnbackOkay = true;
 				}
 			} else if (now.DayOfWeek == DayOfWeek.Saturday) {
 				if (IsNextDay(tripDate, now) && now.TimeOfDay < TimeSpan.Parse("15:00:00") && tripDate.Subtract(now).TotalHours >= 48 ||
 					!IsNextDay(tripDate, now) && tripDate.Subtract(now).TotalHours >= 48) {
-					flag = true;
+					isTurnbackOkay = true;
 				}
 			}
-			return flag;
+			return isTurnbackOkay;
 		}
 
 		/// <summary>

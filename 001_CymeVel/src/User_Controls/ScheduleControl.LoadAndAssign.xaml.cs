@@ -316,9 +316,9 @@ namespace CymeVel.User_Controls
             // below run only for future dates.
             if (SelectedDate.Date <= DateTime.Today.Date)
             {
-                Service1Client client1 = App.Current.GetSVServiceClient();
-                client1.GetEmployeesQuickCompleted += getEmployeeProxy_GetEmployeesQuickCompleted;
-                client1.GetEmployeesQuickAsync(App.Current.WCFToken, App.Current.User.SVClientId);
+                Service1Client employeeClient = App.Current.GetSVServiceClient();
+                employeeClient.GetEmployeesQuickCompleted += getEmployeeProxy_GetEmployeesQuickCompleted;
+                employeeClient.GetEmployeesQuickAsync(App.Current.WCFToken, App.Current.User.SVClientId);
                 return;
             }
 

@@ -34,11 +34,11 @@ namespace CymeVel.User_Controls
             // touched only on the dispatcher thread.
             Dispatcher.BeginInvoke(new Action(() =>
             {
-                var obj = ComboBoxRun.ItemsSource as IEnumerable<SchRun>;
+                var comboRuns = ComboBoxRun.ItemsSource as IEnumerable<SchRun>;
 
                 var tli = (sender as TripMsgInfo);
 
-                SchRun affectedRun = obj.Where(x => x.RunId == tli.RunId).FirstOrDefault();
+                SchRun affectedRun = comboRuns.Where(x => x.RunId == tli.RunId).FirstOrDefault();
 
                 if (affectedRun != null)
                 {

@@ -95,24 +95,24 @@ namespace CymeVel.User_Controls
             // Only an accepted dialog updates the run; cancel or close leaves it unchanged.
             if (runEditWindow.DialogResult != null && runEditWindow.DialogResult.Value)
             {
-                SVModel.ServiceWorkTemplate temp = (SVModel.ServiceWorkTemplate)runEditWindow.DataContext;
+                SVModel.ServiceWorkTemplate editedTemplate = (SVModel.ServiceWorkTemplate)runEditWindow.DataContext;
                 SchRun dailyRun = runEditWindow.DailyRun;
                 SVModel.ServiceWorkDay runToUpdate = new SVModel.ServiceWorkDay()
                 {
                     DayOfWeek = DatePicker1.SelectedDate.Value.DayOfWeek.ToString(),
-                    Description = temp.Description,
+                    Description = editedTemplate.Description,
                     ServiceDate = new DateTime(DatePicker1.SelectedDate.Value.Year, DatePicker1.SelectedDate.Value.Month, DatePicker1.SelectedDate.Value.Day),
                     WorkDayId = dailyRun.RunId,
-                    EmployeeId = temp.Driver.EmployeeId,
-                    FromTime = new DateTime(1900, 1, 1, temp.FromTime.Hour, temp.FromTime.Minute, temp.FromTime.Second),
-                    ToTime = new DateTime(1900, 1, 1, temp.ToTime.Hour, temp.ToTime.Minute, temp.ToTime.Second),
-                    GarageAddress = new NAddressLocation() { Address = temp.GarageAddress.Address, Address1 = temp.GarageAddress.Address1, City = temp.GarageAddress.City, State = temp.GarageAddress.State, Latitude = temp.GarageAddress.Latitude, Longitude = temp.GarageAddress.Longitude, Phone = temp.GarageAddress.Phone, Zip = temp.GarageAddress.Zip },
-                    ToGarageAddress = new NAddressLocation() { Address = temp.ToGarageAddress.Address, Address1 = temp.ToGarageAddress.Address1, City = temp.ToGarageAddress.City, State = temp.ToGarageAddress.State, Zip = temp.ToGarageAddress.Zip, Latitude = temp.ToGarageAddress.Latitude, Longitude = temp.ToGarageAddress.Longitude, Phone = temp.ToGarageAddress.Phone },
+                    EmployeeId = editedTemplate.Driver.EmployeeId,
+                    FromTime = new DateTime(1900, 1, 1, editedTemplate.FromTime.Hour, editedTemplate.FromTime.Minute, editedTemplate.FromTime.Second),
+                    ToTime = new DateTime(1900, 1, 1, editedTemplate.ToTime.Hour, editedTemplate.ToTime.Minute, editedTemplate.ToTime.Second),
+                    GarageAddress = new NAddressLocation() { Address = editedTemplate.GarageAddress.Address, Address1 = editedTemplate.GarageAddress.Address1, City = editedTemplate.GarageAddress.City, State = editedTemplate.GarageAddress.State, Latitude = editedTemplate.GarageAddress.Latitude, Longitude = editedTemplate.GarageAddress.Longitude, Phone = editedTemplate.GarageAddress.Phone, Zip = editedTemplate.GarageAddress.Zip },
+                    ToGarageAddress = new NAddressLocation() { Address = editedTemplate.ToGarageAddress.Address, Address1 = editedTemplate.ToGarageAddress.Address1, City = editedTemplate.ToGarageAddress.City, State = editedTemplate.ToGarageAddress.State, Zip = editedTemplate.ToGarageAddress.Zip, Latitude = editedTemplate.ToGarageAddress.Latitude, Longitude = editedTemplate.ToGarageAddress.Longitude, Phone = editedTemplate.ToGarageAddress.Phone },
                     IsInactive = dailyRun.IsCanceled,
-                    Name = temp.Name,
-                    ServiceAreaPolyId = temp.ServiceAreaPolygon == null ? (int?)null : temp.ServiceAreaPolygon.ServiceAreaPolygonId,
-                    VehicleId = temp.Vehicle == null ? (int?)null : temp.Vehicle.VehicleId,
-                    FundingSourceId = temp.FundingSourceId
+                    Name = editedTemplate.Name,
+                    ServiceAreaPolyId = editedTemplate.ServiceAreaPolygon == null ? (int?)null : editedTemplate.ServiceAreaPolygon.ServiceAreaPolygonId,
+                    VehicleId = editedTemplate.Vehicle == null ? (int?)null : editedTemplate.Vehicle.VehicleId,
+                    FundingSourceId = editedTemplate.FundingSourceId
                 };
                 // The local run's funding source is updated at once so filters that use it agree
                 // before the service replies.

@@ -21,8 +21,8 @@ namespace CymeVel.User_Controls
 					return;
 				}
 				// A run that left the list while the request was pending is ignored.
-				int num = this._runList.ToList<CymeVel.Model.SchRun>().FindIndex((CymeVel.Model.SchRun r) => r.RunId == e.Result.RunId);
-				if (num >= 0)
+				int runIndex = this._runList.ToList<CymeVel.Model.SchRun>().FindIndex((CymeVel.Model.SchRun r) => r.RunId == e.Result.RunId);
+				if (runIndex >= 0)
 				{
 					CymeVel.Model.SchRun myNewRun = new CymeVel.Model.SchRun(e.Result, this._context == CymeVel.User_Controls.ScheduleControl.Context.Dispatch);
 					CymeVel.Tools.SchAlgoLibHelper.PublicFillInRunInfo(myNewRun, SchAlgoLib.Model.NViolationSet.SetType.SingleInsert, this._context == CymeVel.User_Controls.ScheduleControl.Context.Dispatch, false);
@@ -45,12 +45,12 @@ namespace CymeVel.User_Controls
 					this.UpdateUnschGrid();
 					// Canceled state and filter match are read from the old run before it is
 					// removed, so the change can be detected afterwards.
-					bool isCanceled = this._runList[num].IsCanceled;
-					bool flag = this.RunConformsToFilters(this._runList[num]);
-					this._runList.RemoveAt(num);
-					this._runList.Insert(num, myNewRun);
+					bool isCanceled = this._runList[runIndex].IsCanceled;
+					bool conformedToFilters = this.RunConformsToFilters(this._runList[runIndex]);
+					this._runList.RemoveAt(runIndex);
+					this._runList.Insert(runIndex, myNewRun);
 					this.BindRunCombo();
-					if (myNewRun.IsCanceled != isCanceled || this.RunConformsToFilters(myNewRun) != flag)
+					if (myNewRun.IsCanceled != isCanceled || this.RunConformsToFilters(myNewRun) != conformedToFilters)
 					{
 						// Passes the new run only when it was canceled before and is no longer
 						// canceled; any other status or filter-match change passes null.
@@ -415,11 +415,11 @@ namespace CymeVel.User_Controls
 					select x).FirstOrDefault<CymeVel.Model.SchTrip>();
 					if (schTrip != null)
 					{
-						CymeVel.Model.SchRun schRun2 = (CymeVel.Model.SchRun)this.ComboBoxRun.SelectedItem;
+						CymeVel.Model.SchRun selectedRun = (CymeVel.Model.SchRun)this.ComboBoxRun.SelectedItem;
 						// When the target run is selected, selection is cleared during the edit
 						// and restored afterwards; _bMoveMapOverride set in between keeps the
 						// deselect and reselect from moving the map.
-						if (schRun2 != null && schRun2.RunId == schRun.RunId)
+						if (selectedRun != null && selectedRun.RunId == schRun.RunId)
 						{
 							this._bMoveMapOverride = true;
 							this.ComboBoxRun.SelectedItem = null;
@@ -441,7 +441,7 @@ namespace CymeVel.User_Controls
 						this.tbRunSummary.DataContext = schRun;
 						// Records the forced trip's GUID in _dspGUID.
 						this._dspGUID = schTrip.TripGUID;
-						if (schRun2 != null && schRun2.RunId == schRun.RunId)
+						if (selectedRun != null && selectedRun.RunId == schRun.RunId)
 						{
 							this.ComboBoxRun.SelectedItem = schRun;
 							this._bMoveMapOverride = false;
