@@ -373,7 +373,7 @@ namespace CymeVel.User_Controls
         {
             ObservableCollection<SchRun> oldRunList = _runList;
 
-            BuildInternalData1(schDay, bInculdeAllTrips);
+            BuildRunsAndTrips(schDay, bInculdeAllTrips);
 
             if (oldRunList != null)
             {
@@ -407,7 +407,7 @@ namespace CymeVel.User_Controls
             UpdateUnschGrid();
         }
 
-        private void BuildInternalData1(NSchDay schDay, bool bInculdeAllTrips)
+        private void BuildRunsAndTrips(NSchDay schDay, bool bInculdeAllTrips)
         {
             ObservableCollection<SchRun> oldRunList = _runList;
 

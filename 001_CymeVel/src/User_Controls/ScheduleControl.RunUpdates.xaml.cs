@@ -610,7 +610,7 @@ namespace CymeVel.User_Controls
             // at mid-height, and white again from 87.5% down.
             return new LinearGradientBrush(myGradientStopCollection, 90);
         }
-        private LinearGradientBrush CreateBrush1(Color myColor, double offset1, double offset2, double offset3)
+        private LinearGradientBrush CreateBrushWithOffsets(Color myColor, double offset1, double offset2, double offset3)
         {
             GradientStopCollection myGradientStopCollection = new GradientStopCollection();
 
