@@ -409,8 +409,6 @@ namespace CymeVel.User_Controls
 
         private void BuildRunsAndTrips(NSchDay schDay, bool bInculdeAllTrips)
         {
-            ObservableCollection<SchRun> oldRunList = _runList;
-
             string summaryFromResult;
             App.Current.BuildInternalData(schDay, bInculdeAllTrips, out _unscheduledRunId, _context == Context.Dispatch,
                                                out _runList,
@@ -766,8 +764,7 @@ namespace CymeVel.User_Controls
 
         public SchRun GetSelectedRun()
         {
-            SchRun selectedRun = (SchRun)ComboBoxRun.SelectedItem;
-            return selectedRun;
+            return (SchRun)ComboBoxRun.SelectedItem;
         }
 
         public void SetSelectedRun(SchRun run)

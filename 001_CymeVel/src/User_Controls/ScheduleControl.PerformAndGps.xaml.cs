@@ -549,7 +549,7 @@ namespace CymeVel.User_Controls
 				((App)System.Windows.Application.Current).AreScheduling = true;
 				// The AreScheduling flag surrounds only the search. It is cleared before the
 				// result is checked.
-				CymeVel.Model.ForceResult forceResult = SchAlgoLibHelper.FindBestForceForRun1((SchEvent)unschTrip.PickupEvent, (SchEvent)unschTrip.DropoffEvent, run, NViolationSet.SetType.Force, false, false);
+				CymeVel.Model.ForceResult forceResult = SchAlgoLibHelper.FindBestForceForRun1(unschTrip.PickupEvent, unschTrip.DropoffEvent, run, NViolationSet.SetType.Force, false, false);
 				((App)System.Windows.Application.Current).AreScheduling = false;
 				if (forceResult == null)
 				{
@@ -565,7 +565,7 @@ namespace CymeVel.User_Controls
 					forceResult.Run.Events.Insert(forceResult.DropoffIndex, unschTrip.DropoffEvent);
 					unschTrip.PickupEvent.RunId = (unschTrip.DropoffEvent.RunId = forceResult.Run.RunId);
 					unschTrip.TripRun = forceResult.Run;
-					((SchEvent)unschTrip.PickupEvent).InDispatch = (((SchEvent)unschTrip.DropoffEvent).InDispatch = _context == Context.Dispatch);
+					unschTrip.PickupEvent.InDispatch = (unschTrip.DropoffEvent.InDispatch = _context == Context.Dispatch);
 					SchAlgoLibHelper.PublicFillInRunInfo(forceResult.Run, NViolationSet.SetType.SingleInsert, _context == Context.Dispatch);
 					// The run is saved before the bus message, so listeners can load the new
 					// placement.

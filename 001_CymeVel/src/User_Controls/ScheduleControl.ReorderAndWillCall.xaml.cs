@@ -181,7 +181,7 @@ namespace CymeVel.User_Controls
                     //set the trip properties.
                     _reorderRunPackage.ForceTrip.PickupEvent.RunId = _reorderRunPackage.ForceTrip.DropoffEvent.RunId = selRun.RunId;
                     _reorderRunPackage.ForceTrip.TripRun = selRun;
-                    ((SchEvent)_reorderRunPackage.ForceTrip.PickupEvent).InDispatch = ((SchEvent)_reorderRunPackage.ForceTrip.DropoffEvent).InDispatch =
+                    _reorderRunPackage.ForceTrip.PickupEvent.InDispatch = _reorderRunPackage.ForceTrip.DropoffEvent.InDispatch =
                         (_context == Context.Dispatch);
 
                     // Once placed on a run the trip no longer belongs in the unscheduled grid.

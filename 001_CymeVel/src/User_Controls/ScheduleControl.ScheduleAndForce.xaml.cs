@@ -480,8 +480,8 @@ namespace CymeVel.User_Controls
                     SchRun origRun = new SchRun(run);
 
                     ((App)Application.Current).AreScheduling = true;
-                    var fr = SchAlgoLibHelper.FindBestForceForRun1((SchEvent)unschTrip.PickupEvent,
-                                                              (SchEvent)unschTrip.DropoffEvent,
+                    var fr = SchAlgoLibHelper.FindBestForceForRun1(unschTrip.PickupEvent,
+                                                              unschTrip.DropoffEvent,
                                                              origRun,
                                                               SetType.Force, false, false);
                     ((App)Application.Current).AreScheduling = false;
@@ -534,8 +534,8 @@ namespace CymeVel.User_Controls
                     _savingSchedulingResult = true;
 
                     ((App)Application.Current).AreScheduling = true;
-                    useForceResult = SchAlgoLibHelper.FindBestForceForRun1((SchEvent)unschTrip.PickupEvent,
-                                                               (SchEvent)unschTrip.DropoffEvent,
+                    useForceResult = SchAlgoLibHelper.FindBestForceForRun1(unschTrip.PickupEvent,
+                                                               unschTrip.DropoffEvent,
                                                                run,
                                                                SetType.Force, false, false);
                     ((App)Application.Current).AreScheduling = false;
@@ -547,8 +547,8 @@ namespace CymeVel.User_Controls
                 _savingSchedulingResult = true;
 
                 ((App)Application.Current).AreScheduling = true;
-                useForceResult = SchAlgoLibHelper.FindBestForceForRun1((SchEvent)unschTrip.PickupEvent,
-                                                           (SchEvent)unschTrip.DropoffEvent,
+                useForceResult = SchAlgoLibHelper.FindBestForceForRun1(unschTrip.PickupEvent,
+                                                           unschTrip.DropoffEvent,
                                                            run,
                                                            SetType.Force, false, false);
                 ((App)Application.Current).AreScheduling = false;

@@ -432,7 +432,7 @@ namespace CymeVel.User_Controls
 						schTrip.PickupEvent.RunId = (schTrip.DropoffEvent.RunId = schRun.RunId);
 						schTrip.TripRun = schRun;
 						bool conformedBefore = this.RunConformsToFilters(schRun);
-						((CymeVel.Model.SchEvent)schTrip.PickupEvent).InDispatch = (((CymeVel.Model.SchEvent)schTrip.DropoffEvent).InDispatch = (this._context == CymeVel.User_Controls.ScheduleControl.Context.Dispatch));
+						schTrip.PickupEvent.InDispatch = (schTrip.DropoffEvent.InDispatch = (this._context == CymeVel.User_Controls.ScheduleControl.Context.Dispatch));
 						CymeVel.Tools.SchAlgoLibHelper.PublicFillInRunInfo(schRun, SchAlgoLib.Model.NViolationSet.SetType.SingleInsert, this._context == CymeVel.User_Controls.ScheduleControl.Context.Dispatch, false);
 						// The trip leaves the unscheduled grid only after it is on the run.
 						this.RemoveTripFromUnschGrid(schTrip);
