@@ -94,9 +94,7 @@ namespace CymeVel.Views
 		{
 			var svc = ((App)Application.Current).GetSVServiceClient();
 			var cancelledTripGuids = new ObservableCollection<Guid>();
-			// TripGUID is cast straight to Guid, so a trip without a GUID throws here, before
-			// anything is sent to the server.
-			cancelledTripGuids.Add((Guid)curTrip.TripGUID);
+			cancelledTripGuids.Add(curTrip.TripGUID);
 			string By = ((App)Application.Current).User.Email + (string.IsNullOrEmpty(addAction) ? string.Empty : " [" + addAction + "]");
 			// A completion handler is attached on every call. If GetSVServiceClient hands back the
 			// same client each time, handlers pile up and the completion code runs once for every
