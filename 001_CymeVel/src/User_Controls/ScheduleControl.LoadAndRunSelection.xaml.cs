@@ -543,25 +543,25 @@ namespace CymeVel.User_Controls
 
                         if (selectedItem.ServiceId != Int32.MaxValue && selectedItem.ServiceId != Int32.MinValue)
                         {
-                            var x = ((App)(Application.Current)).GetSVServiceClient();
-                            x.UpdateEventFieldArrivePerformAsync(((App)(Application.Current)).WCFToken, ((App)(Application.Current)).User.SVClientId, selectedItem.ServiceId, NSchEvent.Field.ArriveDateTime, newDate.AddHours(-UtilTool.TimeZoneDif).ToUniversalTime().ToShortTimeString(), ((App)(Application.Current)).User.Email);
+                            var svClient = ((App)(Application.Current)).GetSVServiceClient();
+                            svClient.UpdateEventFieldArrivePerformAsync(((App)(Application.Current)).WCFToken, ((App)(Application.Current)).User.SVClientId, selectedItem.ServiceId, NSchEvent.Field.ArriveDateTime, newDate.AddHours(-UtilTool.TimeZoneDif).ToUniversalTime().ToShortTimeString(), ((App)(Application.Current)).User.Email);
                         }
                         else
                         {
                             var run = (SchRun)ComboBoxRun.SelectedItem;
 
-                            var y = ((App)(Application.Current)).GetReportServiceClient();
+                            var reportClient = ((App)(Application.Current)).GetReportServiceClient();
                             if (selectedItem.ServiceId == Int32.MaxValue)
                             {
                                 // On the pull-out row, an arrive time is stored as the run's
                                 // arrive field.
-                                y.UpdateRunPullinPulloutAsync(((App)(Application.Current)).WCFToken, ((App)(Application.Current)).User.SVClientId, run.RunId, NSchEvent.Field.ArriveDateTime, newDate.AddHours(-UtilTool.TimeZoneDif).ToUniversalTime().ToShortTimeString(), ((App)(Application.Current)).User.Email);
+                                reportClient.UpdateRunPullinPulloutAsync(((App)(Application.Current)).WCFToken, ((App)(Application.Current)).User.SVClientId, run.RunId, NSchEvent.Field.ArriveDateTime, newDate.AddHours(-UtilTool.TimeZoneDif).ToUniversalTime().ToShortTimeString(), ((App)(Application.Current)).User.Email);
                             }
                             else if (selectedItem.ServiceId == Int32.MinValue)
                             {
                                 // On the pull-in row, an arrive time is stored as the run's
                                 // perform field.
-                                y.UpdateRunPullinPulloutAsync(((App)(Application.Current)).WCFToken, ((App)(Application.Current)).User.SVClientId, run.RunId, NSchEvent.Field.PerformDateTime, newDate.AddHours(-UtilTool.TimeZoneDif).ToUniversalTime().ToShortTimeString(), ((App)(Application.Current)).User.Email);
+                                reportClient.UpdateRunPullinPulloutAsync(((App)(Application.Current)).WCFToken, ((App)(Application.Current)).User.SVClientId, run.RunId, NSchEvent.Field.PerformDateTime, newDate.AddHours(-UtilTool.TimeZoneDif).ToUniversalTime().ToShortTimeString(), ((App)(Application.Current)).User.Email);
                             }
                         }
                     }
@@ -572,19 +572,19 @@ namespace CymeVel.User_Controls
                     {
                         DateTime newDate = new DateTime(DatePicker1.SelectedDate.Value.Year, DatePicker1.SelectedDate.Value.Month, DatePicker1.SelectedDate.Value.Day, selectedItem.PerformDateTime.Value.Hour, selectedItem.PerformDateTime.Value.Minute, selectedItem.PerformDateTime.Value.Second);
 
-                        var x = ((App)(Application.Current)).GetSVServiceClient();
+                        var svClient = ((App)(Application.Current)).GetSVServiceClient();
 
                         // Unlike arrive, this branch has no special case for the pull-out and
                         // pull-in rows.
-                        x.UpdateEventFieldArrivePerformAsync(((App)(Application.Current)).WCFToken, ((App)(Application.Current)).User.SVClientId, selectedItem.ServiceId, NSchEvent.Field.PerformDateTime, newDate.AddHours(-UtilTool.TimeZoneDif).ToUniversalTime().ToShortTimeString(), ((App)(Application.Current)).User.Email);
+                        svClient.UpdateEventFieldArrivePerformAsync(((App)(Application.Current)).WCFToken, ((App)(Application.Current)).User.SVClientId, selectedItem.ServiceId, NSchEvent.Field.PerformDateTime, newDate.AddHours(-UtilTool.TimeZoneDif).ToUniversalTime().ToShortTimeString(), ((App)(Application.Current)).User.Email);
                     }
                 }
                 else if (e.PropertyName == "Driver")
                 {
                     if (selectedItem.Driver != null)
                     {
-                        var x = ((App)(Application.Current)).GetSVServiceClient();
-                        x.UpdateEventField1Async(((App)(Application.Current)).WCFToken, ((App)(Application.Current)).User.SVClientId, selectedItem.ServiceId, SVModel.NSchEvent.Field.DriverEmployeeId, selectedItem.Driver.EmployeeId.ToString(), ((App)(Application.Current)).User.Email + " [SchControl EF" + (_context == Context.Dispatch ? "D]" : "S]"));
+                        var svClient = ((App)(Application.Current)).GetSVServiceClient();
+                        svClient.UpdateEventField1Async(((App)(Application.Current)).WCFToken, ((App)(Application.Current)).User.SVClientId, selectedItem.ServiceId, SVModel.NSchEvent.Field.DriverEmployeeId, selectedItem.Driver.EmployeeId.ToString(), ((App)(Application.Current)).User.Email + " [SchControl EF" + (_context == Context.Dispatch ? "D]" : "S]"));
                     }
                 }
                 else if (e.PropertyName == "Odometer")
@@ -593,13 +593,13 @@ namespace CymeVel.User_Controls
                     {
                         if (selectedItem.ServiceId != Int32.MaxValue && selectedItem.ServiceId != Int32.MinValue)
                         {
-                            var x = ((App)(Application.Current)).GetSVServiceClient();
-                            x.UpdateEventField1Async(((App)(Application.Current)).WCFToken, ((App)(Application.Current)).User.SVClientId, selectedItem.ServiceId, NSchEvent.Field.Odometer, selectedItem.Odometer.Value.ToString(), ((App)(Application.Current)).User.Email + " [SchControl EF" + (_context == Context.Dispatch ? "D]" : "S]"));
+                            var svClient = ((App)(Application.Current)).GetSVServiceClient();
+                            svClient.UpdateEventField1Async(((App)(Application.Current)).WCFToken, ((App)(Application.Current)).User.SVClientId, selectedItem.ServiceId, NSchEvent.Field.Odometer, selectedItem.Odometer.Value.ToString(), ((App)(Application.Current)).User.Email + " [SchControl EF" + (_context == Context.Dispatch ? "D]" : "S]"));
                         }
                         else
                         {
                             var run = (SchRun)ComboBoxRun.SelectedItem;
-                            var x = ((App)(Application.Current)).GetSVServiceClient();
+                            var svClient = ((App)(Application.Current)).GetSVServiceClient();
 
                             // The pull-out row is the departing odometer and the pull-in row is
                             // the returning one.
@@ -608,7 +608,7 @@ namespace CymeVel.User_Controls
                             {
                                 isDepart = true;
                             }
-                            x.UpdateRunOdometerAsync(((App)(Application.Current)).WCFToken, ((App)(Application.Current)).User.SVClientId, run.RunId, isDepart, selectedItem.Odometer.Value, ((App)(Application.Current)).User.Email);
+                            svClient.UpdateRunOdometerAsync(((App)(Application.Current)).WCFToken, ((App)(Application.Current)).User.SVClientId, run.RunId, isDepart, selectedItem.Odometer.Value, ((App)(Application.Current)).User.Email);
                         }
                     }
                 }
@@ -701,57 +701,57 @@ namespace CymeVel.User_Controls
                 MessageBox.Show("Run edit not allowed.");
                 return;
             }
-            var x = (SchRun)((Button)sender).DataContext;
+            var editedRun = (SchRun)((Button)sender).DataContext;
 
             // Builds a new template from the run (id 0), set to Monday through Friday. The garage
             // addresses are copied into new objects so the dialog does not edit the run's own
             // locations.
             ServiceWorkTemplate tr = new ServiceWorkTemplate()
             {
-                ExclusiveFundingSourceIds = x.ExclusiveToFundingSourceIds,
+                ExclusiveFundingSourceIds = editedRun.ExclusiveToFundingSourceIds,
                 Sunday = false,
                 Thursday = true,
-                ToDate = x.ToDateTime.Date,
-                ToTime = x.ToDateTime,
+                ToDate = editedRun.ToDateTime.Date,
+                ToTime = editedRun.ToDateTime,
                 Tuesday = true,
 
                 Description = string.Empty,
                 GarageAddress = new NAddressLocation()
                 {
-                    Address = x.GarageAddressLocation.Address,
-                    Address1 = x.GarageAddressLocation.Address1,
-                    City = x.GarageAddressLocation.City,
-                    Latitude = x.GarageAddressLocation.Latitude,
-                    Longitude = x.GarageAddressLocation.Longitude,
-                    State = x.GarageAddressLocation.State,
-                    Zip = x.GarageAddressLocation.Zip
+                    Address = editedRun.GarageAddressLocation.Address,
+                    Address1 = editedRun.GarageAddressLocation.Address1,
+                    City = editedRun.GarageAddressLocation.City,
+                    Latitude = editedRun.GarageAddressLocation.Latitude,
+                    Longitude = editedRun.GarageAddressLocation.Longitude,
+                    State = editedRun.GarageAddressLocation.State,
+                    Zip = editedRun.GarageAddressLocation.Zip
                 },
                 ToGarageAddress = new NAddressLocation()
                 {
-                    Address = x.ToGarageAddressLocation.Address,
-                    Address1 = x.ToGarageAddressLocation.Address1,
-                    City = x.ToGarageAddressLocation.City,
-                    Latitude = x.ToGarageAddressLocation.Latitude,
-                    Longitude = x.ToGarageAddressLocation.Longitude,
-                    State = x.ToGarageAddressLocation.State,
-                    Zip = x.ToGarageAddressLocation.Zip
+                    Address = editedRun.ToGarageAddressLocation.Address,
+                    Address1 = editedRun.ToGarageAddressLocation.Address1,
+                    City = editedRun.ToGarageAddressLocation.City,
+                    Latitude = editedRun.ToGarageAddressLocation.Latitude,
+                    Longitude = editedRun.ToGarageAddressLocation.Longitude,
+                    State = editedRun.ToGarageAddressLocation.State,
+                    Zip = editedRun.ToGarageAddressLocation.Zip
                 },
                 Friday = true,
-                FromDate = x.FromDateTime.Date,
-                FromTime = x.FromDateTime,
+                FromDate = editedRun.FromDateTime.Date,
+                FromTime = editedRun.FromDateTime,
                 Monday = true,
-                Name = x.RunName,
+                Name = editedRun.RunName,
                 Wednesday = true,
                 WorkTemplateId = 0,
                 Saturday = false,
-                Driver = new NEmployee() { EmployeeId = x.EmployeeId },
-                Vehicle = new SVModel.Vehicle() { VehicleId = x.VehicleId, CapacityType = x.CapacityType },
-                FundingSourceId = x.FundingSourceId
+                Driver = new NEmployee() { EmployeeId = editedRun.EmployeeId },
+                Vehicle = new SVModel.Vehicle() { VehicleId = editedRun.VehicleId, CapacityType = editedRun.CapacityType },
+                FundingSourceId = editedRun.FundingSourceId
             };
 
             ServiceTemplateChildWindow serviceTemplateWindow = new ServiceTemplateChildWindow(ServiceTemplateChildWindow.Mode.DailyRun)
             {
-                DailyRun = x,
+                DailyRun = editedRun,
                 DataContext = tr
             };
 
