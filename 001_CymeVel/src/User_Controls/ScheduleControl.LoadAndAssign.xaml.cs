@@ -640,31 +640,31 @@ namespace CymeVel.User_Controls
             {
                 // Single() throws if the GUID is missing from _allTrips or appears more than once,
                 // so every queued GUID must come from the currently loaded day.
-                SchTrip tempTrip = _allTrips.Where(x => x.TripGUID == _tripsToUnschedule[0]).Single() as SchTrip;
-                _localServiceBusTool.SendUnschedule(tempTrip.TripRun.RunId, tempTrip.PickupEvent.ServiceId, tempTrip.TripGUID);
+                SchTrip tripToUnschedule = _allTrips.Where(x => x.TripGUID == _tripsToUnschedule[0]).Single() as SchTrip;
+                _localServiceBusTool.SendUnschedule(tripToUnschedule.TripRun.RunId, tripToUnschedule.PickupEvent.ServiceId, tripToUnschedule.TripGUID);
 
                 // Decrementing i after Remove re-checks the index that the next event has shifted
                 // into; without it, two adjacent events of the same trip would leave one behind.
-                for (int i = 0; i < tempTrip.TripRun.Events.Count; i++)
+                for (int i = 0; i < tripToUnschedule.TripRun.Events.Count; i++)
                 {
-                    if (tempTrip.TripRun.Events[i].TripGUID == tempTrip.TripGUID)
+                    if (tripToUnschedule.TripRun.Events[i].TripGUID == tripToUnschedule.TripGUID)
                     {
-                        tempTrip.TripRun.Events.Remove(tempTrip.TripRun.Events[i]);
+                        tripToUnschedule.TripRun.Events.Remove(tripToUnschedule.TripRun.Events[i]);
                         i--;
                     }
                 }
 
                 // Each affected run is recorded once, so its summary and violations are recomputed
                 // a single time after the last batch rather than after every trip.
-                if (!_unschAffectedRuns.ContainsKey(tempTrip.TripRun.RunId))
+                if (!_unschAffectedRuns.ContainsKey(tripToUnschedule.TripRun.RunId))
                 {
-                    _unschAffectedRuns.Add(tempTrip.TripRun.RunId, tempTrip.TripRun);
+                    _unschAffectedRuns.Add(tripToUnschedule.TripRun.RunId, tripToUnschedule.TripRun);
                 }
 
                 // Both events move to the unscheduled run and TripRun is cleared only after the
                 // events are removed and the run is recorded, because those steps read TripRun.
-                tempTrip.PickupEvent.RunId = tempTrip.DropoffEvent.RunId = _unscheduledRunId;
-                tempTrip.TripRun = null;
+                tripToUnschedule.PickupEvent.RunId = tripToUnschedule.DropoffEvent.RunId = _unscheduledRunId;
+                tripToUnschedule.TripRun = null;
                 _tripsToUnschedule.RemoveAt(0);
             }
 

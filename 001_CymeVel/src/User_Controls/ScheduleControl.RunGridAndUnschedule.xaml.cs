@@ -168,7 +168,7 @@ namespace CymeVel.User_Controls
 				this.Cursor = Cursors.Arrow;
 				var routeResponse = await ServiceManager.GetResponseAsync(request);
 
-				string m = UtilTool.GetMileagePrecisionToString();
+				string mileageFormat = UtilTool.GetMileagePrecisionToString();
 				if (routeResponse.StatusCode == 200 &&
 					   routeResponse.ResourceSets.Count() > 0)
 				{//Use first route
@@ -183,7 +183,7 @@ namespace CymeVel.User_Controls
 					parentLine.Stroke = connectorRouteLineBrush;
 					parentLine.Opacity = 0.5;
 					parentLine.StrokeThickness = 8;
-					tbRoutedDistance.Text = route.TravelDistance.ToString(m) + " routed";
+					tbRoutedDistance.Text = route.TravelDistance.ToString(mileageFormat) + " routed";
 					//Get the routed path from each itinerary item.
 					foreach (var item in route.RoutePath.Line.Coordinates)
 					{
@@ -418,13 +418,13 @@ namespace CymeVel.User_Controls
 				{
 					if (se.EventType == SchAlgoLib.Model.RunEventEnum.RunEventType.Dropoff)
 					{
-						var p = selRun.Events.Where(x => x.TripGUID == se.TripGUID && x.EventType == SchAlgoLib.Model.RunEventEnum.RunEventType.Pickup).Single();
-						if (p.PerformDateTime != null)
+						var pickupEvent = selRun.Events.Where(x => x.TripGUID == se.TripGUID && x.EventType == SchAlgoLib.Model.RunEventEnum.RunEventType.Pickup).Single();
+						if (pickupEvent.PerformDateTime != null)
 						{
 							MessageBox.Show("Unschedule not allowed because the pickup for this trip already been performed. If you wish to unschedule this trip, first unperform the pickup event.");
 							return;
 						}
-						if (p.ArriveDateTime != null)
+						if (pickupEvent.ArriveDateTime != null)
 						{
 							MessageBox.Show("Unschedule not allowed because the arrive for this trip already been performed. If you wish to unschedule this trip, first un-arrive the pickup event.");
 							return;
