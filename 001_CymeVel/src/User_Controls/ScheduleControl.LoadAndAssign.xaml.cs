@@ -640,7 +640,7 @@ namespace CymeVel.User_Controls
             {
                 // Single() throws if the GUID is missing from _allTrips or appears more than once,
                 // so every queued GUID must come from the currently loaded day.
-                SchTrip tripToUnschedule = _allTrips.Where(x => x.TripGUID == _tripsToUnschedule[0]).Single() as SchTrip;
+                SchTrip tripToUnschedule = _allTrips.Where(x => x.TripGUID == _tripsToUnschedule[0]).Single();
                 _localServiceBusTool.SendUnschedule(tripToUnschedule.TripRun.RunId, tripToUnschedule.PickupEvent.ServiceId, tripToUnschedule.TripGUID);
 
                 // Decrementing i after Remove re-checks the index that the next event has shifted

@@ -570,8 +570,8 @@ namespace CymeVel.User_Controls
                     // list.
                     useForceResult.Run.Events.Insert(useForceResult.PickupIndex, unschTrip.PickupEvent);
                     useForceResult.Run.Events.Insert(useForceResult.DropoffIndex, unschTrip.DropoffEvent);
-                    (unschTrip.PickupEvent as SchEvent).UpdateStatus();
-                    (unschTrip.DropoffEvent as SchEvent).UpdateStatus();
+                    unschTrip.PickupEvent.UpdateStatus();
+                    unschTrip.DropoffEvent.UpdateStatus();
                     SchAlgoLibHelper.PublicFillInRunInfo(useForceResult.Run, SetType.SingleInsert, _context == Context.Dispatch, false);
                     // Saved before SendTripScheduled so other workstations never hear about a trip
                     // that is not stored.
