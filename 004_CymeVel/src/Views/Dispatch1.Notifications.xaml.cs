@@ -34,8 +34,8 @@ namespace CymeVel.Views
 
                 if (inc.IncidentId.HasValue)
                 {
-                    if (((App)App.Current).IncidentLocations.ContainsKey(inc.IncidentId.Value))
-                        locations = ((App)App.Current).IncidentLocations[inc.IncidentId.Value];
+                    if (App.Current.IncidentLocations.ContainsKey(inc.IncidentId.Value))
+                        locations = App.Current.IncidentLocations[inc.IncidentId.Value];
                 }
 
                 // Polyline points are built once per incident and cached on the application by
@@ -44,7 +44,7 @@ namespace CymeVel.Views
                 {
                     TrafficIncidentTool tool = new TrafficIncidentTool();
                     locations = tool.GetPointsForDrawLine(inc.FromPoint, inc.ToPoint);
-                    if (inc.IncidentId.HasValue && locations != null) ((App)App.Current).IncidentLocations.Add(inc.IncidentId.Value, locations);
+                    if (inc.IncidentId.HasValue && locations != null) App.Current.IncidentLocations.Add(inc.IncidentId.Value, locations);
                 }
 
                 // The polyline tool may return no points. In that case nothing is drawn, but the
@@ -79,7 +79,7 @@ namespace CymeVel.Views
         #region run detail events
         bool IsTripCancelled(Guid tripGuid)
         {
-            bool isTripCancelled = ((App)App.Current).GetSVServiceClient().GetIsTripCancelled(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, tripGuid);
+            bool isTripCancelled = App.Current.GetSVServiceClient().GetIsTripCancelled(App.Current.WCFToken, App.Current.User.SVClientId, tripGuid);
             // The dialog is shown here, so callers only need to stop when this returns true.
             if (isTripCancelled)
                 MessageBox.Show("The selected trip is currently cancelled and cannot be shopped.", "Trip Currently Cancelled", MessageBoxButton.OK, MessageBoxImage.Information);
@@ -139,13 +139,13 @@ namespace CymeVel.Views
                     // The wait cursor is reset in the completion handler, or in the catch below if
                     // the async call throws here.
                     this.Cursor = System.Windows.Input.Cursors.Wait;
-                    CymeVel.ReportService.ReportingServiceClient report = ((App)App.Current).GetReportServiceClient();
+                    CymeVel.ReportService.ReportingServiceClient report = App.Current.GetReportServiceClient();
                     // Removing the handler before adding it keeps exactly one subscription on the
                     // client, so the refresh runs once per completed update however often the
                     // status is changed.
                     report.UpdateTripNotificationStatusCompleted -= new EventHandler<ReportService.UpdateTripNotificationStatusCompletedEventArgs>(report_UpdateTripNotificationStatusCompleted);
                     report.UpdateTripNotificationStatusCompleted += new EventHandler<ReportService.UpdateTripNotificationStatusCompletedEventArgs>(report_UpdateTripNotificationStatusCompleted);
-                    report.UpdateTripNotificationStatusAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, trip.ServiceDate, trip.CustomerId, status, ((App)App.Current).User.Email, trip.TripGUID);
+                    report.UpdateTripNotificationStatusAsync(App.Current.WCFToken, App.Current.User.SVClientId, trip.ServiceDate, trip.CustomerId, status, App.Current.User.Email, trip.TripGUID);
                 }
             }
             catch
