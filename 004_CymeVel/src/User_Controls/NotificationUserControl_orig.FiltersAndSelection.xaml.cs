@@ -564,15 +564,15 @@ namespace CymeVel.User_Controls
 					}
 					// Single throws if the template's language is missing from the combo or
 					// appears twice. The catch below then skips every remaining step.
-					TwilioLanguageCodes item = ((IEnumerable<TwilioLanguageCodes>)this.cboTemplateLanguage.ItemsSource).Where((TwilioLanguageCodes x) => x.Code == this._selectedTemplate.LanguageCode).Single<TwilioLanguageCodes>();
+					TwilioLanguageCodes language = ((IEnumerable<TwilioLanguageCodes>)this.cboTemplateLanguage.ItemsSource).Where((TwilioLanguageCodes x) => x.Code == this._selectedTemplate.LanguageCode).Single<TwilioLanguageCodes>();
 					// Assigning SelectedItem raises the language handler synchronously. It keeps
 					// _selectedTemplate because the template's language matches the new language.
-					this.cboTemplateLanguage.SelectedItem = item;
-					NotificationTemplateType item2 = ((IEnumerable<NotificationTemplateType>)this.cboTemplateType.ItemsSource).Where((NotificationTemplateType x) => x.TemplateType == this._selectedTemplate.TemplateType).Single<NotificationTemplateType>();
+					this.cboTemplateLanguage.SelectedItem = language;
+					NotificationTemplateType templateType = ((IEnumerable<NotificationTemplateType>)this.cboTemplateType.ItemsSource).Where((NotificationTemplateType x) => x.TemplateType == this._selectedTemplate.TemplateType).Single<NotificationTemplateType>();
 					// Taking the template's type first lets the type handler see no change, so it
 					// keeps the displayed template.
-					this._selectedTemplateType = item2;
-					this.cboTemplateType.SelectedItem = item2;
+					this._selectedTemplateType = templateType;
+					this.cboTemplateType.SelectedItem = templateType;
 					// Custom templates take their prefix from the saved template and refresh the
 					// settings UI. Default templates use an empty prefix for en-US and "D" plus
 					// the code for other languages.
@@ -616,10 +616,10 @@ namespace CymeVel.User_Controls
 				if (this._selectedTemplate != null)
 				{
 					this.buttonNullSelectedTemplate.Visibility = Visibility.Visible;
-					TwilioLanguageCodes item = ((IEnumerable<TwilioLanguageCodes>)this.cboTemplateLanguage.ItemsSource).Where((TwilioLanguageCodes x) => x.Code == this._selectedTemplate.LanguageCode).Single<TwilioLanguageCodes>();
-					this.cboTemplateLanguage.SelectedItem = item;
-					NotificationTemplateType item2 = ((IEnumerable<NotificationTemplateType>)this.cboTemplateType.ItemsSource).Where((NotificationTemplateType x) => x.TemplateType == this._selectedTemplate.TemplateType).Single<NotificationTemplateType>();
-					this.cboTemplateType.SelectedItem = item2;
+					TwilioLanguageCodes language = ((IEnumerable<TwilioLanguageCodes>)this.cboTemplateLanguage.ItemsSource).Where((TwilioLanguageCodes x) => x.Code == this._selectedTemplate.LanguageCode).Single<TwilioLanguageCodes>();
+					this.cboTemplateLanguage.SelectedItem = language;
+					NotificationTemplateType templateType = ((IEnumerable<NotificationTemplateType>)this.cboTemplateType.ItemsSource).Where((NotificationTemplateType x) => x.TemplateType == this._selectedTemplate.TemplateType).Single<NotificationTemplateType>();
+					this.cboTemplateType.SelectedItem = templateType;
 					if (this._selectedTemplate.TemplateType.Equals("Custom"))
 					{
 						this.prefixNotificationSettings = this._selectedTemplate.PrefixCode;
