@@ -120,7 +120,7 @@ namespace CymeVel.User_Controls
         /// false turns the channel back on and true turns it off, as the enable and disable buttons
         /// pass.
         /// </summary>
-        private void ChangeNotifcationStatus(bool p)
+        private void ChangeNotifcationStatus(bool disable)
         {
             // With nothing selected no service call is made, so the process button is enabled
             // again here and the wait cursor is never set.
@@ -141,31 +141,31 @@ namespace CymeVel.User_Controls
 
 
 			List<int> customerIds = new List<int>();
-			foreach (Customer cust1 in dgCustomers.SelectedItems)
+			foreach (Customer cust in dgCustomers.SelectedItems)
             {
                 switch (notificationSetting)
                 {
                     case Customer.NotificationSetting.Voice:
-                        cust1.VoiceNotifyInactive = p;
+                        cust.VoiceNotifyInactive = disable;
                         break;
 
                     case Customer.NotificationSetting.Text:
-                        cust1.TextNotifyInactive = p;
+                        cust.TextNotifyInactive = disable;
                         break;
 
                     case Customer.NotificationSetting.Opt_Out:
-                        cust1.OptOutNotification = p;
+                        cust.OptOutNotification = disable;
                         break;
 
                     case Customer.NotificationSetting.Email:
-                        cust1.EmailNotifyInactive = p;
+                        cust.EmailNotifyInactive = disable;
                         break;
                     case Customer.NotificationSetting.ProximityAlerts:
                         // The proximity alerts choice is stored in SameDayATR.
-                        cust1.SameDayATR = p;
+                        cust.SameDayATR = disable;
 						break;
                 }
-                customerIds.Add(cust1.CustomerId);
+                customerIds.Add(cust.CustomerId);
             }
             var proxy = ((App)App.Current).GetReportServiceClient();
             // The handler is attached to the client returned for this call, so every batch below
@@ -184,13 +184,13 @@ namespace CymeVel.User_Controls
                 notificationUpdateCounter++;
                 
 
-                proxy.UpdateCustomersNotificationSettingAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, customerList.ToObservableCollection(), notificationSetting, p);
+                proxy.UpdateCustomersNotificationSettingAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, customerList.ToObservableCollection(), notificationSetting, disable);
 				this.Cursor = Cursors.Wait;
             }
             if (customerIds.Count > 0)
             {
                 notificationUpdateCounter++;
-                proxy.UpdateCustomersNotificationSettingAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, customerIds.ToObservableCollection(), notificationSetting, p);
+                proxy.UpdateCustomersNotificationSettingAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, customerIds.ToObservableCollection(), notificationSetting, disable);
                 this.Cursor = Cursors.Wait;
             }
         }

@@ -213,10 +213,10 @@ namespace CymeVel.User_Controls
             ChangeNotifcationStatus(false);
         }
         /// <summary>
-        /// p is written to the flag chosen by the radio buttons. For OptOut and SameDayATR, true
+        /// disable is written to the flag chosen by the radio buttons. For OptOut and SameDayATR, true
         /// sets that flag directly.
         /// </summary>
-        private void ChangeNotifcationStatus(bool p)
+        private void ChangeNotifcationStatus(bool disable)
         {
             if ((dgCustomers.SelectedItems == null) || (dgCustomers.SelectedItems.Count == 0))
             {
@@ -255,15 +255,15 @@ namespace CymeVel.User_Controls
                 switch (setting)
                 {
                     case SVModel.Customer.NotificationSetting.Voice:
-                        cust.VoiceNotifyInactive = p; break;
+                        cust.VoiceNotifyInactive = disable; break;
                     case SVModel.Customer.NotificationSetting.Text:
-                        cust.TextNotifyInactive = p; break;
+                        cust.TextNotifyInactive = disable; break;
                     case SVModel.Customer.NotificationSetting.OptOut:
-                        cust.OptOutNotification = p; break;
+                        cust.OptOutNotification = disable; break;
                     case SVModel.Customer.NotificationSetting.Email:
-                        cust.EmailNotifyInactive = p; break;
+                        cust.EmailNotifyInactive = disable; break;
                     case SVModel.Customer.NotificationSetting.Proximity:
-                        cust.SameDayATR = p; break;
+                        cust.SameDayATR = disable; break;
                 }
                 customerIds.Add(cust.CustomerId);
             }
@@ -282,14 +282,14 @@ namespace CymeVel.User_Controls
                 List<int> sizeRestrictedList = customerIds.Take(1000).ToList<int>();
                 customerIds.RemoveRange(0, 1000);
                 notificationUpdateCounter++;
-                repProxy.UpdateCustomersNotificationSettingAsync(((App)Application.Current).WCFToken, ((App)System.Windows.Application.Current).User.SVClientId, CollectionUtils.ToObservableCollection(sizeRestrictedList), setting, p);
+                repProxy.UpdateCustomersNotificationSettingAsync(((App)Application.Current).WCFToken, ((App)System.Windows.Application.Current).User.SVClientId, CollectionUtils.ToObservableCollection(sizeRestrictedList), setting, disable);
                 this.Cursor = Cursors.Wait;
             }
 
             if (customerIds.Count > 0)
             {
                 notificationUpdateCounter++;
-                repProxy.UpdateCustomersNotificationSettingAsync(((App)Application.Current).WCFToken, ((App)System.Windows.Application.Current).User.SVClientId, CollectionUtils.ToObservableCollection(customerIds), setting, p);
+                repProxy.UpdateCustomersNotificationSettingAsync(((App)Application.Current).WCFToken, ((App)System.Windows.Application.Current).User.SVClientId, CollectionUtils.ToObservableCollection(customerIds), setting, disable);
                 this.Cursor = Cursors.Wait;
             }
 
