@@ -289,13 +289,13 @@ namespace CymeVel.User_Controls
                 // explanation, so other trip results in it are not shown.
                 if (resp.ToUpper().Contains("STATUS: 2050"))
                 {
-                    string s = "One or more trips has been rejected by MAS for reason \"2050 - " +
+                    string rejectionText = "One or more trips has been rejected by MAS for reason \"2050 - " +
                         "Please verify that all driver and vehicle information has been submitted to MAS prior to sending for attestation\"";
 
 
-                    string s2 = "To correct this, make certain that all of your drivers and vehicles have a valid MAS ID and then click on Resubmit GPS.";
+                    string correctionText = "To correct this, make certain that all of your drivers and vehicles have a valid MAS ID and then click on Resubmit GPS.";
 
-                    resp = s + Environment.NewLine + Environment.NewLine + s2;
+                    resp = rejectionText + Environment.NewLine + Environment.NewLine + correctionText;
                 }
 
                 MessageBox.Show(resp, "MAS GPS Resubmit", MessageBoxButton.OK);
