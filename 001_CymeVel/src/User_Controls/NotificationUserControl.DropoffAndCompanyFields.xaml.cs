@@ -538,8 +538,8 @@ namespace CymeVel.User_Controls
 
                 // Each customer is checked against the whole id list. For example, 500 customers
                 // and 200 ids means up to 100,000 comparisons.
-                IEnumerable<Customer> temp = from b in _allCustomerList where customers.Any(a => a == b.CustomerId) select b;
-                _allCustomerList = temp.ToObservableCollection();
+                IEnumerable<Customer> customersWithTrips = from b in _allCustomerList where customers.Any(a => a == b.CustomerId) select b;
+                _allCustomerList = customersWithTrips.ToObservableCollection();
             }
             RefreshCustomersDataGrid();
         }

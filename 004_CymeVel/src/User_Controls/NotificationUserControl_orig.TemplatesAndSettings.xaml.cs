@@ -30,8 +30,8 @@ namespace CymeVel.User_Controls
                 // Keeps only the customers whose CustomerId appears in the returned id list,
                 // replacing the collection. If the call failed, the list is left as it was, and
                 // the grid is still refreshed.
-                var insertCusts = _allCustomerList.Where(b => customers.Any(a => a == b.CustomerId));
-                _allCustomerList = insertCusts.ToObservableCollection();
+                var customersWithTrips = _allCustomerList.Where(b => customers.Any(a => a == b.CustomerId));
+                _allCustomerList = customersWithTrips.ToObservableCollection();
             }
             // The refresh runs on both success and error, so the cursor is always reset to the
             // arrow.
