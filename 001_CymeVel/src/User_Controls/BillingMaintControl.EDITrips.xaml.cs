@@ -419,7 +419,7 @@ namespace CymeVel.User_Controls
         {
             string fromDate = String.Empty;
             FundingSource selFundingSource = (FundingSource)cboEDIFundingSource.SelectedItem;
-            int fundSourceId = (int)selFundingSource.FundingSourceId;
+            int fundSourceId = selFundingSource.FundingSourceId;
             // _allTrips must have been filled by an earlier fetch, or Count throws on null.
             if (MessageBox.Show("Submit claim for " + _allTrips.Count().ToString() + " trips from " + _ediDatePickerFromDate.SelectedDate.Value.ToShortDateString() + " to " + _ediDatePickerToDate.SelectedDate.Value.ToShortDateString()+"?", String.Empty, MessageBoxButton.OKCancel) == MessageBoxResult.OK)
             {
