@@ -83,7 +83,7 @@ namespace CymeVel.Views
             // CapacityTypeList here.
             if (MessageBox.Show("Do you want to delete this capacity type? ", "Delete Capacity Type", MessageBoxButton.OKCancel) == MessageBoxResult.OK)
             {
-                ((App)Application.Current).GetSVServiceClient().DeleteCapacityTypeAsync((int)((App)Application.Current).User.SVClientId, capDefToDelete.CapTypeId, ((App)Application.Current).WCFToken);
+                ((App)Application.Current).GetSVServiceClient().DeleteCapacityTypeAsync(((App)Application.Current).User.SVClientId, capDefToDelete.CapTypeId, ((App)Application.Current).WCFToken);
             }
         }
 
