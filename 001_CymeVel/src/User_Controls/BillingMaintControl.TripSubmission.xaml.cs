@@ -800,8 +800,7 @@ namespace CymeVel.User_Controls
                 lon = dropoffEvent.PerformLon == null ? (decimal?)null : Decimal.Round(Convert.ToDecimal(dropoffEvent.PerformLon.Value), 8);
             }
                   
-            SVModel.LogisticareCoordinate ret = new SVModel.LogisticareCoordinate() { Latitude = lat, Longitude = lon };
-            return ret;
+            return new SVModel.LogisticareCoordinate() { Latitude = lat, Longitude = lon };
         }
     }
 }
