@@ -23,10 +23,10 @@ namespace CymeVel.User_Controls
 			TabItem tabItem = (TabItem)((TabControl)sender).SelectedItem;
 			if (tabItem != null)
 			{
-				string x = tabItem.Header.ToString();
-				if (x != null)
+				string header = tabItem.Header.ToString();
+				if (header != null)
 				{
-					switch (x)
+					switch (header)
 					{
 					case "Phone Numbers":
 						// Usage is loaded only while allThreeAreCompleted is 0; any other value

@@ -48,14 +48,14 @@ namespace CymeVel.User_Controls
                     {
                         foreach (var irr in isResponseRequiredSettings)
                         {
-                            bool b = false;
+                            bool isRequired = false;
                             // If the value is missing or is not "true" or "false", TryParse leaves
-                            // b as false, so the box ends up unchecked.
-                            bool.TryParse(irr.Value, out b);
-                            if (irr.Type.Contains("NotifyProxVoiceTemplate")) chkProxVoiceResponseIsRequired.IsChecked = b;
-                            else if (irr.Type.Contains("NotifyTextProxSMSTemplate")) chkProxTextResponseIsRequired.IsChecked = b;
-                            else if (irr.Type.Contains("NotifyTextSMSTemplate")) chkTextResponseIsRequired.IsChecked = b;
-                            else if (irr.Type.Contains("NotifyVoiceTemplate")) chkVoiceResponseIsRequired.IsChecked = b;
+                            // isRequired as false, so the box ends up unchecked.
+                            bool.TryParse(irr.Value, out isRequired);
+                            if (irr.Type.Contains("NotifyProxVoiceTemplate")) chkProxVoiceResponseIsRequired.IsChecked = isRequired;
+                            else if (irr.Type.Contains("NotifyTextProxSMSTemplate")) chkProxTextResponseIsRequired.IsChecked = isRequired;
+                            else if (irr.Type.Contains("NotifyTextSMSTemplate")) chkTextResponseIsRequired.IsChecked = isRequired;
+                            else if (irr.Type.Contains("NotifyVoiceTemplate")) chkVoiceResponseIsRequired.IsChecked = isRequired;
                         }
                     }
 
