@@ -63,9 +63,9 @@ namespace CymeVel.Views
 		{
 			InitializeComponent();
 			bool capSpaceTypes = false;
-			var setting1 = ((App)Application.Current).Settings.Where(s => s.Type == "EnableCapacitySpaceTypes").FirstOrDefault();
-			if (setting1 != null)
-			bool.TryParse(setting1.Value, out capSpaceTypes);
+			var enableCapacitySpaceTypes = ((App)Application.Current).Settings.Where(s => s.Type == "EnableCapacitySpaceTypes").FirstOrDefault();
+			if (enableCapacitySpaceTypes != null)
+			bool.TryParse(enableCapacitySpaceTypes.Value, out capSpaceTypes);
 			tabItemPrimitiveCapDetail.Visibility = capSpaceTypes ? Visibility.Visible : Visibility.Collapsed;
 			dataGridColumnLogisticareMatch.Visibility = Visibility.Hidden;
 			
@@ -296,12 +296,12 @@ namespace CymeVel.Views
 			// MAS funding sources qualify only when they have an ATMS API key. The selector panel
 			// is shown only when there is a choice to make, that is more than one source, and the
 			// first source is preselected either way.
-			var aa = ((App) Application.Current).ActiveFundingSourceList.Where(x => x.Brokerage.ToUpper().Equals("MAS") && x.ATMSAPIKey.Length > 0).ToList();
-			if (aa.Count > 0)
+			var fundingSources = ((App) Application.Current).ActiveFundingSourceList.Where(x => x.Brokerage.ToUpper().Equals("MAS") && x.ATMSAPIKey.Length > 0).ToList();
+			if (fundingSources.Count > 0)
 			{
-				cboMASFundingSourceSelect.ItemsSource = aa;
-				stackPanelMASFundingSourceSelect.Visibility = (aa.Count > 1) ? Visibility.Visible : Visibility.Collapsed;  
-				cboMASFundingSourceSelect.SelectedItem = aa.Select(x => x).FirstOrDefault();
+				cboMASFundingSourceSelect.ItemsSource = fundingSources;
+				stackPanelMASFundingSourceSelect.Visibility = (fundingSources.Count > 1) ? Visibility.Visible : Visibility.Collapsed;  
+				cboMASFundingSourceSelect.SelectedItem = fundingSources.Select(x => x).FirstOrDefault();
 			} else
 				stackPanelMASFundingSourceSelect.Visibility = Visibility.Hidden;
 

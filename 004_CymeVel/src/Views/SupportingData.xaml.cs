@@ -86,15 +86,15 @@ namespace CymeVel.Views
         {
             InitializeComponent();
 
-            // If the setting is missing or unparsable, TryParse leaves b false and the capacity
+            // If the setting is missing or unparsable, TryParse leaves capSpaceTypes false and the capacity
             // detail tab stays collapsed. Both "True" and "true" enable it.
             var enableCapacitySpaceTypes = ((App)Application.Current).Settings.Where(s => s.Type == "EnableCapacitySpaceTypes").FirstOrDefault(); 
-            bool b = false;
+            bool capSpaceTypes = false;
             if (enableCapacitySpaceTypes != null)
             {
-                bool.TryParse(enableCapacitySpaceTypes.Value, out b);
+                bool.TryParse(enableCapacitySpaceTypes.Value, out capSpaceTypes);
             }
-            tabItemPrimitiveCapDetail.Visibility = b ? Visibility.Visible : Visibility.Collapsed;
+            tabItemPrimitiveCapDetail.Visibility = capSpaceTypes ? Visibility.Visible : Visibility.Collapsed;
             dataGridColumnLogisticareMatch.Visibility = Visibility.Collapsed;
 
             _PreviousComboBoxes = new List<ComboBox>();
