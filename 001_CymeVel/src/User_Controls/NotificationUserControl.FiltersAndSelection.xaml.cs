@@ -814,9 +814,9 @@ namespace CymeVel.User_Controls
             // delete button. This check assumes a template is selected.
             if (!_selectedTemplate.PrefixCode.Equals("Den-US"))
             {
-                var tempReport = ((App)Application.Current).GetReportServiceClient();
-                tempReport.DeleteNotificationTemplateCompleted += new EventHandler<DeleteNotificationTemplateCompletedEventArgs>(completedDeletingNotificationTemplate);
-                tempReport.DeleteNotificationTemplateAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, _selectedTemplate.PrefixCode);
+                var report = ((App)Application.Current).GetReportServiceClient();
+                report.DeleteNotificationTemplateCompleted += new EventHandler<DeleteNotificationTemplateCompletedEventArgs>(completedDeletingNotificationTemplate);
+                report.DeleteNotificationTemplateAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, _selectedTemplate.PrefixCode);
             }
             else
             {
