@@ -473,7 +473,7 @@ namespace CymeVel.Views
             {
                 // The CSV text is built before the file is opened. An exception while building it
                 // is not caught by the try below.
-                var res = ExcelExportVehicData();
+                var csvText = ExcelExportVehicData();
                 try
                 {
                     // OpenFile creates or overwrites the chosen file. Closing the writer also
@@ -483,7 +483,7 @@ namespace CymeVel.Views
                     {
                         using (StreamWriter myWriter = new StreamWriter(stream))
                         {
-                            myWriter.Write(res);
+                            myWriter.Write(csvText);
                             myWriter.Close();
                         }
                         stream.Close();

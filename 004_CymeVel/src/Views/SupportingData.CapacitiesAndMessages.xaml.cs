@@ -150,19 +150,19 @@ namespace CymeVel.Views
         {
             // One service result fills two grids: non-primitive rows go to dgCapDetail and
             // primitive rows go to dgPrimitveCapDetail.
-            List<CapacityMatrixRow> res = e.Result.Where(x => !x.IsPrimitive).ToList();
+            List<CapacityMatrixRow> nonPrimitveMatrixRowsList = e.Result.Where(x => !x.IsPrimitive).ToList();
 
-            PopulateCapMatrixDataGrid(res, dgCapDetail);
+            PopulateCapMatrixDataGrid(nonPrimitveMatrixRowsList, dgCapDetail);
 
             // N0 uses the current culture's group separator. For example, 1234 rows gives "Detail
             // (1,234)".
-            tabItemCapDetail.Header = $"Detail ({res.Count:N0})";
+            tabItemCapDetail.Header = $"Detail ({nonPrimitveMatrixRowsList.Count:N0})";
 
-            List<CapacityMatrixRow> resPrim = e.Result.Where(x => x.IsPrimitive).ToList();
+            List<CapacityMatrixRow> primitveMatrixRowsList = e.Result.Where(x => x.IsPrimitive).ToList();
 
-            lblCapDetail.Content = $"Capacity Detail ({resPrim.Count:N0})";
+            lblCapDetail.Content = $"Capacity Detail ({primitveMatrixRowsList.Count:N0})";
 
-            PopulateCapMatrixDataGrid(resPrim, dgPrimitveCapDetail);
+            PopulateCapMatrixDataGrid(primitveMatrixRowsList, dgPrimitveCapDetail);
 
             dgCapacities.IsEnabled = true;
             Cursor = Cursors.Arrow;
