@@ -30,11 +30,10 @@ namespace CymeVel.ReportService {
             // Here fundingSourceBillingItems is index 0, errorMsg index 1 and the run id list
             // index 2, so inserting or reordering an element shifts every property the event args
             // expose.
-            object[] resultData = new object[] {
+            return new object[] {
                     fundingSourceBillingItems,
                     errorMsg,
                     queryResult};
-            return resultData;
         }
         
         private void OnGetRunIdsForFundingSourceAndDateRangeCompleted(object state) {
@@ -116,10 +115,9 @@ namespace CymeVel.ReportService {
             // The event args read Results by position, so errorMsg must stay at index 0 and the
             // message list at index 1. Swapping them makes the typed properties cast the wrong
             // element and throw on access.
-            object[] resultData = new object[] {
+            return new object[] {
                     errorMsg,
                     queryResult};
-            return resultData;
         }
         
         private void OnGetDispatchMessagesCompleted(object state) {
@@ -183,10 +181,9 @@ namespace CymeVel.ReportService {
             int queryResult = this.EndCopyChangeLogToChangeLog1(out errorMsg, result);
             // errorMsg must stay at index 0 and the int result at index 1 for
             // CopyChangeLogToChangeLog1CompletedEventArgs.
-            object[] resultData = new object[] {
+            return new object[] {
                     errorMsg,
                     queryResult};
-            return resultData;
         }
         
         private void OnCopyChangeLogToChangeLog1Completed(object state) {
@@ -249,10 +246,9 @@ namespace CymeVel.ReportService {
         private object[] OnEndImportLogisticareTrips(System.IAsyncResult result) {
             string errorMsg;
             int queryResult = this.EndImportLogisticareTrips(out errorMsg, result);
-            object[] resultData = new object[] {
+            return new object[] {
                     errorMsg,
                     queryResult};
-            return resultData;
         }
         
         private void OnImportLogisticareTripsCompleted(object state) {
@@ -313,10 +309,9 @@ namespace CymeVel.ReportService {
             System.Collections.ObjectModel.ObservableCollection<SVModel.CustomerCode> queryResult = this.EndInsertOrUpdateLogisticareCustomers(out errorMsg, result);
             // errorMsg is index 0 and the CustomerCode list index 1, as the completed event args
             // expect.
-            object[] resultData = new object[] {
+            return new object[] {
                     errorMsg,
                     queryResult};
-            return resultData;
         }
         
         private void OnInsertOrUpdateLogisticareCustomersCompleted(object state) {
@@ -376,10 +371,9 @@ namespace CymeVel.ReportService {
         private object[] OnEndInsertOrUpdateLogisticareCustomer(System.IAsyncResult result) {
             string errorMsg;
             SVModel.CustomerCode queryResult = this.EndInsertOrUpdateLogisticareCustomer(out errorMsg, result);
-            object[] resultData = new object[] {
+            return new object[] {
                     errorMsg,
                     queryResult};
-            return resultData;
         }
         
         private void OnInsertOrUpdateLogisticareCustomerCompleted(object state) {
@@ -438,10 +432,9 @@ namespace CymeVel.ReportService {
         private object[] OnEndInsertOrUpdateFundingSource(System.IAsyncResult result) {
             string errorMsg;
             int queryResult = this.EndInsertOrUpdateFundingSource(out errorMsg, result);
-            object[] resultData = new object[] {
+            return new object[] {
                     errorMsg,
                     queryResult};
-            return resultData;
         }
         
         private void OnInsertOrUpdateFundingSourceCompleted(object state) {
@@ -508,10 +501,9 @@ namespace CymeVel.ReportService {
             bool queryResult = this.EndUploadLogisticareTrip(out errorMsg, result);
             // The bool result sits at index 1, after errorMsg, for
             // UploadLogisticareTripCompletedEventArgs.
-            object[] resultData = new object[] {
+            return new object[] {
                     errorMsg,
                     queryResult};
-            return resultData;
         }
         
         private void OnUploadLogisticareTripCompleted(object state) {
@@ -576,9 +568,8 @@ namespace CymeVel.ReportService {
             // This operation has no errorMsg out value, so the array holds only the count at index
             // 0. Unlike the other operations in this class, a service-side failure surfaces only
             // through the completed event's Error, not through a returned message.
-            object[] resultData = new object[] {
+            return new object[] {
                     queryResult};
-            return resultData;
         }
         
         /// <summary>
