@@ -1,6 +1,5 @@
-// Members of Service1Client that were lost with three chunks of the generated class, in svcutil's layout.
-// Operations that kept only their delegate fields take their signatures from the client's calls and
-// Completed handlers; the others are completed from the members that their pieces still hold.
+// Service1Client's brokerage API operations and a few others, in svcutil's layout. Some signatures
+// here follow the client's calls and Completed handlers rather than the service's metadata.
 namespace CymeVel.SVServiceReference {
     
     
