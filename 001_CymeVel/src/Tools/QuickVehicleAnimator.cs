@@ -91,14 +91,14 @@ namespace CymeVel.Tools
 
 		    _canvas.Children.Clear();
 
-		    bool flag = false;
+		    bool anySegmentShown = false;
 
-		    int num = 1;
+		    int markerNumber = 1;
             DateTime now = DateTime.Now;
-            DateTime dt1 = DateTime.MaxValue;
-			DateTime dt2 = DateTime.MinValue;
+            DateTime firstShownTime = DateTime.MaxValue;
+			DateTime lastShownTime = DateTime.MinValue;
 
-		    int num2 = 0;
+		    int firstPingIdx = 0;
 
 		    Button button = null;
 
@@ -111,7 +111,7 @@ namespace CymeVel.Tools
 
 		    Point point = default(Point);
 
-		    double num3 = 0.0;
+		    double totalMeters = 0.0;
 
 			GeometricsBLL geometricsBLL = new GeometricsBLL();
 		    WorldLine worldLine = new WorldLine(new WorldPoint(0.0, 0.0), new WorldPoint(0.0, 0.0));
@@ -123,42 +123,42 @@ namespace CymeVel.Tools
 			if (_pingList.Count > 1)
 		    {
 		    	TimeSpan timeSpan = _pingList[_pingList.Count - 1].DateTime - _pingList[0].DateTime;
-		    	double num4 = 0.0;
+		    	double totalMiles = 0.0;
                 
 
-		    	// This total is not used further down; the return value comes from num3 instead.
-		    	for (int i = num2; i < _pingList.Count - 1; i++)
+		    	// This total is not used further down; the return value comes from totalMeters instead.
+		    	for (int i = firstPingIdx; i < _pingList.Count - 1; i++)
 		    	{
 		    		worldLine.A = geometricsBLL.ToWorld(_pingList[i].Latitude, _pingList[i].Longitude);
 		    		worldLine.B = geometricsBLL.ToWorld(new NLocation(_pingList[i + 1].Latitude, _pingList[i + 1].Longitude));
-		    		num4 += worldLine.DistanceInMeters();
+		    		totalMiles += worldLine.DistanceInMeters();
 		    	}
 
 		    	// 1609.34 metres per mile.
-		    	num4 /= 1609.34; //Miles
+		    	totalMiles /= 1609.34; //Miles
                 int pingCount = 1;
 
 		    	TimeSpan beginTime = new TimeSpan();
 
-		    	for (int j = num2; j < _pingList.Count - 1; j++)
+		    	for (int j = firstPingIdx; j < _pingList.Count - 1; j++)
 		    	{
 		    		worldLine.A = geometricsBLL.ToWorld(new NLocation(_pingList[j].Latitude, _pingList[j].Longitude));
 		    		worldLine.B = geometricsBLL.ToWorld(new NLocation(_pingList[j + 1].Latitude, _pingList[j + 1].Longitude));
 
-		    		double num6 = worldLine.DistanceInMeters() / 1000.0;
-		    		double num7 = 0.0;
+		    		double segmentKm = worldLine.DistanceInMeters() / 1000.0;
+		    		double segmentSeconds = 0.0;
 
 		    		// Segments of 0.25 km or less get zero duration and snap instantly. Longer
 		    		// ones get 1/(km*1.5) seconds, so a 0.5 km hop takes about 1.33 s and a 2 km
 		    		// hop about 0.33 s.
-		    		if (num6 > 0.25)
+		    		if (segmentKm > 0.25)
 		    		{
-		    			num7 = 1.0 / (num6 * 1.5);
+		    			segmentSeconds = 1.0 / (segmentKm * 1.5);
 		    		}
 
 		    		// Accumulated before the visibility test, so hidden segments still count
 		    		// toward the returned distance.
-		    		num3 += worldLine.DistanceInMeters();
+		    		totalMeters += worldLine.DistanceInMeters();
 
 		    		DateTime dateTime = _pingList[j].DateTime;
 		    		DateTime dateTime2 = _pingList[j + 1].DateTime;
@@ -170,14 +170,14 @@ namespace CymeVel.Tools
 		    		// place keyframes off the canvas.
 		    		if (AnimationTools.LocInRect(_mapControl.BoundingRectangle, location) && AnimationTools.LocInRect(_mapControl.BoundingRectangle, location2))
 		    		{
-		    			if (dateTime < dt1)
+		    			if (dateTime < firstShownTime)
 		    			{
-		    				dt1 = dateTime;
+		    				firstShownTime = dateTime;
 		    			}
 
-		    			if (dateTime2 > dt2)
+		    			if (dateTime2 > lastShownTime)
 		    			{
-		    				dt2 = dateTime2;
+		    				lastShownTime = dateTime2;
 		    			}
 
 		    			Point point2 = _mapControl.LocationToViewportPoint(location);
@@ -209,7 +209,7 @@ namespace CymeVel.Tools
 		    				button = CreateButton1(_pingList[j]);
 
 		    				button.SetValue(UIElement.RenderTransformOriginProperty, new Point(0.5, 0.5));
-		    				button.Name = "btn" + num;
+		    				button.Name = "btn" + markerNumber;
 
 		    				button.SetValue(Canvas.TopProperty, point2.Y);
 		    				button.SetValue(Canvas.LeftProperty, point2.X);
@@ -226,11 +226,11 @@ namespace CymeVel.Tools
 
 		    			// Offsets are measured from the first visible point, not from the previous
 		    			// ping, because the keyframes set absolute TranslateX/Y values.
-		    			double num8 = point3.X - point.X;
-		    			double num9 = point3.Y - point.Y;
+		    			double offsetX = point3.X - point.X;
+		    			double offsetY = point3.Y - point.Y;
 
 		    			// Targets are resolved by name, so the label is always "txtDspControl" and
-		    			// the marker "btn1" (num never changes).
+		    			// the marker "btn1" (markerNumber never changes).
 		    			if (doubleAnimationUsingKeyFrames == null)
 		    			{
 		    				doubleAnimationUsingKeyFrames3 = new DoubleAnimationUsingKeyFrames();
@@ -254,29 +254,29 @@ namespace CymeVel.Tools
 
 		    			// Key times are cumulative. Each keyframe ends at the running sum of all
 		    			// earlier visible segment durations.
-		    			beginTime += TimeSpan.FromSeconds(num7);
+		    			beginTime += TimeSpan.FromSeconds(segmentSeconds);
 
 		    			EasingDoubleKeyFrame easingDoubleKeyFrame = new EasingDoubleKeyFrame();
 		    			easingDoubleKeyFrame.KeyTime = beginTime;
-		    			easingDoubleKeyFrame.Value = num8;
+		    			easingDoubleKeyFrame.Value = offsetX;
 
 		    			doubleAnimationUsingKeyFrames.KeyFrames.Add(easingDoubleKeyFrame);
 
 		    			EasingDoubleKeyFrame easingDoubleKeyFrame2 = new EasingDoubleKeyFrame();
 		    			easingDoubleKeyFrame2.KeyTime = beginTime;
-		    			easingDoubleKeyFrame2.Value = num9;
+		    			easingDoubleKeyFrame2.Value = offsetY;
 
 		    			doubleAnimationUsingKeyFrames2.KeyFrames.Add(easingDoubleKeyFrame2);
 
 		    			EasingDoubleKeyFrame easingDoubleKeyFrame3 = new EasingDoubleKeyFrame();
 		    			easingDoubleKeyFrame3.KeyTime = beginTime;
-		    			easingDoubleKeyFrame3.Value = num8;
+		    			easingDoubleKeyFrame3.Value = offsetX;
 
 		    			doubleAnimationUsingKeyFrames3.KeyFrames.Add(easingDoubleKeyFrame3);
 
 		    			EasingDoubleKeyFrame easingDoubleKeyFrame4 = new EasingDoubleKeyFrame();
 		    			easingDoubleKeyFrame4.KeyTime = beginTime;
-		    			easingDoubleKeyFrame4.Value = num9;
+		    			easingDoubleKeyFrame4.Value = offsetY;
 
 		    			doubleAnimationUsingKeyFrames4.KeyFrames.Add(easingDoubleKeyFrame4);
 
@@ -311,7 +311,7 @@ namespace CymeVel.Tools
                             dTimerList.Add(dispatcherTimer);
                         }
 
-                        flag = true;
+                        anySegmentShown = true;
 		    			pingCount++;
 		    		}
 		    	}
@@ -319,9 +319,9 @@ namespace CymeVel.Tools
 
 		    // Set only when at least one segment was visible. Otherwise nothing is started and the
 		    // layers stay as they were.
-		    if (flag)
+		    if (anySegmentShown)
 		    {
-		    	TimeSpan timeSpan2 = dt2 - dt1;
+		    	TimeSpan timeSpan2 = lastShownTime - firstShownTime;
 
 		    	// A previous run's storyboards are stopped and removed first, because adding an
 		    	// existing key to a ResourceDictionary throws.
@@ -369,7 +369,7 @@ namespace CymeVel.Tools
 		    	// storyboard completes.
 		    	ShowLayers(Visibility.Collapsed);
 		    }
-		    return num3 / 1609.34;
+		    return totalMeters / 1609.34;
 		}
         /// <summary>
         /// Sums the trail without animating. Any single hop of 3200 m or more is treated as a GPS
@@ -378,8 +378,8 @@ namespace CymeVel.Tools
         public double GetReturnDistanceInMiles()
         {
 
-            int num = 0;
-            double num3 = 0.0;
+            int firstPingIdx = 0;
+            double totalMeters = 0.0;
 
             GeometricsBLL geometricsBLL = new GeometricsBLL();
             WorldLine worldLine = new WorldLine(new WorldPoint(0.0, 0.0), new WorldPoint(0.0, 0.0));
@@ -389,18 +389,18 @@ namespace CymeVel.Tools
                 TimeSpan timeSpan = _pingList[_pingList.Count - 1].DateTime - _pingList[0].DateTime;
 
 
-                for (int i = num; i < _pingList.Count - 1; i++)
+                for (int i = firstPingIdx; i < _pingList.Count - 1; i++)
                 {
                     worldLine.A = geometricsBLL.ToWorld(_pingList[i].Latitude, _pingList[i].Longitude);
                     worldLine.B = geometricsBLL.ToWorld(new NLocation(_pingList[i + 1].Latitude, _pingList[i + 1].Longitude));
                     double distance = worldLine.DistanceInMeters();
                     // CATCH ERROR gps with distance greater then 2 miles (3200)
                     if (distance < 3200)
-                        num3 += distance;
+                        totalMeters += distance;
                 }
             }
             // Example: hops of 1000 m, 5000 m and 2000 m give 3000 m, which is about 1.86 miles.
-            return num3 / 1609.34;
+            return totalMeters / 1609.34;
         }
 
         #region Animation Event Trapping
