@@ -493,27 +493,27 @@ namespace CymeVel.Tools
             GeometricsBLL geometricsBLL = new GeometricsBLL();
             for (int i = 0; i < this.ImportTrips.Count; i++)
             {
-                SVModel.LogisticareImportTrip trip1 = this.ImportTrips[i];
+                SVModel.LogisticareImportTrip importTrip = this.ImportTrips[i];
                 DateTime? pickupNLT = null;
                 DateTime? pickupNST = null;
 
-                string pickup_address_key = CreateAddressSummary(trip1.PickupAddress, trip1.PickupAddress1, trip1.PickupCity, trip1.PickupState, trip1.PickupZip);
-                string dropoff_address_key = CreateAddressSummary(trip1.DropoffAddress, trip1.DropoffAddress1, trip1.DropoffCity, trip1.DropoffState, trip1.DropoffZip);
+                string pickup_address_key = CreateAddressSummary(importTrip.PickupAddress, importTrip.PickupAddress1, importTrip.PickupCity, importTrip.PickupState, importTrip.PickupZip);
+                string dropoff_address_key = CreateAddressSummary(importTrip.DropoffAddress, importTrip.DropoffAddress1, importTrip.DropoffCity, importTrip.DropoffState, importTrip.DropoffZip);
 
                 // A trip is a "Return" if it has no dropoff time (year 1 is the default DateTime),
                 // or if TripID or AuthNo has "B" or "C" after the first character. Every other
                 // trip is an appointment.
-                string tripType = trip1.DropoffNoLaterThan.Year == 1 || trip1.PickupComment3.IndexOf("B") > 0 || trip1.PickupComment3.IndexOf("C") > 0 || trip1.AuthNo.IndexOf("B") > 0 || trip1.AuthNo.IndexOf("C") > 0 ? "Return" : "Appt.";
+                string tripType = importTrip.DropoffNoLaterThan.Year == 1 || importTrip.PickupComment3.IndexOf("B") > 0 || importTrip.PickupComment3.IndexOf("C") > 0 || importTrip.AuthNo.IndexOf("B") > 0 || importTrip.AuthNo.IndexOf("C") > 0 ? "Return" : "Appt.";
 
                 // A pickup time of exactly midnight is read as no pickup time, so pickupNST stays
                 // null.
-                if (trip1.PickupReqTime.Hour != 0 || trip1.PickupReqTime.Minute != 0)
-                    pickupNST = new DateTime(trip1.ServiceDate.Year, trip1.ServiceDate.Month, trip1.ServiceDate.Day, trip1.PickupReqTime.Hour, trip1.PickupReqTime.Minute, trip1.PickupReqTime.Second);
+                if (importTrip.PickupReqTime.Hour != 0 || importTrip.PickupReqTime.Minute != 0)
+                    pickupNST = new DateTime(importTrip.ServiceDate.Year, importTrip.ServiceDate.Month, importTrip.ServiceDate.Day, importTrip.PickupReqTime.Hour, importTrip.PickupReqTime.Minute, importTrip.PickupReqTime.Second);
                 if (tripType != "Return")
                 {
                     // The appointment time uses the service date combined with the dropoff time of
                     // day. The date part of DropOffTime is ignored.
-                    pickupNLT = new DateTime(trip1.ServiceDate.Year, trip1.ServiceDate.Month, trip1.ServiceDate.Day, trip1.DropoffNoLaterThan.Hour, trip1.DropoffNoLaterThan.Minute, trip1.DropoffNoLaterThan.Second);
+                    pickupNLT = new DateTime(importTrip.ServiceDate.Year, importTrip.ServiceDate.Month, importTrip.ServiceDate.Day, importTrip.DropoffNoLaterThan.Hour, importTrip.DropoffNoLaterThan.Minute, importTrip.DropoffNoLaterThan.Second);
 
                     // If the dropoff time falls before the pickup time, add 12 hours.
                     if (pickupNLT < pickupNST)
@@ -541,48 +541,48 @@ namespace CymeVel.Tools
 
                 NSchTrip nSchTrip = new NSchTrip()
                 {
-                    AuthNo = trip1.AuthNo,
-                    Customer = this._dictCustomer[trip1.ClientCode],
+                    AuthNo = importTrip.AuthNo,
+                    Customer = this._dictCustomer[importTrip.ClientCode],
                     DOWTemplate = string.Empty,
-                    FundingSourceId = this.DictFundingSource[trip1.Field1],
+                    FundingSourceId = this.DictFundingSource[importTrip.Field1],
                     PayeeFundingSourceId = null,
-                    ImportDistance = Convert.ToInt32(trip1.ImportMiles),
-                    ImportDistanceDouble = trip1.ImportMiles,
+                    ImportDistance = Convert.ToInt32(importTrip.ImportMiles),
+                    ImportDistanceDouble = importTrip.ImportMiles,
                     IsCanceled = false,
                     IsDryRun = false,
                     IsScheduled = false,
                     LegacyCustomerId = string.Empty,
                     RunId = 0,
-                    ServiceDate = trip1.ServiceDate,
+                    ServiceDate = importTrip.ServiceDate,
                     RunName = string.Empty,
                     Other = string.Empty,
                     WillCallStatus = 0,
                     TripPurpose = string.Empty,
                     TripCharges = new System.Collections.ObjectModel.ObservableCollection<TripCharge>(),
                     PayeeTripCharges = new System.Collections.ObjectModel.ObservableCollection<TripCharge>(),
-                    TripCharge = Convert.ToDecimal(trip1.CoPay),
+                    TripCharge = Convert.ToDecimal(importTrip.CoPay),
                     TripBillingAdjustments = new System.Collections.ObjectModel.ObservableCollection<TripBillingHistory>(),
                     TravelTime = new TimeSpan(),
-                    SpaceType = this._dictCustomer[trip1.ClientCode].SpaceType,
+                    SpaceType = this._dictCustomer[importTrip.ClientCode].SpaceType,
                     SpaceCountList = new System.Collections.ObjectModel.ObservableCollection<NSpaceTypeCount>(),
                     ServiceLevel = string.Empty,
                     DriverEmployeeId = 0,
-                    Caller = string.IsNullOrEmpty(trip1.PickupComment3) ? string.Empty : trip1.PickupComment3,
+                    Caller = string.IsNullOrEmpty(importTrip.PickupComment3) ? string.Empty : importTrip.PickupComment3,
                     AmountPaid = 0m,
                     TripGUID = Guid.Empty,
                     PickupEvent = new NSchEvent()
                     {
-                        CustomerId = new int?(this._dictCustomer[trip1.ClientCode].CustomerId),
-                        Comment = trip1.PickupComment + " " + trip1.PickupComment1 + " " + trip1.PickupComment2 + " " + trip1.PickupComment3,
+                        CustomerId = new int?(this._dictCustomer[importTrip.ClientCode].CustomerId),
+                        Comment = importTrip.PickupComment + " " + importTrip.PickupComment1 + " " + importTrip.PickupComment2 + " " + importTrip.PickupComment3,
                         EventLocation = new NAddressLocation()
                         {
-                            Address = string.IsNullOrEmpty(trip1.PickupAddress) ? string.Empty : trip1.PickupAddress,
-                            Address1 = string.IsNullOrEmpty(trip1.PickupAddress1) ? string.Empty : trip1.PickupAddress1,
-                            City = string.IsNullOrEmpty(trip1.PickupCity) ? string.Empty : trip1.PickupCity,
-                            LocationName = string.IsNullOrEmpty(trip1.PickupLocationName) ? string.Empty : trip1.PickupLocationName,
-                            State = string.IsNullOrEmpty(trip1.PickupState) ? string.Empty : trip1.PickupState,
-                            Zip = string.IsNullOrEmpty(trip1.PickupZip) ? string.Empty : trip1.PickupZip,
-                            Phone = string.IsNullOrEmpty(trip1.PickupPhone) ? string.Empty : trip1.PickupPhone,
+                            Address = string.IsNullOrEmpty(importTrip.PickupAddress) ? string.Empty : importTrip.PickupAddress,
+                            Address1 = string.IsNullOrEmpty(importTrip.PickupAddress1) ? string.Empty : importTrip.PickupAddress1,
+                            City = string.IsNullOrEmpty(importTrip.PickupCity) ? string.Empty : importTrip.PickupCity,
+                            LocationName = string.IsNullOrEmpty(importTrip.PickupLocationName) ? string.Empty : importTrip.PickupLocationName,
+                            State = string.IsNullOrEmpty(importTrip.PickupState) ? string.Empty : importTrip.PickupState,
+                            Zip = string.IsNullOrEmpty(importTrip.PickupZip) ? string.Empty : importTrip.PickupZip,
+                            Phone = string.IsNullOrEmpty(importTrip.PickupPhone) ? string.Empty : importTrip.PickupPhone,
                             Latitude = pickupAddressObj.Latitude,
                             Longitude = pickupAddressObj.Longitude
                         },
@@ -594,7 +594,7 @@ namespace CymeVel.Tools
                         ArriveLat = null,
                         ArriveLon = null,
                         ETA = null,
-                        EventName = trip1.CustomerName + " Pickup - " + tripType,
+                        EventName = importTrip.CustomerName + " Pickup - " + tripType,
                         FromDate = null,
                         EventSequence = 0,
                         NoLaterThan = null,
@@ -603,23 +603,23 @@ namespace CymeVel.Tools
                         PerformDateTime = null,
                         PerformLat = null,
                         PerformLon = null,
-                        Phone = trip1.PickupPhone,
+                        Phone = importTrip.PickupPhone,
                         ReqTime = pickupNST,
                         ServiceId = 0
                     },
                     DropoffEvent = new NSchEvent()
                     {
-                        CustomerId = new int?(this._dictCustomer[trip1.ClientCode].CustomerId),
-                        Comment = trip1.DropoffComment,
+                        CustomerId = new int?(this._dictCustomer[importTrip.ClientCode].CustomerId),
+                        Comment = importTrip.DropoffComment,
                         EventLocation = new NAddressLocation()
                         {
-                            Address = string.IsNullOrEmpty(trip1.DropoffAddress) ? string.Empty : trip1.DropoffAddress,
-                            Address1 = string.IsNullOrEmpty(trip1.DropoffAddress1) ? string.Empty : trip1.DropoffAddress1,
-                            City = string.IsNullOrEmpty(trip1.DropoffCity) ? string.Empty : trip1.DropoffCity,
-                            LocationName = string.IsNullOrEmpty(trip1.DropoffLocationName) ? string.Empty : trip1.DropoffLocationName,
-                            State = string.IsNullOrEmpty(trip1.DropoffState) ? string.Empty : trip1.DropoffState,
-                            Zip = string.IsNullOrEmpty(trip1.DropoffZip) ? string.Empty : trip1.DropoffZip,
-                            Phone = string.IsNullOrEmpty(trip1.DropoffPhone) ? string.Empty : trip1.DropoffPhone,
+                            Address = string.IsNullOrEmpty(importTrip.DropoffAddress) ? string.Empty : importTrip.DropoffAddress,
+                            Address1 = string.IsNullOrEmpty(importTrip.DropoffAddress1) ? string.Empty : importTrip.DropoffAddress1,
+                            City = string.IsNullOrEmpty(importTrip.DropoffCity) ? string.Empty : importTrip.DropoffCity,
+                            LocationName = string.IsNullOrEmpty(importTrip.DropoffLocationName) ? string.Empty : importTrip.DropoffLocationName,
+                            State = string.IsNullOrEmpty(importTrip.DropoffState) ? string.Empty : importTrip.DropoffState,
+                            Zip = string.IsNullOrEmpty(importTrip.DropoffZip) ? string.Empty : importTrip.DropoffZip,
+                            Phone = string.IsNullOrEmpty(importTrip.DropoffPhone) ? string.Empty : importTrip.DropoffPhone,
                             Latitude = dropoffAddressObj.Latitude,
                             Longitude = dropoffAddressObj.Longitude
                         },
@@ -631,7 +631,7 @@ namespace CymeVel.Tools
                         ArriveLat = null,
                         ArriveLon = null,
                         ETA = null,
-                        EventName = trip1.CustomerName + " Dropoff - " + tripType,
+                        EventName = importTrip.CustomerName + " Dropoff - " + tripType,
                         FromDate = null,
                         EventSequence = 0,
                         NoLaterThan = pickupNLT,
@@ -640,7 +640,7 @@ namespace CymeVel.Tools
                         PerformDateTime = null,
                         PerformLat = null,
                         PerformLon = null,
-                        Phone = trip1.DropoffPhone,
+                        Phone = importTrip.DropoffPhone,
                         ReqTime = null,
                         ServiceId = 0
                     },
@@ -648,11 +648,11 @@ namespace CymeVel.Tools
                     Distance = 0,
                     DistanceSort = 0,
                     CreByObject = new CreBy(),
-                    Field1 = trip1.Field1,
-                    Field2 = trip1.Field2,
-                    Field3 = trip1.Field3,
-                    Field4 = trip1.Field4,
-                    Field5 = trip1.Field5,
+                    Field1 = importTrip.Field1,
+                    Field2 = importTrip.Field2,
+                    Field3 = importTrip.Field3,
+                    Field4 = importTrip.Field4,
+                    Field5 = importTrip.Field5,
                 }; ;
 
                 if (tripType.ToUpper().CompareTo("APPT.") == 0)
@@ -671,15 +671,15 @@ namespace CymeVel.Tools
                 // Charges are worked out after the pickup times and will-call status are final,
                 // because they are calculated from the finished trip.
                 nSchTrip.TripCharges = this.GetTripCharges1(nSchTrip, string.Empty, false);
-                if (trip1.NumPCA > 0)
+                if (importTrip.NumPCA > 0)
                 {
                     nSchTrip.SpaceCountList = new System.Collections.ObjectModel.ObservableCollection<NSpaceTypeCount>();
-                    nSchTrip.SpaceCountList.Add(new NSpaceTypeCount() { Count = trip1.NumPCA, SpaceType = new NSpaceType() { SpaceType = this._dictCustomer[trip1.ClientCode].SpaceType } });
+                    nSchTrip.SpaceCountList.Add(new NSpaceTypeCount() { Count = importTrip.NumPCA, SpaceType = new NSpaceType() { SpaceType = this._dictCustomer[importTrip.ClientCode].SpaceType } });
                 }
                 // The appointment pickup phone is replaced with the home phone. This is empty
                 // unless the pickup name started with HOME or RESIDENCE when the phone was read.
                 if (tripType.ToUpper().CompareTo("APPT.") == 0)
-                    nSchTrip.PickupEvent.Phone = trip1.HomePhone;
+                    nSchTrip.PickupEvent.Phone = importTrip.HomePhone;
                 this._tripList.Add(nSchTrip);
             }
         }
