@@ -58,7 +58,7 @@ namespace CymeVel.Tools
                     var counter = 1;
                     foreach (var trip in customerTrips)
                     {
-                        foreach (var trip1 in trip.TripCharges)
+                        foreach (var tripCharge in trip.TripCharges)
                         {
                             var tripType = trip.TheTripType.ToString();
                             QuickBooksExport exportItem;
@@ -74,8 +74,8 @@ namespace CymeVel.Tools
                                         ConvertToTitleCase((string.Format("{0} {1}", trip.TripCustomer.FirstName.Trim(), trip.TripCustomer.LastName.Trim()))),
                                     DueDate = CalculateDueDate(trip, dueDate, numDays),
                                     Item = tripType,
-                                    ItemDescription = ConvertToTitleCase(trip1.Description),
-                                    ItemAmount = trip1.ExtAmount,
+                                    ItemDescription = ConvertToTitleCase(tripCharge.Description),
+                                    ItemAmount = tripCharge.ExtAmount,
                                     TrackingNumber = trip.AuthorizationNumber,
                                     ServiceDate = trip.ServiceDate,
                                     TotalAmount = trip.TripCharge ?? 0.0m,
@@ -92,8 +92,8 @@ namespace CymeVel.Tools
                                     CustomerName = string.Empty,
                                     DueDate = DateTime.MinValue,
                                     Item = tripType,
-                                    ItemDescription = ConvertToTitleCase(trip1.Description),
-                                    ItemAmount = trip1.ExtAmount,
+                                    ItemDescription = ConvertToTitleCase(tripCharge.Description),
+                                    ItemAmount = tripCharge.ExtAmount,
                                     TrackingNumber = trip.AuthorizationNumber,
                                     ServiceDate = trip.ServiceDate,
                                     TotalAmount = trip.TripCharge ?? 0.0m,
@@ -168,7 +168,7 @@ namespace CymeVel.Tools
 
                     foreach (var trip in fundingSourceTrips)
                     {
-                        foreach (var trip1 in trip.TripCharges)
+                        foreach (var tripCharge in trip.TripCharges)
                         {
                             var linkName = ConvertToTitleCase((string.Format("{0} {1}", trip.TripCustomer.FirstName.Trim(), trip.TripCustomer.LastName.Trim())));
                             QuickBooksExport exportItem = new QuickBooksExport()
@@ -178,8 +178,8 @@ namespace CymeVel.Tools
                                 CustomerName = customerName.Equals(linkName) ? string.Empty : linkName,
                                 DueDate = CalculateDueDate(trip, dueDate, numDays),
                                 Item = trip.TheTripType.ToString(),
-                                ItemAmount = trip1.ExtAmount,
-                                ItemDescription = ConvertToTitleCase(trip1.Description),
+                                ItemAmount = tripCharge.ExtAmount,
+                                ItemDescription = ConvertToTitleCase(tripCharge.Description),
                                 TrackingNumber = trip.AuthorizationNumber,
                                 ServiceDate = trip.ServiceDate,
                                 TotalAmount = tripTotal,
