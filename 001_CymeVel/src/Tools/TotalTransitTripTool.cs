@@ -61,7 +61,7 @@ namespace CymeVel.Tools
                         foreach (string val in vals)
                         {
                             colNumber++;
-                            string val2 = val.Trim();
+                            string trimmedVal = val.Trim();
 
                             DateTime testDate;
                             // Columns are visited in order, so the service date (index 2) is
@@ -70,14 +70,14 @@ namespace CymeVel.Tools
                             switch (colIndex)
                             {
                                 case 1:
-                                    srec.AuthNo = val2;
+                                    srec.AuthNo = trimmedVal;
                                     break;
                                 case 2:
-                                    if (DateTime.TryParse(val2, out testDate))
+                                    if (DateTime.TryParse(trimmedVal, out testDate))
                                         srec.ServiceDate = testDate.Date;
                                     break;
                                 case 4:
-                                    srec.CustomerName = val2;
+                                    srec.CustomerName = trimmedVal;
                                     break;
                                 case 6:
                                     // The file carries no usable date of birth, so every rider
@@ -86,7 +86,7 @@ namespace CymeVel.Tools
                                     break;
                                 case 7:
                                     string adrLine, adrLine1, adrCity, adrState, adrZip;
-                                    ParseAddress1(val2, out adrLine, out adrLine1, out adrCity, out adrState, out adrZip);
+                                    ParseAddress1(trimmedVal, out adrLine, out adrLine1, out adrCity, out adrState, out adrZip);
                                     srec.PickupLocationName = string.Empty;
                                     srec.PickupAddress = adrLine;
                                     srec.PickupAddress1 = adrLine1;
@@ -96,7 +96,7 @@ namespace CymeVel.Tools
                                     break;
                                 case 8:
                                     string adrLine2, adrLine1x, adrCityx, adrStatex, adrZipx;
-                                    ParseAddress1(val2, out adrLine2, out adrLine1x, out adrCityx, out adrStatex, out adrZipx);
+                                    ParseAddress1(trimmedVal, out adrLine2, out adrLine1x, out adrCityx, out adrStatex, out adrZipx);
                                     srec.DropoffLocationName = string.Empty;
                                     srec.DropoffAddress = adrLine2;
                                     srec.DropoffAddress1 = adrLine1x;
@@ -105,10 +105,10 @@ namespace CymeVel.Tools
                                     srec.DropoffZip = adrZipx;
                                     break;
                                 case 9:
-                                    srec.PickupPhone = val2;
+                                    srec.PickupPhone = trimmedVal;
                                     break;
                                 case 10:
-                                    if (DateTime.TryParse(val2, out testDate))
+                                    if (DateTime.TryParse(trimmedVal, out testDate))
                                     {
                                         // Any time from 23:57 onward becomes exactly 23:59.
                                         // CreateTrips treats a pickup at 23:57 or later as a
@@ -128,13 +128,13 @@ namespace CymeVel.Tools
                                     // Any value starting with W, in any case, is a wheelchair
                                     // trip. Everything else, including an empty value, is
                                     // ambulatory.
-                                    srec.SpaceType = val2.ToUpper().StartsWith("W") ? "WCH" : "AMB";
+                                    srec.SpaceType = trimmedVal.ToUpper().StartsWith("W") ? "WCH" : "AMB";
                                     break;
                                 case 17:
                                     // An empty or non-numeric distance throws here. The catch
                                     // below then stops the whole import with the row number, so no
                                     // rows are kept.
-                                    srec.ImportMiles = System.Convert.ToDouble(val2);
+                                    srec.ImportMiles = System.Convert.ToDouble(trimmedVal);
                                     break;
                                 case 20:
                                     {
@@ -142,21 +142,21 @@ namespace CymeVel.Tools
                                         // The dollar sign is removed before parsing. A value that
                                         // still fails to parse leaves TripCost at its default
                                         // without raising an error.
-                                        if (decimal.TryParse(val2.Replace("$", string.Empty), out tripCost))
+                                        if (decimal.TryParse(trimmedVal.Replace("$", string.Empty), out tripCost))
                                             srec.TripCost = tripCost;
                                     }
                                     break;
                                 case 21:
-                                    srec.PickupComment = val2;
+                                    srec.PickupComment = trimmedVal;
                                     break;
                                 // The second comment column is appended to the first with " - ".
                                 // The separator is added only when there is already text.
                                 case 24:
                                     srec.PickupComment += string.IsNullOrEmpty(srec.PickupComment) ? string.Empty : " - ";
-                                    srec.PickupComment += val2;
+                                    srec.PickupComment += trimmedVal;
                                     break;
                                 case 25:
-                                    srec.DropoffComment = val2;
+                                    srec.DropoffComment = trimmedVal;
                                     break;
                             }
                             colIndex++;
@@ -167,27 +167,27 @@ namespace CymeVel.Tools
                         foreach (string val in vals)
                         {
                             colNumber++;
-                            string val2 = val.Trim();
+                            string trimmedVal = val.Trim();
 
                             DateTime testDate;
                             switch (colIndex)
                             {
                                 case 1:
-                                    srec.AuthNo = val2;
+                                    srec.AuthNo = trimmedVal;
                                     break;
                                 case 2:
-                                    if (DateTime.TryParse(val2, out testDate))
+                                    if (DateTime.TryParse(trimmedVal, out testDate))
                                         srec.ServiceDate = testDate.Date;
                                     break;
                                 case 4:
-                                    srec.CustomerName = val2;
+                                    srec.CustomerName = trimmedVal;
                                     break;
                                 case 6:
                                     srec.DOB = new DateTime(1900, 1, 1);
                                     break;
                                 case 7:
                                     string adrLine, adrLine1, adrCity, adrState, adrZip;
-                                    ParseAddress1(val2, out adrLine, out adrLine1, out adrCity, out adrState, out adrZip);
+                                    ParseAddress1(trimmedVal, out adrLine, out adrLine1, out adrCity, out adrState, out adrZip);
                                     srec.PickupLocationName = string.Empty;
                                     srec.PickupAddress = adrLine;
                                     srec.PickupAddress1 = adrLine1;
@@ -197,7 +197,7 @@ namespace CymeVel.Tools
                                     break;
                                 case 12:
                                     string adrLine2, adrLine1x, adrCityx, adrStatex, adrZipx;
-                                    ParseAddress1(val2, out adrLine2, out adrLine1x, out adrCityx, out adrStatex, out adrZipx);
+                                    ParseAddress1(trimmedVal, out adrLine2, out adrLine1x, out adrCityx, out adrStatex, out adrZipx);
                                     srec.DropoffLocationName = string.Empty;
                                     srec.DropoffAddress = adrLine2;
                                     srec.DropoffAddress1 = adrLine1x;
@@ -206,10 +206,10 @@ namespace CymeVel.Tools
                                     srec.DropoffZip = adrZipx;
                                     break;
                                 case 17:
-                                    srec.PickupPhone = val2;
+                                    srec.PickupPhone = trimmedVal;
                                     break;
                                 case 18:
-                                    if (DateTime.TryParse(val2, out testDate))
+                                    if (DateTime.TryParse(trimmedVal, out testDate))
                                     {
                                         if (testDate.Hour == 23 && testDate.Minute >= 57)
                                         {
@@ -219,22 +219,22 @@ namespace CymeVel.Tools
                                     }
                                     break;
                                 case 22:
-                                    srec.SpaceType = val2.ToUpper().StartsWith("W") ? "WCH" : "AMB";
+                                    srec.SpaceType = trimmedVal.ToUpper().StartsWith("W") ? "WCH" : "AMB";
                                     break;
                                 case 25:
-                                    srec.ImportMiles = System.Convert.ToDouble(val2);
+                                    srec.ImportMiles = System.Convert.ToDouble(trimmedVal);
                                     break;
                                 case 30:
-                                    srec.PickupComment = val2;
+                                    srec.PickupComment = trimmedVal;
                                     break;
                                 case 32:
                                     srec.PickupComment += string.IsNullOrEmpty(srec.PickupComment) ? string.Empty : " - ";
-                                    srec.PickupComment += val2;
+                                    srec.PickupComment += trimmedVal;
                                     break;
                                 // This column replaces the dropoff city that ParseAddress1 took
                                 // from column 12.
                                 case 33:
-                                    srec.DropoffCity = val2;
+                                    srec.DropoffCity = trimmedVal;
                                     break;
                             }
                             colIndex++;
