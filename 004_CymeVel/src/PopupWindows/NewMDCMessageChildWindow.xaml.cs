@@ -140,15 +140,15 @@ namespace CymeVel.PopupWindows
 		{
 			try
 			{
-				bool flag = (this.radioDispatch.IsChecked != null) && (bool)this.radioDispatch.IsChecked;
-				this.borderBreak.Visibility = flag ? Visibility.Visible : Visibility.Collapsed;
+				bool isDispatch = (this.radioDispatch.IsChecked != null) && (bool)this.radioDispatch.IsChecked;
+				this.borderBreak.Visibility = isDispatch ? Visibility.Visible : Visibility.Collapsed;
 				// The minutes box is shown only for Break Start, matching the Closing check that
 				// demands minutes for it.
-				bool flag2 = (this.radioBreakStart.IsChecked != null) && (bool)this.radioBreakStart.IsChecked;
-				this.stackPanelBreakMinutes.Visibility = flag2 ? Visibility.Visible : Visibility.Collapsed;
+				bool isBreakStart = (this.radioBreakStart.IsChecked != null) && (bool)this.radioBreakStart.IsChecked;
+				this.stackPanelBreakMinutes.Visibility = isBreakStart ? Visibility.Visible : Visibility.Collapsed;
 
 				MDCMessage thisMessage = (MDCMessage)this.DataContext;
-				if (flag == false)
+				if (isDispatch == false)
 				{
 					thisMessage.IsBreakStart = false;
 					thisMessage.IsBreakEnd = false;
