@@ -320,9 +320,9 @@ namespace CymeVel
         private void NewTabBtn_Click(object sender, RoutedEventArgs e)
         {
             string name = (string)((Button)e.OriginalSource).Content;
-            string x;
-            ((App)Application.Current).NavigationDict.TryGetValue(name, out x);
-            TabNavigator.AddTab(name, name, x);
+            string navigationURL;
+            ((App)Application.Current).NavigationDict.TryGetValue(name, out navigationURL);
+            TabNavigator.AddTab(name, name, navigationURL);
         }
 
         public void UpdateCompanyName()
