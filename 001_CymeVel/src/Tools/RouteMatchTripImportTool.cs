@@ -29,7 +29,7 @@ namespace CymeVel.Tools
         public override void LoadFile()
         {
             int i = 0;
-            string str = string.Empty;
+            string cellValue = string.Empty;
 
             // Nothing is read if the funding source cannot be set up.
             if (!this.InitalizeFundingSource(SupportedFundingSource.Unknown, true))
@@ -80,64 +80,64 @@ namespace CymeVel.Tools
                 // trailing newline.
                 if (arrValues.Count > 12)
                 {
-                    var obj = new LogisticareImportTrip();
-                    obj.CustomerName = string.Empty;
+                    var importTrip = new LogisticareImportTrip();
+                    importTrip.CustomerName = string.Empty;
                     foreach (string name in colName)
                     {
                         // Columns missing from the header are skipped, so the matching properties
                         // keep their defaults.
                         if (colDictionary.ContainsKey(name.ToUpper()))
                         {
-                            str = arrValues[colDictionary[name.ToUpper()]].Replace("\r", "").Replace("\n", "");
+                            cellValue = arrValues[colDictionary[name.ToUpper()]].Replace("\r", "").Replace("\n", "");
                             switch (name)
                             {
                                 case "OriginAddressType":
-                                    obj.PickupComment3 = str;
+                                    importTrip.PickupComment3 = cellValue;
                                     break;
 
                                 // Phone
                                 case ("OriginTelephone"):
-                                    obj.PickupPhone = str;
+                                    importTrip.PickupPhone = cellValue;
                                     break;
 
                                 case ("DestTelephone"):
-                                    obj.DropoffPhone = str;
+                                    importTrip.DropoffPhone = cellValue;
                                     break;
 
                                 case ("CustomerPhone"):
-                                    obj.HomePhone = str;
+                                    importTrip.HomePhone = cellValue;
                                     break;
 
                                 case "TripComments":
-                                    obj.PickupComment1 = str;
+                                    importTrip.PickupComment1 = cellValue;
                                     break;
 
                                 case("EstTripDistance"):
                                     Double movingMiles;
-                                    if (Double.TryParse(str, out movingMiles))
+                                    if (Double.TryParse(cellValue, out movingMiles))
                                     {
-                                        obj.ImportMiles = movingMiles;
+                                        importTrip.ImportMiles = movingMiles;
                                     }
                                     else
                                     {
                                         // Unparsable distances import as 0 miles.
-                                        obj.ImportMiles = 0;
+                                        importTrip.ImportMiles = 0;
                                     }
 
                                     break;
 
                                 case "CustomerInternalID":
-                                    obj.ClientCode = str;
+                                    importTrip.ClientCode = cellValue;
                                     break;
 
                                 case "_RESERVATION_JULIAN_":
-                                    obj.AuthNo = str;
+                                    importTrip.AuthNo = cellValue;
                                     break;
 
                                 case "CustomerName":
                                     // Underscores are dropped before the name is split on spaces
                                     // in ParseName.
-                                    obj.CustomerName = str.Replace("_", "");
+                                    importTrip.CustomerName = cellValue.Replace("_", "");
                                     break;
 
                                 case "_MOBILITY_REQUIREMENT_NAME_":
@@ -145,16 +145,16 @@ namespace CymeVel.Tools
                                     // case. "Wheelchair..." maps to WCH and "Oversized..." maps to
                                     // the oversized space type. Anything else, including an empty
                                     // value or one shorter than three letters, becomes AMB.
-                                    switch (str.Length >= 3 ? str.ToUpper().Substring(0, 3) : str.ToUpper())
+                                    switch (cellValue.Length >= 3 ? cellValue.ToUpper().Substring(0, 3) : cellValue.ToUpper())
                                     {
                                         case "WHE":
-                                            obj.SpaceType = "WCH";
+                                            importTrip.SpaceType = "WCH";
                                             break;
                                         case "OVE":
-                                            obj.SpaceType = spaceType;
+                                            importTrip.SpaceType = spaceType;
                                             break;
                                         default:
-                                            obj.SpaceType = "AMB";
+                                            importTrip.SpaceType = "AMB";
                                             break;
                                     }
 
@@ -162,79 +162,79 @@ namespace CymeVel.Tools
 
                                 case "RequestTime":
                                     DateTime reqTime;
-                                    if (DateTime.TryParse(str, out reqTime))
+                                    if (DateTime.TryParse(cellValue, out reqTime))
                                     {
-                                        obj.PickupReqTime = reqTime;
-                                        obj.ServiceDate = obj.PickupReqTime.Date;
+                                        importTrip.PickupReqTime = reqTime;
+                                        importTrip.ServiceDate = importTrip.PickupReqTime.Date;
                                     }
                                     break;
 
                                 case("EndDateTime"):
-                                    DateTime temp;
+                                    DateTime endTime;
                                     // An unparsable end time leaves DropoffNoLaterThan at its
                                     // default, which later reads as no appointment.
-                                    if (DateTime.TryParse(str, out temp))
+                                    if (DateTime.TryParse(cellValue, out endTime))
                                     {
-                                        obj.DropoffNoLaterThan = temp;
+                                        importTrip.DropoffNoLaterThan = endTime;
                                     }
 
                                     break;
 
                                 case "OriginCommonName":
-                                    obj.PickupLocationName = str;
+                                    importTrip.PickupLocationName = cellValue;
                                     break;
 
                                 case "OriginAddress":
-                                    obj.PickupAddress = str;
+                                    importTrip.PickupAddress = cellValue;
                                     break;
 
                                 case "OriginCity":
-                                    obj.PickupCity = str;
+                                    importTrip.PickupCity = cellValue;
                                     break;
 
                                 case "OriginState":
-                                    obj.PickupState = str;
+                                    importTrip.PickupState = cellValue;
                                     break;
 
                                 case "OriginZip":
-                                    obj.PickupZip = str;
+                                    importTrip.PickupZip = cellValue;
                                     break;
 
                                 case "OriginComments":
-                                    obj.PickupComment = str;
+                                    importTrip.PickupComment = cellValue;
                                     break;
 
                                 case "DestCommonName":
-                                    obj.DropoffLocationName = str;
+                                    importTrip.DropoffLocationName = cellValue;
                                     break;
 
                                 case "DestAddress":
-                                    obj.DropoffAddress = str;
+                                    importTrip.DropoffAddress = cellValue;
                                     break;
 
                                 case "DestCity":
-                                    obj.DropoffCity = str;
+                                    importTrip.DropoffCity = cellValue;
                                     break;
 
                                 case "DestState":
-                                    obj.DropoffState = str;
+                                    importTrip.DropoffState = cellValue;
                                     break;
 
                                 case "DestZip":
-                                    obj.DropoffZip = str;
+                                    importTrip.DropoffZip = cellValue;
                                     break;
 
                                 case "DestComments":
-                                    obj.DropoffComment = str;
+                                    importTrip.DropoffComment = cellValue;
                                     break;
 
                                 case "AttendantCount":
                                     // A non-numeric attendant count leaves NumPCA at its default,
                                     // so no attendant seats are added.
                                     Int32 numPCA;
-                                    if (Int32.TryParse(str, out numPCA))
+                                    if (Int32.TryParse(cellValue, out numPCA))
                                     {
-                                        obj.NumPCA = numPCA;
+                                        importTrip.NumPCA = numPCA;
                                     }
 
                                     break;
@@ -244,9 +244,9 @@ namespace CymeVel.Tools
 
                     // Rows without a _RESERVATION_JULIAN_ value are dropped. That value becomes
                     // the trip's AuthNo.
-                    if (!String.IsNullOrEmpty(obj.AuthNo))
+                    if (!String.IsNullOrEmpty(importTrip.AuthNo))
                     {
-                        _importTrips.Add(obj);
+                        _importTrips.Add(importTrip);
                     }
                 }
             }
