@@ -10,27 +10,27 @@ namespace CymeVel.Converters
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            object temp;
+            object brush;
             try
             {
-                var y = (double?)value;
+                var distance = (double?)value;
 
                 // A null distance, or one at or inside the app's auto-arrive distance, gives no
                 // brush, so the cell keeps its normal background.
-                if (y == null || y <= ((App)Application.Current).AutoArriveDist)
+                if (distance == null || distance <= ((App)Application.Current).AutoArriveDist)
                 {
-                    temp = null;
+                    brush = null;
                 }
-                else if (y > 1)
+                else if (distance > 1)
                 {
-                    temp = new SolidColorBrush(Colors.Red); ;
+                    brush = new SolidColorBrush(Colors.Red); ;
                 }
                 else
                 {
 
                     // Red peaks at the middle (0.5) and fades back to white by 0.875. The last
                     // stretch, from 0.875 to 1, stays white.
-                    var linearGradientBrush = new GradientStopCollection();
+                    var gradientStops = new GradientStopCollection();
                     var stop1 = new GradientStop();
                     var stop2 = new GradientStop();
                     var stop3 = new GradientStop();
@@ -40,17 +40,17 @@ namespace CymeVel.Converters
                     stop1.Color = Colors.White;
                     stop2.Color = Colors.Red;
                     stop3.Color = Colors.White;
-                    linearGradientBrush.Add(stop1);
-                    linearGradientBrush.Add(stop2);
-                    linearGradientBrush.Add(stop3);
-                    temp = new LinearGradientBrush(linearGradientBrush, 0);
+                    gradientStops.Add(stop1);
+                    gradientStops.Add(stop2);
+                    gradientStops.Add(stop3);
+                    brush = new LinearGradientBrush(gradientStops, 0);
                 }
             }
             catch
             {
-                temp = null;
+                brush = null;
             }
-            return temp;
+            return brush;
         }
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
