@@ -97,25 +97,25 @@ namespace CymeVel.Tools
                     // a different name or address do not update it.
                     if (!_dictCustomer.ContainsKey(importTrip.ClientCode))
                     {
-                        Customer temp = new Customer();
-                        temp.LastName = importTrip.DropoffComment;
-                        temp.FirstName = importTrip.CustomerName;
-                        temp.IsMale = importTrip.Gender.Trim().CompareTo("M") == 0;
-                        temp.IsFemale = importTrip.Gender.Trim().CompareTo("F") == 0;
-                        temp.DateOfBirth = importTrip.DOB;
-                        temp.ClientCode = importTrip.ClientCode;
-                        temp.FundingSourceId = FundingSourceId;
-                        temp.SpaceType = importTrip.SpaceType;
+                        Customer customer = new Customer();
+                        customer.LastName = importTrip.DropoffComment;
+                        customer.FirstName = importTrip.CustomerName;
+                        customer.IsMale = importTrip.Gender.Trim().CompareTo("M") == 0;
+                        customer.IsFemale = importTrip.Gender.Trim().CompareTo("F") == 0;
+                        customer.DateOfBirth = importTrip.DOB;
+                        customer.ClientCode = importTrip.ClientCode;
+                        customer.FundingSourceId = FundingSourceId;
+                        customer.SpaceType = importTrip.SpaceType;
 
-                        temp.Address = importTrip.PickupAddress;
-                        temp.Address1 = importTrip.PickupAddress1;
-                        temp.City = importTrip.PickupCity;
-                        temp.State = importTrip.PickupState;
-                        temp.Zip = importTrip.PickupZip;
-                        temp.Phone = importTrip.HomePhone;
+                        customer.Address = importTrip.PickupAddress;
+                        customer.Address1 = importTrip.PickupAddress1;
+                        customer.City = importTrip.PickupCity;
+                        customer.State = importTrip.PickupState;
+                        customer.Zip = importTrip.PickupZip;
+                        customer.Phone = importTrip.HomePhone;
                         // The child escort value is stored as the mobile phone.
-                        temp.MobilePhone = string.IsNullOrEmpty(importTrip.ChildEscort) ? string.Empty : importTrip.ChildEscort;
-                        _dictCustomer.Add(importTrip.ClientCode, temp);
+                        customer.MobilePhone = string.IsNullOrEmpty(importTrip.ChildEscort) ? string.Empty : importTrip.ChildEscort;
+                        _dictCustomer.Add(importTrip.ClientCode, customer);
                     }
                 }
                 TheFileLoadComplete();
