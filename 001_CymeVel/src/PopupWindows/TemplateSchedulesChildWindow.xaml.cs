@@ -106,18 +106,18 @@ namespace CymeVel.PopupWindows
                 foreach (ServiceWorkTemplate ser in e.Result.Where(x => ((App)App.Current).User.VehicleIds.Contains(x.Vehicle.VehicleId) &&
                 ((!checkBoxShowInactiveRuns.IsChecked.Value && x.ToDate >= DateTime.Today) || checkBoxShowInactiveRuns.IsChecked.Value)))
                 {
-                    TemplateRunSelect tmp = new TemplateRunSelect { Run = ser, Selected = false };
-                    tmp.PropertyChanged += TempRun_PropertyChanged;
-                    _templateRunList.Add(tmp);
+                    TemplateRunSelect runSelect = new TemplateRunSelect { Run = ser, Selected = false };
+                    runSelect.PropertyChanged += TempRun_PropertyChanged;
+                    _templateRunList.Add(runSelect);
                 }
             }
             else
             {
                 foreach (ServiceWorkTemplate ser in e.Result.Where(x => (!checkBoxShowInactiveRuns.IsChecked.Value && x.ToDate >= DateTime.Today) || checkBoxShowInactiveRuns.IsChecked.Value).ToList())
                 {
-                    TemplateRunSelect tmp = new TemplateRunSelect { Run = ser, Selected = false };
-                    tmp.PropertyChanged += TempRun_PropertyChanged;
-                    _templateRunList.Add(tmp);
+                    TemplateRunSelect runSelect = new TemplateRunSelect { Run = ser, Selected = false };
+                    runSelect.PropertyChanged += TempRun_PropertyChanged;
+                    _templateRunList.Add(runSelect);
                 }
             }
 
