@@ -1296,11 +1296,11 @@ namespace CymeVel.Tools
                 {
                     // Names compare exactly and case-sensitively. A name that appears in several
                     // charges is created only once.
-                    var source = _fsList.Where(x => x.Name == item.FundingSource).Count();
-                    if (source == 0)
+                    var knownCount = _fsList.Where(x => x.Name == item.FundingSource).Count();
+                    if (knownCount == 0)
                     {
-                        var temp = _fundingSourceToAddList.Where(x => x.Name == item.FundingSource).Count();
-                        if (temp == 0)
+                        var pendingCount = _fundingSourceToAddList.Where(x => x.Name == item.FundingSource).Count();
+                        if (pendingCount == 0)
                         {
                             _fundingSourceToAddList.Add(new FundingSource { Name = item.FundingSource });
                         }
@@ -1398,7 +1398,7 @@ namespace CymeVel.Tools
                     var currCount = _FSbillingItemsToAdd.Where(x => x.BillingItemId == biId &&x.SpaceType == item.SpaceType && x.FundingSourceId == fs.FundingSourceId).Count();
                     if(currCount == 0)
                     { 
-                        var temp = new FundingSourceBillingItem
+                        var fsBillingItem = new FundingSourceBillingItem
                         {
                             Rate = item.ChargeAmount,
                             FromDate = UtilTool.NowForClient().Date,
@@ -1410,7 +1410,7 @@ namespace CymeVel.Tools
                             IsDefault = true
                         };
 
-                        _FSbillingItemsToAdd.Add(temp);
+                        _FSbillingItemsToAdd.Add(fsBillingItem);
                     }
                 }
             }
