@@ -1587,15 +1587,15 @@ namespace CymeVel.Tools
             {
                 last = parts[0].Trim();
 
-                string[] temp = parts[1].Trim().Split(' ');
-                if (temp.Length == 2)
+                string[] givenNames = parts[1].Trim().Split(' ');
+                if (givenNames.Length == 2)
                 {
-                    first = temp[0].Trim();
-                    middle = temp[1].Trim();
+                    first = givenNames[0].Trim();
+                    middle = givenNames[1].Trim();
                 }
-                else if (temp.Length == 1)
+                else if (givenNames.Length == 1)
                 {
-                    first = temp[0].Trim();
+                    first = givenNames[0].Trim();
                 }
                 else
                 {
@@ -1931,34 +1931,34 @@ namespace CymeVel.Tools
                     TripGUID = Guid.Empty
                 };
 
-                string temp;
+                string defaultValue;
                 // Verify if default city for pickup event need to be applied
                 bool cityValid, stateValid, zipValid;
                 cityValid = stateValid = zipValid = false;
                 if (string.IsNullOrEmpty(schTrip.PickupEvent.EventLocation.City))
                 {
-                    temp = pickupLocationCode.City;
-                    if (!string.IsNullOrEmpty(temp))
+                    defaultValue = pickupLocationCode.City;
+                    if (!string.IsNullOrEmpty(defaultValue))
                     {
-                        schTrip.PickupEvent.EventLocation.City = temp;
+                        schTrip.PickupEvent.EventLocation.City = defaultValue;
                         cityValid = true;
                     }
                 }
                 if (string.IsNullOrEmpty(schTrip.PickupEvent.EventLocation.State))
                 {
-                    temp = pickupLocationCode.State;
-                    if (!string.IsNullOrEmpty(temp))
+                    defaultValue = pickupLocationCode.State;
+                    if (!string.IsNullOrEmpty(defaultValue))
                     {
-                        schTrip.PickupEvent.EventLocation.State = temp;
+                        schTrip.PickupEvent.EventLocation.State = defaultValue;
                         stateValid = true;
                     }
                 }
                 if (string.IsNullOrEmpty(schTrip.PickupEvent.EventLocation.Zip))
                 {
-                    temp = pickupLocationCode.Zip;
-                    if (!string.IsNullOrEmpty(temp))
+                    defaultValue = pickupLocationCode.Zip;
+                    if (!string.IsNullOrEmpty(defaultValue))
                     {
-                        schTrip.PickupEvent.EventLocation.Zip = temp;
+                        schTrip.PickupEvent.EventLocation.Zip = defaultValue;
                         zipValid = true;
                     }
                 }
@@ -1972,28 +1972,28 @@ namespace CymeVel.Tools
                 cityValid = stateValid = zipValid = false;
                 if (string.IsNullOrEmpty(schTrip.DropoffEvent.EventLocation.City))
                 {
-                    temp = dropoffLocationCode.City;
-                    if (!string.IsNullOrEmpty(temp))
+                    defaultValue = dropoffLocationCode.City;
+                    if (!string.IsNullOrEmpty(defaultValue))
                     {
-                        schTrip.DropoffEvent.EventLocation.City = temp;
+                        schTrip.DropoffEvent.EventLocation.City = defaultValue;
                         cityValid = true;
                     }
                 }
                 if (string.IsNullOrEmpty(schTrip.DropoffEvent.EventLocation.State))
                 {
-                    temp = dropoffLocationCode.State;
-                    if (!string.IsNullOrEmpty(temp))
+                    defaultValue = dropoffLocationCode.State;
+                    if (!string.IsNullOrEmpty(defaultValue))
                     {
-                        schTrip.DropoffEvent.EventLocation.State = temp;
+                        schTrip.DropoffEvent.EventLocation.State = defaultValue;
                         stateValid = true;
                     }
                 }
                 if (string.IsNullOrEmpty(schTrip.DropoffEvent.EventLocation.Zip))
                 {
-                    temp = dropoffLocationCode.Zip;
-                    if (!string.IsNullOrEmpty(temp))
+                    defaultValue = dropoffLocationCode.Zip;
+                    if (!string.IsNullOrEmpty(defaultValue))
                     {
-                        schTrip.DropoffEvent.EventLocation.Zip = temp;
+                        schTrip.DropoffEvent.EventLocation.Zip = defaultValue;
                         zipValid = true;
                     }
                 }
