@@ -51,103 +51,103 @@ namespace CymeVel.Tools
                     SVModel.LogisticareImportTrip aTrip = new SVModel.LogisticareImportTrip();
                     foreach (string s in cols)
                     {
-                        string tmp = s.Trim();
+                        string cellValue = s.Trim();
                         col = j;
                         switch (j)
                         {
                             case 0:
                                 break;
                             case 1:
-                                aTrip.PickupReqTime = DateTime.Parse(tmp);       //appointment date/reqtime                                
+                                aTrip.PickupReqTime = DateTime.Parse(cellValue);       //appointment date/reqtime                                
                                 break;
                             case 2:
-                                aTrip.PickupLocationName = tmp;                                
+                                aTrip.PickupLocationName = cellValue;                                
                                 break;
                             case 3:
-                                aTrip.Field1 = tmp;                                
+                                aTrip.Field1 = cellValue;                                
                                 break;
                             case 4:
-                                aTrip.CustomerName = tmp.Replace('"', ' ').Trim();                                
+                                aTrip.CustomerName = cellValue.Replace('"', ' ').Trim();                                
                                 break;
                             case 5:
-                                aTrip.ClientCode = tmp;                                                    
+                                aTrip.ClientCode = cellValue;                                                    
                                 break;
                             case 7:
-                                aTrip.PickupComment1 = tmp;                                
+                                aTrip.PickupComment1 = cellValue;                                
                                 break;
                             case 8:
-                                aTrip.PickupPhone = tmp;                                
+                                aTrip.PickupPhone = cellValue;                                
                                 break;
                             case 9:
-                                ParseAddress(tmp, out address, out address1);
+                                ParseAddress(cellValue, out address, out address1);
                                 aTrip.PickupAddress = address;
                                 aTrip.PickupAddress1 = address1;                          
                                 break;
                             case 10:
-                                aTrip.PickupCity = tmp;                                                                                                            
+                                aTrip.PickupCity = cellValue;                                                                                                            
                                 break;
                             case 11:
-                                aTrip.PickupState = tmp;
+                                aTrip.PickupState = cellValue;
                                 break;
                             case 12:
-                                aTrip.PickupZip = tmp;
+                                aTrip.PickupZip = cellValue;
                                 break;
                             case 13:
-                                aTrip.PickupComment = tmp; //special instructions
+                                aTrip.PickupComment = cellValue; //special instructions
                                 break;
                             case 14:
-                                aTrip.DropoffComment = tmp; //special instructions
+                                aTrip.DropoffComment = cellValue; //special instructions
                                 break;
                             case 15:
-                                aTrip.DropoffZip = tmp;
+                                aTrip.DropoffZip = cellValue;
                                 break;
                             case 16:
-                                aTrip.DropoffState = tmp;
+                                aTrip.DropoffState = cellValue;
                                 break;
                             case 17:
-                                aTrip.DropoffCity = tmp;                                                                                                
+                                aTrip.DropoffCity = cellValue;                                                                                                
                                 break;
                             case 18:
-                                ParseAddress(tmp, out address, out address1);
+                                ParseAddress(cellValue, out address, out address1);
                                 aTrip.DropoffAddress = address;
                                 aTrip.DropoffAddress1 = address1;                                
                                 break;
                             case 19:
-                                aTrip.DropoffPhone = tmp;
+                                aTrip.DropoffPhone = cellValue;
                                 break;
                             case 20:
-                                aTrip.DropoffLocationName = tmp;
+                                aTrip.DropoffLocationName = cellValue;
                                 break;
                             case 21:
-                                aTrip.DropoffNoLaterThan = DateTime.Parse(tmp);  //appointment time
+                                aTrip.DropoffNoLaterThan = DateTime.Parse(cellValue);  //appointment time
                                 break;
                             case 22:
-                                aTrip.ChildEscort = tmp;
+                                aTrip.ChildEscort = cellValue;
                                 break;
                             case 23:
-                                aTrip.PickupComment3 = tmp;
+                                aTrip.PickupComment3 = cellValue;
                                 break;
                             case 24:
                                 // "STRETCHER" maps to STR only when the application defines that
                                 // space type. Otherwise any value starting with "AM" becomes AMB,
                                 // and everything else, including a stretcher, becomes WCH.
-                                if (tmp.ToUpper().Equals("STRETCHER") && ((App)Application.Current).SpaceTypeDictionary.ContainsKey("STR"))
+                                if (cellValue.ToUpper().Equals("STRETCHER") && ((App)Application.Current).SpaceTypeDictionary.ContainsKey("STR"))
                                 {
                                     aTrip.SpaceType = "STR";
                                 }
                                 else
                                 {
-                                    aTrip.SpaceType = tmp.ToUpper().StartsWith("AM") ? "AMB" : "WCH";
+                                    aTrip.SpaceType = cellValue.ToUpper().StartsWith("AM") ? "AMB" : "WCH";
                                 }
                                 break;
                             case 25:
-                                aTrip.AdultEscort = tmp;
+                                aTrip.AdultEscort = cellValue;
                                 break;
                             case 27:
-                                aTrip.ImportMiles = Convert.ToDouble(tmp);
+                                aTrip.ImportMiles = Convert.ToDouble(cellValue);
                                 break;
                             case 28:
-                                aTrip.AuthNo = tmp;                                
+                                aTrip.AuthNo = cellValue;                                
                                 break;
                         }
                         j++;
