@@ -146,9 +146,9 @@ namespace CymeVel.Model {
             // SignA starts as the X direction of the last non-vertical edge into the final vertex:
             // 1 when X falls along that edge, -1 when it rises. It stays 0 if every vertex shares
             // one X. The vertex rule below compares against it.
-            Xc = (double)this._verts[this._verts.Length - 1].X;
+            Xc = this._verts[this._verts.Length - 1].X;
             for (i = this._verts.Length - 2; i >= 0; i--) {
-                Xa = (double)this._verts[i].X;
+                Xa = this._verts[i].X;
                 if (Xa != Xc) {
                     SignA = CalcSign(Xa, Xc);
                     break;
@@ -157,16 +157,16 @@ namespace CymeVel.Model {
             }
             // Casts a ray from the point toward larger Y and counts the edges it crosses; wn ends
             // up as that count.
-            X = (double)thePoint.X; Y = (double)thePoint.Y;
+            X = thePoint.X; Y = thePoint.Y;
             WorldPoint pt3 = this._verts[0];
             wn = 0;
-            Xb = (double)pt3.X; Yb = (double)pt3.Y;
+            Xb = pt3.X; Yb = pt3.Y;
             // Edges join consecutive entries only. No edge runs from the last vertex back to the
             // first, so a closed ring needs its first vertex repeated at the end.
             for (i = 1; i < this._verts.Length; i++) {
                 Xa = Xb; Ya = Yb;
                 WorldPoint pt31 = this._verts[i];
-                Xb = (double)pt31.X; Yb = (double)pt31.Y;
+                Xb = pt31.X; Yb = pt31.Y;
                 // Skip edges whose X span excludes X. Vertical edges are not skipped here, but
                 // they add no crossing below.
                 if ((Xa < Xb && (X < Xa || X > Xb)) || (Xa > Xb && (X > Xa || X < Xb))) {

@@ -129,17 +129,17 @@ namespace CymeVel.Model
                 i--;
             }
 
-            xpl = (double)thePoint.X;
-            Yh = (double)thePoint.Y;
+            xpl = thePoint.X;
+            Yh = thePoint.Y;
             WorldPoint v = _verts[0];
-            x1 = (double)v.X;
-            y1 = (double)v.Y;
+            x1 = v.X;
+            y1 = v.Y;
             for (i = 1; i < N; i++)
             {
                 x2 = x1;
-                x1 = (double)_verts[i].X;
+                x1 = _verts[i].X;
                 y2 = y1;
-                y1 = (double)_verts[i].Y;
+                y1 = _verts[i].Y;
                 // The edge from vertex i-1 to vertex i is tested only when the point's x lies
                 // within the edge's x-range, ends included.
                 if ((x2 >= x1 || xpl >= x2 && xpl <= x1) && (x2 <= x1 || xpl >= x1 && xpl <= x2))
