@@ -44,7 +44,7 @@ namespace CymeVel.Utils
         public void Export(DataGrid grid)
         {
             StringBuilder sb = new StringBuilder();
-            IEnumerable collection = grid.ItemsSource as IEnumerable;
+            IEnumerable collection = grid.ItemsSource;
 
             // This returns only when there is no ItemsSource and the grid has no items. If there
             // is no ItemsSource but the grid holds items, the grid's own items are exported.
@@ -157,7 +157,7 @@ namespace CymeVel.Utils
         {
             //in this case we must take date from object using Binding
             StringBuilder sb = new StringBuilder();
-            IEnumerable collection = grid.ItemsSource as IEnumerable;
+            IEnumerable collection = grid.ItemsSource;
 
             if (collection == null && grid.Items.Count == 0)
             {
