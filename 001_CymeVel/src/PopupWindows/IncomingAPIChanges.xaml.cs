@@ -153,9 +153,9 @@ namespace CymeVel.PopupWindows
                     // You cannot cancel this trip due to the pickup time being in less than 30 minutes
                     if (schTrip.PickupEvent.ReqTime.HasValue)
                     {
-                        TimeSpan min = (TimeSpan)(schTrip.PickupEvent.ReqTime.Value - DateTime.Now);
+                        TimeSpan min = schTrip.PickupEvent.ReqTime.Value - DateTime.Now;
 
-                        if (min.TotalMinutes <= (double)30)
+                        if (min.TotalMinutes <= 30)
                         {
                             MessageBox.Show("The requested pickup time is in less than 30 minutes. " +
                                 "All scheduling activity must be performed in dispatch.",
