@@ -43,9 +43,7 @@ namespace CymeVel.Converters
 
                               // An angle of 90 degrees runs the gradient top to bottom, so the
                               // yellow band lies across the middle of the row.
-                              LinearGradientBrush brush = new LinearGradientBrush(collection, 90);
-
-                              return brush;
+                              return new LinearGradientBrush(collection, 90);
                         }
                         else if (willCallStatus == SchTrip.WillCallStatus.IsWillCall)
                         {
@@ -68,8 +66,7 @@ namespace CymeVel.Converters
                               collection.Add(stop2);
                               collection.Add(stop3);
 
-                              LinearGradientBrush brush = new LinearGradientBrush(collection, 90);
-                              return brush;
+                              return new LinearGradientBrush(collection, 90);
                         }
                         else if (willCallStatus == SchTrip.WillCallStatus.GeoCodeIssue)
                         {
@@ -92,8 +89,7 @@ namespace CymeVel.Converters
 
                               // Angle 0 runs the gradient left to right, unlike the other two
                               // statuses, so address lookup problems show as a vertical red band.
-                              LinearGradientBrush brush = new LinearGradientBrush(collection, 0);
-                              return brush;
+                              return new LinearGradientBrush(collection, 0);
                         }
                         else
                         {

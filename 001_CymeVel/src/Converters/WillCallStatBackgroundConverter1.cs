@@ -38,9 +38,7 @@ namespace CymeVel.Converters
                               collection.Add(stop2);
                               collection.Add(stop3);
 
-                              LinearGradientBrush brush = new LinearGradientBrush(collection, 90);
-
-                              return brush;
+                              return new LinearGradientBrush(collection, 90);
                         }
 
                         // Every other status, WasWillCall and GeoCodeIssue included, gets no
