@@ -343,8 +343,7 @@ namespace CymeVel.Utils
         /// </summary>
         private List<string> GetSpaceTypes(List<NSchTrip> unscheduled)
         {
-            List<string> spaceTypes = unscheduled.Select(st => st.SpaceType).ToList().Distinct().ToList();
-            return spaceTypes;
+            return unscheduled.Select(st => st.SpaceType).ToList().Distinct().ToList();
         }
 
         /// <summary>
@@ -1310,8 +1309,7 @@ namespace CymeVel.Utils
         {
             // Matches on the short date string stored in BatchStatus. Returns null when the day is
             // not loaded.
-            NSchDay sd = _schDayList.Where(x => x.BatchStatus == dateTime.ToShortDateString()).FirstOrDefault();
-            return sd;
+            return _schDayList.Where(x => x.BatchStatus == dateTime.ToShortDateString()).FirstOrDefault();
         }
 
         /// <summary>
