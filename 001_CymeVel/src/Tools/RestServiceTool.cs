@@ -51,8 +51,7 @@ namespace CymeVel.Tools
 
             if(response.IsSuccessStatusCode)
             {
-                T result = JsonConvert.DeserializeObject<T>(response.Content.ReadAsStringAsync().Result);
-                return result;
+                return JsonConvert.DeserializeObject<T>(response.Content.ReadAsStringAsync().Result);
             }
             else
             {

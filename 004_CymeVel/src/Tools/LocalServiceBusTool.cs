@@ -879,8 +879,7 @@ namespace CymeVel.Tools
         /// </summary>
         internal List<SchTrip> GetAddedTrips()
         {
-            List<SchTrip> ret = _sbTool.CreateNewlyAddedTrips();
-            return ret;
+            return _sbTool.CreateNewlyAddedTrips();
         }
 
         internal void SendMsgAck(MDCDispatchMessage myMessage, bool bWasACancel, string userName)
