@@ -60,7 +60,7 @@ namespace CymeVel.HICF
         PrintPageText _patientState2 = new PrintPageText("AZ", 7.7, 2.4);
         PrintPageText _patientZipCode2 = new PrintPageText("85255", MIDDLE_LEFT, 2.775);
         PrintPageText _patientPhone2 = new PrintPageText("555-555-0100", 6.75, 2.775);
-        PrintPageText _patientDOBMonth2 = new PrintPageText("12", 5.25, 3.525);
+        PrintPageText _patientDOBMonth2 = new PrintPageText("12", MIDDLE_LEFT, 3.525);
         PrintPageText _patientDOBDay2 = new PrintPageText("15", 5.8, 3.525);
         PrintPageText _patientDOBYear2 = new PrintPageText("1960", 6.125, 3.525);
 
@@ -96,7 +96,7 @@ namespace CymeVel.HICF
         PrintPageText _apptCityStateZip = new PrintPageText("Phoenix, AZ 85255", 2.5, 10.0875);
 
         PrintPageText _npi1 = new PrintPageText("0000000000", 2.5, 10.2950);
-        PrintPageText _npi2 = new PrintPageText("0000000000", 5.25, 10.2950);
+        PrintPageText _npi2 = new PrintPageText("0000000000", MIDDLE_LEFT, 10.2950);
         PrintPageText _accessNum1 = new PrintPageText("000000", 3.75, 10.2950);
         PrintPageText _accessNum2 = new PrintPageText("000000", 6.5, 10.2950);
 
