@@ -172,29 +172,29 @@ namespace CymeVel.PopupWindows
             // The lookups run on the thread pool but are awaited with Wait(), so the window stays
             // blocked until both finish. Funding source maps and space types must be present
             // before PopulateTripOfferList.
-            Task<List<FundingSourceToBrokerMap>> t1 = Task.Run<List<FundingSourceToBrokerMap>>(() =>
+            Task<List<FundingSourceToBrokerMap>> brokerMapsTask = Task.Run<List<FundingSourceToBrokerMap>>(() =>
             {
                 return MapFundingSourcesToBrokersTask();
             });
 
-            t1.Wait();
+            brokerMapsTask.Wait();
 
             this._fundingSourceToBrokerMaps.Clear();
 
-            this._fundingSourceToBrokerMaps.AddRange((IEnumerable<FundingSourceToBrokerMap>)t1.Result);
+            this._fundingSourceToBrokerMaps.AddRange((IEnumerable<FundingSourceToBrokerMap>)brokerMapsTask.Result);
 
-            // The async lambda is unwrapped by Task.Run, so t2.Result is the list itself and not a
+            // The async lambda is unwrapped by Task.Run, so spaceTypesTask.Result is the list itself and not a
             // nested task.
-            Task<List<NormalizedSpaceTypeModel>> t2 = Task.Run<List<NormalizedSpaceTypeModel>>(() =>
+            Task<List<NormalizedSpaceTypeModel>> spaceTypesTask = Task.Run<List<NormalizedSpaceTypeModel>>(() =>
             {
                 return LoadNormalizedSpaceTypesTask(this._tripOfferTool);
             });
 
-            t2.Wait();
+            spaceTypesTask.Wait();
 
             this._normalizedSpaceTypes.Clear();
 
-            this._normalizedSpaceTypes.AddRange(t2.Result);
+            this._normalizedSpaceTypes.AddRange(spaceTypesTask.Result);
 
             PopulateTripOfferList();
 
@@ -471,7 +471,7 @@ namespace CymeVel.PopupWindows
 
                 TripModelDetailed td = offer as TripModelDetailed;
 
-                TripOffer.TripOfferStatus it1 = TripOffer.TripOfferStatus.Available;
+                TripOffer.TripOfferStatus offerStatus = TripOffer.TripOfferStatus.Available;
 
                 // Status is resolved in this order: the service's assignment record wins, then the
                 // locally remembered accepted GUIDs, then the rejected GUIDs. An assignment to
@@ -481,22 +481,22 @@ namespace CymeVel.PopupWindows
                 if (!(td == null) && !(td.TripAssignmentDetails == null))
                     if (!(td.TripAssignmentDetails.AssignedScheduleViewerClientId == null))
                         if (td.TripAssignmentDetails.AssignedScheduleViewerClientId == ((App)Application.Current).User.SVClientId)
-                            it1 = TripOffer.TripOfferStatus.Accepted;
+                            offerStatus = TripOffer.TripOfferStatus.Accepted;
 
                         else
-                            it1 = TripOffer.TripOfferStatus.Unavailable;
+                            offerStatus = TripOffer.TripOfferStatus.Unavailable;
 
-                    else if (((App)Application.Current).AcceptedTripOfferGuids.Contains(offer.TripGUID)) it1 = TripOffer.TripOfferStatus.Accepted;
+                    else if (((App)Application.Current).AcceptedTripOfferGuids.Contains(offer.TripGUID)) offerStatus = TripOffer.TripOfferStatus.Accepted;
 
-                    else if (((App)Application.Current).RejectedTripOfferGuids.Contains(offer.TripGUID)) it1 = TripOffer.TripOfferStatus.Rejected;
+                    else if (((App)Application.Current).RejectedTripOfferGuids.Contains(offer.TripGUID)) offerStatus = TripOffer.TripOfferStatus.Rejected;
 
-                    else it1 = TripOffer.TripOfferStatus.Available;
+                    else offerStatus = TripOffer.TripOfferStatus.Available;
 
-                else if (((App)Application.Current).AcceptedTripOfferGuids.Contains(offer.TripGUID)) it1 = TripOffer.TripOfferStatus.Accepted;
+                else if (((App)Application.Current).AcceptedTripOfferGuids.Contains(offer.TripGUID)) offerStatus = TripOffer.TripOfferStatus.Accepted;
 
-                else if (((App)Application.Current).RejectedTripOfferGuids.Contains(offer.TripGUID)) it1 = TripOffer.TripOfferStatus.Rejected;
+                else if (((App)Application.Current).RejectedTripOfferGuids.Contains(offer.TripGUID)) offerStatus = TripOffer.TripOfferStatus.Rejected;
 
-                else it1 = TripOffer.TripOfferStatus.Available;
+                else offerStatus = TripOffer.TripOfferStatus.Available;
 
                 // The times were already converted to the client time zone above and are shifted
                 // here by a further UtilTool.TimeZoneDif hours. With a difference of 2, a 10:00
@@ -528,13 +528,13 @@ namespace CymeVel.PopupWindows
                 NormalizedSpaceTypeModel nstm = this._normalizedSpaceTypes.Where(s => s.SpaceType.Equals(offer.SpaceType)).FirstOrDefault();
 
                 // A missing charge is shown and stored as 0.
-                decimal up1 = offer.PickupEvent.TripCharge.HasValue ? offer.PickupEvent.TripCharge.Value : 0.0m;
+                decimal offerCharge = offer.PickupEvent.TripCharge.HasValue ? offer.PickupEvent.TripCharge.Value : 0.0m;
 
-                TripOffer to1 = new TripOffer()
+                TripOffer tripOffer = new TripOffer()
                 {
-                    Status = it1,
+                    Status = offerStatus,
                     ProviderTypeName = brokerName,
-                    Charge = up1,
+                    Charge = offerCharge,
                     TripDate = tripDateLocal,
                     ApptTime = dropoffRequestptedLocal,
                     PickupTime = pickupRequestedLocal,
@@ -552,7 +552,7 @@ namespace CymeVel.PopupWindows
                     FundingSourceId = fundingSourceIdToSet
                 };
 
-                this._tripOfferList.Add(to1);
+                this._tripOfferList.Add(tripOffer);
             }
         }
 
@@ -652,37 +652,37 @@ namespace CymeVel.PopupWindows
             // box checked the grid is empty.
             if (this._accepted)
             {
-                IEnumerable<TripOffer> base1 = listOffers.Where(t => t.Status.ToString().Equals("Accepted"));
+                IEnumerable<TripOffer> matchingOffers = listOffers.Where(t => t.Status.ToString().Equals("Accepted"));
 
-                listToShow.AddRange(base1);
+                listToShow.AddRange(matchingOffers);
             }
 
             if (this._rejected)
             {
-                IEnumerable<TripOffer> base1 = listOffers.Where(t => t.Status.ToString().Equals("Rejected"));
+                IEnumerable<TripOffer> matchingOffers = listOffers.Where(t => t.Status.ToString().Equals("Rejected"));
 
-                listToShow.AddRange(base1);
+                listToShow.AddRange(matchingOffers);
             }
 
             if (this._available)
             {
-                IEnumerable<TripOffer> base1 = listOffers.Where(t => t.Status.ToString().Equals("Available"));
+                IEnumerable<TripOffer> matchingOffers = listOffers.Where(t => t.Status.ToString().Equals("Available"));
 
-                listToShow.AddRange(base1);
+                listToShow.AddRange(matchingOffers);
             }
 
             if (this._unavailable)
             {
-                IEnumerable<TripOffer> base1 = listOffers.Where(t => t.Status.ToString().Equals("Unavailable"));
+                IEnumerable<TripOffer> matchingOffers = listOffers.Where(t => t.Status.ToString().Equals("Unavailable"));
 
-                listToShow.AddRange(base1);
+                listToShow.AddRange(matchingOffers);
             }
 
             if (this._expired)
             {
-                IEnumerable<TripOffer> base1 = listOffers.Where(t => t.Status.ToString().Equals("Expired"));
+                IEnumerable<TripOffer> matchingOffers = listOffers.Where(t => t.Status.ToString().Equals("Expired"));
 
-                listToShow.AddRange(base1);
+                listToShow.AddRange(matchingOffers);
             }
 
             this.dgIncomingTripOffers.ItemsSource = listToShow;
@@ -700,13 +700,13 @@ namespace CymeVel.PopupWindows
 
             // Filtering compares local dates only, so both the From day and the To day are
             // included.
-            List<TripOffer> x1 = this._tripOfferList.Where(d => d.TripDate.Date >= this.dpFromDate.SelectedDate.Value.Date && d.TripDate.Date <= this.dpToDate.SelectedDate.Value.Date).ToList();
+            List<TripOffer> offersInRange = this._tripOfferList.Where(d => d.TripDate.Date >= this.dpFromDate.SelectedDate.Value.Date && d.TripDate.Date <= this.dpToDate.SelectedDate.Value.Date).ToList();
 
-            foreach (TripOffer to in x1)
+            foreach (TripOffer to in offersInRange)
 
                 if (UtilTool.NowForClient() > to.TripDate) to.Status = TripOffer.TripOfferStatus.Expired;
 
-            return x1;
+            return offersInRange;
         }
 
         private void ResetTimer()
@@ -1401,11 +1401,11 @@ namespace CymeVel.PopupWindows
                     // App.FundingSourceList, because its Name is read directly.
                     if (selectedIncomingTripOffer.FundingSourceId != 0)
                     {
-                        FundingSource fs1 = ((App)Application.Current).FundingSourceList.Where(f => f.FundingSourceId == selectedIncomingTripOffer.FundingSourceId).FirstOrDefault();
+                        FundingSource fundingSource = ((App)Application.Current).FundingSourceList.Where(f => f.FundingSourceId == selectedIncomingTripOffer.FundingSourceId).FirstOrDefault();
 
                         this.cboFundingSource.ItemsSource = null;
 
-                        this.cboFundingSource.ItemsSource = new List<String>() { fs1.Name };
+                        this.cboFundingSource.ItemsSource = new List<String>() { fundingSource.Name };
 
                         this.cboFundingSource.SelectedIndex = 0;
                     }
