@@ -181,7 +181,7 @@ namespace CymeVel.PopupWindows
 
             this._fundingSourceToBrokerMaps.Clear();
 
-            this._fundingSourceToBrokerMaps.AddRange((IEnumerable<FundingSourceToBrokerMap>)brokerMapsTask.Result);
+            this._fundingSourceToBrokerMaps.AddRange(brokerMapsTask.Result);
 
             // The async lambda is unwrapped by Task.Run, so spaceTypesTask.Result is the list itself and not a
             // nested task.
