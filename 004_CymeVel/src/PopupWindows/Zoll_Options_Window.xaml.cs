@@ -72,7 +72,7 @@ namespace CymeVel.PopupWindows
             {
                 return;
             }
-            _EmployeeList = ((IEnumerable<NEmployee>)e.Result).ToList();
+            _EmployeeList = e.Result.ToList();
         }
 
         /// <summary>
