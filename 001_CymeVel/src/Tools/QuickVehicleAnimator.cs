@@ -86,8 +86,8 @@ namespace CymeVel.Tools
         /// </summary>
         public double AnimateReturnDistanceInMiles()
         {
-		    Storyboard storyboard = new Storyboard();
-		    Storyboard storyboard2 = new Storyboard();
+		    Storyboard labelStoryboard = new Storyboard();
+		    Storyboard markerStoryboard = new Storyboard();
 
 		    _canvas.Children.Clear();
 
@@ -104,12 +104,12 @@ namespace CymeVel.Tools
 
             AniTimeControl1 maxTimeText = null;
 
-		    DoubleAnimationUsingKeyFrames doubleAnimationUsingKeyFrames = null;
-		    DoubleAnimationUsingKeyFrames doubleAnimationUsingKeyFrames2 = null;
-		    DoubleAnimationUsingKeyFrames doubleAnimationUsingKeyFrames3 = null;
-		    DoubleAnimationUsingKeyFrames doubleAnimationUsingKeyFrames4 = null;
+		    DoubleAnimationUsingKeyFrames markerXFrames = null;
+		    DoubleAnimationUsingKeyFrames markerYFrames = null;
+		    DoubleAnimationUsingKeyFrames labelXFrames = null;
+		    DoubleAnimationUsingKeyFrames labelYFrames = null;
 
-		    Point point = default(Point);
+		    Point originPoint = default(Point);
 
 		    double totalMeters = 0.0;
 
@@ -160,35 +160,35 @@ namespace CymeVel.Tools
 		    		// toward the returned distance.
 		    		totalMeters += worldLine.DistanceInMeters();
 
-		    		DateTime dateTime = _pingList[j].DateTime;
-		    		DateTime dateTime2 = _pingList[j + 1].DateTime;
+		    		DateTime fromTime = _pingList[j].DateTime;
+		    		DateTime toTime = _pingList[j + 1].DateTime;
 
-		    		Location location = new Location(_pingList[j].Latitude, _pingList[j].Longitude);
-		    		Location location2 = new Location(_pingList[j + 1].Latitude, _pingList[j + 1].Longitude);
+		    		Location fromLocation = new Location(_pingList[j].Latitude, _pingList[j].Longitude);
+		    		Location toLocation = new Location(_pingList[j + 1].Latitude, _pingList[j + 1].Longitude);
 
 		    		// Both ends must be on screen, since viewport points outside the map would
 		    		// place keyframes off the canvas.
-		    		if (AnimationTools.LocInRect(_mapControl.BoundingRectangle, location) && AnimationTools.LocInRect(_mapControl.BoundingRectangle, location2))
+		    		if (AnimationTools.LocInRect(_mapControl.BoundingRectangle, fromLocation) && AnimationTools.LocInRect(_mapControl.BoundingRectangle, toLocation))
 		    		{
-		    			if (dateTime < firstShownTime)
+		    			if (fromTime < firstShownTime)
 		    			{
-		    				firstShownTime = dateTime;
+		    				firstShownTime = fromTime;
 		    			}
 
-		    			if (dateTime2 > lastShownTime)
+		    			if (toTime > lastShownTime)
 		    			{
-		    				lastShownTime = dateTime2;
+		    				lastShownTime = toTime;
 		    			}
 
-		    			Point point2 = _mapControl.LocationToViewportPoint(location);
+		    			Point fromPoint = _mapControl.LocationToViewportPoint(fromLocation);
 		    			// The same 9.5 px shift is applied to both ends, so the deltas below are
 		    			// unchanged. It only moves the marker's starting Canvas position.
-		    			point2.X -= 9.5;
-		    			point2.Y -= 9.5;
+		    			fromPoint.X -= 9.5;
+		    			fromPoint.Y -= 9.5;
 
-		    			Point point3 = _mapControl.LocationToViewportPoint(location2);
-		    			point3.X -= 9.5;
-		    			point3.Y -= 9.5;
+		    			Point toPoint = _mapControl.LocationToViewportPoint(toLocation);
+		    			toPoint.X -= 9.5;
+		    			toPoint.Y -= 9.5;
 
 		    			// The marker and label are created at the first visible segment's start
 		    			// point. Every later keyframe is a translation relative to that point.
@@ -197,13 +197,13 @@ namespace CymeVel.Tools
 		    				maxTimeText = new AniTimeControl1 { DataContext = this, Name = "txtDspControl" };                                   
 
 		    				maxTimeText.SetValue(UIElement.RenderTransformOriginProperty, new Point(0.5, 0.5));
-		    				maxTimeText.SetValue(Canvas.TopProperty, point2.Y);
-		    				maxTimeText.SetValue(Canvas.LeftProperty, point2.X);
+		    				maxTimeText.SetValue(Canvas.TopProperty, fromPoint.Y);
+		    				maxTimeText.SetValue(Canvas.LeftProperty, fromPoint.X);
 
-		    				TransformGroup transformGroup = new TransformGroup();
-		    				transformGroup.Children.Add(new TranslateTransform());
+		    				TransformGroup labelTransforms = new TransformGroup();
+		    				labelTransforms.Children.Add(new TranslateTransform());
 
-		    				maxTimeText.SetValue(UIElement.RenderTransformProperty, transformGroup);
+		    				maxTimeText.SetValue(UIElement.RenderTransformProperty, labelTransforms);
 
 		    				_canvas.Children.Add(maxTimeText);
 		    				button = CreateButton1(_pingList[j]);
@@ -211,74 +211,74 @@ namespace CymeVel.Tools
 		    				button.SetValue(UIElement.RenderTransformOriginProperty, new Point(0.5, 0.5));
 		    				button.Name = "btn" + markerNumber;
 
-		    				button.SetValue(Canvas.TopProperty, point2.Y);
-		    				button.SetValue(Canvas.LeftProperty, point2.X);
+		    				button.SetValue(Canvas.TopProperty, fromPoint.Y);
+		    				button.SetValue(Canvas.LeftProperty, fromPoint.X);
 
-		    				TransformGroup transformGroup2 = new TransformGroup();
-		    				transformGroup2.Children.Add(new TranslateTransform());
+		    				TransformGroup markerTransforms = new TransformGroup();
+		    				markerTransforms.Children.Add(new TranslateTransform());
 
-		    				button.SetValue(UIElement.RenderTransformProperty, transformGroup2);
+		    				button.SetValue(UIElement.RenderTransformProperty, markerTransforms);
 
 		    				_canvas.Children.Add(button);
 
-		    				point = point2;
+		    				originPoint = fromPoint;
 		    			}
 
 		    			// Offsets are measured from the first visible point, not from the previous
 		    			// ping, because the keyframes set absolute TranslateX/Y values.
-		    			double offsetX = point3.X - point.X;
-		    			double offsetY = point3.Y - point.Y;
+		    			double offsetX = toPoint.X - originPoint.X;
+		    			double offsetY = toPoint.Y - originPoint.Y;
 
 		    			// Targets are resolved by name, so the label is always "txtDspControl" and
 		    			// the marker "btn1" (markerNumber never changes).
-		    			if (doubleAnimationUsingKeyFrames == null)
+		    			if (markerXFrames == null)
 		    			{
-		    				doubleAnimationUsingKeyFrames3 = new DoubleAnimationUsingKeyFrames();
-		    				doubleAnimationUsingKeyFrames3.SetValue(Storyboard.TargetNameProperty, "txtDspControl");
-		    				doubleAnimationUsingKeyFrames3.SetValue(Storyboard.TargetPropertyProperty, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[0].(TranslateTransform.X)"));
-		    				doubleAnimationUsingKeyFrames4 = new DoubleAnimationUsingKeyFrames();
-		    				doubleAnimationUsingKeyFrames4.SetValue(Storyboard.TargetNameProperty, "txtDspControl");
-		    				doubleAnimationUsingKeyFrames4.SetValue(Storyboard.TargetPropertyProperty, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[0].(TranslateTransform.Y)"));
-		    				storyboard.Children.Add(doubleAnimationUsingKeyFrames3);
-		    				storyboard.Children.Add(doubleAnimationUsingKeyFrames4);
+		    				labelXFrames = new DoubleAnimationUsingKeyFrames();
+		    				labelXFrames.SetValue(Storyboard.TargetNameProperty, "txtDspControl");
+		    				labelXFrames.SetValue(Storyboard.TargetPropertyProperty, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[0].(TranslateTransform.X)"));
+		    				labelYFrames = new DoubleAnimationUsingKeyFrames();
+		    				labelYFrames.SetValue(Storyboard.TargetNameProperty, "txtDspControl");
+		    				labelYFrames.SetValue(Storyboard.TargetPropertyProperty, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[0].(TranslateTransform.Y)"));
+		    				labelStoryboard.Children.Add(labelXFrames);
+		    				labelStoryboard.Children.Add(labelYFrames);
 
-		    				doubleAnimationUsingKeyFrames = new DoubleAnimationUsingKeyFrames();
-		    				doubleAnimationUsingKeyFrames.SetValue(Storyboard.TargetNameProperty, button.Name);
-		    				doubleAnimationUsingKeyFrames.SetValue(Storyboard.TargetPropertyProperty, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[0].(TranslateTransform.X)"));
-		    				doubleAnimationUsingKeyFrames2 = new DoubleAnimationUsingKeyFrames();
-		    				doubleAnimationUsingKeyFrames2.SetValue(Storyboard.TargetNameProperty, button.Name);
-		    				doubleAnimationUsingKeyFrames2.SetValue(Storyboard.TargetPropertyProperty, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[0].(TranslateTransform.Y)"));
-		    				storyboard2.Children.Add(doubleAnimationUsingKeyFrames);
-		    				storyboard2.Children.Add(doubleAnimationUsingKeyFrames2);
+		    				markerXFrames = new DoubleAnimationUsingKeyFrames();
+		    				markerXFrames.SetValue(Storyboard.TargetNameProperty, button.Name);
+		    				markerXFrames.SetValue(Storyboard.TargetPropertyProperty, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[0].(TranslateTransform.X)"));
+		    				markerYFrames = new DoubleAnimationUsingKeyFrames();
+		    				markerYFrames.SetValue(Storyboard.TargetNameProperty, button.Name);
+		    				markerYFrames.SetValue(Storyboard.TargetPropertyProperty, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[0].(TranslateTransform.Y)"));
+		    				markerStoryboard.Children.Add(markerXFrames);
+		    				markerStoryboard.Children.Add(markerYFrames);
 		    			}
 
 		    			// Key times are cumulative. Each keyframe ends at the running sum of all
 		    			// earlier visible segment durations.
 		    			beginTime += TimeSpan.FromSeconds(segmentSeconds);
 
-		    			EasingDoubleKeyFrame easingDoubleKeyFrame = new EasingDoubleKeyFrame();
-		    			easingDoubleKeyFrame.KeyTime = beginTime;
-		    			easingDoubleKeyFrame.Value = offsetX;
+		    			EasingDoubleKeyFrame markerXKeyFrame = new EasingDoubleKeyFrame();
+		    			markerXKeyFrame.KeyTime = beginTime;
+		    			markerXKeyFrame.Value = offsetX;
 
-		    			doubleAnimationUsingKeyFrames.KeyFrames.Add(easingDoubleKeyFrame);
+		    			markerXFrames.KeyFrames.Add(markerXKeyFrame);
 
-		    			EasingDoubleKeyFrame easingDoubleKeyFrame2 = new EasingDoubleKeyFrame();
-		    			easingDoubleKeyFrame2.KeyTime = beginTime;
-		    			easingDoubleKeyFrame2.Value = offsetY;
+		    			EasingDoubleKeyFrame markerYKeyFrame = new EasingDoubleKeyFrame();
+		    			markerYKeyFrame.KeyTime = beginTime;
+		    			markerYKeyFrame.Value = offsetY;
 
-		    			doubleAnimationUsingKeyFrames2.KeyFrames.Add(easingDoubleKeyFrame2);
+		    			markerYFrames.KeyFrames.Add(markerYKeyFrame);
 
-		    			EasingDoubleKeyFrame easingDoubleKeyFrame3 = new EasingDoubleKeyFrame();
-		    			easingDoubleKeyFrame3.KeyTime = beginTime;
-		    			easingDoubleKeyFrame3.Value = offsetX;
+		    			EasingDoubleKeyFrame labelXKeyFrame = new EasingDoubleKeyFrame();
+		    			labelXKeyFrame.KeyTime = beginTime;
+		    			labelXKeyFrame.Value = offsetX;
 
-		    			doubleAnimationUsingKeyFrames3.KeyFrames.Add(easingDoubleKeyFrame3);
+		    			labelXFrames.KeyFrames.Add(labelXKeyFrame);
 
-		    			EasingDoubleKeyFrame easingDoubleKeyFrame4 = new EasingDoubleKeyFrame();
-		    			easingDoubleKeyFrame4.KeyTime = beginTime;
-		    			easingDoubleKeyFrame4.Value = offsetY;
+		    			EasingDoubleKeyFrame labelYKeyFrame = new EasingDoubleKeyFrame();
+		    			labelYKeyFrame.KeyTime = beginTime;
+		    			labelYKeyFrame.Value = offsetY;
 
-		    			doubleAnimationUsingKeyFrames4.KeyFrames.Add(easingDoubleKeyFrame4);
+		    			labelYFrames.KeyFrames.Add(labelYKeyFrame);
 
                         //
                         // test if timer should be added
@@ -351,10 +351,10 @@ namespace CymeVel.Tools
                 // The label starts at the first ping of the whole list, before any timer fires.
                 MaxDisplayedTime = _pingList[_pingIdx].DateTime.ToString(((App)Application.Current).TimeFormatString) + " " + _pingList[_pingIdx].Speed.ToString("F0") + " MPH";
 
-                storyboard.Completed += StoryboardAnimateBusses_Completed;
-                storyboard2.Completed += StoryboardAnimateBusses1_Completed;
-		    	_parentControl.Resources.Add("StoryboardAnnimateBusses2", storyboard);
-		    	_parentControl.Resources.Add("StoryboardAnnimateBusses3", storyboard2);
+                labelStoryboard.Completed += StoryboardAnimateBusses_Completed;
+                markerStoryboard.Completed += StoryboardAnimateBusses1_Completed;
+		    	_parentControl.Resources.Add("StoryboardAnnimateBusses2", labelStoryboard);
+		    	_parentControl.Resources.Add("StoryboardAnnimateBusses3", markerStoryboard);
 		    	_canvas.Visibility = Visibility.Visible;
 
                 // Timers and storyboards start together, so timer intervals line up with keyframe
@@ -362,8 +362,8 @@ namespace CymeVel.Tools
                 foreach (var dTimer in dTimerList) 
                     dTimer.Start();
 
-		    	storyboard.Begin();
-		    	storyboard2.Begin();
+		    	labelStoryboard.Begin();
+		    	markerStoryboard.Begin();
 
 		    	// Other map layers are hidden during playback and shown again when the label
 		    	// storyboard completes.
