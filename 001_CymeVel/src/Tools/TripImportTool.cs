@@ -92,14 +92,14 @@ namespace CymeVel.Tools
        select td;
        // The matches are copied to a list before ClientCode is changed, so the lazy query is not
        // evaluated while its own filter values are changing.
-       List<LogisticareImportTrip> toConvert1 = new List<LogisticareImportTrip>();
+       List<LogisticareImportTrip> toConvert = new List<LogisticareImportTrip>();
                 foreach (var x in trips)
                 {
-                    toConvert1.Add(x);
+                    toConvert.Add(x);
 
                 }
 
-                foreach (var trip in toConvert1)
+                foreach (var trip in toConvert)
                 {
                     trip.ClientCode = newClientCode;
                 }
