@@ -1126,7 +1126,7 @@ namespace CymeVel.PopupWindows
             ObservableCollection<APIUserClientMap> clientMap = new ObservableCollection<APIUserClientMap>(); //convert selected client to APIUserClientMap for sending to service
 
             var selectedClients = ((ObservableCollection<SVClientSelect>)dgApiMap.ItemsSource).Where(x => x.Selected);
-            NEmployee e2 = (NEmployee)DataContext;
+            NEmployee employee = (NEmployee)DataContext;
             foreach (SVClientSelect s in selectedClients)
             {
                 // A selected client whose sources were never loaded keeps its saved mapping. Its
@@ -1148,7 +1148,7 @@ namespace CymeVel.PopupWindows
                     clientMap.Add(new APIUserClientMap
                     {
                         APIKey = s.Client.APIKey,
-                        EmployeeId = e2.EmployeeId,
+                        EmployeeId = employee.EmployeeId,
                         FundingSourceId = f.FundingSource.FundingSourceId,
                         RowId = Guid.NewGuid(),
                         SVClientId = s.Client.ScheduleViewerClientId,
@@ -1161,7 +1161,7 @@ namespace CymeVel.PopupWindows
             ReportService.ReportingServiceClient saveAPIMappingProxy = ((App)Application.Current).GetReportServiceClient();
             saveAPIMappingProxy.SaveUserAPIClientMapCompleted += new EventHandler<ReportService.SaveUserAPIClientMapCompletedEventArgs>(SaveAPIMappingProxy_SaveUserAPIClientMapCompleted);
             // The service returns the stored map, which replaces _currentUserAPIMap.
-            saveAPIMappingProxy.SaveUserAPIClientMapAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, e2.EmployeeId, clientMap);
+            saveAPIMappingProxy.SaveUserAPIClientMapAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, employee.EmployeeId, clientMap);
 
             Cursor = Cursors.Wait;
         }
