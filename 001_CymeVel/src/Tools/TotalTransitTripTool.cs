@@ -331,12 +331,12 @@ namespace CymeVel.Tools
                         string code = string.Empty;
                         try
                         {
-                            int len1 = last.Length > 3 ? 3 : last.Length;
-                            int len2 = first.Length > 3 ? 3 : first.Length;
+                            int lastLen = last.Length > 3 ? 3 : last.Length;
+                            int firstLen = first.Length > 3 ? 3 : first.Length;
                             // Code is up to 3 letters of the last name, 3 of the first name and
                             // the first 3 characters of the earliest pickup address. For example,
                             // "Smith, John" picked up at "123 Main St" gives "SmiJoh123".
-                            code = last.Substring(0, len1) + first.Substring(0, len2) + custType.Substring(0, 3);
+                            code = last.Substring(0, lastLen) + first.Substring(0, firstLen) + custType.Substring(0, 3);
                             code = code.Trim();
                         }
                         catch (Exception)
