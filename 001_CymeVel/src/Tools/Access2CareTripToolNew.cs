@@ -120,7 +120,7 @@ namespace CymeVel.Tools
                                         //PickupAdress
                                         string outPickupAddress1;
                                         string outPickupAddress2;
-                                        ParseAddress1(currentColumn, out outPickupAddress1, out outPickupAddress2);
+                                        ParseStreetAndUnit(currentColumn, out outPickupAddress1, out outPickupAddress2);
                                         newTrip.PickupAddress = outPickupAddress1;
                                         newTrip.PickupAddress1 = outPickupAddress2;
                                         break;
@@ -132,7 +132,7 @@ namespace CymeVel.Tools
                                         string outPickupZip;
                                         // For example, "Springfield, IL 62704" splits into city
                                         // "Springfield", state "IL" and zip "62704".
-                                        ParseAddress2(currentColumn, out outPickupCity, out outPickupState, out outPickupZip);
+                                        ParseCityStateZip(currentColumn, out outPickupCity, out outPickupState, out outPickupZip);
                                         newTrip.PickupCity = outPickupCity;
                                         newTrip.PickupState = outPickupState;
                                         newTrip.PickupZip = outPickupZip;
@@ -155,7 +155,7 @@ namespace CymeVel.Tools
                                         //DropoffAddress
                                         string address1;
                                         string address2;
-                                        ParseAddress1(currentColumn, out address1, out address2);
+                                        ParseStreetAndUnit(currentColumn, out address1, out address2);
                                         newTrip.DropoffAddress = address1;
                                         newTrip.DropoffAddress1 = address2;
                                         break;
@@ -164,7 +164,7 @@ namespace CymeVel.Tools
                                         string outDropoffCity;
                                         string outDropoffState;
                                         string outDropoffZip;
-                                        ParseAddress2(currentColumn, out outDropoffCity, out outDropoffState, out outDropoffZip);
+                                        ParseCityStateZip(currentColumn, out outDropoffCity, out outDropoffState, out outDropoffZip);
                                         newTrip.DropoffCity = outDropoffCity;
                                         newTrip.DropoffState = outDropoffState;
                                         newTrip.DropoffZip = outDropoffZip;
@@ -354,7 +354,7 @@ namespace CymeVel.Tools
         /// SUITE, #. For example, "12 Oak St Apt 4" becomes "12 Oak St" and "Apt 4". A marker at
         /// the very start (pos 0) is not split.
         /// </summary>
-        private void ParseAddress1(string myField, out string primaryAddress, out string subAddress)
+        private void ParseStreetAndUnit(string myField, out string primaryAddress, out string subAddress)
         {
             primaryAddress = myField.Trim();
             subAddress = string.Empty;
@@ -382,7 +382,7 @@ namespace CymeVel.Tools
         /// joined as the city, even when no zip or state was found. A field with no space or comma
         /// gives one token, and then reading the second-to-last throws.
         /// </summary>
-        private void ParseAddress2(string myField, out string city, out string state,out string zip)
+        private void ParseCityStateZip(string myField, out string city, out string state,out string zip)
         {
             city = string.Empty;
             state = string.Empty;
