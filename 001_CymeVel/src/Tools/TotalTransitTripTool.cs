@@ -86,7 +86,7 @@ namespace CymeVel.Tools
                                     break;
                                 case 7:
                                     string adrLine, adrLine1, adrCity, adrState, adrZip;
-                                    ParseAddress1(trimmedVal, out adrLine, out adrLine1, out adrCity, out adrState, out adrZip);
+                                    ParseFullAddress(trimmedVal, out adrLine, out adrLine1, out adrCity, out adrState, out adrZip);
                                     srec.PickupLocationName = string.Empty;
                                     srec.PickupAddress = adrLine;
                                     srec.PickupAddress1 = adrLine1;
@@ -96,7 +96,7 @@ namespace CymeVel.Tools
                                     break;
                                 case 8:
                                     string adrLine2, adrLine1x, adrCityx, adrStatex, adrZipx;
-                                    ParseAddress1(trimmedVal, out adrLine2, out adrLine1x, out adrCityx, out adrStatex, out adrZipx);
+                                    ParseFullAddress(trimmedVal, out adrLine2, out adrLine1x, out adrCityx, out adrStatex, out adrZipx);
                                     srec.DropoffLocationName = string.Empty;
                                     srec.DropoffAddress = adrLine2;
                                     srec.DropoffAddress1 = adrLine1x;
@@ -187,7 +187,7 @@ namespace CymeVel.Tools
                                     break;
                                 case 7:
                                     string adrLine, adrLine1, adrCity, adrState, adrZip;
-                                    ParseAddress1(trimmedVal, out adrLine, out adrLine1, out adrCity, out adrState, out adrZip);
+                                    ParseFullAddress(trimmedVal, out adrLine, out adrLine1, out adrCity, out adrState, out adrZip);
                                     srec.PickupLocationName = string.Empty;
                                     srec.PickupAddress = adrLine;
                                     srec.PickupAddress1 = adrLine1;
@@ -197,7 +197,7 @@ namespace CymeVel.Tools
                                     break;
                                 case 12:
                                     string adrLine2, adrLine1x, adrCityx, adrStatex, adrZipx;
-                                    ParseAddress1(trimmedVal, out adrLine2, out adrLine1x, out adrCityx, out adrStatex, out adrZipx);
+                                    ParseFullAddress(trimmedVal, out adrLine2, out adrLine1x, out adrCityx, out adrStatex, out adrZipx);
                                     srec.DropoffLocationName = string.Empty;
                                     srec.DropoffAddress = adrLine2;
                                     srec.DropoffAddress1 = adrLine1x;
@@ -231,7 +231,7 @@ namespace CymeVel.Tools
                                     srec.PickupComment += string.IsNullOrEmpty(srec.PickupComment) ? string.Empty : " - ";
                                     srec.PickupComment += trimmedVal;
                                     break;
-                                // This column replaces the dropoff city that ParseAddress1 took
+                                // This column replaces the dropoff city that ParseFullAddress took
                                 // from column 12.
                                 case 33:
                                     srec.DropoffCity = trimmedVal;
@@ -285,7 +285,7 @@ namespace CymeVel.Tools
         /// 62704" gives "12 Oak St", "UNIT 4B", "Springfield", "IL" and "62704". A value with fewer
         /// than two commas throws, and LoadFile reports the row.
         /// </summary>
-        private void ParseAddress1(string address, out string addressLine, out string address1, out string city, out string state, out string zip)
+        private void ParseFullAddress(string address, out string addressLine, out string address1, out string city, out string state, out string zip)
         {
             addressLine = address1 = city = state = zip = string.Empty;
             string[] adrs = address.Split(',');
