@@ -206,7 +206,7 @@ namespace CymeVel.Tools
 		    				maxTimeText.SetValue(UIElement.RenderTransformProperty, labelTransforms);
 
 		    				_canvas.Children.Add(maxTimeText);
-		    				button = CreateButton1(_pingList[j]);
+		    				button = CreateButton(_pingList[j]);
 
 		    				button.SetValue(UIElement.RenderTransformOriginProperty, new Point(0.5, 0.5));
 		    				button.Name = "btn" + markerNumber;
@@ -425,7 +425,7 @@ namespace CymeVel.Tools
             dt.Tick -= myTimer_Tick;
         }
 
-        private Button CreateButton1(GPSPing ePoint)
+        private Button CreateButton(GPSPing ePoint)
         {
             var button = new Button();
             button.Style = (Style)((App)Application.Current).Resources["RoundButtonBlue1"];
