@@ -69,25 +69,25 @@ namespace CymeVel.User_Controls
                 Service1Client proxy = ((App)Application.Current).GetSVServiceClient();
                 // Parse the text into to parameters.
 
-                string temp1 = string.Empty;
-                string temp2 = string.Empty;
-                string temp3 = string.Empty;
-                string temp4 = string.Empty;
-                // Text is read as "last, first". For example, "Smith, Jo" gives temp1 "Smith" and
-                // temp2 "Jo".
-                string[] str1 = dalrorixCustLookup.Text.Split(',');
-                if (str1.Length > 0)
-                    temp1 = str1[0].Trim();
-                if (str1.Length > 1)
-                    temp2 = str1[1].Trim();
+                string lastName = string.Empty;
+                string firstName = string.Empty;
+                string clientCode = string.Empty;
+                string phone = string.Empty;
+                // Text is read as "last, first". For example, "Smith, Jo" gives lastName "Smith" and
+                // firstName "Jo".
+                string[] split = dalrorixCustLookup.Text.Split(',');
+                if (split.Length > 0)
+                    lastName = split[0].Trim();
+                if (split.Length > 1)
+                    firstName = split[1].Trim();
 
                 // A leading "#" turns the search into a code lookup. "#AB12" sends "AB12" as the
                 // code and leaves both name parts empty.
-                if (temp1.StartsWith("#"))
+                if (lastName.StartsWith("#"))
                 {
-                    temp3 = temp1.Substring(1);
-                    temp1 = string.Empty;
-                    temp2 = string.Empty;
+                    clientCode = lastName.Substring(1);
+                    lastName = string.Empty;
+                    firstName = string.Empty;
                 }
 
                 // A restricted location list, or the force flag, sends the search through the
@@ -97,12 +97,12 @@ namespace CymeVel.User_Controls
                 {
                     proxy.GetCustomersWithHintForWheresMyRideCompleted += client_GetCustomersWithHintForWheresMyRideCompleted;
 
-                    proxy.GetCustomersWithHintForWheresMyRideAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, temp2, temp1, temp4, temp3, this.RestrictToLocations, ((App)(Application.Current)).User.RestrictToTripOther.Select(x => x.Value).ToObservableCollection(), ForTodayOrTommorow, ((App)Application.Current).User.FundingSourceIds == null ? new ObservableCollection<int>() : ((App)Application.Current).User.FundingSourceIds.ToObservableCollection(), ((App)Application.Current).User.PayeeIds.ToObservableCollection());
+                    proxy.GetCustomersWithHintForWheresMyRideAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, firstName, lastName, phone, clientCode, this.RestrictToLocations, ((App)(Application.Current)).User.RestrictToTripOther.Select(x => x.Value).ToObservableCollection(), ForTodayOrTommorow, ((App)Application.Current).User.FundingSourceIds == null ? new ObservableCollection<int>() : ((App)Application.Current).User.FundingSourceIds.ToObservableCollection(), ((App)Application.Current).User.PayeeIds.ToObservableCollection());
                 }
                 else
                 {
                     proxy.GetCustomersWithHintCompleted += client_GetCustomersWithHintCompleted;
-                    proxy.GetCustomersWithHintAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, temp2, temp1, temp4, temp3, 0, _showInactive);
+                    proxy.GetCustomersWithHintAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, firstName, lastName, phone, clientCode, 0, _showInactive);
                 }
 
                 // The wait cursor is reset to the arrow by whichever completion handler runs.
@@ -146,18 +146,18 @@ namespace CymeVel.User_Controls
             bool ResetListDropDown = true;
 
             // Pull out the parameters
-            string[] str1 = dalrorixCustLookup.Text.Split(',');
+            string[] split = dalrorixCustLookup.Text.Split(',');
 
-            string temp1 = string.Empty;
-            string temp2 = string.Empty;
-            if (str1.Length > 0)
-                temp1 = str1[0].Trim();
-            if (str1.Length > 1)
-                temp2 = str1[1].Trim();
+            string lastName = string.Empty;
+            string firstName = string.Empty;
+            if (split.Length > 0)
+                lastName = split[0].Trim();
+            if (split.Length > 1)
+                firstName = split[1].Trim();
 
             if (filteredList.Count > 0)
             {
-                if (temp1.StartsWith("#") && filteredList[0].ClientCode.StartsWith(temp1.Substring(1).ToUpper()))
+                if (lastName.StartsWith("#") && filteredList[0].ClientCode.StartsWith(lastName.Substring(1).ToUpper()))
                 {
                     dalrorixCustLookup.ItemsSource = filteredList;
                     tbNumPatientFound.Text = filteredList.Count > 0 ? ("(" + filteredList.Count.ToString() + ")") : string.Empty;
@@ -195,9 +195,9 @@ namespace CymeVel.User_Controls
             if (dalrorixCustLookup.SelectedItem != null && !_selectChangedFired)
             {
                 _selectChangedFired = true;
-                Customer temp = (Customer)dalrorixCustLookup.SelectedItem;
+                Customer cust = (Customer)dalrorixCustLookup.SelectedItem;
 
-                DataContext = temp;
+                DataContext = cust;
 
                 if (OnCustomerSelected != null)
                 {
