@@ -56,7 +56,6 @@ namespace CymeVel.User_Controls
 
             string lastName = string.Empty;
             string firstName = string.Empty;
-            string lastNameMatchesAll = string.Empty;
             string clientCode = string.Empty;
             // Input is "Last, First"; extra comma parts are ignored.
             string[] split = dalrorixCustLookup.Text.Split(new Char[] { ',' });
