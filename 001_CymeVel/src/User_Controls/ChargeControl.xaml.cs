@@ -933,7 +933,7 @@ namespace CymeVel.User_Controls
                                 // For client id 17, a non-admin gets default charges added
                                 // automatically only when the trip already exists and this is not
                                 // an edit recalculation. Admins always get them.
-                                if (!(((SchEvent)schTrip.PickupEvent).TripGUID.Equals(Guid.Empty) || wasTripEdit) || ((App)App.Current).IsAdmin)
+                                if (!(schTrip.PickupEvent.TripGUID.Equals(Guid.Empty) || wasTripEdit) || ((App)App.Current).IsAdmin)
                                 {
                                     AddCharge(bi);
                                 }
