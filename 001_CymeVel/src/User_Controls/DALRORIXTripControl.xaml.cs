@@ -320,7 +320,7 @@ namespace CymeVel.User_Controls
         {
             // A trip picked by hand follows its drop-off once the pickup has arrived, otherwise
             // its pickup.
-            SchEvent nextNonArrivedEvent = (SchEvent)(myTrip.PickupEvent.ArriveDateTime != null ? myTrip.DropoffEvent : myTrip.PickupEvent);
+            SchEvent nextNonArrivedEvent = myTrip.PickupEvent.ArriveDateTime != null ? myTrip.DropoffEvent : myTrip.PickupEvent;
 
             SetSelectedEventUI(nextNonArrivedEvent, myTrip);
         }
@@ -498,13 +498,13 @@ namespace CymeVel.User_Controls
 
             // Canceled drop-offs are updated on the run before travel times are requested, so the
             // route is built from the updated stops.
-            GeneralUtils.UpdateCanceledDropoffs((SchRun)_selectedTrip.TripRun);
+            GeneralUtils.UpdateCanceledDropoffs(_selectedTrip.TripRun);
 
             BingMapsRESTTool bingMapsREST = new BingMapsRESTTool();
 
             bingMapsREST.OnTravelTimesForRunCalculated += new BingMapsRESTTool.TravelTimesForRunCalculated(bingMapTool_OnTravelTimesForRunCalculated);
 
-            bingMapsREST.GetTravelTimesForRun((SchRun)_selectedTrip.TripRun);
+            bingMapsREST.GetTravelTimesForRun(_selectedTrip.TripRun);
         }
 
         void bingMapTool_OnTravelTimesForRunCalculated(object sender)
@@ -515,8 +515,8 @@ namespace CymeVel.User_Controls
             bingMapsREST.OnTravelTimesForRunCalculated -= bingMapTool_OnTravelTimesForRunCalculated;
 
             // The boolean passed is true only for today's trips.
-            SchAlgoLibHelper.PublicFillInRunInfoNew((SchRun)_selectedTrip.TripRun, NViolationSet.SetType.SingleInsert, _rideStatControl.GetTripsForTomorrow == false, bingMapsREST.TravelTimeForRun);
-            SchRun.UpdateViolationBrushes((SchRun)_selectedTrip.TripRun);
+            SchAlgoLibHelper.PublicFillInRunInfoNew(_selectedTrip.TripRun, NViolationSet.SetType.SingleInsert, _rideStatControl.GetTripsForTomorrow == false, bingMapsREST.TravelTimeForRun);
+            SchRun.UpdateViolationBrushes(_selectedTrip.TripRun);
 
             // The control stays disabled from the refresh click until travel times return; this is
             // where it is enabled again.
@@ -542,7 +542,7 @@ namespace CymeVel.User_Controls
 
                         // Only the hour, minute and second of the picker are used; the date always
                         // comes from the trip's service date.
-                        DateTime combined = new DateTime((int)_selectedTrip.ServiceDate.Year, (int)_selectedTrip.ServiceDate.Month, (int)_selectedTrip.ServiceDate.Day, timePinkerTime.Hour, timePinkerTime.Minute, timePinkerTime.Second);
+                        DateTime combined = new DateTime(_selectedTrip.ServiceDate.Year, _selectedTrip.ServiceDate.Month, _selectedTrip.ServiceDate.Day, timePinkerTime.Hour, timePinkerTime.Minute, timePinkerTime.Second);
 
                         Service1Client client = ((App)Application.Current).GetSVServiceClient();
 
