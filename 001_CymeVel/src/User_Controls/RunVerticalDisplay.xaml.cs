@@ -278,7 +278,7 @@ namespace CymeVel.User_Controls
                             bdr.Child = bdrNoRun;
                         }
 
-                        SchEvent schEvent = this.RunOccupied(runList[c - 1], d, (DateTime)d.AddMinutes(15));
+                        SchEvent schEvent = this.RunOccupied(runList[c - 1], d, d.AddMinutes(15));
                         if(schEvent != null)
                         {
                             bdr.ToolTip = CreateEventToolTip(schEvent);
