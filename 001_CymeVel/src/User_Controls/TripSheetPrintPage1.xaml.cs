@@ -461,7 +461,7 @@ namespace CymeVel.User_Controls
           tb = CreateTripSheetTextBlock(trip.IsDryRun.ToString());
           break;
         case TripSheetColumn.FieldType.MilesDriven:
-          var run = (CymeVel.Model.SchRun)trip.TripRun;
+          var run = trip.TripRun;
           var miles = string.Empty;
           if (run != null)
           {
@@ -478,17 +478,17 @@ namespace CymeVel.User_Controls
           tb = CreateTripSheetTextBlock(miles);
           break;
         case TripSheetColumn.FieldType.RunOdometerFrom:
-          var run2 = (CymeVel.Model.SchRun)trip.TripRun;
+          var run2 = trip.TripRun;
           var ftm = run2 == null || !run2.OdometerBegin.HasValue ? string.Empty : run2.OdometerBegin.Value.ToString();
           tb = CreateTripSheetTextBlock(ftm);
           break;
         case TripSheetColumn.FieldType.RunOdometerTo:
-          var run3 = (CymeVel.Model.SchRun)trip.TripRun;
+          var run3 = trip.TripRun;
           var fto = run3 == null || !run3.OdometerEnd.HasValue ? string.Empty : run3.OdometerEnd.Value.ToString();
           tb = CreateTripSheetTextBlock(fto);
           break;
         case TripSheetColumn.FieldType.VehicleVin:
-          var run4 = (CymeVel.Model.SchRun)trip.TripRun;
+          var run4 = trip.TripRun;
           tb = CreateTripSheetTextBlock(run4 != null && !string.IsNullOrEmpty(run4.VehicleVIN) ? run4.VehicleVIN : string.Empty);
           break;
         case TripSheetColumn.FieldType.PickupPerformLatitude:
