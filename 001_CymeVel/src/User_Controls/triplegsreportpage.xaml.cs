@@ -104,11 +104,11 @@ namespace CymeVel.User_Controls
 					textBlock.Text = trip.TripCustomer.NameSummary;
 					break;
 				case 5:
-					textBlock.Text = trip.PickupEvent.EventLocation.AddressSummary + (string.IsNullOrEmpty(((SchEvent)trip.PickupEvent).Phone) ? string.Empty : (" " + ((SchEvent)trip.PickupEvent).Phone));
+					textBlock.Text = trip.PickupEvent.EventLocation.AddressSummary + (string.IsNullOrEmpty(trip.PickupEvent.Phone) ? string.Empty : (" " + trip.PickupEvent.Phone));
 					textBlock.FontSize = 9.25;
 					break;
 				case 6:
-					textBlock.Text = trip.DropoffEvent.EventLocation.AddressSummary + (string.IsNullOrEmpty(((SchEvent)trip.DropoffEvent).Phone) ? string.Empty : (" " + ((SchEvent)trip.DropoffEvent).Phone));
+					textBlock.Text = trip.DropoffEvent.EventLocation.AddressSummary + (string.IsNullOrEmpty(trip.DropoffEvent.Phone) ? string.Empty : (" " + trip.DropoffEvent.Phone));
 					textBlock.FontSize = 9.25;
 					break;
 				case 7:
@@ -117,7 +117,7 @@ namespace CymeVel.User_Controls
 				case 8:
 				{
 					string text = (this._includeFundingSourceWithComment && trip.FundingSource != null) ? trip.FundingSource.Name : string.Empty;
-					string text2 = (((SchEvent)trip.PickupEvent).Comment + "\n" + ((SchEvent)trip.DropoffEvent).Comment).Trim();
+					string text2 = (trip.PickupEvent.Comment + "\n" + trip.DropoffEvent.Comment).Trim();
 					textBlock.TextWrapping = TextWrapping.Wrap;
 					textBlock.Text = ((!string.IsNullOrEmpty(text)) ? (text + ((!string.IsNullOrEmpty(text2.Trim())) ? "\n" : string.Empty)) : string.Empty) + ((!string.IsNullOrEmpty(text2.Trim())) ? text2.Trim() : string.Empty);
 					break;
