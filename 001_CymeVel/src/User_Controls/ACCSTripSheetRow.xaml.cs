@@ -20,7 +20,7 @@ namespace CymeVel.User_Controls
             {
                 // The change handler reads the trip back from the DataContext, so this line has to
                 // come before the handlers are attached.
-                this.DataContext = (SchTrip)returnTrip;
+                this.DataContext = returnTrip;
                 returnTrip.PickupEvent.PropertyChanged += SchEvent_PropertyChanged;
                 returnTrip.DropoffEvent.PropertyChanged += SchEvent_PropertyChanged;
                 PopulateUI(returnTrip);
