@@ -138,10 +138,10 @@ namespace CymeVel.User_Controls
         /// </summary>
         OTPSetup GetOTPSetupFromStorage()
         {
-            OTPSetup otpSetup12 = Settings.Default.OTPSetup;
+            OTPSetup otpSetup = Settings.Default.OTPSetup;
 
-            if (otpSetup12 == null)
-                otpSetup12 = new OTPSetup()
+            if (otpSetup == null)
+                otpSetup = new OTPSetup()
                 {
                     ApptAndReturn = true,
                     JustAppt = false,
@@ -163,7 +163,7 @@ namespace CymeVel.User_Controls
                     ReturnTripPickupUseArrive = true,
                     ReturnTripPickupUsePerform = false
                 };
-            return otpSetup12;
+            return otpSetup;
         }
 
         /// <summary>
