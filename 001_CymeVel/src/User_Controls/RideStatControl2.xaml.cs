@@ -308,9 +308,9 @@ namespace CymeVel.User_Controls
             // and the chain moves straight on.
             if (!GetTripsForTomorrow)
             {
-                ReportingServiceClient proxyGetLastPing1 = ((App)Application.Current).GetReportServiceClient();
-                proxyGetLastPing1.GetLastPingForVehicleCompleted += new EventHandler<GetLastPingForVehicleCompletedEventArgs>(getLastVehiclePingAfterGetRunProxy1_GetLastPingForVehicleCompleted);
-                proxyGetLastPing1.GetLastPingForVehicleAsync(((App)Application.Current).User.SVClientId, _myRun.VehicleId);
+                ReportingServiceClient proxyGetLastPing = ((App)Application.Current).GetReportServiceClient();
+                proxyGetLastPing.GetLastPingForVehicleCompleted += new EventHandler<GetLastPingForVehicleCompletedEventArgs>(getLastVehiclePingAfterGetRunProxy1_GetLastPingForVehicleCompleted);
+                proxyGetLastPing.GetLastPingForVehicleAsync(((App)Application.Current).User.SVClientId, _myRun.VehicleId);
             }
             else
             {
@@ -409,7 +409,7 @@ namespace CymeVel.User_Controls
                 // holds more columns than there are trips.
                 gridTodaysTrips.ColumnDefinitions.Add(new ColumnDefinition());
 
-                EventControl eventControl1 = new EventControl(x);
+                EventControl eventControl = new EventControl(x);
 
                 if (schTripFirst == null)
                     schTripFirst = x;
@@ -419,18 +419,18 @@ namespace CymeVel.User_Controls
                 if (!x.PickupEvent.ArriveDateTime.HasValue || !x.DropoffEvent.ArriveDateTime.HasValue)
                     foundTripNotArrived = x;
 
-                eventControl1.Width = 500;
-                eventControl1.HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
+                eventControl.Width = 500;
+                eventControl.HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
                 if (SelectedTripGUID.Equals(x.TripGUID))
                 {
-                    eventControl1.Selected = true;
+                    eventControl.Selected = true;
                 }
-                eventControl1.SetValue(Grid.ColumnProperty, col);
+                eventControl.SetValue(Grid.ColumnProperty, col);
                 col++;
 
-                eventControl1.OnTripSelected += new EventControl.TripSelected(eventControl_OnTripSelected);
+                eventControl.OnTripSelected += new EventControl.TripSelected(eventControl_OnTripSelected);
 
-                gridTodaysTrips.Children.Add(eventControl1);
+                gridTodaysTrips.Children.Add(eventControl);
             }
 
             // Selecting a trip can start a run load whose completion calls this method again. A
@@ -765,8 +765,8 @@ namespace CymeVel.User_Controls
             IGPSPing ping = selRun.LastPing;
             Button btn = new Button();
 
-            Grid grid1 = ((App)Application.Current).CreateGPSPingToolTip(selRun, true);
-            ToolTipService.SetToolTip(btn, grid1);
+            Grid pingToolTip = ((App)Application.Current).CreateGPSPingToolTip(selRun, true);
+            ToolTipService.SetToolTip(btn, pingToolTip);
 
             // The assignment inside the condition tries a direction-specific style first. When the
             // vehicle is stopped, or no style exists for that direction, the blue dot is used
