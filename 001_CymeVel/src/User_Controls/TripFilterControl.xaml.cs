@@ -657,8 +657,8 @@ namespace CymeVel.User_Controls
             if (allTrips != null)
             {
                 List<string> zipStrings = allTrips.OrderBy(x => x.PickupEvent.EventLocation.Zip).Select(x => x.PickupEvent.EventLocation.Zip).Distinct().ToList();
-                List<string> zipStrings2 = allTrips.OrderBy(x => x.DropoffEvent.EventLocation.Zip).Select(x => x.DropoffEvent.EventLocation.Zip).Distinct().ToList();
-                zipStrings.AddRange(zipStrings2);
+                List<string> dropoffZipStrings = allTrips.OrderBy(x => x.DropoffEvent.EventLocation.Zip).Select(x => x.DropoffEvent.EventLocation.Zip).Distinct().ToList();
+                zipStrings.AddRange(dropoffZipStrings);
 
                 foreach (string zipString in zipStrings.Select(x => x).Distinct())
                     uniqueZips.Add(zipString);
@@ -693,13 +693,13 @@ namespace CymeVel.User_Controls
 
                     e.Result.ToList().ForEach(x =>
                     {
-                        SVModel.ZipInfo newZI = new SVModel.ZipInfo() { City = x.City, County = x.County, Latitude = x.Latitude, Longitude = x.Longitude, Selected = x.Selected, State = x.State, ZipCode = x.ZipCode };
-                        newZI.PropertyChanged += zipSelected_PropertyChanged;
-                        dropoffList.Add(newZI);
+                        SVModel.ZipInfo dropoffZip = new SVModel.ZipInfo() { City = x.City, County = x.County, Latitude = x.Latitude, Longitude = x.Longitude, Selected = x.Selected, State = x.State, ZipCode = x.ZipCode };
+                        dropoffZip.PropertyChanged += zipSelected_PropertyChanged;
+                        dropoffList.Add(dropoffZip);
 
-                        SVModel.ZipInfo newZI2 = new SVModel.ZipInfo() { City = x.City, County = x.County, Latitude = x.Latitude, Longitude = x.Longitude, Selected = x.Selected, State = x.State, ZipCode = x.ZipCode };
-                        newZI2.PropertyChanged += zipSelected_PropertyChanged;
-                        pickupList.Add(newZI2);
+                        SVModel.ZipInfo pickupZip = new SVModel.ZipInfo() { City = x.City, County = x.County, Latitude = x.Latitude, Longitude = x.Longitude, Selected = x.Selected, State = x.State, ZipCode = x.ZipCode };
+                        pickupZip.PropertyChanged += zipSelected_PropertyChanged;
+                        pickupList.Add(pickupZip);
                     });
 
                     dgSelectZipDropoff.ItemsSource = dropoffList;
@@ -718,9 +718,9 @@ namespace CymeVel.User_Controls
         public void UpdateZipCodeGroups()
         {
             // update the zip code groups
-            ReportingServiceClient svc2 = ((App)App.Current).GetReportServiceClient();
-            svc2.GetZipCodeGroupsCompleted += getZipCodeGroupProxy_GetZipCodeGroupsCompleted;
-            svc2.GetZipCodeGroupsAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId);
+            ReportingServiceClient svc = ((App)App.Current).GetReportServiceClient();
+            svc.GetZipCodeGroupsCompleted += getZipCodeGroupProxy_GetZipCodeGroupsCompleted;
+            svc.GetZipCodeGroupsAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId);
         }
 
         public List<ZipInfo> ZipCodes
