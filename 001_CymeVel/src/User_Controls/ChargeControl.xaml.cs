@@ -1291,19 +1291,19 @@ namespace CymeVel.User_Controls
         void myProxy_GetSignatureCompleted(object sender, GetSignatureCompletedEventArgs e)
         {
             Cursor = Cursors.Arrow;
-            Signature sig0 = e.Result;
-            if (sig0 != null)
+            Signature sig = e.Result;
+            if (sig != null)
             {
                 // The image is set later, in sigCreator_OnSignatureCreated, when the creator
                 // raises its event.
-                SignatureCreator sCreator = new SignatureCreator(sig0.XAMLStrokes);
+                SignatureCreator sCreator = new SignatureCreator(sig.XAMLStrokes);
                 sCreator.OnSignatureCreated += new SignatureCreator.SignatureCreated(sigCreator_OnSignatureCreated);
                 sCreator.CreateSignature();
-                textBlockSigDateTime.Text = sig0.DateTime.ToString();
+                textBlockSigDateTime.Text = sig.DateTime.ToString();
                 SchTrip st = (SchTrip)DataContext;
                 SchAlgoLib.Model.GeometricsBLL geoBLL = new SchAlgoLib.Model.GeometricsBLL();
                 SchAlgoLib.Model.WorldPoint wpPickUp = geoBLL.ToWorld(st.PickupEvent.EventLocation.Latitude,st.PickupEvent.EventLocation.Longitude);
-                SchAlgoLib.Model.WorldPoint wpSigLoc = geoBLL.ToWorld(sig0.Latitude, sig0.Longitude);
+                SchAlgoLib.Model.WorldPoint wpSigLoc = geoBLL.ToWorld(sig.Latitude, sig.Longitude);
                 SchAlgoLib.Model.WorldPoint wpDropOff = geoBLL.ToWorld(st.DropoffEvent.EventLocation.Latitude,st.DropoffEvent.EventLocation.Longitude);
                 SchAlgoLib.Model.WorldLine wlSigPu = new SchAlgoLib.Model.WorldLine(wpSigLoc, wpPickUp);
                 SchAlgoLib.Model.WorldLine wlSigDo = new SchAlgoLib.Model.WorldLine(wpSigLoc, wpDropOff);
