@@ -65,8 +65,8 @@ namespace CymeVel.User_Controls
                 {
                     for (int i = 0; i < 1; i++)
                     {
-                        CloseableTab temptab = ((CloseableTab)MyTabController.Items[i]);
-                        temptab.ShowClose();
+                        CloseableTab firstTab = ((CloseableTab)MyTabController.Items[i]);
+                        firstTab.ShowClose();
                     }
                 }
 
@@ -90,8 +90,8 @@ namespace CymeVel.User_Controls
             {
                 for (int i = 0; i < 1; i++)
                 {
-                    CloseableTab temptab = ((CloseableTab)MyTabController.Items[i]);
-                    temptab.HideClose();
+                    CloseableTab firstTab = ((CloseableTab)MyTabController.Items[i]);
+                    firstTab.HideClose();
                    
                 }
             }
