@@ -96,16 +96,16 @@ namespace CymeVel.User_Controls
         /// </summary>
         private void BindWorkDayGrid()
         {
-            var TempRun = (ServiceWorkTemplate)dgWorkTemplates.SelectedItem;
-            if (TempRun != null)
+            var selectedTemplate = (ServiceWorkTemplate)dgWorkTemplates.SelectedItem;
+            if (selectedTemplate != null)
             {
-                tbSelectedWorkTemplate.Text = TempRun.Name;
+                tbSelectedWorkTemplate.Text = selectedTemplate.Name;
 
                 CymeVel.SVServiceReference.Service1Client proxy = ((App)Application.Current).GetSVServiceClient();
                 // Each call uses a new proxy, so the handler is attached to that proxy before the
                 // async call starts.
                 proxy.GetServiceWorkDaysCompleted += new EventHandler<GetServiceWorkDaysCompletedEventArgs>(client_GetServiceWorkDaysCompleted);
-                proxy.GetServiceWorkDaysAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, TempRun.WorkTemplateId);
+                proxy.GetServiceWorkDaysAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, selectedTemplate.WorkTemplateId);
                 this.Cursor = System.Windows.Input.Cursors.Wait;
             }
         }
