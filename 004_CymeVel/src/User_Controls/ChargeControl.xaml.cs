@@ -1772,19 +1772,19 @@ namespace CymeVel.User_Controls
             dgColPayeeMod.Visibility = dgColPayeeMod1.Visibility = exChargesCnt > 0 ? Visibility.Visible : Visibility.Hidden;
 
             // Get the available payee charges and remove the one we just added
-            List<FundingSourceBillingItem> list2 = 
+            List<FundingSourceBillingItem> billingItems = 
                 ((IEnumerable<FundingSourceBillingItem>) dgPayeeFundingSourceBillingItems.ItemsSource).ToList();
-            ObservableCollection<FundingSourceBillingItem> list2Remove = new ObservableCollection<FundingSourceBillingItem>();
-            foreach (var it in list2)
+            ObservableCollection<FundingSourceBillingItem> filteredBillingItems = new ObservableCollection<FundingSourceBillingItem>();
+            foreach (var it in billingItems)
             {
                 // An item is kept unless both IDs match the item just added.
                 if (it.BillingItemId != bi.BillingItemId || it.FundingSourceBillingItemId != bi.FundingSourceBillingItemId)
                 {
-                    list2Remove.Add(it);
+                    filteredBillingItems.Add(it);
                 }
                 
             }
-            dgPayeeFundingSourceBillingItems.ItemsSource = list2Remove;
+            dgPayeeFundingSourceBillingItems.ItemsSource = filteredBillingItems;
             UpdateChargeTotal();
         }
         bool _ignorePayeePropChange;
