@@ -687,13 +687,13 @@ namespace CymeVel.User_Controls
         /// </summary>
         private void dataGridRevenue_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            List<KPIByDay> temp = new List<KPIByDay>();
+            List<KPIByDay> selectedList = new List<KPIByDay>();
             foreach (KPIByDay krdai in this.dataGridRevenue.SelectedItems)
             {
-                temp.Add(krdai);
+                selectedList.Add(krdai);
             }
 
-            _revReportUtil.SetSelected(temp);
+            _revReportUtil.SetSelected(selectedList);
 
             this.dataGridKPIFundingSource.ItemsSource = _revReportUtil.KPIFundingSource;
             this.dataGridKPISpaceType.ItemsSource = _revReportUtil.KPISpaceType;
