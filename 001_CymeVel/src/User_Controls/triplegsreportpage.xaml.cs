@@ -36,7 +36,7 @@ namespace CymeVel.User_Controls
 			{
 				Height = 75.0
 			};
-			double[] array = new double[]
+			double[] columnWidths = new double[]
 			{
 				75.0,
 				60.0,
@@ -52,7 +52,7 @@ namespace CymeVel.User_Controls
 			{
 				grid.ColumnDefinitions.Add(new ColumnDefinition
 				{
-					Width = ((i < 8) ? new GridLength(array[i]) : new GridLength(100.0, GridUnitType.Star))
+					Width = ((i < 8) ? new GridLength(columnWidths[i]) : new GridLength(100.0, GridUnitType.Star))
 				});
 				TextBlock textBlock = new TextBlock();
 				textBlock.SetValue(FrameworkElement.MarginProperty, new Thickness(4.0, 4.0, 4.0, 4.0));
@@ -116,10 +116,10 @@ namespace CymeVel.User_Controls
 					break;
 				case 8:
 				{
-					string text = (this._includeFundingSourceWithComment && trip.FundingSource != null) ? trip.FundingSource.Name : string.Empty;
-					string text2 = (trip.PickupEvent.Comment + "\n" + trip.DropoffEvent.Comment).Trim();
+					string fundingSourceName = (this._includeFundingSourceWithComment && trip.FundingSource != null) ? trip.FundingSource.Name : string.Empty;
+					string comments = (trip.PickupEvent.Comment + "\n" + trip.DropoffEvent.Comment).Trim();
 					textBlock.TextWrapping = TextWrapping.Wrap;
-					textBlock.Text = ((!string.IsNullOrEmpty(text)) ? (text + ((!string.IsNullOrEmpty(text2.Trim())) ? "\n" : string.Empty)) : string.Empty) + ((!string.IsNullOrEmpty(text2.Trim())) ? text2.Trim() : string.Empty);
+					textBlock.Text = ((!string.IsNullOrEmpty(fundingSourceName)) ? (fundingSourceName + ((!string.IsNullOrEmpty(comments.Trim())) ? "\n" : string.Empty)) : string.Empty) + ((!string.IsNullOrEmpty(comments.Trim())) ? comments.Trim() : string.Empty);
 					break;
 				}
 				}
