@@ -460,8 +460,8 @@ namespace CymeVel.User_Controls
                     var tbh = (TripBillingHistory)chWnd.DataContext;
                     tbh.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(tbh_PropertyChanged);
                     ((SchTrip)(this.DataContext)).TripBillingHistory.Add((TripBillingHistory)chWnd.DataContext);
-                    SVServiceReference.Service1Client proxy2 = ((App)System.Windows.Application.Current).GetSVServiceClient();
-                    proxy2.AddNewTripBillingHistoryAsync(((App)System.Windows.Application.Current).WCFToken, ((App)System.Windows.Application.Current).User.SVClientId, tbh, ((App)System.Windows.Application.Current).User.Email);
+                    SVServiceReference.Service1Client proxy = ((App)System.Windows.Application.Current).GetSVServiceClient();
+                    proxy.AddNewTripBillingHistoryAsync(((App)System.Windows.Application.Current).WCFToken, ((App)System.Windows.Application.Current).User.SVClientId, tbh, ((App)System.Windows.Application.Current).User.Email);
                     UpdatePaidTotal();
                 }
             }
@@ -472,8 +472,8 @@ namespace CymeVel.User_Controls
             if (e.PropertyName == "Note")
             {
                 var tripBillingHistory = ((TripBillingHistory)sender);
-                SVServiceReference.Service1Client proxy2 = ((App)System.Windows.Application.Current).GetSVServiceClient();
-                proxy2.UpdateTripBillingHistoryNoteAsync(((App)System.Windows.Application.Current).WCFToken, ((App)System.Windows.Application.Current).User.SVClientId, tripBillingHistory.TripBillingHistoryId, tripBillingHistory.Note);
+                SVServiceReference.Service1Client proxy = ((App)System.Windows.Application.Current).GetSVServiceClient();
+                proxy.UpdateTripBillingHistoryNoteAsync(((App)System.Windows.Application.Current).WCFToken, ((App)System.Windows.Application.Current).User.SVClientId, tripBillingHistory.TripBillingHistoryId, tripBillingHistory.Note);
             }
 
         }
@@ -482,7 +482,7 @@ namespace CymeVel.User_Controls
         {
             IgnoreTripChanges = false;
 
-            SVServiceReference.Service1Client proxy2 = ((App)System.Windows.Application.Current).GetSVServiceClient();
+            SVServiceReference.Service1Client proxy = ((App)System.Windows.Application.Current).GetSVServiceClient();
             if (dgTripCharges.ItemsSource == null)
             {
                 // If we already have the charges, we don't need to get them
@@ -546,8 +546,8 @@ namespace CymeVel.User_Controls
                         SetEnabledStatus(checkBoxAllowUpdate.IsChecked == true);
 
                         FundingSourceBillingItemHolder.Clear();
-                        proxy2.GetTripChargesCompleted += new EventHandler<SVServiceReference.GetTripChargesCompletedEventArgs>(clientSetup_GetTripChargesCompleted);
-                        proxy2.GetTripChargesAsync(((App) System.Windows.Application.Current).WCFToken,
+                        proxy.GetTripChargesCompleted += new EventHandler<SVServiceReference.GetTripChargesCompletedEventArgs>(clientSetup_GetTripChargesCompleted);
+                        proxy.GetTripChargesAsync(((App) System.Windows.Application.Current).WCFToken,
                                          ((App) System.Windows.Application.Current).User.SVClientId,
                                          schTrip.TripGUID);
 
@@ -1154,13 +1154,13 @@ namespace CymeVel.User_Controls
 
                 if (wasTripEdit)
                 {
-                    SVServiceReference.Service1Client proxy3 = ((App)System.Windows.Application.Current).GetSVServiceClient();
-                    proxy3.GetFundingSourceBillingItemsCompleted += new EventHandler<SVServiceReference.GetFundingSourceBillingItemsCompletedEventArgs>(wasTripEditclient_GetFundingSourceBillingItemsCompleted);
+                    SVServiceReference.Service1Client proxy = ((App)System.Windows.Application.Current).GetSVServiceClient();
+                    proxy.GetFundingSourceBillingItemsCompleted += new EventHandler<SVServiceReference.GetFundingSourceBillingItemsCompletedEventArgs>(wasTripEditclient_GetFundingSourceBillingItemsCompleted);
                     // A date with year 1 means DateToUseForCalendarTrip was never set, so the
                     // ServiceDate is used instead. The non-edit branch below lacks this fallback.
                     DateTime dati = (trip.PickupEvent.RecurringParentId == Guid.Empty) ? trip.ServiceDate : (DateToUseForCalendarTrip.Year == 1) ? trip.ServiceDate : DateToUseForCalendarTrip;
 
-                    proxy3.GetFundingSourceBillingItemsAsync(((App)System.Windows.Application.Current).WCFToken,
+                    proxy.GetFundingSourceBillingItemsAsync(((App)System.Windows.Application.Current).WCFToken,
                                                     ((App)System.Windows.Application.Current).User.SVClientId,
                                                     trip.FundingSourceId,
                                                     dati.ToShortDateString(),
@@ -1168,10 +1168,10 @@ namespace CymeVel.User_Controls
                 }
                 else
                 {
-                    SVServiceReference.Service1Client proxy2 = ((App)System.Windows.Application.Current).GetSVServiceClient();
-                    proxy2.GetFundingSourceBillingItemsCompleted += new EventHandler<SVServiceReference.GetFundingSourceBillingItemsCompletedEventArgs>(client_GetFundingSourceBillingItemsCompleted);
+                    SVServiceReference.Service1Client proxy = ((App)System.Windows.Application.Current).GetSVServiceClient();
+                    proxy.GetFundingSourceBillingItemsCompleted += new EventHandler<SVServiceReference.GetFundingSourceBillingItemsCompletedEventArgs>(client_GetFundingSourceBillingItemsCompleted);
                     var dt = (trip.PickupEvent.RecurringParentId == Guid.Empty) ? trip.ServiceDate : DateToUseForCalendarTrip;
-                    proxy2.GetFundingSourceBillingItemsAsync(((App)System.Windows.Application.Current).WCFToken,
+                    proxy.GetFundingSourceBillingItemsAsync(((App)System.Windows.Application.Current).WCFToken,
                                 ((App)System.Windows.Application.Current).User.SVClientId,
                                 trip.FundingSourceId,
                                 dt.ToShortDateString(),
@@ -1204,9 +1204,9 @@ namespace CymeVel.User_Controls
             if (MessageBox.Show("Are you SURE you want to delete this billing history item?", "Delete Confirmation", MessageBoxButton.OKCancel) ==
                 MessageBoxResult.OK)
             {
-                SVServiceReference.Service1Client proxy2 = ((App)System.Windows.Application.Current).GetSVServiceClient();
-                proxy2.DeleteTripBillingHistoryCompleted += new EventHandler<System.ComponentModel.AsyncCompletedEventArgs>(client_DeleteTripBillingHistoryCompleted);
-                proxy2.DeleteTripBillingHistoryAsync(((App)System.Windows.Application.Current).WCFToken, ((App)System.Windows.Application.Current).User.SVClientId, tbh.TripBillingHistoryId);
+                SVServiceReference.Service1Client proxy = ((App)System.Windows.Application.Current).GetSVServiceClient();
+                proxy.DeleteTripBillingHistoryCompleted += new EventHandler<System.ComponentModel.AsyncCompletedEventArgs>(client_DeleteTripBillingHistoryCompleted);
+                proxy.DeleteTripBillingHistoryAsync(((App)System.Windows.Application.Current).WCFToken, ((App)System.Windows.Application.Current).User.SVClientId, tbh.TripBillingHistoryId);
 
                 ((SchTrip)(this.DataContext)).TripBillingHistory.Remove(tbh);
             }
@@ -1261,23 +1261,23 @@ namespace CymeVel.User_Controls
                         break;
 
                     case "History":
-                        SVServiceReference.Service1Client proxy2 = ((App)System.Windows.Application.Current).GetSVServiceClient();
+                        SVServiceReference.Service1Client historyProxy = ((App)System.Windows.Application.Current).GetSVServiceClient();
                         dgBillingHistory.ItemsSource = null;
                         var schTrip = (SchTrip)(this.DataContext);
                         // History is reset before the fetch so old rows do not linger. The results
                         // come back in chargeHistoryClient_GetTripBillingHistoryCompleted.
                         schTrip.TripBillingHistory = new ObservableCollection<TripBillingHistory>();
-                        proxy2.GetTripBillingHistoryCompleted += new EventHandler<SVServiceReference.GetTripBillingHistoryCompletedEventArgs>(chargeHistoryClient_GetTripBillingHistoryCompleted);
-                        proxy2.GetTripBillingHistoryAsync(((App)System.Windows.Application.Current).WCFToken, ((App)System.Windows.Application.Current).User.SVClientId, schTrip.TripGUID);
+                        historyProxy.GetTripBillingHistoryCompleted += new EventHandler<SVServiceReference.GetTripBillingHistoryCompletedEventArgs>(chargeHistoryClient_GetTripBillingHistoryCompleted);
+                        historyProxy.GetTripBillingHistoryAsync(((App)System.Windows.Application.Current).WCFToken, ((App)System.Windows.Application.Current).User.SVClientId, schTrip.TripGUID);
                         this.Cursor = Cursors.Wait;
 
                         break;
 
                     case "Signature":
                         var schTrip1 = (SchTrip)(this.DataContext);
-                        SVServiceReference2.Service2Client proxy3 = ((App)System.Windows.Application.Current).GetService2Proxy();
-                        proxy3.GetSignatureCompleted += new EventHandler<SVServiceReference2.GetSignatureCompletedEventArgs>(myProxy_GetSignatureCompleted);
-                        proxy3.GetSignatureAsync(((App)System.Windows.Application.Current).User.SVClientId, schTrip1.TripGUID);
+                        SVServiceReference2.Service2Client signatureProxy = ((App)System.Windows.Application.Current).GetService2Proxy();
+                        signatureProxy.GetSignatureCompleted += new EventHandler<SVServiceReference2.GetSignatureCompletedEventArgs>(myProxy_GetSignatureCompleted);
+                        signatureProxy.GetSignatureAsync(((App)System.Windows.Application.Current).User.SVClientId, schTrip1.TripGUID);
                         this.Cursor = Cursors.Wait;
                         break;
                 }
@@ -1304,11 +1304,11 @@ namespace CymeVel.User_Controls
 
             this.Cursor = Cursors.Wait;
 
-            SVServiceReference.Service1Client proxy2 = ((App)System.Windows.Application.Current).GetSVServiceClient();
-            proxy2.GetPayeeTripChargesCompleted +=
+            SVServiceReference.Service1Client proxy = ((App)System.Windows.Application.Current).GetSVServiceClient();
+            proxy.GetPayeeTripChargesCompleted +=
                 new EventHandler<SVServiceReference.GetPayeeTripChargesCompletedEventArgs>
                     (GetPayeeChargesProxy_GetPayeeTripChargesCompleted);
-            proxy2.GetPayeeTripChargesAsync(((App) System.Windows.Application.Current).WCFToken,
+            proxy.GetPayeeTripChargesAsync(((App) System.Windows.Application.Current).WCFToken,
                                             ((App) System.Windows.Application.Current).User.SVClientId, schTrip.TripGUID);
         }
 
@@ -1350,10 +1350,10 @@ namespace CymeVel.User_Controls
             dgColPayeeMod.Visibility = dgColPayeeMod1.Visibility = exChargesCnt > 0 ? Visibility.Visible : Visibility.Hidden;
 
             // Finally, get the available items we can add, and add them to the list
-            SVServiceReference.Service1Client proxy3 = ((App)System.Windows.Application.Current).GetSVServiceClient();
-            proxy3.GetFundingSourceBillingItemsCompleted += new EventHandler<SVServiceReference.GetFundingSourceBillingItemsCompletedEventArgs>(GetAvailPayeeChargesProxy_GetFundingSourceBillingItemsCompleted);
+            SVServiceReference.Service1Client proxy = ((App)System.Windows.Application.Current).GetSVServiceClient();
+            proxy.GetFundingSourceBillingItemsCompleted += new EventHandler<SVServiceReference.GetFundingSourceBillingItemsCompletedEventArgs>(GetAvailPayeeChargesProxy_GetFundingSourceBillingItemsCompleted);
             DateTime dati = (schTrip.PickupEvent.RecurringParentId == Guid.Empty) ? schTrip.ServiceDate : DateToUseForCalendarTrip;
-            proxy3.GetFundingSourceBillingItemsAsync(((App) System.Windows.Application.Current).WCFToken,
+            proxy.GetFundingSourceBillingItemsAsync(((App) System.Windows.Application.Current).WCFToken,
                                                      ((App) System.Windows.Application.Current).User.SVClientId,
                                                      schTrip.PayeeFundingSourceId.Value,
                                                      dati.ToShortDateString(),
@@ -1670,11 +1670,11 @@ namespace CymeVel.User_Controls
                 DateTime dati = (schTrip.PickupEvent.RecurringParentId == Guid.Empty)
                                     ? schTrip.ServiceDate
                                     : DateToUseForCalendarTrip.Year == 1 ? schTrip.ServiceDate : DateToUseForCalendarTrip;
-                SVServiceReference.Service1Client proxy2 = ((App) System.Windows.Application.Current).GetSVServiceClient();
-                proxy2.GetFundingSourceBillingItemsCompleted +=
+                SVServiceReference.Service1Client proxy = ((App) System.Windows.Application.Current).GetSVServiceClient();
+                proxy.GetFundingSourceBillingItemsCompleted +=
                     new EventHandler<SVServiceReference.GetFundingSourceBillingItemsCompletedEventArgs>(
                         GetSelectedPayeeFundingSourceItemsProxy_GetFundingSourceBillingItemsCompleted);
-                proxy2.GetFundingSourceBillingItemsAsync(((App) System.Windows.Application.Current).WCFToken,
+                proxy.GetFundingSourceBillingItemsAsync(((App) System.Windows.Application.Current).WCFToken,
                                                          ((App) System.Windows.Application.Current).User.SVClientId,
                                                          selFs.FundingSourceId,
                                                          dati.ToShortDateString(),
