@@ -948,14 +948,14 @@ namespace CymeVel.User_Controls
 
             // Calendar trips, those with a FromDate, are tested against DateToUseForCalendarTrip
             // rather than ServiceDate.
-            var date2Use = (schTrip.FromDate == null) ? schTrip.ServiceDate : DateToUseForCalendarTrip;
+            var useDate = (schTrip.FromDate == null) ? schTrip.ServiceDate : DateToUseForCalendarTrip;
 
-            var refTime = new DateTime(date2Use.Year, date2Use.Month, date2Use.Day, schTrip.PickupEvent.ReqTime.Value.Hour, schTrip.PickupEvent.ReqTime.Value.Minute,
+            var refTime = new DateTime(useDate.Year, useDate.Month, useDate.Day, schTrip.PickupEvent.ReqTime.Value.Hour, schTrip.PickupEvent.ReqTime.Value.Minute,
                 schTrip.PickupEvent.ReqTime.Value.Second);
-            var fromTime = new DateTime(date2Use.Year, date2Use.Month, date2Use.Day, fsbi.ChargeFromTime.Value.Hour, fsbi.ChargeFromTime.Value.Minute,
+            var fromTime = new DateTime(useDate.Year, useDate.Month, useDate.Day, fsbi.ChargeFromTime.Value.Hour, fsbi.ChargeFromTime.Value.Minute,
                fsbi.ChargeFromTime.Value.Second);
 
-            var toTime = new DateTime(date2Use.Year, date2Use.Month, date2Use.Day, fsbi.ChargeToTime.Value.Hour, fsbi.ChargeToTime.Value.Minute,
+            var toTime = new DateTime(useDate.Year, useDate.Month, useDate.Day, fsbi.ChargeToTime.Value.Hour, fsbi.ChargeToTime.Value.Minute,
                 fsbi.ChargeToTime.Value.Second);
 
             // When the window's end is earlier than its start it wraps past midnight. Example:
@@ -965,8 +965,8 @@ namespace CymeVel.User_Controls
             // ChargeFromTime and ChargeToTime are discarded.
             if (toTime < fromTime) // From around 10 pm to 6 am - the day spans two days
             {
-                var prevDay = date2Use.AddDays(-1);
-                var nextDay = date2Use.AddDays(1);
+                var prevDay = useDate.AddDays(-1);
+                var nextDay = useDate.AddDays(1);
 
                 var fromTime1 = new DateTime(nextDay.Year, nextDay.Month, nextDay.Day, fsbi.ChargeToTime.Value.Hour, fsbi.ChargeToTime.Value.Minute,
                    fsbi.ChargeToTime.Value.Second);
@@ -1402,13 +1402,13 @@ namespace CymeVel.User_Controls
 
             var existingPayeeCharges = (IEnumerable<TripCharge>) dgPayeeTripCharges.ItemsSource;
 
-            IEnumerable<FundingSourceBillingItem> available2 =
+            IEnumerable<FundingSourceBillingItem> availBillingItems =
                 availPayeeCharges.Where(
                     x => existingPayeeCharges.Where(y => y.BillingItemId == x.BillingItemId).Count() == 0
                     && (string.IsNullOrEmpty(x.ChargeContext) || !x.ChargeContext.ToUpper().Contains("RUN"))
                     && (x.IsDriverCancelCharge || !schTrip.IsDryRun));
 
-            dgPayeeFundingSourceBillingItems.ItemsSource = available2;
+            dgPayeeFundingSourceBillingItems.ItemsSource = availBillingItems;
 
             this.Cursor = Cursors.Arrow;
         }
