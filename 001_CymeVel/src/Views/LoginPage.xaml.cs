@@ -247,12 +247,12 @@ namespace CymeVel.Views
                 {
                     foreach(int seqNo in pair.Value.SpaceTypeCapcities.Select(x => x.Sequence).Distinct())
                     {
-                        string dictLog1 = pair.Value.CapacityType + "(" + seqNo.ToString() + ")\t";
+                        string capacityLine = pair.Value.CapacityType + "(" + seqNo.ToString() + ")\t";
                         var nSpaceTypeCapacity = pair.Value.SpaceTypeCapcities.Where(x => x.Sequence == seqNo);
                         
                         foreach (NSpaceTypeCapacity nSpace in nSpaceTypeCapacity)
                         {
-                            dictLog1 = dictLog1 + nSpace.SpaceType + ":" + nSpace.Capapcity.ToString() + "\t";
+                            capacityLine = capacityLine + nSpace.SpaceType + ":" + nSpace.Capapcity.ToString() + "\t";
                         }
                     }
                 }
@@ -281,10 +281,10 @@ namespace CymeVel.Views
                     }
                 }
 
-                ObservableCollection<VehicleGroup> vehicleGroupList1 = new ObservableCollection<VehicleGroup>();
+                ObservableCollection<VehicleGroup> vehicleGroups = new ObservableCollection<VehicleGroup>();
                 foreach (var item in e.Result.VehicleGroups)
                 {
-                    vehicleGroupList1.Add(new VehicleGroup
+                    vehicleGroups.Add(new VehicleGroup
                     {
                         Description = item.Description,
                         HexColor = item.HexColor,
@@ -293,7 +293,7 @@ namespace CymeVel.Views
                     });
                 }
 
-                ((App)App.Current).VehicleGroups = vehicleGroupList1;
+                ((App)App.Current).VehicleGroups = vehicleGroups;
 
                 ((App)App.Current).TripOtherList = e.Result.TripOther.ToObservableCollection();
 
@@ -373,10 +373,10 @@ namespace CymeVel.Views
                 // only inserts the employee load before it.
                 if (_showDriver)
                 {
-                    Service1Client client1 = ((App)App.Current).GetSVServiceClient();
+                    Service1Client employeeClient = ((App)App.Current).GetSVServiceClient();
                     this.Dispatcher.Invoke((Action)(() => { textBlockLoading1.Text = "Getting drivers..."; }));
-                    client1.GetEmployeesQuickCompleted += (getEmployeeProxy_GetEmployeesQuickCompleted);
-                    client1.GetEmployeesQuickAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId);
+                    employeeClient.GetEmployeesQuickCompleted += (getEmployeeProxy_GetEmployeesQuickCompleted);
+                    employeeClient.GetEmployeesQuickAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId);
                 }
                 else
                 {
