@@ -1436,17 +1436,17 @@ namespace CymeVel.User_Controls
                 if (p.Latitude != 0)
                 {
                     cnt++;
-                    Location pin1 = new Location();
-                    pin1.Latitude = p.Latitude;
-                    pin1.Longitude = p.Longitude;
+                    Location pinLocation = new Location();
+                    pinLocation.Latitude = p.Latitude;
+                    pinLocation.Longitude = p.Longitude;
 
                     Button pMarker = new Button();
                     pMarker.ToolTip = p.LocationName + " " + p.Address + ", " + p.City;
                     pMarker.Style = (System.Windows.Style)((App)Application.Current).Resources["RoundButtonBlueSmall"];
 
-                    mapImport.mapLayerAll.AddChild(pMarker, pin1);
+                    mapImport.mapLayerAll.AddChild(pMarker, pinLocation);
 
-                    locations.Add(pin1);
+                    locations.Add(pinLocation);
                 }
             }
 
@@ -1842,19 +1842,19 @@ namespace CymeVel.User_Controls
                     newTripToCancel.LastName = t.Customer.LastName;
 
                     // pickup address
-                    string p1 = string.Format("{0} {1}", t.PickupEvent.EventLocation.Address, t.PickupEvent.EventLocation.Address1);
-                    newTripToCancel.FullPickupAddress = string.Format("{0} {1}, {2} {3}", p1.Trim(), t.PickupEvent.EventLocation.City, t.PickupEvent.EventLocation.State, t.PickupEvent.EventLocation.Zip);
-                    newTripToCancel.PickupAddress = p1.Trim();
+                    string pickupAddress = string.Format("{0} {1}", t.PickupEvent.EventLocation.Address, t.PickupEvent.EventLocation.Address1);
+                    newTripToCancel.FullPickupAddress = string.Format("{0} {1}, {2} {3}", pickupAddress.Trim(), t.PickupEvent.EventLocation.City, t.PickupEvent.EventLocation.State, t.PickupEvent.EventLocation.Zip);
+                    newTripToCancel.PickupAddress = pickupAddress.Trim();
                     newTripToCancel.PickupCity = t.PickupEvent.EventLocation.City;
                     newTripToCancel.PickupState = t.PickupEvent.EventLocation.State;
                     newTripToCancel.PickupZip = t.PickupEvent.EventLocation.Zip;
 
                     // dropoff address
-                    string p2 = string.Format("{0} {1}", t.DropoffEvent.EventLocation.Address, t.DropoffEvent.EventLocation.Address1);
-                    newTripToCancel.FullDropoffAddress = string.Format("{0} {1}, {2} {3}", p2.Trim(), t.DropoffEvent.EventLocation.City, t.DropoffEvent.EventLocation.State, t.DropoffEvent.EventLocation.Zip);
+                    string dropoffAddress = string.Format("{0} {1}", t.DropoffEvent.EventLocation.Address, t.DropoffEvent.EventLocation.Address1);
+                    newTripToCancel.FullDropoffAddress = string.Format("{0} {1}, {2} {3}", dropoffAddress.Trim(), t.DropoffEvent.EventLocation.City, t.DropoffEvent.EventLocation.State, t.DropoffEvent.EventLocation.Zip);
                     // The pickup text is trimmed but this one is stored untrimmed, so an empty
                     // Address1 leaves a trailing space in the export.
-                    newTripToCancel.DropoffAddress = p2;
+                    newTripToCancel.DropoffAddress = dropoffAddress;
                     newTripToCancel.DropoffCity = t.DropoffEvent.EventLocation.City;
                     newTripToCancel.DropoffState = t.DropoffEvent.EventLocation.State;
                     newTripToCancel.DropoffZip = t.DropoffEvent.EventLocation.Zip;
