@@ -1023,11 +1023,11 @@ namespace CymeVel.User_Controls
             // get the funding source for the trips tools import...
             FundingSource fs = new FundingSource();
 
-            bool ret = ((App)Application.Current).FundingSourceDict.TryGetValue(_importTool.FundingSourceId, out fs);
+            bool fundingSourceFound = ((App)Application.Current).FundingSourceDict.TryGetValue(_importTool.FundingSourceId, out fs);
 
             // A funding source set to UseImport keeps the file's distances and goes straight to
             // upload. A funding source missing from FundingSourceDict does the same.
-            if (ret && fs.DistChargeCalcMode != FundingSource.DistanceChargeCalcMode.Imported)
+            if (fundingSourceFound && fs.DistChargeCalcMode != FundingSource.DistanceChargeCalcMode.Imported)
             {
                 // use the cached control for distance calcs
                 TripDistUpdateTool tdut = new TripDistUpdateTool(string.IsNullOrEmpty(mapImport._mapSessionId)
@@ -2035,18 +2035,18 @@ namespace CymeVel.User_Controls
                 Name = cidCurr.Name
             };
 
-            foreach (CustomImportDefMapping tmp in cidCurr.FieldMapping)
+            foreach (CustomImportDefMapping mapping in cidCurr.FieldMapping)
             {
                 _customImportDefEdit.FieldMapping.Add(new CustomImportDefMapping()
                 {
-                    MapFrom = tmp.MapFrom,
-                    DefaultPickupReqTime = tmp.DefaultPickupReqTime,
-                    IncludeCustomer = tmp.IncludeCustomer,
-                    MapTo = tmp.MapTo,
-                    OneApptPerClient = tmp.OneApptPerClient,
-                    ShowDefaultPickupReqTime = tmp.ShowDefaultPickupReqTime,
-                    ShowIncludeCustomer = tmp.ShowIncludeCustomer,
-                    ShowOneApptPerClient = tmp.ShowOneApptPerClient
+                    MapFrom = mapping.MapFrom,
+                    DefaultPickupReqTime = mapping.DefaultPickupReqTime,
+                    IncludeCustomer = mapping.IncludeCustomer,
+                    MapTo = mapping.MapTo,
+                    OneApptPerClient = mapping.OneApptPerClient,
+                    ShowDefaultPickupReqTime = mapping.ShowDefaultPickupReqTime,
+                    ShowIncludeCustomer = mapping.ShowIncludeCustomer,
+                    ShowOneApptPerClient = mapping.ShowOneApptPerClient
                 });
             }
 
