@@ -464,8 +464,8 @@ namespace CymeVel.User_Controls
                 this.columnChart1.Title = txtBlock.Text;
                 this.gridRevenueDataGrids.Visibility = Visibility.Collapsed;
                 this.gridRevenueGraphs.Visibility = Visibility.Visible;
-                System.Collections.Generic.Dictionary<string, KPIByDay> dataContext = null;
-                System.Collections.Generic.Dictionary<string, KPIRevenue> dataContext1 = null;
+                System.Collections.Generic.Dictionary<string, KPIByDay> dayChartData = null;
+                System.Collections.Generic.Dictionary<string, KPIRevenue> revenueChartData = null;
 
                 // Only Dates, Space Types, Funding Sources and Vehicle Groups load data. For any
                 // other heading the graph panel opens with whatever the charts last held.
@@ -475,15 +475,15 @@ namespace CymeVel.User_Controls
                         this.columnChart1.Visibility = Visibility.Collapsed;
                         this.stackPanelRadioPieChart.Visibility = Visibility.Collapsed;
                         this.columnChart.Visibility = Visibility.Visible;
-                        dataContext = new Dictionary<string, KPIByDay>();
+                        dayChartData = new Dictionary<string, KPIByDay>();
                         foreach (var row in this._revReportUtil.KPIByDayList)
                         {
                             // Dictionary.Add throws on a duplicate Title. That exception is caught
                             // below and the view returns to the grids.
-                            dataContext.Add(row.Title, row);
+                            dayChartData.Add(row.Title, row);
                         }
 
-                        this.columnChart.DataContext = dataContext;
+                        this.columnChart.DataContext = dayChartData;
 
 
                         break;
@@ -496,13 +496,13 @@ namespace CymeVel.User_Controls
                             this.columnChart.Visibility = Visibility.Collapsed;
                             this.columnChart1.Visibility = Visibility.Visible;
 
-                            dataContext1 = new Dictionary<string, KPIRevenue>();
+                            revenueChartData = new Dictionary<string, KPIRevenue>();
                             foreach (var row in this._revReportUtil.KPISpaceType)
                             {
-                                dataContext1.Add(row.Title, row);
+                                revenueChartData.Add(row.Title, row);
                             }
 
-                            this.columnChart1.DataContext = dataContext1;
+                            this.columnChart1.DataContext = revenueChartData;
 
                         }
                         else
@@ -520,13 +520,13 @@ namespace CymeVel.User_Controls
                             this.columnChart.Visibility = Visibility.Collapsed;
                             this.columnChart1.Visibility = Visibility.Visible;
 
-                            dataContext1 = new Dictionary<string, KPIRevenue>();
+                            revenueChartData = new Dictionary<string, KPIRevenue>();
                             foreach (var row in this._revReportUtil.KPIFundingSource)
                             {
-                                dataContext1.Add(row.Title, row);
+                                revenueChartData.Add(row.Title, row);
                             }
 
-                            this.columnChart1.DataContext = dataContext1;
+                            this.columnChart1.DataContext = revenueChartData;
                         }
                         else
                         {
@@ -543,13 +543,13 @@ namespace CymeVel.User_Controls
                             this.columnChart.Visibility = Visibility.Collapsed;
                             this.columnChart1.Visibility = Visibility.Visible;
 
-                            dataContext1 = new Dictionary<string, KPIRevenue>();
+                            revenueChartData = new Dictionary<string, KPIRevenue>();
                             foreach (var row in this._revReportUtil.KPIVehicleGroup)
                             {
-                                dataContext1.Add(row.Title, row);
+                                revenueChartData.Add(row.Title, row);
                             }
 
-                            this.columnChart1.DataContext = dataContext1;
+                            this.columnChart1.DataContext = revenueChartData;
                         }
                         else
                         {
