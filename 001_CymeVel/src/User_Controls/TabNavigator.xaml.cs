@@ -61,7 +61,7 @@ namespace CymeVel.User_Controls
         {
                 // Reads Items[0], so at least one tab must exist. Going from one tab to two gives
                 // the first tab its close control.
-                if (MyTabController.Items.Count <= 1)
+                if (MyTabController.Items.Count <= CloseableTab.MIN_NUMBER_TABS)
                 {
                     for (int i = 0; i < 1; i++)
                     {
@@ -86,7 +86,7 @@ namespace CymeVel.User_Controls
         /// </summary>
         public void TabRemoved()
         {
-            if (MyTabController.Items.Count <= 1)
+            if (MyTabController.Items.Count <= CloseableTab.MIN_NUMBER_TABS)
             {
                 for (int i = 0; i < 1; i++)
                 {
