@@ -532,9 +532,9 @@ namespace CymeVel.User_Controls
                 {
                     if (timePickerReqTime.Value.HasValue)
                     {
-                        DateTime timePinkerTime;
+                        DateTime pickedTime;
 
-                        if (!DateTime.TryParse(timePickerReqTime.Text, out timePinkerTime))
+                        if (!DateTime.TryParse(timePickerReqTime.Text, out pickedTime))
                         {
                             MessageBox.Show("There was a problem parsing the time.");
                             return;
@@ -542,7 +542,7 @@ namespace CymeVel.User_Controls
 
                         // Only the hour, minute and second of the picker are used; the date always
                         // comes from the trip's service date.
-                        DateTime combined = new DateTime(_selectedTrip.ServiceDate.Year, _selectedTrip.ServiceDate.Month, _selectedTrip.ServiceDate.Day, timePinkerTime.Hour, timePinkerTime.Minute, timePinkerTime.Second);
+                        DateTime combined = new DateTime(_selectedTrip.ServiceDate.Year, _selectedTrip.ServiceDate.Month, _selectedTrip.ServiceDate.Day, pickedTime.Hour, pickedTime.Minute, pickedTime.Second);
 
                         Service1Client client = ((App)Application.Current).GetSVServiceClient();
 
