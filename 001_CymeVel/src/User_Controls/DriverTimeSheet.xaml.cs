@@ -43,7 +43,7 @@ namespace CymeVel.User_Controls
             this.textBlockDateRange.Text = _fromDate == _toDate ? _fromDate.ToShortDateString() : _fromDate.ToShortDateString() + " - " + _toDate.ToShortDateString();
             
             //create header grid
-            int tempCount = 0;
+            int colNbr = 0;
             // These labels are also the keys that GetFieldValue switches on. The same list is
             // repeated in PopulateGridRow, so the two lists must stay identical and in the same
             // order as _colWidths.
@@ -53,11 +53,11 @@ namespace CymeVel.User_Controls
                 ColumnDefinition col = new ColumnDefinition();
                 // All columns except the last get a fixed width. The signature column takes all
                 // remaining width, so the sheet stretches to the page.
-                col.Width = tempCount < (headerText.Count() - 1) ? new GridLength(_colWidths[tempCount]) : new GridLength(100, GridUnitType.Star);
+                col.Width = colNbr < (headerText.Count() - 1) ? new GridLength(_colWidths[colNbr]) : new GridLength(100, GridUnitType.Star);
                 _gridHeader.ColumnDefinitions.Add(col);
 
                 StackPanel sp = new StackPanel();
-                sp.SetValue(Grid.ColumnProperty, tempCount);
+                sp.SetValue(Grid.ColumnProperty, colNbr);
 
                 TextBlock tb = new TextBlock();
                 tb.HorizontalAlignment = HorizontalAlignment.Center;
@@ -69,7 +69,7 @@ namespace CymeVel.User_Controls
                 sp.Children.Add(tb);
                 _gridHeader.Children.Add(sp);
                 
-                tempCount++;
+                colNbr++;
             }
         }
 
@@ -82,20 +82,20 @@ namespace CymeVel.User_Controls
             Grid gridRow = new Grid();
             gridRow.Height = height;
 
-            int tempCount = 0;
+            int colNbr = 0;
             foreach (var item in _colWidths)
             {
                 ColumnDefinition col = new ColumnDefinition();
-                col.Width = tempCount < (_colWidths.Count() - 1) ? new GridLength(_colWidths[tempCount]) : new GridLength(100, GridUnitType.Star);
+                col.Width = colNbr < (_colWidths.Count() - 1) ? new GridLength(_colWidths[colNbr]) : new GridLength(100, GridUnitType.Star);
                 gridRow.ColumnDefinitions.Add(col);
 
-                Border b = new Border();
-                b.SetValue(Border.BorderBrushProperty, new SolidColorBrush(Colors.Black));
-                b.SetValue(Border.BorderThicknessProperty, new Thickness(1, 1, 1, 1));
-                b.SetValue(Grid.ColumnProperty, tempCount);
-                gridRow.Children.Add(b);
+                Border border = new Border();
+                border.SetValue(Border.BorderBrushProperty, new SolidColorBrush(Colors.Black));
+                border.SetValue(Border.BorderThicknessProperty, new Thickness(1, 1, 1, 1));
+                border.SetValue(Grid.ColumnProperty, colNbr);
+                gridRow.Children.Add(border);
 
-                tempCount++;
+                colNbr++;
             }
 
             this.gridContent.RowDefinitions.Add(new RowDefinition());
@@ -146,11 +146,11 @@ namespace CymeVel.User_Controls
             gridRow.ColumnDefinitions.Clear();
             gridRow.Children.Clear();
 
-            int tempCount = 0;
+            int colNbr = 0;
             foreach (var item in new string[] { "DATE", "BEGIN SHIFT", "BEGIN BREAK", "END BREAK", "END SHIFT", "# TRIPS", "RUN", "EMPLOYEE SIGNATURE" })
             {
                 ColumnDefinition col = new ColumnDefinition();
-                col.Width = tempCount < (_colWidths.Count() - 1) ? new GridLength(_colWidths[tempCount]) : new GridLength(100, GridUnitType.Star);
+                col.Width = colNbr < (_colWidths.Count() - 1) ? new GridLength(_colWidths[colNbr]) : new GridLength(100, GridUnitType.Star);
                 gridRow.ColumnDefinitions.Add(col);
 
                 TextBlock tb = null;
@@ -160,13 +160,13 @@ namespace CymeVel.User_Controls
                 // still gets a border, so the grid lines stay complete.
                 GetFieldValue(employeeTime, item.ToString(), out tb, out myImage);
 
-                Border b = new Border();
-                b.SetValue(Border.BorderBrushProperty, new SolidColorBrush(Colors.Black));
-                b.SetValue(Border.BorderThicknessProperty, new Thickness(1, 1, 1, 1));
-                b.SetValue(Grid.ColumnProperty, tempCount);
+                Border border = new Border();
+                border.SetValue(Border.BorderBrushProperty, new SolidColorBrush(Colors.Black));
+                border.SetValue(Border.BorderThicknessProperty, new Thickness(1, 1, 1, 1));
+                border.SetValue(Grid.ColumnProperty, colNbr);
 
                 StackPanel sp = new StackPanel();
-                b.Child = sp;
+                border.Child = sp;
                 if (tb != null)
                 {
                     sp.Children.Add(tb);
@@ -180,8 +180,8 @@ namespace CymeVel.User_Controls
                     sp.Children.Add(rIm);
                 }
 
-                gridRow.Children.Add(b);
-                tempCount++;
+                gridRow.Children.Add(border);
+                colNbr++;
             }
         }
 
