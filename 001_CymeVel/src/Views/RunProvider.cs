@@ -18,15 +18,15 @@ namespace CymeVel.Views
         {
             get
             {
-                var ret = new ObservableCollection<SchRun>();
+                var runs = new ObservableCollection<SchRun>();
                 // Cancelled runs are dropped before sorting; the list is copied first, so the
                 // source is not enumerated while the result is filled.
-                IList<SchRun> tmpLst = ((App)System.Windows.Application.Current).CurSchControl.RunList.Where(x => !x.IsCanceled).OrderBy(x => x.RunName).ToList();
-                foreach (SchRun sr in tmpLst)
+                IList<SchRun> activeRuns = ((App)System.Windows.Application.Current).CurSchControl.RunList.Where(x => !x.IsCanceled).OrderBy(x => x.RunName).ToList();
+                foreach (SchRun sr in activeRuns)
                 {
-                    ret.Add(sr);
+                    runs.Add(sr);
                 }
-                return ret;
+                return runs;
             }
         }
     }
