@@ -1052,21 +1052,21 @@ namespace CymeVel.User_Controls
                         // A DateToUseForCalendarTrip with Year 1 is the unset default DateTime, so
                         // ServiceDate is used instead. The non-edit branch below has no such
                         // fallback.
-                        DateTime tempDate = schTrip.PickupEvent.RecurringParentId == Guid.Empty
+                        DateTime billingDate = schTrip.PickupEvent.RecurringParentId == Guid.Empty
                             ? schTrip.ServiceDate
                             : DateToUseForCalendarTrip.Year == 1 ? schTrip.ServiceDate : DateToUseForCalendarTrip;
                         // The same date is sent as both the start and the end, so only billing
                         // items valid on that one day come back.
                         client.GetFundingSourceBillingItemsAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, schTrip.FundingSourceId,
-                            tempDate.ToShortDateString(), tempDate.ToShortDateString());
+                            billingDate.ToShortDateString(), billingDate.ToShortDateString());
                     }
                     else
                     {
                         Service1Client client = ((App)App.Current).GetSVServiceClient();
                         client.GetFundingSourceBillingItemsCompleted += new EventHandler<CymeVel.SVServiceReference.GetFundingSourceBillingItemsCompletedEventArgs>(client_GetFundingSourceBillingItemsCompleted);
-                        DateTime tempDate = schTrip.PickupEvent.RecurringParentId == Guid.Empty ? schTrip.ServiceDate : DateToUseForCalendarTrip;
+                        DateTime billingDate = schTrip.PickupEvent.RecurringParentId == Guid.Empty ? schTrip.ServiceDate : DateToUseForCalendarTrip;
                         client.GetFundingSourceBillingItemsAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, schTrip.FundingSourceId,
-                            tempDate.ToShortDateString(), tempDate.ToShortDateString());
+                            billingDate.ToShortDateString(), billingDate.ToShortDateString());
                     }
                 }
             }
@@ -1224,9 +1224,9 @@ namespace CymeVel.User_Controls
             client.GetFundingSourceBillingItemsCompleted += new EventHandler<CymeVel.SVServiceReference.GetFundingSourceBillingItemsCompletedEventArgs>(GetAvailPayeeChargesProxy_GetFundingSourceBillingItemsCompleted);
             // Recurring trips use DateToUseForCalendarTrip even when it is unset, with no Year 1
             // fallback here.
-            DateTime tempDate = schTrip.PickupEvent.RecurringParentId == Guid.Empty ? schTrip.ServiceDate : DateToUseForCalendarTrip;
+            DateTime billingDate = schTrip.PickupEvent.RecurringParentId == Guid.Empty ? schTrip.ServiceDate : DateToUseForCalendarTrip;
             client.GetFundingSourceBillingItemsAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, schTrip.PayeeFundingSourceId.Value,
-                tempDate.ToShortDateString(), tempDate.ToShortDateString());
+                billingDate.ToShortDateString(), billingDate.ToShortDateString());
         }
 
         void PayeeTripCharge_PropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -1473,10 +1473,10 @@ namespace CymeVel.User_Controls
                 SchTrip schTrip = (SchTrip)DataContext;
                 schTrip.PayeeFundingSourceId = fs.FundingSourceId;
                 // A DateToUseForCalendarTrip with Year 1 is unset, so the service date is used.
-                DateTime tempDate = schTrip.PickupEvent.RecurringParentId == Guid.Empty ? schTrip.ServiceDate : DateToUseForCalendarTrip.Year == 1 ? schTrip.ServiceDate : DateToUseForCalendarTrip;
+                DateTime billingDate = schTrip.PickupEvent.RecurringParentId == Guid.Empty ? schTrip.ServiceDate : DateToUseForCalendarTrip.Year == 1 ? schTrip.ServiceDate : DateToUseForCalendarTrip;
                 Service1Client client = ((App)App.Current).GetSVServiceClient();
                 client.GetFundingSourceBillingItemsCompleted += new EventHandler<CymeVel.SVServiceReference.GetFundingSourceBillingItemsCompletedEventArgs>(GetSelectedPayeeFundingSourceItemsProxy_GetFundingSourceBillingItemsCompleted);
-                client.GetFundingSourceBillingItemsAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, fs.FundingSourceId, tempDate.ToShortDateString(), tempDate.ToShortDateString());
+                client.GetFundingSourceBillingItemsAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, fs.FundingSourceId, billingDate.ToShortDateString(), billingDate.ToShortDateString());
             }
         }
 
