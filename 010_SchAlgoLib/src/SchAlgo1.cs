@@ -142,38 +142,38 @@ namespace SchAlgoLib
 
             if (possible.Count() > 0)
             {
-                var possible2 = from f in possible
+                var possibleNoViolations = from f in possible
                                 where f != null && !f.HasCapacityViolation && !f.HasOBTViolation
                                 orderby f.ApptPickupSchEarlyViolationTotalMinutes + f.ApptPickupSchLateViolationTotalMinutes +
                                           f.ApptDropoffSchLateViolationTotalMinute + f.ReturnPickupSchLateViolationTotalMinutes + f.ReturnPickupSchEarlyViolationTotalMinutes ascending, f.DistanceDifference
                                 select f;
-                if (possible2.Count() > 0)
+                if (possibleNoViolations.Count() > 0)
                 {
-                    return possible2.First();
+                    return possibleNoViolations.First();
                 }
                 else
                 {
                     // These fallback tiers order by breach minutes only, without the distance
                     // tie-break.
-                    var possible3 = from f in possible
+                    var possibleNoCapacityViolations = from f in possible
                                     where f != null && !f.HasCapacityViolation
                                     orderby f.ApptPickupSchEarlyViolationTotalMinutes + f.ApptPickupSchLateViolationTotalMinutes +
                                               f.ApptDropoffSchLateViolationTotalMinute + f.ReturnPickupSchLateViolationTotalMinutes + f.ReturnPickupSchEarlyViolationTotalMinutes ascending
                                     select f;
-                    if (possible3.Count() > 0)
+                    if (possibleNoCapacityViolations.Count() > 0)
                     {
-                        return possible3.First();
+                        return possibleNoCapacityViolations.First();
                     }
                     else
                     {
-                        var possible4 = from f in possible
+                        var possibleNoOBTViolations = from f in possible
                                         where f != null && !f.HasOBTViolation
                                         orderby f.ApptPickupSchEarlyViolationTotalMinutes + f.ApptPickupSchLateViolationTotalMinutes +
                                                   f.ApptDropoffSchLateViolationTotalMinute + f.ReturnPickupSchLateViolationTotalMinutes + f.ReturnPickupSchEarlyViolationTotalMinutes ascending
                                         select f;
-                        if (possible4.Count() > 0)
+                        if (possibleNoOBTViolations.Count() > 0)
                         {
-                            return possible4.First();
+                            return possibleNoOBTViolations.First();
                         }
                         else
                         {
@@ -1113,10 +1113,10 @@ namespace SchAlgoLib
                     // case.
                     if (prevDateTime == null && rowCount == 1)
                     {
-                        DateTime lastPingTemp = run.LastPing.DateTime;
-                        TimeSpan tspanTemp = !(evRow.SpaceType == "BRK" || evRow.SpaceType == _BREAK_SPACE_TYPE) ? TravelTime(myLine, run.LastPing.DateTime, constants) : new TimeSpan(0);
+                        DateTime lastPingTime = run.LastPing.DateTime;
+                        TimeSpan driveFromLastPing = !(evRow.SpaceType == "BRK" || evRow.SpaceType == _BREAK_SPACE_TYPE) ? TravelTime(myLine, run.LastPing.DateTime, constants) : new TimeSpan(0);
 
-                        prevDateTime = lastPingTemp + tspanTemp;
+                        prevDateTime = lastPingTime + driveFromLastPing;
                     }
 
                     onBoard -= sumSpaceType;
@@ -1159,11 +1159,10 @@ namespace SchAlgoLib
                 // gives an arrival of 7:45.
                 if (prevEventType == RunEventEnum.RunEventType.PullOut)
                 {
-                    DateTime arrTest = ((DateTime)(run.PulloutDateTime != null ? run.PulloutDateTime.Value : run.FromDateTime)) + evRow.TravelTime;
-                    DateTime arrTest2 = arrTest;
-                    if (arrTest2 > prevDateTime)
+                    DateTime arrivalFromPullout = ((DateTime)(run.PulloutDateTime != null ? run.PulloutDateTime.Value : run.FromDateTime)) + evRow.TravelTime;
+                    if (arrivalFromPullout > prevDateTime)
                     {
-                        prevDateTime = evRow.ArriveDateTime ?? arrTest;
+                        prevDateTime = evRow.ArriveDateTime ?? arrivalFromPullout;
                     }
                     else
                     {
@@ -1172,11 +1171,11 @@ namespace SchAlgoLib
                         if (prevDateTime == null)
                             prevDateTime = prevEvent.PerformDateTime ?? prevEvent.ReqTime ?? prevEvent.NoSoonerThan;
 
-                        TimeSpan early = prevDateTime.Value - arrTest;
+                        TimeSpan early = prevDateTime.Value - arrivalFromPullout;
 
                         if (early.TotalMinutes <= grace)
                         {
-                            prevDateTime = evRow.ArriveDateTime ?? arrTest;
+                            prevDateTime = evRow.ArriveDateTime ?? arrivalFromPullout;
                         }
                         else
                         {
@@ -1364,13 +1363,13 @@ namespace SchAlgoLib
 
                 if (prevDateTime != null)
                 {
-                    TimeSpan loadUnloadDiff = TimeSpan.Zero;
-                    TimeSpan loadUnloadDiff2 = TimeSpan.Zero;
+                    TimeSpan prevLoadTime = TimeSpan.Zero;
+                    TimeSpan prevUnloadTime = TimeSpan.Zero;
                     if (prevEvent.EventType != RunEventEnum.RunEventType.PullOut)
                     {
                         string pePrevType = prevEvent.SpaceType;
-                        loadUnloadDiff = constants.SpaceTypeDict[pePrevType].LoadTime;
-                        loadUnloadDiff2 = constants.SpaceTypeDict[pePrevType].UnloadTime;
+                        prevLoadTime = constants.SpaceTypeDict[pePrevType].LoadTime;
+                        prevUnloadTime = constants.SpaceTypeDict[pePrevType].UnloadTime;
                     }
                     // Live adjustment: used only on the same day when the last ping is under 5
                     // minutes old. The first stop not yet reached after a performed stop is timed
@@ -1390,7 +1389,7 @@ namespace SchAlgoLib
                                     WorldPoint lastPingPoint = geom.ToWorld(new NLocation(run.LastPing.Latitude, run.LastPing.Longitude));
                                     WorldPoint evPoint = geom.ToWorld(new NLocation(evRow.EventLocation.Latitude, evRow.EventLocation.Longitude));
                                     DateTime calcLastPingToCurPing = ((DateTime)run.LastPing.DateTime) + TravelTime(new WorldLine(lastPingPoint, evPoint), run.LastPing.DateTime, constants);
-                                    calcLastPingToCurPing += prevEvent.EventType == RunEventEnum.RunEventType.Pickup ? loadUnloadDiff : loadUnloadDiff2;
+                                    calcLastPingToCurPing += prevEvent.EventType == RunEventEnum.RunEventType.Pickup ? prevLoadTime : prevUnloadTime;
                                     evRow.ETA = (DateTime)(prevDateTime);
                                     if (calcLastPingToCurPing > prevDateTime || prevEvent.OnBoard > 0)
                                     {
@@ -1421,7 +1420,7 @@ namespace SchAlgoLib
                                         WorldPoint prevEventPoint = geom.ToWorld(new NLocation(prevEvent.EventLocation.Latitude, prevEvent.EventLocation.Longitude));
                                         WorldPoint evPoint = geom.ToWorld(new NLocation(evRow.EventLocation.Latitude, evRow.EventLocation.Longitude));
                                         DateTime? propCalcLasPingToCurPing = prevEvent.ETA + TravelTime(new WorldLine(prevEventPoint, evPoint), run.LastPing.DateTime, constants);
-                                        propCalcLasPingToCurPing += prevEvent.EventType == RunEventEnum.RunEventType.Pickup ? loadUnloadDiff : loadUnloadDiff2;
+                                        propCalcLasPingToCurPing += prevEvent.EventType == RunEventEnum.RunEventType.Pickup ? prevLoadTime : prevUnloadTime;
                                         evRow.ETA = (DateTime)(prevDateTime);
                                         if (propCalcLasPingToCurPing > prevDateTime || prevEvent.OnBoard > 0)
                                         {
@@ -1460,15 +1459,15 @@ namespace SchAlgoLib
                     myLine.A.Y = myLine.B.Y;
                 }
 
-                double grace2 = evRow.TripType == RunEventEnum.RunEventTripType.Appointment ? (evRow.EventType == RunEventEnum.RunEventType.Pickup ? vioSet.ApptPickupAllowedSchEarlyMinutes : vioSet.ApptPickupAllowedSchEarlyMinutes) :
+                double earlyGrace = evRow.TripType == RunEventEnum.RunEventTripType.Appointment ? (evRow.EventType == RunEventEnum.RunEventType.Pickup ? vioSet.ApptPickupAllowedSchEarlyMinutes : vioSet.ApptPickupAllowedSchEarlyMinutes) :
                                             vioSet.ReturnPickupAllowedSchEarlyMinutes;
 
                 // Early means an ETA before NoSoonerThan minus the early grace. Late at a dropoff
                 // means an ETA past NoLaterThan minus ApptTimeOffset plus the allowed late
                 // minutes. Only one of the two is recorded for an event.
-                if (evRow.NoSoonerThan != null && evRow.ETA < ((DateTime)evRow.NoSoonerThan).AddMinutes(-grace2))
+                if (evRow.NoSoonerThan != null && evRow.ETA < ((DateTime)evRow.NoSoonerThan).AddMinutes(-earlyGrace))
                 {
-                    TimeSpan leadTime = ((DateTime)evRow.NoSoonerThan).AddMinutes(-grace2) - ((DateTime)evRow.ETA);
+                    TimeSpan leadTime = ((DateTime)evRow.NoSoonerThan).AddMinutes(-earlyGrace) - ((DateTime)evRow.ETA);
                     evRow.Violation += evRow.Violation.Length > 0 ? "," : string.Empty;
                     double violation = evRow.ArriveDateTime == null ? leadTime.TotalMinutes : 0;
 
@@ -1585,9 +1584,9 @@ namespace SchAlgoLib
                                 }
                                 else
                                 {
-                                    TimeSpan lead2 = ((DateTime)evRow.NoLaterThan).AddMinutes(-vioSet.ApptDropoffAllowedSchEarlyMinutes) - ((DateTime)evRow.ETA);
-                                    evRow.SchEarlyViolationTotalMinutes += lead2.TotalMinutes;
-                                    evRow.Violation += "Sch Early:" + lead2.TotalMinutes.ToString("f2");
+                                    TimeSpan lead = ((DateTime)evRow.NoLaterThan).AddMinutes(-vioSet.ApptDropoffAllowedSchEarlyMinutes) - ((DateTime)evRow.ETA);
+                                    evRow.SchEarlyViolationTotalMinutes += lead.TotalMinutes;
+                                    evRow.Violation += "Sch Early:" + lead.TotalMinutes.ToString("f2");
                                     evRow.HasSchEarlyViolation = true;
                                 }
                             }
