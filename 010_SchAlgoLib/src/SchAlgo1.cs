@@ -1159,7 +1159,7 @@ namespace SchAlgoLib
                 // gives an arrival of 7:45.
                 if (prevEventType == RunEventEnum.RunEventType.PullOut)
                 {
-                    DateTime arrivalFromPullout = ((DateTime)(run.PulloutDateTime != null ? run.PulloutDateTime.Value : run.FromDateTime)) + evRow.TravelTime;
+                    DateTime arrivalFromPullout = (run.PulloutDateTime != null ? run.PulloutDateTime.Value : run.FromDateTime) + evRow.TravelTime;
                     if (arrivalFromPullout > prevDateTime)
                     {
                         prevDateTime = evRow.ArriveDateTime ?? arrivalFromPullout;
@@ -1342,9 +1342,9 @@ namespace SchAlgoLib
                         // run's start.
                         if (prevEventType == RunEventEnum.RunEventType.PullOut)
                         {
-                            if (evRow.NoSoonerThan < ((DateTime)run.FromDateTime).AddMinutes(-grace))
+                            if (evRow.NoSoonerThan < run.FromDateTime.AddMinutes(-grace))
                             {
-                                TimeSpan leadTime = ((DateTime)run.FromDateTime) - ((DateTime)evRow.NoSoonerThan);
+                                TimeSpan leadTime = run.FromDateTime - ((DateTime)evRow.NoSoonerThan);
                                 evRow.Violation += evRow.Violation.Length > 0 ? "," : string.Empty;
                                 // Breaches at stops already arrived at are still marked on the
                                 // event, but add nothing to the run totals or run flags. Past
@@ -1388,7 +1388,7 @@ namespace SchAlgoLib
                                     GeometricsBLL geom = new GeometricsBLL();
                                     WorldPoint lastPingPoint = geom.ToWorld(new NLocation(run.LastPing.Latitude, run.LastPing.Longitude));
                                     WorldPoint evPoint = geom.ToWorld(new NLocation(evRow.EventLocation.Latitude, evRow.EventLocation.Longitude));
-                                    DateTime calcLastPingToCurPing = ((DateTime)run.LastPing.DateTime) + TravelTime(new WorldLine(lastPingPoint, evPoint), run.LastPing.DateTime, constants);
+                                    DateTime calcLastPingToCurPing = run.LastPing.DateTime + TravelTime(new WorldLine(lastPingPoint, evPoint), run.LastPing.DateTime, constants);
                                     calcLastPingToCurPing += prevEvent.EventType == RunEventEnum.RunEventType.Pickup ? prevLoadTime : prevUnloadTime;
                                     evRow.ETA = (DateTime)(prevDateTime);
                                     if (calcLastPingToCurPing > prevDateTime || prevEvent.OnBoard > 0)
@@ -1629,13 +1629,13 @@ namespace SchAlgoLib
                                 {
                                     distInMiles = newLine.DistanceInMeters() / 1609.344;
                                 }
-                                double speedInMPH = (double)(distInMiles / minTimeSinceLastPickup.TotalHours);
+                                double speedInMPH = distInMiles / minTimeSinceLastPickup.TotalHours;
                                 // OBT is measured from pickup ETA to dropoff ETA. For example,
                                 // with a 45-minute limit and a 60-minute ride, the breach is 15
                                 // minutes.
                                 if (minTimeSinceLastPickup > maxOBT)
                                 {
-                                    TimeSpan overOBT = (TimeSpan)(minTimeSinceLastPickup - maxOBT);
+                                    TimeSpan overOBT = minTimeSinceLastPickup - maxOBT;
                                     evRow.OBTViolationTotalMinutes = overOBT.TotalMinutes;
                                     run.OBTViolationTotalMinutes += evRow.ArriveDateTime == null ? evRow.OBTViolationTotalMinutes : 0;
                                     evRow.Violation += evRow.Violation.Length > 0 ? "," : string.Empty;
@@ -1713,7 +1713,7 @@ namespace SchAlgoLib
                     }
                 }
 
-                TimeSpan lateness = (TimeSpan)(((DateTime)(endRow.ETA)) - ((DateTime)(endRow.NoLaterThan)));
+                TimeSpan lateness = ((DateTime)(endRow.ETA)) - ((DateTime)(endRow.NoLaterThan));
                 endRow.Violation += endRow.Violation.Length > 0 ? "," : string.Empty;
                 run.ApptDropoffSchLateViolationTotalMinute += lateness.TotalMinutes;
                 endRow.SchLateViolationTotalMinutes += lateness.TotalMinutes;
@@ -2166,7 +2166,7 @@ namespace SchAlgoLib
                     }
                 }
 
-                TimeSpan lateness = (TimeSpan)(((DateTime)(endRow.ETA)) - ((DateTime)(endRow.NoLaterThan)));
+                TimeSpan lateness = ((DateTime)(endRow.ETA)) - ((DateTime)(endRow.NoLaterThan));
                 endRow.Violation += endRow.Violation.Length > 0 ? "," : string.Empty;
                 run.ApptDropoffSchLateViolationTotalMinute += lateness.TotalMinutes;
                 endRow.SchLateViolationTotalMinutes += lateness.TotalMinutes;
