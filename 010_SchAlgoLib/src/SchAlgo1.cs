@@ -994,8 +994,8 @@ namespace SchAlgoLib
             if (rowCapacity == null)
             {
                 rowCapacity = new Dictionary<string, int>();
-                foreach (ISpaceType capType1 in constants.SpaceTypes)
-                    rowCapacity.Add(capType1.SpaceType, 0);
+                foreach (ISpaceType spaceType in constants.SpaceTypes)
+                    rowCapacity.Add(spaceType.SpaceType, 0);
             }
 
             run.EstimatedDistanceInMiles = 0;
@@ -1063,9 +1063,9 @@ namespace SchAlgoLib
                             if (!(evRow.SpaceType == "BRK" || evRow.SpaceType == _BREAK_SPACE_TYPE))
                             {
                                 IRunEvent firstTrip = run.Events[0];
-                                WorldPoint prevPoint2 = new WorldPoint(firstTrip.EventLocation.X, firstTrip.EventLocation.Y);
+                                WorldPoint firstPoint = new WorldPoint(firstTrip.EventLocation.X, firstTrip.EventLocation.Y);
                                 WorldPoint curPoint = new WorldPoint(evRow.EventLocation.X, evRow.EventLocation.Y);
-                                WorldLine newLine = new WorldLine(prevPoint2, curPoint);
+                                WorldLine newLine = new WorldLine(firstPoint, curPoint);
 
                                 prevDateTime = run.FromDateTime + TravelTime(newLine, run.FromDateTime, constants);
                             }
@@ -1618,9 +1618,9 @@ namespace SchAlgoLib
                             if (pickUps.Count() > 0)
                             {
                                 IRunEvent pickUp = pickUps.First();
-                                WorldPoint prevPoint1 = new WorldPoint(pickUp.EventLocation.X, pickUp.EventLocation.Y);
+                                WorldPoint pickupPoint = new WorldPoint(pickUp.EventLocation.X, pickUp.EventLocation.Y);
                                 WorldPoint curPoint = new WorldPoint(evRow.EventLocation.X, evRow.EventLocation.Y);
-                                WorldLine newLine = new WorldLine(prevPoint1, curPoint);
+                                WorldLine newLine = new WorldLine(pickupPoint, curPoint);
                                 TimeSpan tempTimeSpan = TravelTime(newLine, evRow.ReqTime ?? evRow.ETA.Value, constants) + loadTime;
                                 TimeSpan minTimeSinceLastPickup = (TimeSpan)(evRow.ETA - pickUp.ETA);
 
@@ -2026,8 +2026,8 @@ namespace SchAlgoLib
             if (rowCapacity == null)
             {
                 rowCapacity = new Dictionary<string, int>();
-                foreach (ISpaceType capType1 in constants.SpaceTypes)
-                    rowCapacity.Add(capType1.SpaceType, 0);
+                foreach (ISpaceType spaceType in constants.SpaceTypes)
+                    rowCapacity.Add(spaceType.SpaceType, 0);
             }
 
             IRunEvent tempPrevEvent = run.Events[0];
