@@ -197,7 +197,7 @@ namespace SchAlgoLib
         /// </summary>
         private List<DistinctPickup> OrderByMinDistToRun(List<DistinctPickup> distinctPickupList, List<IRun> runList)
         {
-            List<DistinctPickupAndDist> mylist = new List<DistinctPickupAndDist>();
+            List<DistinctPickupAndDist> pickupsWithDist = new List<DistinctPickupAndDist>();
 
             GeometricsBLL map = new GeometricsBLL();
             foreach (DistinctPickup dp in distinctPickupList)
@@ -214,10 +214,10 @@ namespace SchAlgoLib
                         minDist = dist;
                     }
                 }
-                mylist.Add(new DistinctPickupAndDist() { DistinctPickupObject = dp, MinDistToGarage = minDist });
+                pickupsWithDist.Add(new DistinctPickupAndDist() { DistinctPickupObject = dp, MinDistToGarage = minDist });
             }
 
-            return mylist.OrderBy(x => x.MinDistToGarage).Select(x => x.DistinctPickupObject).ToList();
+            return pickupsWithDist.OrderBy(x => x.MinDistToGarage).Select(x => x.DistinctPickupObject).ToList();
         }
 
         /// <summary>
@@ -269,10 +269,10 @@ namespace SchAlgoLib
                         // search stays valid.
                         run.Events.Insert(result.PickupIndex, myTrip.PickupEvent);
                         run.Events.Insert(result.DropoffIndex, myTrip.DropoffEvent);
-                        List<Guid> bob;
+                        List<Guid> corruptTrips;
                         // Run info is refreshed after each insert so the next trip in the group is
                         // checked against the updated run.
-                        schAlgo.FillInRunInfo(run, _spaceTypeCountDict, false, out bob, _schAlgoConstants);
+                        schAlgo.FillInRunInfo(run, _spaceTypeCountDict, false, out corruptTrips, _schAlgoConstants);
                         myTrip.TripRun = run;
                         myTrip.PickupEvent.RunId = myTrip.DropoffEvent.RunId = myTrip.TripRun.RunId;
                         run.UpdateSummary();
@@ -295,8 +295,8 @@ namespace SchAlgoLib
                             v.TripRun = null;
                             v.PickupEvent.RunId = v.DropoffEvent.RunId = _unscheduledRunId;
                         }
-                        List<Guid> bob;
-                        schAlgo.FillInRunInfo(run, _spaceTypeCountDict, false, out bob, _schAlgoConstants);
+                        List<Guid> corruptTrips;
+                        schAlgo.FillInRunInfo(run, _spaceTypeCountDict, false, out corruptTrips, _schAlgoConstants);
                         run.UpdateSummary();
                     }
                     else
@@ -692,7 +692,7 @@ namespace SchAlgoLib
         /// </summary>
         protected void BatchThread(List<IRunEvent> exSaveAllServiceTable, double? deadHeadMax, SchAlgo1 schAlgo)
         {
-            List<Guid> bob = null;
+            List<Guid> corruptTrips = null;
             foreach (var run in _runList)
             {
                 GetOptimumSchForRun1(run, exSaveAllServiceTable, deadHeadMax);
@@ -722,18 +722,18 @@ namespace SchAlgoLib
                     double pass = double.MinValue;
                     double dist = double.MaxValue; // in case it's a tie... we'll choose the one with the shortest sch distance
                     IRun bestRun = null;
-                    List<Guid> gui = null;
+                    List<Guid> bestAffectedTrips = null;
                     List<double> testPass = new List<double>();
                     foreach (var run in runsWithID)
                     {
-                        List<Guid> newGui = new List<Guid>();
+                        List<Guid> affectedTrips = new List<Guid>();
                         double newDist;
-                        double p = PassengersPerMile(run, sEvent, out newGui, out newDist);
+                        double p = PassengersPerMile(run, sEvent, out affectedTrips, out newDist);
                         testPass.Add(p);
                         if (p > pass || (p == pass && newDist < dist))
                         {
                             dist = newDist;
-                            gui = newGui;
+                            bestAffectedTrips = affectedTrips;
                             pass = p;
                             bestRun = run;
                         }
@@ -744,24 +744,23 @@ namespace SchAlgoLib
                         {
                             // Removes from the other runs every trip that shares the winning
                             // stretch, not only the contested one.
-                            foreach (var affectedGui in gui)
+                            foreach (var affectedTripGuid in bestAffectedTrips)
                             {
-                                if (run.Events.Where(pEvent => pEvent.EventType == RunEventEnum.RunEventType.Pickup && pEvent.TripGUID == affectedGui).Count() > 0)
+                                if (run.Events.Where(pEvent => pEvent.EventType == RunEventEnum.RunEventType.Pickup && pEvent.TripGUID == affectedTripGuid).Count() > 0)
                                 {
-                                    IRunEvent puEvent = run.Events.Where(pEvent => pEvent.EventType == RunEventEnum.RunEventType.Pickup && pEvent.TripGUID == affectedGui).First();
-                                    IRunEvent doEvent = run.Events.Where(pEvent => pEvent.EventType == RunEventEnum.RunEventType.Dropoff && pEvent.TripGUID == affectedGui).First();
+                                    IRunEvent puEvent = run.Events.Where(pEvent => pEvent.EventType == RunEventEnum.RunEventType.Pickup && pEvent.TripGUID == affectedTripGuid).First();
+                                    IRunEvent doEvent = run.Events.Where(pEvent => pEvent.EventType == RunEventEnum.RunEventType.Dropoff && pEvent.TripGUID == affectedTripGuid).First();
                                     run.Events.Remove(puEvent);
                                     run.Events.Remove(doEvent);
-                                    schAlgo.FillInRunInfo(run, _spaceTypeCountDict, false, out bob, _schAlgoConstants);
+                                    schAlgo.FillInRunInfo(run, _spaceTypeCountDict, false, out corruptTrips, _schAlgoConstants);
                                 }
                             }
                         }
                         else
                         {
-                            IRun bruceWillis = run;
                             ITrip theTrip = _allTripList.Where(x => x.TripGUID == sEvent.TripGUID).Single();
-                            theTrip.TripRun = bruceWillis;
-                            theTrip.PickupEvent.RunId = theTrip.DropoffEvent.RunId = bruceWillis.RunId;
+                            theTrip.TripRun = run;
+                            theTrip.PickupEvent.RunId = theTrip.DropoffEvent.RunId = run.RunId;
                         }
                     }
                 }
@@ -802,7 +801,7 @@ namespace SchAlgoLib
                         if (!_tripsToSchedule.Contains(theTrip.TripGUID))
                             _tripsToSchedule.Add(theTrip.TripGUID);
                     }
-                    schAlgo.FillInRunInfo(run, _spaceTypeCountDict, false, out bob, _schAlgoConstants);
+                    schAlgo.FillInRunInfo(run, _spaceTypeCountDict, false, out corruptTrips, _schAlgoConstants);
                 }
             }
 
@@ -833,7 +832,7 @@ namespace SchAlgoLib
             var sortedSaveAll = exSaveAllServiceTable.Where(pEvent => pEvent.EventType == RunEventEnum.RunEventType.Pickup).OrderBy(pEvent => pEvent.ReqTime);
             int tripsToMoveCount = sortedSaveAll.Count();
             int countFinished = 0;
-            List<Guid> bob;
+            List<Guid> corruptTrips;
             foreach (var sEvent in sortedSaveAll)
             {
                 countFinished++;
@@ -854,18 +853,18 @@ namespace SchAlgoLib
                     double pass = double.MinValue;
                     double dist = double.MaxValue; // in case it's a tie... we'll choose the one with the shortest sch distance
                     IRun bestRun = null;
-                    List<Guid> gui = null;
+                    List<Guid> bestAffectedTrips = null;
                     List<double> testPass = new List<double>();
                     foreach (var run in runsWithID)
                     {
-                        List<Guid> newGui = new List<Guid>();
+                        List<Guid> affectedTrips = new List<Guid>();
                         double newDist;
-                        double p = PassengersPerMile(run, sEvent, out newGui, out newDist);
+                        double p = PassengersPerMile(run, sEvent, out affectedTrips, out newDist);
                         testPass.Add(p);
                         if (p > pass || (p == pass && newDist < dist))
                         {
                             dist = newDist;
-                            gui = newGui;
+                            bestAffectedTrips = affectedTrips;
                             pass = p;
                             bestRun = run;
                         }
@@ -874,24 +873,23 @@ namespace SchAlgoLib
                     {
                         if (run != bestRun)
                         {
-                            foreach (var affectedGui in gui)
+                            foreach (var affectedTripGuid in bestAffectedTrips)
                             {
-                                if (run.Events.Where(pEvent => pEvent.EventType == RunEventEnum.RunEventType.Pickup && pEvent.TripGUID == affectedGui).Count() > 0)
+                                if (run.Events.Where(pEvent => pEvent.EventType == RunEventEnum.RunEventType.Pickup && pEvent.TripGUID == affectedTripGuid).Count() > 0)
                                 {
-                                    IRunEvent puEvent = run.Events.Where(pEvent => pEvent.EventType == RunEventEnum.RunEventType.Pickup && pEvent.TripGUID == affectedGui).First();
-                                    IRunEvent doEvent = run.Events.Where(pEvent => pEvent.EventType == RunEventEnum.RunEventType.Dropoff && pEvent.TripGUID == affectedGui).First();
+                                    IRunEvent puEvent = run.Events.Where(pEvent => pEvent.EventType == RunEventEnum.RunEventType.Pickup && pEvent.TripGUID == affectedTripGuid).First();
+                                    IRunEvent doEvent = run.Events.Where(pEvent => pEvent.EventType == RunEventEnum.RunEventType.Dropoff && pEvent.TripGUID == affectedTripGuid).First();
                                     run.Events.Remove(puEvent);
                                     run.Events.Remove(doEvent);
-                                    schAlgo.FillInRunInfo(run, _spaceTypeCountDict, false, out bob, _schAlgoConstants);
+                                    schAlgo.FillInRunInfo(run, _spaceTypeCountDict, false, out corruptTrips, _schAlgoConstants);
                                 }
                             }
                         }
                         else
                         {
-                            IRun bruceWillis = run;
                             ITrip theTrip = _allTripList.Where(x => x.TripGUID == sEvent.TripGUID).Single();
-                            theTrip.TripRun = bruceWillis;
-                            theTrip.PickupEvent.RunId = theTrip.DropoffEvent.RunId = bruceWillis.RunId;
+                            theTrip.TripRun = run;
+                            theTrip.PickupEvent.RunId = theTrip.DropoffEvent.RunId = run.RunId;
                         }
                     }
                 }
@@ -932,7 +930,7 @@ namespace SchAlgoLib
                         if (!_tripsToSchedule.Contains(theTrip.TripGUID))
                             _tripsToSchedule.Add(theTrip.TripGUID);
                     }
-                    schAlgo.FillInRunInfo(run, _spaceTypeCountDict, false, out bob, _schAlgoConstants);
+                    schAlgo.FillInRunInfo(run, _spaceTypeCountDict, false, out corruptTrips, _schAlgoConstants);
                 }
             }
             
@@ -1010,7 +1008,7 @@ namespace SchAlgoLib
 
             DateTime date = run.FromDateTime;
 
-            List<Guid> bob;
+            List<Guid> corruptTrips;
             List<IRunEvent> servTable = CreateServTableForArea(run, saveAllEvents);
             foreach (var runEvent in run.Events)
             {
@@ -1088,7 +1086,7 @@ namespace SchAlgoLib
 
                     run.Events.Insert(result.PickupIndex, bestPuEvent);
                     run.Events.Insert(result.DropoffIndex, servTable.Where(sevent => sevent.EventType == RunEventEnum.RunEventType.Dropoff && sevent.TripGUID == bestPuEvent.TripGUID).First());
-                    schAlgo.FillInRunInfo(run, _spaceTypeCountDict, false, out bob, _schAlgoConstants);
+                    schAlgo.FillInRunInfo(run, _spaceTypeCountDict, false, out corruptTrips, _schAlgoConstants);
                     if (PassesDeheadTest(run, deadHeadMax))
                     {
                         // A late pickup is tolerated only on trips that are not frozen; early,
@@ -1104,7 +1102,7 @@ namespace SchAlgoLib
                     // earlier state.
                     run.Events.Remove(bestPuEvent);
                     run.Events.Remove(servTable.Where(sevent => sevent.TripGUID == bestPuEvent.TripGUID && sevent.EventType == RunEventEnum.RunEventType.Dropoff).First());
-                    schAlgo.FillInRunInfo(run, _spaceTypeCountDict, false, out bob, _schAlgoConstants);
+                    schAlgo.FillInRunInfo(run, _spaceTypeCountDict, false, out corruptTrips, _schAlgoConstants);
                 }
 
             }
@@ -1122,7 +1120,7 @@ namespace SchAlgoLib
 
             DateTime date = run.FromDateTime;
 
-            List<Guid> bob;
+            List<Guid> corruptTrips;
             List<IRunEvent> servTable = CreateServTableForArea(run, saveAllEvents);
             foreach (var runEvent in run.Events)
             {
@@ -1162,7 +1160,7 @@ namespace SchAlgoLib
 
                     run.Events.Insert(result.PickupIndex, bestPuEvent);
                     run.Events.Insert(result.DropoffIndex, doEvent);
-                    schAlgo.FillInRunInfo(run, _spaceTypeCountDict, false, out bob, _schAlgoConstants);
+                    schAlgo.FillInRunInfo(run, _spaceTypeCountDict, false, out corruptTrips, _schAlgoConstants);
                     if (PassesDeheadTest(run, deadHeadMax))
                     {
                         if (run.Events.Where(x => (_frozenTrips.Contains(x.TripGUID) && x.HasSchLateViolation) || x.HasSchEarlyViolation || x.HasOBTViolation || x.HasCapacityViolation).Count() == 0)
@@ -1174,7 +1172,7 @@ namespace SchAlgoLib
                     }
                     run.Events.Remove(bestPuEvent);
                     run.Events.Remove(doEvent);
-                    schAlgo.FillInRunInfo(run, _spaceTypeCountDict, false, out bob, _schAlgoConstants);
+                    schAlgo.FillInRunInfo(run, _spaceTypeCountDict, false, out corruptTrips, _schAlgoConstants);
                 }
 
             }
@@ -1314,7 +1312,7 @@ namespace SchAlgoLib
         /// </summary>
         protected void BatchThread1()
         {
-            DateTime st = DateTime.Now;
+            DateTime startTime = DateTime.Now;
 
             int seedForSchedulingPriority = 1;
             // Rebuilt here, not reused from the constructor, because runs may have gained events
@@ -1450,7 +1448,7 @@ namespace SchAlgoLib
                             prevOpenCount = openCount;
                         }
                         firstPassCnt = openCount;
-                        List<ITrip> dummy = _allTripList.Where(x => x.TripRun == null && x.PickupEvent.ReqTime >= useFromDateTime && x.PickupEvent.ReqTime < useToDateTime).ToList();
+                        List<ITrip> openTripsInWindow = _allTripList.Where(x => x.TripRun == null && x.PickupEvent.ReqTime >= useFromDateTime && x.PickupEvent.ReqTime < useToDateTime).ToList();
 
                         StatusMessage1 = _tripsToSchedule.Count().ToString() + " of " + _allTripList.Count().ToString() + " remain unscheduled";
 
@@ -1487,17 +1485,17 @@ namespace SchAlgoLib
                     StatusMessage1 = string.Empty;
                     firstPassCnt = _tripsToSchedule.Count();
 
-                    var rrr = DateTime.Now;
+                    var passStartTime = DateTime.Now;
 
                     // Pending list rebuilt in pickup-time order so earlier trips get first choice
                     // of the remaining gaps.
-                    var testForNulls = this._allTripList.Where(x => _tripsToSchedule.Contains(x.TripGUID)).OrderBy(x => x.PickupEvent.ReqTime).ToList();
+                    var pendingTripsByPickupTime = this._allTripList.Where(x => _tripsToSchedule.Contains(x.TripGUID)).OrderBy(x => x.PickupEvent.ReqTime).ToList();
 
                     _tripsToSchedule = new List<Guid>();
 
-                    foreach (ITrip y in testForNulls)
+                    foreach (ITrip pendingTrip in pendingTripsByPickupTime)
                     {
-                        _tripsToSchedule.Add(y.TripGUID);
+                        _tripsToSchedule.Add(pendingTrip.TripGUID);
                     }
 
                     for (int i = 0; i < _tripsToSchedule.Count(); i++)
@@ -1528,8 +1526,8 @@ namespace SchAlgoLib
                             {
                                 forceOutputList[0].Run.Events.Insert(forceOutputList[0].PickupIndex, Trip.PickupEvent);
                                 forceOutputList[0].Run.Events.Insert(forceOutputList[0].DropoffIndex, Trip.DropoffEvent);
-                                List<Guid> temp;
-                                schAlgo.FillInRunInfo(forceOutputList[0].Run, _spaceTypeCountDict, false, out temp, _schAlgoConstants);
+                                List<Guid> corruptTrips;
+                                schAlgo.FillInRunInfo(forceOutputList[0].Run, _spaceTypeCountDict, false, out corruptTrips, _schAlgoConstants);
                                 Trip.TripRun = forceOutputList[0].Run;
                                 Trip.DropoffEvent.RunId = Trip.PickupEvent.RunId = Trip.TripRun.RunId;
                                 forceOutputList[0].Run.UpdateSummary();
@@ -1551,11 +1549,11 @@ namespace SchAlgoLib
             // removals.
             foreach (IRun myRun in _runList)
             {
-                List<Guid> bob;
-                schAlgo.FillInRunInfo(myRun, _spaceTypeCountDict, false, out bob, _schAlgoConstants);
+                List<Guid> corruptTrips;
+                schAlgo.FillInRunInfo(myRun, _spaceTypeCountDict, false, out corruptTrips, _schAlgoConstants);
                 myRun.UpdateSummary();
             }
-            TimeSpan elapsed = DateTime.Now - st;
+            TimeSpan elapsed = DateTime.Now - startTime;
 
             StatusMessage = "Done!";
 
