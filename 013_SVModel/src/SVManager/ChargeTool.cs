@@ -181,13 +181,13 @@ namespace SVManager
 			if (!fsbiUnit.ToUpper().StartsWith("MILE")) return true;
 			if (!fsbiMinQty.HasValue && !fsbiMaxQty.HasValue) return true; // this is not really possible,logically, the tested item has to have MinQty, MaxQty, or both.
 
-			double? t = fsbiMinQty.HasValue ? DistanceRoundedUp(fsbiMinQty.Value, overrideMileagePrecisison) : (double?)null;
-			double? t2 = fsbiMaxQty.HasValue ? DistanceRoundedUp(fsbiMaxQty.Value, overrideMileagePrecisison) : (double?)null;
+			double? minQtyRoundedUp = fsbiMinQty.HasValue ? DistanceRoundedUp(fsbiMinQty.Value, overrideMileagePrecisison) : (double?)null;
+			double? maxQtyRoundedUp = fsbiMaxQty.HasValue ? DistanceRoundedUp(fsbiMaxQty.Value, overrideMileagePrecisison) : (double?)null;
 			// Min is exclusive and max is inclusive. Example: with min 10 and max 20, 10 fails and
 			// 20 passes.
-			bool r1 = !fsbiMinQty.HasValue || billingDistanceRoundedUp > t.Value;
-			bool r2 = !fsbiMaxQty.HasValue || billingDistanceRoundedUp <= t2.Value;
-			return r1 && r2;
+			bool aboveMin = !fsbiMinQty.HasValue || billingDistanceRoundedUp > minQtyRoundedUp.Value;
+			bool withinMax = !fsbiMaxQty.HasValue || billingDistanceRoundedUp <= maxQtyRoundedUp.Value;
+			return aboveMin && withinMax;
 		}
 
 
@@ -252,7 +252,7 @@ namespace SVManager
 		public static TripCharge CreateRCharge(Guid tripGUID, double billingDistRoundedUp, string useAuth, FundingSourceBillingItem fsbi, decimal? tripCharge = null)
 		{
 
-			TripCharge r = new TripCharge()
+			TripCharge charge = new TripCharge()
 			{
 				BillingItemId = fsbi.BillingItemId,
 				Description = fsbi.Description,
@@ -269,40 +269,40 @@ namespace SVManager
 				MileagePrecision = fsbi.MileageRoundingDecimalPrecision
 			};
 
-			if (!string.IsNullOrEmpty(r.ProcedureCode))
+			if (!string.IsNullOrEmpty(charge.ProcedureCode))
 			{
 				// A procedure code such as "A0100 U1 U2" is split into the code, Modifier and
 				// Modifier1; words after the third are dropped.
-				string[] r1 = r.ProcedureCode.Trim().Split(new char[] { ' ' });
-				if (r1.Length > 1)
+				string[] codeParts = charge.ProcedureCode.Trim().Split(new char[] { ' ' });
+				if (codeParts.Length > 1)
 				{
-					r.ProcedureCode = r1[0];
-					r.Modifier = r1[1].Trim();
-					if (r1.Length > 2)
+					charge.ProcedureCode = codeParts[0];
+					charge.Modifier = codeParts[1].Trim();
+					if (codeParts.Length > 2)
 					{
-						r.Modifier1 = r1[2];
+						charge.Modifier1 = codeParts[2];
 					}
 				}
 			}
 
-			double oq = 0.0;
-			decimal eXT = 0.0M;
+			double qty = 0.0;
+			decimal extAmount = 0.0M;
 			// Percent items need tripCharge. Example: rate 10 on 80.00 gives 8.00 with Qty 1.
 			// Without a trip charge, Qty and amount both stay 0.
 			if (!fsbi.Unit.Equals("PERCENT"))
 			{
-				CalcCharge(r.Qty, r.FreeQty, fsbi.MinQty, fsbi.MaxQty, fsbi.MinCharge, fsbi.MaxCharge, fsbi.Rate, out oq, out eXT);
+				CalcCharge(charge.Qty, charge.FreeQty, fsbi.MinQty, fsbi.MaxQty, fsbi.MinCharge, fsbi.MaxCharge, fsbi.Rate, out qty, out extAmount);
 			}
 			else if (tripCharge.HasValue)
 			{
-				oq = 1.0;
-				eXT = tripCharge.Value * (fsbi.Rate / 100M);
+				qty = 1.0;
+				extAmount = tripCharge.Value * (fsbi.Rate / 100M);
 			}
 
-			r.Qty = oq;
-			r.ExtAmount = eXT;
+			charge.Qty = qty;
+			charge.ExtAmount = extAmount;
 
-			return r;
+			return charge;
 		}
 	}
 }
