@@ -269,11 +269,11 @@ namespace DaltaLio.SDK
 
             var request = endpoint + $"?code={_securityCode}" + urlParameters;
 
-            var fundRequest = new HttpRequestMessage(HttpMethod.Delete, request);
+            var requestMessage = new HttpRequestMessage(HttpMethod.Delete, request);
             // With no content, the key goes on the request headers instead.
-            fundRequest.Headers.Add("X-API_KEY", apiKey);
+            requestMessage.Headers.Add("X-API_KEY", apiKey);
 
-            return await _httpClient.SendAsync(fundRequest);
+            return await _httpClient.SendAsync(requestMessage);
         }
 
         private async Task<HttpResponseMessage> GetContent(string apiKey, string endpoint, Dictionary<string, string> parameters=null)
@@ -286,10 +286,10 @@ namespace DaltaLio.SDK
 
             var request = endpoint + $"?code={_securityCode}"+ urlParameters;
 
-            var fundRequest = new HttpRequestMessage(HttpMethod.Get, request);
-            fundRequest.Headers.Add("X-API_KEY", apiKey);
+            var requestMessage = new HttpRequestMessage(HttpMethod.Get, request);
+            requestMessage.Headers.Add("X-API_KEY", apiKey);
 
-            return await _httpClient.SendAsync(fundRequest);
+            return await _httpClient.SendAsync(requestMessage);
         }
 
         /// <summary>
