@@ -9,11 +9,11 @@ namespace SVInfrastructure.Azure.Storage.Tables
     /// </summary>
     public class SVTableQuery
     {
-        private string q = string.Empty;
+        private string _filter = string.Empty;
 
-        private SVTableQuery(string _q)
+        private SVTableQuery(string filter)
         {
-            q = _q;
+            _filter = filter;
         }
 
         public static SVTableQuery Filter(string filter)
@@ -26,19 +26,19 @@ namespace SVInfrastructure.Azure.Storage.Tables
         /// </summary>
         public SVTableQuery And(string filter)
         {
-            q = string.Join(" and ", q.Trim(), filter);
+            _filter = string.Join(" and ", _filter.Trim(), filter);
             return this;
         }
 
         public SVTableQuery Or(string filter)
         {
-            q = string.Join(" or ", q.Trim(), filter);
+            _filter = string.Join(" or ", _filter.Trim(), filter);
             return this;
         }
 
         public override string ToString()
         {
-            return q.Trim();
+            return _filter.Trim();
         }
 
         public static implicit operator string(SVTableQuery filter)
