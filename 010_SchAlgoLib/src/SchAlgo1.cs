@@ -53,15 +53,15 @@ namespace SchAlgoLib
             if (string.IsNullOrEmpty(myEvent.AdditionalPassengerString))
                 return _spaceCountDict;
 
-            foreach (string str in myEvent.AdditionalPassengerString.Split(';'))
+            foreach (string passengerEntry in myEvent.AdditionalPassengerString.Split(';'))
             {
-                if (!string.IsNullOrEmpty(str))
+                if (!string.IsNullOrEmpty(passengerEntry))
                 {
-                    string[] substr = str.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
-                    if (substr.Length == 2)
+                    string[] entryParts = passengerEntry.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
+                    if (entryParts.Length == 2)
                     {
-                        ISpaceType spaceType = constants.SpaceTypeDict[substr[0]];
-                        int count = Convert.ToInt32(substr[1]);
+                        ISpaceType spaceType = constants.SpaceTypeDict[entryParts[0]];
+                        int count = Convert.ToInt32(entryParts[1]);
                         if (_spaceCountDict.ContainsKey(spaceType))
                             _spaceCountDict[spaceType] += count;
                         else
@@ -872,11 +872,11 @@ namespace SchAlgoLib
         private Dictionary<string, int> CreateCapcityDict(IRun run, int upToPickupServiceId, out int onBoard, SchAlgoConstants constants)
         {
             onBoard = 0;
-            Dictionary<Guid, IRunEvent> resides = new Dictionary<Guid, IRunEvent>();
+            Dictionary<Guid, IRunEvent> cancelledDropoffs = new Dictionary<Guid, IRunEvent>();
             // Trips with a cancelled dropoff add no load at pickup. Add throws if two such
             // dropoffs share a trip.
             foreach (IRunEvent drop in (from x in run.Events where x.EventType == RunEventEnum.RunEventType.Dropoff && x.IsCanceled == true select x))
-                resides.Add(drop.TripGUID, drop);
+                cancelledDropoffs.Add(drop.TripGUID, drop);
 
             Dictionary<string, int> rowCapacity = new Dictionary<string, int>();
             foreach (ISpaceType capType in constants.SpaceTypes)
@@ -893,7 +893,7 @@ namespace SchAlgoLib
 
                     if (checkRow.EventType == RunEventEnum.RunEventType.Pickup)
                     {
-                        if (!resides.ContainsKey(checkRow.TripGUID))
+                        if (!cancelledDropoffs.ContainsKey(checkRow.TripGUID))
                         {
                             //update capacity
                             if (rowCapacity != null)
@@ -1002,9 +1002,9 @@ namespace SchAlgoLib
 
             // Trips whose dropoff is cancelled do not add load at pickup. Their dropoff is skipped
             // in the loop below, so adding load would leave it on board for the rest of the run.
-            Dictionary<Guid, IRunEvent> resides = new Dictionary<Guid, IRunEvent>();
+            Dictionary<Guid, IRunEvent> cancelledDropoffs = new Dictionary<Guid, IRunEvent>();
             foreach (IRunEvent drop in (from x in run.Events where x.EventType == RunEventEnum.RunEventType.Dropoff && x.IsCanceled == true select x))
-                resides.Add(drop.TripGUID, drop);
+                cancelledDropoffs.Add(drop.TripGUID, drop);
 
             NViolationSet vioSet = null;
 
@@ -1077,7 +1077,7 @@ namespace SchAlgoLib
 
                     }
 
-                    if (!resides.ContainsKey(evRow.TripGUID))
+                    if (!cancelledDropoffs.ContainsKey(evRow.TripGUID))
                     {
                         //update capacity
                         if (rowCapacity != null)
@@ -1921,8 +1921,8 @@ namespace SchAlgoLib
             double speedInMPH = 55;
             // The band lookup caps distance at 100, so trips over 100 miles use the 100-mile band.
             // The full distance is still used for the time.
-            double testForDist = distanceInMiles > 100 ? 100 : distanceInMiles;
-            Speed curSpeed = constants.SpeedList.Where(speed => testForDist >= speed.FromDistance && testForDist <= speed.ToDistance &&
+            double bandDistance = distanceInMiles > 100 ? 100 : distanceInMiles;
+            Speed curSpeed = constants.SpeedList.Where(speed => bandDistance >= speed.FromDistance && bandDistance <= speed.ToDistance &&
                                                         queryDateTime >= speed.FromTime && queryDateTime <= speed.ToTime).FirstOrDefault();
             if (curSpeed != null)
             {
@@ -2033,9 +2033,9 @@ namespace SchAlgoLib
             IRunEvent tempPrevEvent = run.Events[0];
             run.EstimatedDistanceInMiles = 0;
 
-            Dictionary<Guid, IRunEvent> resides = new Dictionary<Guid, IRunEvent>();
+            Dictionary<Guid, IRunEvent> cancelledDropoffs = new Dictionary<Guid, IRunEvent>();
             foreach (IRunEvent drop in (from x in run.Events where x.EventType == RunEventEnum.RunEventType.Dropoff && x.IsCanceled == true select x))
-                resides.Add(drop.TripGUID, drop);
+                cancelledDropoffs.Add(drop.TripGUID, drop);
 
             tempPrevEvent = run.Events[0];
 
