@@ -673,7 +673,7 @@ namespace SchAlgoLib
         /// </summary>
         protected void BatchThreadForRun(IRun run, List<IRunEvent> exSaveAllServiceTable, double? deadHeadMax)
         {
-            GetOptimumSchForRun1(run, exSaveAllServiceTable, deadHeadMax);
+            GetOptimumSchForRun(run, exSaveAllServiceTable, deadHeadMax);
 
             foreach (var sEvent in exSaveAllServiceTable.Where(pEvent => pEvent.EventType == RunEventEnum.RunEventType.Pickup).OrderBy(pEvent => pEvent.ReqTime))
             {
@@ -695,7 +695,7 @@ namespace SchAlgoLib
             List<Guid> corruptTrips = null;
             foreach (var run in _runList)
             {
-                GetOptimumSchForRun1(run, exSaveAllServiceTable, deadHeadMax);
+                GetOptimumSchForRun(run, exSaveAllServiceTable, deadHeadMax);
             }
 
             var sortedSaveAll = exSaveAllServiceTable.Where(pEvent => pEvent.EventType == RunEventEnum.RunEventType.Pickup).OrderBy(pEvent => pEvent.ReqTime);
@@ -811,7 +811,7 @@ namespace SchAlgoLib
         /// Parallel form: each run is scheduled on its own thread, and the method waits for all of
         /// them before settling conflicts. Every thread reads the same event table.
         /// </summary>
-        protected void BatchThread1(List<IRunEvent> exSaveAllServiceTable, double? deadHeadMax, SchAlgo1 schAlgo)
+        protected void BatchThreadParallel(List<IRunEvent> exSaveAllServiceTable, double? deadHeadMax, SchAlgo1 schAlgo)
         {
             List<IRun> activeRuns = _runList.Where(x => !x.IsCanceled).ToList();
             ManualResetEvent resetEvent = new ManualResetEvent(activeRuns.Count == 0);
@@ -821,7 +821,7 @@ namespace SchAlgoLib
                 // Each thread works only on its own run; runs must not share event lists.
                 new Thread(() =>
                 {
-                    GetOptimumSchForRun2(run, exSaveAllServiceTable, deadHeadMax);
+                    GetSchForRunInTimeOrder(run, exSaveAllServiceTable, deadHeadMax);
                     if (Interlocked.Decrement(ref toProcess) == 0)
                         resetEvent.Set();
                 }).Start();
@@ -1002,7 +1002,7 @@ namespace SchAlgoLib
         /// time, tries the one adding the least distance first. Keeps an insert only if the
         /// empty-driving limit holds and no new violations appear.
         /// </summary>
-        protected void GetOptimumSchForRun1(IRun run, List<IRunEvent> saveAllEvents, double? deadHeadMax)
+        protected void GetOptimumSchForRun(IRun run, List<IRunEvent> saveAllEvents, double? deadHeadMax)
         {
             SchAlgo1 schAlgo = new SchAlgo1();
 
@@ -1112,7 +1112,7 @@ namespace SchAlgoLib
         /// Simpler form used by the parallel pass: takes pickups one at a time in time order
         /// without comparing those sharing a time.
         /// </summary>
-        protected void GetOptimumSchForRun2(IRun run, List<IRunEvent> saveAllEvents, double? deadHeadMax)
+        protected void GetSchForRunInTimeOrder(IRun run, List<IRunEvent> saveAllEvents, double? deadHeadMax)
         {
             SchAlgo1 schAlgo = new SchAlgo1();
 
@@ -1301,7 +1301,7 @@ namespace SchAlgoLib
             _attemptLoadBallance = attemptLoadBallance;
             _maxEventsPerRun = maxEventsPerRun;
             _tripsToSchedule = tripsToSch;
-            Thread batchThread = new Thread(BatchThread1);
+            Thread batchThread = new Thread(BatchThreadFullPass);
             batchThread.Start();
         }
 
@@ -1310,7 +1310,7 @@ namespace SchAlgoLib
         /// onto one run, fills runs in two-hour windows with a widening empty-driving limit, then
         /// places leftovers one by one until a pass places nothing.
         /// </summary>
-        protected void BatchThread1()
+        protected void BatchThreadFullPass()
         {
             DateTime startTime = DateTime.Now;
 
@@ -1455,7 +1455,7 @@ namespace SchAlgoLib
                         List<IRunEvent> saveAllServiceTable = CreateSaveAllServiceTable(_allTripList.Where(x => _tripsToSchedule.Contains(x.TripGUID)).OrderBy(x => x.ScheduleSortOrder).ToList(), useFromDateTime, useToDateTime);
                         StatusMessage2 = "Optimizing schedule step #" + (++superLoopCount).ToString();
 
-                        BatchThread1(saveAllServiceTable, deadHeadMax, schAlgo);
+                        BatchThreadParallel(saveAllServiceTable, deadHeadMax, schAlgo);
                         deadHeadMax = deadHeadMax * 2;
 
                         // Trips that now have a run leave the pending list; stepping i back keeps
