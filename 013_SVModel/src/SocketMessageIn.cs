@@ -261,45 +261,45 @@ namespace SVModel
                     {
 
                     }
-                    double dleat = 0;
-                    if(!double.TryParse(p[10], out dleat))
+                    double arriveLat = 0;
+                    if(!double.TryParse(p[10], out arriveLat))
                     {
                         _arriveLat = 0;
                     }
                     else
                     {
-                        _arriveLat = dleat;
+                        _arriveLat = arriveLat;
                     }
-                    double dleon = 0;
-                    if (!double.TryParse(p[11], out dleon))
+                    double arriveLon = 0;
+                    if (!double.TryParse(p[11], out arriveLon))
                     {
                         _arriveLon = 0;
                     }
                     else
                     {
-                        _arriveLon = dleon;
+                        _arriveLon = arriveLon;
                     }
 
                     break;
                 case "CNS":
                     _messageType = MessageType.CANCELNOSHOW;
                     getGPSValues(p);
-                    int iMyVal;
+                    int noShowEventId;
                     // For cancels, field 8 is read twice: getGPSValues takes it as the trigger id,
                     // and here it is also taken as the service event id.
-                    if (Int32.TryParse(p[8], out iMyVal))
+                    if (Int32.TryParse(p[8], out noShowEventId))
                     {
-                        _serviceEventId = iMyVal;
+                        _serviceEventId = noShowEventId;
                     }
                     break;
 
                 case "CAD":
                     _messageType = MessageType.CANCELATDOOR;
                     getGPSValues(p);
-                    int myVal;
-                    if (Int32.TryParse(p[8], out myVal))
+                    int atDoorEventId;
+                    if (Int32.TryParse(p[8], out atDoorEventId))
                     {
-                        _serviceEventId = myVal;
+                        _serviceEventId = atDoorEventId;
                     }
                     break;
 
