@@ -47,11 +47,11 @@ namespace SVModelAbbr
         /// </summary>
         public PhoneNumber(string strSerializedObject)
         {
-            string[] strArray = strSerializedObject.Split('|');
-            int iCnt = 0;
-            foreach (string s in strArray)
+            string[] fields = strSerializedObject.Split('|');
+            int fieldIndex = 0;
+            foreach (string s in fields)
             {
-                switch (iCnt)
+                switch (fieldIndex)
                 {
                     case 0:
                         // Throws FormatException if the first segment is not a Guid.
@@ -79,7 +79,7 @@ namespace SVModelAbbr
                         this.Comment = s;
                         break;
                 }
-                ++iCnt;
+                ++fieldIndex;
             }
         }
         
