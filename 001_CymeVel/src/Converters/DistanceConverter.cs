@@ -20,10 +20,10 @@ namespace CymeVel.Converters
             // Parsing the string form accepts any numeric value type; null or non-numeric input
             // falls into the catch and shows empty text.
             decimal distance = decimal.Parse(value.ToString());
-            if (((App)App.Current).ClientInfo.KilometerOrMileIsKilometer) // km
+            if (App.Current.ClientInfo.KilometerOrMileIsKilometer) // km
                 distance = distance * 1.60934m;
             double roundedValue;
-            if (((App)App.Current).MileagePrecision == 0)
+            if (App.Current.MileagePrecision == 0)
             {
                 // Manual half-up rounding, since decimal.Round defaults to banker's rounding: 2.5
                 // gives 3, not 2.
@@ -31,10 +31,10 @@ namespace CymeVel.Converters
             }
             else
             {
-                roundedValue = (double)decimal.Round(distance, ((App)App.Current).MileagePrecision);
+                roundedValue = (double)decimal.Round(distance, App.Current.MileagePrecision);
             }
             // The format digits match the precision, so 3.1 at precision 2 displays as "3.10".
-            return roundedValue.ToString("f" + ((App)App.Current).MileagePrecision.ToString());
+            return roundedValue.ToString("f" + App.Current.MileagePrecision.ToString());
             }
             catch { return String.Empty; }
         }

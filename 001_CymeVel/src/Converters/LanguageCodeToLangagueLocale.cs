@@ -15,14 +15,14 @@ namespace CymeVel.Converters
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             // Read before the default language is resolved.
-            var langDict = ((App)App.Current).ClientInfo.LanguageCodes;
+            var langDict = App.Current.ClientInfo.LanguageCodes;
             string LangCode = "en-US";
             try
             {
                 // SingleOrDefault throws when more than one setting matches, and that is caught as
                 // en-US. When no setting matches it returns null, which replaces the en-US
                 // default.
-                LangCode = ((App)App.Current).Settings.Where(x => x.Type == "DefaultNotificationLanguage").Select(x => x.Value).SingleOrDefault();
+                LangCode = App.Current.Settings.Where(x => x.Type == "DefaultNotificationLanguage").Select(x => x.Value).SingleOrDefault();
             }
             catch
             {
@@ -35,11 +35,11 @@ namespace CymeVel.Converters
                 {
                     // If the default code has no entry, or is null, the en-US summary is used. If
                     // en-US is missing too, the exception escapes.
-                    return ((App)App.Current).DictLanguages[LangCode].LanguageSummary;
+                    return App.Current.DictLanguages[LangCode].LanguageSummary;
                 }
                 catch (Exception ex)
                 {
-                    return ((App)App.Current).DictLanguages["en-US"].LanguageSummary;
+                    return App.Current.DictLanguages["en-US"].LanguageSummary;
                 }
             }
             // From here, a failed lookup returns an empty string, not a default language summary.
@@ -51,15 +51,15 @@ namespace CymeVel.Converters
                     // for the configured default.
                     if (string.IsNullOrEmpty(value.ToString()))
                     {
-                        return ((App)App.Current).DictLanguages[LangCode].LanguageSummary;
+                        return App.Current.DictLanguages[LangCode].LanguageSummary;
                     }
                     else
                     {
-                        return ((App)App.Current).DictLanguages[value.ToString()].LanguageSummary;
+                        return App.Current.DictLanguages[value.ToString()].LanguageSummary;
                     }
                 }
                 
-                return ((App)App.Current).DictLanguages[value.ToString()].LanguageSummary;
+                return App.Current.DictLanguages[value.ToString()].LanguageSummary;
             }
             catch
             {

@@ -21,7 +21,7 @@ namespace CymeVel.Converters
                 }
                 time = parsed;
             }
-            return time.Value.ToString(((App)App.Current).TimeFormatString, culture);
+            return time.Value.ToString(App.Current.TimeFormatString, culture);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

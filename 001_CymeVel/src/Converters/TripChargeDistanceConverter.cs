@@ -24,7 +24,7 @@ namespace CymeVel.Converters
                 double roundedValue;
                 // A precision stored on the charge overrides the application-wide setting. Unlike
                 // DistanceConverter, no kilometre conversion is applied here.
-                var mileagePrecision = tripCharge.MileagePrecision.HasValue ? tripCharge.MileagePrecision.Value : ((App)App.Current).MileagePrecision;
+                var mileagePrecision = tripCharge.MileagePrecision.HasValue ? tripCharge.MileagePrecision.Value : App.Current.MileagePrecision;
                 if (mileagePrecision == 0)
                 {
                     // Half-up rounding at whole units: 4.5 shows as 5, whereas decimal.Round would

@@ -15,7 +15,7 @@ namespace CymeVel.Converters
             var offset = Tools.UtilTool.NowForClient() - item.PickupEvent.ReqTime.Value;
             // Past pickups always get a tooltip; upcoming ones only when within the configured
             // alert window on either side of zero.
-            if (offset.TotalMinutes > 0 || (offset.TotalMinutes < ((App)App.Current).ClientInfo.TripSchLateAlertOffsetMinutes && offset.TotalMinutes > -((App)App.Current).ClientInfo.TripSchLateAlertOffsetMinutes))
+            if (offset.TotalMinutes > 0 || (offset.TotalMinutes < App.Current.ClientInfo.TripSchLateAlertOffsetMinutes && offset.TotalMinutes > -App.Current.ClientInfo.TripSchLateAlertOffsetMinutes))
             {
                 // Hours and Minutes are components, not totals, so 1h25m reads "1 hour 25
                 // minutes"; days are dropped.

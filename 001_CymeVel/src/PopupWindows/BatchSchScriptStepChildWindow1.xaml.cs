@@ -28,9 +28,9 @@ namespace CymeVel.PopupWindows
 
         private void BatchSchScriptStepChildWindow1_Loaded(object sender, System.Windows.RoutedEventArgs e)
         {
-            var getTemplateSchProxy = ((App)App.Current).GetSVServiceClient();
+            var getTemplateSchProxy = App.Current.GetSVServiceClient();
             getTemplateSchProxy.GetTemplateSchedulesCompleted += new System.EventHandler<GetTemplateSchedulesCompletedEventArgs>(this.getTemplateSchProxy_GetTemplateSchedulesCompleted);
-            getTemplateSchProxy.GetTemplateSchedulesAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId);
+            getTemplateSchProxy.GetTemplateSchedulesAsync(App.Current.WCFToken, App.Current.User.SVClientId);
             this.Cursor = Cursors.Wait;
         }
 
@@ -42,9 +42,9 @@ namespace CymeVel.PopupWindows
 
             // The customer template request starts only after the calendar templates arrive, so
             // the wait cursor stays on until the second reply restores it.
-            var svClient2 = ((App)App.Current).GetSVServiceClient();
+            var svClient2 = App.Current.GetSVServiceClient();
             svClient2.GetTemplateSchedulesNewCompleted += new EventHandler<GetTemplateSchedulesNewCompletedEventArgs>(getTemplateSchProxyNew_GetTemplateSchedulesNewCompleted);
-            svClient2.GetTemplateSchedulesNewAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId);
+            svClient2.GetTemplateSchedulesNewAsync(App.Current.WCFToken, App.Current.User.SVClientId);
         }
 
         private void getTemplateSchProxyNew_GetTemplateSchedulesNewCompleted(object sender, GetTemplateSchedulesNewCompletedEventArgs e)
@@ -53,7 +53,7 @@ namespace CymeVel.PopupWindows
             cboTempateScheduleNew.ItemsSource = (e.Error == null && !e.Cancelled ? e.Result : null);
 
             // Vehicle groups are bound last, once both template lists are in place.
-            cboVehicGroup.ItemsSource = ((App)App.Current).VehicleGroupsForDropDown;
+            cboVehicGroup.ItemsSource = App.Current.VehicleGroupsForDropDown;
 
             this.Cursor = Cursors.Arrow;
         }

@@ -91,7 +91,7 @@ namespace CymeVel.PopupWindows
             var workRoleTask = (WorkerRoleTask)DataContext;
             if (workRoleTask.Type == WorkerRoleTask.TaskType.MTMImport)
             {
-                var runTaskProxy = ((App)App.Current).GetReportServiceClient();
+                var runTaskProxy = App.Current.GetReportServiceClient();
                 runTaskProxy.DoMTMImportCompleted += runTaskProxy_DoMTMImportCompleted;
                 // The task's FTP and email settings are sent as currently edited, even if the
                 // dialog is later cancelled.

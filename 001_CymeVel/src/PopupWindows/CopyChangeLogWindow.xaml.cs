@@ -81,14 +81,14 @@ namespace CymeVel.PopupWindows
             // one day only completes 288 batches.
             progress1.Maximum = (((datePickerTo.SelectedDate.Value - datePickerFrom.SelectedDate.Value).TotalDays + 1) * _dateTimeArray.Count);
             progress1.Value = 0;
-            var copyProxy = ((CymeVel.App)App.Current).GetReportServiceClient();
+            var copyProxy = App.Current.GetReportServiceClient();
             // Each window runs from boundary i to i+1 on the current date; the index is advanced
             // between the two so it points at the window's end.
             var fromDt = new DateTime(_curCopyDate.Year, _curCopyDate.Month, _curCopyDate.Day, _dateTimeArray[_hourWindowIndex].Hour, _dateTimeArray[_hourWindowIndex].Minute, _dateTimeArray[_hourWindowIndex].Second);
             _hourWindowIndex++;
             var toDt = new DateTime(_curCopyDate.Year, _curCopyDate.Month, _curCopyDate.Day, _dateTimeArray[_hourWindowIndex].Hour, _dateTimeArray[_hourWindowIndex].Minute, _dateTimeArray[_hourWindowIndex].Second);
             copyProxy.CopyChangeLogToChangeLog1Completed += copyProxy_CopyChangeLogToChangeLog1Completed;
-            copyProxy.CopyChangeLogToChangeLog1Async(((App)(App.Current)).User.SVClientId, fromDt.ToString(), toDt.ToString(), radioTrip.IsChecked.Value ? ChangeLog.ETableName.Trip : ChangeLog.ETableName.Customer);
+            copyProxy.CopyChangeLogToChangeLog1Async(App.Current.User.SVClientId, fromDt.ToString(), toDt.ToString(), radioTrip.IsChecked.Value ? ChangeLog.ETableName.Trip : ChangeLog.ETableName.Customer);
         }
 
         /// <summary>
@@ -119,9 +119,9 @@ namespace CymeVel.PopupWindows
                 var fromDt = new DateTime(_curCopyDate.Year, _curCopyDate.Month, _curCopyDate.Day, _dateTimeArray[_hourWindowIndex].Hour, _dateTimeArray[_hourWindowIndex].Minute, _dateTimeArray[_hourWindowIndex].Second);
                 _hourWindowIndex++;
                 var toDt = new DateTime(_curCopyDate.Year, _curCopyDate.Month, _curCopyDate.Day, _dateTimeArray[_hourWindowIndex].Hour, _dateTimeArray[_hourWindowIndex].Minute, _dateTimeArray[_hourWindowIndex].Second);
-                var copyProxy = ((CymeVel.App)App.Current).GetReportServiceClient();
+                var copyProxy = App.Current.GetReportServiceClient();
                 copyProxy.CopyChangeLogToChangeLog1Completed += copyProxy_CopyChangeLogToChangeLog1Completed;
-                copyProxy.CopyChangeLogToChangeLog1Async(((App)(App.Current)).User.SVClientId, fromDt.ToString(), toDt.ToString(), radioTrip.IsChecked.Value ? ChangeLog.ETableName.Trip : ChangeLog.ETableName.Customer);
+                copyProxy.CopyChangeLogToChangeLog1Async(App.Current.User.SVClientId, fromDt.ToString(), toDt.ToString(), radioTrip.IsChecked.Value ? ChangeLog.ETableName.Trip : ChangeLog.ETableName.Customer);
                 // Deferred so the status text reflects the index already advanced for the request
                 // just sent.
                 Dispatcher.BeginInvoke(new Action(UpdateStatus));

@@ -38,7 +38,7 @@ namespace CymeVel.PopupWindows
             _editMode = editMode;
             InitializeComponent();
             this.WindowStartupLocation = WindowStartupLocation.CenterScreen;
-            var fundingSourceList = ((App)App.Current).ActiveFundingSourceList;
+            var fundingSourceList = App.Current.ActiveFundingSourceList;
             // The funding source drop-down offers only payee sources. Loaded sets the same list
             // again.
             cboFundingSource.ItemsSource = fundingSourceList.Where(x => x.IsPayee == true).ToList();
@@ -309,7 +309,7 @@ namespace CymeVel.PopupWindows
             }
             // The tint applied here is undone in Closed.
             WindowAnimationTool.TintWindows();
-            var fundingsourceSetting = ((App)App.Current).Settings.Where(x => x.Type == "ShowFundingSourceForRun").FirstOrDefault();
+            var fundingsourceSetting = App.Current.Settings.Where(x => x.Type == "ShowFundingSourceForRun").FirstOrDefault();
             bool showFundingSource = false;
             if (fundingsourceSetting != null)
             {
@@ -347,7 +347,7 @@ namespace CymeVel.PopupWindows
             stackPanelCancel.Visibility = _editMode == Mode.DailyRun && ((DailyRun.NumTrip == 0 && DailyRun.IsCanceled == false) || DailyRun.IsCanceled == true) ? Visibility.Visible : Visibility.Collapsed;
             if (stackPanelCancel.Visibility == Visibility.Visible)
             {
-                btnCancelRun.Style = DailyRun.IsCanceled ? (Style)((App)App.Current).Resources["UnscheduleButton"] : (Style)((App)App.Current).Resources["ButtonDelete"];
+                btnCancelRun.Style = DailyRun.IsCanceled ? (Style)App.Current.Resources["UnscheduleButton"] : (Style)App.Current.Resources["ButtonDelete"];
                 textBlockCancelPrompt.Text = DailyRun.IsCanceled ? "Activate run..." : "Cancel run...";
                 var toolTip = DailyRun.IsCanceled ? "Activate run for day" : "Cancel run for day";
                 ToolTipService.SetToolTip(btnCancelRun, toolTip);
@@ -359,12 +359,12 @@ namespace CymeVel.PopupWindows
                 this.textBlockSchDate.Text = swt.FromDate.ToLongDateString();
             }
 
-            cboFundingSource.ItemsSource = ((App)App.Current).ActiveFundingSourceList.Where(fs => fs.IsPayee == true).ToList();
+            cboFundingSource.ItemsSource = App.Current.ActiveFundingSourceList.Where(fs => fs.IsPayee == true).ToList();
 
             // The saved funding source is looked up in the full active list, which may hold a
             // source that is not a payee.
             if (swt.FundingSourceId != null && swt.FundingSourceId.HasValue)
-                cboFundingSource.SelectedItem = ((App)App.Current).ActiveFundingSourceList.Where(x => x.FundingSourceId == swt.FundingSourceId.Value).FirstOrDefault();
+                cboFundingSource.SelectedItem = App.Current.ActiveFundingSourceList.Where(x => x.FundingSourceId == swt.FundingSourceId.Value).FirstOrDefault();
 
 
             // Each address control edits the template's address object directly. A null address
@@ -375,12 +375,12 @@ namespace CymeVel.PopupWindows
 
             // Employees and vehicles load asynchronously. Until their callbacks run, the combos
             // are empty.
-            Service1Client proxy = ((App)App.Current).GetSVServiceClient();
+            Service1Client proxy = App.Current.GetSVServiceClient();
             proxy.GetEmployeesCompleted += new EventHandler<GetEmployeesCompletedEventArgs>(client_GetEmployeesCompleted);
-            proxy.GetEmployeesAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId);
+            proxy.GetEmployeesAsync(App.Current.WCFToken, App.Current.User.SVClientId);
 
             proxy.GetVehiclesCompleted += new EventHandler<GetVehiclesCompletedEventArgs>(client_GetVehiclesCompleted);
-            proxy.GetVehiclesAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId);
+            proxy.GetVehiclesAsync(App.Current.WCFToken, App.Current.User.SVClientId);
             // "Indefinite" is stored as ToDate == DateTime.MaxValue. The checkbox compares short
             // date strings, so any time on that last day counts, while the date picker is disabled
             // only for the exact value.
@@ -390,7 +390,7 @@ namespace CymeVel.PopupWindows
             if (this._editMode == Mode.TemplateRun)
             {
                 List<FundingSourceSelect> prs = new List<FundingSourceSelect>();
-                var activeFundingSources = ((App)App.Current).ActiveFundingSourceList;
+                var activeFundingSources = App.Current.ActiveFundingSourceList;
                 foreach (var item in activeFundingSources)
                 {
                     // In TemplateRun mode ExclusiveFundingSourceIds must not be null. Every active
@@ -457,9 +457,9 @@ namespace CymeVel.PopupWindows
             }
             else
             {
-                Service1Client proxy = ((App)App.Current).GetSVServiceClient();
+                Service1Client proxy = App.Current.GetSVServiceClient();
                 proxy.GetRunByMDCLoginCompleted += new EventHandler<GetRunByMDCLoginCompletedEventArgs>(Svc_GetRunByMDCLoginCompleted);
-                proxy.GetRunByMDCLoginAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, this.tbMDCLogin.Text.Trim());
+                proxy.GetRunByMDCLoginAsync(App.Current.WCFToken, App.Current.User.SVClientId, this.tbMDCLogin.Text.Trim());
             }
         }
 
@@ -552,16 +552,16 @@ namespace CymeVel.PopupWindows
             }
             ServiceWorkTemplate swt = (ServiceWorkTemplate)this.DataContext;
 
-            Service1Client proxy = ((App)App.Current).GetSVServiceClient();
+            Service1Client proxy = App.Current.GetSVServiceClient();
             proxy.CreateServiceWorkDayCompleted += new EventHandler<CreateServiceWorkDayCompletedEventArgs>(proxy_CreateServiceWorkDayCompleted);
             // The button stays disabled until the completion handler runs, which blocks repeated
             // requests for the same day.
             btnCreatePastDayRun.IsEnabled = false;
-            proxy.CreateServiceWorkDayAsync(((App)App.Current).WCFToken
-                                            , ((App)App.Current).User.SVClientId
+            proxy.CreateServiceWorkDayAsync(App.Current.WCFToken
+                                            , App.Current.User.SVClientId
                                             , swt.WorkTemplateId
                                             , datePickerPastDay.SelectedDate.Value.ToShortDateString()
-                                            , ((App)App.Current).User.Email);
+                                            , App.Current.User.Email);
             this.Cursor = Cursors.Wait;
         }
 

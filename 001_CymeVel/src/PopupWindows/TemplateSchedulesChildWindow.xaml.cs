@@ -60,7 +60,7 @@ namespace CymeVel.PopupWindows
             this.textBlockHeading.Text = "Create a template schedule using the schedule for " + forDate.ToLongDateString() +
                 ". " + numCalendarTrips.ToString() + " trips of " + totalTrips.ToString() + " total trips.";
 
-            this.buttonExistingTemplateSchedules.Style = (Style)((App)App.Current).Resources["ButtonPuzzleBlue"];
+            this.buttonExistingTemplateSchedules.Style = (Style)App.Current.Resources["ButtonPuzzleBlue"];
 
             this.gridMain.Visibility = System.Windows.Visibility.Visible;
             this.gridData.Visibility = System.Windows.Visibility.Collapsed;
@@ -80,7 +80,7 @@ namespace CymeVel.PopupWindows
             // handler runs once for this call.
             SVServiceReference.Service1Client proxy = ((App)Application.Current).GetSVServiceClient();
             proxy.GetServiceWorkTemplatesCompleted += new EventHandler<SVServiceReference.GetServiceWorkTemplatesCompletedEventArgs>(GetRunsProxy_GetServiceWorkTemplatesCompleted);
-            proxy.GetServiceWorkTemplatesAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId);
+            proxy.GetServiceWorkTemplatesAsync(App.Current.WCFToken, App.Current.User.SVClientId);
             this.Cursor = Cursors.Wait;
         }
 
@@ -98,12 +98,12 @@ namespace CymeVel.PopupWindows
 
             _templateRunList.Clear();
 
-            if (!((App)App.Current).IsAdmin && ((App)App.Current).User.VehicleIds != null && ((App)App.Current).User.VehicleIds.Count > 0)
+            if (!App.Current.IsAdmin && App.Current.User.VehicleIds != null && App.Current.User.VehicleIds.Count > 0)
             {
                 // Non-admin users with a non-empty vehicle list only see runs on their own
                 // vehicles. Admins, and users without vehicle ids, see every run the service
                 // returns.
-                foreach (ServiceWorkTemplate ser in e.Result.Where(x => ((App)App.Current).User.VehicleIds.Contains(x.Vehicle.VehicleId) &&
+                foreach (ServiceWorkTemplate ser in e.Result.Where(x => App.Current.User.VehicleIds.Contains(x.Vehicle.VehicleId) &&
                 ((!checkBoxShowInactiveRuns.IsChecked.Value && x.ToDate >= DateTime.Today) || checkBoxShowInactiveRuns.IsChecked.Value)))
                 {
                     TemplateRunSelect runSelect = new TemplateRunSelect { Run = ser, Selected = false };

@@ -63,7 +63,7 @@ namespace CymeVel.Tools
                 CurrentProcessDate = _distinctServiceDates[0];
                 if (OnProcessingDate != null)
                     OnProcessingDate(this);
-                App app = ((App)App.Current);
+                App app = App.Current;
                 var getSchDayProxy = app.GetSVServiceClient();
                 // A new client comes from the app for every date, and this handler is attached to
                 // that client only, so one completion arrives per requested date.
@@ -514,7 +514,7 @@ namespace CymeVel.Tools
                 fields.Add(SchTrip.FormatCSVField(stat.PassengerName));
                 fields.Add(SchTrip.FormatCSVField(stat.PickupAddress));
                 fields.Add(SchTrip.FormatCSVField(stat.DropoffAddress));
-                fields.Add(SchTrip.FormatCSVField(stat.ApptTime.HasValue ? stat.ApptTime.Value.ToString(((App)(App.Current)).TimeFormatString) : String.Empty));
+                fields.Add(SchTrip.FormatCSVField(stat.ApptTime.HasValue ? stat.ApptTime.Value.ToString(App.Current.TimeFormatString) : String.Empty));
 
                 sb.Append(String.Join(",", fields.ToArray())).Append("\r\n");
             }
@@ -588,10 +588,10 @@ namespace CymeVel.Tools
                 List<string> fields = new List<string>();
                 fields.Add(SchTrip.FormatCSVField(stat.PickupEventName));
                 fields.Add(SchTrip.FormatCSVField(stat.DropoffEventName));
-                fields.Add(SchTrip.FormatCSVField(stat.ActualPickupTime.ToString(((App)(App.Current)).TimeFormatString)));
-                fields.Add(SchTrip.FormatCSVField(stat.ActualDropoffTime.ToString(((App)(App.Current)).TimeFormatString)));
-                fields.Add(SchTrip.FormatCSVField(stat.StartTime.ToString(((App)(App.Current)).TimeFormatString)));
-                fields.Add(SchTrip.FormatCSVField(stat.EndTime.ToString(((App)(App.Current)).TimeFormatString)));
+                fields.Add(SchTrip.FormatCSVField(stat.ActualPickupTime.ToString(App.Current.TimeFormatString)));
+                fields.Add(SchTrip.FormatCSVField(stat.ActualDropoffTime.ToString(App.Current.TimeFormatString)));
+                fields.Add(SchTrip.FormatCSVField(stat.StartTime.ToString(App.Current.TimeFormatString)));
+                fields.Add(SchTrip.FormatCSVField(stat.EndTime.ToString(App.Current.TimeFormatString)));
                 fields.Add(SchTrip.FormatCSVField(stat.PayableHours.ToString("f1")));
 
                 sb.Append(String.Join(",", fields.ToArray())).Append("\r\n");

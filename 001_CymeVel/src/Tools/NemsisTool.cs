@@ -50,9 +50,9 @@ namespace CymeVel.Tools
 
             // A new client is created and subscribed for each place. Because the handler is
             // attached to that client alone, each reply is handled once.
-            Service1Client fipsCodeClient = ((App)App.Current).GetSVServiceClient();
+            Service1Client fipsCodeClient = App.Current.GetSVServiceClient();
             fipsCodeClient.GetFIPSCodesCompleted += GetPlaceCodesCompleted;
-            fipsCodeClient.GetFIPSCodesAsync(((App)App.Current).User.SVClientId, _cityName, _stateAbbreviation);
+            fipsCodeClient.GetFIPSCodesAsync(App.Current.User.SVClientId, _cityName, _stateAbbreviation);
         }
 
         /// <summary>

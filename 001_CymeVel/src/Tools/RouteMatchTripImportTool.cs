@@ -67,7 +67,7 @@ namespace CymeVel.Tools
             string spaceType = "WCH";
             // The first configured space type whose description starts with "OVERSIZED" is used
             // for oversized riders. If there is none, they fall back to WCH.
-            var dblExtra = ((App)App.Current).SpaceTypes.Where(x => x.Description.ToUpper().StartsWith("OVERSIZED")).FirstOrDefault();
+            var dblExtra = App.Current.SpaceTypes.Where(x => x.Description.ToUpper().StartsWith("OVERSIZED")).FirstOrDefault();
             if (dblExtra != null)
             {
                 spaceType = dblExtra.SpaceType;
@@ -437,7 +437,7 @@ namespace CymeVel.Tools
         {
             // Single throws if the ReqPickupTimeOffsetMinutes setting is missing or listed more
             // than once. A value of "N/A" means an offset of 0.
-            var sServiceSetting = ((App)App.Current).Settings.Where(x => x.Type == "ReqPickupTimeOffsetMinutes").Single();
+            var sServiceSetting = App.Current.Settings.Where(x => x.Type == "ReqPickupTimeOffsetMinutes").Single();
             double upTime = 0;
             if (sServiceSetting.Value != "N/A")
             {

@@ -446,7 +446,7 @@ namespace CymeVel.Tools
                 {
                     // Space types were upper-cased on import and are compared against the app's
                     // upper-cased list. An empty space type is reported as "(empty)".
-                    if (((App)App.Current).SpaceTypes.Where(x => x.SpaceType.ToUpper().Equals(st)).Count() == 0)
+                    if (App.Current.SpaceTypes.Where(x => x.SpaceType.ToUpper().Equals(st)).Count() == 0)
                     {
                         strSpaceTypes += !string.IsNullOrWhiteSpace(strSpaceTypes) ? ", " : string.Empty;
                         strSpaceTypes += "'" + (!string.IsNullOrWhiteSpace(st) ? st : "(empty)") + "'";

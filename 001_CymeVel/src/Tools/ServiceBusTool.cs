@@ -67,7 +67,7 @@ namespace CymeVel.Tools
         {
             // This uses the same condition as Initalize, so it only tears down what Initalize may
             // have created.
-            if (IsBetaClient() && ((App)App.Current).DisableDispatchRefresh)
+            if (IsBetaClient() && App.Current.DisableDispatchRefresh)
             {
                 if (_tripsSubscriptionClient != null)
                 {
@@ -150,7 +150,7 @@ namespace CymeVel.Tools
             {
                 // IsBetaClient already returns DisableDispatchRefresh, so this is one flag checked
                 // twice. Nothing is set up unless that flag is true.
-                if (IsBetaClient() && ((App)App.Current).DisableDispatchRefresh)
+                if (IsBetaClient() && App.Current.DisableDispatchRefresh)
                 {
                     _useConnString = serviceBussConnString;
                     // A null or empty argument falls back to the built-in connection string.
@@ -259,7 +259,7 @@ namespace CymeVel.Tools
 
         internal bool IsBetaClient()
         {
-            return ((App)App.Current).DisableDispatchRefresh;
+            return App.Current.DisableDispatchRefresh;
         }
 
         private async Task OnGPSMessage(BrokeredMessage msg)

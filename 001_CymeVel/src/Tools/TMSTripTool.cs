@@ -211,7 +211,7 @@ namespace CymeVel.Tools
                                 // The STR check reads the application-wide space type list through
                                 // App.Current, so this branch requires the WPF App instance to
                                 // exist.
-                                if (((App)App.Current).SpaceTypes.Where(x => x.SpaceType == "STR").Count() > 0)
+                                if (App.Current.SpaceTypes.Where(x => x.SpaceType == "STR").Count() > 0)
                                 {
                                     impTrip.SpaceType = "STR";
                                     break;

@@ -78,7 +78,7 @@ namespace CymeVel.Tools
                 reportingService.GetChangeDetail1Completed += GetTripHistoryProxy_GetChangeDetail1Completed;
                 // The 20-years-back to 1-year-ahead range effectively asks for the whole history
                 // of the trip.
-                reportingService.GetChangeDetail1Async(((App)App.Current).User.SVClientId, DateTime.Now.AddYears(-20).ToShortDateString(), DateTime.Now.AddYears(1).ToShortDateString(), 0,
+                reportingService.GetChangeDetail1Async(App.Current.User.SVClientId, DateTime.Now.AddYears(-20).ToShortDateString(), DateTime.Now.AddYears(1).ToShortDateString(), 0,
                     0, tripGUID, null);
             }
         }

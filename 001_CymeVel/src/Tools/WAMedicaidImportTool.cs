@@ -370,7 +370,7 @@ namespace CymeVel.Tools
           
             // Single throws when the ReqPickupTimeOffsetMinutes setting is missing or appears more
             // than once.
-            var reqPickupTimeOffset = ((App)App.Current).Settings.Single(x => x.Type == "ReqPickupTimeOffsetMinutes");
+            var reqPickupTimeOffset = App.Current.Settings.Single(x => x.Type == "ReqPickupTimeOffsetMinutes");
             // The value "N/A" leaves the offset at double.MaxValue.
             var reqPUTMins = double.MaxValue;
             if (reqPickupTimeOffset.Value != "N/A")

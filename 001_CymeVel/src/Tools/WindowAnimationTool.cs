@@ -7,28 +7,28 @@ namespace CymeVel.Tools
     {
         public static void TintWindows()
         {
-            ((App)App.Current).MainPage.TintMe();
+            App.Current.MainPage.TintMe();
             foreach (var win in MainWindow.ChildWindows)
                 win.TintMe();
         }
 
         public static void UntintWindows()
         {
-            ((App)App.Current).MainPage.UntintMe();
+            App.Current.MainPage.UntintMe();
             foreach (var win in MainWindow.ChildWindows)
                 win.UntintMe();
         }
 
         public static void MinimizeWindows()
         {
-            ((App)App.Current).MainPage.MinimizeMe();
+            App.Current.MainPage.MinimizeMe();
             foreach (var win in MainWindow.ChildWindows)
                 win.MinimizeMe();
         }
 
         public static void RestoreWindows()
         {
-            ((App)App.Current).MainPage.RestoreMe();
+            App.Current.MainPage.RestoreMe();
             foreach (var win in MainWindow.ChildWindows)
                 win.RestoreMe();
         }

@@ -191,7 +191,7 @@ namespace CymeVel.User_Controls
             {
                 if (MessageBox.Show("Copy calendar trip charges to daily trips?", "Confirm Copy", MessageBoxButton.OKCancel) == MessageBoxResult.OK)
                 {
-                    var proxy = ((App)App.Current).GetReportServiceClient();
+                    var proxy = App.Current.GetReportServiceClient();
                     this.Cursor = Cursors.Wait;
                     proxy.CopyCalendarTripChargesForDateRangeCompleted += CopyCalendarTripChargesProxy_CopyCalendarTripChargesForDateRangeCompleted;
                     proxy.CopyCalendarTripChargesForDateRangeAsync(

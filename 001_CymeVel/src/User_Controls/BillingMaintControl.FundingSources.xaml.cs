@@ -338,16 +338,16 @@ namespace CymeVel.User_Controls
                     // Trimmed before saving, so leading and trailing spaces never reach the
                     // service.
                     fs.Name = fs.Name.Trim();
-                    Service1Client client = ((App)App.Current).GetSVServiceClient();
+                    Service1Client client = App.Current.GetSVServiceClient();
                     // Id 0 marks a source that has not been saved yet; any other id is an update.
                     if (fs.FundingSourceId == 0)
                     {
                         client.AddNewFundingSourceCompleted +=
                             new EventHandler<AddNewFundingSourceCompletedEventArgs>(
                                 Client_AddNewFundingSourceCompleted);
-                        client.AddNewFundingSourceAsync(((App)App.Current).WCFToken,
-                            ((App)App.Current).User.SVClientId, fs,
-                            ((App)App.Current).User.Email);
+                        client.AddNewFundingSourceAsync(App.Current.WCFToken,
+                            App.Current.User.SVClientId, fs,
+                            App.Current.User.Email);
                     }
                     else
                     {
@@ -359,9 +359,9 @@ namespace CymeVel.User_Controls
                         updatedFundingSourceId = fs.FundingSourceId;
                         client.UpdateFundingSourceCompleted +=
                             new EventHandler<System.ComponentModel.AsyncCompletedEventArgs>(client_UpdateFundingSourceCompleted);
-                        client.UpdateFundingSourceAsync(((App)App.Current).WCFToken,
-                            ((App)App.Current).User.SVClientId, fs,
-                            ((App)App.Current).User.Email);
+                        client.UpdateFundingSourceAsync(App.Current.WCFToken,
+                            App.Current.User.SVClientId, fs,
+                            App.Current.User.Email);
                     }
                 }
         }

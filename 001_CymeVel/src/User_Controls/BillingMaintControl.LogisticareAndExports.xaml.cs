@@ -414,11 +414,11 @@ namespace CymeVel.User_Controls
             if (ucw.DialogResult == true)
             {
                 //call update
-                ReportingServiceClient proxy = ((App)App.Current).GetReportServiceClient();
+                ReportingServiceClient proxy = App.Current.GetReportServiceClient();
                 proxy.UpdateRunChargesCompleted += updateRunChargesProxy_UpdateRunChargesCompleted;
                 // The dates are sent as short date strings formatted in the current culture. The
                 // service starts a background task, so completion only means the task was queued.
-                proxy.UpdateRunChargesAsync(((App)App.Current).User.SVClientId, ucw.FromDate.ToShortDateString(), ucw.ToDate.ToShortDateString(), ((App)App.Current).User.Email); //Set this background task running
+                proxy.UpdateRunChargesAsync(App.Current.User.SVClientId, ucw.FromDate.ToShortDateString(), ucw.ToDate.ToShortDateString(), App.Current.User.Email); //Set this background task running
                 this.Cursor = Cursors.Wait;
             }
         }

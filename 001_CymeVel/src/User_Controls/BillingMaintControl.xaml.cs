@@ -225,15 +225,15 @@ namespace CymeVel.User_Controls
             b.ImageSource = image;
             canvasForm.Background = b;
 
-            cboEDIFundingSource.ItemsSource = ((App)(App.Current)).FundingSourceList;
+            cboEDIFundingSource.ItemsSource = App.Current.FundingSourceList;
             // The "[BRK]" entry is left out of the electronic submission list but kept in the 1500
             // form list.
-            cboEDIElectronicFundingSource.ItemsSource = CollectionUtils.ToObservableCollection(((App)(App.Current)).FundingSourceList.Where(x => !x.Name.Equals("[BRK]")));
+            cboEDIElectronicFundingSource.ItemsSource = CollectionUtils.ToObservableCollection(App.Current.FundingSourceList.Where(x => !x.Name.Equals("[BRK]")));
         }
 
         public void BindBillingItemGrid()
         {
-            CymeVel.SVServiceReference.Service1Client client = ((App)App.Current).GetSVServiceClient();
+            CymeVel.SVServiceReference.Service1Client client = App.Current.GetSVServiceClient();
 
             client.GetBillingItemsCompleted += new EventHandler<CymeVel.SVServiceReference.GetBillingItemsCompletedEventArgs>(client_GetBillingItemsCompleted);
             client.GetBillingItemsAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId);
@@ -256,7 +256,7 @@ namespace CymeVel.User_Controls
             SVModel.BillingItem item = (SVModel.BillingItem)sender;
             // A new service client is created for each change, so rapid edits to several fields
             // produce several independent update calls.
-            CymeVel.SVServiceReference.Service1Client client = ((App)App.Current).GetSVServiceClient();
+            CymeVel.SVServiceReference.Service1Client client = App.Current.GetSVServiceClient();
 
             client.UpdateBillingItemCompleted += new EventHandler<System.ComponentModel.AsyncCompletedEventArgs>(clientGridUpdate_UpdateBillingItemCompleted);
             client.UpdateBillingItemAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, item);
@@ -297,7 +297,7 @@ namespace CymeVel.User_Controls
                         // The text box positions and the form values are requested as two separate
                         // asynchronous calls on one client. Their completion handlers can run in
                         // either order.
-                        CymeVel.SVServiceReference.Service1Client client = ((App)App.Current).GetSVServiceClient();
+                        CymeVel.SVServiceReference.Service1Client client = App.Current.GetSVServiceClient();
                         client.GetHICFTextBoxPositionsCompleted += new EventHandler<CymeVel.SVServiceReference.GetHICFTextBoxPositionsCompletedEventArgs>(client_GetHICFTextBoxPositionsCompleted);
                         client.GetHICFTextBoxPositionsAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId);
 
@@ -344,7 +344,7 @@ namespace CymeVel.User_Controls
             {
                 if (biWindow.DialogResult.Value == true)
                 {
-                    SVServiceReference.Service1Client client = ((App)App.Current).GetSVServiceClient();
+                    SVServiceReference.Service1Client client = App.Current.GetSVServiceClient();
                     SVModel.BillingItem item = (SVModel.BillingItem)biWindow.DataContext;
                     // An id of 0 marks an item that has not been stored yet, so it is added. Any
                     // other id is updated.
@@ -401,7 +401,7 @@ namespace CymeVel.User_Controls
 
             textBlockFundingSourceNameTripAuth.Text =  tblkFundingSourceName.Text = fundingSource.Name.Trim();
 
-            CymeVel.SVServiceReference.Service1Client client = ((App)App.Current).GetSVServiceClient();
+            CymeVel.SVServiceReference.Service1Client client = App.Current.GetSVServiceClient();
 
             client.GetFundingSourceBillingItemsCompleted += new EventHandler<CymeVel.SVServiceReference.GetFundingSourceBillingItemsCompletedEventArgs>(client_GetFundingSourceBillingItemsCompleted);
             // Passing the extreme dates asks for items of every date range, so expiry filtering is

@@ -25,7 +25,7 @@ namespace CymeVel.User_Controls
             InitializeComponent();
             _bGotTripCharges = false;
             // The distance Edit button is shown only to admins or users allowed to edit schedules.
-            buttonEditDistance.Visibility = ((App)App.Current).IsAdmin || ((App)App.Current).User.AllowScheduleEdit ? Visibility.Visible : Visibility.Collapsed;
+            buttonEditDistance.Visibility = App.Current.IsAdmin || App.Current.User.AllowScheduleEdit ? Visibility.Visible : Visibility.Collapsed;
         }
 
         private void ChargeControl_Loaded(object sender, RoutedEventArgs e)
@@ -105,7 +105,7 @@ namespace CymeVel.User_Controls
                 SchTrip.DistCalcMode = SchTrip.DistanceCalculationMode.Estimated;
             }
             tbDistUsed.Text = decimal.Round(Convert.ToDecimal(currentTrip.BillingDistance),
-                ((App)App.Current).MileagePrecision).ToString();
+                App.Current.MileagePrecision).ToString();
             double newDistUsed = currentTrip.BillingDistance;
             if (origDistUsed != newDistUsed)
             {
@@ -141,7 +141,7 @@ namespace CymeVel.User_Controls
             // The new charge's distance is ImportedDistance rounded up to the item's own
             // precision, or to the app's mileage precision when the item has none.
             TripCharge tc = SVManager.ChargeTool.CreateRCharge(st.TripGUID,
-                SVManager.ChargeTool.DistanceRoundedUp(st.ImportedDistance, fsbi.MileageRoundingDecimalPrecision.HasValue ? fsbi.MileageRoundingDecimalPrecision.Value : ((App)App.Current).MileagePrecision),
+                SVManager.ChargeTool.DistanceRoundedUp(st.ImportedDistance, fsbi.MileageRoundingDecimalPrecision.HasValue ? fsbi.MileageRoundingDecimalPrecision.Value : App.Current.MileagePrecision),
                 _prevDeletedMileageAuth, fsbi, st.TripCharge);
 
             // The handler is attached before the charge joins the collection, so later Qty and
@@ -215,7 +215,7 @@ namespace CymeVel.User_Controls
 
                 // When the user has no User object, or HideChargeInfo is set, both totals are
                 // blanked, but ChargeTotal is still computed and the change event is still raised.
-                if (((App)App.Current).User != null && !((App)App.Current).User.HideChargeInfo)
+                if (App.Current.User != null && !App.Current.User.HideChargeInfo)
                 {
                     tbTotal.Text = "Total Trip Charge:  $" + decimal.Round(ChargeTotal, 2, MidpointRounding.AwayFromZero).ToString();
                     if (dgPayeeTripCharges.ItemsSource != null)
@@ -269,9 +269,9 @@ namespace CymeVel.User_Controls
 
         private void buttonDelete_Click(object sender, RoutedEventArgs e)
         {
-            if (!((App)App.Current).IsAdmin)
+            if (!App.Current.IsAdmin)
             {
-                if (((App)App.Current).User.SVClientId.Equals(17))
+                if (App.Current.User.SVClientId.Equals(17))
                 {
                     MessageBox.Show("Admin rights required to remove charge.");
                     return;
@@ -286,9 +286,9 @@ namespace CymeVel.User_Controls
 
         private void buttonAddCharge_Click(object sender, RoutedEventArgs e)
         {
-            if (!((App)App.Current).IsAdmin)
+            if (!App.Current.IsAdmin)
             {
-                if (((App)App.Current).User.SVClientId.Equals(17))
+                if (App.Current.User.SVClientId.Equals(17))
                 {
                     MessageBox.Show("Admin rights required to add charge.");
                     return;
@@ -303,9 +303,9 @@ namespace CymeVel.User_Controls
 
         private void btnAddNewHistory_Click(object sender, RoutedEventArgs e)
         {
-            if (!((App)App.Current).IsAdmin)
+            if (!App.Current.IsAdmin)
             {
-                if (((App)App.Current).User.SVClientId.Equals(17))
+                if (App.Current.User.SVClientId.Equals(17))
                 {
                     MessageBox.Show("Admin rights required to add charge history.");
                     return;
@@ -330,7 +330,7 @@ namespace CymeVel.User_Controls
             }
 
             tbDistUsed.Text = decimal.Round(Convert.ToDecimal(trip.BillingDistance),
-                ((App)App.Current).MileagePrecision).ToString();
+                App.Current.MileagePrecision).ToString();
             dgTripCharges.ItemsSource = trip.TripCharges;
             UpdateChargeTotal();
             _bGotTripCharges = true;
@@ -345,9 +345,9 @@ namespace CymeVel.User_Controls
         {
             // For client id 17, non-admin users get no recalculation. The host is only told
             // through OnNoChangeAccessMessage, and the edited value itself is left as typed.
-            if (!((App)App.Current).IsAdmin)
+            if (!App.Current.IsAdmin)
             {
-                if (((App)App.Current).User.SVClientId.Equals(17))
+                if (App.Current.User.SVClientId.Equals(17))
                 {
                     if (OnNoChangeAccessMessage != null)
                         OnNoChangeAccessMessage.Invoke(this);
@@ -390,7 +390,7 @@ namespace CymeVel.User_Controls
                     // The row is added before the add request completes, and the paid total is
                     // recomputed straight away.
                     st.TripBillingHistory.Add((TripBillingHistory)chw.DataContext);
-                    ((App)App.Current).GetSVServiceClient().AddNewTripBillingHistoryAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, tbh, ((App)App.Current).User.Email);
+                    App.Current.GetSVServiceClient().AddNewTripBillingHistoryAsync(App.Current.WCFToken, App.Current.User.SVClientId, tbh, App.Current.User.Email);
                     UpdatePaidTotal();
                 }
             }
@@ -402,7 +402,7 @@ namespace CymeVel.User_Controls
             {
                 case "Note":
                     TripBillingHistory tbh = (TripBillingHistory)sender;
-                    ((App)App.Current).GetSVServiceClient().UpdateTripBillingHistoryNoteAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, tbh.TripBillingHistoryId, tbh.Note);
+                    App.Current.GetSVServiceClient().UpdateTripBillingHistoryNoteAsync(App.Current.WCFToken, App.Current.User.SVClientId, tbh.TripBillingHistoryId, tbh.Note);
                     break;
                 default:
                     break;
@@ -412,7 +412,7 @@ namespace CymeVel.User_Controls
         public void SetupForCharges()
         {
             IgnoreTripChanges = false;
-            Service1Client client = ((App)App.Current).GetSVServiceClient();
+            Service1Client client = App.Current.GetSVServiceClient();
             // Setup runs only while the charges grid is empty. Unchecking Allow Update clears it
             // so that setup runs again.
             if (dgTripCharges.ItemsSource == null)
@@ -464,14 +464,14 @@ namespace CymeVel.User_Controls
                     // fetch, so an empty list is used and setup continues straight away.
                     if (schTrip.TripGUID != Guid.Empty)
                     {
-                        checkBoxAllowUpdate.Visibility = ((App)App.Current).ChargeControlAllowUpdate
+                        checkBoxAllowUpdate.Visibility = App.Current.ChargeControlAllowUpdate
                             ? Visibility.Visible
                             : Visibility.Collapsed;
 
                         // Where the app allows updating, the box is shown unchecked, so existing
                         // charges start locked. Where it does not, the box is hidden but checked,
                         // which leaves editing enabled.
-                        checkBoxAllowUpdate.IsChecked = !((App)App.Current).ChargeControlAllowUpdate;
+                        checkBoxAllowUpdate.IsChecked = !App.Current.ChargeControlAllowUpdate;
                         // Setting IsChecked to true also raises Checked. That handler refetches
                         // charges only while the box is visible.
                         SetEnabledStatus(checkBoxAllowUpdate.IsChecked == true);
@@ -479,7 +479,7 @@ namespace CymeVel.User_Controls
                         // A new client is subscribed on each call, so this handler answers only
                         // this one request.
                         client.GetTripChargesCompleted += new EventHandler<CymeVel.SVServiceReference.GetTripChargesCompletedEventArgs>(clientSetup_GetTripChargesCompleted);
-                        client.GetTripChargesAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, schTrip.TripGUID);
+                        client.GetTripChargesAsync(App.Current.WCFToken, App.Current.User.SVClientId, schTrip.TripGUID);
                     }
                     else
                     {
@@ -505,9 +505,9 @@ namespace CymeVel.User_Controls
 
         private void GetDriverNameFromServer(int driverEmployeeId)
         {
-            var client = ((App)App.Current).GetReportServiceClient();
+            var client = App.Current.GetReportServiceClient();
             client.GetNEmployeeLiteByIdCompleted += Client_GetNEmployeeLiteByIdCompleted;
-            client.GetNEmployeeLiteByIdAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, driverEmployeeId);
+            client.GetNEmployeeLiteByIdAsync(App.Current.WCFToken, App.Current.User.SVClientId, driverEmployeeId);
         }
 
         private void Client_GetNEmployeeLiteByIdCompleted(object sender, CymeVel.ReportService.GetNEmployeeLiteByIdCompletedEventArgs e)
@@ -536,12 +536,12 @@ namespace CymeVel.User_Controls
         private bool CanUserViewFundingSource(int fundingSourceId)
         {
             // An empty FundingSourceIds list means the user may see every funding source.
-            return (((App)App.Current).User.FundingSourceIds.Count == 0 || ((App)App.Current).User.FundingSourceIds.Contains(fundingSourceId));
+            return (App.Current.User.FundingSourceIds.Count == 0 || App.Current.User.FundingSourceIds.Contains(fundingSourceId));
         }
 
         private bool IsPayeeFundingSources()
         {
-            return ((App)App.Current).ActiveFundingSourceList.Where(x => x.IsPayee).Count() > 0;
+            return App.Current.ActiveFundingSourceList.Where(x => x.IsPayee).Count() > 0;
         }
 
         private void PickupEvent_PropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -620,10 +620,10 @@ namespace CymeVel.User_Controls
 
         void clientSetup_GetTripChargesCompleted(object sender, CymeVel.SVServiceReference.GetTripChargesCompletedEventArgs e)
         {
-            ((App)App.Current).CurrentTripExCharges = new ObservableCollection<TripCharge>();
+            App.Current.CurrentTripExCharges = new ObservableCollection<TripCharge>();
             foreach (var charge in e.Result)
             {
-                ((App)App.Current).CurrentTripExCharges.Add(new TripCharge()
+                App.Current.CurrentTripExCharges.Add(new TripCharge()
                 {
                     BillingItemId = charge.BillingItemId,
                     Description = charge.Description,
@@ -649,13 +649,13 @@ namespace CymeVel.User_Controls
 
         protected void SetupForCharges1()
         {
-            var client = ((App)App.Current).GetSVServiceClient();
+            var client = App.Current.GetSVServiceClient();
             if (cboFundingSource.ItemsSource == null)
             {
-                if (((App)App.Current).FundingSourceList == null)
+                if (App.Current.FundingSourceList == null)
                 {
                     client.GetFundingSourcesCompleted += new EventHandler<CymeVel.SVServiceReference.GetFundingSourcesCompletedEventArgs>(clientSetup_GetFundingSourcesCompleted);
-                    client.GetFundingSourcesAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId);
+                    client.GetFundingSourcesAsync(App.Current.WCFToken, App.Current.User.SVClientId);
                 }
                 else
                 {
@@ -668,14 +668,14 @@ namespace CymeVel.User_Controls
         {
             // The same access filter is applied to the cached list, so a user with restricted
             // access never sees other payers.
-            if (((App)App.Current).User.FundingSourceIds.Count > 0)
+            if (App.Current.User.FundingSourceIds.Count > 0)
             {
-                ((App)App.Current).FundingSourceList =
-                    CollectionUtils.ToObservableCollection<FundingSource>(e.Result.Where(f => ((App)App.Current).User.FundingSourceIds.Contains(f.FundingSourceId)));
+                App.Current.FundingSourceList =
+                    CollectionUtils.ToObservableCollection<FundingSource>(e.Result.Where(f => App.Current.User.FundingSourceIds.Contains(f.FundingSourceId)));
             }
             else
             {
-                ((App)App.Current).FundingSourceList = e.Result;
+                App.Current.FundingSourceList = e.Result;
             }
 
             SetupForCharges2();
@@ -702,7 +702,7 @@ namespace CymeVel.User_Controls
                 {
                     case "BillingDistance":                        
                         tbDistUsed.Text = decimal.Round(Convert.ToDecimal(schTrip.BillingDistance),
-                            ((App)App.Current).MileagePrecision).ToString();
+                            App.Current.MileagePrecision).ToString();
                         if (schTrip != null)
                         {
                             if (checkBoxAllowUpdate.IsChecked == true)
@@ -765,14 +765,14 @@ namespace CymeVel.User_Controls
 
         void client_GetFundingSourcesCompleted(object sender, CymeVel.SVServiceReference.GetFundingSourcesCompletedEventArgs e)
         {
-            if (((App)App.Current).User.FundingSourceIds.Count > 0)
+            if (App.Current.User.FundingSourceIds.Count > 0)
             {
-                ((App)App.Current).FundingSourceList =
-                    CollectionUtils.ToObservableCollection<FundingSource>(e.Result.Where(f => ((App)App.Current).User.FundingSourceIds.Contains(f.FundingSourceId)));
+                App.Current.FundingSourceList =
+                    CollectionUtils.ToObservableCollection<FundingSource>(e.Result.Where(f => App.Current.User.FundingSourceIds.Contains(f.FundingSourceId)));
             }
             else
             {
-                ((App)App.Current).FundingSourceList = e.Result;
+                App.Current.FundingSourceList = e.Result;
             }
             SetupFundingSource();
         }
@@ -787,7 +787,7 @@ namespace CymeVel.User_Controls
             // do not trigger the payee selection handler.
             _suppressFundingSourceChangeEvent = true;
             SchTrip currentTrip = (SchTrip)DataContext;
-            var actFunSources = ((App)App.Current).ActiveFundingSourceList;
+            var actFunSources = App.Current.ActiveFundingSourceList;
 
             //Add all funding sources (pretty much how it was)
             cboFundingSource.ItemsSource = actFunSources.Where(x => !x.IsPayee).ToList();
@@ -799,7 +799,7 @@ namespace CymeVel.User_Controls
 
             if (currentTrip.FundingSourceId > 0)
             {
-                var fs = ((App)App.Current).ActiveFundingSourceList.Where(x => x.FundingSourceId == currentTrip.FundingSourceId);
+                var fs = App.Current.ActiveFundingSourceList.Where(x => x.FundingSourceId == currentTrip.FundingSourceId);
                 if (fs.Count() > 0)
                 {
                     cboFundingSource.SelectedItem = fs.First();
@@ -808,7 +808,7 @@ namespace CymeVel.User_Controls
 
             if (currentTrip.PayeeFundingSourceId.HasValue)
             {
-                var fs = ((App)App.Current).ActiveFundingSourceList.Where(x => x.FundingSourceId == currentTrip.PayeeFundingSourceId.Value).FirstOrDefault();
+                var fs = App.Current.ActiveFundingSourceList.Where(x => x.FundingSourceId == currentTrip.PayeeFundingSourceId.Value).FirstOrDefault();
                 if(fs != null)
                 {
                     cboPayeeFundingSource.SelectedItem = fs;
@@ -827,11 +827,11 @@ namespace CymeVel.User_Controls
         {
             _suppressFundingSourceChangeEvent = true;
             SchTrip currentTrip = (SchTrip)DataContext;
-            cboPayeeFundingSource.ItemsSource = ((App)App.Current).ActiveFundingSourceList.Where(x => x.IsPayee).ToList();
+            cboPayeeFundingSource.ItemsSource = App.Current.ActiveFundingSourceList.Where(x => x.IsPayee).ToList();
 
             if (currentTrip.PayeeFundingSourceId.HasValue)
             {
-                var fs = ((App)App.Current).ActiveFundingSourceList.Where(x => x.FundingSourceId == currentTrip.PayeeFundingSourceId.Value).FirstOrDefault();
+                var fs = App.Current.ActiveFundingSourceList.Where(x => x.FundingSourceId == currentTrip.PayeeFundingSourceId.Value).FirstOrDefault();
                 if (fs != null)
                 {
                     cboPayeeFundingSource.SelectedItem = fs;
@@ -926,14 +926,14 @@ namespace CymeVel.User_Controls
                 {
                     if (PassTimeTest(schTrip, bi))
                     {
-                        if (SVManager.ChargeTool.PassMileQtyTest(schTrip.BillingDistanceRoundedUp, bi, bi.MileageRoundingDecimalPrecision.HasValue ? bi.MileageRoundingDecimalPrecision.Value : ((App)App.Current).MileagePrecision))
+                        if (SVManager.ChargeTool.PassMileQtyTest(schTrip.BillingDistanceRoundedUp, bi, bi.MileageRoundingDecimalPrecision.HasValue ? bi.MileageRoundingDecimalPrecision.Value : App.Current.MileagePrecision))
                         {
-                            if(((App)App.Current).User.SVClientId.Equals(17))
+                            if(App.Current.User.SVClientId.Equals(17))
                             {
                                 // For client id 17, a non-admin gets default charges added
                                 // automatically only when the trip already exists and this is not
                                 // an edit recalculation. Admins always get them.
-                                if (!(schTrip.PickupEvent.TripGUID.Equals(Guid.Empty) || wasTripEdit) || ((App)App.Current).IsAdmin)
+                                if (!(schTrip.PickupEvent.TripGUID.Equals(Guid.Empty) || wasTripEdit) || App.Current.IsAdmin)
                                 {
                                     AddCharge(bi);
                                 }
@@ -964,7 +964,7 @@ namespace CymeVel.User_Controls
                         if (SVManager.ChargeTool.PassMileQtyTest(
                             schTrip.BillingDistanceRoundedUp,
                             val,
-                            val.MileageRoundingDecimalPrecision.HasValue ? val.MileageRoundingDecimalPrecision.Value : ((App)App.Current).MileagePrecision))
+                            val.MileageRoundingDecimalPrecision.HasValue ? val.MileageRoundingDecimalPrecision.Value : App.Current.MileagePrecision))
                         {
                             _availableTripCharges.Add(val);
                         }
@@ -1044,7 +1044,7 @@ namespace CymeVel.User_Controls
 
                     if (wasTripEdit) //Service date can be wrong when editing a trip, so the calendar should be holding it... 
                     {
-                        Service1Client client = ((App)App.Current).GetSVServiceClient();
+                        Service1Client client = App.Current.GetSVServiceClient();
                         // A new client is created and subscribed on every call, each with its own
                         // completion handler, so each response is handled once by the handler that
                         // matches its request.
@@ -1057,15 +1057,15 @@ namespace CymeVel.User_Controls
                             : DateToUseForCalendarTrip.Year == 1 ? schTrip.ServiceDate : DateToUseForCalendarTrip;
                         // The same date is sent as both the start and the end, so only billing
                         // items valid on that one day come back.
-                        client.GetFundingSourceBillingItemsAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, schTrip.FundingSourceId,
+                        client.GetFundingSourceBillingItemsAsync(App.Current.WCFToken, App.Current.User.SVClientId, schTrip.FundingSourceId,
                             billingDate.ToShortDateString(), billingDate.ToShortDateString());
                     }
                     else
                     {
-                        Service1Client client = ((App)App.Current).GetSVServiceClient();
+                        Service1Client client = App.Current.GetSVServiceClient();
                         client.GetFundingSourceBillingItemsCompleted += new EventHandler<CymeVel.SVServiceReference.GetFundingSourceBillingItemsCompletedEventArgs>(client_GetFundingSourceBillingItemsCompleted);
                         DateTime billingDate = schTrip.PickupEvent.RecurringParentId == Guid.Empty ? schTrip.ServiceDate : DateToUseForCalendarTrip;
-                        client.GetFundingSourceBillingItemsAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, schTrip.FundingSourceId,
+                        client.GetFundingSourceBillingItemsAsync(App.Current.WCFToken, App.Current.User.SVClientId, schTrip.FundingSourceId,
                             billingDate.ToShortDateString(), billingDate.ToShortDateString());
                     }
                 }
@@ -1082,9 +1082,9 @@ namespace CymeVel.User_Controls
 
         private void btnDeleteTripBillingHistory_Click(object sender, RoutedEventArgs e)
         {
-            if (!((App)App.Current).IsAdmin)
+            if (!App.Current.IsAdmin)
             {
-                if (((App)App.Current).User.SVClientId.Equals(17))
+                if (App.Current.User.SVClientId.Equals(17))
                 {
                     MessageBox.Show("Admin rights required to delete billing history.");
                     return;
@@ -1093,11 +1093,11 @@ namespace CymeVel.User_Controls
             TripBillingHistory tbh = (TripBillingHistory)((Button)sender).DataContext;
             if (MessageBox.Show("Are you SURE you want to delete this billing history item?", "Delete Confirmation", MessageBoxButton.OKCancel) == MessageBoxResult.OK)
             {
-                Service1Client client = ((App)App.Current).GetSVServiceClient();
+                Service1Client client = App.Current.GetSVServiceClient();
                 client.DeleteTripBillingHistoryCompleted += new EventHandler<System.ComponentModel.AsyncCompletedEventArgs>(client_DeleteTripBillingHistoryCompleted);
                 // The row is removed locally without waiting for the server. The completion
                 // handler does nothing, so a failed delete is not reflected in the grid.
-                client.DeleteTripBillingHistoryAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, tbh.TripBillingHistoryId);
+                client.DeleteTripBillingHistoryAsync(App.Current.WCFToken, App.Current.User.SVClientId, tbh.TripBillingHistoryId);
                 ((SchTrip)DataContext).TripBillingHistory.Remove(tbh);
             }
         }
@@ -1143,21 +1143,21 @@ namespace CymeVel.User_Controls
                         SetupPayeeCharges();
                         break;
                     case "History":
-                        Service1Client phistory = ((App)App.Current).GetSVServiceClient();
+                        Service1Client phistory = App.Current.GetSVServiceClient();
                         dgBillingHistory.ItemsSource = null;
                         SchTrip trip = (SchTrip)DataContext;
                         // The list is replaced before the request so the grid, cleared just above,
                         // shows no stale history while the call is pending.
                         trip.TripBillingHistory = new ObservableCollection<TripBillingHistory>();
                         phistory.GetTripBillingHistoryCompleted += new EventHandler<CymeVel.SVServiceReference.GetTripBillingHistoryCompletedEventArgs>(chargeHistoryClient_GetTripBillingHistoryCompleted);
-                        phistory.GetTripBillingHistoryAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, trip.TripGUID);
+                        phistory.GetTripBillingHistoryAsync(App.Current.WCFToken, App.Current.User.SVClientId, trip.TripGUID);
                         Cursor = Cursors.Wait;
                         break;
                     case "Signature":
                         SchTrip strip = (SchTrip)DataContext;
-                        Service2Client myProxy = ((App)App.Current).GetService2Proxy();
+                        Service2Client myProxy = App.Current.GetService2Proxy();
                         myProxy.GetSignatureCompleted += new EventHandler<CymeVel.SVServiceReference2.GetSignatureCompletedEventArgs>(myProxy_GetSignatureCompleted);
-                        myProxy.GetSignatureAsync(((App)App.Current).User.SVClientId, strip.TripGUID);
+                        myProxy.GetSignatureAsync(App.Current.User.SVClientId, strip.TripGUID);
                         Cursor = Cursors.Wait;
                         break;
                     default:
@@ -1179,9 +1179,9 @@ namespace CymeVel.User_Controls
             SetupPayeeFundingSource();
 
             Cursor = Cursors.Wait;
-            Service1Client client = ((App)App.Current).GetSVServiceClient();
+            Service1Client client = App.Current.GetSVServiceClient();
             client.GetPayeeTripChargesCompleted += new EventHandler<CymeVel.SVServiceReference.GetPayeeTripChargesCompletedEventArgs>(GetPayeeChargesProxy_GetPayeeTripChargesCompleted);
-            client.GetPayeeTripChargesAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, schTrip.TripGUID);
+            client.GetPayeeTripChargesAsync(App.Current.WCFToken, App.Current.User.SVClientId, schTrip.TripGUID);
         }
 
         void GetPayeeChargesProxy_GetPayeeTripChargesCompleted(object sender, CymeVel.SVServiceReference.GetPayeeTripChargesCompletedEventArgs e)
@@ -1220,12 +1220,12 @@ namespace CymeVel.User_Controls
             // a non-empty procedure code. Hidden keeps their layout space.
             int codeCount = e.Result.Where(x => x.ProcedureCode != null && x.ProcedureCode.Length > 0).Count();
             dgColPayeeMod.Visibility = dgColPayeeMod1.Visibility = codeCount > 0 ? Visibility.Visible : Visibility.Hidden;
-            Service1Client client = ((App)App.Current).GetSVServiceClient();
+            Service1Client client = App.Current.GetSVServiceClient();
             client.GetFundingSourceBillingItemsCompleted += new EventHandler<CymeVel.SVServiceReference.GetFundingSourceBillingItemsCompletedEventArgs>(GetAvailPayeeChargesProxy_GetFundingSourceBillingItemsCompleted);
             // Recurring trips use DateToUseForCalendarTrip even when it is unset, with no Year 1
             // fallback here.
             DateTime billingDate = schTrip.PickupEvent.RecurringParentId == Guid.Empty ? schTrip.ServiceDate : DateToUseForCalendarTrip;
-            client.GetFundingSourceBillingItemsAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, schTrip.PayeeFundingSourceId.Value,
+            client.GetFundingSourceBillingItemsAsync(App.Current.WCFToken, App.Current.User.SVClientId, schTrip.PayeeFundingSourceId.Value,
                 billingDate.ToShortDateString(), billingDate.ToShortDateString());
         }
 
@@ -1264,7 +1264,7 @@ namespace CymeVel.User_Controls
             {
                 if (PassTimeTest(schTrip, bi))
                 {
-                    if (SVManager.ChargeTool.PassMileQtyTest(schTrip.BillingDistanceRoundedUp, bi, bi.MileageRoundingDecimalPrecision.HasValue ? bi.MileageRoundingDecimalPrecision.Value : ((App)App.Current).MileagePrecision))
+                    if (SVManager.ChargeTool.PassMileQtyTest(schTrip.BillingDistanceRoundedUp, bi, bi.MileageRoundingDecimalPrecision.HasValue ? bi.MileageRoundingDecimalPrecision.Value : App.Current.MileagePrecision))
                     {
                         defaultBillingItems.Add(bi);
                     }
@@ -1356,9 +1356,9 @@ namespace CymeVel.User_Controls
                     if (newDist > 0)
                     {
                         Cursor = Cursors.Wait;
-                        Service1Client client = ((App)App.Current).GetSVServiceClient();
+                        Service1Client client = App.Current.GetSVServiceClient();
                         client.UpdateTripDistanceCompleted += new EventHandler<CymeVel.SVServiceReference.UpdateTripDistanceCompletedEventArgs>(saveDistanceProxy_UpdateTripDistanceCompleted);
-                        client.UpdateTripDistanceAsync(((App)App.Current).User.SVClientId, schTrip.TripGUID, newDist, ((App)App.Current).User.Email);
+                        client.UpdateTripDistanceAsync(App.Current.User.SVClientId, schTrip.TripGUID, newDist, App.Current.User.Email);
                     }
                     else
                     {
@@ -1379,10 +1379,10 @@ namespace CymeVel.User_Controls
         public void UpdateReturnTripDistance(double distance)
         {
             _manuallyEnteredDistance = distance;
-            Service1Client client = ((App)App.Current).GetSVServiceClient();
+            Service1Client client = App.Current.GetSVServiceClient();
             client.UpdateTripDistanceCompleted += new EventHandler<CymeVel.SVServiceReference.UpdateTripDistanceCompletedEventArgs>(SaveReturnTripDistanceProxy_UpdateTripDistanceCompleted);
             SchTrip schTrip = (SchTrip)DataContext;
-            client.UpdateTripDistanceAsync(((App)App.Current).User.SVClientId, schTrip.TripGUID, distance, ((App)App.Current).User.Email);
+            client.UpdateTripDistanceAsync(App.Current.User.SVClientId, schTrip.TripGUID, distance, App.Current.User.Email);
         }
 
         void SaveReturnTripDistanceProxy_UpdateTripDistanceCompleted(object sender, CymeVel.SVServiceReference.UpdateTripDistanceCompletedEventArgs e)
@@ -1474,9 +1474,9 @@ namespace CymeVel.User_Controls
                 schTrip.PayeeFundingSourceId = fs.FundingSourceId;
                 // A DateToUseForCalendarTrip with Year 1 is unset, so the service date is used.
                 DateTime billingDate = schTrip.PickupEvent.RecurringParentId == Guid.Empty ? schTrip.ServiceDate : DateToUseForCalendarTrip.Year == 1 ? schTrip.ServiceDate : DateToUseForCalendarTrip;
-                Service1Client client = ((App)App.Current).GetSVServiceClient();
+                Service1Client client = App.Current.GetSVServiceClient();
                 client.GetFundingSourceBillingItemsCompleted += new EventHandler<CymeVel.SVServiceReference.GetFundingSourceBillingItemsCompletedEventArgs>(GetSelectedPayeeFundingSourceItemsProxy_GetFundingSourceBillingItemsCompleted);
-                client.GetFundingSourceBillingItemsAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, fs.FundingSourceId, billingDate.ToShortDateString(), billingDate.ToShortDateString());
+                client.GetFundingSourceBillingItemsAsync(App.Current.WCFToken, App.Current.User.SVClientId, fs.FundingSourceId, billingDate.ToShortDateString(), billingDate.ToShortDateString());
             }
         }
 
@@ -1506,12 +1506,12 @@ namespace CymeVel.User_Controls
             {
                 if (PassTimeTest(schTrip, bi))
                 {
-                    if (SVManager.ChargeTool.PassMileQtyTest(schTrip.BillingDistanceRoundedUp, bi, bi.MileageRoundingDecimalPrecision.HasValue ? bi.MileageRoundingDecimalPrecision.Value : ((App)App.Current).MileagePrecision))
+                    if (SVManager.ChargeTool.PassMileQtyTest(schTrip.BillingDistanceRoundedUp, bi, bi.MileageRoundingDecimalPrecision.HasValue ? bi.MileageRoundingDecimalPrecision.Value : App.Current.MileagePrecision))
                     {
                         if (bi.IsDefault)
                         {
                             availPayeeTripCharges.Add(SVManager.ChargeTool.CreateRCharge(schTrip.TripGUID, 
-                                SVManager.ChargeTool.DistanceRoundedUp(schTrip.ImportedDistance, bi.MileageRoundingDecimalPrecision.HasValue ? bi.MileageRoundingDecimalPrecision.Value : ((App)App.Current).MileagePrecision),
+                                SVManager.ChargeTool.DistanceRoundedUp(schTrip.ImportedDistance, bi.MileageRoundingDecimalPrecision.HasValue ? bi.MileageRoundingDecimalPrecision.Value : App.Current.MileagePrecision),
                                 _prevDeletedMileageAuth, bi, schTrip.TripCharge));
                         }
                         else
@@ -1551,9 +1551,9 @@ namespace CymeVel.User_Controls
 
         private void buttonAddPayeeCharge_Click(object sender, RoutedEventArgs e)
         {
-            if (!((App)App.Current).IsAdmin)
+            if (!App.Current.IsAdmin)
             {
-                if (((App)App.Current).User.SVClientId.Equals(17))
+                if (App.Current.User.SVClientId.Equals(17))
                 {
                     MessageBox.Show("Admin rights required to add charge.");
                     return;

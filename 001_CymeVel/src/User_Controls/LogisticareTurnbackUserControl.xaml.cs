@@ -69,11 +69,11 @@ namespace CymeVel.User_Controls
         /// </summary>
         public void InitUI()
         {
-            if (((App)App.Current).LogisticareRerouteReasons != null)
+            if (App.Current.LogisticareRerouteReasons != null)
             {
-                listBoxRerouteReason.ItemsSource = ((App)App.Current).LogisticareRerouteReasons.RerouteReasons;
+                listBoxRerouteReason.ItemsSource = App.Current.LogisticareRerouteReasons.RerouteReasons;
             }
-            else if (((App)App.Current).User.SVClientId == 53)
+            else if (App.Current.User.SVClientId == 53)
             {
                 // This fallback list is used only when nothing is cached and SVClientId is 53. For
                 // other clients, ItemsSource is left as it was.
@@ -84,11 +84,11 @@ namespace CymeVel.User_Controls
                 listBoxRerouteReason.ItemsSource = reasons;
             }
 
-            if (((App)App.Current).LogisticareCancelReasons != null)
+            if (App.Current.LogisticareCancelReasons != null)
             {
-                listBoxCancelReason.ItemsSource = ((App)App.Current).LogisticareCancelReasons.CancellationReasons;
+                listBoxCancelReason.ItemsSource = App.Current.LogisticareCancelReasons.CancellationReasons;
             }
-            else if (((App)App.Current).User.SVClientId == 53)
+            else if (App.Current.User.SVClientId == 53)
             {
                 List<CancelReasons> reasons = new List<CancelReasons>();
                 reasons.Add(new CancelReasons { Description = "Not home", ReasonCode = 1, ShortHand="303" });
@@ -130,7 +130,7 @@ namespace CymeVel.User_Controls
 
             // For SVClientId 53 the broker API is never called, and the success events are raised
             // directly.
-            if (((App)App.Current).User.SVClientId != 53)
+            if (App.Current.User.SVClientId != 53)
             {
                 // The selection handlers zero the other code whenever one is set, so at most one
                 // of these is nonzero. If both are zero, nothing happens.
@@ -229,13 +229,13 @@ namespace CymeVel.User_Controls
         /// </summary>
         public async Task InitAsync()
         {
-            if (((App)App.Current).LogisticareRerouteReasons == null && ((App)App.Current).LogisticCareAuthToken != null)
+            if (App.Current.LogisticareRerouteReasons == null && App.Current.LogisticCareAuthToken != null)
             {
-                ((App)App.Current).LogisticareRerouteReasons = await LogisticareAPITool.GetRerouteReasons();
+                App.Current.LogisticareRerouteReasons = await LogisticareAPITool.GetRerouteReasons();
             }
-            if (((App)App.Current).LogisticareCancelReasons == null && ((App)App.Current).LogisticCareAuthToken != null)
+            if (App.Current.LogisticareCancelReasons == null && App.Current.LogisticCareAuthToken != null)
             {
-                ((App)App.Current).LogisticareCancelReasons = await LogisticareAPITool.GetCancellationReasons();
+                App.Current.LogisticareCancelReasons = await LogisticareAPITool.GetCancellationReasons();
             }
         }
 
@@ -290,9 +290,9 @@ namespace CymeVel.User_Controls
             ObservableCollection<Guid> tripIds = new ObservableCollection<Guid>();
             tripIds.Add(trip.TripGUID);
 
-            var proxy = ((App)App.Current).GetSVServiceClient();
+            var proxy = App.Current.GetSVServiceClient();
             proxy.UnscheduleTrips1Completed += UnschTripProxy_UnscheduleTrips1Completed;
-            proxy.UnscheduleTrips1Async(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, tripIds, 0, ((App)App.Current).User.Email);
+            proxy.UnscheduleTrips1Async(App.Current.WCFToken, App.Current.User.SVClientId, tripIds, 0, App.Current.User.Email);
 
             // The wait cursor stays on until the completed handler restores it.
             this.Cursor = Cursors.Wait;

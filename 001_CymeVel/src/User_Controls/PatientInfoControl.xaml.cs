@@ -37,8 +37,8 @@ namespace CymeVel.User_Controls
 
         void PatientInfoControl_Loaded(object sender, RoutedEventArgs e)
         {
-            cboSpace.ItemsSource = ((App)App.Current).SpaceTypes;
-            comboServiceLevel.ItemsSource = ((App)App.Current).ServiceLevelList;
+            cboSpace.ItemsSource = App.Current.SpaceTypes;
+            comboServiceLevel.ItemsSource = App.Current.ServiceLevelList;
         }
 
         void client_GetFundingSourcesCompleted(object sender, GetFundingSourcesCompletedEventArgs e)
@@ -47,13 +47,13 @@ namespace CymeVel.User_Controls
             // funding source.
             if (e.Error != null || e.Cancelled)
                 return;
-            if (((App)App.Current).User.FundingSourceIds.Count > 0)
+            if (App.Current.User.FundingSourceIds.Count > 0)
             {
-                ((App)App.Current).FundingSourceList = e.Result.Where(f => ((App)App.Current).User.FundingSourceIds.Contains(f.FundingSourceId)).ToObservableCollection();
+                App.Current.FundingSourceList = e.Result.Where(f => App.Current.User.FundingSourceIds.Contains(f.FundingSourceId)).ToObservableCollection();
             }
             else
             {
-                ((App)App.Current).FundingSourceList = e.Result;
+                App.Current.FundingSourceList = e.Result;
             }
             // SetupFundingSource binds ActiveFundingSourceList, not the FundingSourceList set
             // above.
@@ -71,8 +71,8 @@ namespace CymeVel.User_Controls
         {
             if (cboSpace.ItemsSource == null)
             {
-                cboSpace.ItemsSource = ((App)App.Current).SpaceTypes;
-                comboServiceLevel.ItemsSource = ((App)App.Current).ServiceLevelList;
+                cboSpace.ItemsSource = App.Current.SpaceTypes;
+                comboServiceLevel.ItemsSource = App.Current.ServiceLevelList;
             }
             this.DataContext = cust;
 
@@ -82,7 +82,7 @@ namespace CymeVel.User_Controls
             {
                 try
                 {
-                    cboSpace.SelectedItem = ((App)App.Current).SpaceTypeDictionary[cust.SpaceType];
+                    cboSpace.SelectedItem = App.Current.SpaceTypeDictionary[cust.SpaceType];
                 }
                 catch { ;}
             }
@@ -94,7 +94,7 @@ namespace CymeVel.User_Controls
                 {
                     // Single throws when no service level or more than one has this ShortName;
                     // either case clears the selection.
-                    comboServiceLevel.SelectedItem = ((App)App.Current).ServiceLevelList.Where(x => x.ShortName == cust.ServiceLevel).Single();
+                    comboServiceLevel.SelectedItem = App.Current.ServiceLevelList.Where(x => x.ShortName == cust.ServiceLevel).Single();
                 }
                 catch
                 {
@@ -106,13 +106,13 @@ namespace CymeVel.User_Controls
 
             // The funding list is loaded only once per control. Later customers just reselect from
             // the bound items.
-            if ((cboFundingCustomerSource.ItemsSource == null) && (((App)App.Current).User != null))
+            if ((cboFundingCustomerSource.ItemsSource == null) && (App.Current.User != null))
             {
-                if (((App)App.Current).FundingSourceList == null)
+                if (App.Current.FundingSourceList == null)
                 {
-                    Service1Client client = ((App)App.Current).GetSVServiceClient();
+                    Service1Client client = App.Current.GetSVServiceClient();
                     client.GetFundingSourcesCompleted += client_GetFundingSourcesCompleted;
-                    client.GetFundingSourcesAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId);
+                    client.GetFundingSourcesAsync(App.Current.WCFToken, App.Current.User.SVClientId);
                 }
                 else
                 {
@@ -134,7 +134,7 @@ namespace CymeVel.User_Controls
 
         protected void SetupFundingSource()
         {
-            cboFundingCustomerSource.ItemsSource = ((App)App.Current).ActiveFundingSourceList;
+            cboFundingCustomerSource.ItemsSource = App.Current.ActiveFundingSourceList;
             SetSelection();
         }
 
@@ -162,7 +162,7 @@ namespace CymeVel.User_Controls
                     IncludeIso2 = true,
                     IncludeNeighborhood = true,
                     MaxResults = 5,
-                    BingMapsKey = ((App)App.Current).BingMapKey
+                    BingMapsKey = App.Current.BingMapKey
                 };
                 // The wait cursor stays up until ProcessGeoRequest sets it back.
                 this.Cursor = Cursors.Wait;
@@ -249,7 +249,7 @@ namespace CymeVel.User_Controls
         private void cboSpace_GotFocus(object sender, RoutedEventArgs e)
         {
             if (cboSpace.Items == null || cboSpace.Items.Count == 0)
-                cboSpace.ItemsSource = ((App)App.Current).SpaceTypes;
+                cboSpace.ItemsSource = App.Current.SpaceTypes;
         }
 
         private void btnAddressSearch_Click(object sender, RoutedEventArgs e)

@@ -119,9 +119,9 @@ namespace CymeVel.User_Controls
                 // A stopped vehicle, or a direction with no "ButtonGPS_" style, falls back to the
                 // plain blue round style. The assignment inside the condition sets btn.Style
                 // before the null test.
-                if (selRun.LastPing.Speed == 0 || (btn.Style = (Style)((App)App.Current).Resources["ButtonGPS_" + selRun.LastPing.Direction]) == null)
+                if (selRun.LastPing.Speed == 0 || (btn.Style = (Style)App.Current.Resources["ButtonGPS_" + selRun.LastPing.Direction]) == null)
                 {
-                    btnGPSSpeedTime.Style = btn.Style = (Style)((App)App.Current).Resources["RoundButtonBlueSmall"];
+                    btnGPSSpeedTime.Style = btn.Style = (Style)App.Current.Resources["RoundButtonBlueSmall"];
                 }
                 else
                 {

@@ -78,7 +78,7 @@ namespace CymeVel.User_Controls
 
                 // The provider name is taken from the logged-in user, not from a constructor
                 // argument.
-                tbProverName.Text = ((App)App.Current).User.SVClientName;
+                tbProverName.Text = App.Current.User.SVClientName;
                 tbLpNum.Text = _lpNum;
                 tbCompleteVehicMileage.Text = _vehicOdom.HasValue ? _vehicOdom.Value.ToString() : string.Empty;
                 tbLast4ofVIN.Text = _vin;

@@ -84,7 +84,7 @@ namespace CymeVel.User_Controls
 					if (fundingSourcesStringArray.Count() > 0)
 					{
 						var fundingSourceIds = fundingSourcesStringArray.Select(int.Parse).ToList();
-						var selectedFundingSources = ((App)App.Current).FundingSourceList.Where(fs => fundingSourceIds.Contains(fs.FundingSourceId)).ToList();
+						var selectedFundingSources = App.Current.FundingSourceList.Where(fs => fundingSourceIds.Contains(fs.FundingSourceId)).ToList();
 						// Items are taken from the combo box itself so the selected objects are
 						// the same instances it shows, which is needed for the selection to
 						// display.
@@ -96,7 +96,7 @@ namespace CymeVel.User_Controls
 				{
 					// Single throws when the id is missing from the application's funding source
 					// list.
-					var selectedFundingSource = ((App)App.Current).FundingSourceList.Where(x=>x.FundingSourceId==_selectedSavedSchedule.FundingSourceId).Single();
+					var selectedFundingSource = App.Current.FundingSourceList.Where(x=>x.FundingSourceId==_selectedSavedSchedule.FundingSourceId).Single();
 					cboSchFundingSource.SelectedItem = selectedFundingSource;
 				}
 				else
@@ -167,7 +167,7 @@ namespace CymeVel.User_Controls
                 }
                 customerIds.Add(cust.CustomerId);
             }
-            var proxy = ((App)App.Current).GetReportServiceClient();
+            var proxy = App.Current.GetReportServiceClient();
             // The handler is attached to the client returned for this call, so every batch below
             // reports back through the same completion method.
             proxy.UpdateCustomersNotificationSettingCompleted += new EventHandler<CymeVel.ReportService.UpdateCustomersNotificationSettingCompletedEventArgs>(updateCustProxy_UpdateCustomersNotificationSettingCompleted);
@@ -184,13 +184,13 @@ namespace CymeVel.User_Controls
                 notificationUpdateCounter++;
                 
 
-                proxy.UpdateCustomersNotificationSettingAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, customerList.ToObservableCollection(), notificationSetting, disable);
+                proxy.UpdateCustomersNotificationSettingAsync(App.Current.WCFToken, App.Current.User.SVClientId, customerList.ToObservableCollection(), notificationSetting, disable);
 				this.Cursor = Cursors.Wait;
             }
             if (customerIds.Count > 0)
             {
                 notificationUpdateCounter++;
-                proxy.UpdateCustomersNotificationSettingAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, customerIds.ToObservableCollection(), notificationSetting, disable);
+                proxy.UpdateCustomersNotificationSettingAsync(App.Current.WCFToken, App.Current.User.SVClientId, customerIds.ToObservableCollection(), notificationSetting, disable);
                 this.Cursor = Cursors.Wait;
             }
         }

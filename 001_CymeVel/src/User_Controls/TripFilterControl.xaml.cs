@@ -36,7 +36,7 @@ namespace CymeVel.User_Controls
 
         public TripFilterControl()
         {
-            tfHolder = new TripFilterHolder(((App)App.Current).SpaceTypes.ToList(), ((App)App.Current).FundingSourceList.ToList(), ((App)App.Current).TripOtherList.ToList());
+            tfHolder = new TripFilterHolder(App.Current.SpaceTypes.ToList(), App.Current.FundingSourceList.ToList(), App.Current.TripOtherList.ToList());
             InitializeComponent();
             Loaded += TripFilterControl_Loaded;
         }
@@ -122,14 +122,14 @@ namespace CymeVel.User_Controls
             var tsrcs = new List<FundingSourceSelect>();
             foreach (var fs in tfHolder.SelectedFundingSources.Where(x => (x.FundingSource.Inactive && checkBoxShowInactive.IsChecked == true) || !x.FundingSource.Inactive).ToList())
             {
-                if (fs.FundingSource.IsPayee == true && ((App)App.Current).User.PayeeIds.Count > 0)
+                if (fs.FundingSource.IsPayee == true && App.Current.User.PayeeIds.Count > 0)
                 {
-                    if (((App)App.Current).User.PayeeIds.Contains(fs.FundingSource.FundingSourceId))
+                    if (App.Current.User.PayeeIds.Contains(fs.FundingSource.FundingSourceId))
                         tsrcs.Add(fs);
                 }
-                else if (fs.FundingSource.IsPayee == false && ((App)App.Current).User.FundingSourceIds.Count > 0)
+                else if (fs.FundingSource.IsPayee == false && App.Current.User.FundingSourceIds.Count > 0)
                 {
-                    if (((App)App.Current).User.FundingSourceIds.Contains(fs.FundingSource.FundingSourceId))
+                    if (App.Current.User.FundingSourceIds.Contains(fs.FundingSource.FundingSourceId))
                         tsrcs.Add(fs);
 
                 }
@@ -167,10 +167,10 @@ namespace CymeVel.User_Controls
 
         void TripFilterControl_Loaded(object sender, RoutedEventArgs e)
         {
-            if (((App)App.Current).User.IsBrokerageUser == true)
+            if (App.Current.User.IsBrokerageUser == true)
                 dgSelectTripOther.Columns[0].Header = "Provider";
 
-            if (((App)App.Current).IsAdmin || ((App)App.Current).User.FundingSourceIds == null || ((App)App.Current).User.FundingSourceIds.Count() == 0)
+            if (App.Current.IsAdmin || App.Current.User.FundingSourceIds == null || App.Current.User.FundingSourceIds.Count() == 0)
             {
                 stackPanelFundingSource.Visibility = Visibility.Visible;
                 dgSelectFundingSources.Visibility = Visibility.Visible;
@@ -664,9 +664,9 @@ namespace CymeVel.User_Controls
                     uniqueZips.Add(zipString);
             }
 
-            ReportingServiceClient svc = ((App)App.Current).GetReportServiceClient();
+            ReportingServiceClient svc = App.Current.GetReportServiceClient();
             svc.GetZipInfoCompleted += getZipInfoProxy_GetZipInfoCompleted;
-            svc.GetZipInfoAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, uniqueZips);
+            svc.GetZipInfoAsync(App.Current.WCFToken, App.Current.User.SVClientId, uniqueZips);
         }
 
         /// <summary>
@@ -718,9 +718,9 @@ namespace CymeVel.User_Controls
         public void UpdateZipCodeGroups()
         {
             // update the zip code groups
-            ReportingServiceClient svc = ((App)App.Current).GetReportServiceClient();
+            ReportingServiceClient svc = App.Current.GetReportServiceClient();
             svc.GetZipCodeGroupsCompleted += getZipCodeGroupProxy_GetZipCodeGroupsCompleted;
-            svc.GetZipCodeGroupsAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId);
+            svc.GetZipCodeGroupsAsync(App.Current.WCFToken, App.Current.User.SVClientId);
         }
 
         public List<ZipInfo> ZipCodes

@@ -30,13 +30,13 @@ namespace CymeVel.Utils
         /// </summary>
         public void GenerateReport(DateTime fromDate, DateTime toDate, ObservableCollection<int> employeeIds)
         {
-            ReportService.ReportingServiceClient timeKeepingProxy = ((App)App.Current).GetReportServiceClient();
+            ReportService.ReportingServiceClient timeKeepingProxy = App.Current.GetReportServiceClient();
             // A new handler is attached on every call, so each call should get a fresh client from
             // GetReportServiceClient or the completion would be handled twice.
             timeKeepingProxy.GetEmployeeTimeByDateCompleted += new EventHandler<ReportService.GetEmployeeTimeByDateCompletedEventArgs>(getTimeKeepingDataProxy_GetEmployeeTimeByDateCompleted);
             // Dates are sent as short date strings in the current culture, so the service must
             // parse the same format.
-            timeKeepingProxy.GetEmployeeTimeByDateAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, employeeIds, fromDate.ToShortDateString(), toDate.ToShortDateString());
+            timeKeepingProxy.GetEmployeeTimeByDateAsync(App.Current.WCFToken, App.Current.User.SVClientId, employeeIds, fromDate.ToShortDateString(), toDate.ToShortDateString());
         }
 
         /// <summary>

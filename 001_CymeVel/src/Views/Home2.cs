@@ -301,7 +301,7 @@ namespace CymeVel.Views
         /// </summary>
         protected void NavAction()
         {
-            this._textBlockCalendarTripHistorLabel.Visibility = ((App)(App.Current)).IsAdmin ? Visibility.Visible : Visibility.Collapsed;
+            this._textBlockCalendarTripHistorLabel.Visibility = App.Current.IsAdmin ? Visibility.Visible : Visibility.Collapsed;
 
             this.borderNewLocChooseAddress.Visibility = this.borderNewLoc.Visibility = Visibility.Collapsed;
             borderCommonLocs.Visibility = Visibility.Visible;
@@ -437,9 +437,9 @@ namespace CymeVel.Views
 
                 // Users who are not admins only see passengers whose funding source is in their
                 // own list. A user with an empty list sees every result.
-                if (!((App)(App.Current)).IsAdmin)
+                if (!App.Current.IsAdmin)
                 {
-                    if (((App)(App.Current)).User.FundingSourceIds != null && ((App)(App.Current)).User.FundingSourceIds.Count > 0)
+                    if (App.Current.User.FundingSourceIds != null && App.Current.User.FundingSourceIds.Count > 0)
                     {
                         customers = e.Result.Where((x) => x.FundingSourceId.HasValue && ((App)Application.Current).User.FundingSourceIds.Contains(x.FundingSourceId.Value)).ToList();
                     }

@@ -55,12 +55,12 @@ namespace CymeVel.Views
             // leaves the page on its blank state.
             if (((LoginWindow)sender).DialogResult.Value)
             {
-                if (((App)App.Current).MainPage.WindowState == WindowState.Minimized)
+                if (App.Current.MainPage.WindowState == WindowState.Minimized)
                 {
-                    ((App)App.Current).MainPage.WindowState = WindowState.Normal;
+                    App.Current.MainPage.WindowState = WindowState.Normal;
                 }
 
-                ((App)App.Current).MainPage.Activate();
+                App.Current.MainPage.Activate();
                 populateScreen();
             }
         }
@@ -72,7 +72,7 @@ namespace CymeVel.Views
         /// </summary>
         private void populateScreen()
         {
-            ((App)App.Current).FireOnInitialDataLoad();
+            App.Current.FireOnInitialDataLoad();
             this.Dispatcher.Invoke((Action)(() =>
             {
                 borderWait1.Visibility = Visibility.Visible;
@@ -80,7 +80,7 @@ namespace CymeVel.Views
                 textBlockLoading1.Text = "Getting time info...";
             }));
             this.Cursor = Cursors.Wait;
-            Service1Client client = ((App)App.Current).GetSVServiceClient();
+            Service1Client client = App.Current.GetSVServiceClient();
 
             // Recorded just before the server time request goes out.
             _localNowTime = DateTime.Now;
@@ -89,7 +89,7 @@ namespace CymeVel.Views
             client.GetNowForClientCompleted += (client_GetNowForClientCompleted);
 
             ((App)Application.Current).MainPage.SetNavLinks();
-            client.GetNowForClientAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId);
+            client.GetNowForClientAsync(App.Current.WCFToken, App.Current.User.SVClientId);
         }
 
         private void client_GetNowForClientCompleted(object sender, GetNowForClientCompletedEventArgs e)
@@ -101,16 +101,16 @@ namespace CymeVel.Views
                 if (e.Result == null)
                 {
                     MessageBox.Show("Time Zone Not Set! Contact support.");
-                    ((App)App.Current).HomePageSelectedDate = DateTime.Today;
+                    App.Current.HomePageSelectedDate = DateTime.Today;
                 }
                 else
                 {
-                    ((App)App.Current).HomePageSelectedDate = new DateTime(e.Result.Value.Year, e.Result.Value.Month, e.Result.Value.Day);
+                    App.Current.HomePageSelectedDate = new DateTime(e.Result.Value.Year, e.Result.Value.Month, e.Result.Value.Day);
                 }
                 this.Dispatcher.Invoke((Action)(() => { textBlockLoading1.Text = "Getting startup info..."; }));
-                Service1Client client = ((App)App.Current).GetSVServiceClient();
+                Service1Client client = App.Current.GetSVServiceClient();
                 client.GetStartupInfoCompleted += client_GetStartupInfoCompleted;
-                client.GetStartupInfoAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId);
+                client.GetStartupInfoAsync(App.Current.WCFToken, App.Current.User.SVClientId);
             }
             catch (Exception ex)
             {
@@ -122,14 +122,14 @@ namespace CymeVel.Views
         {
             try
             {
-                ((App)App.Current).ClientData = e.Result.ClientData;
-                ((App)App.Current).ClientInfo = e.Result;
-                ((App)App.Current).CalendarCreateDaysInAdvance = e.Result.CalendarMaintainDaysInAdvance;
-                ((App)App.Current).CapacityTypeList = e.Result.CapacityTypes.ToObservableCollection();
-                ((App)App.Current).SpaceTypes = new ObservableCollection<NSpaceType>();
-                ((App)App.Current).SpaceTypeDictionary = new Dictionary<string, NSpaceType>();
-                ((App)App.Current).DictLanguages = new Dictionary<string, TwilioLanguageCodes>();
-                ((App)App.Current).SpaceTypeCountList = new ObservableCollection<NSpaceTypeCount>();
+                App.Current.ClientData = e.Result.ClientData;
+                App.Current.ClientInfo = e.Result;
+                App.Current.CalendarCreateDaysInAdvance = e.Result.CalendarMaintainDaysInAdvance;
+                App.Current.CapacityTypeList = e.Result.CapacityTypes.ToObservableCollection();
+                App.Current.SpaceTypes = new ObservableCollection<NSpaceType>();
+                App.Current.SpaceTypeDictionary = new Dictionary<string, NSpaceType>();
+                App.Current.DictLanguages = new Dictionary<string, TwilioLanguageCodes>();
+                App.Current.SpaceTypeCountList = new ObservableCollection<NSpaceTypeCount>();
                 // Must run before any later step that converts times using the client's time zone.
                 UtilTool.InitClientTime(e.Result.BaseTimeZoneOffset, e.Result.IsDaylightSavingsTime);
                 bool hasBrk = false;
@@ -137,7 +137,7 @@ namespace CymeVel.Views
                 // skips the rest of startup, including the notification and settings calls.
                 foreach(TwilioLanguageCodes t in e.Result.LanguageCodes)
                 {
-                    ((App)App.Current).DictLanguages.Add(t.Code, t);
+                    App.Current.DictLanguages.Add(t.Code, t);
                 }
 
                 foreach (NSpaceType spaceType in e.Result.SpaceTypes)
@@ -160,17 +160,17 @@ namespace CymeVel.Views
 
                     };
 
-                    ((App)App.Current).SpaceTypeCountList.Add(new NSpaceTypeCount
+                    App.Current.SpaceTypeCountList.Add(new NSpaceTypeCount
                     {
                         SpaceType = nSpaceType
                     });
 
-                    ((App)App.Current).SpaceTypes.Add(nSpaceType);
-                    ((App)App.Current).SpaceTypeDictionary.Add(nSpaceType.SpaceType, nSpaceType);
+                    App.Current.SpaceTypes.Add(nSpaceType);
+                    App.Current.SpaceTypeDictionary.Add(nSpaceType.SpaceType, nSpaceType);
                 }
 
                 //SpaceType Capacities
-                ((App)App.Current).CapacityTypesDetail = CollectionUtils.ToObservableCollection<NCapacityTypeDetail>(e.Result.CapacityTypeDetail);
+                App.Current.CapacityTypesDetail = CollectionUtils.ToObservableCollection<NCapacityTypeDetail>(e.Result.CapacityTypeDetail);
                 // Replaced on each startup load, so entries from an earlier load do not remain.
                 SchAlgoLibHelper._capacityTypeDictionary = new Dictionary<string, NCapcityType>();
                 foreach (NCapcityType capType in e.Result.CapacityTypes)
@@ -182,11 +182,11 @@ namespace CymeVel.Views
                     // Lazy query: it is evaluated again on every pass of the sequence loop and the
                     // inner FirstOrDefault, so each filter here runs many times per capacity type.
                     var capTypeDetails =
-                        ((App)App.Current).CapacityTypesDetail.Where(
+                        App.Current.CapacityTypesDetail.Where(
                             capDetail => capDetail.CapacityType == capType.CapacityType && !capDetail.IsPrimitiveCapacityTypeDetail);
                     foreach (int seq in capTypeDetails.Select(x => x.Sequence).Distinct())
                     {
-                        foreach (var spaceType in ((App)App.Current).SpaceTypes)
+                        foreach (var spaceType in App.Current.SpaceTypes)
                         {
                             // Every space type gets an entry for every sequence, with capacity 0
                             // when no detail row matches, so each sequence has the same set of
@@ -221,7 +221,7 @@ namespace CymeVel.Views
                             // [BRK] is left out here because it was already added above with
                             // capacity 1. Including it would give the new sequence two [BRK]
                             // entries.
-                            foreach (var spaceType in ((App)App.Current).SpaceTypes.Where(x => x.SpaceType != "[BRK]").ToList())
+                            foreach (var spaceType in App.Current.SpaceTypes.Where(x => x.SpaceType != "[BRK]").ToList())
                             {
                                 capacityType.SpaceTypeCapcities.Add(new NSpaceTypeCapacity
                                 {
@@ -261,7 +261,7 @@ namespace CymeVel.Views
                 SchAlgoLibHelper._speedList = e.Result.Speeds;
 
                 //Violation Sets
-                ((App)App.Current).AllViolationSets = e.Result.ViolationSets;
+                App.Current.AllViolationSets = e.Result.ViolationSets;
 
                 // If the server sends more than one set of the same type, the last one wins. Types
                 // not listed leave their property as it was.
@@ -270,13 +270,13 @@ namespace CymeVel.Views
                     switch (violationSet.Type)
                     {
                         case SetType.Batch:
-                            ((App)App.Current).VioSetBatch = violationSet;
+                            App.Current.VioSetBatch = violationSet;
                             break;
                         case SetType.Single:
-                            ((App)App.Current).VioSetSingle = violationSet;
+                            App.Current.VioSetSingle = violationSet;
                             break;
                         case SetType.Force:
-                            ((App)App.Current).VioSetForce = violationSet;
+                            App.Current.VioSetForce = violationSet;
                             break;
                     }
                 }
@@ -293,25 +293,25 @@ namespace CymeVel.Views
                     });
                 }
 
-                ((App)App.Current).VehicleGroups = vehicleGroups;
+                App.Current.VehicleGroups = vehicleGroups;
 
-                ((App)App.Current).TripOtherList = e.Result.TripOther.ToObservableCollection();
+                App.Current.TripOtherList = e.Result.TripOther.ToObservableCollection();
 
                 // This is the only path to the next step of the load chain. An exception anywhere
                 // earlier in this handler shows "Error 2" and loading stops here.
                 GetNotificationSettings();
 
-                ((App)App.Current).BrokerageCancelAndRerouteReasons = e.Result.BrokerageCancelAndRerouteReasons;
-                ((App)App.Current).BrokerageSpaceTypes = e.Result.BrokerageSpaceTypes;
+                App.Current.BrokerageCancelAndRerouteReasons = e.Result.BrokerageCancelAndRerouteReasons;
+                App.Current.BrokerageSpaceTypes = e.Result.BrokerageSpaceTypes;
                 // Brokerage lists are built only when data is present. Otherwise they keep
                 // whatever value they had before.
                 if (e.Result.BrokerageCancelAndRerouteReasons != null && e.Result.BrokerageCancelAndRerouteReasons.Count() > 0)
                 {
-                    ((App)App.Current).BrokeragesWithCancelReasons = e.Result.BrokerageCancelAndRerouteReasons.Select(b => b.Brokerage).ToList().Distinct().ToList();
+                    App.Current.BrokeragesWithCancelReasons = e.Result.BrokerageCancelAndRerouteReasons.Select(b => b.Brokerage).ToList().Distinct().ToList();
                 }
                 if (e.Result.BrokerageSpaceTypes != null && e.Result.BrokerageSpaceTypes.Count() > 0)
                 {
-                    ((App)App.Current).BrokeragesWithBrokerageSpaceTypes = e.Result.BrokerageSpaceTypes.Select(b => b.Brokerage).ToList().Distinct().ToList();
+                    App.Current.BrokeragesWithBrokerageSpaceTypes = e.Result.BrokerageSpaceTypes.Select(b => b.Brokerage).ToList().Distinct().ToList();
                 }
             }
             catch (Exception ex)
@@ -322,15 +322,15 @@ namespace CymeVel.Views
         private void GetNotificationSettings()
         {
             this.Dispatcher.Invoke((Action)(() => { textBlockLoading1.Text = "Getting notification settings..."; }));
-            Service2Client proxy = ((App)App.Current).GetService2Proxy();
+            Service2Client proxy = App.Current.GetService2Proxy();
             proxy.GetNotificationSettingsCompleted += (myProxy_GetNotificationSettingsCompleted);
-            proxy.GetNotificationSettingsAsync(((App)App.Current).User.SVClientId);
+            proxy.GetNotificationSettingsAsync(App.Current.User.SVClientId);
         }
         private void myProxy_GetNotificationSettingsCompleted(object sender, GetNotificationSettingsCompletedEventArgs e)
         {
             try
             {
-                ((App)App.Current).NotificationSettings = e.Result;
+                App.Current.NotificationSettings = e.Result;
             }
             catch (Exception ex)
             {
@@ -344,9 +344,9 @@ namespace CymeVel.Views
         {
             this.Dispatcher.Invoke((Action)(() => { textBlockLoading1.Text = "Getting settings..."; }));
 
-            Service2Client proxy = ((App)App.Current).GetService2Proxy();
+            Service2Client proxy = App.Current.GetService2Proxy();
             proxy.GetSettings1Completed += (myProxy_GetSettings1Completed);
-            proxy.GetSettings1Async(((App)App.Current).User.SVClientId);
+            proxy.GetSettings1Async(App.Current.User.SVClientId);
         }
 
         private async void myProxy_GetSettings1Completed(object sender, GetSettings1CompletedEventArgs e)
@@ -361,29 +361,29 @@ namespace CymeVel.Views
                 // A value that does not parse leaves _showDriver false, so drivers are skipped.
                 bool.TryParse(setting.Value, out _showDriver);
 
-                ((App)App.Current).Settings = e.Result;
-                ((App)App.Current).ServiceBusTool = new ServiceBusTool(((App)App.Current).User.SVClientId, 
-                    ((App)App.Current).User.Email);
-                ((App)App.Current).ServiceBusTool.OnInitStatusChange += ServiceBusTool_OnInitStatusChange;
+                App.Current.Settings = e.Result;
+                App.Current.ServiceBusTool = new ServiceBusTool(App.Current.User.SVClientId, 
+                    App.Current.User.Email);
+                App.Current.ServiceBusTool.OnInitStatusChange += ServiceBusTool_OnInitStatusChange;
                 // The message bus must finish starting before drivers or funding sources are
                 // requested. A failure here also stops the chain.
-                await ((App)App.Current).ServiceBusTool.Initalize(((App)App.Current).ClientData.ServiceBusConnectionString);
+                await App.Current.ServiceBusTool.Initalize(App.Current.ClientData.ServiceBusConnectionString);
 
                 // Both branches end up in client_GetFundingSourcesCompleted. The driver branch
                 // only inserts the employee load before it.
                 if (_showDriver)
                 {
-                    Service1Client employeeClient = ((App)App.Current).GetSVServiceClient();
+                    Service1Client employeeClient = App.Current.GetSVServiceClient();
                     this.Dispatcher.Invoke((Action)(() => { textBlockLoading1.Text = "Getting drivers..."; }));
                     employeeClient.GetEmployeesQuickCompleted += (getEmployeeProxy_GetEmployeesQuickCompleted);
-                    employeeClient.GetEmployeesQuickAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId);
+                    employeeClient.GetEmployeesQuickAsync(App.Current.WCFToken, App.Current.User.SVClientId);
                 }
                 else
                 {
                     this.Dispatcher.Invoke((Action)(() => { textBlockLoading1.Text = "Getting Funding Sources..."; }));
-                    Service1Client client = ((App)App.Current).GetSVServiceClient();
+                    Service1Client client = App.Current.GetSVServiceClient();
                     client.GetFundingSourcesCompleted += (client_GetFundingSourcesCompleted);
-                    client.GetFundingSourcesAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId);
+                    client.GetFundingSourcesAsync(App.Current.WCFToken, App.Current.User.SVClientId);
                 }
 
             }
@@ -402,60 +402,60 @@ namespace CymeVel.Views
         {
             try
             {
-                ((App)App.Current).EmployeeList = e.Result;
+                App.Current.EmployeeList = e.Result;
             }
             catch (Exception ex)
             {
                 MessageBox.Show("Error 4:" + ex.Message);
             }
             this.Dispatcher.Invoke((Action)(() => { textBlockLoading1.Text = "Getting Funding Sources..."; }));
-            Service1Client client = ((App)App.Current).GetSVServiceClient();
+            Service1Client client = App.Current.GetSVServiceClient();
             client.GetFundingSourcesCompleted += (client_GetFundingSourcesCompleted);
-            client.GetFundingSourcesAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId);
+            client.GetFundingSourcesAsync(App.Current.WCFToken, App.Current.User.SVClientId);
         }
 
         private void client_GetFundingSourcesCompleted(object sender, GetFundingSourcesCompletedEventArgs e)
         {
             try
             {
-                ((App)App.Current).CompleteFundingSourceList = e.Result.ToList();
+                App.Current.CompleteFundingSourceList = e.Result.ToList();
             }
             catch (Exception ex)
             {
                 MessageBox.Show("Error 5:" + ex.Message);
-                ((App)App.Current).CompleteFundingSourceList = new List<FundingSource>();
+                App.Current.CompleteFundingSourceList = new List<FundingSource>();
             }
             
             ObservableCollection<FundingSource> fundingSourceList = new ObservableCollection<FundingSource>();
-            foreach (FundingSource fs in ((App)App.Current).CompleteFundingSourceList)
+            foreach (FundingSource fs in App.Current.CompleteFundingSourceList)
             {
                 // An empty id list means no restriction. A payee is kept when there are no payee
                 // ids or when its id is listed.
-                if (fs.IsPayee && ((App)App.Current).User.PayeeIds.Count > 0
-                    && !((App)App.Current).User.PayeeIds.Contains(fs.FundingSourceId))
+                if (fs.IsPayee && App.Current.User.PayeeIds.Count > 0
+                    && !App.Current.User.PayeeIds.Contains(fs.FundingSourceId))
                     continue;
 
                 // The same rule applies to non-payee sources, using FundingSourceIds instead.
-                if (!fs.IsPayee && ((App)App.Current).User.FundingSourceIds.Count > 0
-                    && !((App)App.Current).User.FundingSourceIds.Contains(fs.FundingSourceId))
+                if (!fs.IsPayee && App.Current.User.FundingSourceIds.Count > 0
+                    && !App.Current.User.FundingSourceIds.Contains(fs.FundingSourceId))
                     continue;
 
                 fundingSourceList.Add(fs);
             }
 
-            ((App)App.Current).FundingSourceList = fundingSourceList;
+            App.Current.FundingSourceList = fundingSourceList;
             this.Cursor = Cursors.Arrow;
 
-            ((App)App.Current).FireOnInitialDataLoadComplete();
-            ((App)App.Current).TimeoutTimerEnabled = true;
+            App.Current.FireOnInitialDataLoadComplete();
+            App.Current.TimeoutTimerEnabled = true;
             // When a notice URL is set, the first tab opens only after the user presses Continue
             // on the notice. Navigation stays disabled until then.
-            if (!string.IsNullOrWhiteSpace(((App)App.Current).NotificationURL))
+            if (!string.IsNullOrWhiteSpace(App.Current.NotificationURL))
             {
-                ((App)App.Current).MainPage.NavigationGrid.IsEnabled = false;
+                App.Current.MainPage.NavigationGrid.IsEnabled = false;
                 this.webBrowserAd.Navigating += WebBrowserAd_Navigating;
                 this.webBrowserAd.Navigated += WebBrowserAd_Navigated;
-                this.webBrowserAd.Navigate(((App)App.Current).NotificationURL);
+                this.webBrowserAd.Navigate(App.Current.NotificationURL);
             }
             else
             {
@@ -485,7 +485,7 @@ namespace CymeVel.Views
 
         private void NavigateToFirstPage()
         {
-            ((App)App.Current).MainPage.NavigationGrid.IsEnabled = true;
+            App.Current.MainPage.NavigationGrid.IsEnabled = true;
             // Tabs are tried in this order, and the first one present in NavigationDict becomes
             // the start page.
             string[] tabNames = { "Home", "Data", "Dispatch", "Reports", "Admin", "Where's My Ride" };
@@ -493,7 +493,7 @@ namespace CymeVel.Views
             foreach (string tab in tabNames)
             {
                 string navPage;
-                if (((App)App.Current).NavigationDict.TryGetValue(tab, out navPage))
+                if (App.Current.NavigationDict.TryGetValue(tab, out navPage))
                 {
                     ((App)Application.Current).MainPage.SetCurrentTabName(tab);
                     defaultPage = navPage;
@@ -511,10 +511,10 @@ namespace CymeVel.Views
         }
         private void getEmployeeProxy_GetEmployeesCompleted(object sender, GetEmployeesCompletedEventArgs e)
         {
-            ((App)App.Current).EmployeeList = e.Result;
-            Service1Client client = ((App)App.Current).GetSVServiceClient();
+            App.Current.EmployeeList = e.Result;
+            Service1Client client = App.Current.GetSVServiceClient();
             client.GetFundingSourcesCompleted += (client_GetFundingSourcesCompleted);
-            client.GetFundingSourcesAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId);
+            client.GetFundingSourcesAsync(App.Current.WCFToken, App.Current.User.SVClientId);
         }       
 
         private void BtnContine_Click(object sender, RoutedEventArgs e)

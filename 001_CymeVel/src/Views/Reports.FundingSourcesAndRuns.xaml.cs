@@ -23,9 +23,9 @@ namespace CymeVel.Views
             _allFundingSources = new ObservableCollection<FundingSourceSelect>();
             // Admins, and users with no funding source restriction (null or empty list), see every
             // funding source. Only a restricted non-admin gets the filtered list.
-            if (!((App)App.Current).IsAdmin && ((App)App.Current).User.FundingSourceIds != null && ((App)App.Current).User.FundingSourceIds.Count > 0)
+            if (!App.Current.IsAdmin && App.Current.User.FundingSourceIds != null && App.Current.User.FundingSourceIds.Count > 0)
             {
-                foreach (var item in e.Result.Where(x=> ((App)App.Current).User.FundingSourceIds.Contains(x.FundingSourceId)))
+                foreach (var item in e.Result.Where(x=> App.Current.User.FundingSourceIds.Contains(x.FundingSourceId)))
                 {
                     _allFundingSources.Add(new FundingSourceSelect { FundingSource = item, Selected = false });
                 }
@@ -47,9 +47,9 @@ namespace CymeVel.Views
 
             // Vehicles are requested only after funding sources have arrived. Each completion
             // handler starts the next load, so the steps run in a fixed order.
-            var getVehicleProxy = ((App)App.Current).GetSVServiceClient();
+            var getVehicleProxy = App.Current.GetSVServiceClient();
             getVehicleProxy.GetVehiclesCompleted += new EventHandler<SVServiceReference.GetVehiclesCompletedEventArgs>(getVehicleProxy_GetVehiclesCompleted);
-            getVehicleProxy.GetVehiclesAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId);
+            getVehicleProxy.GetVehiclesAsync(App.Current.WCFToken, App.Current.User.SVClientId);
         }
 
         private void ClearResults()
@@ -90,16 +90,16 @@ namespace CymeVel.Views
             // A null FundingSourceIds or PayeeIds list counts as empty, as in the other handler.
             // The IsAdmin flag is not consulted. The user's payees are listed after the user's
             // funding sources.
-            if ((((App)App.Current).User.FundingSourceIds != null && ((App)App.Current).User.FundingSourceIds.Count > 0) || (((App)App.Current).User.PayeeIds != null && ((App)App.Current).User.PayeeIds.Count > 0))
+            if ((App.Current.User.FundingSourceIds != null && App.Current.User.FundingSourceIds.Count > 0) || (App.Current.User.PayeeIds != null && App.Current.User.PayeeIds.Count > 0))
             {
                 List<FundingSource> fundingSources = e.Result.Where(
-                    f => ((App)App.Current).User.FundingSourceIds != null && ((App)App.Current).User.FundingSourceIds.Contains(f.FundingSourceId)).ToList();
-                fundingSources.AddRange(e.Result.Where(f => ((App)App.Current).User.PayeeIds != null && ((App)App.Current).User.PayeeIds.Contains(f.FundingSourceId)));
-                ((App)App.Current).FundingSourceList = CollectionUtils.ToObservableCollection<FundingSource>(fundingSources);
+                    f => App.Current.User.FundingSourceIds != null && App.Current.User.FundingSourceIds.Contains(f.FundingSourceId)).ToList();
+                fundingSources.AddRange(e.Result.Where(f => App.Current.User.PayeeIds != null && App.Current.User.PayeeIds.Contains(f.FundingSourceId)));
+                App.Current.FundingSourceList = CollectionUtils.ToObservableCollection<FundingSource>(fundingSources);
             }
             else
             {
-                ((App)App.Current).FundingSourceList = e.Result;
+                App.Current.FundingSourceList = e.Result;
             }
 
             SetupFundingSource();
@@ -109,7 +109,7 @@ namespace CymeVel.Views
         {
             _allFundingSources = new ObservableCollection<FundingSourceSelect>();
             ObservableCollection<FundingSource> fundingSources = new ObservableCollection<FundingSource>();
-            foreach (var item in ((App)App.Current).FundingSourceList)
+            foreach (var item in App.Current.FundingSourceList)
             {
                 _allFundingSources.Add(new FundingSourceSelect { FundingSource= item, Selected = false });
                 fundingSources.Add(item);
@@ -196,10 +196,10 @@ namespace CymeVel.Views
                 // Vehicle filtering goes through run names: runs are first cut to the user's
                 // vehicles, then trips are kept only if their RunName matches a remaining run. A
                 // trip on a run with the same name but another vehicle still passes.
-                if (!((App)App.Current).IsAdmin && ((App)App.Current).User.VehicleIds != null && ((App)App.Current).User.VehicleIds.Count > 0)
+                if (!App.Current.IsAdmin && App.Current.User.VehicleIds != null && App.Current.User.VehicleIds.Count > 0)
                 {//only display trips from vehicles this user is assigned to driver.................
                     var newRunList = new ObservableCollection<NRun>();
-                    foreach (var item in _runList.Where(x => ((App)App.Current).User.VehicleIds.Contains(x.VehicleId)))
+                    foreach (var item in _runList.Where(x => App.Current.User.VehicleIds.Contains(x.VehicleId)))
                     {
                         newRunList.Add(item);
                     }
@@ -215,10 +215,10 @@ namespace CymeVel.Views
                 }
                 // This applies after the vehicle filter, so a restricted user sees only trips that
                 // pass both.
-                if (!((App)App.Current).IsAdmin && ((App)App.Current).User.FundingSourceIds != null && ((App)App.Current).User.FundingSourceIds.Count > 0)
+                if (!App.Current.IsAdmin && App.Current.User.FundingSourceIds != null && App.Current.User.FundingSourceIds.Count > 0)
                 {//only display trips from this funding source...................
                     var newTrips = new ObservableCollection<SchTrip>();
-                    foreach (var item in _allTripsGetSchDay.Where(x => ((App)App.Current).User.FundingSourceIds.Contains(x.FundingSourceId)))
+                    foreach (var item in _allTripsGetSchDay.Where(x => App.Current.User.FundingSourceIds.Contains(x.FundingSourceId)))
                     {
                         newTrips.Add(item);
                     }
@@ -293,9 +293,9 @@ namespace CymeVel.Views
                                 empIds.Add(item);
                             }
 
-                            var getEmployeeBreaksProxy = ((App)App.Current).GetReportServiceClient();
+                            var getEmployeeBreaksProxy = App.Current.GetReportServiceClient();
                             getEmployeeBreaksProxy.GetEmployeeBreakMinutesCompleted += getEmployeeBreaksProxy_GetEmployeeBreakMinutesCompleted;
-                            getEmployeeBreaksProxy.GetEmployeeBreakMinutesAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, empIds, datePickerTripSheet.SelectedDate.Value.ToShortDateString(), datePickerTripSheetTo.SelectedDate.Value.ToShortDateString());
+                            getEmployeeBreaksProxy.GetEmployeeBreakMinutesAsync(App.Current.WCFToken, App.Current.User.SVClientId, empIds, datePickerTripSheet.SelectedDate.Value.ToShortDateString(), datePickerTripSheetTo.SelectedDate.Value.ToShortDateString());
                             this.Cursor = Cursors.Wait;
                         }
                         else

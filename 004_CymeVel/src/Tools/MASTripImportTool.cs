@@ -540,7 +540,7 @@ namespace CymeVel.Tools
         {
             // Single throws when the ReqPickupTimeOffsetMinutes setting is missing or appears more
             // than once.
-            var minMinutes = (from x in ((App)App.Current).Settings where x.Type == "ReqPickupTimeOffsetMinutes" select x).Single();
+            var minMinutes = (from x in App.Current.Settings where x.Type == "ReqPickupTimeOffsetMinutes" select x).Single();
 
             if (minMinutes.Value != "N/A")
             {

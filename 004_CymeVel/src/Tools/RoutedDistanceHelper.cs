@@ -171,7 +171,7 @@ namespace CymeVel.Tools
                     RouteAttributes = new List<RouteAttributeType>() {
                  RouteAttributeType.RoutePath
                     },
-                    Optimize = (((App)App.Current).UseTimeForRouteCalc) ? RouteOptimizationType.Time : RouteOptimizationType.Distance,
+                    Optimize = (App.Current.UseTimeForRouteCalc) ? RouteOptimizationType.Time : RouteOptimizationType.Distance,
                 },
                 Waypoints = new List<SimpleWaypoint>(),
                 BingMapsKey = _mapSessionCred
@@ -203,7 +203,7 @@ namespace CymeVel.Tools
         {
             // Only a setting value of "true", in any letter case, avoids tolls outright. A missing
             // or other value only minimises them.
-            var avoidValue = ((App)App.Current).Settings.Where(s => s.Type.Equals("AvoidTollRoads")).Select(s => s.Value).FirstOrDefault();
+            var avoidValue = App.Current.Settings.Where(s => s.Type.Equals("AvoidTollRoads")).Select(s => s.Value).FirstOrDefault();
             List<AvoidType> avoidTypes = new List<AvoidType>();
 
             if (!string.IsNullOrEmpty(avoidValue) && avoidValue.Equals("true", StringComparison.InvariantCultureIgnoreCase))

@@ -168,7 +168,7 @@ namespace CymeVel.Tools
                 // All setup depends on DisableDispatchRefresh; IsBetaClient reads the same flag.
                 // When it is false no clients are created and _subName stays null. Cleanup then
                 // does nothing.
-                if (IsBetaClient() && ((App)App.Current).DisableDispatchRefresh)
+                if (IsBetaClient() && App.Current.DisableDispatchRefresh)
                 {
                     _useConnString = serviceBussConnString;
 
@@ -273,7 +273,7 @@ namespace CymeVel.Tools
 
         internal bool IsBetaClient()
         {
-            return ((App)App.Current).DisableDispatchRefresh;
+            return App.Current.DisableDispatchRefresh;
         }
 
         /// <summary>
@@ -399,7 +399,7 @@ namespace CymeVel.Tools
                             Source= msgInfo.Source
                         };
 
-                        ReportingServiceClient proxy = ((App)App.Current).GetReportServiceClient();
+                        ReportingServiceClient proxy = App.Current.GetReportServiceClient();
                         // The handler is attached to the proxy returned by GetReportServiceClient.
                         // Whether that proxy is new or shared decides how many times one
                         // completion is handled.
@@ -481,7 +481,7 @@ namespace CymeVel.Tools
 
                         addInfo.ServiceDate = DateTime.Parse((string)msg.Properties["ServiceDate"]);
 
-                        var proxy = ((App)App.Current).GetReportServiceClient();
+                        var proxy = App.Current.GetReportServiceClient();
                         proxy.GetSpecificTripsCompleted += (s, e) => { _msgInfoTripAdd = addInfo; GetAddedProxy_GetSpecificTripsCompleted1(s, e); };
 
                         var clientId = Convert.ToInt32(_svClientId);
@@ -511,7 +511,7 @@ namespace CymeVel.Tools
 
                         addListInfo.ServiceDate = DateTime.Parse((string)msg.Properties["ServiceDate"]);
 
-                        var proxy = ((App)App.Current).GetReportServiceClient();
+                        var proxy = App.Current.GetReportServiceClient();
                         proxy.GetSpecificTripsCompleted += (s, e) => { _msgInfoTripAdd = addListInfo; GetAddedProxy_GetSpecificTripsCompleted1(s, e); };
 
                         var clientId = Convert.ToInt32(_svClientId);
@@ -690,7 +690,7 @@ namespace CymeVel.Tools
 
                     // A missing EmployeeId property throws here, after subscribers have already
                     // been raised.
-                    if (int.TryParse(msg.Properties["EmployeeId"].ToString(), out int result) && ((App)App.Current).User.EmployeeId == result)
+                    if (int.TryParse(msg.Properties["EmployeeId"].ToString(), out int result) && App.Current.User.EmployeeId == result)
                     {
                         App.Current.Dispatcher.Invoke(() =>
                         {
@@ -764,7 +764,7 @@ namespace CymeVel.Tools
         /// </summary>
         public void Cleanup()
         {
-            if (IsBetaClient() && ((App)App.Current).DisableDispatchRefresh)
+            if (IsBetaClient() && App.Current.DisableDispatchRefresh)
             {
                 if (_tripsSubscriptionClient != null)
                 {

@@ -59,9 +59,9 @@ namespace CymeVel.User_Controls
                 // Only a change to IsDefault is saved straight away. Other item edits reach the
                 // service through the item window.
                 if (e.PropertyName == "IsDefault")
-                    ((App)App.Current).GetSVServiceClient().
-                        UpdateFundingSourceBillingItemAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId,
-                        fsbi, ((App)App.Current).User.Email);
+                    App.Current.GetSVServiceClient().
+                        UpdateFundingSourceBillingItemAsync(App.Current.WCFToken, App.Current.User.SVClientId,
+                        fsbi, App.Current.User.Email);
             }
         }
 
@@ -70,10 +70,10 @@ namespace CymeVel.User_Controls
             // Cleared on every rebind, so the update handler only sees an id that fsWindow_Closed
             // set for the current save.
             updatedFundingSourceId = null;
-            Service1Client client = ((App)App.Current).GetSVServiceClient();
+            Service1Client client = App.Current.GetSVServiceClient();
             client.GetFundingSourcesCompleted +=
                 new EventHandler<GetFundingSourcesCompletedEventArgs>(client_GetFundingSourcesCompleted);
-            client.GetFundingSourcesAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId);
+            client.GetFundingSourcesAsync(App.Current.WCFToken, App.Current.User.SVClientId);
             this.Cursor = Cursors.Wait;
         }
 
@@ -147,17 +147,17 @@ namespace CymeVel.User_Controls
             // at once.
             if (e.PropertyName != "BrokerageAPIKeys")
             {
-                ((App)App.Current).GetSVServiceClient()
-                    .UpdateFundingSourceAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId,
-                      (FundingSource)sender, ((App)App.Current).User.Email);
+                App.Current.GetSVServiceClient()
+                    .UpdateFundingSourceAsync(App.Current.WCFToken, App.Current.User.SVClientId,
+                      (FundingSource)sender, App.Current.User.Email);
             }
         }
 
         private void zip_PropertyChanged(object sender,
             PropertyChangedEventArgs e)
         {
-            ((App)App.Current).GetSVServiceClient()
-                    .UpdateZipCodeAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId,
+            App.Current.GetSVServiceClient()
+                    .UpdateZipCodeAsync(App.Current.WCFToken, App.Current.User.SVClientId,
                      (ZipCode)sender);
         }
 
@@ -172,8 +172,8 @@ namespace CymeVel.User_Controls
             PropertyChangedEventArgs e)
         {
             HICFATextBoxPos pos = (HICFATextBoxPos)sender;
-            ((App)App.Current).GetSVServiceClient().
-                UpdateHICFTextBoxPositionAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId,
+            App.Current.GetSVServiceClient().
+                UpdateHICFTextBoxPositionAsync(App.Current.WCFToken, App.Current.User.SVClientId,
                 pos);
         }
 
@@ -300,16 +300,16 @@ namespace CymeVel.User_Controls
                     // Trimmed before saving, so leading and trailing spaces never reach the
                     // service.
                     fs.Name = fs.Name.Trim();
-                    Service1Client client = ((App)App.Current).GetSVServiceClient();
+                    Service1Client client = App.Current.GetSVServiceClient();
                     // Id 0 marks a source that has not been saved yet; any other id is an update.
                     if (fs.FundingSourceId == 0)
                     {
                         client.AddNewFundingSourceCompleted +=
                             new EventHandler<AddNewFundingSourceCompletedEventArgs>(
                                 Client_AddNewFundingSourceCompleted);
-                        client.AddNewFundingSourceAsync(((App)App.Current).WCFToken,
-                            ((App)App.Current).User.SVClientId, fs,
-                            ((App)App.Current).User.Email);
+                        client.AddNewFundingSourceAsync(App.Current.WCFToken,
+                            App.Current.User.SVClientId, fs,
+                            App.Current.User.Email);
                     }
                     else
                     {
@@ -321,9 +321,9 @@ namespace CymeVel.User_Controls
                         updatedFundingSourceId = fs.FundingSourceId;
                         client.UpdateFundingSourceCompleted +=
                             new EventHandler<System.ComponentModel.AsyncCompletedEventArgs>(client_UpdateFundingSourceCompleted);
-                        client.UpdateFundingSourceAsync(((App)App.Current).WCFToken,
-                            ((App)App.Current).User.SVClientId, fs,
-                            ((App)App.Current).User.Email);
+                        client.UpdateFundingSourceAsync(App.Current.WCFToken,
+                            App.Current.User.SVClientId, fs,
+                            App.Current.User.Email);
                     }
                 }
         }
@@ -562,10 +562,10 @@ namespace CymeVel.User_Controls
                     // grid is only reloaded.
                     if (fsbiModel.FundingSourceBillingItemId != 0)
                     {
-                        Service1Client client = ((App)App.Current).GetSVServiceClient();
-                        client.UpdateFundingSourceBillingItemAsync(((App)App.Current).WCFToken,
-                            ((App)App.Current).User.SVClientId, fsbiModel,
-                            ((App)App.Current).User.Email);
+                        Service1Client client = App.Current.GetSVServiceClient();
+                        client.UpdateFundingSourceBillingItemAsync(App.Current.WCFToken,
+                            App.Current.User.SVClientId, fsbiModel,
+                            App.Current.User.Email);
                         client.UpdateFundingSourceBillingItemCompleted +=
                             new EventHandler<UpdateFundingSourceBillingItemCompletedEventArgs>
                             (client_UpdateFundingSourceBillingItemCompleted);
@@ -613,10 +613,10 @@ namespace CymeVel.User_Controls
             {
                 this.Cursor = Cursors.Wait;
 
-                Service1Client client = ((App)App.Current).GetSVServiceClient();
+                Service1Client client = App.Current.GetSVServiceClient();
                 client.DeleteFundingSourceBillingItemCompleted += new EventHandler<DeleteFundingSourceBillingItemCompletedEventArgs>(client_DeleteFundingSourceBillingItemCompleted);
-                client.DeleteFundingSourceBillingItemAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId,
-                    fsbi.FundingSourceBillingItemId, ((App)App.Current).User.Email);
+                client.DeleteFundingSourceBillingItemAsync(App.Current.WCFToken, App.Current.User.SVClientId,
+                    fsbi.FundingSourceBillingItemId, App.Current.User.Email);
             }
         }
 

@@ -76,7 +76,7 @@ namespace CymeVel.User_Controls
                 firstName = string.Empty;
             }
 
-            var client = ((App)App.Current).GetSVServiceClient();
+            var client = App.Current.GetSVServiceClient();
             // Location restrictions force the ride lookup service, which filters by location,
             // trip-other, funding source and payee instead of the inactive flag.
             if (ForceUseWheresMyRideLookup || (RestrictToLocations != null && RestrictToLocations.Count > 0))
@@ -86,17 +86,17 @@ namespace CymeVel.User_Controls
                 client.GetCustomersWithHintForWheresMyRideCompleted += client_GetCustomersWithHintForWheresMyRideCompleted;
                 {
                     var restrictToTripOthers =
-                        ((App)(App.Current)).User.RestrictToTripOther.Select(x => x.Value);
+                        App.Current.User.RestrictToTripOther.Select(x => x.Value);
 
                     client.GetCustomersWithHintForWheresMyRideAsync(
-                        ((App)(App.Current)).WCFToken,
-                        ((App)(App.Current)).User.SVClientId, firstName, lastName, string.Empty, clientCode,
+                        App.Current.WCFToken,
+                        App.Current.User.SVClientId, firstName, lastName, string.Empty, clientCode,
                         RestrictToLocations, restrictToTripOthers.ToObservableCollection(),
                         ForTodayOrTommorow,
-                        ((App)(App.Current)).User.FundingSourceIds == null
+                        App.Current.User.FundingSourceIds == null
                             ? new ObservableCollection<int>()
-                            : ((App)(App.Current)).User.FundingSourceIds.ToObservableCollection(),
-                        ((App)(App.Current)).User.PayeeIds.ToObservableCollection());
+                            : App.Current.User.FundingSourceIds.ToObservableCollection(),
+                        App.Current.User.PayeeIds.ToObservableCollection());
                 }
             }
             else
@@ -104,8 +104,8 @@ namespace CymeVel.User_Controls
                 client.GetCustomersWithHintCompleted += client_GetCustomersWithHintCompleted;
                 
                 client.GetCustomersWithHintAsync(
-	                ((App)(App.Current)).WCFToken,
-	                ((App)(App.Current)).User.SVClientId, firstName, lastName, string.Empty, clientCode, 0, this._showInactive);
+	                App.Current.WCFToken,
+	                App.Current.User.SVClientId, firstName, lastName, string.Empty, clientCode, 0, this._showInactive);
             }
 
             this.Cursor = Cursors.Wait;
@@ -134,12 +134,12 @@ namespace CymeVel.User_Controls
             var list = initialList.ToList();
             // Non-admins with funding sources assigned see only customers whose funding source is
             // one of theirs; customers without one are dropped.
-            if (((App)App.Current).IsAdmin == false &&
-                ((App)(App.Current)).User.FundingSourceIds != null &&
-                ((App)(App.Current)).User.FundingSourceIds.Count > 0)
+            if (App.Current.IsAdmin == false &&
+                App.Current.User.FundingSourceIds != null &&
+                App.Current.User.FundingSourceIds.Count > 0)
             {
                 list = initialList.Where(x => x.FundingSourceId != null &&
-                                              ((App)(App.Current)).User.FundingSourceIds.Contains(x.FundingSourceId
+                                              App.Current.User.FundingSourceIds.Contains(x.FundingSourceId
                                                   .Value)).ToList();
             }
 

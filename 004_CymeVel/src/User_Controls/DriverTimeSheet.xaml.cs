@@ -198,7 +198,7 @@ namespace CymeVel.User_Controls
                 case "BEGIN SHIFT":
                     // Shift times use the application-wide time format, so the sheet follows the
                     // same format as the rest of the app.
-                    tb = CreateTripSheetTextBlock(empTime.EmpTimeByDate.ShiftStart.ToString(((App)App.Current).TimeFormatString));
+                    tb = CreateTripSheetTextBlock(empTime.EmpTimeByDate.ShiftStart.ToString(App.Current.TimeFormatString));
                     break;
                 case "BEGIN BREAK":
                     tb = CreateTripSheetTextBlock(empTime.BreakStartText);
@@ -207,7 +207,7 @@ namespace CymeVel.User_Controls
                     tb = CreateTripSheetTextBlock(empTime.BreakEndText);
                     break;
                 case "END SHIFT":
-                    tb = CreateTripSheetTextBlock(empTime.EmpTimeByDate.ShiftEnd.ToString(((App)App.Current).TimeFormatString));
+                    tb = CreateTripSheetTextBlock(empTime.EmpTimeByDate.ShiftEnd.ToString(App.Current.TimeFormatString));
                     break;
                 case "# TRIPS":
                     int nbrofTrips = empTime.EmpTimeByDate.NumberOfTrips;

@@ -58,11 +58,11 @@ namespace CymeVel.User_Controls
             if (theTrip.IsDryRun)
             {
                 // get driver message for this trip
-                Service1Client msgProxy = ((App)App.Current).GetSVServiceClient();
+                Service1Client msgProxy = App.Current.GetSVServiceClient();
                 msgProxy.GetDriverMessagesForRunAndEventCompleted += new EventHandler<GetDriverMessagesForRunAndEventCompletedEventArgs>(GetMsgProxy_GetDriverMessagesForRunAndEventCompleted);
 
-                msgProxy.GetDriverMessagesForRunAndEventAsync(((App)App.Current).WCFToken,
-                    ((App)App.Current).User.SVClientId, theTrip.PickupEvent.RunId, theTrip.PickupEvent.ServiceId);
+                msgProxy.GetDriverMessagesForRunAndEventAsync(App.Current.WCFToken,
+                    App.Current.User.SVClientId, theTrip.PickupEvent.RunId, theTrip.PickupEvent.ServiceId);
             }
         }
 

@@ -172,10 +172,10 @@ namespace CymeVel.User_Controls
             _notifyTypes = new List<NotificationTypes>();
             // These four flags are bool copies taken once, at construction. Later changes to
             // ClientData are not reflected in them.
-            emailNotify = ((App)App.Current).ClientData.EmailNotify;
-            voiceNotify = ((App)App.Current).ClientData.VoiceNotify;
-            textNotify = ((App)App.Current).ClientData.TextNotify;
-            atrNotify = ((App)App.Current).ClientData.AtrNotify;
+            emailNotify = App.Current.ClientData.EmailNotify;
+            voiceNotify = App.Current.ClientData.VoiceNotify;
+            textNotify = App.Current.ClientData.TextNotify;
+            atrNotify = App.Current.ClientData.AtrNotify;
             // isInitFinished is false only while updateNotificationEnabledUI runs here. Anything
             // checking it can tell this initial UI setup apart from later changes made by the
             // user.
@@ -196,7 +196,7 @@ namespace CymeVel.User_Controls
 
             // With proximity alerts turned off for the client, the radio button is disabled and
             // both proximity tabs are hidden, so neither proximity template can be reached.
-            if (!((App)App.Current).ClientData.IsProximityAlertsEnabled)
+            if (!App.Current.ClientData.IsProximityAlertsEnabled)
             {
                 this.radioProximityAlerts.IsEnabled = false; this.tiProximityAlertVoice.Visibility = Visibility.Collapsed; this.tiProximityAlertText.Visibility = Visibility.Collapsed;
             }
@@ -207,7 +207,7 @@ namespace CymeVel.User_Controls
 
             // SingleOrDefault throws if more than one setting has the Type
             // "DefaultNotificationLanguage". If there is none, the result is null.
-            string defaultLanguage = ((App)App.Current).Settings.Where(x => x.Type == "DefaultNotificationLanguage").Select(x => x.Value).SingleOrDefault();
+            string defaultLanguage = App.Current.Settings.Where(x => x.Type == "DefaultNotificationLanguage").Select(x => x.Value).SingleOrDefault();
 
             // A missing, empty or "N/A" setting falls back to "en-US", the same value the field
             // starts with.

@@ -77,7 +77,7 @@ namespace CymeVel.User_Controls
         /// </summary>
         public void Login()
         {
-            if(((App)App.Current).CanRenderWebComponent)
+            if(App.Current.CanRenderWebComponent)
             {
                 //  Web Component is available, try to login
                 loginTimeoutTimer.Interval = 20000;
@@ -123,13 +123,13 @@ namespace CymeVel.User_Controls
         /// Captured once when the instance is created; later changes to App.JwtToken are not seen
         /// here.
         /// </summary>
-        SVModel.JwtTokenResource token = ((App)App.Current).JwtToken;
+        SVModel.JwtTokenResource token = App.Current.JwtToken;
 
         public WebApplicationControl()
         {
             InitializeComponent();
 
-            if (((App)App.Current).CanRenderWebComponent)
+            if (App.Current.CanRenderWebComponent)
             {
                 InitializeWebView();
             }
@@ -144,7 +144,7 @@ namespace CymeVel.User_Controls
         {
             try
             {
-                var userAgent = ((App)App.Current).WebDirectory;
+                var userAgent = App.Current.WebDirectory;
                 // The user-data folder must exist before the environment is created; CreateDirectory
                 // does nothing if it already exists.
                 Directory.CreateDirectory(userAgent);
@@ -236,7 +236,7 @@ namespace CymeVel.User_Controls
                     WebView.Focus();
                     // Credentials are JavaScript-string-encoded so quotes or backslashes cannot
                     // end the string literal early.
-                    await WebView.CoreWebView2.ExecuteScriptAsync("document.getElementsByTagName('router-view')[0].au.controller.viewModel.viewSlot.children[0].controller.viewModel.login = { grant_type: 'password', password: '" + System.Web.HttpUtility.JavaScriptStringEncode(((App)(App.Current)).LoginPassword) + "', username: '" + System.Web.HttpUtility.JavaScriptStringEncode(((App)(App.Current)).LoginId) + "' }");
+                    await WebView.CoreWebView2.ExecuteScriptAsync("document.getElementsByTagName('router-view')[0].au.controller.viewModel.viewSlot.children[0].controller.viewModel.login = { grant_type: 'password', password: '" + System.Web.HttpUtility.JavaScriptStringEncode(App.Current.LoginPassword) + "', username: '" + System.Web.HttpUtility.JavaScriptStringEncode(App.Current.LoginId) + "' }");
                     await Task.Delay(500);
                     await WebView.CoreWebView2.ExecuteScriptAsync(javascript);
                     var source = new System.Threading.CancellationTokenSource();

@@ -36,14 +36,14 @@ namespace CymeVel.Views
             {
                 if (mydlg.DialogResult.Value == true)
                 {
-                    Service1Client myProxy = ((App)App.Current).GetSVServiceClient();
+                    Service1Client myProxy = App.Current.GetSVServiceClient();
                     // The object edited in the dialog is sent as is. Its own
                     // ScheduleViewerClientId chooses the client, not the current grid selection.
                     WorkerRoleTask wrt = (WorkerRoleTask)mydlg.DataContext;
                     // The handler is attached before the call starts, so the completion is not
                     // missed.
                     myProxy.UpdateWorkerRoleTaskCompleted += new EventHandler<SVServiceReference.UpdateWorkerRoleTaskCompletedEventArgs>(saveTaskProxy_UpdateWorkerRoleTaskCompleted);
-                    myProxy.UpdateWorkerRoleTaskAsync(((App)App.Current).WCFToken, wrt.ScheduleViewerClientId, wrt);
+                    myProxy.UpdateWorkerRoleTaskAsync(App.Current.WCFToken, wrt.ScheduleViewerClientId, wrt);
                 }
             }
         }
@@ -101,9 +101,9 @@ namespace CymeVel.Views
                 // runs again.
                 dgTasks.ItemsSource = _allWorkRoleTasks.Where(x => x.ScheduleViewerClientId == myClient.ScheduleViewerClientId);
                 //update app-level properties
-                ((App)App.Current).User.SVClientId = myClient.ScheduleViewerClientId;
-                ((App)App.Current).User.SVClientName = myClient.CompanyName;
-                ((App)App.Current).MainPage.UpdateCompanyName();
+                App.Current.User.SVClientId = myClient.ScheduleViewerClientId;
+                App.Current.User.SVClientName = myClient.CompanyName;
+                App.Current.MainPage.UpdateCompanyName();
             }
             else
             {
@@ -113,10 +113,10 @@ namespace CymeVel.Views
             }
 
             //Get Brokerage Funding Sources
-            ReportService.ReportingServiceClient myProxyReport = ((App)App.Current).GetReportServiceClient();
+            ReportService.ReportingServiceClient myProxyReport = App.Current.GetReportServiceClient();
             // Funding sources are fetched on every call, whether or not a client is selected.
             myProxyReport.GetBrokerageFundingSourcesCompleted += new EventHandler<ReportService.GetBrokerageFundingSourcesCompletedEventArgs>(getBrokerageFundingSourceProxy_GetBrokerageFundingSourcesCompleted);
-            myProxyReport.GetBrokerageFundingSourcesAsync(((App)App.Current).User.SVClientId);
+            myProxyReport.GetBrokerageFundingSourcesAsync(App.Current.User.SVClientId);
         }
         #endregion Customers
 
@@ -140,9 +140,9 @@ namespace CymeVel.Views
                 BrokerageFundingSource bfs = (BrokerageFundingSource)sender;
 
                 //save changes
-                ReportService.ReportingServiceClient myProxyReport = ((App)App.Current).GetReportServiceClient();
+                ReportService.ReportingServiceClient myProxyReport = App.Current.GetReportServiceClient();
                 myProxyReport.SetBrokerageFundingSourceCompleted += new EventHandler<System.ComponentModel.AsyncCompletedEventArgs>(updateBrokerageFundingSourceProxy_SetBrokerageFundingSourceCompleted);
-                myProxyReport.SetBrokerageFundingSourceAsync(((App)App.Current).User.SVClientId, bfs.FundingSouceId, bfs.Selected);
+                myProxyReport.SetBrokerageFundingSourceAsync(App.Current.User.SVClientId, bfs.FundingSouceId, bfs.Selected);
             }
         }
 
@@ -174,7 +174,7 @@ namespace CymeVel.Views
                 if (mydlg.DialogResult.Value == true)
                 {
                     SVServiceReference2.PhoneNumber pn = (SVServiceReference2.PhoneNumber)mydlg.DataContext;
-                    Service2Client myProxy = ((App)App.Current).GetService2Proxy();
+                    Service2Client myProxy = App.Current.GetService2Proxy();
 
                     // Guid.Empty is the marker for a number that has not been saved yet. The add
                     // button creates it that way, and the edit button copies the real ID. So this
@@ -182,12 +182,12 @@ namespace CymeVel.Views
                     if (pn.ID == Guid.Empty)
                     {
                         myProxy.AddNewPhoneNumberCompleted += new EventHandler<AddNewPhoneNumberCompletedEventArgs>(myProxy_AddNewPhoneNumberCompleted);
-                        myProxy.AddNewPhoneNumberAsync(((App)App.Current).User.SVClientId, pn);
+                        myProxy.AddNewPhoneNumberAsync(App.Current.User.SVClientId, pn);
                     }
                     else
                     {
                         myProxy.UpdatePhoneNumberCompleted += new EventHandler<SVServiceReference2.UpdatePhoneNumberCompletedEventArgs>(myProxy_UpdatePhoneNumberCompleted);
-                        myProxy.UpdatePhoneNumberAsync(((App)App.Current).User.SVClientId, pn);
+                        myProxy.UpdatePhoneNumberAsync(App.Current.User.SVClientId, pn);
                     }
                 }
             }
@@ -219,9 +219,9 @@ namespace CymeVel.Views
 
         private void BindPhoneNumberGrid()
         {
-            Service2Client myProxy = ((App)App.Current).GetService2Proxy();
+            Service2Client myProxy = App.Current.GetService2Proxy();
             myProxy.GetPhoneNumbersCompleted += new EventHandler<GetPhoneNumbersCompletedEventArgs>(myProxy_GetPhoneNumbersCompleted);
-            myProxy.GetPhoneNumbersAsync(((App)App.Current).User.SVClientId, SVServiceReference2.PhoneNumberType.MDC_XREF_NUMBERS);
+            myProxy.GetPhoneNumbersAsync(App.Current.User.SVClientId, SVServiceReference2.PhoneNumberType.MDC_XREF_NUMBERS);
             // The wait cursor is reset in myProxy_GetPhoneNumbersCompleted.
             this.Cursor = Cursors.Wait;
         }
@@ -244,9 +244,9 @@ namespace CymeVel.Views
         {
             var pn = (SVServiceReference2.PhoneNumber)sender;
 
-            Service2Client myProxy = ((App)App.Current).GetService2Proxy();
+            Service2Client myProxy = App.Current.GetService2Proxy();
             myProxy.UpdatePhoneNumberCompleted += new EventHandler<SVServiceReference2.UpdatePhoneNumberCompletedEventArgs>(myProxy_UpdatePhoneNumberCompleted);
-            myProxy.UpdatePhoneNumberAsync(((App)App.Current).User.SVClientId, pn);
+            myProxy.UpdatePhoneNumberAsync(App.Current.User.SVClientId, pn);
         }
 
         #endregion Phone
@@ -289,9 +289,9 @@ namespace CymeVel.Views
             if ((pn != null) && (MessageBox.Show("Are you SURE you want to delete phone number: " + pn.Comment + " " + pn.Number + "?", String.Empty, MessageBoxButton.OKCancel) == MessageBoxResult.OK))
             {
                 //service proxy
-                Service2Client myProxy = ((App)App.Current).GetService2Proxy();
+                Service2Client myProxy = App.Current.GetService2Proxy();
                 myProxy.DeletePhoneNumberCompleted += new EventHandler<DeletePhoneNumberCompletedEventArgs>(deletePhoneNumberProxy_DeletePhoneNumberCompleted);
-                myProxy.DeletePhoneNumberAsync(((App)App.Current).User.SVClientId, pn.ID);
+                myProxy.DeletePhoneNumberAsync(App.Current.User.SVClientId, pn.ID);
                 this.Cursor = Cursors.Wait;
             }
         }
@@ -452,9 +452,9 @@ namespace CymeVel.Views
                 // exports an empty group name.
                 if (myVehicle.VehicleGroupId != null)
                 {
-                    if (((App)App.Current).DictVehicleGroup.ContainsKey((Int32)myVehicle.VehicleGroupId))
+                    if (App.Current.DictVehicleGroup.ContainsKey((Int32)myVehicle.VehicleGroupId))
                     {
-                        groupName = ((App)App.Current).DictVehicleGroup[(Int32)myVehicle.VehicleGroupId].Name;
+                        groupName = App.Current.DictVehicleGroup[(Int32)myVehicle.VehicleGroupId].Name;
                     }
                 }
                 csvData += myVehicle.ToExcelRow(groupName);
@@ -508,9 +508,9 @@ namespace CymeVel.Views
         private void btnDeleteTripOther_Click(object sender, RoutedEventArgs e)
         {
             TripOther to = (TripOther)((Button)sender).DataContext;
-            Service1Client client = ((App)App.Current).GetSVServiceClient();
+            Service1Client client = App.Current.GetSVServiceClient();
             client.DeleteTripOtherCompleted += new EventHandler<System.ComponentModel.AsyncCompletedEventArgs>(client_DeleteTripOtherCompleted);
-            client.DeleteTripOtherAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, to);
+            client.DeleteTripOtherAsync(App.Current.WCFToken, App.Current.User.SVClientId, to);
         }
 
         void client_DeleteTripOtherCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
@@ -538,10 +538,10 @@ namespace CymeVel.Views
                     category = 2;
                 }
 
-                Service1Client client = ((App)App.Current).GetSVServiceClient();
+                Service1Client client = App.Current.GetSVServiceClient();
                 client.AddTripOtherCompleted += new EventHandler<System.ComponentModel.AsyncCompletedEventArgs>(client_AddTripOtherCompleted);
                 TripOther to = new TripOther() { Value = textBoxTripOther.Text, ImportMatch = textBoxTripOtherImportMatch.Text, Category = category };
-                client.AddTripOtherAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, to);
+                client.AddTripOtherAsync(App.Current.WCFToken, App.Current.User.SVClientId, to);
             }
         }
 
@@ -552,15 +552,15 @@ namespace CymeVel.Views
 
         private void GetTripOther()
         {
-            Service1Client client = ((App)App.Current).GetSVServiceClient();
+            Service1Client client = App.Current.GetSVServiceClient();
             client.GetTripOtherCompleted += new EventHandler<GetTripOtherCompletedEventArgs>(client_GetTripOtherCompleted);
-            client.GetTripOtherAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId);
+            client.GetTripOtherAsync(App.Current.WCFToken, App.Current.User.SVClientId);
         }
 
         void client_GetTripOtherCompleted(object sender, GetTripOtherCompletedEventArgs e)
         {
-            ((App)App.Current).TripOtherList = e.Result;
-            foreach (TripOther to in ((App)App.Current).TripOtherList)
+            App.Current.TripOtherList = e.Result;
+            foreach (TripOther to in App.Current.TripOtherList)
             {
                 // TripOtherList is replaced on every reload, so subscriptions are attached only to
                 // the new objects. Editing any property in the grid saves that row straight away.
@@ -590,7 +590,7 @@ namespace CymeVel.Views
             // The grid receives a new filtered collection, so switching category means calling
             // this again.
             dgTripOther.ItemsSource = (CollectionUtils.ToObservableCollection((
-                ((App)App.Current).TripOtherList.Where(x => x.Category == cat).ToList())));
+                App.Current.TripOtherList.Where(x => x.Category == cat).ToList())));
         }
 
         private void to_PropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -599,9 +599,9 @@ namespace CymeVel.Views
             // while one is in flight. The completion handler re-enables it and reloads the list.
             dgTripOther.IsEnabled = false;
             this.Cursor = Cursors.Wait;
-            Service1Client client = ((App)App.Current).GetSVServiceClient();
+            Service1Client client = App.Current.GetSVServiceClient();
             client.UpdateTripOtherCompleted += new EventHandler<System.ComponentModel.AsyncCompletedEventArgs>(updateTripOtherProxy_UpdateTripOtherCompleted);
-            client.UpdateTripOtherAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, (TripOther)sender);
+            client.UpdateTripOtherAsync(App.Current.WCFToken, App.Current.User.SVClientId, (TripOther)sender);
         }
 
         private void updateTripOtherProxy_UpdateTripOtherCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
@@ -640,11 +640,11 @@ namespace CymeVel.Views
             {
                 if (mydlg.DialogResult.Value == true)
                 {
-                    Service1Client myProxy = ((App)App.Current).GetSVServiceClient();
+                    Service1Client myProxy = App.Current.GetSVServiceClient();
                     myProxy.MergeCustomersCompleted += new EventHandler<MergeCustomersCompletedEventArgs>(mergeProxy_MergeCustomersCompleted);
                     // Ids are sent in the order the dialog produced, together with the current
                     // user's email.
-                    myProxy.MergeCustomersAsync(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, mydlg.OrderedCustIdList, ((App)App.Current).User.Email);
+                    myProxy.MergeCustomersAsync(App.Current.WCFToken, App.Current.User.SVClientId, mydlg.OrderedCustIdList, App.Current.User.Email);
                     this.Cursor = Cursors.Wait;
                 }
             }

@@ -585,7 +585,7 @@ namespace CymeVel.Tools.MASAPI
             // read only after the await completes.
             await Task.Run(() =>
             {
-                ((App)App.Current).GetReportServiceClient().SaveTripBillingHistory(out errorMessage, ((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, tbiList, ((App)App.Current).User.Email);
+                App.Current.GetReportServiceClient().SaveTripBillingHistory(out errorMessage, App.Current.WCFToken, App.Current.User.SVClientId, tbiList, App.Current.User.Email);
             });
 
             return errorMessage;
@@ -691,7 +691,7 @@ namespace CymeVel.Tools.MASAPI
 
         private async Task<string> UpdateVehicleInternal(Vehicle vehicle, string vehicleRegId, string vehicleExpDate)
         {
-            var proxy = ((App)App.Current).GetSVServiceClient();
+            var proxy = App.Current.GetSVServiceClient();
             VehicleBrokerSetting vehicSetting = new VehicleBrokerSetting();
             string result = string.Empty;
             string req = BuildUpdateVehicleRequest(vehicle, vehicleRegId, vehicleExpDate);
@@ -716,7 +716,7 @@ namespace CymeVel.Tools.MASAPI
                 // looked up later.
                 vehicSetting = new VehicleBrokerSetting()
                 {
-                    ScheduleViewerClientId = ((App)App.Current).User.SVClientId,
+                    ScheduleViewerClientId = App.Current.User.SVClientId,
                     VehicleId = vehicle.VehicleId,
                     SettingKey = "vehicleId",
                     SettingValue = response.response.record.vehicleId.ToString().Trim(),
@@ -725,7 +725,7 @@ namespace CymeVel.Tools.MASAPI
                 result += (string.IsNullOrEmpty(result) ? string.Empty : Environment.NewLine);
                 result += $"Vehicle Name: {response.response.record.vehicleName} Update Status: ({response.response.record.updateStatus}) {response.response.responseMessage}";
                 // The setting is saved only when a record came back.
-                proxy.AddOrUpdateVehicleBrokerSetting(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, vehicSetting);
+                proxy.AddOrUpdateVehicleBrokerSetting(App.Current.WCFToken, App.Current.User.SVClientId, vehicSetting);
             }
             return result;
         }
@@ -848,8 +848,8 @@ namespace CymeVel.Tools.MASAPI
             var isNewDriver = false;
             var addedOrUpdated = false;
             EmployeeBrokerSetting driverSetting = new EmployeeBrokerSetting();
-            var proxy = ((App)App.Current).GetSVServiceClient();
-            var settingsList = proxy.GetAllEmployeeBrokerSettings(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, emp.EmployeeId).ToList();
+            var proxy = App.Current.GetSVServiceClient();
+            var settingsList = proxy.GetAllEmployeeBrokerSettings(App.Current.WCFToken, App.Current.User.SVClientId, emp.EmployeeId).ToList();
             // Whether a "driverId" setting exists decides between the add and the update request.
             var driverIdSetting = settingsList.Where(s => s.SettingKey.Equals("driverId")).FirstOrDefault();
             if (driverIdSetting is null)
@@ -895,7 +895,7 @@ namespace CymeVel.Tools.MASAPI
                     //Only create the settings when a new driver is added. So after the driver is updated for the first time.
                     driverSetting = new EmployeeBrokerSetting()
                     {
-                        ScheduleViewerClientId = ((App)App.Current).User.SVClientId,
+                        ScheduleViewerClientId = App.Current.User.SVClientId,
                         EmployeeId = emp.EmployeeId,
                         SettingKey = "driverId",
                         SettingValue = response.newDriver.DriverLogin.driverId,
@@ -928,7 +928,7 @@ namespace CymeVel.Tools.MASAPI
             // setting is saved again unchanged.
             if (addedOrUpdated)
             {
-                proxy.AddOrUpdateEmployeeBrokerSetting(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, driverSetting);
+                proxy.AddOrUpdateEmployeeBrokerSetting(App.Current.WCFToken, App.Current.User.SVClientId, driverSetting);
             }
 
             return result;
@@ -1152,7 +1152,7 @@ namespace CymeVel.Tools.MASAPI
             int errorCount = 0;
             int errorsReturned = 0;
             int successReturned = 0;
-            var proxy = ((App)App.Current).GetSVServiceClient();
+            var proxy = App.Current.GetSVServiceClient();
             var masGpsUrl = ConfigurationManager.AppSettings["MASGPSUrl"].ToString();
 
             using (var client = new System.Net.Http.HttpClient())
@@ -1177,7 +1177,7 @@ namespace CymeVel.Tools.MASAPI
 
                             // This lookup runs on every trip that has both ids, before the other
                             // checks.
-                            var masDriverVehcileIds = proxy.GetMASDriverAndVehicleId(((App)App.Current).WCFToken, ((App)App.Current).User.SVClientId, trip.ScheduleViewerDriverId.Value, trip.ScheduleViewerVehicleId.Value, trip.TripGUID);
+                            var masDriverVehcileIds = proxy.GetMASDriverAndVehicleId(App.Current.WCFToken, App.Current.User.SVClientId, trip.ScheduleViewerDriverId.Value, trip.ScheduleViewerVehicleId.Value, trip.TripGUID);
                             // Item1 is the broker driver id and Item2 the broker vehicle id. Zero
                             // means none is stored, and the trip is skipped with a message.
                             if (masDriverVehcileIds.Item1 == 0)
