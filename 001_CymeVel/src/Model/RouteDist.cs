@@ -14,9 +14,9 @@ namespace CymeVel.Model
             get { return _key; }
         }
 
-        public string Key1
+        public string ReverseKey
         {
-            get { return _key1; }
+            get { return _reverseKey; }
         }
 
         public double RoutedDistance { get; set; }
@@ -38,7 +38,7 @@ namespace CymeVel.Model
 
         private string _key;
 
-        private string _key1;
+        private string _reverseKey;
 
         private double _fromLat;
 
@@ -91,7 +91,7 @@ namespace CymeVel.Model
                 decimal.Round(Convert.ToDecimal(toLat), 4).ToString() + ";" + 
                 decimal.Round(Convert.ToDecimal(toLon), 4).ToString();
             // This is the reverse-direction key, so a B-to-A lookup can match an A-to-B entry.
-            _key1 =
+            _reverseKey =
                 decimal.Round(Convert.ToDecimal(toLat), 4).ToString() + ";" +
                 decimal.Round(Convert.ToDecimal(toLon), 4).ToString() + ";" +
                 decimal.Round(Convert.ToDecimal(fromLat), 4).ToString() + ";" +
