@@ -335,7 +335,7 @@ namespace CymeVel.PopupWindows
                 var apt = trip.TheTripType == RunEventEnum.TripType.Appointment ? "A" : "R";
                 // Both comments are joined with a space and trimmed, so a single comment carries
                 // no stray space.
-                var comments = (((CymeVel.Model.SchEvent)trip.PickupEvent).Comment + " " + ((CymeVel.Model.SchEvent)trip.DropoffEvent).Comment).Trim();
+                var comments = (trip.PickupEvent.Comment + " " + trip.DropoffEvent.Comment).Trim();
 
                 string precision = CymeVel.Tools.UtilTool.GetMileagePrecisionToString();
                 var fields = new[]

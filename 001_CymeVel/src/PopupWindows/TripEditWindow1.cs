@@ -202,13 +202,13 @@ namespace CymeVel.PopupWindows
                     TripCustomer = CopyFromTrip.TripCustomer,
                     DropoffEvent = new SchEvent()
                     {
-                        Comment = ((SchEvent)CopyFromTrip.PickupEvent).Comment,
+                        Comment = CopyFromTrip.PickupEvent.Comment,
                         CustomerId = CopyFromTrip.PickupEvent.CustomerId,
                         Distance = CopyFromTrip.PickupEvent.Distance,
-                        EventName = ((SchEvent)CopyFromTrip.PickupEvent).EventName,
+                        EventName = CopyFromTrip.PickupEvent.EventName,
                         EventType = RunEventEnum.RunEventType.Dropoff,
                         SpaceType = CopyFromTrip.PickupEvent.SpaceType,
-                        Phone = ((SchEvent)CopyFromTrip.PickupEvent).Phone,
+                        Phone = CopyFromTrip.PickupEvent.Phone,
                         ReqTime = null,
                         NoLaterThan = null,
                         NoSoonerThan = null,
@@ -225,13 +225,13 @@ namespace CymeVel.PopupWindows
                     },
                     PickupEvent = new SchEvent()
                     {
-                        Comment = ((SchEvent)CopyFromTrip.DropoffEvent).Comment,
+                        Comment = CopyFromTrip.DropoffEvent.Comment,
                         CustomerId = CopyFromTrip.DropoffEvent.CustomerId,
                         Distance = CopyFromTrip.DropoffEvent.Distance,
-                        EventName = ((SchEvent)CopyFromTrip.DropoffEvent).EventName,
+                        EventName = CopyFromTrip.DropoffEvent.EventName,
                         EventType = RunEventEnum.RunEventType.Pickup,
                         SpaceType = CopyFromTrip.DropoffEvent.SpaceType,
-                        Phone = ((SchEvent)CopyFromTrip.DropoffEvent).Phone,
+                        Phone = CopyFromTrip.DropoffEvent.Phone,
                         ReqTime = null,
                         NoLaterThan = null,
                         NoSoonerThan = null,
@@ -336,7 +336,7 @@ namespace CymeVel.PopupWindows
             curTrip = (SchTrip)this.DataContext;            // Refresh from Data context
 
             curTrip.PropertyChanged += trip_PropertyChanged;
-            ((SchEvent)curTrip.PickupEvent).PropertyChanged += PickupEvent_PropertyChanged;
+            curTrip.PickupEvent.PropertyChanged += PickupEvent_PropertyChanged;
 
             if (curTrip.PickupEvent != null && curTrip.PickupEvent.EventLocation != null)
             {
@@ -401,7 +401,7 @@ namespace CymeVel.PopupWindows
             {
                 // Update the event request time to be the pickup event time.
                 SchTrip trip = (SchTrip)DataContext;
-                ((SchEvent)trip.PickupEvent).ReqTime = ((SchEvent)trip.PickupEvent).NoSoonerThan;
+                trip.PickupEvent.ReqTime = trip.PickupEvent.NoSoonerThan;
             }
         }
 
@@ -534,12 +534,12 @@ namespace CymeVel.PopupWindows
                 //      then replace pick-up with drop-off in appropriate fields
                 try
                 {
-                    ((SchEvent)trip.PickupEvent).EventName = ((SchEvent)trip.PickupEvent).EventName.Replace("Return", "Appt.");
-                    ((SchEvent)trip.DropoffEvent).EventName = ((SchEvent)trip.DropoffEvent).EventName.Replace("Return", "Appt.");
+                    trip.PickupEvent.EventName = trip.PickupEvent.EventName.Replace("Return", "Appt.");
+                    trip.DropoffEvent.EventName = trip.DropoffEvent.EventName.Replace("Return", "Appt.");
                     // Only when the pickup has no coordinates and the dropoff is the customer's
                     // own address does the address move to the pickup. A home dropoff on a return
                     // trip then becomes the home pickup on an appointment trip.
-                    if (trip.PickupEvent.EventLocation.Latitude == 0 && ((SchEvent)trip.DropoffEvent).EventLocation.AddressSummary == trip.TripCustomer.AddressSummary)
+                    if (trip.PickupEvent.EventLocation.Latitude == 0 && trip.DropoffEvent.EventLocation.AddressSummary == trip.TripCustomer.AddressSummary)
                     {
                         // Move the dropoff location to the pickup location
                         trip.PickupEvent.EventLocation.Address = trip.DropoffEvent.EventLocation.Address;
@@ -608,11 +608,11 @@ namespace CymeVel.PopupWindows
             // appointment values are not kept.
             trip.DropoffEvent.ReqTime = trip.DropoffEvent.NoLaterThan = trip.DropoffEvent.NoSoonerThan = null;
 
-            ((SchEvent)trip.PickupEvent).EventName = ((SchEvent)trip.PickupEvent).EventName.Replace("Appt.", "Return");
-            ((SchEvent)trip.DropoffEvent).EventName = ((SchEvent)trip.DropoffEvent).EventName.Replace("Appt.", "Return");
+            trip.PickupEvent.EventName = trip.PickupEvent.EventName.Replace("Appt.", "Return");
+            trip.DropoffEvent.EventName = trip.DropoffEvent.EventName.Replace("Appt.", "Return");
             // This mirrors radioAppointment_Checked. A home pickup with an empty dropoff becomes
             // the home dropoff of a return trip.
-            if (trip.DropoffEvent.EventLocation.Latitude == 0 && (((SchEvent)trip.PickupEvent).EventLocation.AddressSummary == trip.TripCustomer.AddressSummary))
+            if (trip.DropoffEvent.EventLocation.Latitude == 0 && (trip.PickupEvent.EventLocation.AddressSummary == trip.TripCustomer.AddressSummary))
             {
                 // Move the pickup address to the dropoff
                 trip.DropoffEvent.EventLocation.Address = trip.PickupEvent.EventLocation.Address;
@@ -1018,8 +1018,8 @@ namespace CymeVel.PopupWindows
                         BingMapsKey = String.IsNullOrEmpty(myMapDO._mapSessionId) ? ((App)Application.Current).BingMapKey : myMapDO._mapSessionId
                     };
 
-                    request.Waypoints.Add(((App)Application.Current).SchEventToWaypoint((SchEvent)curTrip.PickupEvent));
-                    request.Waypoints.Add(((App)Application.Current).SchEventToWaypoint((SchEvent)curTrip.DropoffEvent));
+                    request.Waypoints.Add(((App)Application.Current).SchEventToWaypoint(curTrip.PickupEvent));
+                    request.Waypoints.Add(((App)Application.Current).SchEventToWaypoint(curTrip.DropoffEvent));
                     ProcessRouteRequest(request);
                 }
             }
@@ -1076,7 +1076,7 @@ namespace CymeVel.PopupWindows
                         Location dropoffLoc = new Location(trip.DropoffEvent.EventLocation.Latitude, trip.DropoffEvent.EventLocation.Longitude);
 
                         var doButton = new Button();
-                        doButton.DataContext = ((SchEvent)trip.DropoffEvent).EventLocation;
+                        doButton.DataContext = trip.DropoffEvent.EventLocation;
                         doButton.Style = (Style)((App)Application.Current).Resources["DropoffButton"];
 
                         _seqNoLayer.AddChild(puResource, pickupLoc, PositionOrigin.Center);
@@ -1212,8 +1212,8 @@ namespace CymeVel.PopupWindows
                     Location loc = m.ViewportPointToLocation(e.GetPosition(m));
 
                     NAddressLocation curLocation = (NAddressLocation)m.DataContext;
-                    curLocation.Latitude = (double)loc.Latitude;
-                    curLocation.Longitude = (double)loc.Longitude;
+                    curLocation.Latitude = loc.Latitude;
+                    curLocation.Longitude = loc.Longitude;
                     DisplayMapAddress(m, false, null);
                     SchTrip curTrip = (SchTrip)DataContext;
 

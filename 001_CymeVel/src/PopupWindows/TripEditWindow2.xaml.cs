@@ -291,7 +291,7 @@ namespace CymeVel.PopupWindows
 			// The pickup event is cast and subscribed before its null check on the following line,
 			// so this step requires a pickup event.
 			curTrip.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(Trip_PropertyChanged);
-            ((SchEvent)curTrip.PickupEvent).PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(PickupEvent_PropertyChanged);
+            curTrip.PickupEvent.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(PickupEvent_PropertyChanged);
             if (curTrip.PickupEvent != null && curTrip.PickupEvent.EventLocation != null)
                 curTrip.PickupEvent.EventLocation.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(PickupEventLocation_PropertyChanged);
             if (curTrip.DropoffEvent != null && curTrip.DropoffEvent.EventLocation != null)
@@ -339,7 +339,7 @@ namespace CymeVel.PopupWindows
 			if (e.PropertyName == "NoSoonerThan")
 			{
 				SchTrip trip = (SchTrip)this.DataContext;
-				((SchEvent)trip.PickupEvent).ReqTime = ((SchEvent)trip.PickupEvent).NoSoonerThan;
+				trip.PickupEvent.ReqTime = trip.PickupEvent.NoSoonerThan;
 			}
 		}
 
@@ -516,10 +516,10 @@ namespace CymeVel.PopupWindows
 			// fail on that assignment first.
 			if (trip == null) return;
 
-			((SchEvent)trip.DropoffEvent).NoLaterThan = ((SchEvent)trip.DropoffEvent).ReqTime = trip.DropoffEvent.NoSoonerThan = null;
+			trip.DropoffEvent.NoLaterThan = trip.DropoffEvent.ReqTime = trip.DropoffEvent.NoSoonerThan = null;
 
-			((SchEvent)trip.PickupEvent).EventName = ((SchEvent)trip.PickupEvent).EventName.Replace("Appt.", "Return");
-			((SchEvent)trip.DropoffEvent).EventName = ((SchEvent)trip.DropoffEvent).EventName.Replace("Appt.", "Return");
+			trip.PickupEvent.EventName = trip.PickupEvent.EventName.Replace("Appt.", "Return");
+			trip.DropoffEvent.EventName = trip.DropoffEvent.EventName.Replace("Appt.", "Return");
 
 			//single lat/lon for the whole trip
 			if (trip.DropoffEvent.EventLocation.Latitude == 0 && trip.PickupEvent.EventLocation.AddressSummary == trip.TripCustomer.AddressSummary)
