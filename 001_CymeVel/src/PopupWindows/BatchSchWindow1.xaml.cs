@@ -239,7 +239,7 @@ namespace CymeVel.PopupWindows
 
                 // VehicleId is cast to int, so a null id throws here; runs with id 0 are already
                 // excluded.
-                foreach (var p in _origRunList.Where(x => (!x.IsCanceled) && x.VehicleId != 0 && vehicIdList.Contains((int)x.VehicleId)).ToList())
+                foreach (var p in _origRunList.Where(x => (!x.IsCanceled) && x.VehicleId != 0 && vehicIdList.Contains(x.VehicleId)).ToList())
                 {
                     _SelectedRuns.Add(new RunSelect { Run = p, Selected = true });
                     verifiedRunList.Add(p);
