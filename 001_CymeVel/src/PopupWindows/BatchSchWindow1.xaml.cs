@@ -388,7 +388,7 @@ namespace CymeVel.PopupWindows
 
                 var client = ((App)Application.Current).GetSVServiceClient();
 
-                var andFirstSchTrip = _allTrips[0];
+                var firstTrip = _allTrips[0];
 
                 _batchBegin = DateTime.Now;
 
@@ -549,7 +549,7 @@ namespace CymeVel.PopupWindows
             }
             // _allTrips[0] throws ArgumentOutOfRangeException if no selected trip is in the trip
             // list; only its service date is used.
-            var andFirstSchTrip = _allTrips[0]; // for Date
+            var firstTrip = _allTrips[0]; // for Date
             int workingTemplateRunId = _templateScheduleRunIdList[0];
 
             var client = ((App)Application.Current).GetSVServiceClient();
@@ -574,7 +574,7 @@ namespace CymeVel.PopupWindows
                 // A new service client is fetched for every template run and the handler is
                 // attached to that client, so each request has exactly one completion handler.
                 client.MatchTemplateRunNewCompleted += new EventHandler<MatchTemplateRunNewCompletedEventArgs>(client_MatchTemplateRunNewCompleted);
-                client.MatchTemplateRunNewAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, andFirstSchTrip.ServiceDate.ToShortDateString(), tsNew.TemplateScheduleId, workingTemplateRunId, minBefore, minAfter, tripsToMatch);
+                client.MatchTemplateRunNewAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, firstTrip.ServiceDate.ToShortDateString(), tsNew.TemplateScheduleId, workingTemplateRunId, minBefore, minAfter, tripsToMatch);
             }
 }
         void client_MatchTemplateRunNewCompleted(object sender, MatchTemplateRunNewCompletedEventArgs e)
