@@ -88,7 +88,7 @@ namespace CymeVel.PopupWindows
 
                 this._allTrips = new System.Collections.ObjectModel.ObservableCollection<SchTrip>();
 
-                var x = new System.Collections.ObjectModel.ObservableCollection<SchTrip>();
+                var loadedTrips = new System.Collections.ObjectModel.ObservableCollection<SchTrip>();
                 foreach (var item in e.Result.NSchTripList)
                 {
                     // Trips with no pickup event take the customer from the drop-off event. A
@@ -120,12 +120,12 @@ namespace CymeVel.PopupWindows
                         // If none is set, PerformDateTime keeps whatever SchTrip gave it.
                         schTrip.PickupEvent.PerformDateTime = schTrip.DropoffEvent.NoLaterThan;
                     }
-                    x.Add(schTrip);
+                    loadedTrips.Add(schTrip);
                 }
 
                 // OrderBy is stable and puts null times first, so trips with no usable time lead
                 // the list and equal times keep server order.
-                foreach (var item in x.OrderBy(trip => trip.PickupEvent.PerformDateTime))
+                foreach (var item in loadedTrips.OrderBy(trip => trip.PickupEvent.PerformDateTime))
                 {
                     _allTrips.Add(item);
                 }
@@ -223,9 +223,9 @@ namespace CymeVel.PopupWindows
                 }
 
                 fixedPagingPage.Children.Add(tlrPage);
-                PageContent fpPageContent2 = new PageContent();
-                (fpPageContent2 as System.Windows.Markup.IAddChild).AddChild(fixedPagingPage);
-                fixedDoc.Pages.Add(fpPageContent2);
+                PageContent lastPageContent = new PageContent();
+                (lastPageContent as System.Windows.Markup.IAddChild).AddChild(fixedPagingPage);
+                fixedDoc.Pages.Add(lastPageContent);
                 pageCount++;
 
                 printDlg.PrintDocument(fixedDoc.DocumentPaginator, "GalbeVan Print Job");
