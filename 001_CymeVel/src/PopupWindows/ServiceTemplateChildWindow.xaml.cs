@@ -141,34 +141,34 @@ namespace CymeVel.PopupWindows
             {
                 if (this.DialogResult.Value)
                 {
-                    ServiceWorkTemplate swt1 = (ServiceWorkTemplate)this.DataContext;
+                    ServiceWorkTemplate swt = (ServiceWorkTemplate)this.DataContext;
 
                     // Must assign the dates of FromTime and ToTime with 
                     // arbitrary dates (use 1/1/1900) as we want to distinguish 
                     // them as 12:00 to 12:30 and not today's date 12:00 to 12:30.
-                    swt1.FromTime = new DateTime(1900, 1, 1, swt1.FromTime.Hour, swt1.FromTime.Minute, swt1.FromTime.Second);
+                    swt.FromTime = new DateTime(1900, 1, 1, swt.FromTime.Hour, swt.FromTime.Minute, swt.FromTime.Second);
                     // Validation runs here because setting DialogResult starts the close. Setting
                     // e.Cancel keeps the window open with the user's edits, so each failed check
                     // shows its message and stops at the first failure. Both times are first moved
                     // onto 1900-01-01, which makes the FromTime/ToTime check below compare time of
                     // day only.
-                    swt1.ToTime = new DateTime(1900, 1, 1, swt1.ToTime.Hour, swt1.ToTime.Minute, swt1.ToTime.Second);
+                    swt.ToTime = new DateTime(1900, 1, 1, swt.ToTime.Hour, swt.ToTime.Minute, swt.ToTime.Second);
 
-                    if (swt1.Name.Trim().Length == 0)
+                    if (swt.Name.Trim().Length == 0)
                     {
                         MessageBox.Show("Name cannot be empty");
                         e.Cancel = true;
                         return;
                     }
 
-                    if (swt1.FromDate > swt1.ToDate)
+                    if (swt.FromDate > swt.ToDate)
                     {
                         MessageBox.Show("From date cannot be after the to date");
                         e.Cancel = true;
                         return;
                     }
 
-                    if (swt1.FromTime > swt1.ToTime)
+                    if (swt.FromTime > swt.ToTime)
                     {
                         MessageBox.Show("From time cannot be after the to time");
                         e.Cancel = true;
@@ -177,7 +177,7 @@ namespace CymeVel.PopupWindows
 
                     // This check applies in DailyRun mode too, even though the weekday boxes are
                     // hidden there. The template's stored flags must already include a day.
-                    if (!swt1.Sunday && !swt1.Monday && !swt1.Tuesday && !swt1.Wednesday && !swt1.Thursday && !swt1.Friday && !swt1.Saturday)
+                    if (!swt.Sunday && !swt.Monday && !swt.Tuesday && !swt.Wednesday && !swt.Thursday && !swt.Friday && !swt.Saturday)
                     {
                         MessageBox.Show("At least one day of the week has to be selected");
                         e.Cancel = true;
@@ -186,9 +186,9 @@ namespace CymeVel.PopupWindows
 
                     // Per-day hours are optional. A day is checked only when both its from and to
                     // times are set, and clearing one side skips the check.
-                    if (swt1.MondayFromTime != null && swt1.MondayToTime != null)
+                    if (swt.MondayFromTime != null && swt.MondayToTime != null)
                     {
-                        if (swt1.MondayFromTime > swt1.MondayToTime)
+                        if (swt.MondayFromTime > swt.MondayToTime)
                         {
                             MessageBox.Show("Monday From Time cannot be after the Monday To Time");
                             e.Cancel = true;
@@ -196,9 +196,9 @@ namespace CymeVel.PopupWindows
                         }
                     }
 
-                    if (swt1.TuesdayFromTime != null && swt1.TuesdayToTime != null)
+                    if (swt.TuesdayFromTime != null && swt.TuesdayToTime != null)
                     {
-                        if (swt1.TuesdayFromTime > swt1.TuesdayToTime)
+                        if (swt.TuesdayFromTime > swt.TuesdayToTime)
                         {
                             MessageBox.Show("Tuesday From Time cannot be after the Tuesday To Time");
                             e.Cancel = true;
@@ -206,9 +206,9 @@ namespace CymeVel.PopupWindows
                         }
                     }
 
-                    if (swt1.WedFromTime != null && swt1.WedToTime != null)
+                    if (swt.WedFromTime != null && swt.WedToTime != null)
                     {
-                        if (swt1.WedFromTime > swt1.WedToTime)
+                        if (swt.WedFromTime > swt.WedToTime)
                         {
                             MessageBox.Show("Wednesday From Time cannot be after the Wednesday To Time");
                             e.Cancel = true;
@@ -216,9 +216,9 @@ namespace CymeVel.PopupWindows
                         }
                     }
 
-                    if (swt1.ThursdayFromTime != null && swt1.ThursdayToTime != null)
+                    if (swt.ThursdayFromTime != null && swt.ThursdayToTime != null)
                     {
-                        if (swt1.ThursdayFromTime > swt1.ThursdayToTime)
+                        if (swt.ThursdayFromTime > swt.ThursdayToTime)
                         {
                             MessageBox.Show("Thursday From Time cannot be after the Thursday To Time");
                             e.Cancel = true;
@@ -226,9 +226,9 @@ namespace CymeVel.PopupWindows
                         }
                     }
 
-                    if (swt1.FridayFromTime != null && swt1.FridayToTime != null)
+                    if (swt.FridayFromTime != null && swt.FridayToTime != null)
                     {
-                        if (swt1.FridayFromTime > swt1.FridayToTime)
+                        if (swt.FridayFromTime > swt.FridayToTime)
                         {
                             MessageBox.Show("Friday From Time cannot be after the Friday To Time");
                             e.Cancel = true;
@@ -236,9 +236,9 @@ namespace CymeVel.PopupWindows
                         }
                     }
 
-                    if (swt1.SaturdayFromTime != null && swt1.SaturdayToTime != null)
+                    if (swt.SaturdayFromTime != null && swt.SaturdayToTime != null)
                     {
-                        if (swt1.SaturdayFromTime > swt1.SaturdayToTime)
+                        if (swt.SaturdayFromTime > swt.SaturdayToTime)
                         {
                             MessageBox.Show("Saturday From Time cannot be after the Saturday To Time");
                             e.Cancel = true;
@@ -246,9 +246,9 @@ namespace CymeVel.PopupWindows
                         }
                     }
 
-                    if (swt1.SundayFromTime != null && swt1.SundayToTime != null)
+                    if (swt.SundayFromTime != null && swt.SundayToTime != null)
                     {
-                        if (swt1.SundayFromTime > swt1.SundayToTime)
+                        if (swt.SundayFromTime > swt.SundayToTime)
                         {
                             MessageBox.Show("Sunday From Time cannot be after the Sunday To Time");
                             e.Cancel = true;
@@ -258,7 +258,7 @@ namespace CymeVel.PopupWindows
 
                     // A longitude of 0 counts as an address that was never matched, so an address
                     // that has text but no coordinates is rejected.
-                    if (swt1.GarageAddress == null || swt1.GarageAddress.Longitude == 0)
+                    if (swt.GarageAddress == null || swt.GarageAddress.Longitude == 0)
                     {
                         MessageBox.Show("Garage address must be specified and address matched");
                         e.Cancel = true;
@@ -267,14 +267,14 @@ namespace CymeVel.PopupWindows
 
                     // The pull-in garage has the same rule as pull-out: it must exist and have a
                     // nonzero longitude.
-                    if (swt1.ToGarageAddress == null || swt1.ToGarageAddress.Longitude == 0)
+                    if (swt.ToGarageAddress == null || swt.ToGarageAddress.Longitude == 0)
                     {
                         MessageBox.Show("Pullin Garage address must be specified and address matched");
                         e.Cancel = true;
                         return;
                     }
 
-                    if (swt1.Vehicle == null)
+                    if (swt.Vehicle == null)
                     {
                         MessageBox.Show("A default vehicle must be selected");
                         e.Cancel = true;
@@ -288,11 +288,11 @@ namespace CymeVel.PopupWindows
                         // FundingSourceSelect items, which it does only in TemplateRun mode. The
                         // ids are rebuilt from scratch, so unchecked sources drop out.
                         ListCollectionView lv = (ListCollectionView)dataGridFundingSource.ItemsSource;
-                        var x = (IEnumerable<FundingSourceSelect>)lv.SourceCollection;
-                        swt1.ExclusiveFundingSourceIds = new List<int>();
-                        foreach (var item in x.Where(fs => fs.Selected == true).ToList())
+                        var fundingSources = (IEnumerable<FundingSourceSelect>)lv.SourceCollection;
+                        swt.ExclusiveFundingSourceIds = new List<int>();
+                        foreach (var item in fundingSources.Where(fs => fs.Selected == true).ToList())
                         {
-                            swt1.ExclusiveFundingSourceIds.Add(item.FundingSource.FundingSourceId);
+                            swt.ExclusiveFundingSourceIds.Add(item.FundingSource.FundingSourceId);
                         }
                     }
 
