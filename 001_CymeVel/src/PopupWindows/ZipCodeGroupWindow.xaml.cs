@@ -322,11 +322,11 @@ namespace CymeVel.PopupWindows
                 return;
             }
             // Only the first result is used, since a single code was requested.
-            var res = e.Result[0];
-            if (MessageBoxResult.OK == MessageBox.Show("Add Zip Code:" + res.ZipCode + " City:" + res.City + " State:" + res.State + " County:" + res.County + "?",
+            var foundZip = e.Result[0];
+            if (MessageBoxResult.OK == MessageBox.Show("Add Zip Code:" + foundZip.ZipCode + " City:" + foundZip.City + " State:" + foundZip.State + " County:" + foundZip.County + "?",
                                                            "Add Zip Code", MessageBoxButton.OKCancel))
             {
-                ZipCodeList.Add(new ZipInfo { City = res.City, County = res.County, Selected = true, State = res.State, ZipCode = res.ZipCode });
+                ZipCodeList.Add(new ZipInfo { City = foundZip.City, County = foundZip.County, Selected = true, State = foundZip.State, ZipCode = foundZip.ZipCode });
                 // A new view is assigned so the grid shows the appended row; List<T> raises no
                 // change notification.
                 dataGridZipCodeSelect.ItemsSource = new ListCollectionView(ZipCodeList);
