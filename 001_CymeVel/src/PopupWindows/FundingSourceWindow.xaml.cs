@@ -576,14 +576,14 @@ namespace CymeVel.PopupWindows
                     Border border = new Border { Background = i % 2 == 0 ? Brushes.DimGray : Brushes.Gray };
                     Grid grid = new Grid { Margin = new Thickness(5) };
                     border.Child = grid;
-                    StackPanel stackPanel1 = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Left };
-                    grid.Children.Add(stackPanel1);
-                    TextBlock text = new TextBlock { Foreground = Brushes.White, FontWeight = FontWeights.DemiBold, Text = spaceTypeMapping.BrokerageSpaceTypeDisplay };
-                    stackPanel1.Children.Add(text);
-                    StackPanel stackPanel2 = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Right };
-                    grid.Children.Add(stackPanel2);
+                    StackPanel leftSp = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Left };
+                    grid.Children.Add(leftSp);
+                    TextBlock leftText = new TextBlock { Foreground = Brushes.White, FontWeight = FontWeights.DemiBold, Text = spaceTypeMapping.BrokerageSpaceTypeDisplay };
+                    leftSp.Children.Add(leftText);
+                    StackPanel rightSp = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Right };
+                    grid.Children.Add(rightSp);
                     ComboBox cbo = new ComboBox { MinWidth = 100 };
-                    stackPanel2.Children.Add(cbo);
+                    rightSp.Children.Add(cbo);
 
                     cbo.ItemsSource = galbevanSpaceTypes;
                     cbo.Tag = spaceTypeMapping;
@@ -661,9 +661,9 @@ namespace CymeVel.PopupWindows
                     var overlappingProviderIds = AllMTMProviderIds.Where(m => m.APIKey.Equals(this.txtMTMProviderId.Text, StringComparison.OrdinalIgnoreCase)).ToList();
                     if (overlappingProviderIds.Any())
                     {
-                        foreach (var obj in overlappingProviderIds)
+                        foreach (var apiBrokerageMapping in overlappingProviderIds)
                         {
-                            if (obj.ScheduleViewerClientId != ((App)Application.Current).User.SVClientId)
+                            if (apiBrokerageMapping.ScheduleViewerClientId != ((App)Application.Current).User.SVClientId)
                             {
                                 DisplayProviderIdErrorMessageBox(this.txtMTMProviderId.Text);
                                 return;
@@ -677,7 +677,7 @@ namespace CymeVel.PopupWindows
                                 }
                                 else
                                 {
-                                    if (myFundingSource.FundingSourceId != obj.FundingSourceId)
+                                    if (myFundingSource.FundingSourceId != apiBrokerageMapping.FundingSourceId)
                                     {
                                         DisplayProviderIdErrorMessageBox(this.txtMTMProviderId.Text);
                                         return;
