@@ -507,12 +507,12 @@ namespace CymeVel.PopupWindows
                 else
                 {
                     string brokerName = "";
-                    for (int iii = 0; iii < cboBrokerage.Items.Count; iii++)
+                    for (int i = 0; i < cboBrokerage.Items.Count; i++)
                     {
-                        brokerName = ((ComboBoxItem)cboBrokerage.Items[iii]).Content.ToString();
+                        brokerName = ((ComboBoxItem)cboBrokerage.Items[i]).Content.ToString();
                         if (fs.Brokerage.Equals(brokerName))
                         {
-                            cboBrokerage.SelectedIndex = iii;
+                            cboBrokerage.SelectedIndex = i;
                             break;
                         }
                     }
