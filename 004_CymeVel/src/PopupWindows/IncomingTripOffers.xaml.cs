@@ -1415,14 +1415,14 @@ namespace CymeVel.PopupWindows
                         // For non-medical providers the choices are funding sources whose name
                         // equals the provider name. When none match, the general list below is
                         // used instead.
-                        List<String> fundingNames2 = this._fundingSourceToBrokerMaps.Where(f => f.FundingSourceName.Equals(selectedIncomingTripOffer.ProviderTypeName, StringComparison.InvariantCultureIgnoreCase)).OrderBy(f => f.FundingSourceName).Select(f => f.FundingSourceName).ToList();
+                        List<String> fundingNames = this._fundingSourceToBrokerMaps.Where(f => f.FundingSourceName.Equals(selectedIncomingTripOffer.ProviderTypeName, StringComparison.InvariantCultureIgnoreCase)).OrderBy(f => f.FundingSourceName).Select(f => f.FundingSourceName).ToList();
 
-                        if (fundingNames2 == null || fundingNames2.Count == 0)
-                            fundingNames2 = ((App)Application.Current).FundingSourceList.Where(f => f.Name != "BRK" && f.Name != "[BRK]" && !f.Inactive).OrderBy(f => f.Name).Select(f => f.Name).ToList();
+                        if (fundingNames == null || fundingNames.Count == 0)
+                            fundingNames = ((App)Application.Current).FundingSourceList.Where(f => f.Name != "BRK" && f.Name != "[BRK]" && !f.Inactive).OrderBy(f => f.Name).Select(f => f.Name).ToList();
 
                         this.cboFundingSource.ItemsSource = null;
 
-                        this.cboFundingSource.ItemsSource = fundingNames2;
+                        this.cboFundingSource.ItemsSource = fundingNames;
 
                         // The first name is preselected, so accepting without choosing uses the
                         // first entry in alphabetical order.
