@@ -141,8 +141,8 @@ namespace CymeVel.PopupWindows
         /// </summary>
         private void SetLables()
         {
-            string direction1 = _chargeType == ChargeType.Run ? "(B) " : string.Empty;
-            string direction2 = _chargeType == ChargeType.Run ? "(A) " : string.Empty;
+            string maxLabelPrefix = _chargeType == ChargeType.Run ? "(B) " : string.Empty;
+            string minLabelPrefix = _chargeType == ChargeType.Run ? "(A) " : string.Empty;
 
             FundingSourceBillingItem fsbi = (FundingSourceBillingItem)DataContext;
 
@@ -163,8 +163,8 @@ namespace CymeVel.PopupWindows
                     ToolTipService.SetToolTip(textBoxMinQty, "Minimum quantity for which this charge will be applied");
                     ToolTipService.SetToolTip(textBlockMaxQty, "Maximum quantity for which this charge will be applied");
 
-                    textBlockMaxQty.Text = direction1 + "(<=) Max Qty";
-                    textBlockMinQty.Text = direction2 + "(>) Min Qty";
+                    textBlockMaxQty.Text = maxLabelPrefix + "(<=) Max Qty";
+                    textBlockMinQty.Text = minLabelPrefix + "(>) Min Qty";
 
                     cboSpaceType.Visibility = textBlockSpaceType.Visibility = Visibility.Visible;
 
@@ -183,8 +183,8 @@ namespace CymeVel.PopupWindows
                     ToolTipService.SetToolTip(textBoxMinQty, "Minutes before the first pickup when this charge is applied");
                     ToolTipService.SetToolTip(textBlockMaxQty, "Minutes after the last drop-off when this charge is applied");
 
-                    textBlockMaxQty.Text = direction1 + "Last drop-off buffer";
-                    textBlockMinQty.Text = direction2 + "First pickup buffer";
+                    textBlockMaxQty.Text = maxLabelPrefix + "Last drop-off buffer";
+                    textBlockMinQty.Text = minLabelPrefix + "First pickup buffer";
 
                     cboSpaceType.Visibility = textBlockSpaceType.Visibility = Visibility.Collapsed;
 

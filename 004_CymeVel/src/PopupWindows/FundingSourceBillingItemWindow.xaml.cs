@@ -108,8 +108,8 @@ namespace CymeVel.PopupWindows
 
         private void SetLables()
         {            
-            String labelChargeType = (_chargeType == ChargeType.Run) ? "(B) " : string.Empty;
-            String labelServiceType = (_chargeType == ChargeType.Run) ? "(A) " : string.Empty;
+            String maxLabelPrefix = (_chargeType == ChargeType.Run) ? "(B) " : string.Empty;
+            String minLabelPrefix = (_chargeType == ChargeType.Run) ? "(A) " : string.Empty;
 
             SVModel.FundingSourceBillingItem fsbi = (SVModel.FundingSourceBillingItem)this.DataContext;
             if (fsbi != null && fsbi.Unit != null && fsbi.Unit.ToUpper() == "PERCENT")
@@ -127,8 +127,8 @@ namespace CymeVel.PopupWindows
                     tbRate.Text = "Rate:";
                     ToolTipService.SetToolTip(textBoxMinQty, "Minimum quantity for which this charge will be applied");
                     ToolTipService.SetToolTip(textBlockMaxQty, "Maximum quantity for which this charge will be applied");
-                    textBlockMaxQty.Text = labelChargeType + "(<=) Max Qty";
-                    textBlockMinQty.Text = labelServiceType + "(>) Min Qty";
+                    textBlockMaxQty.Text = maxLabelPrefix + "(<=) Max Qty";
+                    textBlockMinQty.Text = minLabelPrefix + "(>) Min Qty";
                     cboSpaceType.Visibility = textBlockSpaceType.Visibility = System.Windows.Visibility.Visible;
                     textBlockMin1.Visibility = textBlockMin2.Visibility = System.Windows.Visibility.Collapsed;
                     stackPanelMileagePrec.Visibility = string.IsNullOrEmpty(fsbi.Unit) ? Visibility.Collapsed : fsbi.Unit.ToUpper()=="MILE"?Visibility.Visible: Visibility.Collapsed;
@@ -140,8 +140,8 @@ namespace CymeVel.PopupWindows
                     tbRate.Text = "Rate:";
                     ToolTipService.SetToolTip(textBoxMinQty, "Minutes before the first pickup when this charge is applied");
                     ToolTipService.SetToolTip(textBlockMaxQty, "Minutes after the last drop-off when this charge is applied");
-                    textBlockMaxQty.Text = labelChargeType + "Last drop-off buffer";
-                    textBlockMinQty.Text = labelServiceType + "First pickup buffer";
+                    textBlockMaxQty.Text = maxLabelPrefix + "Last drop-off buffer";
+                    textBlockMinQty.Text = minLabelPrefix + "First pickup buffer";
                     cboSpaceType.Visibility = textBlockSpaceType.Visibility = System.Windows.Visibility.Collapsed;
                     textBlockMin1.Visibility = textBlockMin2.Visibility = System.Windows.Visibility.Visible;
                 }
