@@ -327,9 +327,9 @@ namespace CymeVel.PopupWindows
                 });
             }
 
-            foreach (string str in scriptStep.OtherFilter)
+            foreach (string other in scriptStep.OtherFilter)
             {
-                bss.OtherFilter.Add(str);
+                bss.OtherFilter.Add(other);
             }
 
             foreach (NameIdPair nip in scriptStep.RunFilter)
@@ -341,14 +341,14 @@ namespace CymeVel.PopupWindows
                 });
             }
 
-            foreach (string str in scriptStep.SpaceTypeFilter)
+            foreach (string spaceType in scriptStep.SpaceTypeFilter)
             {
-                bss.SpaceTypeFilter.Add(str);
+                bss.SpaceTypeFilter.Add(spaceType);
             }
 
-            foreach (string str in scriptStep.ZipCodeFilter)
+            foreach (string zipCode in scriptStep.ZipCodeFilter)
             {
-                bss.ZipCodeFilter.Add(str);
+                bss.ZipCodeFilter.Add(zipCode);
             }
 
             bss.ZipCodeConstraint = scriptStep.ZipCodeConstraint;
@@ -392,9 +392,9 @@ namespace CymeVel.PopupWindows
             }
 
             bss.OtherFilter.Clear();
-            foreach (string str in scriptStep.OtherFilter)
+            foreach (string other in scriptStep.OtherFilter)
             {
-                bss.OtherFilter.Add(str);
+                bss.OtherFilter.Add(other);
             }
 
             bss.RunFilter.Clear();
@@ -408,15 +408,15 @@ namespace CymeVel.PopupWindows
             }
 
             bss.SpaceTypeFilter.Clear();
-            foreach (string str in scriptStep.SpaceTypeFilter)
+            foreach (string spaceType in scriptStep.SpaceTypeFilter)
             {
-                bss.SpaceTypeFilter.Add(str);
+                bss.SpaceTypeFilter.Add(spaceType);
             }
 
             bss.ZipCodeFilter.Clear();
-            foreach (string str in scriptStep.ZipCodeFilter)
+            foreach (string zipCode in scriptStep.ZipCodeFilter)
             {
-                bss.ZipCodeFilter.Add(str);
+                bss.ZipCodeFilter.Add(zipCode);
             }
 
             RefreshScritDetailEditDataGrid();
@@ -544,14 +544,14 @@ namespace CymeVel.PopupWindows
             // from ToList(); any other ItemsSource type throws here.
             List<BatchScheduleScriptDetail> bssdList = (List<BatchScheduleScriptDetail>)dataGridEditScriptDetail.ItemsSource;
 
-            BatchScheduleScriptDetail bssd1 = bssdList[StartIndex];
+            BatchScheduleScriptDetail movedDetail = bssdList[StartIndex];
 
             // Clamps a destination past the end to the last row so the index stays in range.
             int rowTo = DestinationIndex < bssdList.Count ? DestinationIndex : bssdList.Count - 1;
 
-            BatchScheduleScriptDetail bssd2 = bssdList[rowTo];
+            BatchScheduleScriptDetail targetDetail = bssdList[rowTo];
 
-            bssd1.Sequence = bssd2.Sequence;
+            movedDetail.Sequence = targetDetail.Sequence;
 
             // Moving up: the rows from the target down to just above the source each move one
             // place later.
