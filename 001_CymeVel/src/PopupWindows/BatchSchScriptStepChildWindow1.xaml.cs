@@ -42,9 +42,9 @@ namespace CymeVel.PopupWindows
 
             // The customer template request starts only after the calendar templates arrive, so
             // the wait cursor stays on until the second reply restores it.
-            var svClient2 = App.Current.GetSVServiceClient();
-            svClient2.GetTemplateSchedulesNewCompleted += new EventHandler<GetTemplateSchedulesNewCompletedEventArgs>(getTemplateSchProxyNew_GetTemplateSchedulesNewCompleted);
-            svClient2.GetTemplateSchedulesNewAsync(App.Current.WCFToken, App.Current.User.SVClientId);
+            var svClient = App.Current.GetSVServiceClient();
+            svClient.GetTemplateSchedulesNewCompleted += new EventHandler<GetTemplateSchedulesNewCompletedEventArgs>(getTemplateSchProxyNew_GetTemplateSchedulesNewCompleted);
+            svClient.GetTemplateSchedulesNewAsync(App.Current.WCFToken, App.Current.User.SVClientId);
         }
 
         private void getTemplateSchProxyNew_GetTemplateSchedulesNewCompleted(object sender, GetTemplateSchedulesNewCompletedEventArgs e)
@@ -87,12 +87,12 @@ namespace CymeVel.PopupWindows
             // group changes edit the same RunSelect objects that OK reads.
             datagridRunSelect.ItemsSource = tfHolder.SelectedRuns;
 
-            var o = (BatchScheduleScriptDetail)this.DataContext;
+            var scriptStep = (BatchScheduleScriptDetail)this.DataContext;
 
-            if (!string.IsNullOrEmpty(o.ZipCodeConstraint))
+            if (!string.IsNullOrEmpty(scriptStep.ZipCodeConstraint))
             {
                 // An unrecognised constraint string leaves CurZipCodeFilter at its current value.
-                switch (o.ZipCodeConstraint)
+                switch (scriptStep.ZipCodeConstraint)
                 {
                     case "Pickup":
                         CurZipCodeFilter = ZipCodeFilterType.Pickup;
@@ -111,14 +111,14 @@ namespace CymeVel.PopupWindows
 
             // Saved values with no matching entry are skipped silently. Entries are only ever set
             // to selected here, never cleared.
-            foreach (var item in o.SpaceTypeFilter)
+            foreach (var item in scriptStep.SpaceTypeFilter)
             {
                 var space = tfHolder.SelectedSpaceTypes.Where(x => x.SpaceType.SpaceType == item).FirstOrDefault();
                 if (space != null)
                     space.Selected = true;
             }
 
-            foreach (var fs in o.FundingSourceFilter)
+            foreach (var fs in scriptStep.FundingSourceFilter)
             {
                 // Funding sources and runs are matched by ID, so a renamed entry still matches its
                 // saved filter.
@@ -127,21 +127,21 @@ namespace CymeVel.PopupWindows
                     fundingSource.Selected = true;
             }
 
-            foreach (var fs in o.RunFilter)
+            foreach (var fs in scriptStep.RunFilter)
             {
                 var runs = tfHolder.SelectedRuns.Where(x => x.Run.RunId == fs.Id).FirstOrDefault();
                 if (runs != null)
                     runs.Selected = true;
             }
 
-            foreach (var item in o.OtherFilter)
+            foreach (var item in scriptStep.OtherFilter)
             {
                 var other = tfHolder.SelectedTripOther.Where(x => x.TripOther.Value == item).FirstOrDefault();
                 if (other != null)
                     other.Selected = true;
             }
 
-            foreach (var item in o.ZipCodeFilter)
+            foreach (var item in scriptStep.ZipCodeFilter)
             {
                 ZipInfo zip = _ucTripFilter.ZipCodes.Where(x => x.ZipCode == item).FirstOrDefault();
                 if (zip != null)
@@ -170,24 +170,24 @@ namespace CymeVel.PopupWindows
         private void OKButton_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             TripFilterHolder tfHolder = _ucTripFilter.tfHolder;
-            BatchScheduleScriptDetail o = (BatchScheduleScriptDetail)this.DataContext;
+            BatchScheduleScriptDetail scriptStep = (BatchScheduleScriptDetail)this.DataContext;
 
             // Space Type
-            o.SpaceTypeFilter = new List<string>();
+            scriptStep.SpaceTypeFilter = new List<string>();
             List<SpaceTypeSelect> spaceTypesSelected = tfHolder.SelectedSpaceTypes.Where(x => x.Selected == true).ToList();
             foreach (SpaceTypeSelect item in spaceTypesSelected)
             {
-                o.SpaceTypeFilter.Add(item.SpaceType.SpaceType);
+                scriptStep.SpaceTypeFilter.Add(item.SpaceType.SpaceType);
             }
 
             // Funding Source
-            o.FundingSourceFilter = new List<NameIdPair>();
+            scriptStep.FundingSourceFilter = new List<NameIdPair>();
             List<FundingSourceSelect> fundingSourcesSelected = tfHolder.SelectedFundingSources.Where(x => x.Selected == true).ToList();
             foreach (FundingSourceSelect item in fundingSourcesSelected)
             {
                 // The name is stored alongside the ID so the step can show what was picked without
                 // another lookup.
-                o.FundingSourceFilter.Add(new NameIdPair
+                scriptStep.FundingSourceFilter.Add(new NameIdPair
                 {
                     Id = item.FundingSource.FundingSourceId,
                     Name = item.FundingSource.Name
@@ -195,19 +195,19 @@ namespace CymeVel.PopupWindows
             }
 
             // Other
-            o.OtherFilter = new List<string>();
+            scriptStep.OtherFilter = new List<string>();
             List<TripOtherSelect> tripOthersSelected = tfHolder.SelectedTripOther.Where(x => x.Selected == true).ToList();
             foreach (TripOtherSelect item in tripOthersSelected)
             {
-                o.OtherFilter.Add(item.TripOther.Value);
+                scriptStep.OtherFilter.Add(item.TripOther.Value);
             }
 
             // Runs
-            o.RunFilter = new List<NameIdPair>();
+            scriptStep.RunFilter = new List<NameIdPair>();
             List<RunSelect> runsSelected = tfHolder.SelectedRuns.Where(x => x.Selected == true).ToList();
             foreach (RunSelect item in runsSelected)
             {
-                o.RunFilter.Add(new NameIdPair
+                scriptStep.RunFilter.Add(new NameIdPair
                 {
                     Id = item.Run.RunId,
                     Name = item.Run.RunName
@@ -215,38 +215,38 @@ namespace CymeVel.PopupWindows
             }
 
             // ZipCodes
-            o.ZipCodeFilter = new List<string>();
+            scriptStep.ZipCodeFilter = new List<string>();
             List<ZipInfo> zips = _ucTripFilter.ZipCodes.Where(x => x.Selected == true).ToList();
             foreach (ZipInfo item in zips)
             {
-                o.ZipCodeFilter.Add(item.ZipCode);
+                scriptStep.ZipCodeFilter.Add(item.ZipCode);
             }
 
             // A zip code constraint is saved only when at least one zip code is selected.
             // Otherwise an empty string is saved, and MatchFilter then leaves the current
             // constraint alone.
-            if (o.ZipCodeFilter.Count > 0)
+            if (scriptStep.ZipCodeFilter.Count > 0)
             {
-                o.ZipCodeConstraint = CurZipCodeFilter.ToString();
+                scriptStep.ZipCodeConstraint = CurZipCodeFilter.ToString();
             }
             else
             {
-                o.ZipCodeConstraint = "";
+                scriptStep.ZipCodeConstraint = "";
             }
 
             // Only the Batch and Single Insert buttons get their own value here. Any other checked
             // button is saved as "Force".
             if (radioBatchVio.IsChecked == true)
             {
-                o.ViolationSet = "Batch";
+                scriptStep.ViolationSet = "Batch";
             }
             else if (radioSingleVio.IsChecked == true)
             {
-                o.ViolationSet = "SingleInsert";
+                scriptStep.ViolationSet = "SingleInsert";
             }
             else
             {
-                o.ViolationSet = "Force";
+                scriptStep.ViolationSet = "Force";
             }
 
             // Setting DialogResult closes the window and returns true to ShowDialog. The step
@@ -264,16 +264,16 @@ namespace CymeVel.PopupWindows
         private void cboTempateSchedule_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             var selectedTemplateSchedule = (TemplateSchedule)cboTempateSchedule.SelectedItem; 
-            var vio = (BatchScheduleScriptDetail)this.DataContext;
+            var scriptStep = (BatchScheduleScriptDetail)this.DataContext;
             // Clearing the combo leaves SelectedItem null, which sets the ID back to null and
             // brings the other panels back.
-            vio.CalendarTemplateId = (selectedTemplateSchedule != null ? selectedTemplateSchedule.TemplateScheduleId : (Guid?)null);
+            scriptStep.CalendarTemplateId = (selectedTemplateSchedule != null ? selectedTemplateSchedule.TemplateScheduleId : (Guid?)null);
             SetVisibility();
         }
 
         private void SetVisibility()
         {
-            var vio = (BatchScheduleScriptDetail)this.DataContext;
+            var scriptStep = (BatchScheduleScriptDetail)this.DataContext;
 
             var visibility = Visibility.Visible;
 
@@ -283,12 +283,12 @@ namespace CymeVel.PopupWindows
             // Choosing either template hides the other template row and the violation set, filter
             // tabs and times panel. A step is then defined only by its template, and both rows
             // show again only when both template IDs are empty.
-            if (vio.CustomerTemplateId.HasValue) 
+            if (scriptStep.CustomerTemplateId.HasValue) 
             {
                 visibility = Visibility.Collapsed;
                 stackPanelTemplate.Visibility = Visibility.Collapsed;
             }
-            if (vio.CalendarTemplateId.HasValue) 
+            if (scriptStep.CalendarTemplateId.HasValue) 
             {
                 visibility = Visibility.Collapsed;
                 stackPanelTemplateNew.Visibility = Visibility.Collapsed;
@@ -302,8 +302,8 @@ namespace CymeVel.PopupWindows
         private void cboTempateScheduleNew_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             var selectedTemplateSchedule = (TemplateSchedule)cboTempateScheduleNew.SelectedItem;
-            var vio = (BatchScheduleScriptDetail)this.DataContext;
-            vio.CustomerTemplateId = (selectedTemplateSchedule != null ? selectedTemplateSchedule.TemplateScheduleId : (Guid?)null);
+            var scriptStep = (BatchScheduleScriptDetail)this.DataContext;
+            scriptStep.CustomerTemplateId = (selectedTemplateSchedule != null ? selectedTemplateSchedule.TemplateScheduleId : (Guid?)null);
             SetVisibility();
         }
 
