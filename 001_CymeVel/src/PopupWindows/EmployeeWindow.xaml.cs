@@ -1009,19 +1009,19 @@ namespace CymeVel.PopupWindows
 
 		private void dgApiMap_SelectionChanged(object sender, SelectionChangedEventArgs e)
 		{
-			var s = ((SVClientSelect)dgApiMap.SelectedItem);
-			if (s != null)
+			var selectedClient = ((SVClientSelect)dgApiMap.SelectedItem);
+			if (selectedClient != null)
 			{
-				if ((s.FundingSources == null))
+				if ((selectedClient.FundingSources == null))
 				{
 					Cursor = Cursors.Wait;
 					Service1Client svClient = ((App)Application.Current).GetSVServiceClient();
 					svClient.GetFundingSourcesCompleted += GetFundingSourceProxy_GetFundingSourcesCompleted;
-					svClient.GetFundingSourcesAsync(((App)Application.Current).WCFToken, s.Client.ScheduleViewerClientId);
+					svClient.GetFundingSourcesAsync(((App)Application.Current).WCFToken, selectedClient.Client.ScheduleViewerClientId);
 				}
 				else
 				{
-					dgApiFundingSource.ItemsSource = s.FundingSources;
+					dgApiFundingSource.ItemsSource = selectedClient.FundingSources;
 				}
 			}
 		}
@@ -1059,8 +1059,8 @@ namespace CymeVel.PopupWindows
 					return;
 				}
 				var selectedClient = (SVClientSelect)dgApiMap.SelectedItem;
-				var has = selectedClient.FundingSources.Where(x => x.Selected).ToList();
-				selectedClient.Selected = has.Count > 0 ? true : false;
+				var selectedFundingSources = selectedClient.FundingSources.Where(x => x.Selected).ToList();
+				selectedClient.Selected = selectedFundingSources.Count > 0 ? true : false;
 			}
 			catch
 			{

@@ -1234,10 +1234,10 @@ namespace CymeVel.PopupWindows
                 if (_ignorePropChangeOnFSAPI) return;
 
                 SVClientSelect dgRow = (SVClientSelect)dgApiMap.SelectedItem;
-                var sel = dgRow.FundingSources.Where(x => x.Selected).ToList();
+                var selectedFundingSources = dgRow.FundingSources.Where(x => x.Selected).ToList();
 
                 //when no FS is selected disable 
-                dgRow.Selected = sel.Count() > 0;
+                dgRow.Selected = selectedFundingSources.Count() > 0;
             }
             catch
             {
