@@ -236,15 +236,15 @@ namespace CymeVel.PopupWindows
             {
                 Int32 i = 1;
 
-                foreach (String gc in e.Result)
+                foreach (String brokerName in e.Result)
                 {
-                    ComboBoxItem ebi = new ComboBoxItem() { Content = gc };
+                    ComboBoxItem brokerItem = new ComboBoxItem() { Content = brokerName };
 
-                    this.cboBroker.Items.Add(ebi);
+                    this.cboBroker.Items.Add(brokerItem);
 
                     // Keys start at 1 so they equal the combo box index: index 0 is the "All" item
                     // added above.
-                    this._brokerIndexDictionary.Add(i++, gc);
+                    this._brokerIndexDictionary.Add(i++, brokerName);
                 }
             }
 
@@ -762,16 +762,16 @@ namespace CymeVel.PopupWindows
 
             try
             {
-                Task<Int32> ti = Task.Run<Int32>(() =>
+                Task<Int32> acceptTask = Task.Run<Int32>(() =>
                 {
                     return AcceptTripTask(this._tripOfferTool, selectedTrip.TripGuid, tadm);
                 });
 
-                ti.Wait();
+                acceptTask.Wait();
 
-                if (ti.Result == -1) throw new Exception("Error accepting trip");
+                if (acceptTask.Result == -1) throw new Exception("Error accepting trip");
 
-                else if (ti.Result == 0) selectedTrip.Status = TripOffer.TripOfferStatus.Unavailable;
+                else if (acceptTask.Result == 0) selectedTrip.Status = TripOffer.TripOfferStatus.Unavailable;
 
                 else
                 {
@@ -784,7 +784,7 @@ namespace CymeVel.PopupWindows
                     // recorded as accepted.
                     Task.Run(() =>
                     {
-                        CreateTripInGalbeVanTask(ti.Result);
+                        CreateTripInGalbeVanTask(acceptTask.Result);
                     }).Wait();
                 }
             }
@@ -821,14 +821,14 @@ namespace CymeVel.PopupWindows
 
             try
             {
-                Task<Boolean> ti = Task.Run<Boolean>(() =>
+                Task<Boolean> rejectTask = Task.Run<Boolean>(() =>
                 {
                     return RejectTripTask(selectedTrip.TripGuid, trdm);
                 });
 
-                ti.Wait();
+                rejectTask.Wait();
 
-                if (ti.Result)
+                if (rejectTask.Result)
                 {
                     selectedTrip.Status = TripOffer.TripOfferStatus.Rejected;
                 }
