@@ -86,47 +86,47 @@ namespace CymeVel.Tools
                     parsedArray = parsedArray.Select(pp => pp.Replace("\"", "")).ToArray();
 
 
-                    LogisticareImportTrip obj = new LogisticareImportTrip();
+                    LogisticareImportTrip importTrip = new LogisticareImportTrip();
                     // The positions below are fixed: 1 is the service date, 4 and 5 are the times,
                     // 6 the space type, 7 the name and DOB, 8 and 9 pickup and dropoff, 10
                     // escorts, 11 miles, and 12 the booking text. If a row has fewer fields, it
                     // throws, and the catch ends the whole import.
-                    obj.ServiceDate = Convert.ToDateTime(parsedArray[1]);
+                    importTrip.ServiceDate = Convert.ToDateTime(parsedArray[1]);
 
                     if (parsedArray[4].Length > 0)
                     {
-                        obj.PickupReqTime = DateTime.Parse(parsedArray[4]);
+                        importTrip.PickupReqTime = DateTime.Parse(parsedArray[4]);
                         // Only the time of day is taken from the field. The date always comes from
                         // ServiceDate, because the parsed value would otherwise carry today's
                         // date.
-                        obj.PickupReqTime = new DateTime(obj.ServiceDate.Year, obj.ServiceDate.Month, obj.ServiceDate.Day, obj.PickupReqTime.Hour, obj.PickupReqTime.Minute, obj.PickupReqTime.Second);
+                        importTrip.PickupReqTime = new DateTime(importTrip.ServiceDate.Year, importTrip.ServiceDate.Month, importTrip.ServiceDate.Day, importTrip.PickupReqTime.Hour, importTrip.PickupReqTime.Minute, importTrip.PickupReqTime.Second);
                     }
                     if (parsedArray[5].Length > 0)
                     {
-                        obj.DropoffNoLaterThan = DateTime.Parse(parsedArray[5]);
-                        obj.DropoffNoLaterThan = new DateTime(obj.ServiceDate.Year, obj.ServiceDate.Month, obj.ServiceDate.Day, obj.DropoffNoLaterThan.Hour, obj.DropoffNoLaterThan.Minute, obj.DropoffNoLaterThan.Second);
+                        importTrip.DropoffNoLaterThan = DateTime.Parse(parsedArray[5]);
+                        importTrip.DropoffNoLaterThan = new DateTime(importTrip.ServiceDate.Year, importTrip.ServiceDate.Month, importTrip.ServiceDate.Day, importTrip.DropoffNoLaterThan.Hour, importTrip.DropoffNoLaterThan.Minute, importTrip.DropoffNoLaterThan.Second);
                     }
                     // Field 6 may hold two comma-separated space types. The second one, if
                     // present, is used for escorts.
                     var spaceType = parsedArray[6].Split(',');
 
-                    obj.SpaceType = GetSpaceType(spaceType[0]);
+                    importTrip.SpaceType = GetSpaceType(spaceType[0]);
                     // The name field has the form "<name>DOB: <date>", optionally followed by
                     // "Mob:<number>". If "DOB: " is missing, name[1] does not exist and the import
                     // fails.
                     var name = parsedArray[7].Split(new[] { DOBStr, MOBStr }, StringSplitOptions.None);
                     // All spaces are removed from the name, so ParseName later splits on the comma
                     // alone.
-                    obj.CustomerName = name[0].Replace(" ", string.Empty);
-                    obj.DOB = DateTime.Parse(name[1]);
+                    importTrip.CustomerName = name[0].Replace(" ", string.Empty);
+                    importTrip.DOB = DateTime.Parse(name[1]);
                     if (name.Length > 2)
                     {
                         // A mobile number from the name field goes into both the pickup and
                         // dropoff comments.
-                        obj.PickupComment = obj.DropoffComment = $"{MOBStr}{name[2]}";
+                        importTrip.PickupComment = importTrip.DropoffComment = $"{MOBStr}{name[2]}";
                     }
-                    GetPickUpDropOffInfo(obj, parsedArray, 8, InfoType.Pickup, i);
-                    GetPickUpDropOffInfo(obj, parsedArray, 9, InfoType.DropOff, i);
+                    GetPickUpDropOffInfo(importTrip, parsedArray, 8, InfoType.Pickup, i);
+                    GetPickUpDropOffInfo(importTrip, parsedArray, 9, InfoType.DropOff, i);
                     var esc = parsedArray[10].Split(',');
                     if (esc.Length > 1)
                     {
@@ -134,33 +134,33 @@ namespace CymeVel.Tools
                         // NumPCA = 2. A tag without digits makes int.Parse throw.
                         if (esc[1].Contains("ESC") || esc[1].Contains("FAM"))
                         {
-                            string num = string.Empty;
+                            string escortCount = string.Empty;
                             if (esc[1].Contains("ESC"))
                             {
-                                num = esc[1].Replace("ESC", "");
+                                escortCount = esc[1].Replace("ESC", "");
                             }
                             else if (esc[1].Contains("FAM"))
                             {
-                                num = esc[1].Replace("FAM", "");
+                                escortCount = esc[1].Replace("FAM", "");
                             }
-                            obj.NumPCA = int.Parse(num);
+                            importTrip.NumPCA = int.Parse(escortCount);
                             // When field 6 gives only one space type, escorts use the patient's
                             // own space type.
-                            obj.NumPCASpactType = GetSpaceType((spaceType.Length > 1) ? spaceType[1].Trim() : obj.SpaceType);
+                            importTrip.NumPCASpactType = GetSpaceType((spaceType.Length > 1) ? spaceType[1].Trim() : importTrip.SpaceType);
                         }
                     }
-                    obj.ImportMiles = Convert.ToDouble(parsedArray[11]);
+                    importTrip.ImportMiles = Convert.ToDouble(parsedArray[11]);
                     var regex = new System.Text.RegularExpressions.Regex(@"\d+", System.Text.RegularExpressions.RegexOptions.Singleline);
                     var matches = regex.Matches(parsedArray[12]);
                     if (matches.Count > 0)
                     {
                         // The first digit run in the booking field becomes AuthNo. The rest of the
                         // text, minus "Book Id:" and that number, is appended to both comments.
-                        obj.AuthNo = matches[0].Value;
-                        obj.PickupComment += $" {parsedArray[12].Replace("Book Id:", "").Replace(obj.AuthNo, "")}";
-                        obj.DropoffComment += $" {parsedArray[12].Replace("Book Id:", "").Replace(obj.AuthNo, "")}";
+                        importTrip.AuthNo = matches[0].Value;
+                        importTrip.PickupComment += $" {parsedArray[12].Replace("Book Id:", "").Replace(importTrip.AuthNo, "")}";
+                        importTrip.DropoffComment += $" {parsedArray[12].Replace("Book Id:", "").Replace(importTrip.AuthNo, "")}";
                     }
-                    _importTrips.Add(obj);
+                    _importTrips.Add(importTrip);
                 }
 
                 InitialProcess();
