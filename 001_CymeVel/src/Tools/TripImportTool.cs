@@ -326,7 +326,7 @@ namespace CymeVel.Tools
         /// </summary>
         public bool ValidFundingSource<T>(T fundingSourceData, bool isPayeeFundingSource = false) where T : IConvertible
         {
-            bool res = false;
+            bool isValid = false;
 
             var tc = Type.GetTypeCode(fundingSourceData.GetType());
             var isIntData = tc.Equals(TypeCode.Int16) || tc.Equals(TypeCode.Int32) ||
@@ -336,10 +336,10 @@ namespace CymeVel.Tools
             if (isIntData)
             {
                 int fsData = (int)(object)fundingSourceData;
-                res = ((App)Application.Current).FundingSourceDict.ContainsKey(fsData);
-                if (res & isPayeeFundingSource)
+                isValid = ((App)Application.Current).FundingSourceDict.ContainsKey(fsData);
+                if (isValid & isPayeeFundingSource)
                 {
-                    res = ((App)Application.Current).FundingSourceDict[fsData].IsPayee;
+                    isValid = ((App)Application.Current).FundingSourceDict[fsData].IsPayee;
                 }
             }
             else if (isStringData)
@@ -352,17 +352,17 @@ namespace CymeVel.Tools
 
                 // The existence check is case-sensitive, but the payee lookup below ignores case,
                 // so it may pick a different entry when names differ only by case.
-                res = ((App)Application.Current).FundingSourceList.Count(
+                isValid = ((App)Application.Current).FundingSourceList.Count(
                     fs => fs.Name.Equals(fsName)) > 0;
 
-                if (res & isPayeeFundingSource)
+                if (isValid & isPayeeFundingSource)
                 {
-                    res = ((App)Application.Current).FundingSourceList.FirstOrDefault(
+                    isValid = ((App)Application.Current).FundingSourceList.FirstOrDefault(
                         fs => string.Equals(fs.Name, fsName, StringComparison.CurrentCultureIgnoreCase)).IsPayee;
                 }
             }
 
-            return res;
+            return isValid;
         }
 
         public List<string> FundingSourceList => _dictFundingSource.Keys.ToList();
