@@ -1272,12 +1272,12 @@ namespace CymeVel.Tools
             char[] split = new char[] { ',', ';' };
             int count = 0;
 
-            bool aa, ab, ac, ad;
-            aa = ab = ac = ad = false;
-            ParseAddressesHelper(trip.PickupAddress, trip.PickupAddress1, ref count, ref aa);
-            ParseAddressesHelper(trip.PickupAddress, trip.PickupCity, ref count, ref ab);
-            ParseAddressesHelper(trip.PickupAddress, trip.PickupState, ref count, ref ac);
-            ParseAddressesHelper(trip.PickupAddress, trip.PickupZip, ref count, ref ad);
+            bool pickupAddress1Combined, pickupCityCombined, pickupStateCombined, pickupZipCombined;
+            pickupAddress1Combined = pickupCityCombined = pickupStateCombined = pickupZipCombined = false;
+            ParseAddressesHelper(trip.PickupAddress, trip.PickupAddress1, ref count, ref pickupAddress1Combined);
+            ParseAddressesHelper(trip.PickupAddress, trip.PickupCity, ref count, ref pickupCityCombined);
+            ParseAddressesHelper(trip.PickupAddress, trip.PickupState, ref count, ref pickupStateCombined);
+            ParseAddressesHelper(trip.PickupAddress, trip.PickupZip, ref count, ref pickupZipCombined);
             if (count != 0)
             {
                 string[] pickup = trip.PickupAddress.Split(split);
@@ -1285,31 +1285,31 @@ namespace CymeVel.Tools
                 // put pickup in order
                 trip.PickupAddress = pickup[0];
                 int ind = 1;
-                if (aa)
+                if (pickupAddress1Combined)
                 {
                     trip.PickupAddress1 = pickup[ind++];
                 }
-                if (ab)
+                if (pickupCityCombined)
                 {
                     trip.PickupCity = pickup[ind++];
                 }
-                if (ac)
+                if (pickupStateCombined)
                 {
                     trip.PickupState = pickup[ind++];
                 }
-                if (ad)
+                if (pickupZipCombined)
                 {
                     trip.PickupZip = pickup[ind++];
                 }
             }
 
             count = 0;
-            bool ae, af, ag, ah;
-            ae = af = ag = ah = false;
-            ParseAddressesHelper(trip.DropoffAddress, trip.DropoffAddress1, ref count, ref ae);
-            ParseAddressesHelper(trip.DropoffAddress, trip.DropoffCity, ref count, ref af);
-            ParseAddressesHelper(trip.DropoffAddress, trip.DropoffState, ref count, ref ag);
-            ParseAddressesHelper(trip.DropoffAddress, trip.DropoffZip, ref count, ref ah);
+            bool dropoffAddress1Combined, dropoffCityCombined, dropoffStateCombined, dropoffZipCombined;
+            dropoffAddress1Combined = dropoffCityCombined = dropoffStateCombined = dropoffZipCombined = false;
+            ParseAddressesHelper(trip.DropoffAddress, trip.DropoffAddress1, ref count, ref dropoffAddress1Combined);
+            ParseAddressesHelper(trip.DropoffAddress, trip.DropoffCity, ref count, ref dropoffCityCombined);
+            ParseAddressesHelper(trip.DropoffAddress, trip.DropoffState, ref count, ref dropoffStateCombined);
+            ParseAddressesHelper(trip.DropoffAddress, trip.DropoffZip, ref count, ref dropoffZipCombined);
             if (count != 0)
             {
                 string[] dropoff = trip.DropoffAddress.Split(split);
@@ -1317,19 +1317,19 @@ namespace CymeVel.Tools
                 // put dropoff in order
                 trip.DropoffAddress = dropoff[0];
                 int ind = 1;
-                if (ae)
+                if (dropoffAddress1Combined)
                 {
                     trip.DropoffAddress1 = dropoff[ind++];
                 }
-                if (af)
+                if (dropoffCityCombined)
                 {
                     trip.DropoffCity = dropoff[ind++];
                 }
-                if (ag)
+                if (dropoffStateCombined)
                 {
                     trip.DropoffState = dropoff[ind++];
                 }
-                if (ah)
+                if (dropoffZipCombined)
                 {
                     trip.DropoffZip = dropoff[ind++];
                 }
