@@ -1131,15 +1131,15 @@ namespace CymeVel.Tools
         /// </summary>
         private string InterpretTripStatus(string myField)
         {
-            var ret = bool.FalseString;
+            var canceled = bool.FalseString;
             var CanceledStatus = new[] { "CANCEL", "CXL", "CANCELED", "C", "Y", "TRUE", "T", "X", "YES" };
 
             if (!string.IsNullOrEmpty(myField) && CanceledStatus.Any(t => t.Equals(myField, StringComparison.CurrentCultureIgnoreCase)))
             {
-                ret = bool.TrueString;
+                canceled = bool.TrueString;
             }
 
-            return ret;
+            return canceled;
         }
 
         /// <summary>
@@ -2097,13 +2097,13 @@ namespace CymeVel.Tools
         /// </summary>
         private string GetTripTypeForTripWithAnApptTime(List<LogisticareImportTrip> impTripList, LogisticareImportTrip importTrip)
         {
-            var ret = "APPT.";
+            var tripType = "APPT.";
             if (impTripList.Count() > 0)
             {
                 if (impTripList.OrderBy(x => x.PickupReqTime).FirstOrDefault().PickupReqTime != importTrip.PickupReqTime)
-                    ret = "Return";
+                    tripType = "Return";
             }
-            return ret;
+            return tripType;
         }
 
         /// <summary>
@@ -2112,12 +2112,12 @@ namespace CymeVel.Tools
         /// </summary>
         private string SetOtherImport(string other, int category)
         {
-            string ret = string.Empty;
+            string importedOther = string.Empty;
             try
             {
                 if (((App)Application.Current).TripOtherList.Where(o => o.Category == category && o.Value == other).Count() > 0)
                 {
-                    ret = other;
+                    importedOther = other;
                 }
             }
             catch (Exception ex)
@@ -2125,7 +2125,7 @@ namespace CymeVel.Tools
                 MessageBox.Show(ex.Message + "\n\n" + ex.StackTrace);
             }
 
-            return ret;
+            return importedOther;
         }
 
         /// <summary>
