@@ -1191,7 +1191,7 @@ namespace CymeVel.Tools
                                 if (string.IsNullOrEmpty(zip))
                                 {
                                     //Test for numbers or for dashes while looping through each substring to parse the zip code. 
-                                    if (int.TryParse(subToken, out int temp) || subToken.Contains("-") || subToken.Any(Char.IsDigit))
+                                    if (int.TryParse(subToken, out int _) || subToken.Contains("-") || subToken.Any(Char.IsDigit))
                                     {
                                         zip = GetZipCode(subToken);
                                         continue;
@@ -1380,8 +1380,8 @@ namespace CymeVel.Tools
                     }
                 }
 
-                Dictionary<string, string> _dictTemp = new Dictionary<string, string>();
-                DateTime dateTime = new DateTime(1900, 01, 01);
+                Dictionary<string, string> spaceTypesSeen = new Dictionary<string, string>();
+                DateTime unreadDate = new DateTime(1900, 01, 01);
                 foreach (LogisticareImportTrip trip in _importTrips)
                 {
                     lineNumber++;
@@ -1420,16 +1420,16 @@ namespace CymeVel.Tools
                         trip.SpaceType = "AMB";
                     }
 
-                    if (!_dictTemp.ContainsKey(trip.SpaceType))
+                    if (!spaceTypesSeen.ContainsKey(trip.SpaceType))
                     {
-                        _dictTemp.Add(trip.SpaceType, trip.SpaceType);
+                        spaceTypesSeen.Add(trip.SpaceType, trip.SpaceType);
                     }
 
                     // set default gender to Male if not supplied.
                     trip.Gender = (string.IsNullOrWhiteSpace(trip.Gender)) ? "M" : trip.Gender;
                     // The service date is taken from the pickup time. 1900-01-01, meaning no
                     // service date was read, becomes today.
-                    trip.ServiceDate = ((trip.PickupReqTime.Date == dateTime.Date) ? DateTime.Today.Date : trip.PickupReqTime.Date);
+                    trip.ServiceDate = ((trip.PickupReqTime.Date == unreadDate.Date) ? DateTime.Today.Date : trip.PickupReqTime.Date);
 
                     string pkTest = CreateAddressSummary(trip.PickupAddress, trip.PickupAddress1, trip.PickupCity, trip.PickupState, trip.PickupZip);
                     string doTest = CreateAddressSummary(trip.DropoffAddress, trip.DropoffAddress1, trip.DropoffCity, trip.DropoffState, trip.DropoffZip);
