@@ -36,7 +36,7 @@ namespace CymeVel.Tools.MASAPI
 
         private async Task<List<LogisticareImportTrip>> GetTripsInternal(DateTime forDate, int updMode)
         {
-            List<LogisticareImportTrip> ret = new List<LogisticareImportTrip>();
+            List<LogisticareImportTrip> trips = new List<LogisticareImportTrip>();
             // Start and end dates are the same day, so the roster covers only forDate.
             string sDt = forDate.ToString("MM-dd-yyyy");
             string eDt = forDate.ToString("MM-dd-yyyy");
@@ -110,11 +110,11 @@ namespace CymeVel.Tools.MASAPI
                         // everything else becomes AMB.
                         newTrip.SpaceType = (trp.customer.transport_type.ToUpper().Contains("WHEELCHAIR")) ? "WCH" : "AMB";
 
-                        ret.Add(newTrip);
+                        trips.Add(newTrip);
                     }
                 }
             }
-            return ret;
+            return trips;
         }
 
         /// <summary>
@@ -124,7 +124,7 @@ namespace CymeVel.Tools.MASAPI
         /// </summary>
         DateTime FormatTime(DateTime serviceDate, string timeString)
         {
-            DateTime ret = new DateTime(1900, 1, 1);
+            DateTime returnDateTime = new DateTime(1900, 1, 1);
             string trimmedString = timeString.Trim();
             if (trimmedString.Length == 4)
             {
@@ -133,10 +133,10 @@ namespace CymeVel.Tools.MASAPI
                 trimmedString = serviceDate.ToShortDateString() + " " + trimmedString.Substring(0, 2) + ":" + trimmedString.Substring(2, 2) + ":00.000";
                 if (DateTime.TryParse(trimmedString, out DateTime newTime))
                 {
-                    ret = newTime;
+                    returnDateTime = newTime;
                 }
             }
-            return ret;
+            return returnDateTime;
         }
 
         /// <summary>
@@ -194,8 +194,8 @@ namespace CymeVel.Tools.MASAPI
         public async Task<T> MASRequest<T>(string req)
          where T : class
         {
-            T ret = null;
-            Task t1 = Task.Run(() =>
+            T returnObj = null;
+            Task runTask = Task.Run(() =>
             {
 
                 byte[] data = UTF8Encoding.UTF8.GetBytes(req); ;
@@ -226,12 +226,12 @@ namespace CymeVel.Tools.MASAPI
                 XmlReaderSettings settings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null };
                 using (XmlReader xmlRdr = XmlReader.Create(rdr, settings))
                 {
-                    ret = (T)ser.Deserialize(xmlRdr);
+                    returnObj = (T)ser.Deserialize(xmlRdr);
                 }
                 }
             });
-            await Task.WhenAll(new Task[] { t1 });
-            return ret;
+            await Task.WhenAll(new Task[] { runTask });
+            return returnObj;
         }
         /// <summary>
         /// Returns one result block per vehicle, separated by newlines. Vehicles missing a usable
@@ -239,44 +239,44 @@ namespace CymeVel.Tools.MASAPI
         /// </summary>
         internal async Task<string> UpdateVehicles(List<Vehicle> selectedVehicles)
         {
-            string ret = string.Empty;
+            string result = string.Empty;
             foreach (Vehicle vehic in selectedVehicles)
             {
                 // Adds a newline separator before every entry except the first non-empty one.
-                ret += (string.IsNullOrEmpty(ret) ? string.Empty : Environment.NewLine);
+                result += (string.IsNullOrEmpty(result) ? string.Empty : Environment.NewLine);
 
                 if (GetRegAndExp(vehic, out string vehicRegId, out string vehicExpDate))
                 {
-                    ret += await UpdateVehicleInternal(vehic, vehicRegId, vehicExpDate);
+                    result += await UpdateVehicleInternal(vehic, vehicRegId, vehicExpDate);
                 }
                 else
                 {
-                    ret += $"Vehicle Name:{vehic.Name} Update Status:MASRegId and/or MASExpDate not defined";
+                    result += $"Vehicle Name:{vehic.Name} Update Status:MASRegId and/or MASExpDate not defined";
                 }
             }
-            return ret;
+            return result;
         }
 
         internal async Task<string> InvoiceTrips(List<LogisticareAPITrip> trips)
         {
-            string ret = string.Empty;
+            string result = string.Empty;
             foreach (LogisticareAPITrip trp in trips)
             {
-                ret += (string.IsNullOrEmpty(ret) ? string.Empty : Environment.NewLine);
-                ret += await InvoiceAttestInternal(trp);
+                result += (string.IsNullOrEmpty(result) ? string.Empty : Environment.NewLine);
+                result += await InvoiceAttestInternal(trp);
             }
-            return ret;
+            return result;
         }
 
         internal async Task<string> UpdateDrivers(List<NEmployee> selectedDrviers)
         {
-            string ret = string.Empty;
+            string result = string.Empty;
             foreach (NEmployee emp in selectedDrviers)
             {
-                ret += (string.IsNullOrEmpty(ret) ? string.Empty : Environment.NewLine);
-                ret += await UpdateDriverInternal(emp);
+                result += (string.IsNullOrEmpty(result) ? string.Empty : Environment.NewLine);
+                result += await UpdateDriverInternal(emp);
             }
-            return ret;
+            return result;
         }
 
         /// <summary>
@@ -324,7 +324,7 @@ namespace CymeVel.Tools.MASAPI
 
         private async Task<string> UpdateVehicleInternal(Vehicle vehic, string vehicRegId, string vehicExpDate)
         {
-            string ret = string.Empty;
+            string result = string.Empty;
             string req = "<?xml version=\"1.0\" encoding=\"utf-8\"?>" +
                             "<TPRequest>" +
                             "<authentication>" + _auth + "</authentication>" +
@@ -346,15 +346,15 @@ namespace CymeVel.Tools.MASAPI
             // message.
             foreach (MASVehicleResponse vehResp in resp.response.Vehicles)
             {
-                ret += (string.IsNullOrEmpty(ret) ? string.Empty : Environment.NewLine);
-                ret += $"Vehicle Name:{vehResp.VehicleName} Update Status:({vehResp.UpdateStatus}) {resp.response.responseMessage}";
+                result += (string.IsNullOrEmpty(result) ? string.Empty : Environment.NewLine);
+                result += $"Vehicle Name:{vehResp.VehicleName} Update Status:({vehResp.UpdateStatus}) {resp.response.responseMessage}";
             }
-            return ret;
+            return result;
         }
 
         private async Task<string> UpdateDriverInternal(NEmployee emp)
         {
-            string ret = string.Empty;
+            string result = string.Empty;
             string req = "<?xml version=\"1.0\" encoding=\"utf-8\"?>" +
                             "<TPRequest>" +
                             "<authentication>" + _auth + "</authentication>" +
@@ -374,10 +374,10 @@ namespace CymeVel.Tools.MASAPI
             TPUpdateDriverResponse resp = await MASRequest<TPUpdateDriverResponse>(req);
             foreach (MASDriverResponse driverResp in resp.response.Drivers)
             {
-                ret += (string.IsNullOrEmpty(ret) ? string.Empty : Environment.NewLine);
-                ret += $"Vehicle Name:{driverResp.FirstName} {driverResp.LastName} Update Status:({driverResp.UpdateStatus}) {resp.response.responseMessage}";
+                result += (string.IsNullOrEmpty(result) ? string.Empty : Environment.NewLine);
+                result += $"Vehicle Name:{driverResp.FirstName} {driverResp.LastName} Update Status:({driverResp.UpdateStatus}) {resp.response.responseMessage}";
             }
-            return ret;
+            return result;
         }
         /// <summary>
         /// Attests a completed leg, using the invoice and leg ids packed into the job number as
@@ -385,7 +385,7 @@ namespace CymeVel.Tools.MASAPI
         /// </summary>
         private async Task<string> InvoiceAttestInternal(LogisticareAPITrip trip)
         {
-            string ret = string.Empty;
+            string result = string.Empty;
             string[] logisticareIds = trip.LogisticareJobNumber.Split(new char[] { ';' });
             string invoid = string.Empty;
             string legid = string.Empty;
@@ -429,10 +429,10 @@ namespace CymeVel.Tools.MASAPI
             TPInvoiceAttestResponse resp = await MASRequest<TPInvoiceAttestResponse>(req);
             foreach (MASInvoiceAttestResponse invoAttest in resp.response.Invoices)
             {
-                ret += (string.IsNullOrEmpty(ret) ? string.Empty : Environment.NewLine);
-                ret += $"Invoice:{invoAttest.InvoiceNumber} Update Status:({invoAttest.UpdateStatus}) {resp.response.responseMessage}";
+                result += (string.IsNullOrEmpty(result) ? string.Empty : Environment.NewLine);
+                result += $"Invoice:{invoAttest.InvoiceNumber} Update Status:({invoAttest.UpdateStatus}) {resp.response.responseMessage}";
             }
-            return ret;
+            return result;
         }
     }
 }

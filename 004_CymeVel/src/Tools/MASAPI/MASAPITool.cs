@@ -58,7 +58,7 @@ namespace CymeVel.Tools.MASAPI
 
         private async Task<List<LogisticareImportTrip>> GetTripsInternal(DateTime forDate, int updMode)
         {
-            List<LogisticareImportTrip> ret = new List<LogisticareImportTrip>();
+            List<LogisticareImportTrip> trips = new List<LogisticareImportTrip>();
             // Start and end dates are the same day, so the roster covers only forDate.
             string sDt = forDate.ToString("MM-dd-yyyy");
             string eDt = forDate.ToString("MM-dd-yyyy");
@@ -132,11 +132,11 @@ namespace CymeVel.Tools.MASAPI
                         // everything else becomes AMB.
                         newTrip.SpaceType = (trp.customer.transport_type.ToUpper().Contains("WHEELCHAIR")) ? "WCH" : "AMB";
 
-                        ret.Add(newTrip);
+                        trips.Add(newTrip);
                     }
                 }
             }
-            return ret;
+            return trips;
         }
 
         /// <summary>
@@ -370,16 +370,16 @@ namespace CymeVel.Tools.MASAPI
         {
             // 1900-01-01 is returned for any input that isn't four characters or doesn't parse.
             DateTime returnDateTime = new DateTime(1900, 1, 1);
-            string temp = timeString.Trim();
-            if (temp.Length == 4)
+            string trimmedString = timeString.Trim();
+            if (trimmedString.Length == 4)
             {
                 // The date is written with the current culture's short date and parsed back under
                 // the same culture, so both steps agree.
-                temp = $"{serviceDate.ToShortDateString()} {temp.Substring(0, 2)}:{temp.Substring(2, 2)}:00.000";
-                DateTime tempDT;
-                if (DateTime.TryParse(temp, out tempDT))
+                trimmedString = $"{serviceDate.ToShortDateString()} {trimmedString.Substring(0, 2)}:{trimmedString.Substring(2, 2)}:00.000";
+                DateTime newTime;
+                if (DateTime.TryParse(trimmedString, out newTime))
                 {
-                    returnDateTime = tempDT;
+                    returnDateTime = newTime;
                 }
             }
 
