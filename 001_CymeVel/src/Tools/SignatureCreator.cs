@@ -168,26 +168,26 @@ namespace CymeVel.Tools
         /// Reads the stream to its end in 1024-byte chunks. The loop stops when Read returns 0, and
         /// that last pass adds an empty array to the result.
         /// </summary>
-        private byte[] GetImageBytes(Stream str)
+        private byte[] GetImageBytes(Stream stream)
         {
-            List<byte> res = new List<byte>();
-            int r = 0;
+            List<byte> bytes = new List<byte>();
+            int bytesRead = 0;
 
             do
             {
-                byte[] t = new byte[1024];
-                r = str.Read(t, 0, 1024);
+                byte[] buffer = new byte[1024];
+                bytesRead = stream.Read(buffer, 0, 1024);
 
-                byte[] s = new byte[r];
+                byte[] chunk = new byte[bytesRead];
                 // Copy bytes from sourceArray (source), starting at and processing sourceIndex, to destinationArray (destination) starting at destinationIndex, 
                 // and processing count number of bytes.
-                Buffer.BlockCopy(t, 0, s, 0, r);
+                Buffer.BlockCopy(buffer, 0, chunk, 0, bytesRead);
 
-                res.AddRange(s);
+                bytes.AddRange(chunk);
             }
-            while (r != 0);
+            while (bytesRead != 0);
 
-            return res.ToArray();
+            return bytes.ToArray();
         }
                 
         /// <summary>
