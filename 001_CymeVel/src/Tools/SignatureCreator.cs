@@ -66,18 +66,18 @@ namespace CymeVel.Tools
             {
                 try
                 {
-                    InkCanvas canvas1 = new InkCanvas();
+                    InkCanvas inkCanvas = new InkCanvas();
                     foreach (System.Windows.Ink.Stroke aStroke in CreateWPFStrokeCollectionfromXAML(_SignatureStrokes))
                     {
-                        canvas1.Strokes.Add(aStroke);                       
+                        inkCanvas.Strokes.Add(aStroke);                       
                     }
          
-                    Rect sigRect = canvas1.Strokes.GetBounds();    
+                    Rect sigRect = inkCanvas.Strokes.GetBounds();    
                     // The bitmap size comes from Right and Bottom, not Width and Height, so the
                     // blank margin left of and above the strokes is kept. Stroke points are never
                     // negative after parsing, so the origin is always inside the image.
                     RenderTargetBitmap rtb = new RenderTargetBitmap((int)sigRect.Right, (int)sigRect.Bottom, 96, 96, PixelFormats.Default);                    
-                    rtb.Render(canvas1);
+                    rtb.Render(inkCanvas);
          
                     SignatureImage = new WriteableBitmap(rtb);
 
@@ -300,14 +300,14 @@ namespace CymeVel.Tools
             IEnumerable<XElement> strokes = el.Descendants(xmlns + "Stroke").Select(s => s);
             foreach (var stroke in strokes)
             {
-                IEnumerable<XElement> strokeX = stroke.Descendants(xmlns + "StylusPoint").Select(p => p);
+                IEnumerable<XElement> stylusPoints = stroke.Descendants(xmlns + "StylusPoint").Select(p => p);
 
                 System.Windows.Input.StylusPointCollection pts = new System.Windows.Input.StylusPointCollection();
 
-                foreach (var stroke2 in strokeX)
+                foreach (var stylusPoint in stylusPoints)
                 {
-                    double PointX = Convert.ToDouble(stroke2.Attribute("X").Value, System.Globalization.CultureInfo.InvariantCulture);
-                    double PointY = Convert.ToDouble(stroke2.Attribute("Y").Value, System.Globalization.CultureInfo.InvariantCulture);
+                    double PointX = Convert.ToDouble(stylusPoint.Attribute("X").Value, System.Globalization.CultureInfo.InvariantCulture);
+                    double PointY = Convert.ToDouble(stylusPoint.Attribute("Y").Value, System.Globalization.CultureInfo.InvariantCulture);
                     pts.Add(new System.Windows.Input.StylusPoint((PointX < 0 ? (-PointX) : PointX), (PointY < 0 ? (-PointY) : PointY)));
                 }
 
