@@ -725,18 +725,18 @@ namespace CymeVel.Tools
 
             if (_editedTrip.SpaceCountList != null)
             {
-                foreach (SAM.NSpaceTypeCount obj in _editedTrip.SpaceCountList)
+                foreach (SAM.NSpaceTypeCount spaceCount in _editedTrip.SpaceCountList)
                 {
                     myTrip.SpaceCountList.Add(new SAM.NSpaceTypeCount
                     {
-                        Count = obj.Count,
+                        Count = spaceCount.Count,
                         SpaceType = new SAM.NSpaceType
                         {
-                            Inactive = obj.SpaceType.Inactive,
-                            LoadTime = obj.SpaceType.LoadTime,
-                            Description = obj.SpaceType.Description,
-                            SpaceType = obj.SpaceType.SpaceType,
-                            UnloadTime = obj.SpaceType.UnloadTime,
+                            Inactive = spaceCount.SpaceType.Inactive,
+                            LoadTime = spaceCount.SpaceType.LoadTime,
+                            Description = spaceCount.SpaceType.Description,
+                            SpaceType = spaceCount.SpaceType.SpaceType,
+                            UnloadTime = spaceCount.SpaceType.UnloadTime,
                         },
                     });
                 }

@@ -812,19 +812,19 @@ namespace CymeVel.Tools
 
             if (_editedTrip.SpaceCountList != null)
             {
-                foreach (NSpaceTypeCount num in _editedTrip.SpaceCountList)
+                foreach (NSpaceTypeCount spaceCount in _editedTrip.SpaceCountList)
                 {
                     myTrip.SpaceCountList.Add(
                         new NSpaceTypeCount()
                         {
-                            Count = num.Count,
+                            Count = spaceCount.Count,
                             SpaceType = new NSpaceType()
                             {
-                                Inactive = num.SpaceType.Inactive,
-                                LoadTime = num.SpaceType.LoadTime,
-                                Description = num.SpaceType.Description,
-                                SpaceType = num.SpaceType.SpaceType,
-                                UnloadTime = num.SpaceType.UnloadTime
+                                Inactive = spaceCount.SpaceType.Inactive,
+                                LoadTime = spaceCount.SpaceType.LoadTime,
+                                Description = spaceCount.SpaceType.Description,
+                                SpaceType = spaceCount.SpaceType.SpaceType,
+                                UnloadTime = spaceCount.SpaceType.UnloadTime
                             }
                         });
                 }
