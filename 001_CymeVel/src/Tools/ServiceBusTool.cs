@@ -453,7 +453,7 @@ namespace CymeVel.Tools
                         };
                         addInfo.ServiceDate = DateTime.Parse((string)msg.Properties["ServiceDate"]);
                         var reportProxy = ((App)Application.Current).GetReportServiceClient();
-                        reportProxy.GetSpecificTripsCompleted += (s, e) => { _msgInfoTripAdd = addInfo; GetAddedProxy_GetSpecificTripsCompleted1(s, e); };
+                        reportProxy.GetSpecificTripsCompleted += (s, e) => { _msgInfoTripAdd = addInfo; GetAddedProxy_GetSpecificTripsCompleted(s, e); };
                         var tripGuids = new List<Guid>();
                         tripGuids.Add((Guid)msg.Properties["TripGUID"]);
                         reportProxy.GetSpecificTripsAsync(Convert.ToInt32(_svClientId), CollectionUtils.ToObservableCollection(tripGuids));
@@ -483,7 +483,7 @@ namespace CymeVel.Tools
 
                     addListInfo.ServiceDate = DateTime.Parse((string)msg.Properties["ServiceDate"]);
                     var reportProxy2 = ((App)Application.Current).GetReportServiceClient();
-                    reportProxy2.GetSpecificTripsCompleted += (s, e) => { _msgInfoTripAdd = addListInfo; GetAddedProxy_GetSpecificTripsCompleted1(s, e); };
+                    reportProxy2.GetSpecificTripsCompleted += (s, e) => { _msgInfoTripAdd = addListInfo; GetAddedProxy_GetSpecificTripsCompleted(s, e); };
                     reportProxy2.GetSpecificTripsAsync(Convert.ToInt32(_svClientId), CollectionUtils.ToObservableCollection(addListInfo.TripGUIDList));
                     break;
 
@@ -650,7 +650,7 @@ namespace CymeVel.Tools
             }
         }
 
-        private void GetAddedProxy_GetSpecificTripsCompleted1(object sender, ReportService.GetSpecificTripsCompletedEventArgs e)
+        private void GetAddedProxy_GetSpecificTripsCompleted(object sender, ReportService.GetSpecificTripsCompletedEventArgs e)
         {
             try
             {

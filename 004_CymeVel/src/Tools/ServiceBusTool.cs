@@ -482,7 +482,7 @@ namespace CymeVel.Tools
                         addInfo.ServiceDate = DateTime.Parse((string)msg.Properties["ServiceDate"]);
 
                         var proxy = App.Current.GetReportServiceClient();
-                        proxy.GetSpecificTripsCompleted += (s, e) => { _msgInfoTripAdd = addInfo; GetAddedProxy_GetSpecificTripsCompleted1(s, e); };
+                        proxy.GetSpecificTripsCompleted += (s, e) => { _msgInfoTripAdd = addInfo; GetAddedProxy_GetSpecificTripsCompleted(s, e); };
 
                         var clientId = Convert.ToInt32(_svClientId);
 
@@ -512,7 +512,7 @@ namespace CymeVel.Tools
                         addListInfo.ServiceDate = DateTime.Parse((string)msg.Properties["ServiceDate"]);
 
                         var proxy = App.Current.GetReportServiceClient();
-                        proxy.GetSpecificTripsCompleted += (s, e) => { _msgInfoTripAdd = addListInfo; GetAddedProxy_GetSpecificTripsCompleted1(s, e); };
+                        proxy.GetSpecificTripsCompleted += (s, e) => { _msgInfoTripAdd = addListInfo; GetAddedProxy_GetSpecificTripsCompleted(s, e); };
 
                         var clientId = Convert.ToInt32(_svClientId);
                         proxy.GetSpecificTripsAsync(clientId, addListInfo.TripGUIDList.ToObservableCollection());
@@ -721,7 +721,7 @@ namespace CymeVel.Tools
         /// Result throws when the lookup failed. The catch then means no SBOnTripAddNew is raised
         /// for that add.
         /// </summary>
-        private void GetAddedProxy_GetSpecificTripsCompleted1(object sender, GetSpecificTripsCompletedEventArgs e)
+        private void GetAddedProxy_GetSpecificTripsCompleted(object sender, GetSpecificTripsCompletedEventArgs e)
         {
             try
             {
