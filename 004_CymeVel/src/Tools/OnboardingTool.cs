@@ -1111,7 +1111,7 @@ namespace CymeVel.Tools
 				}
 
 				var client = ((App)Application.Current).GetSVServiceClient();
-				client.AddNewCapacityTypeCompleted += Client_AddNewCapacityTypeCompleted1;
+				client.AddNewCapacityTypeCompleted += Client_AddNewCapacityTypeCompleted;
 				client.AddNewCapacityTypeAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, cType);
 			}
 			else
@@ -1120,7 +1120,7 @@ namespace CymeVel.Tools
 			}
 		}
 
-		private void Client_AddNewCapacityTypeCompleted1(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
+		private void Client_AddNewCapacityTypeCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
 		{
 			AddNextCapcityType();
 		}
@@ -1351,7 +1351,7 @@ namespace CymeVel.Tools
                 var item = _billingItemToAdd[0];
                 _billingItemToAdd.RemoveAt(0);
                 var client = ((App)Application.Current).GetSVServiceClient();
-                client.AddNewBillingItemCompleted += AddBillingItemProxy_AddNewBillingItemCompleted1;
+                client.AddNewBillingItemCompleted += AddBillingItemProxy_AddNewBillingItemCompleted;
                 client.AddNewBillingItemAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, item, ((App)Application.Current).User.Email);
             }
             else
@@ -1473,7 +1473,7 @@ namespace CymeVel.Tools
             AddBillingItems();
         }
 
-        void  AddBillingItemProxy_AddNewBillingItemCompleted1(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
+        void  AddBillingItemProxy_AddNewBillingItemCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
         {
             this.AddNextBillingItem();
         }
