@@ -392,7 +392,7 @@ namespace CymeVel.Tools
 
 				}
 				colCount = 0;
-				foreach (string str in cols)
+				foreach (string col in cols)
 				{
 					colCount++;
 				}
@@ -920,12 +920,12 @@ namespace CymeVel.Tools
 		{
 			foreach (Vehicle aV in _VehicleList)
 			{
-				int? y = null;
+				int? year = null;
 				int i;
 				// A year that is empty or non-numeric is sent as null.
 				if (int.TryParse(aV.Year, out i))
 				{
-					y = i;
+					year = i;
 				}
 				_toAddVehicList.Add(new SVModel.Vehicle
 				{
@@ -963,7 +963,7 @@ namespace CymeVel.Tools
 					VehicleGroupId = null,
 					VehicleType = aV.CapacityType,
 					VIN = aV.VIN,
-					Year = y,
+					Year = year,
 					Inactive = false
 				});
 
@@ -1043,7 +1043,7 @@ namespace CymeVel.Tools
 						VehicleGroupId = null,
 						VehicleType = string.Empty,
 						VIN = aV.VIN,
-						Year = y,
+						Year = year,
 						Inactive = false
 					},
 					FromTime = new DateTime(1900, 1, 1, 7, 0, 0),
