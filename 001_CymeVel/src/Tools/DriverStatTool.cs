@@ -397,90 +397,90 @@ namespace CymeVel.Tools
                 fields.Add(SchTrip.FormatCSVField(stat.NoShowTrips.ToString()));
                 for (int j = 0; j < (Application.Current as App).SpaceTypes.Count; j++)
                 {
-                    string val = String.Empty;
+                    string spaceTypeCount = String.Empty;
                     switch (j)
                     {
                         case (0):
-                            val = stat.Col0.HasValue ? stat.Col0.Value.ToString() : String.Empty;
+                            spaceTypeCount = stat.Col0.HasValue ? stat.Col0.Value.ToString() : String.Empty;
                             break;
                         case (1):
-                            val = stat.Col1.HasValue ? stat.Col1.Value.ToString() : String.Empty;
+                            spaceTypeCount = stat.Col1.HasValue ? stat.Col1.Value.ToString() : String.Empty;
                             break;
                         case (2):
-                            val = stat.Col2.HasValue ? stat.Col2.Value.ToString() : String.Empty;
+                            spaceTypeCount = stat.Col2.HasValue ? stat.Col2.Value.ToString() : String.Empty;
                             break;
                         case (3):
-                            val = stat.Col3.HasValue ? stat.Col3.Value.ToString() : String.Empty;
+                            spaceTypeCount = stat.Col3.HasValue ? stat.Col3.Value.ToString() : String.Empty;
                             break;
                         case (4):
-                            val = stat.Col4.HasValue ? stat.Col4.Value.ToString() : String.Empty;
+                            spaceTypeCount = stat.Col4.HasValue ? stat.Col4.Value.ToString() : String.Empty;
                             break;
                         case (5):
-                            val = stat.Col5.HasValue ? stat.Col5.Value.ToString() : String.Empty;
+                            spaceTypeCount = stat.Col5.HasValue ? stat.Col5.Value.ToString() : String.Empty;
                             break;
                         case (6):
-                            val = stat.Col6.HasValue ? stat.Col6.Value.ToString() : String.Empty;
+                            spaceTypeCount = stat.Col6.HasValue ? stat.Col6.Value.ToString() : String.Empty;
                             break;
                         case (7):
-                            val = stat.Col7.HasValue ? stat.Col7.Value.ToString() : String.Empty;
+                            spaceTypeCount = stat.Col7.HasValue ? stat.Col7.Value.ToString() : String.Empty;
                             break;
                         case (8):
-                            val = stat.Col8.HasValue ? stat.Col8.Value.ToString() : String.Empty;
+                            spaceTypeCount = stat.Col8.HasValue ? stat.Col8.Value.ToString() : String.Empty;
                             break;
                         case (9):
-                            val = stat.Col9.HasValue ? stat.Col9.Value.ToString() : String.Empty;
+                            spaceTypeCount = stat.Col9.HasValue ? stat.Col9.Value.ToString() : String.Empty;
                             break;
                         case (10):
-                            val = stat.Col10.HasValue ? stat.Col10.Value.ToString() : String.Empty;
+                            spaceTypeCount = stat.Col10.HasValue ? stat.Col10.Value.ToString() : String.Empty;
                             break;
                         case (11):
-                            val = stat.Col11.HasValue ? stat.Col11.Value.ToString() : String.Empty;
+                            spaceTypeCount = stat.Col11.HasValue ? stat.Col11.Value.ToString() : String.Empty;
                             break;
                         case (12):
-                            val = stat.Col12.HasValue ? stat.Col12.Value.ToString() : String.Empty;
+                            spaceTypeCount = stat.Col12.HasValue ? stat.Col12.Value.ToString() : String.Empty;
                             break;
                         case (13):
-                            val = stat.Col13.HasValue ? stat.Col13.Value.ToString() : String.Empty;
+                            spaceTypeCount = stat.Col13.HasValue ? stat.Col13.Value.ToString() : String.Empty;
                             break;
                         case (14):
-                            val = stat.Col14.HasValue ? stat.Col14.Value.ToString() : String.Empty;
+                            spaceTypeCount = stat.Col14.HasValue ? stat.Col14.Value.ToString() : String.Empty;
                             break;
                         case (15):
-                            val = stat.Col15.HasValue ? stat.Col15.Value.ToString() : String.Empty;
+                            spaceTypeCount = stat.Col15.HasValue ? stat.Col15.Value.ToString() : String.Empty;
                             break;
                         case (16):
-                            val = stat.Col16.HasValue ? stat.Col16.Value.ToString() : String.Empty;
+                            spaceTypeCount = stat.Col16.HasValue ? stat.Col16.Value.ToString() : String.Empty;
                             break;
                         case (17):
-                            val = stat.Col17.HasValue ? stat.Col17.Value.ToString() : String.Empty;
+                            spaceTypeCount = stat.Col17.HasValue ? stat.Col17.Value.ToString() : String.Empty;
                             break;
                         case (18):
-                            val = stat.Col18.HasValue ? stat.Col18.Value.ToString() : String.Empty;
+                            spaceTypeCount = stat.Col18.HasValue ? stat.Col18.Value.ToString() : String.Empty;
                             break;
                         case (19):
-                            val = stat.Col19.HasValue ? stat.Col19.Value.ToString() : String.Empty;
+                            spaceTypeCount = stat.Col19.HasValue ? stat.Col19.Value.ToString() : String.Empty;
                             break;
                         case (20):
-                            val = stat.Col20.HasValue ? stat.Col20.Value.ToString() : String.Empty;
+                            spaceTypeCount = stat.Col20.HasValue ? stat.Col20.Value.ToString() : String.Empty;
                             break;
                         case (21):
-                            val = stat.Col21.HasValue ? stat.Col21.Value.ToString() : String.Empty;
+                            spaceTypeCount = stat.Col21.HasValue ? stat.Col21.Value.ToString() : String.Empty;
                             break;
                         case (22):
-                            val = stat.Col22.HasValue ? stat.Col22.Value.ToString() : String.Empty;
+                            spaceTypeCount = stat.Col22.HasValue ? stat.Col22.Value.ToString() : String.Empty;
                             break;
                         case (23):
-                            val = stat.Col23.HasValue ? stat.Col23.Value.ToString() : String.Empty;
+                            spaceTypeCount = stat.Col23.HasValue ? stat.Col23.Value.ToString() : String.Empty;
                             break;
                         case (24):
-                            val = stat.Col24.HasValue ? stat.Col24.Value.ToString() : String.Empty;
+                            spaceTypeCount = stat.Col24.HasValue ? stat.Col24.Value.ToString() : String.Empty;
                             break;
                         case (25):
-                            val = stat.Col25.HasValue ? stat.Col25.Value.ToString() : String.Empty;
+                            spaceTypeCount = stat.Col25.HasValue ? stat.Col25.Value.ToString() : String.Empty;
                             break;
 
                     }
-                    fields.Add(SchTrip.FormatCSVField(val));
+                    fields.Add(SchTrip.FormatCSVField(spaceTypeCount));
                 }
                 sb.Append(String.Join(",", fields.ToArray())).Append("\r\n");
             }
