@@ -189,14 +189,14 @@ namespace CymeVel.Utils
                             string fieldName = ((Binding)(((DataGridBoundColumn)col).Binding)).Path.Path;
 
 
-                            var val = GetPropertyValue(item, fieldName);
+                            var cellValue = GetPropertyValue(item, fieldName);
                             // Null values and unresolved paths both become empty fields, so this
                             // row always has the same cell count as the headers for bound columns.
-                            if (val != null)
+                            if (cellValue != null)
                             {
                                 try
                                 {
-                                    cells.Add(FormatCSVField(val.ToString()));
+                                    cells.Add(FormatCSVField(cellValue.ToString()));
                                 }
                                 catch { cells.Add(string.Empty); }
                             }
@@ -217,16 +217,16 @@ namespace CymeVel.Utils
                                 {
                                     string fieldName = rptCol.Item2;
 
-                                    var val = GetPropertyValue(item, fieldName);
-                                    if (val != null)
+                                    var cellValue = GetPropertyValue(item, fieldName);
+                                    if (cellValue != null)
                                     {
                                         try
                                         {
                                             // This call needs a ToString overload that takes a
-                                            // StringFormat. It is bound at run time because val is
+                                            // StringFormat. It is bound at run time because cellValue is
                                             // object, and if no such overload exists the call
                                             // throws and the cell is left empty.
-                                            supData = val.ToString(rptCol.Item3);
+                                            supData = cellValue.ToString(rptCol.Item3);
                                             cells.Add(FormatCSVField(supData));
                                         }
                                         catch { cells.Add(string.Empty); }
