@@ -190,14 +190,14 @@ namespace CymeVel.Tools
                                             importTrip.ImportMiles = 0;
                                         continue;
                                     case "TRIPLEGID":
-                                        string val = sVal;
+                                        string tripLegId = sVal;
                                         // The AuthNo fallback order is TripLegID, then TripID,
                                         // then the service date plus the row index. This only
                                         // works if "TripID" comes before "TripLegID" in
                                         // mapFieldNames, because PickupComment3 must already be
                                         // filled.
-                                        if (!string.IsNullOrEmpty(val))
-                                            importTrip.AuthNo = val;
+                                        if (!string.IsNullOrEmpty(tripLegId))
+                                            importTrip.AuthNo = tripLegId;
                                         else if (!string.IsNullOrEmpty(importTrip.PickupComment3))
                                             importTrip.AuthNo = importTrip.PickupComment3;
                                         else
