@@ -414,11 +414,11 @@ namespace CymeVel.Tools
             {
                 return NowForClient();
             }
-            BingMapTime obj = JsonConvert.DeserializeObject<BingMapTime>(await response.Content.ReadAsStringAsync());
+            BingMapTime bingMapTime = JsonConvert.DeserializeObject<BingMapTime>(await response.Content.ReadAsStringAsync());
 
-            if (obj.resourceSets.Any() && obj.resourceSets[0].resources.Any())
+            if (bingMapTime.resourceSets.Any() && bingMapTime.resourceSets[0].resources.Any())
             {
-                return obj.resourceSets[0].resources[0].timeZone.convertedTime.localTime;
+                return bingMapTime.resourceSets[0].resources[0].timeZone.convertedTime.localTime;
             }
             return NowForClient();
         }
