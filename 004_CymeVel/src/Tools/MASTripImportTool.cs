@@ -86,13 +86,13 @@ namespace CymeVel.Tools
                         // Every imported trip and new customer starts with space type AMB.
                         importTrip.SpaceType = "AMB";
 
-                        foreach (String str in headers)
+                        foreach (String header in headers)
                         {
-                            if (dictHeader.ContainsKey(str.ToUpper()))
+                            if (dictHeader.ContainsKey(header.ToUpper()))
                             {
-                                value = rowValues[dictHeader[str.ToUpper()]];
-                                column = str;
-                                switch (str)
+                                value = rowValues[dictHeader[header.ToUpper()]];
+                                column = header;
+                                switch (header)
                                 {
                                     case "Export ID":
                                         break;
