@@ -35,12 +35,12 @@ namespace CymeVel.Tools
                 // The first line must be the tab-separated header; each later line is one record.
                 string[] arrLines = _importString.Split('\n');
                 Dictionary<string, int> columnSeq = new Dictionary<string, int>();
-                string[] arrLine1 = arrLines[0].Split('\t');
-                for (int i = 0; i < arrLine1.Length; i++)
+                string[] colHeader = arrLines[0].Split('\t');
+                for (int i = 0; i < colHeader.Length; i++)
                 {
                     // Header names are upper-cased so field lookups ignore case. A repeated header
                     // name makes Add throw, which aborts the whole file through the catch below.
-                    columnSeq.Add(arrLine1[i].ToUpper(), i);
+                    columnSeq.Add(colHeader[i].ToUpper(), i);
                 }
                 List<string> arrLineFields = new List<string>() {
                     "Export ID",
