@@ -127,10 +127,10 @@ namespace CymeVel.Tools
                                         }
                                         break;
                                     case "APPTTIME":
-                                        DateTime dt1;
-                                        if (DateTime.TryParse(column, out dt1))
+                                        DateTime apptTime;
+                                        if (DateTime.TryParse(column, out apptTime))
                                         {
-                                         trip.DropoffNoLaterThan = dt1;
+                                         trip.DropoffNoLaterThan = apptTime;
                                         }
                                         break;
                                     case "PASSNAME":
@@ -155,25 +155,25 @@ namespace CymeVel.Tools
 
                                         break;
                                     case "LOCFIRSTADDRESS":
-                                        string addr2, addr3, city, state, zip;
-                                        ParseAddress(column, out addr2, out addr3, out city, out state, out zip);
-                                        trip.PickupAddress = addr2;
-                                        trip.PickupAddress1 = addr3;
-                                        trip.PickupCity = city;
-                                        trip.PickupState = state;
-                                        trip.PickupZip = zip;
+                                        string pickupAddress, pickupAddress1, pickupCity, pickupState, pickupZip;
+                                        ParseAddress(column, out pickupAddress, out pickupAddress1, out pickupCity, out pickupState, out pickupZip);
+                                        trip.PickupAddress = pickupAddress;
+                                        trip.PickupAddress1 = pickupAddress1;
+                                        trip.PickupCity = pickupCity;
+                                        trip.PickupState = pickupState;
+                                        trip.PickupZip = pickupZip;
                                         break;
                                     case "LOCSECONDNAME":
                                         trip.DropoffLocationName = column;
                                         break;
                                     case "LOCSECONDADDRESS":
-                                    string addr4, addr5, city1, state1, zip1;
-                                    ParseAddress(column, out addr4, out addr5, out city1, out state1, out zip1);
-                                    trip.DropoffAddress = addr4;
-                                    trip.DropoffAddress1 = addr5;
-                                    trip.DropoffCity = city1;
-                                    trip.DropoffState = state1;
-                                    trip.DropoffZip = zip1;
+                                    string dropoffAddress, dropoffAddress1, dropoffCity, dropoffState, dropoffZip;
+                                    ParseAddress(column, out dropoffAddress, out dropoffAddress1, out dropoffCity, out dropoffState, out dropoffZip);
+                                    trip.DropoffAddress = dropoffAddress;
+                                    trip.DropoffAddress1 = dropoffAddress1;
+                                    trip.DropoffCity = dropoffCity;
+                                    trip.DropoffState = dropoffState;
+                                    trip.DropoffZip = dropoffZip;
                                     break;
 
 
