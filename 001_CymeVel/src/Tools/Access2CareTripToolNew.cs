@@ -621,10 +621,10 @@ namespace CymeVel.Tools
         public override void CreateTrips()
         {
             // Single() throws unless exactly one setting of this type exists.
-            SVServiceReference2.Setting1 reqTimeOffsetSetting1 = App.Current.Settings.Where(x => x.Type == "ReqPickupTimeOffsetMinutes").Single();
+            SVServiceReference2.Setting1 reqTimeOffsetSetting = App.Current.Settings.Where(x => x.Type == "ReqPickupTimeOffsetMinutes").Single();
 
             // "N/A" means no offset. Any other value must parse as a number.
-            double dblMinutes = reqTimeOffsetSetting1.Value == "N/A" ? 0 : Convert.ToDouble(reqTimeOffsetSetting1.Value);
+            double dblMinutes = reqTimeOffsetSetting.Value == "N/A" ? 0 : Convert.ToDouble(reqTimeOffsetSetting.Value);
 
             GeometricsBLL gBLL = new GeometricsBLL();
             //Loop through trips, and know that I have already created all of the customers
