@@ -122,25 +122,25 @@ namespace CymeVel.Tools
                 {
                     List<int> runsForDriver = null;
                     List<SchTrip> tripsForDriver = null;
-                    int? driverId2 = null;
+                    int? statDriverId = null;
                     //trips
                     if (!_calcByRun)
                     {
                         tripsForDriver = _tripList.Where(x => x.DriverEmployeeId.Equals(driverId)).ToList();
                         runsForDriver = tripsForDriver.Select(x => x.PickupEvent.RunId).Distinct().ToList();
-                        driverId2 = driverId;
+                        statDriverId = driverId;
                     }
                     else //Runs
                     {
                         // By run: every trip whose pickup falls on one of the driver's runs is
-                        // counted, whoever the trip names as driver. driverId2 stays null here.
+                        // counted, whoever the trip names as driver. statDriverId stays null here.
                         runsForDriver = _runList.Where(x => x.EmployeeId.Equals(driverId)).Select(x => x.RunId).Distinct().ToList();
                         tripsForDriver = _tripList.Where(x => runsForDriver.Contains(x.PickupEvent.RunId)).ToList();
                     }
 
                     if (tripsForDriver.Count != 0)
                     {
-                        DriverStat stat = CreateDriverStat(tripsForDriver, runsForDriver, driverId2);
+                        DriverStat stat = CreateDriverStat(tripsForDriver, runsForDriver, statDriverId);
                         this.Values.Add(stat);
                     }
                 }
