@@ -291,18 +291,18 @@ namespace CymeVel.Tools
             string[] adrs = address.Split(',');
             // Only the first two hyphen parts are used. A street with its own hyphen loses
             // everything after the second part.
-            string[] ad0 = adrs[0].Split('-');
-            string[] ad2 = adrs[2].Trim().Split(' ');
+            string[] streetAndUnit = adrs[0].Split('-');
+            string[] stateAndZip = adrs[2].Trim().Split(' ');
 
-            addressLine = ad0[0].Trim();
-            if(ad0.Length > 1)
-                address1 = "UNIT " + ad0[1].Trim();
+            addressLine = streetAndUnit[0].Trim();
+            if(streetAndUnit.Length > 1)
+                address1 = "UNIT " + streetAndUnit[1].Trim();
 
             city = adrs[1].Trim();
-            if (ad2.Length > 0)
-                state = ad2[0].Trim();
-            if (ad2.Length > 1)
-                zip = ad2[1].Trim();
+            if (stateAndZip.Length > 0)
+                state = stateAndZip[0].Trim();
+            if (stateAndZip.Length > 1)
+                zip = stateAndZip[1].Trim();
         }
 
         /// <summary>
