@@ -789,20 +789,20 @@ namespace CymeVel.Tools
             {
                 myTrip.PickupEvent = new Model.SchEvent(_editedTrip.PickupEvent, _editedTrip.SpaceType, _editedTrip.AuthNo, _editedTrip.Other, _editedTrip.Other1, _editedTrip.OtherMulti, _editedTrip.IsCanceled, _editedTrip.TripCharge, _editedTrip.PayeeTripCharge);
 
-                ((Model.SchEvent)myTrip.PickupEvent).RunId = _editedTrip.RunId;
-                ((Model.SchEvent)myTrip.PickupEvent).AdditionalPassengerString = myTrip.AdditionalPassengers;
+                myTrip.PickupEvent.RunId = _editedTrip.RunId;
+                myTrip.PickupEvent.AdditionalPassengerString = myTrip.AdditionalPassengers;
             }
 
             if (_editedTrip.DropoffEvent is not null)
             {
                 myTrip.DropoffEvent = new Model.SchEvent(_editedTrip.DropoffEvent, _editedTrip.SpaceType, _editedTrip.AuthNo, _editedTrip.Other, _editedTrip.Other1, _editedTrip.OtherMulti, _editedTrip.IsCanceled, _editedTrip.TripCharge, _editedTrip.PayeeTripCharge);
 
-                ((Model.SchEvent)myTrip.DropoffEvent).RunId = _editedTrip.RunId;
-                ((Model.SchEvent)myTrip.DropoffEvent).AdditionalPassengerString = myTrip.AdditionalPassengers;
+                myTrip.DropoffEvent.RunId = _editedTrip.RunId;
+                myTrip.DropoffEvent.AdditionalPassengerString = myTrip.AdditionalPassengers;
 
                 // The trip type is APPT when the dropoff has a NoLaterThan time, and ADA
                 // otherwise.
-                myTrip.TheTripType = ((Model.SchEvent)myTrip.DropoffEvent).NoLaterThan.HasValue ? SchAlgoLib.Model.RunEventEnum.TripType.APPT : SchAlgoLib.Model.RunEventEnum.TripType.ADA;
+                myTrip.TheTripType = myTrip.DropoffEvent.NoLaterThan.HasValue ? SchAlgoLib.Model.RunEventEnum.TripType.APPT : SchAlgoLib.Model.RunEventEnum.TripType.ADA;
             }
 
             myTrip.AuthorizationNumber = _editedTrip.AuthNo;
@@ -814,8 +814,8 @@ namespace CymeVel.Tools
                 // with the new trip events.
                 var pe = (Model.SchEvent)myTrip.TripRun.Events.Where(x => x.ServiceId == myTrip.PickupEvent.ServiceId).Single();
                 var de = (Model.SchEvent)myTrip.TripRun.Events.Where(x => x.ServiceId == myTrip.DropoffEvent.ServiceId).Single();
-                pe.CopyFrom((Model.SchEvent)myTrip.PickupEvent);
-                de.CopyFrom((Model.SchEvent)myTrip.DropoffEvent);
+                pe.CopyFrom(myTrip.PickupEvent);
+                de.CopyFrom(myTrip.DropoffEvent);
             }
         }
 

@@ -937,8 +937,8 @@ namespace CymeVel.Tools
                 var thisRunEvent = (SchEvent)myTrip.TripRun.Events.Where(x => x.ServiceId == myTrip.PickupEvent.ServiceId).Single();
                 var thatRunEvent = (SchEvent)myTrip.TripRun.Events.Where(x => x.ServiceId == myTrip.DropoffEvent.ServiceId).Single();
                 
-                thisRunEvent.CopyFrom((SchEvent)myTrip.PickupEvent);
-                thatRunEvent.CopyFrom((SchEvent)myTrip.DropoffEvent);
+                thisRunEvent.CopyFrom(myTrip.PickupEvent);
+                thatRunEvent.CopyFrom(myTrip.DropoffEvent);
             }
         }
 
