@@ -150,8 +150,8 @@ namespace CymeVel.Tools
                 {
                     eventTrip = new TripBackupModel();
 
-                    var pickEvent = (SchEvent)unschTrip.PickupEvent;
-                    var dropEvent = (SchEvent)unschTrip.DropoffEvent;
+                    var pickEvent = unschTrip.PickupEvent;
+                    var dropEvent = unschTrip.DropoffEvent;
 
                     eventTrip.RunName = "Unscheduled";
                     // Only the pickup row carries "Unscheduled" as driver and vehicle. The run
