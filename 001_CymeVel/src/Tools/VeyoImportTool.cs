@@ -497,8 +497,8 @@ namespace CymeVel.Tools
                             State = string.IsNullOrEmpty(trip.PickupState) ? string.Empty : trip.PickupState,
                             Zip = string.IsNullOrEmpty(trip.PickupZip) ? string.Empty : trip.PickupZip,
                             Phone = string.IsNullOrEmpty(trip.PickupPhone) ? string.Empty : trip.PickupPhone,
-                            Latitude = (double)pickupLocation.Latitude,
-                            Longitude = (double)pickupLocation.Longitude
+                            Latitude = pickupLocation.Latitude,
+                            Longitude = pickupLocation.Longitude
                         },
                         EventType = RunEventEnum.RunEventType.Pickup,
                         TripGUID = System.Guid.Empty,
@@ -535,8 +535,8 @@ namespace CymeVel.Tools
                             State = string.IsNullOrEmpty(trip.DropoffState) ? string.Empty : trip.DropoffState,
                             Zip = string.IsNullOrEmpty(trip.DropoffZip) ? string.Empty : trip.DropoffZip,
                             Phone = string.IsNullOrEmpty(trip.DropoffPhone) ? string.Empty : trip.DropoffPhone,
-                            Latitude = (double)dropoffLocation.Latitude,
-                            Longitude = (double)dropoffLocation.Longitude
+                            Latitude = dropoffLocation.Latitude,
+                            Longitude = dropoffLocation.Longitude
                         },
                         EventType = RunEventEnum.RunEventType.Dropoff,
                         TripGUID = System.Guid.Empty,
