@@ -23,7 +23,7 @@ namespace CymeVel.Tools.MTMAPI
         private async Task<string> RequestBearerToken(string client_id, string client_secret, string scope)
         {
             string BearerToken = string.Empty;
-            Task task1 = Task.Run(() =>
+            Task tokenTask = Task.Run(() =>
             {
                 RestClient mtmClient = new RestClient(TokenURL);
                 RestRequest request = new RestRequest(Method.POST);
@@ -43,7 +43,7 @@ namespace CymeVel.Tools.MTMAPI
             });
             // Waiting on a single task means any exception from the request or the deserialisation
             // is raised to the caller here.
-            await Task.WhenAll(task1);
+            await Task.WhenAll(tokenTask);
             return BearerToken;
         }
 
@@ -55,12 +55,12 @@ namespace CymeVel.Tools.MTMAPI
         private async Task<List<LogisticareImportTrip>> GetTripsInternal(FundingSource fundingSource, DateTime forDate)
         {
             var result = new List<LogisticareImportTrip>();
-            Task task1;
+            Task tripsTask;
 
             // The funding source's state abbreviation is sent as the token scope.
             var token = await RequestBearerToken(fundingSource.ATMSUserName, fundingSource.ATMSAPIKey, fundingSource.ATMSStateAbbr);
 
-            task1 = Task.Run(() =>
+            tripsTask = Task.Run(() =>
             {
                 // TRIPS
                 var tripRequestRest = new RestRequest(Method.POST);
@@ -162,7 +162,7 @@ namespace CymeVel.Tools.MTMAPI
                 else
                     throw new InvalidOperationException("Trip request failed: " + tripResponse.StatusCode);
             }); // End Task Action 
-            await Task.WhenAll(task1);
+            await Task.WhenAll(tripsTask);
             return result;
         }
     }
