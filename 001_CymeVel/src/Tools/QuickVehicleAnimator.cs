@@ -321,7 +321,7 @@ namespace CymeVel.Tools
 		    // layers stay as they were.
 		    if (anySegmentShown)
 		    {
-		    	TimeSpan timeSpan2 = lastShownTime - firstShownTime;
+		    	TimeSpan shownTimeSpan = lastShownTime - firstShownTime;
 
 		    	// A previous run's storyboards are stopped and removed first, because adding an
 		    	// existing key to a ResourceDictionary throws.
