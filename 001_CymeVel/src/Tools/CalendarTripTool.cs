@@ -103,7 +103,7 @@ namespace CymeVel.Tools {
 				OnStatusChange(this);
 			}
 			var client = ((App)Application.Current).GetSVServiceClient();
-			client.UpdateFieldsForFutureCalendarTripsCompleted += UpdateCalendarTripsInBulkProxy1_UpdateFieldsForFutureCalendarTripsCompleted;
+			client.UpdateFieldsForFutureCalendarTripsCompleted += UpdateAllFieldsProxy_UpdateFieldsForFutureCalendarTripsCompleted;
 			// Sends every changed field in one call, along with the user's unschedule choice;
 			// _unschScheduled stays false when the question was never asked.
 			client.UpdateFieldsForFutureCalendarTripsAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, _calendarTripGUID, _fields.ToObservableCollection(), _values.ToObservableCollection(), _unschScheduled, ((App)Application.Current).User.Email + " [CU Bulk]");
@@ -373,7 +373,7 @@ namespace CymeVel.Tools {
 			UpdateMasterCalendar();
 		}
 
-		void UpdateCalendarTripsInBulkProxy1_UpdateFieldsForFutureCalendarTripsCompleted(object sender, UpdateFieldsForFutureCalendarTripsCompletedEventArgs e) {
+		void UpdateAllFieldsProxy_UpdateFieldsForFutureCalendarTripsCompleted(object sender, UpdateFieldsForFutureCalendarTripsCompletedEventArgs e) {
 			if (OnStatusChange != null) {
 				StatusMessage = e.Error != null ? e.Error.Message : "Updating Calendar Trips completed!";
 				OnStatusChange(this);
