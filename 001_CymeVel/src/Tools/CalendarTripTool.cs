@@ -314,9 +314,9 @@ namespace CymeVel.Tools {
 				return false;
 			}
 			if (purgeUnscheduled) {
-				var proxy2 = ((App)Application.Current).GetReportServiceClient();
-				proxy2.HowManyFutureCalendarTripsScheduledCompleted += AreScheduleFutureTripsProxy_HowManyFutureCalendarTripsScheduledCompleted;
-				proxy2.HowManyFutureCalendarTripsScheduledAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, _schTrip.PickupEvent.RecurringParentId);
+				var reportProxy = ((App)Application.Current).GetReportServiceClient();
+				reportProxy.HowManyFutureCalendarTripsScheduledCompleted += AreScheduleFutureTripsProxy_HowManyFutureCalendarTripsScheduledCompleted;
+				reportProxy.HowManyFutureCalendarTripsScheduledAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, _schTrip.PickupEvent.RecurringParentId);
 			} else {
 				UpdateMasterCalendar();
 			}
@@ -349,9 +349,9 @@ namespace CymeVel.Tools {
 				StatusMessage = "Updating Master Calendar Trip...";
 				OnStatusChange(this);
 			}
-			var proxy1 = ((App)Application.Current).GetSVServiceClient();
-			proxy1.UpdateSchTrip2Completed += Client_UpdateSchTrip2Completed;
-			proxy1.UpdateSchTrip2Async(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, _chargeTrip.ServiceDate.ToShortDateString(), _schTrip, _cust, ((App)Application.Current).User.Email + " [Home]");
+			var proxy = ((App)Application.Current).GetSVServiceClient();
+			proxy.UpdateSchTrip2Completed += Client_UpdateSchTrip2Completed;
+			proxy.UpdateSchTrip2Async(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, _chargeTrip.ServiceDate.ToShortDateString(), _schTrip, _cust, ((App)Application.Current).User.Email + " [Home]");
 		}
 
 		private void UnschQuestionPopup_Closed(object sender, EventArgs e) {
