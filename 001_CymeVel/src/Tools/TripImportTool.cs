@@ -697,9 +697,9 @@ namespace CymeVel.Tools
                     // itself.
                     if (schTrip.PickupEvent.EventLocation.Latitude != 0 && schTrip.DropoffEvent.EventLocation.Latitude != 0)
                     {
-                        WorldPoint p1 = geometrics.ToWorld(schTrip.PickupEvent.EventLocation.Latitude, schTrip.PickupEvent.EventLocation.Longitude);
-                        WorldPoint p2 = geometrics.ToWorld(schTrip.DropoffEvent.EventLocation.Latitude, schTrip.DropoffEvent.EventLocation.Longitude);
-                        travelTime = SchAlgoLibHelper.TravelTime(new WorldLine(p1, p2), schTrip.DropoffEvent.NoLaterThan.Value) + ApptTripPickupCalcOffset +
+                        WorldPoint pickupPoint = geometrics.ToWorld(schTrip.PickupEvent.EventLocation.Latitude, schTrip.PickupEvent.EventLocation.Longitude);
+                        WorldPoint dropoffPoint = geometrics.ToWorld(schTrip.DropoffEvent.EventLocation.Latitude, schTrip.DropoffEvent.EventLocation.Longitude);
+                        travelTime = SchAlgoLibHelper.TravelTime(new WorldLine(pickupPoint, dropoffPoint), schTrip.DropoffEvent.NoLaterThan.Value) + ApptTripPickupCalcOffset +
                             ((App)Application.Current).SpaceTypeDictionary[schTrip.SpaceType].LoadTime;
                     }
 
