@@ -214,8 +214,8 @@ namespace CymeVel.Tools
                     DateTime serviceDay = trip.ServiceDate;
 
                     //  dictionary of all addresses
-                    string key = CreateAddressSummary(trip.PickupAddress, trip.PickupAddress1, trip.PickupCity, trip.PickupState, trip.PickupZip);
-                    string key1 = CreateAddressSummary(trip.DropoffAddress, trip.DropoffAddress1, trip.DropoffCity, trip.DropoffState, trip.DropoffZip);
+                    string pickupKey = CreateAddressSummary(trip.PickupAddress, trip.PickupAddress1, trip.PickupCity, trip.PickupState, trip.PickupZip);
+                    string dropoffKey = CreateAddressSummary(trip.DropoffAddress, trip.DropoffAddress1, trip.DropoffCity, trip.DropoffState, trip.DropoffZip);
 
                     if (!string.IsNullOrEmpty(trip.PickupLocationName) && !_dictLocationNames.ContainsKey(trip.PickupLocationName))
                     {
@@ -244,9 +244,9 @@ namespace CymeVel.Tools
                         });
                     }
 
-                    if (!_dictAddress.ContainsKey(key))
+                    if (!_dictAddress.ContainsKey(pickupKey))
                     {
-                        _dictAddress.Add(key, new NAddressLocation()
+                        _dictAddress.Add(pickupKey, new NAddressLocation()
                         {
                             Address = trip.PickupAddress,
                             Address1 = trip.PickupAddress1,
@@ -257,9 +257,9 @@ namespace CymeVel.Tools
                         });
                     }
 
-                    if (!_dictAddress.ContainsKey(key1))
+                    if (!_dictAddress.ContainsKey(dropoffKey))
                     {
-                        _dictAddress.Add(key1, new NAddressLocation()
+                        _dictAddress.Add(dropoffKey, new NAddressLocation()
                         {
                             Address = trip.DropoffAddress,
                             Address1 = trip.DropoffAddress1,
