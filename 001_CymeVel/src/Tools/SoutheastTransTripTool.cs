@@ -219,8 +219,8 @@ namespace CymeVel.Tools
                     importTrip.Gender = "M"; 
                     importTrip.ServiceDate = importTrip.PickupReqTime.Date;
 
-                    string key1 = CreateAddressSummary(importTrip.PickupAddress, importTrip.PickupAddress1, importTrip.PickupCity, importTrip.PickupState, importTrip.PickupZip);
-                    string key2 = CreateAddressSummary(importTrip.DropoffAddress, importTrip.DropoffAddress1, importTrip.DropoffCity, importTrip.DropoffState, importTrip.DropoffZip);
+                    string pickupKey = CreateAddressSummary(importTrip.PickupAddress, importTrip.PickupAddress1, importTrip.PickupCity, importTrip.PickupState, importTrip.PickupZip);
+                    string dropoffKey = CreateAddressSummary(importTrip.DropoffAddress, importTrip.DropoffAddress1, importTrip.DropoffCity, importTrip.DropoffState, importTrip.DropoffZip);
 
                     if (!string.IsNullOrEmpty(importTrip.PickupLocationName) && !_dictLocationNames.ContainsKey(importTrip.PickupLocationName))
                     {
@@ -248,9 +248,9 @@ namespace CymeVel.Tools
                         });
                     }
 
-                    if (!_dictAddress.ContainsKey(key1))
+                    if (!_dictAddress.ContainsKey(pickupKey))
                     {
-                        _dictAddress.Add(key1, new SchAlgoLib.Model.NAddressLocation()
+                        _dictAddress.Add(pickupKey, new SchAlgoLib.Model.NAddressLocation()
                         {
                             Address = importTrip.PickupAddress,
                             Address1 = importTrip.PickupAddress1,
@@ -261,9 +261,9 @@ namespace CymeVel.Tools
                         });
                     }
 
-                    if (!_dictAddress.ContainsKey(key2))
+                    if (!_dictAddress.ContainsKey(dropoffKey))
                     {
-                        _dictAddress.Add(key2, new SchAlgoLib.Model.NAddressLocation()
+                        _dictAddress.Add(dropoffKey, new SchAlgoLib.Model.NAddressLocation()
                         {
                             Address = importTrip.DropoffAddress,
                             Address1 = importTrip.DropoffAddress1,
