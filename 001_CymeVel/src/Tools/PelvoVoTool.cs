@@ -42,36 +42,36 @@ namespace CymeVel.Tools
                 // the wrong fields.
                 foreach (string cell in cells)
                 {
-                    string s = cell.Trim();
+                    string cellText = cell.Trim();
                     switch (j)
                     {
                         case 3:
-                            trip.CustomerName = s;
+                            trip.CustomerName = cellText;
                             break;
                         case 5:
-                            trip.PickupPhone = s;
+                            trip.PickupPhone = cellText;
                             break;
                         case 7:
-                            trip.AuthNo = s;
+                            trip.AuthNo = cellText;
                             break;
                         case 9:
                             {
                                 // DateTime.Parse throws on an empty or non-time pickup cell, and
                                 // that aborts the whole load. The appointment cell below is
                                 // allowed to be blank.
-                                DateTime t = DateTime.Parse(s);
-                                trip.PickupReqTime = new DateTime(serviceDate.Year, serviceDate.Month, serviceDate.Day, t.Hour, t.Minute, t.Second);
+                                DateTime pickupTime = DateTime.Parse(cellText);
+                                trip.PickupReqTime = new DateTime(serviceDate.Year, serviceDate.Month, serviceDate.Day, pickupTime.Hour, pickupTime.Minute, pickupTime.Second);
                             }
                             break;
                         case 11:
-                            if (!string.IsNullOrEmpty(s))
+                            if (!string.IsNullOrEmpty(cellText))
                             {
-                                DateTime t = DateTime.Parse(s);
-                                trip.DropoffNoLaterThan = new DateTime(serviceDate.Year, serviceDate.Month, serviceDate.Day, t.Hour, t.Minute, t.Second);
+                                DateTime apptTime = DateTime.Parse(cellText);
+                                trip.DropoffNoLaterThan = new DateTime(serviceDate.Year, serviceDate.Month, serviceDate.Day, apptTime.Hour, apptTime.Minute, apptTime.Second);
                             }
                             break;
                         case 13:
-                            trip.PickupAddress1 = s;
+                            trip.PickupAddress1 = cellText;
                             break;
                         case 15:
                             {
@@ -79,36 +79,36 @@ namespace CymeVel.Tools
                                 // street and the second is the city, and anything after the second
                                 // comma is ignored. Without a comma, the whole cell is taken as
                                 // the street.
-                                string[] rem = s.Split(',');
+                                string[] rem = cellText.Split(',');
                                 if (rem.Length > 1)
                                 {
                                     trip.PickupAddress = rem[0].Trim();
                                     trip.PickupCity = rem[1].Trim();
                                 }
                                 else
-                                    trip.PickupAddress = s;
+                                    trip.PickupAddress = cellText;
                             }
                             break;
                         case 16:
-                            trip.PickupLocationName = s;
+                            trip.PickupLocationName = cellText;
                             break;
                         case 18:
-                            trip.DropoffAddress1 = s;
+                            trip.DropoffAddress1 = cellText;
                             break;
                         case 20:
                             {
-                                string[] rem = s.Split(',');
+                                string[] rem = cellText.Split(',');
                                 if (rem.Length > 1)
                                 {
                                     trip.DropoffAddress = rem[0].Trim();
                                     trip.DropoffCity = rem[1].Trim();
                                 }
                                 else
-                                    trip.DropoffAddress = s.Trim();
+                                    trip.DropoffAddress = cellText.Trim();
                             }
                             break;
                         case 21:
-                            trip.DropoffLocationName = s;
+                            trip.DropoffLocationName = cellText;
                             break;
                     }
                     j++;
