@@ -392,9 +392,9 @@ namespace CymeVel.Tools.LogisticareAPI
 						// Cane".
 						if (!string.IsNullOrEmpty(t.AdditionalFields.AssistanceType) && t.AdditionalFields.AssistanceType.ToLower().Contains("-to-"))
 						{
-							string strTemp = importTrip.PickupComment;
+							string previousComment = importTrip.PickupComment;
 							importTrip.PickupComment = t.AdditionalFields.AssistanceType;
-							importTrip.PickupComment += string.IsNullOrEmpty(strTemp) ? string.Empty : ", " + strTemp;
+							importTrip.PickupComment += string.IsNullOrEmpty(previousComment) ? string.Empty : ", " + previousComment;
 						}
 
 
