@@ -145,23 +145,23 @@ namespace CymeVel.Tools
                 string mapFrom = string.Empty;
                 for (int x = 0; x < map.FieldMapping.Count; x++)
                 {
-                    CustomImportDefMapping test = map.FieldMapping.ElementAt(x);
+                    CustomImportDefMapping savedMapping = map.FieldMapping.ElementAt(x);
                     // The comparison is exact and case-sensitive, so saved target names must match
                     // FieldOfInterest.
-                    if (test.MapTo.Equals(mapTo))
+                    if (savedMapping.MapTo.Equals(mapTo))
                     {
-                        mapFrom = test.MapFrom;
+                        mapFrom = savedMapping.MapFrom;
                         if (mapTo.Equals("NumPCA"))
                         {
-                            SetNumPCAOptions(cidMap, mapFrom, test);
+                            SetNumPCAOptions(cidMap, mapFrom, savedMapping);
                         }
                         if (mapTo.Equals("DropoffNoLaterThan"))
                         {
-                            SetOneApptPerClientOptions(cidMap, mapFrom, test);
+                            SetOneApptPerClientOptions(cidMap, mapFrom, savedMapping);
                         }
                         if (mapTo.Equals("PickupReqTime"))
                         {
-                            SetPickupReqTimeOptions(cidMap, test);
+                            SetPickupReqTimeOptions(cidMap, savedMapping);
                         }
                     }
                     // This runs for every saved entry, but depends only on the target field, so
@@ -179,32 +179,32 @@ namespace CymeVel.Tools
         /// trailing colon with no text only strips the colon. A colon at position 0 keeps the saved
         /// default unchanged.
         /// </summary>
-        private void SetPickupReqTimeOptions(CustomImportDefMapping cidMap, CustomImportDefMapping test)
+        private void SetPickupReqTimeOptions(CustomImportDefMapping cidMap, CustomImportDefMapping savedMapping)
         {
             string defaultPickupReqTime = string.Empty;
             int colonIndex = -1;
             try
             {
-                if (string.IsNullOrEmpty(test.MapFrom))
+                if (string.IsNullOrEmpty(savedMapping.MapFrom))
                 {
                     cidMap.ShowDefaultPickupReqTime = false;
                     cidMap.DefaultPickupReqTime = string.Empty;
                     return;
                 }
-                colonIndex = test.MapFrom.IndexOf(":");
-                defaultPickupReqTime = colonIndex > 0 ? test.MapFrom.Substring(colonIndex + 1) : string.Empty;
+                colonIndex = savedMapping.MapFrom.IndexOf(":");
+                defaultPickupReqTime = colonIndex > 0 ? savedMapping.MapFrom.Substring(colonIndex + 1) : string.Empty;
                 if (colonIndex == -1 || defaultPickupReqTime.Length <= 0)
                 {
                     if (colonIndex > 0)
                     {
-                        cidMap.MapFrom = test.MapFrom.Replace(":", "");
+                        cidMap.MapFrom = savedMapping.MapFrom.Replace(":", "");
                     }
-                    cidMap.DefaultPickupReqTime = test.DefaultPickupReqTime;
-                    cidMap.ShowDefaultPickupReqTime = test.ShowDefaultPickupReqTime;
+                    cidMap.DefaultPickupReqTime = savedMapping.DefaultPickupReqTime;
+                    cidMap.ShowDefaultPickupReqTime = savedMapping.ShowDefaultPickupReqTime;
                     return;
                 }
 
-                cidMap.MapFrom = test.MapFrom.Replace(":" + defaultPickupReqTime, "");
+                cidMap.MapFrom = savedMapping.MapFrom.Replace(":" + defaultPickupReqTime, "");
                 cidMap.DefaultPickupReqTime = defaultPickupReqTime;
                 cidMap.ShowDefaultPickupReqTime = true;
             }
@@ -215,7 +215,7 @@ namespace CymeVel.Tools
         /// A saved source ending in ":True" turns one-appointment-per-client on. ":False" or no
         /// marker keeps the flags already saved on the mapping.
         /// </summary>
-        private void SetOneApptPerClientOptions(CustomImportDefMapping cidMap, string from, CustomImportDefMapping test)
+        private void SetOneApptPerClientOptions(CustomImportDefMapping cidMap, string from, CustomImportDefMapping savedMapping)
         {
             if (string.IsNullOrEmpty(from))
             {
@@ -236,15 +236,15 @@ namespace CymeVel.Tools
             {
                 cidMap.MapFrom = from.Replace(":False", "");
             }
-            cidMap.OneApptPerClient = test.OneApptPerClient;
-            cidMap.ShowOneApptPerClient = test.ShowOneApptPerClient;
+            cidMap.OneApptPerClient = savedMapping.OneApptPerClient;
+            cidMap.ShowOneApptPerClient = savedMapping.ShowOneApptPerClient;
         }
 
         /// <summary>
         /// The same ":True"/":False" marker is used for NumPCA. Here it controls whether the
         /// customer counts as one of the attendants.
         /// </summary>
-        private static void SetNumPCAOptions(CustomImportDefMapping cidMap, string from, CustomImportDefMapping test)
+        private static void SetNumPCAOptions(CustomImportDefMapping cidMap, string from, CustomImportDefMapping savedMapping)
         {
             if (string.IsNullOrEmpty(from))
             {
@@ -265,8 +265,8 @@ namespace CymeVel.Tools
             {
                 cidMap.MapFrom = from.Replace(":False", "");
             }
-            cidMap.IncludeCustomer = test.IncludeCustomer;
-            cidMap.ShowIncludeCustomer = test.ShowIncludeCustomer;
+            cidMap.IncludeCustomer = savedMapping.IncludeCustomer;
+            cidMap.ShowIncludeCustomer = savedMapping.ShowIncludeCustomer;
         }
 
         public override void LoadFile()
