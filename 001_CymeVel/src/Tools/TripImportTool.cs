@@ -93,9 +93,9 @@ namespace CymeVel.Tools
        // The matches are copied to a list before ClientCode is changed, so the lazy query is not
        // evaluated while its own filter values are changing.
        List<LogisticareImportTrip> toConvert = new List<LogisticareImportTrip>();
-                foreach (var x in trips)
+                foreach (var matchingTrip in trips)
                 {
-                    toConvert.Add(x);
+                    toConvert.Add(matchingTrip);
 
                 }
 
@@ -129,15 +129,15 @@ namespace CymeVel.Tools
             if (address.StartsWith("STE "))
             {
                 string[] parts = address.Split(' ');
-                int? x = null;
+                int? suiteNumber = null;
                 try
                 {
-                    x = Convert.ToInt32(parts[1]);
+                    suiteNumber = Convert.ToInt32(parts[1]);
                 }
                 catch
                 {
                 }
-                if (x.HasValue)
+                if (suiteNumber.HasValue)
                 {
                     result = string.Empty;
                     address1 = parts[0] + " " + parts[1];
