@@ -94,13 +94,13 @@ namespace CymeVel.Tools
             {
                 NCapcityType capacity = new NCapcityType()
                 { CapacityType = item.Value.CapacityType, Description = item.Value.Description, SpaceTypeCapcities = new List<NSpaceTypeCapacity>() };
-                foreach (var y in item.Value.SpaceTypeCapcities)
+                foreach (var spaceTypeCapacity in item.Value.SpaceTypeCapcities)
                 {
                     capacity.SpaceTypeCapcities.Add(new NSpaceTypeCapacity()
                     {
-                        Capapcity = y.Capapcity,
-                        Sequence = y.Sequence,
-                        SpaceType = y.SpaceType
+                        Capapcity = spaceTypeCapacity.Capapcity,
+                        Sequence = spaceTypeCapacity.Sequence,
+                        SpaceType = spaceTypeCapacity.SpaceType
                     });
                 }
                 constants.CapacityTypeDictionary.Add(item.Key, capacity);
