@@ -50,13 +50,13 @@ namespace CymeVel.Utils
                             {
                                 Type appSettingsType = Settings.Default.GetType();
                                 Type thisType = current.GetType();
-                                var val = appSettingsType.GetProperty(property.Name)
+                                var settingValue = appSettingsType.GetProperty(property.Name)
                                                     .GetValue(Settings.Default);
 
                                 var prop = thisType.GetProperty(property.Name);
                                 if (prop != null)
                                 {
-                                    prop.SetValue(current, val);
+                                    prop.SetValue(current, settingValue);
                                 }
                             }
                             current.Save();
