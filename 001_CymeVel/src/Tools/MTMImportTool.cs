@@ -260,13 +260,13 @@ namespace CymeVel.Tools
                                     importTrip.AuthNo = csvField;
                                     break;
                                 case "Scheduled Pick-Up Time":
-                                    DateTime tmpTime;
-                                    if (!ParseMTMTime(csvField, out tmpTime)) { continue; }
+                                    DateTime parsedTime;
+                                    if (!ParseMTMTime(csvField, out parsedTime)) { continue; }
                                     // Only the time of day is taken from the parsed value, and it
                                     // is attached to ServiceDate. "Appointment Date" must
                                     // therefore already have been read, which the field order
                                     // ensures.
-                                    importTrip.PickupReqTime = new DateTime(importTrip.ServiceDate.Year, importTrip.ServiceDate.Month, importTrip.ServiceDate.Day, tmpTime.Hour, tmpTime.Minute, tmpTime.Second);
+                                    importTrip.PickupReqTime = new DateTime(importTrip.ServiceDate.Year, importTrip.ServiceDate.Month, importTrip.ServiceDate.Day, parsedTime.Hour, parsedTime.Minute, parsedTime.Second);
                                     break;
                                 case "Confirmed Appointment Time":
                                 case "Appointment Time":
@@ -275,8 +275,8 @@ namespace CymeVel.Tools
                                     // several of these columns are present, the last one in
                                     // supportedField that parses wins.
                                     importTrip.PickupComment2 = csvField;
-                                    if (!ParseMTMTime(csvField, out tmpTime)) { continue; }
-                                    importTrip.DropoffNoLaterThan = new DateTime(importTrip.ServiceDate.Year, importTrip.ServiceDate.Month, importTrip.ServiceDate.Day, tmpTime.Hour, tmpTime.Minute, tmpTime.Second);
+                                    if (!ParseMTMTime(csvField, out parsedTime)) { continue; }
+                                    importTrip.DropoffNoLaterThan = new DateTime(importTrip.ServiceDate.Year, importTrip.ServiceDate.Month, importTrip.ServiceDate.Day, parsedTime.Hour, parsedTime.Minute, parsedTime.Second);
                                     break;
                                 case "Number of Additional Passengers":
                                     int numPCA;
