@@ -96,15 +96,15 @@ namespace CymeVel.Tools
                 return;
             }
 
-            var tmpChanges = e.Result.ToList();
+            var allChanges = e.Result.ToList();
 
             // Without a dropoff-perform entry, this is DateTime.MinValue and every change except
             // those at that exact value is kept.
-            var dropoffPerormDateTime = tmpChanges.Where(x => x.FieldName == "DriverDropoffPerform").Select(x => x.ChangeDateTime).FirstOrDefault();
+            var dropoffPerormDateTime = allChanges.Where(x => x.FieldName == "DriverDropoffPerform").Select(x => x.ChangeDateTime).FirstOrDefault();
 
             // Sequence fields are always dropped. Arrive fields are kept only with _useArrive, and
             // perform fields only without it; this also drops the dropoff-perform entry itself.
-            _dictTripHistory[tripGUID] = tmpChanges.Where(x => x.ChangeDateTime > dropoffPerormDateTime &&
+            _dictTripHistory[tripGUID] = allChanges.Where(x => x.ChangeDateTime > dropoffPerormDateTime &&
                 x.FieldName != "PickupEventSequence" & x.FieldName != "DropoffEventSequence" && x.FieldName != "EventSequence"
                 && (_useArrive || (!x.FieldName.Equals("DriverPickupArrive") && !x.FieldName.Equals("DriverDropoffArrive")))
                 && (!_useArrive || (!x.FieldName.Equals("DriverPickupPerform") && !x.FieldName.Equals("DriverDropoffPerform")))
