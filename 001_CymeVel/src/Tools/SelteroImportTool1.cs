@@ -334,7 +334,7 @@ namespace CymeVel.Tools
                 // A trip with no appointment deadline is labeled a return.
                 string tripType = (returnNTime == null ? "Return" : "Appt.");
 
-                NSchTrip tmpTrip = new NSchTrip()
+                NSchTrip newTrip = new NSchTrip()
                 {
                     AuthNo = trip.AuthNo,
                     Customer = _dictCustomer[trip.ClientCode],
@@ -450,25 +450,25 @@ namespace CymeVel.Tools
                 // The 23:59 placeholder marks the trip as a critical will-call. Otherwise an
                 // appointment deadline replaces the requested pickup with a time derived from the
                 // appointment.
-                if (tmpTrip.PickupEvent.ReqTime.Value.Hour == 23 && tmpTrip.PickupEvent.ReqTime.Value.Minute == 59)
+                if (newTrip.PickupEvent.ReqTime.Value.Hour == 23 && newTrip.PickupEvent.ReqTime.Value.Minute == 59)
                 {
-                    tmpTrip.WillCallStatus = (byte)CymeVel.Model.SchTrip.WillCallStatus.IsWillCall;
+                    newTrip.WillCallStatus = (byte)CymeVel.Model.SchTrip.WillCallStatus.IsWillCall;
                 }
-                else if (tmpTrip.DropoffEvent.NoLaterThan != null)            // if we have an appointment time - then we assign the scheduled time
+                else if (newTrip.DropoffEvent.NoLaterThan != null)            // if we have an appointment time - then we assign the scheduled time
                 {
-                    tmpTrip.PickupEvent.NoSoonerThan = tmpTrip.PickupEvent.ReqTime = GetTripApptPickupTime(tmpTrip) ;
+                    newTrip.PickupEvent.NoSoonerThan = newTrip.PickupEvent.ReqTime = GetTripApptPickupTime(newTrip) ;
                 }
 
-                tmpTrip.TripCharges = GetTripCharges(tmpTrip, string.Empty); //calculate the charge
+                newTrip.TripCharges = GetTripCharges(newTrip, string.Empty); //calculate the charge
                 // Extra attendants take ambulatory seats in addition to the rider's own space
                 // type.
                 if (trip.NumPCA > 0)
                 {
-                    tmpTrip.SpaceCountList = new ObservableCollection<NSpaceTypeCount>();
-                    tmpTrip.SpaceCountList.Add(new NSpaceTypeCount() { Count = trip.NumPCA, SpaceType = new NSpaceType() { SpaceType = "AMB" } });
+                    newTrip.SpaceCountList = new ObservableCollection<NSpaceTypeCount>();
+                    newTrip.SpaceCountList.Add(new NSpaceTypeCount() { Count = trip.NumPCA, SpaceType = new NSpaceType() { SpaceType = "AMB" } });
                 }
 
-                _tripList.Add(tmpTrip);
+                _tripList.Add(newTrip);
             }
         }
 
