@@ -57,7 +57,7 @@ namespace CymeVel.Tools
             // Reads from the WPF Application.Current, so this needs a running App instance.
             foreach (NSpaceType spaceType in ((App)System.Windows.Application.Current).SpaceTypes)
             {
-                NSpaceType tempSpaceType = new NSpaceType()
+                NSpaceType spaceTypeCopy = new NSpaceType()
                 {
                     Inactive = spaceType.Inactive,
                     LoadTime = spaceType.LoadTime,
@@ -65,10 +65,10 @@ namespace CymeVel.Tools
                     SpaceType = spaceType.SpaceType,
                     UnloadTime = spaceType.UnloadTime,
                 };
-                constants.SpaceTypes.Add(tempSpaceType);
+                constants.SpaceTypes.Add(spaceTypeCopy);
                 // Dictionary.Add throws ArgumentException when two space types share the same
                 // SpaceType key.
-                constants.SpaceTypeDict.Add(tempSpaceType.SpaceType, tempSpaceType);
+                constants.SpaceTypeDict.Add(spaceTypeCopy.SpaceType, spaceTypeCopy);
             }
 
             // Speed List
