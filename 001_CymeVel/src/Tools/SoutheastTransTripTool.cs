@@ -196,11 +196,11 @@ namespace CymeVel.Tools
             outAddress = address;
             outAddress1 = string.Empty;
 
-            var tmpArr = address.Split(new string[] { " APT " }, StringSplitOptions.RemoveEmptyEntries);
-            if (tmpArr.Length > 1)
+            var aptParts = address.Split(new string[] { " APT " }, StringSplitOptions.RemoveEmptyEntries);
+            if (aptParts.Length > 1)
             {
-                outAddress = tmpArr[0];
-                outAddress1 = "APT " + tmpArr[1];
+                outAddress = aptParts[0];
+                outAddress1 = "APT " + aptParts[1];
             }                            
         }
 
@@ -329,18 +329,18 @@ namespace CymeVel.Tools
         private void ParseName(string customerName, out string last, out string first, out string middle)
         {
             last = first = middle = string.Empty;
-            var tmpArr = customerName.Split(new[] { ' ', ',' });
-            for (int j = 0; j < tmpArr.Length; j++)
+            var nameParts = customerName.Split(new[] { ' ', ',' });
+            for (int j = 0; j < nameParts.Length; j++)
             {
-                if (!string.IsNullOrEmpty(tmpArr[j]))
+                if (!string.IsNullOrEmpty(nameParts[j]))
                 {
                     if (string.IsNullOrEmpty(last))
                     {
-                        last = tmpArr[j].Replace('"', ' ').Trim();                        
+                        last = nameParts[j].Replace('"', ' ').Trim();                        
                     }
                     else if (string.IsNullOrEmpty(first))
                     {
-                        first = tmpArr[j].Replace('"', ' ').Trim();                        
+                        first = nameParts[j].Replace('"', ' ').Trim();                        
                     }
                 }
             }
