@@ -464,13 +464,13 @@ namespace CymeVel.Tools
                                             }
                                             else
                                             {
-                                                var tmpArray = new List<string>();
+                                                var nameParts = new List<string>();
                                                 var indexer = 0;
                                                 while (indexer < parts.Count())
                                                 {
                                                     if (indexer == 0)
                                                     {
-                                                        tmpArray.Add(parts[indexer].Trim());
+                                                        nameParts.Add(parts[indexer].Trim());
                                                     }
                                                     else if (suffixes.Contains(parts[indexer].ToLower()) && string.IsNullOrEmpty(suffix))
                                                     {
@@ -481,7 +481,7 @@ namespace CymeVel.Tools
                                                         {
                                                             if (parts.Count() == 3)
                                                             {
-                                                                tmpArray.Add(parts[indexer].Trim());
+                                                                nameParts.Add(parts[indexer].Trim());
                                                                 indexer++;
                                                                 continue;
                                                             }
@@ -490,35 +490,35 @@ namespace CymeVel.Tools
                                                     }
                                                     else
                                                     {
-                                                        tmpArray.Add(parts[indexer].Trim());
+                                                        nameParts.Add(parts[indexer].Trim());
                                                     }
                                                     indexer++;
                                                 }
 
-                                                if (tmpArray.Count == 2)
+                                                if (nameParts.Count == 2)
                                                 {
-                                                    first = tmpArray[0].Trim();
-                                                    last = tmpArray[1].Trim();
+                                                    first = nameParts[0].Trim();
+                                                    last = nameParts[1].Trim();
                                                 }
                                                 else
                                                 {
-                                                    for (int indx = 0; indx < tmpArray.Count; indx++)
+                                                    for (int indx = 0; indx < nameParts.Count; indx++)
                                                     {
                                                         switch (indx)
                                                         {
                                                             case 0:
-                                                                first = tmpArray[indx].Trim();
+                                                                first = nameParts[indx].Trim();
                                                                 break;
 
                                                             case 1:
-                                                                middle = tmpArray[indx].Trim();
+                                                                middle = nameParts[indx].Trim();
                                                                 break;
 
                                                             // Every word after the second becomes part of the
                                                             // last name. Example: "Ana Maria de la Cruz" gives
                                                             // first "Ana Maria", last "de la Cruz".
                                                             default:
-                                                                last = string.IsNullOrEmpty(last) ? tmpArray[indx].Trim() : string.Format("{0} {1}", last, tmpArray[indx].Trim());
+                                                                last = string.IsNullOrEmpty(last) ? nameParts[indx].Trim() : string.Format("{0} {1}", last, nameParts[indx].Trim());
                                                                 break;
                                                         }
                                                     }
