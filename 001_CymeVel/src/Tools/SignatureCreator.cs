@@ -207,12 +207,12 @@ namespace CymeVel.Tools
 
             try
             {
-                byte[] tmpbytes = GetImageBytes(e.Result);
+                byte[] downloadedBytes = GetImageBytes(e.Result);
                 // A link containing ".png" is treated as an image. Every other link is treated as
                 // UTF-8 stroke XML.
                 if(_SignatureStrokes.Contains(".png"))
                 {
-                    SignatureImage = ByteArrayToImage(tmpbytes);
+                    SignatureImage = ByteArrayToImage(downloadedBytes);
                     
                     // PNG signatures are scaled to 85% of the row height, while stroke signatures
                     // use the full row height. With no active trip sheet definition both use 75.
@@ -231,7 +231,7 @@ namespace CymeVel.Tools
                     double intSignHeight = TripSheetColDefTool.CurActiveTripSheetDef == null ? 75 : TripSheetColDefTool.CurActiveTripSheetDef.RowHeight * 1.00;
 
                     InkPresenter inkPresent = new InkPresenter();
-                    foreach (System.Windows.Ink.Stroke aStroke in CreateWPFStrokeCollectionfromXAML(System.Text.Encoding.UTF8.GetString(tmpbytes, 0, tmpbytes.Length)))
+                    foreach (System.Windows.Ink.Stroke aStroke in CreateWPFStrokeCollectionfromXAML(System.Text.Encoding.UTF8.GetString(downloadedBytes, 0, downloadedBytes.Length)))
                     {
                         inkPresent.Strokes.Add(aStroke);
                     }
