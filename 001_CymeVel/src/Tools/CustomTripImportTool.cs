@@ -905,42 +905,42 @@ namespace CymeVel.Tools
                                     break;
 
                                 case "FUNDINGSOURCE":
-                                    var fundingSourceTemp = string.Empty;
+                                    var fundingSourceName = string.Empty;
                                     // A blank cell, or a name that is not in the active funding
                                     // source list, falls back to the funding source chosen for the
                                     // whole import. Names are matched ignoring case and
                                     // surrounding spaces.
                                     if (string.IsNullOrWhiteSpace(myField))
                                     {
-                                        fundingSourceTemp = this.fSource.Name;
+                                        fundingSourceName = this.fSource.Name;
                                     }
                                     else
                                     {
                                         try
                                         {
-                                            var fsTmp = fundingSources.Where(fs => myField.ToUpper().Trim() == fs.Name.ToUpper().Trim()).Select(fs => fs.Name).FirstOrDefault();
-                                            if (!string.IsNullOrEmpty(fsTmp))
+                                            var matchedName = fundingSources.Where(fs => myField.ToUpper().Trim() == fs.Name.ToUpper().Trim()).Select(fs => fs.Name).FirstOrDefault();
+                                            if (!string.IsNullOrEmpty(matchedName))
                                             {
-                                                fundingSourceTemp = fsTmp;
+                                                fundingSourceName = matchedName;
                                             }
                                             else
                                             {
-                                                fundingSourceTemp = fSource.Name;
+                                                fundingSourceName = fSource.Name;
                                             }
                                         }
                                         catch
                                         {
-                                            fundingSourceTemp = this.fSource.Name;
+                                            fundingSourceName = this.fSource.Name;
                                         }
                                     }
                                     // Funding sources are keyed in upper case and only added once.
                                     // The value is an increasing counter starting at 0, local to
                                     // this load.
-                                    if (!DictFundingSource.ContainsKey(fundingSourceTemp.ToUpper().Trim()))
+                                    if (!DictFundingSource.ContainsKey(fundingSourceName.ToUpper().Trim()))
                                     {
-                                        DictFundingSource.Add(fundingSourceTemp.ToUpper().Trim(), count++);
+                                        DictFundingSource.Add(fundingSourceName.ToUpper().Trim(), count++);
                                     }
-                                    lit.FundingSource = fundingSourceTemp;
+                                    lit.FundingSource = fundingSourceName;
                                     break;
 
                                 case "PAYEEFUNDINGSOURCE":
