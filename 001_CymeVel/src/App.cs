@@ -821,7 +821,7 @@ namespace  CymeVel
 
             // ImportDistance is the distance rounded by Convert.ToInt32, which rounds halves to
             // even: 11.8 gives 12, and 12.5 also gives 12.
-            NSchTrip returnVal = new NSchTrip()
+            NSchTrip outTrip = new NSchTrip()
             {
                 TripCharge = schTrip.TripCharge,
                 PayeeTripCharge = schTrip.PayeeTripCharge,
@@ -855,7 +855,7 @@ namespace  CymeVel
             // ServiceDate and only the time of day from the event, so an ETA of 14:05:30 on any
             // date is saved as 14:05:30 on the service date. The pickup needs a non-null
             // CustomerId because Value is read directly.
-            returnVal.PickupEvent = new NSchEvent()
+            outTrip.PickupEvent = new NSchEvent()
             {
                 ArriveDateTime = schTrip.PickupEvent.ArriveDateTime.HasValue ? new System.Nullable<System.DateTime>(new System.DateTime(schTrip.PickupEvent.ArriveDateTime.Value.Year, schTrip.PickupEvent.ArriveDateTime.Value.Month, schTrip.PickupEvent.ArriveDateTime.Value.Day, schTrip.PickupEvent.ArriveDateTime.Value.Hour, schTrip.PickupEvent.ArriveDateTime.Value.Minute, schTrip.PickupEvent.ArriveDateTime.Value.Second)) : null,
                 PerformDateTime = schTrip.PickupEvent.PerformDateTime.HasValue ? new System.Nullable<System.DateTime>(new System.DateTime(schTrip.PickupEvent.PerformDateTime.Value.Year, schTrip.PickupEvent.PerformDateTime.Value.Month, schTrip.PickupEvent.PerformDateTime.Value.Day, schTrip.PickupEvent.PerformDateTime.Value.Hour, schTrip.PickupEvent.PerformDateTime.Value.Minute, schTrip.PickupEvent.PerformDateTime.Value.Second)) : null,
@@ -881,7 +881,7 @@ namespace  CymeVel
 
             // Built the same way as the pickup. In both events any type other than Pickup is saved
             // as Dropoff; an appointment trip's events are saved as Appointment legs, a return trip's as Subsequent.
-            returnVal.DropoffEvent = new NSchEvent()
+            outTrip.DropoffEvent = new NSchEvent()
             {
                 ArriveDateTime = schTrip.DropoffEvent.ArriveDateTime.HasValue ? new System.Nullable<System.DateTime>(new System.DateTime(schTrip.DropoffEvent.ArriveDateTime.Value.Year, schTrip.DropoffEvent.ArriveDateTime.Value.Month, schTrip.DropoffEvent.ArriveDateTime.Value.Day, schTrip.DropoffEvent.ArriveDateTime.Value.Hour, schTrip.DropoffEvent.ArriveDateTime.Value.Minute, schTrip.DropoffEvent.ArriveDateTime.Value.Second)) : null,
                 PerformDateTime = schTrip.DropoffEvent.PerformDateTime.HasValue ? new System.Nullable<System.DateTime>(new System.DateTime(schTrip.DropoffEvent.PerformDateTime.Value.Year, schTrip.DropoffEvent.PerformDateTime.Value.Month, schTrip.DropoffEvent.PerformDateTime.Value.Day, schTrip.DropoffEvent.PerformDateTime.Value.Hour, schTrip.DropoffEvent.PerformDateTime.Value.Minute, schTrip.DropoffEvent.PerformDateTime.Value.Second)) : null,
@@ -905,11 +905,10 @@ namespace  CymeVel
                 TripType = schTrip.TheTripType == RunEventEnum.TripType.Appointment ? RunEventEnum.RunEventTripType.Appointment : RunEventEnum.RunEventTripType.Subsequent,
             };
            
-            returnVal.IsCanceled = schTrip.IsCanceled;
-            returnVal.IsDryRun = schTrip.IsDryRun;
-            returnVal.TripGUID = schTrip.TripGUID;
+            outTrip.IsCanceled = schTrip.IsCanceled;
+            outTrip.IsDryRun = schTrip.IsDryRun;
+            outTrip.TripGUID = schTrip.TripGUID;
 
-            NSchTrip outTrip = returnVal;
             // Both events end up with TripCustomer's id, which replaces the pickup's own
             // CustomerId copied above; TripCustomer must not be null.
             outTrip.PickupEvent.CustomerId = outTrip.DropoffEvent.CustomerId = schTrip.TripCustomer.CustomerId;
