@@ -212,16 +212,16 @@ namespace  CymeVel
 
             // One set of normal violation constants and one violation set, created once and shared
             // by every run below.
-            SchAlgoConstants c2 = SchAlgoLibHelper.CreateConstants(NViolationSet.SetType.SingleInsert);
-            NViolationSet N2 = SchAlgoLibHelper.GetVioSet(NViolationSet.SetType.SingleInsert, c2);
+            SchAlgoConstants violationConstants = SchAlgoLibHelper.CreateConstants(NViolationSet.SetType.SingleInsert);
+            NViolationSet violationSet = SchAlgoLibHelper.GetVioSet(NViolationSet.SetType.SingleInsert, violationConstants);
 
-            foreach (NRun r in schDay.NRunList)
+            foreach (NRun run in schDay.NRunList)
             {
-                SchRun sR = new SchRun(r, inDispatch);
+                SchRun schRun = new SchRun(run, inDispatch);
                 List<System.Guid> CurCorruptGUIDs;
                 // Also hands back the GUIDs of trips found corrupt; the code below accepts null or
                 // an empty list as none.
-                SchAlgoLibHelper.PublicFillInRunInfoGetCorruptTrips(sR, N2, out CurCorruptGUIDs, inDispatch, c2);
+                SchAlgoLibHelper.PublicFillInRunInfoGetCorruptTrips(schRun, violationSet, out CurCorruptGUIDs, inDispatch, violationConstants);
                 if (CurCorruptGUIDs != null && CurCorruptGUIDs.Count > 0)
                 {
                     if (corruptGUIDs == null)
@@ -231,14 +231,14 @@ namespace  CymeVel
                     corruptGUIDs.AddRange(CurCorruptGUIDs);
                 }
                 
-                SchRun.UpdateViolationBrushes(sR);
-                _runList.Add(sR);
-                // sR.Events and r.Events are read by the same index i, so the wrapper run is
+                SchRun.UpdateViolationBrushes(schRun);
+                _runList.Add(schRun);
+                // schRun.Events and run.Events are read by the same index i, so the wrapper run is
                 // expected to keep the source run's event order and count.
-                for (int i = 0; i < sR.Events.Count; i++)
+                for (int i = 0; i < schRun.Events.Count; i++)
                 {
-                    SchEvent pickup = (SchEvent)sR.Events[i];
-                    NSchEventExt pickupExt = r.Events[i];
+                    SchEvent pickup = (SchEvent)schRun.Events[i];
+                    NSchEventExt pickupExt = run.Events[i];
 
                     
                     if (pickup.EventType == RunEventEnum.RunEventType.Pickup)
@@ -249,28 +249,28 @@ namespace  CymeVel
                             // First throws InvalidOperationException when no drop-off shares the
                             // pickup's TripGUID, and the catch below treats that as corrupt data
                             // instead of letting it escape.
-                            dropoff = (SchEvent)sR.Events.Where(doevent => doevent.TripGUID == pickup.TripGUID && doevent.EventType == RunEventEnum.RunEventType.Dropoff).First();
+                            dropoff = (SchEvent)schRun.Events.Where(doevent => doevent.TripGUID == pickup.TripGUID && doevent.EventType == RunEventEnum.RunEventType.Dropoff).First();
                         }
                         catch(Exception ex)
                         {
                             // there is no drop-off event with this eventGUID!
                             // data has been corrupted! 
                             // 5/9/2014 remove pickup from route
-                            sR.Events.RemoveAt(i);
+                            schRun.Events.RemoveAt(i);
                             // After RemoveAt the next event has moved into slot i, so stepping
                             // back keeps the loop from skipping it.
                             i--;
-                            errorMessage += (string.IsNullOrEmpty(errorMessage) ? string.Empty : "\r\n") + "Data corruption, no drop-off event for pickup '" + pickup.EventName + "' on run:"  + sR.RunName + " the trip has been automatically unscheduled.";
+                            errorMessage += (string.IsNullOrEmpty(errorMessage) ? string.Empty : "\r\n") + "Data corruption, no drop-off event for pickup '" + pickup.EventName + "' on run:"  + schRun.RunName + " the trip has been automatically unscheduled.";
 
                             //automatically unschedule this trip
-                            List<System.Guid> ccc = new List<System.Guid>();
-                            ccc.Add(pickup.TripGUID);
+                            List<System.Guid> unscheduledTripGUIDs = new List<System.Guid>();
+                            unscheduledTripGUIDs.Add(pickup.TripGUID);
 
                             if (corruptGUIDs == null)
                             {
                                 corruptGUIDs = new List<System.Guid>();
                             }
-                            corruptGUIDs.AddRange(ccc);
+                            corruptGUIDs.AddRange(unscheduledTripGUIDs);
 
                             // The trip's GUID is now in corruptGUIDs, so the method will show the
                             // error and shut down at the end.
@@ -297,7 +297,7 @@ namespace  CymeVel
                                 }
                             }
 
-                            SchTrip trip = new SchTrip(pickup, dropoff, sR, cust);
+                            SchTrip trip = new SchTrip(pickup, dropoff, schRun, cust);
                             trip.Other = pickupExt.Other;
                             trip.Other1 = pickupExt.Other1;
                             trip.OtherMulti = pickupExt.OtherMulti;
@@ -333,12 +333,12 @@ namespace  CymeVel
                         // The customer lookup needs a non-null PickupEvent.CustomerId that is in
                         // the dictionary. Any failure, including that lookup, is swallowed, and
                         // the trip is left out of _allTrips with no message.
-                        SchTrip t = new SchTrip(schTrip, _dictCustomer[schTrip.PickupEvent.CustomerId.Value]);
-                        t.TripRun = null;
+                        SchTrip unscheduledTrip = new SchTrip(schTrip, _dictCustomer[schTrip.PickupEvent.CustomerId.Value]);
+                        unscheduledTrip.TripRun = null;
                         // Unscheduled trips have no run object; both events carry the unscheduled
                         // run's id instead.
-                        t.DropoffEvent.RunId = t.PickupEvent.RunId = _unscheduledRunId;
-                        _allTrips.Add(t);
+                        unscheduledTrip.DropoffEvent.RunId = unscheduledTrip.PickupEvent.RunId = _unscheduledRunId;
+                        _allTrips.Add(unscheduledTrip);
                     }
                     catch
                     {
@@ -350,13 +350,13 @@ namespace  CymeVel
             // most the first ten GUIDs, so 25 corrupt trips print "25" followed by ten GUIDs.
             if(corruptGUIDs != null && corruptGUIDs.Count > 0)
             {
-                string s = "There has been an error retrieving data from the server affecting " + corruptGUIDs.Count.ToString() + " trips. The program will exit. If this problem persists, contact GalbeVan support.";
+                string message = "There has been an error retrieving data from the server affecting " + corruptGUIDs.Count.ToString() + " trips. The program will exit. If this problem persists, contact GalbeVan support.";
                 for(int i=0;i<10 && i < corruptGUIDs.Count;i++)
                 {
-                    s += "\r\n" + corruptGUIDs[i].ToString();
+                    message += "\r\n" + corruptGUIDs[i].ToString();
                 }
-                s += "\r\n(support - unschedule needed)";
-                MessageBox.Show(s);
+                message += "\r\n(support - unschedule needed)";
+                MessageBox.Show(message);
                 App.Current.Shutdown();
             }
         }
@@ -654,10 +654,10 @@ namespace  CymeVel
                 //init DisableDispatchLoginLogoutPopup
                 try
                 {
-                    bool refreshDisabled;
-                    if (Boolean.TryParse(_Settings.Where(x => x.Type == "DisableDispatchLoginLogoutPopup").Single().Value, out refreshDisabled))
+                    bool popupDisabled;
+                    if (Boolean.TryParse(_Settings.Where(x => x.Type == "DisableDispatchLoginLogoutPopup").Single().Value, out popupDisabled))
                     {
-                        DisableDispatchLoginLogoutPopup = refreshDisabled;
+                        DisableDispatchLoginLogoutPopup = popupDisabled;
                     }
                 }
                 catch (Exception ex)
