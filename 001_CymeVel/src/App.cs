@@ -1446,10 +1446,10 @@ namespace  CymeVel
         /// </summary>
         public Grid CreateSchEventToolTip(SchEvent schEvent, string runName, string clickInstructions)
         {
-            Grid g = new Grid();
-            g.ColumnDefinitions.Add(new ColumnDefinition());
-            g.ColumnDefinitions.Add(new ColumnDefinition());
-            g.RowDefinitions.Add(new RowDefinition());
+            Grid grid = new Grid();
+            grid.ColumnDefinitions.Add(new ColumnDefinition());
+            grid.ColumnDefinitions.Add(new ColumnDefinition());
+            grid.RowDefinitions.Add(new RowDefinition());
 
             TextBlock tb = new TextBlock();
             tb.Text = clickInstructions;
@@ -1459,16 +1459,16 @@ namespace  CymeVel
             tb.SetValue(Grid.RowProperty, 0);
             tb.HorizontalAlignment = HorizontalAlignment.Center;
             tb.Margin = new Thickness(3, 2, 0, 3);
-            g.Children.Add(tb);
+            grid.Children.Add(tb);
 
             TimeConverter timeConverter = new TimeConverter();
-            for (int a = 1; a <= 6; a++)
+            for (int row = 1; row <= 6; row++)
             {
-                g.RowDefinitions.Add(new RowDefinition());
+                grid.RowDefinitions.Add(new RowDefinition());
 
                 string left = string.Empty;
                 string right = string.Empty;
-                switch (a)
+                switch (row)
                 {
                     case 1:
                         left = "Run:";
@@ -1525,22 +1525,22 @@ namespace  CymeVel
                     TextBlock lblLeft = new TextBlock();
                     lblLeft.Text = left;
                     lblLeft.SetValue(Grid.ColumnProperty, 0);
-                    lblLeft.SetValue(Grid.RowProperty, a);
+                    lblLeft.SetValue(Grid.RowProperty, row);
                     lblLeft.Margin = new Thickness(3, 2, 0, 3);
 
                     TextBlock lblRight = new TextBlock();
                     lblRight.Text = right;
                     lblRight.FontWeight = FontWeights.Bold;
                     lblRight.SetValue(Grid.ColumnProperty, 1);
-                    lblRight.SetValue(Grid.RowProperty, a);
+                    lblRight.SetValue(Grid.RowProperty, row);
                     lblRight.Margin = new Thickness(3, 2, 0, 3);
 
-                    g.Children.Add(lblLeft);
-                    g.Children.Add(lblRight);
+                    grid.Children.Add(lblLeft);
+                    grid.Children.Add(lblRight);
                 }
             }
 
-            return g;
+            return grid;
         }
 
         /// <summary>
@@ -1551,15 +1551,15 @@ namespace  CymeVel
         public Grid CreateGPSPingToolTip(IRun myRun, bool hidePrevAndNextEvent = false)
         {
 
-            Grid g = new Grid();
-            g.ColumnDefinitions.Add(new ColumnDefinition());
-            g.ColumnDefinitions.Add(new ColumnDefinition());
-            g.RowDefinitions.Add(new RowDefinition());
+            Grid grid = new Grid();
+            grid.ColumnDefinitions.Add(new ColumnDefinition());
+            grid.ColumnDefinitions.Add(new ColumnDefinition());
+            grid.RowDefinitions.Add(new RowDefinition());
             try
             {
                 if (myRun == null)
                 {
-                    g.RowDefinitions.Add(new RowDefinition());
+                    grid.RowDefinitions.Add(new RowDefinition());
 
                     TextBlock lblLeft = new TextBlock();
                     lblLeft.Text = "Error";
@@ -1574,8 +1574,8 @@ namespace  CymeVel
                     lblRight.SetValue(Grid.RowProperty, 1);
                     lblRight.Margin = new Thickness(3, 2, 0, 3);
 
-                    g.Children.Add(lblLeft);
-                    g.Children.Add(lblRight);
+                    grid.Children.Add(lblLeft);
+                    grid.Children.Add(lblRight);
                 }
                 else
                 {
@@ -1602,11 +1602,11 @@ namespace  CymeVel
 
                     
                     int currentRow = 0;
-                    for (int a = 0; a < 9; a++)
+                    for (int field = 0; field < 9; field++)
                     {
                         string left = string.Empty;
                         string right = string.Empty; ;
-                        switch (a)
+                        switch (field)
                         {
                             case 0:
                                 left = "Driver:";
@@ -1665,7 +1665,7 @@ namespace  CymeVel
 
                         if (left.Length > 0)
                         {
-                            g.RowDefinitions.Add(new RowDefinition());
+                            grid.RowDefinitions.Add(new RowDefinition());
 
                             TextBlock lblLeft = new TextBlock();
                             lblLeft.Text = left;
@@ -1680,8 +1680,8 @@ namespace  CymeVel
                             lblRight.SetValue(Grid.RowProperty, currentRow++);
                             lblRight.Margin = new Thickness(3, 2, 0, 3);
 
-                            g.Children.Add(lblLeft);
-                            g.Children.Add(lblRight);
+                            grid.Children.Add(lblLeft);
+                            grid.Children.Add(lblRight);
                         }
                     }
                 }
@@ -1689,7 +1689,7 @@ namespace  CymeVel
             catch
             {
             }
-            return g;
+            return grid;
         }
 
         public Color GetColorFromHexa(string hexaColor)
@@ -1783,17 +1783,17 @@ namespace  CymeVel
         public Grid CreateGPSPingToolTip(GPSPing myPing)
         {
 
-            Grid g = new Grid();
-            g.ColumnDefinitions.Add(new ColumnDefinition());
-            g.ColumnDefinitions.Add(new ColumnDefinition());
-            g.RowDefinitions.Add(new RowDefinition());
-            for (int a = 0; a < 5; a++)
+            Grid grid = new Grid();
+            grid.ColumnDefinitions.Add(new ColumnDefinition());
+            grid.ColumnDefinitions.Add(new ColumnDefinition());
+            grid.RowDefinitions.Add(new RowDefinition());
+            for (int row = 0; row < 5; row++)
             {
-                g.RowDefinitions.Add(new RowDefinition());
+                grid.RowDefinitions.Add(new RowDefinition());
 
                 string left = string.Empty;
                 string right = string.Empty; ;
-                switch (a)
+                switch (row)
                 {
                     case 0:
                         left = "Time:";
@@ -1823,22 +1823,22 @@ namespace  CymeVel
                     TextBlock lblLeft = new TextBlock();
                     lblLeft.Text = left;
                     lblLeft.SetValue(Grid.ColumnProperty, 0);
-                    lblLeft.SetValue(Grid.RowProperty, a);
+                    lblLeft.SetValue(Grid.RowProperty, row);
                     lblLeft.Margin = new Thickness(3, 2, 0, 3);
 
                     TextBlock lblRight = new TextBlock();
                     lblRight.Text = right;
                     lblRight.FontWeight = FontWeights.Bold;
                     lblRight.SetValue(Grid.ColumnProperty, 1);
-                    lblRight.SetValue(Grid.RowProperty, a);
+                    lblRight.SetValue(Grid.RowProperty, row);
                     lblRight.Margin = new Thickness(3, 2, 0, 3);
 
-                    g.Children.Add(lblLeft);
-                    g.Children.Add(lblRight);
+                    grid.Children.Add(lblLeft);
+                    grid.Children.Add(lblRight);
                 }
             }
 
-            return g;
+            return grid;
         }
 
         public ObservableCollection<NEmployee> DriverList
