@@ -1139,19 +1139,19 @@ namespace  CymeVel
                     _fundingSourceList = value;
 
                     _fundingSourceDict = new Dictionary<int, FundingSource>();
-                    foreach (FundingSource f in _fundingSourceList)
+                    foreach (FundingSource fundingSource in _fundingSourceList)
                     {
-                        _fundingSourceDict.Add(f.FundingSourceId, f);
+                        _fundingSourceDict.Add(fundingSource.FundingSourceId, fundingSource);
                     }
 
                     //check to see if user has SV brokerage manager or user privileges
                     //if so, grant them access to see and/or submit a brokerage trip for funding source [BRK]
                     if (_user.FundingSourceIds.Count > 0)
                     {
-                        FundingSource SVBrkFS = CompleteFundingSourceList.Where(x => x.Name == "[BRK]").FirstOrDefault();
-                        if (SVBrkFS != null)
+                        FundingSource brokerageFundingSource = CompleteFundingSourceList.Where(x => x.Name == "[BRK]").FirstOrDefault();
+                        if (brokerageFundingSource != null)
                         {
-                            _user.FundingSourceIds.Add(SVBrkFS.FundingSourceId);
+                            _user.FundingSourceIds.Add(brokerageFundingSource.FundingSourceId);
                         }
                         
                     }
@@ -1235,9 +1235,9 @@ namespace  CymeVel
                 try
                 {
                     _EmployeeDict = new Dictionary<int, NEmployee>();
-                    foreach (NEmployee n in _EmployeeList)
+                    foreach (NEmployee employee in _EmployeeList)
                     {
-                        _EmployeeDict.Add(n.EmployeeId, n);
+                        _EmployeeDict.Add(employee.EmployeeId, employee);
                     }
                 }
                 catch
@@ -1247,10 +1247,10 @@ namespace  CymeVel
                 DriverNameSummaryStringList = new ObservableCollection<string>();
 
                 _DriverList = new ObservableCollection<NEmployee>();
-                foreach (NEmployee n in _EmployeeList.Where(x => x.IsServiceTech == true))
+                foreach (NEmployee employee in _EmployeeList.Where(x => x.IsServiceTech == true))
                 {
-                    _DriverList.Add(n);
-                    DriverNameSummaryStringList.Add(n.NameSummary);
+                    _DriverList.Add(employee);
+                    DriverNameSummaryStringList.Add(employee.NameSummary);
                 }
             }
         }
@@ -1288,10 +1288,10 @@ namespace  CymeVel
                 TripOtherStringList = new ObservableCollection<string>();
                 TripOther1StringList = new ObservableCollection<string>();
                 TripOtherMultiStringList = new ObservableCollection<string>();
-                foreach (TripOther otr in _TripOtherList.OrderBy(x => x.Value).ToList())
+                foreach (TripOther tripOther in _TripOtherList.OrderBy(x => x.Value).ToList())
                 {
-                    GetColorValueForTripOther(otr);
-                    AddToStringList(otr);
+                    GetColorValueForTripOther(tripOther);
+                    AddToStringList(tripOther);
                 }
             }
         }
