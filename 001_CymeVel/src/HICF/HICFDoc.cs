@@ -466,7 +466,7 @@ namespace CymeVel.HICF
             // Floor with a negative total gives the lower whole number, e.g. -1.25 gives -2 and 75
             // cents.
             dollarAmt = (int)Math.Floor(Convert.ToDouble(totalCharge));
-            centAmt = (int)(decimal.Round(Convert.ToDecimal((double)(double)totalCharge - dollarAmt), 2) * 100);
+            centAmt = (int)(decimal.Round(Convert.ToDecimal((double)totalCharge - dollarAmt), 2) * 100);
         }
 
         /// <summary>
