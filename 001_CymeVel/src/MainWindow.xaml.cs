@@ -122,7 +122,7 @@ namespace CymeVel
                 {
                     // The run id is recorded inside the dispatched action, so two calls made
                     // before it runs can both pass the check above.
-                    RunIdsDispatchMessagesDisplayed.Add((int)runWithPendingMessages.RunId);
+                    RunIdsDispatchMessagesDisplayed.Add(runWithPendingMessages.RunId);
 
                     Window myWindow = new Window();
                     myWindow.Height = 350;
@@ -177,9 +177,9 @@ namespace CymeVel
         {
             User_Controls.DriverMessageUserControl messagesGridControl = (User_Controls.DriverMessageUserControl)sender;
 
-            for (int a = 0; a < RunIdsDispatchMessagesDisplayed.Count; a++)
+            for (int i = 0; i < RunIdsDispatchMessagesDisplayed.Count; i++)
             {
-                if (RunIdsDispatchMessagesDisplayed[a] == ((Model.SchRun)messagesGridControl.DataContext).RunId)
+                if (RunIdsDispatchMessagesDisplayed[i] == ((Model.SchRun)messagesGridControl.DataContext).RunId)
                 {
                     RunIdsDispatchMessagesDisplayed.RemoveAt(a);
                     break;

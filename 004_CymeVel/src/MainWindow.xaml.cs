@@ -95,9 +95,9 @@ namespace CymeVel
             InitializeComponent();
             isMainPage = false;
 
-            string r;
-            ((App)Application.Current).NavigationDict.TryGetValue(tabname, out r);
-            TabNavigator.InitNavigate(tabname, tabname, r);
+            string navigationURL;
+            ((App)Application.Current).NavigationDict.TryGetValue(tabname, out navigationURL);
+            TabNavigator.InitNavigate(tabname, tabname, navigationURL);
             StoryboardFadeinCompany = (Storyboard)TryFindResource("StoryboardFadeinCompany");
             SetNavLinks();
             Loaded += NotMainPage_Loaded;
@@ -135,11 +135,11 @@ namespace CymeVel
                     myWindow.LocationChanged += myWindow_LocationChanged;
                     myWindow.Topmost = true;
                     myWindow.Closed += myWindow_Closed;
-                    DriverMessageUserControl dmuc = new DriverMessageUserControl();
-                    dmuc.OnAcknowlegeMessage += myControl_OnAcknowlegeMessage;
-                    dmuc.DataContext = runWithPendingMessages;
-                    dmuc.DispatchView = dispatchView;
-                    myWindow.Content = dmuc;
+                    DriverMessageUserControl control = new DriverMessageUserControl();
+                    control.OnAcknowlegeMessage += myControl_OnAcknowlegeMessage;
+                    control.DataContext = runWithPendingMessages;
+                    control.DispatchView = dispatchView;
+                    myWindow.Content = control;
                     myWindow.Show();
                 }));
             }
@@ -159,23 +159,23 @@ namespace CymeVel
         private void myWindow_Closed(object sender, EventArgs e)
         {
             Window myWindow = (Window)sender;
-            DriverMessageUserControl dmuc = (DriverMessageUserControl)myWindow.Content;
-            myControl_OnAcknowlegeMessage(dmuc);
+            DriverMessageUserControl control = (DriverMessageUserControl)myWindow.Content;
+            myControl_OnAcknowlegeMessage(control);
         }
         private void myControl_OnAcknowlegeMessage(object sender)
         {
-            DriverMessageUserControl dmuc = (DriverMessageUserControl)sender;
+            DriverMessageUserControl messagesGridControl = (DriverMessageUserControl)sender;
             // Removes only the first matching id; the list holds no duplicates because ids are
             // added only when absent.
             for (int i = 0; i < RunIdsDispatchMessagesDisplayed.Count; i++)
             {
-                if (RunIdsDispatchMessagesDisplayed[i] == ((SchRun)dmuc.DataContext).RunId)
+                if (RunIdsDispatchMessagesDisplayed[i] == ((SchRun)messagesGridControl.DataContext).RunId)
                 {
                     RunIdsDispatchMessagesDisplayed.RemoveAt(i);
                     break;
                 }
             }
-            ((Window)dmuc.Parent).Close();
+            ((Window)messagesGridControl.Parent).Close();
         }
         private void NotMainPage_Loaded(object sender, RoutedEventArgs e)
         {
