@@ -57,11 +57,11 @@ namespace CymeVel
             
             dispatcherTimer.Start();
 
-            InputManager.Current.PostProcessInput += delegate (object s, ProcessInputEventArgs r)
+            InputManager.Current.PostProcessInput += delegate (object sender, ProcessInputEventArgs e)
             {
                 // Mouse movement and wheel input do not count as activity; only button and key
                 // events reset the timeout.
-                if (r.StagingItem.Input is MouseButtonEventArgs || r.StagingItem.Input is KeyEventArgs)
+                if (e.StagingItem.Input is MouseButtonEventArgs || e.StagingItem.Input is KeyEventArgs)
                 {
                     dispatcherTimer.Interval = TimeSpan.FromMinutes(MAX_NO_ACTIVITY_MINUTES);
                 }
@@ -284,14 +284,14 @@ namespace CymeVel
             {
                 while (enumerator.MoveNext())
                 {
-                    var keyvalue = enumerator.Current;
+                    var pageName = enumerator.Current;
 
                     ((App)Application.Current).ApplicationLinks.Add(new ApplicationLink
                     {
                         Exclude = (from x in linkStrings
-                                   where x == keyvalue
+                                   where x == pageName
                                    select x).Count() > 0,
-                        LinkName = keyvalue
+                        LinkName = pageName
                     });
                 }
             }
@@ -319,10 +319,10 @@ namespace CymeVel
                 }
             }
 
-            foreach(KeyValuePair<string, string> kvp in ((App)Application.Current).NavigationDict)
+            foreach(KeyValuePair<string, string> viewInfo in ((App)Application.Current).NavigationDict)
             {
                 Button btn = new Button();
-                btn.Content = kvp.Key;
+                btn.Content = viewInfo.Key;
                 btn.Click += new RoutedEventHandler(NewTabBtn_Click);
                 btn.Style = (Style)this.TryFindResource("LinkStyle");
                 LinksStackPanel.Children.Add(btn);

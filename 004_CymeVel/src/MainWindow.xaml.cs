@@ -57,13 +57,13 @@ namespace CymeVel
             };
             timer.Start();
 
-            InputManager.Current.PostProcessInput += delegate(object s,
-                ProcessInputEventArgs r)
+            InputManager.Current.PostProcessInput += delegate(object sender,
+                ProcessInputEventArgs e)
             {
 
                 // Only mouse buttons and keys count as activity; mouse moves alone do not keep the
                 // session alive.
-                if (r.StagingItem.Input is MouseButtonEventArgs || r.StagingItem.Input is KeyEventArgs)
+                if (e.StagingItem.Input is MouseButtonEventArgs || e.StagingItem.Input is KeyEventArgs)
                 {
                     // Setting Interval on a running DispatcherTimer restarts its countdown, which
                     // is what resets the idle clock.
@@ -235,7 +235,7 @@ namespace CymeVel
             textBlockUserName.Text = textBlockChangePassword.Text = string.Empty;
 
             string[] linksToDeny = ((App)Application.Current).User.ExcludeLinks.ToLower().Split(',');
-            List<string> ls = linksToDeny.ToList();
+            List<string> linkStrings = linksToDeny.ToList();
 
             var scheduleViewerOnlyLinks = new List<string>();
             scheduleViewerOnlyLinks.Add("schedules");
@@ -246,12 +246,12 @@ namespace CymeVel
             {
                 // Non brokerage users lose Assign Trips; brokerage users lose Schedules and
                 // Dispatch instead.
-                ls.Add("assign trips");
+                linkStrings.Add("assign trips");
             }
             else
             {
-                ls.Add("schedules");
-                ls.Add("dispatch");
+                linkStrings.Add("schedules");
+                linkStrings.Add("dispatch");
             }
 
             stackPanelCompanyName.Opacity = 0;
@@ -266,7 +266,7 @@ namespace CymeVel
             ((App)Application.Current).ApplicationLinks.Clear();
             foreach (string pageName in ((App)Application.Current).NavigationDict.Keys)
             {
-                ((App)Application.Current).ApplicationLinks.Add(new ApplicationLink { Exclude = ls.Where(x => x == pageName).Count() > 0, LinkName = pageName });
+                ((App)Application.Current).ApplicationLinks.Add(new ApplicationLink { Exclude = linkStrings.Where(x => x == pageName).Count() > 0, LinkName = pageName });
             }
             // A user whose only two enabled links are schedules and dispatch is treated as a
             // schedule viewer only.
@@ -275,13 +275,13 @@ namespace CymeVel
                 ((App)Application.Current).IsScheduleViewerOnly = true;
             }
 
-            foreach (string lwt in ls)
+            foreach (string link in linkStrings)
             {
                 // An empty exclusion string splits into one empty entry, which this skips.
-                if (!string.IsNullOrEmpty(lwt))
+                if (!string.IsNullOrEmpty(link))
                 {
-                    ((App)Application.Current).NavigationDict.Remove(lwt);
-                    if ((lwt.ToLower().Contains("admin")))
+                    ((App)Application.Current).NavigationDict.Remove(link);
+                    if ((link.ToLower().Contains("admin")))
                     {
                         ((App)Application.Current).IsAdmin = false;
                     }
