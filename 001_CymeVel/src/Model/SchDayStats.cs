@@ -36,53 +36,53 @@ namespace CymeVel.Model
 		/// </summary>
 		public static string StatTypeKnownAs(StatType type)
 		{
-			string ret = string.Empty;
+			string label = string.Empty;
 			switch (type)
 			{
 				case StatType.AmbulatoryCount:
-					ret = "Ambulator";
+					label = "Ambulator";
 					break;
 				case StatType.NonPassengerHours:
-					ret = "Non occupied hours";
+					label = "Non occupied hours";
 					break;
 				case StatType.NonPassengerMiles:
-					ret = "Non occupied miles";
+					label = "Non occupied miles";
 					break;
 				case StatType.PassengerCount:
-					ret = "Passenger count";
+					label = "Passenger count";
 					break;
 				case StatType.PassengerHours:
-					ret = "Occupied hours";
+					label = "Occupied hours";
 					break;
 				case StatType.PassengerMiles:
-					ret = "Occupied miles";
+					label = "Occupied miles";
 					break;
 				case StatType.PassengersPerHoursDrivenWithAPassenger:
-					ret = "Passenger/hours occupied";
+					label = "Passenger/hours occupied";
 					break;
 				case StatType.PassengersPerMilesDrivenWithAPaseenger:
-					ret = "Passenger/miles occupied";
+					label = "Passenger/miles occupied";
 					break;
 				case StatType.PassengersPerTotalHours:
-					ret = "Passenger/total hours";
+					label = "Passenger/total hours";
 					break;
 				case StatType.PassengersPerTotalMiles:
-					ret = "Passenger/total miles";
+					label = "Passenger/total miles";
 					break;
 				case StatType.StretcherCount:
-					ret = "Stretcher count";
+					label = "Stretcher count";
 					break;
 				case StatType.TotalHours:
-					ret = "Total hours";
+					label = "Total hours";
 					break;
 				case StatType.TotalMiles:
-					ret = "Total miles";
+					label = "Total miles";
 					break;
 				case StatType.WheelChairCount:
-					ret = "Wheelchair count";
+					label = "Wheelchair count";
 					break;
 			}
-			return ret;
+			return label;
 		}
 		#endregion
 
@@ -197,24 +197,24 @@ namespace CymeVel.Model
 		/// hours, e.g. 1:30 plus 2:45 gives 4:15, and TimeSpan addition throws OverflowException
 		/// past TimeSpan.MaxValue.
 		/// </summary>
-		public static SchDayStats operator +(SchDayStats obj1, SchDayStats obj2)
+		public static SchDayStats operator +(SchDayStats left, SchDayStats right)
 		{
 			SchDayStats ret = new SchDayStats()
 			{
-				Ambulatory = obj1.Ambulatory + obj2.Ambulatory,
-				NonPassengerHours = obj1.NonPassengerHours + obj2.NonPassengerHours,
-				NonPassengerMiles = obj1.NonPassengerMiles + obj2.NonPassengerMiles,
-				PassengerCount = obj1.PassengerCount + obj2.PassengerCount,
-				PassengerHours = obj1.PassengerHours + obj2.PassengerHours,
-				PassengerMiles = obj1.PassengerMiles + obj2.PassengerMiles,
-				PassengersPerHourOccupied = obj1.PassengersPerHourOccupied + obj2.PassengersPerHourOccupied,
-				PassengersPerMileOccupied = obj1.PassengersPerMileOccupied + obj2.PassengersPerMileOccupied,
-				PassengersPerTotalHours = obj1.PassengersPerTotalHours + obj2.PassengersPerTotalHours,
-				PassengersPerTotalMiles = obj1.PassengersPerTotalMiles + obj2.PassengersPerTotalMiles,
-				Stretcher = obj1.Stretcher + obj2.Stretcher,
-				TotalHours = obj1.TotalHours + obj2.TotalHours,
-				TotalMiles = obj1.TotalMiles + obj2.TotalMiles,
-				Wheelchair = obj1.Wheelchair + obj2.Wheelchair
+				Ambulatory = left.Ambulatory + right.Ambulatory,
+				NonPassengerHours = left.NonPassengerHours + right.NonPassengerHours,
+				NonPassengerMiles = left.NonPassengerMiles + right.NonPassengerMiles,
+				PassengerCount = left.PassengerCount + right.PassengerCount,
+				PassengerHours = left.PassengerHours + right.PassengerHours,
+				PassengerMiles = left.PassengerMiles + right.PassengerMiles,
+				PassengersPerHourOccupied = left.PassengersPerHourOccupied + right.PassengersPerHourOccupied,
+				PassengersPerMileOccupied = left.PassengersPerMileOccupied + right.PassengersPerMileOccupied,
+				PassengersPerTotalHours = left.PassengersPerTotalHours + right.PassengersPerTotalHours,
+				PassengersPerTotalMiles = left.PassengersPerTotalMiles + right.PassengersPerTotalMiles,
+				Stretcher = left.Stretcher + right.Stretcher,
+				TotalHours = left.TotalHours + right.TotalHours,
+				TotalMiles = left.TotalMiles + right.TotalMiles,
+				Wheelchair = left.Wheelchair + right.Wheelchair
 			};
 
 			return ret;
