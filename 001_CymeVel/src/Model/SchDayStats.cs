@@ -199,7 +199,7 @@ namespace CymeVel.Model
 		/// </summary>
 		public static SchDayStats operator +(SchDayStats left, SchDayStats right)
 		{
-			SchDayStats ret = new SchDayStats()
+			return new SchDayStats()
 			{
 				Ambulatory = left.Ambulatory + right.Ambulatory,
 				NonPassengerHours = left.NonPassengerHours + right.NonPassengerHours,
@@ -216,8 +216,6 @@ namespace CymeVel.Model
 				TotalMiles = left.TotalMiles + right.TotalMiles,
 				Wheelchair = left.Wheelchair + right.Wheelchair
 			};
-
-			return ret;
 		}
 	}
 }
