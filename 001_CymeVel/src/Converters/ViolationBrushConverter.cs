@@ -16,18 +16,18 @@ namespace CymeVel.Converters
             try
             {
                 var result = Colors.Transparent;
-                string val = (string)value;
-                if (!string.IsNullOrEmpty(val))
+                string violationText = (string)value;
+                if (!string.IsNullOrEmpty(violationText))
                 {
                     // Order sets priority: a text naming several violations gets the first match,
                     // so capacity wins over late, OBT and early.
-                    if (val.Contains("Capacity"))
+                    if (violationText.Contains("Capacity"))
                         result = Colors.Red;
-                    else if (val.Contains("Sch Late"))
+                    else if (violationText.Contains("Sch Late"))
                         result = Colors.Magenta;
-                    else if (val.Contains("OBT"))
+                    else if (violationText.Contains("OBT"))
                         result = Colors.Yellow;
-                    else if (val.Contains("Sch Early"))
+                    else if (violationText.Contains("Sch Early"))
                         result = Colors.Orange;
                 }
                 return new SolidColorBrush(result);
