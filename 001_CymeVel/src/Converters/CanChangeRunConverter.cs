@@ -25,8 +25,8 @@ namespace CymeVel.Converters
             }
 
             // Both events must be set. A null event throws on the next member access.
-            Model.SchEvent pickup = (Model.SchEvent)t.PickupEvent;
-            Model.SchEvent dropoff = (Model.SchEvent)t.DropoffEvent;
+            Model.SchEvent pickup = t.PickupEvent;
+            Model.SchEvent dropoff = t.DropoffEvent;
 
             // The requested pickup time takes priority over the service date when it is present.
             DateTime? filterDate = pickup.ReqTime;
