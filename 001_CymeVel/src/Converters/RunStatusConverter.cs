@@ -19,9 +19,9 @@ namespace CymeVel.Converters
             Style style = (Style)((App)(Application.Current)).Resources["GarageRed"];
             // The value must be a boxed SchRun.RunStatus. Null or any other type throws here,
             // because there is no catch.
-            SchRun.RunStatus ds = (SchRun.RunStatus)value;
+            SchRun.RunStatus status = (SchRun.RunStatus)value;
 
-            switch (ds)
+            switch (status)
             {
                 case SchRun.RunStatus.NotPulledOut:
                 case SchRun.RunStatus.DoneWithScheduleNotPulledIn:
@@ -56,9 +56,9 @@ namespace CymeVel.Converters
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             Style style = (Style)((App)(Application.Current)).Resources["ButtonBlank"];
-            SchRun.LoginStatus ds = (SchRun.LoginStatus)value;
+            SchRun.LoginStatus status = (SchRun.LoginStatus)value;
 
-            switch (ds)
+            switch (status)
             {
                 case SchRun.LoginStatus.NotLoggedIn:
                     style = (Style)((App)(Application.Current)).Resources["ButtonBlank"];
@@ -94,33 +94,33 @@ namespace CymeVel.Converters
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            SolidColorBrush scb = new SolidColorBrush(Colors.Transparent);
-            SchRun.RunStatus ds = (SchRun.RunStatus)value; 
-            switch (ds)
+            SolidColorBrush brush = new SolidColorBrush(Colors.Transparent);
+            SchRun.RunStatus status = (SchRun.RunStatus)value; 
+            switch (status)
             {
                 case SchRun.RunStatus.PulledOut:
                 case SchRun.RunStatus.Empty:
                     // Full alpha, with R=124, G=252, B=0.
-                    scb = new SolidColorBrush(Color.FromArgb(255, 124, 252, 0));
+                    brush = new SolidColorBrush(Color.FromArgb(255, 124, 252, 0));
                     break;
                 case SchRun.RunStatus.EnRoute:
-                    scb = new SolidColorBrush(Colors.Magenta);
+                    brush = new SolidColorBrush(Colors.Magenta);
                     break;         
                 case SchRun.RunStatus.NotPulledOut:
                 case SchRun.RunStatus.DoneWithSchedulePulledIn:
-                    scb = new SolidColorBrush(Colors.Transparent);
+                    brush = new SolidColorBrush(Colors.Transparent);
                     break;
                 case SchRun.RunStatus.Loaded:
-                    scb = new SolidColorBrush(Colors.Yellow);
+                    brush = new SolidColorBrush(Colors.Yellow);
                     break;
                 case SchRun.RunStatus.Unknown:
-                    scb = new SolidColorBrush(Colors.Transparent);
+                    brush = new SolidColorBrush(Colors.Transparent);
                     break;
                 default:
-                    scb = new SolidColorBrush(Colors.Transparent);
+                    brush = new SolidColorBrush(Colors.Transparent);
                     break;
             }
-            return scb;
+            return brush;
         }
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
@@ -134,9 +134,9 @@ namespace CymeVel.Converters
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            SchEvent.PerformStatus ds = (SchEvent.PerformStatus)value;
+            SchEvent.PerformStatus status = (SchEvent.PerformStatus)value;
             Style style = null;
-            switch (ds)
+            switch (status)
             {
                 case SchEvent.PerformStatus.Arrived:
                     style = (Style)((App)(Application.Current)).Resources["ButtonFlagBlue"];
@@ -304,10 +304,10 @@ namespace CymeVel.Converters
         {
             // Hands back a double when the text parses, otherwise the value unchanged. Null throws
             // at ToString.
-            double d;
-            if (double.TryParse(value.ToString(), out d))
+            double parsed;
+            if (double.TryParse(value.ToString(), out parsed))
             {
-                return d;
+                return parsed;
             }
             else
             {
@@ -323,8 +323,8 @@ namespace CymeVel.Converters
             Style style = null;
             // Only early and late get a clock style. On-time and any other status show a blank
             // button.
-            SchRun.OTPStatus os = (SchRun.OTPStatus)value;
-            switch (os)
+            SchRun.OTPStatus otpStatus = (SchRun.OTPStatus)value;
+            switch (otpStatus)
             {
                 case SchRun.OTPStatus.Late:
                     style = (Style)((App)(Application.Current)).Resources["ButtonClockLate"];
@@ -355,14 +355,14 @@ namespace CymeVel.Converters
             {
                 return null;
             }
-            int RunId = (int)value;
+            int runId = (int)value;
             if (((App)Application.Current).CurSchControl != null)
             {
                 // When several runs share a RunId, the first in list order is used.
-                CymeVel.Model.SchRun schr = ((App)Application.Current).CurSchControl.RunList.Where(x => x.RunId == RunId).FirstOrDefault();
-                if (schr != null)
+                CymeVel.Model.SchRun run = ((App)Application.Current).CurSchControl.RunList.Where(x => x.RunId == runId).FirstOrDefault();
+                if (run != null)
                 {
-                    return schr;
+                    return run;
                 }
                 else
                 {
@@ -379,10 +379,10 @@ namespace CymeVel.Converters
         /// </summary>
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            CymeVel.Model.SchRun schr = (CymeVel.Model.SchRun)value;
-            if (schr != null)
+            CymeVel.Model.SchRun run = (CymeVel.Model.SchRun)value;
+            if (run != null)
             {
-                return schr.RunId;
+                return run.RunId;
             }
             else
             {
@@ -403,11 +403,11 @@ namespace CymeVel.Converters
             }
             else
             {
-                string s = string.Empty;
-                string uof = CymeVel.Tools.UtilTool.GetMileagePrecisionToString();
+                string toolTip = string.Empty;
+                string distanceFormat = CymeVel.Tools.UtilTool.GetMileagePrecisionToString();
                 // An imported distance above zero wins. Zero or a negative value falls back to the
                 // estimated distance. Both are formatted with the app's mileage precision string.
-                s = trip.ImportedDistance > 0 ? "Imported Trip Distance:" + trip.ImportedDistance.ToString(uof) + " miles" : "Estimated Trip Distance:" + trip.EstimatedDistance.ToString(uof) + " miles";
+                toolTip = trip.ImportedDistance > 0 ? "Imported Trip Distance:" + trip.ImportedDistance.ToString(distanceFormat) + " miles" : "Estimated Trip Distance:" + trip.EstimatedDistance.ToString(distanceFormat) + " miles";
                 // The charge is left out for users set to hide charge info, and it is also left
                 // out when the charge is null, zero or negative.
                 if (!((App)Application.Current).User.HideChargeInfo)
@@ -416,10 +416,10 @@ namespace CymeVel.Converters
                     {
                         // Rounded to cents. For example 12.345 becomes 12.34, because Math.Round
                         // uses banker's rounding by default and 12.345 is not stored exactly.
-                        s += ", $" + Math.Round(trip.TripCharge.Value, 2);
+                        toolTip += ", $" + Math.Round(trip.TripCharge.Value, 2);
                     }
                 }
-                return s;
+                return toolTip;
             }
         }
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
