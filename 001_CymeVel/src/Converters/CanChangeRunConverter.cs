@@ -17,21 +17,21 @@ namespace CymeVel.Converters
         {
             // The direct cast throws InvalidCastException for any non-SchTrip value. Null passes
             // the cast and is handled below.
-            Model.SchTrip t = (Model.SchTrip)value;
+            Model.SchTrip trip = (Model.SchTrip)value;
 
-            if (t == null)
+            if (trip == null)
             {
                 return null; //return null to bind as usual.
             }
 
             // Both events must be set. A null event throws on the next member access.
-            Model.SchEvent pickup = t.PickupEvent;
-            Model.SchEvent dropoff = t.DropoffEvent;
+            Model.SchEvent pickup = trip.PickupEvent;
+            Model.SchEvent dropoff = trip.DropoffEvent;
 
             // The requested pickup time takes priority over the service date when it is present.
             DateTime? filterDate = pickup.ReqTime;
 
-            DateTime serviceDate = t.ServiceDate;
+            DateTime serviceDate = trip.ServiceDate;
             bool withinToday=true;
 
             

@@ -41,9 +41,9 @@ namespace CymeVel.Converters
         public object ConvertBack(object value, Type targetType,
             object parameter, CultureInfo culture)
         {    
-            double test;
-            if (double.TryParse(value.ToString(), out test))
-                return test;
+            double parsed;
+            if (double.TryParse(value.ToString(), out parsed))
+                return parsed;
 
             return value;
         }

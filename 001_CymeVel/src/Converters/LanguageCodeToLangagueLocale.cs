@@ -16,17 +16,17 @@ namespace CymeVel.Converters
         {
             // Read before the default language is resolved.
             var langDict = App.Current.ClientInfo.LanguageCodes;
-            string LangCode = "en-US";
+            string langCode = "en-US";
             try
             {
                 // SingleOrDefault throws when more than one setting matches, and that is caught as
                 // en-US. When no setting matches it returns null, which replaces the en-US
                 // default.
-                LangCode = App.Current.Settings.Where(x => x.Type == "DefaultNotificationLanguage").Select(x => x.Value).SingleOrDefault();
+                langCode = App.Current.Settings.Where(x => x.Type == "DefaultNotificationLanguage").Select(x => x.Value).SingleOrDefault();
             }
             catch
             {
-                LangCode = "en-US"; //Default English language
+                langCode = "en-US"; //Default English language
             }
 
             if (value == null)
@@ -35,7 +35,7 @@ namespace CymeVel.Converters
                 {
                     // If the default code has no entry, or is null, the en-US summary is used. If
                     // en-US is missing too, the exception escapes.
-                    return App.Current.DictLanguages[LangCode].LanguageSummary;
+                    return App.Current.DictLanguages[langCode].LanguageSummary;
                 }
                 catch (Exception ex)
                 {
@@ -51,7 +51,7 @@ namespace CymeVel.Converters
                     // for the configured default.
                     if (string.IsNullOrEmpty(value.ToString()))
                     {
-                        return App.Current.DictLanguages[LangCode].LanguageSummary;
+                        return App.Current.DictLanguages[langCode].LanguageSummary;
                     }
                     else
                     {

@@ -22,7 +22,7 @@ namespace CymeVel.Converters
                 return string.Empty;
             var timeFormat = ((App)Application.Current).TimeFormatString;
             // An empty run name marks the trip as not yet assigned to a run.
-            var strVal = string.IsNullOrEmpty(trip.RunName) ? "(unscheduled)" : trip.RunName;
+            var tripDetail = string.IsNullOrEmpty(trip.RunName) ? "(unscheduled)" : trip.RunName;
             // Appointment trips show the dropoff's no-later-than time as the appointment; other trip
             // types show a dropoff ETA instead.
             if (trip.TheTripType == SchAlgoLib.Model.RunEventEnum.TripType.Appointment)
@@ -32,27 +32,27 @@ namespace CymeVel.Converters
                 if (string.IsNullOrEmpty(trip.RunName))
                 {
                     // Missing times show "(?)" so each field label always keeps a value.
-                    strVal += ", Req Pickup:" + (trip.PickupEvent.ReqTime.HasValue ? trip.PickupEvent.ReqTime.Value.ToString(timeFormat) : "(?)");
-                    strVal += ", Appt:" + (trip.DropoffEvent.NoLaterThan.HasValue ? trip.DropoffEvent.NoLaterThan.Value.ToString(timeFormat) : "(?)");
+                    tripDetail += ", Req Pickup:" + (trip.PickupEvent.ReqTime.HasValue ? trip.PickupEvent.ReqTime.Value.ToString(timeFormat) : "(?)");
+                    tripDetail += ", Appt:" + (trip.DropoffEvent.NoLaterThan.HasValue ? trip.DropoffEvent.NoLaterThan.Value.ToString(timeFormat) : "(?)");
                 }
                 else
                 {
-                    strVal += ", Req Pickup:" + (trip.PickupEvent.ReqTime.HasValue ? trip.PickupEvent.ReqTime.Value.ToString(timeFormat) : "(?)");
+                    tripDetail += ", Req Pickup:" + (trip.PickupEvent.ReqTime.HasValue ? trip.PickupEvent.ReqTime.Value.ToString(timeFormat) : "(?)");
                     // Only the most advanced stage is shown: performed over arrived over ETA, so
                     // at most one progress time follows each requested time.
                     if (trip.PickupEvent.PerformDateTime.HasValue)
-                        strVal += " Performed!:" + trip.PickupEvent.PerformDateTime.Value.ToString(timeFormat);
+                        tripDetail += " Performed!:" + trip.PickupEvent.PerformDateTime.Value.ToString(timeFormat);
                     else if (trip.PickupEvent.ArriveDateTime.HasValue)
-                        strVal += " Arrived!:" + trip.PickupEvent.ArriveDateTime.Value.ToString(timeFormat);
+                        tripDetail += " Arrived!:" + trip.PickupEvent.ArriveDateTime.Value.ToString(timeFormat);
                     else if (trip.PickupEvent.ETA.HasValue)
-                        strVal += " ETA:" + trip.PickupEvent.ETA.Value.ToString(timeFormat);
-                    strVal += ", Appt:" + (trip.DropoffEvent.NoLaterThan.HasValue ? trip.DropoffEvent.NoLaterThan.Value.ToString(timeFormat) : "(?)");
+                        tripDetail += " ETA:" + trip.PickupEvent.ETA.Value.ToString(timeFormat);
+                    tripDetail += ", Appt:" + (trip.DropoffEvent.NoLaterThan.HasValue ? trip.DropoffEvent.NoLaterThan.Value.ToString(timeFormat) : "(?)");
                     if (trip.DropoffEvent.PerformDateTime.HasValue)
-                        strVal += " Performed!:" + trip.DropoffEvent.PerformDateTime.Value.ToString(timeFormat);
+                        tripDetail += " Performed!:" + trip.DropoffEvent.PerformDateTime.Value.ToString(timeFormat);
                     else if (trip.DropoffEvent.ArriveDateTime.HasValue)
-                        strVal += " Arrived!:" + trip.DropoffEvent.ArriveDateTime.Value.ToString(timeFormat);
+                        tripDetail += " Arrived!:" + trip.DropoffEvent.ArriveDateTime.Value.ToString(timeFormat);
                     else if (trip.DropoffEvent.ETA.HasValue)
-                        strVal += " ETA:" + trip.DropoffEvent.ETA.Value.ToString(timeFormat);
+                        tripDetail += " ETA:" + trip.DropoffEvent.ETA.Value.ToString(timeFormat);
                 }
             }
             else
@@ -61,29 +61,29 @@ namespace CymeVel.Converters
                 {
                     // Will-call text is shown only for an unscheduled non-PICKDROP trip with a
                     // requested time; without one it still shows "(?)".
-                    strVal += ", Req Pickup:" + (trip.PickupEvent.ReqTime.HasValue ? (trip.WillCallStat == SchTrip.WillCallStatus.IsWillCall ? "(will call)" : trip.PickupEvent.ReqTime.Value.ToString(timeFormat)) : "(?)");
+                    tripDetail += ", Req Pickup:" + (trip.PickupEvent.ReqTime.HasValue ? (trip.WillCallStat == SchTrip.WillCallStatus.IsWillCall ? "(will call)" : trip.PickupEvent.ReqTime.Value.ToString(timeFormat)) : "(?)");
                 }
                 else
                 {
-                    strVal += ", Req Pickup:" + (trip.PickupEvent.ReqTime.HasValue ? trip.PickupEvent.ReqTime.Value.ToString(timeFormat) : "(?)");
+                    tripDetail += ", Req Pickup:" + (trip.PickupEvent.ReqTime.HasValue ? trip.PickupEvent.ReqTime.Value.ToString(timeFormat) : "(?)");
                     if (trip.PickupEvent.PerformDateTime.HasValue)
-                        strVal += " Performed!:" + trip.PickupEvent.PerformDateTime.Value.ToString(timeFormat);
+                        tripDetail += " Performed!:" + trip.PickupEvent.PerformDateTime.Value.ToString(timeFormat);
                     else if (trip.PickupEvent.ArriveDateTime.HasValue)
-                        strVal += " Arrived!:" + trip.PickupEvent.ArriveDateTime.Value.ToString(timeFormat);
+                        tripDetail += " Arrived!:" + trip.PickupEvent.ArriveDateTime.Value.ToString(timeFormat);
                     else if (trip.PickupEvent.ETA.HasValue)
-                        strVal += " ETA:" + trip.PickupEvent.ETA.Value.ToString(timeFormat);
+                        tripDetail += " ETA:" + trip.PickupEvent.ETA.Value.ToString(timeFormat);
                     // Dropoff ETA is added independently, so it can appear next to a performed or
                     // arrived time.
                     if (trip.DropoffEvent.ETA.HasValue)
-                        strVal += ", Dropoff ETA:" + trip.DropoffEvent.ETA.Value.ToString(timeFormat);
+                        tripDetail += ", Dropoff ETA:" + trip.DropoffEvent.ETA.Value.ToString(timeFormat);
                     if (trip.DropoffEvent.PerformDateTime.HasValue)
-                        strVal += " Performed!:" + trip.DropoffEvent.PerformDateTime.Value.ToString(timeFormat);
+                        tripDetail += " Performed!:" + trip.DropoffEvent.PerformDateTime.Value.ToString(timeFormat);
                     else if (trip.DropoffEvent.ArriveDateTime.HasValue)
-                        strVal += " Arrived!:" + trip.DropoffEvent.ArriveDateTime.Value.ToString(timeFormat);
+                        tripDetail += " Arrived!:" + trip.DropoffEvent.ArriveDateTime.Value.ToString(timeFormat);
 
                 }
             }
-            return strVal;
+            return tripDetail;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
