@@ -1801,20 +1801,20 @@ namespace CymeVel.Model
         /// <summary>
         /// Sums the per-run stats over the given window using SchDayStats addition.
         /// </summary>
-        public static SchDayStats GetStats(ObservableCollection<SchRun> Events, DateTime fromTime, DateTime toTime)
+        public static SchDayStats GetStats(ObservableCollection<SchRun> runs, DateTime fromTime, DateTime toTime)
         {
             SchDayStats stats = new SchDayStats();
 
-            foreach (var e in Events)
+            foreach (var run in runs)
             {
-                SchDayStats myStats = e.GetStats(fromTime, toTime);
+                SchDayStats myStats = run.GetStats(fromTime, toTime);
                 stats += myStats;
             }
 
             return stats;
         }
 
-        public static LineSeries GetLineSeries(ObservableCollection<SchRun> Events, DateTime forDate, SchDayStats.StatType statType)
+        public static LineSeries GetLineSeries(ObservableCollection<SchRun> runs, DateTime forDate, SchDayStats.StatType statType)
         {
             List<DataPoint> points = new List<DataPoint>();
 
@@ -1829,9 +1829,9 @@ namespace CymeVel.Model
             {
                 SchDayStats stats = new SchDayStats();
 
-                foreach (var e in Events)
+                foreach (var run in runs)
                 {
-                    stats += e.GetStats(timeMarker, timeMarker.AddHours(1));
+                    stats += run.GetStats(timeMarker, timeMarker.AddHours(1));
                 }
 
                 totalStats += stats;
