@@ -1720,13 +1720,13 @@ namespace CymeVel.Model
                 {
                     // RecurringParentId and the additional passenger text are filled in after the
                     // SchEvent constructor. The count out-parameter is not used.
-                    var e = new SchEvent(sch, inDispatch);
-                    e.RecurringParentId = ((NSchEvent)sch).RecurringParentId;
+                    var schEvent = new SchEvent(sch, inDispatch);
+                    schEvent.RecurringParentId = ((NSchEvent)sch).RecurringParentId;
 
                     int ignoreTotalCount;
-                    e.AdditionalPassengerString = SchTrip.CreateAdditionalPassengersString(sch.SpaceCountList == null ? null : sch.SpaceCountList.ToList(), out ignoreTotalCount);
+                    schEvent.AdditionalPassengerString = SchTrip.CreateAdditionalPassengersString(sch.SpaceCountList == null ? null : sch.SpaceCountList.ToList(), out ignoreTotalCount);
 
-                    this.Events.Add(e);
+                    this.Events.Add(schEvent);
                 }
             }
 
@@ -1965,7 +1965,7 @@ namespace CymeVel.Model
             DateTime lastTime = fromTime;
             int lastOnBoard = -1;
 
-            foreach (SchEvent se in events)
+            foreach (SchEvent currentEvent in events)
             {
                 // For the first event in the window, the load and start time are seeded from the
                 // nearest earlier event with an ETA. This charges the leg entering the window with
@@ -1973,11 +1973,11 @@ namespace CymeVel.Model
                 // as non-passenger, and its time is measured from fromTime.
                 if (lastOnBoard == -1)
                 {
-                    var prev = this.Events.Where(schEvents => schEvents.EventSequence < se.EventSequence && schEvents.ETA.HasValue).OrderByDescending(schEvents => schEvents.EventSequence).FirstOrDefault();
-                    if (prev != null)
+                    var previousEvent = this.Events.Where(schEvents => schEvents.EventSequence < currentEvent.EventSequence && schEvents.ETA.HasValue).OrderByDescending(schEvents => schEvents.EventSequence).FirstOrDefault();
+                    if (previousEvent != null)
                     {
-                        lastOnBoard = prev.OnBoard;
-                        lastTime = prev.ETA.Value;
+                        lastOnBoard = previousEvent.OnBoard;
+                        lastTime = previousEvent.ETA.Value;
                     }
                 }
 
@@ -1987,26 +1987,26 @@ namespace CymeVel.Model
                 // A leg is charged wholly to the window in which it ends. Example: a previous ETA
                 // of 08:50 and this ETA of 09:10 give the 09:00–10:00 window 20 minutes, and the
                 // 08:00 window none.
-                travelTime = se.ETA.Value - lastTime;
+                travelTime = currentEvent.ETA.Value - lastTime;
 
                 // Every pickup counts as a passenger whatever its SpaceType, break pickups
                 // included. Only WCH, AMB and STR are also counted separately.
-                stats.PassengerCount += se.EventType == RunEventEnum.RunEventType.Pickup ? 1 : 0;
-                stats.Wheelchair += (se.EventType == RunEventEnum.RunEventType.Pickup && se.SpaceType == "WCH") ? 1 : 0;
-                stats.Ambulatory += (se.EventType == RunEventEnum.RunEventType.Pickup && se.SpaceType == "AMB") ? 1 : 0;
-                stats.Stretcher += (se.EventType == RunEventEnum.RunEventType.Pickup && se.SpaceType == "STR") ? 1 : 0;
+                stats.PassengerCount += currentEvent.EventType == RunEventEnum.RunEventType.Pickup ? 1 : 0;
+                stats.Wheelchair += (currentEvent.EventType == RunEventEnum.RunEventType.Pickup && currentEvent.SpaceType == "WCH") ? 1 : 0;
+                stats.Ambulatory += (currentEvent.EventType == RunEventEnum.RunEventType.Pickup && currentEvent.SpaceType == "AMB") ? 1 : 0;
+                stats.Stretcher += (currentEvent.EventType == RunEventEnum.RunEventType.Pickup && currentEvent.SpaceType == "STR") ? 1 : 0;
 
                 // The load on a leg is the count after the previous event, meaning who was aboard
                 // while driving to this event.
                 if (lastOnBoard > 0)
                 {
-                    if (se.Distance > 0)
+                    if (currentEvent.Distance > 0)
                     {
                         // Sums per-leg ratios instead of dividing totals. Example: 2 aboard over 4
                         // miles adds 0.5. Legs with zero distance or zero time add nothing to the
                         // ratio or to the passenger miles or hours.
-                        stats.PassengersPerMileOccupied += (double)lastOnBoard / se.Distance;
-                        stats.PassengerMiles += se.Distance;
+                        stats.PassengersPerMileOccupied += (double)lastOnBoard / currentEvent.Distance;
+                        stats.PassengerMiles += currentEvent.Distance;
                     }
 
                     if (travelTime.TotalHours > 0)
@@ -2019,14 +2019,14 @@ namespace CymeVel.Model
                 {
                     // Non-passenger legs include those with no known prior load (lastOnBoard -1).
                     stats.NonPassengerHours += travelTime;
-                    stats.NonPassengerMiles += se.Distance;
+                    stats.NonPassengerMiles += currentEvent.Distance;
                 }
 
                 stats.TotalHours += travelTime;
-                stats.TotalMiles += se.Distance;
+                stats.TotalMiles += currentEvent.Distance;
 
-                lastOnBoard = se.OnBoard;
-                lastTime = se.ETA.Value;
+                lastOnBoard = currentEvent.OnBoard;
+                lastTime = currentEvent.ETA.Value;
 
             }
 
