@@ -562,34 +562,34 @@ namespace CymeVel.Model
             }
             // Same trip count rule as UpdateStatus: (Count - 2) / 2.
             this.NumTrip = Convert.ToInt32((this.Events.Count - 2) / 2);
-            string vio = string.Empty;
+            string violations = string.Empty;
             // Violations are listed in a fixed order: OBT, Sch Early, Sch Late, Capacity, Pickup
             // Sch Late, separated by commas. Example: OBT and capacity give "OBT, Capacity".
-            for (int eventType = 0; eventType < 5; ++eventType)
+            for (int violationKind = 0; violationKind < 5; ++violationKind)
             {
-                string s = string.Empty;
-                switch (eventType)
+                string violation = string.Empty;
+                switch (violationKind)
                 {
                     case 0:
-                        s = this.HasOBTViolation ? "OBT" : string.Empty;
+                        violation = this.HasOBTViolation ? "OBT" : string.Empty;
                         break;
                     case 1:
-                        s = this.HasSchEarlyViolation ? "Sch Early" : string.Empty;
+                        violation = this.HasSchEarlyViolation ? "Sch Early" : string.Empty;
                         break;
                     case 2:
-                        s = this.HasSchLateViolation ? "Sch Late" : string.Empty;
+                        violation = this.HasSchLateViolation ? "Sch Late" : string.Empty;
                         break;
                     case 3:
-                        s = this.HasCapacityViolation ? "Capacity" : string.Empty;
+                        violation = this.HasCapacityViolation ? "Capacity" : string.Empty;
                         break;
                     case 4:
-                        s = this.HasPickupSchLateViolation ? "Pickup Sch Late" : string.Empty;
+                        violation = this.HasPickupSchLateViolation ? "Pickup Sch Late" : string.Empty;
                         break;
                 }
-                if (s.Length > 0)
+                if (violation.Length > 0)
                 {
-                    vio += vio.Length > 0 ? ", " : string.Empty;
-                    vio += s;
+                    violations += violations.Length > 0 ? ", " : string.Empty;
+                    violations += violation;
                 }
             }
 
@@ -608,7 +608,7 @@ namespace CymeVel.Model
             }
 
 
-            this.ViolationString = vio;
+            this.ViolationString = violations;
             // Uses the total distance, pull-out and pull-in included. Example: "3 trips, estimated
             // distance: 42.7 miles".
             this.Summary = this.NumTrip.ToString() + " trips, estimated distance: " + this.TotalEstimatedDistanceInMiles.ToString("f1") + " miles";
