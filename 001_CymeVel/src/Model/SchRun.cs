@@ -2171,43 +2171,43 @@ namespace CymeVel.Model
 
         public static void UpdateViolationBrushes(SchRun schRun)
         {
-            Color c = Colors.Transparent;
-            Color o = Colors.Transparent;
+            Color violationColor = Colors.Transparent;
+            Color otpColor = Colors.Transparent;
 
             // The run violation colour takes the first match in this order: capacity red, schedule
             // late magenta, OBT yellow, schedule early orange. It is transparent when none
             // applies.
             if (schRun.HasCapacityViolation)
             {
-                c = Colors.Red;
+                violationColor = Colors.Red;
             }
             else if (schRun.HasSchLateViolation)
             {
-                c = Colors.Magenta;
+                violationColor = Colors.Magenta;
             }
             else if (schRun.HasOBTViolation)
             {
-                c = Colors.Yellow;
+                violationColor = Colors.Yellow;
             }
             else if (schRun.HasSchEarlyViolation)
             {
-                c = Colors.Orange;
+                violationColor = Colors.Orange;
             }
 
             // For the OTP colour, late magenta wins over early orange. It is transparent when
             // neither total is positive.
             if (schRun.OTPSchLateViolationTotalMinutes > 0)
             {
-                o = Colors.Magenta;
+                otpColor = Colors.Magenta;
 
             }
             else if (schRun.OTPSchEarlyViolationTotalMinutes > 0)
             {
-                o = Colors.Orange;
+                otpColor = Colors.Orange;
             }
 
-            schRun.ViolationBrush = CreateVioBrush(c);
-            schRun.OTPViolationBrush = CreateVioBrush(o);
+            schRun.ViolationBrush = CreateVioBrush(violationColor);
+            schRun.OTPViolationBrush = CreateVioBrush(otpColor);
 
             // Also refreshes the summary and violation strings, so each call leaves the brushes
             // and the text consistent.
