@@ -1937,7 +1937,7 @@ namespace CymeVel.Model
 
             // The title carries the day total to two decimals. In the tracker text, {2} is the X
             // value shown as a time and {4} is the Y value.
-            LineSeries series1 = new LineSeries()
+            return new LineSeries()
             {
                 Title = SchDayStats.StatTypeKnownAs(statType) + " (" + total.ToString("f2") + ")"
                 ,
@@ -1945,8 +1945,6 @@ namespace CymeVel.Model
                 TrackerFormatString = "Time: {2:HH:mm}\nValue: {4:0.###}"
 
             };
-
-            return series1;
 
         }
 
@@ -2156,7 +2154,7 @@ namespace CymeVel.Model
                     break;
             }
 
-            LineSeries series1 = new LineSeries()
+            return new LineSeries()
             {
                 Title = SchDayStats.StatTypeKnownAs(statType) + " (" + total.ToString("f2") + ")"
                 ,
@@ -2164,8 +2162,6 @@ namespace CymeVel.Model
                 TrackerFormatString = "Time: {2:HH:mm}\nValue: {4:0.###}"
 
             };
-
-            return series1;
 
         }
 
