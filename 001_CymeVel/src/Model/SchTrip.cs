@@ -357,10 +357,10 @@ namespace CymeVel.Model
             {
                 return null;
             }
-            FundingSource fs;
-            if (app.FundingSourceDict != null && app.FundingSourceDict.TryGetValue(fundingSourceId, out fs))
+            FundingSource fundingSource;
+            if (app.FundingSourceDict != null && app.FundingSourceDict.TryGetValue(fundingSourceId, out fundingSource))
             {
-                return fs;
+                return fundingSource;
             }
             return app.CompleteFundingSourceList == null ? null : app.CompleteFundingSourceList.FirstOrDefault(x => x.FundingSourceId == fundingSourceId);
         }
@@ -466,12 +466,12 @@ namespace CymeVel.Model
         {
             get
             {
-                FundingSource fs = FundingSource;
-                if (fs == null)
+                FundingSource fundingSource = FundingSource;
+                if (fundingSource == null)
                 {
                     return 0;
                 }
-                switch (fs.DistChargeCalcMode)
+                switch (fundingSource.DistChargeCalcMode)
                 {
                     case FundingSource.DistanceChargeCalcMode.Imported:
                         return ImportedDistance;
@@ -762,14 +762,14 @@ namespace CymeVel.Model
 
         public string ReportRowMedTranSoft()
         {
-            NAddressLocation pu = PickupEvent.EventLocation ?? new NAddressLocation();
-            NAddressLocation dro = DropoffEvent.EventLocation ?? new NAddressLocation();
+            NAddressLocation pickup = PickupEvent.EventLocation ?? new NAddressLocation();
+            NAddressLocation dropoff = DropoffEvent.EventLocation ?? new NAddressLocation();
             return Join(new[]
             {
                 ServiceDate.ToShortDateString(), TripGUID.ToString(), AuthorizationNumber ?? string.Empty,
                 TripCustomer == null ? string.Empty : TripCustomer.ClientCode, TripCustomer == null ? string.Empty : TripCustomer.LastName, TripCustomer == null ? string.Empty : TripCustomer.FirstName,
-                Time(PickupEvent.ReqTime), pu.Address, pu.City, pu.State, pu.Zip,
-                Time(DropoffEvent.NoLaterThan), dro.Address, dro.City, dro.State, dro.Zip,
+                Time(PickupEvent.ReqTime), pickup.Address, pickup.City, pickup.State, pickup.Zip,
+                Time(DropoffEvent.NoLaterThan), dropoff.Address, dropoff.City, dropoff.State, dropoff.Zip,
                 SpaceType ?? string.Empty, BillingDistance.ToString("f2"), IsCanceled.ToString()
             });
         }
