@@ -1360,19 +1360,19 @@ namespace CymeVel.Model
                             // Takes the next pickup, by EventSequence, that is neither performed
                             // nor canceled. Its ETA and EventLocation must be set for the en-route
                             // check.
-                            var pull = this.Events.Where(x => x.EventType == RunEventEnum.RunEventType.Pickup && (x.PerformDateTime == null && !x.IsCanceled)).OrderBy(x => x.EventSequence).FirstOrDefault();
+                            var nextPickup = this.Events.Where(x => x.EventType == RunEventEnum.RunEventType.Pickup && (x.PerformDateTime == null && !x.IsCanceled)).OrderBy(x => x.EventSequence).FirstOrDefault();
                             // Am I Virtually enroute to my next destination?
-                            if (pull != null && LastPing != null)
+                            if (nextPickup != null && LastPing != null)
                             {
                                 TimeSpan travelTime;
                                 TimeSpan lateOrEarly;
 
                                 NLocation from = new NLocation(LastPing.Latitude, LastPing.Longitude);
-                                NLocation to = new NLocation(pull.EventLocation.Latitude, pull.EventLocation.Longitude);
+                                NLocation to = new NLocation(nextPickup.EventLocation.Latitude, nextPickup.EventLocation.Longitude);
 
                                 travelTime = geo.TravelTime(from, to, LastPing.DateTime);
 
-                                lateOrEarly = pull.ETA.Value - LastPing.DateTime;
+                                lateOrEarly = nextPickup.ETA.Value - LastPing.DateTime;
 
                                 // The run counts as en route when the pickup's ETA is 15 minutes
                                 // or less after the last ping, or when the time left before the
