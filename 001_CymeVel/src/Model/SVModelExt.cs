@@ -118,13 +118,13 @@ namespace CymeVel.Model {
 
             if (this._verts == null) {
                 this._verts = new WorldPoint[this.Vertices.Count];
-                int ix = 0;
+                int vertexIndex = 0;
                 // Start the box at the opposite extremes so the first vertex sets all four edges.
                 this._left = this._bottom = double.MaxValue;
                 this._top = this._right = double.MinValue;
                 foreach (SVPolygonVert coord in this.Vertices) {
                     WorldPoint pt = geo.ToWorld(coord.Latitude, coord.Longitude);
-                    this._verts[ix++] = new WorldPoint(pt.X, pt.Y);
+                    this._verts[vertexIndex++] = new WorldPoint(pt.X, pt.Y);
                     this._left = Math.Min(this._left, pt.X);
                     this._bottom = Math.Min(this._bottom, pt.Y);
                     this._right = Math.Max(this._right, pt.X);
@@ -158,15 +158,15 @@ namespace CymeVel.Model {
             // Casts a ray from the point toward larger Y and counts the edges it crosses; wn ends
             // up as that count.
             X = thePoint.X; Y = thePoint.Y;
-            WorldPoint pt3 = this._verts[0];
+            WorldPoint firstVertex = this._verts[0];
             wn = 0;
-            Xb = pt3.X; Yb = pt3.Y;
+            Xb = firstVertex.X; Yb = firstVertex.Y;
             // Edges join consecutive entries only. No edge runs from the last vertex back to the
             // first, so a closed ring needs its first vertex repeated at the end.
             for (i = 1; i < this._verts.Length; i++) {
                 Xa = Xb; Ya = Yb;
-                WorldPoint pt31 = this._verts[i];
-                Xb = pt31.X; Yb = pt31.Y;
+                WorldPoint vertex = this._verts[i];
+                Xb = vertex.X; Yb = vertex.Y;
                 // Skip edges whose X span excludes X. Vertical edges are not skipped here, but
                 // they add no crossing below.
                 if ((Xa < Xb && (X < Xa || X > Xb)) || (Xa > Xb && (X > Xa || X < Xb))) {

@@ -70,18 +70,18 @@ namespace CymeVel.Model
             if (_verts == null)
             {
                 _verts = new WorldPoint[Vertices.Count];
-                int i2 = 0;
+                int vertexIndex = 0;
                 // The bounds start at the opposite extremes, so the first vertex sets all four.
                 _left = _bottom = double.MaxValue;
                 _top = _right = double.MinValue;
-                foreach (SVPolygonVert lv in Vertices)
+                foreach (SVPolygonVert coord in Vertices)
                 {
-                    WorldPoint pw = geo.ToWorld(lv.Latitude, lv.Longitude);
-                    _verts[i2++] = new WorldPoint(pw.X, pw.Y);
-                    _left = Math.Min(_left, pw.X);
-                    _bottom = Math.Min(_bottom, pw.Y);
-                    _right = Math.Max(_right, pw.X);
-                    _top = Math.Max(_top, pw.Y);
+                    WorldPoint pt = geo.ToWorld(coord.Latitude, coord.Longitude);
+                    _verts[vertexIndex++] = new WorldPoint(pt.X, pt.Y);
+                    _left = Math.Min(_left, pt.X);
+                    _bottom = Math.Min(_bottom, pt.Y);
+                    _right = Math.Max(_right, pt.X);
+                    _top = Math.Max(_top, pt.Y);
                 }
             }
 
@@ -131,9 +131,9 @@ namespace CymeVel.Model
 
             xpl = thePoint.X;
             Yh = thePoint.Y;
-            WorldPoint v = _verts[0];
-            x1 = v.X;
-            y1 = v.Y;
+            WorldPoint firstVertex = _verts[0];
+            x1 = firstVertex.X;
+            y1 = firstVertex.Y;
             for (i = 1; i < N; i++)
             {
                 x2 = x1;
