@@ -333,40 +333,40 @@ namespace CymeVel.Model {
         public TripFilterHolder(List<NSpaceType> spaceTypeList, List<SVModel.FundingSource> fundingSourceList, List<SVModel.TripOther> tripOtherList) {
 
             this.SelectedSpaceTypes = new ObservableCollection<SpaceTypeSelect>();
-            foreach (var sp in spaceTypeList) {
+            foreach (var nSpaceType in spaceTypeList) {
                 // "[BRK]" entries are left out of the choices.
-                if (sp.SpaceType == "[BRK]") continue;
-                SpaceTypeSelect sts = new SpaceTypeSelect() { Selected = true, SpaceType = sp };
-                this.SelectedSpaceTypes.Add(sts);
+                if (nSpaceType.SpaceType == "[BRK]") continue;
+                SpaceTypeSelect spaceTypeSelect = new SpaceTypeSelect() { Selected = true, SpaceType = nSpaceType };
+                this.SelectedSpaceTypes.Add(spaceTypeSelect);
             }
 
             this.SelectedFundingSources = new ObservableCollection<FundingSourceSelect>();
-            foreach (var fs in fundingSourceList) {
-                if (fs.Name.Equals("[BRK]")) continue;
+            foreach (var fundingSource in fundingSourceList) {
+                if (fundingSource.Name.Equals("[BRK]")) continue;
                 // Payee and non-payee sources are checked against separate lists on App.User. An
                 // empty list means no restriction of that kind.
-                if (fs.IsPayee && ((App)Application.Current).User.PayeeIds.Count > 0 && !((App)Application.Current).User.PayeeIds.Contains(fs.FundingSourceId)) {
+                if (fundingSource.IsPayee && ((App)Application.Current).User.PayeeIds.Count > 0 && !((App)Application.Current).User.PayeeIds.Contains(fundingSource.FundingSourceId)) {
                     continue;
                 }
-                if (!fs.IsPayee && ((App)Application.Current).User.FundingSourceIds.Count > 0 && !((App)Application.Current).User.FundingSourceIds.Contains(fs.FundingSourceId)) {
+                if (!fundingSource.IsPayee && ((App)Application.Current).User.FundingSourceIds.Count > 0 && !((App)Application.Current).User.FundingSourceIds.Contains(fundingSource.FundingSourceId)) {
                     continue;
                 }
                 // Every space type and funding source that passes starts selected.
                 bool selected = true;
-                FundingSourceSelect fss = new FundingSourceSelect() { FundingSource = fs, Selected = selected };
-                this.SelectedFundingSources.Add(fss);
+                FundingSourceSelect fundingSourceSelect = new FundingSourceSelect() { FundingSource = fundingSource, Selected = selected };
+                this.SelectedFundingSources.Add(fundingSourceSelect);
             }
 
             this.SelectedTripOther = new ObservableCollection<TripOtherSelect>();
             // Sorted by Value. An item starts selected only when App.User.RestrictToTripOther is
             // non-empty and holds its RowId. A null or empty list leaves all items unticked.
-            foreach (var o in tripOtherList.OrderBy(x => { return x.Value; }).ToList<SVModel.TripOther>()) {
+            foreach (var tripOther in tripOtherList.OrderBy(x => { return x.Value; }).ToList<SVModel.TripOther>()) {
                 bool selected = false;
                 if (((App)Application.Current).User.RestrictToTripOther != null && ((App)Application.Current).User.RestrictToTripOther.Count > 0) {
-                    selected = ((App)Application.Current).User.RestrictToTripOther.Where(x => { return x.RowId == o.RowId; }).Count() > 0;
+                    selected = ((App)Application.Current).User.RestrictToTripOther.Where(x => { return x.RowId == tripOther.RowId; }).Count() > 0;
                 }
-                TripOtherSelect ts = new TripOtherSelect() { TripOther = o, Selected = selected };
-                this.SelectedTripOther.Add(ts);
+                TripOtherSelect tripOtherSelect = new TripOtherSelect() { TripOther = tripOther, Selected = selected };
+                this.SelectedTripOther.Add(tripOtherSelect);
             }
 
             this.SelectedAddress = new ObservableCollection<AddressSelect>();

@@ -77,8 +77,8 @@ namespace CymeVel.Model
                 // "[BRK]" entries are left out of the filter lists.
                 if (nSpaceType.SpaceType == "[BRK]")
                     continue;
-                SpaceTypeSelect sts = new SpaceTypeSelect() { Selected = true, SpaceType = nSpaceType };
-                SelectedSpaceTypes.Add(sts);
+                SpaceTypeSelect spaceTypeSelect = new SpaceTypeSelect() { Selected = true, SpaceType = nSpaceType };
+                SelectedSpaceTypes.Add(spaceTypeSelect);
             }
 
             SelectedFundingSources = new ObservableCollection<FundingSourceSelect>();
@@ -99,8 +99,8 @@ namespace CymeVel.Model
 
                 // Every funding source that passes the filter starts selected.
                 bool selected = true;
-                FundingSourceSelect fss = new FundingSourceSelect() { FundingSource = fundingSource, Selected = selected };
-                SelectedFundingSources.Add(fss);
+                FundingSourceSelect fundingSourceSelect = new FundingSourceSelect() { FundingSource = fundingSource, Selected = selected };
+                SelectedFundingSources.Add(fundingSourceSelect);
             }
 
             // Trip Other
@@ -117,13 +117,13 @@ namespace CymeVel.Model
                     selected = ((CymeVel.App)System.Windows.Application.Current).User.RestrictToTripOther.Where(x => x.RowId == tripOther.RowId).Count() > 0;
                 }
 
-                var tos = new TripOtherSelect()
+                var tripOtherSelect = new TripOtherSelect()
                 {
                     TripOther = tripOther,
                     Selected = selected
                 };
 
-                SelectedTripOther.Add(tos);
+                SelectedTripOther.Add(tripOtherSelect);
             }
 
             // No address is selected until one is added.
