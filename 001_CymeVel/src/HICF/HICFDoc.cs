@@ -79,7 +79,7 @@ namespace CymeVel.HICF
         /// Diagnosis code field; the constructor picks a date-dependent default or a per-payer
         /// override.
         /// </summary>
-        PrintPageText _799 = new PrintPageText("799.9", 0.5, 6.5);
+        PrintPageText _diagnosisCode = new PrintPageText("799.9", 0.5, 6.5);
         PrintPageText _authNumber = new PrintPageText("A-1234", MIDDLE_LEFT, 6.75);
         PrintPageText _fedId = new PrintPageText("00-0000000", FAR_LEFT, 9.5);
         PrintPageText _einCheck = new PrintPageText("X", 2.125, 9.5);
@@ -157,7 +157,7 @@ namespace CymeVel.HICF
                 "799.9" : "R68.89";
             // A non-empty Contact2MiddleName on the funding source overrides the default diagnosis
             // code.
-            _799.Text = (fundingSource == null || string.IsNullOrEmpty(fundingSource.Contact2MiddleName)) ? defaultDiag : fundingSource.Contact2MiddleName;
+            _diagnosisCode.Text = (fundingSource == null || string.IsNullOrEmpty(fundingSource.Contact2MiddleName)) ? defaultDiag : fundingSource.Contact2MiddleName;
 
             #region Text Blocks
             // Overwritten below by the customer's ClientCode, so the CustomerId never reaches the
@@ -371,7 +371,7 @@ namespace CymeVel.HICF
             myCanvas.Children.Add(_authNumber.ToTextBlock());
             myCanvas.Children.Add(_onFile.ToTextBlock());
             myCanvas.Children.Add(_onFile1.ToTextBlock());
-            myCanvas.Children.Add(_799.ToTextBlock());
+            myCanvas.Children.Add(_diagnosisCode.ToTextBlock());
             myCanvas.Children.Add(_fedId.ToTextBlock());
             myCanvas.Children.Add(_einCheck.ToTextBlock());
             myCanvas.Children.Add(_patientAccountNum.ToTextBlock());
