@@ -126,11 +126,11 @@ namespace CymeVel.User_Controls
             SchTrip st = (SchTrip)DataContext;
             // Items are matched to existing charges by BillingItemId, so a billing item already
             // charged under any funding source row is hidden.
-            var aa = _availableTripCharges.Where(x => 
+            var available = _availableTripCharges.Where(x => 
                 st.TripCharges.Where(y => y.BillingItemId == x.BillingItemId).Count() == 0 &&
                 (string.IsNullOrEmpty(x.ChargeContext) || !x.ChargeContext.ToUpper().Contains("RUN")));
 
-            dgFundingSourceBillingItems.ItemsSource = aa;
+            dgFundingSourceBillingItems.ItemsSource = available;
         }
         #endregion
 
@@ -957,16 +957,16 @@ namespace CymeVel.User_Controls
 
 
                 _availableTripCharges.Clear();
-                foreach (var val in availableTripCharges)
+                foreach (var item in availableTripCharges)
                 {
-                    if (PassTimeTest(schTrip, val))
+                    if (PassTimeTest(schTrip, item))
                     {
                         if (SVManager.ChargeTool.PassMileQtyTest(
                             schTrip.BillingDistanceRoundedUp,
-                            val,
-                            val.MileageRoundingDecimalPrecision.HasValue ? val.MileageRoundingDecimalPrecision.Value : App.Current.MileagePrecision))
+                            item,
+                            item.MileageRoundingDecimalPrecision.HasValue ? item.MileageRoundingDecimalPrecision.Value : App.Current.MileagePrecision))
                         {
-                            _availableTripCharges.Add(val);
+                            _availableTripCharges.Add(item);
                         }
                     }
                 }
@@ -1154,10 +1154,10 @@ namespace CymeVel.User_Controls
                         Cursor = Cursors.Wait;
                         break;
                     case "Signature":
-                        SchTrip strip = (SchTrip)DataContext;
+                        SchTrip signatureTrip = (SchTrip)DataContext;
                         Service2Client myProxy = App.Current.GetService2Proxy();
                         myProxy.GetSignatureCompleted += new EventHandler<CymeVel.SVServiceReference2.GetSignatureCompletedEventArgs>(myProxy_GetSignatureCompleted);
-                        myProxy.GetSignatureAsync(App.Current.User.SVClientId, strip.TripGUID);
+                        myProxy.GetSignatureAsync(App.Current.User.SVClientId, signatureTrip.TripGUID);
                         Cursor = Cursors.Wait;
                         break;
                     default:

@@ -968,13 +968,13 @@ namespace CymeVel.User_Controls
                 var prevDay = useDate.AddDays(-1);
                 var nextDay = useDate.AddDays(1);
 
-                var fromTime1 = new DateTime(nextDay.Year, nextDay.Month, nextDay.Day, fsbi.ChargeToTime.Value.Hour, fsbi.ChargeToTime.Value.Minute,
+                var nextDayToTime = new DateTime(nextDay.Year, nextDay.Month, nextDay.Day, fsbi.ChargeToTime.Value.Hour, fsbi.ChargeToTime.Value.Minute,
                    fsbi.ChargeToTime.Value.Second);
 
-                var toTime1 = new DateTime(prevDay.Year, prevDay.Month, prevDay.Day, fsbi.ChargeFromTime.Value.Hour, fsbi.ChargeFromTime.Value.Minute,
+                var prevDayFromTime = new DateTime(prevDay.Year, prevDay.Month, prevDay.Day, fsbi.ChargeFromTime.Value.Hour, fsbi.ChargeFromTime.Value.Minute,
                    fsbi.ChargeFromTime.Value.Second);
 
-                return (refTime >= toTime1 && refTime <= toTime || (refTime >= fromTime && refTime <= fromTime1));
+                return (refTime >= prevDayFromTime && refTime <= toTime || (refTime >= fromTime && refTime <= nextDayToTime));
             }
             else
             {
@@ -1158,24 +1158,24 @@ namespace CymeVel.User_Controls
                     proxy.GetFundingSourceBillingItemsCompleted += new EventHandler<SVServiceReference.GetFundingSourceBillingItemsCompletedEventArgs>(wasTripEditclient_GetFundingSourceBillingItemsCompleted);
                     // A date with year 1 means DateToUseForCalendarTrip was never set, so the
                     // ServiceDate is used instead. The non-edit branch below lacks this fallback.
-                    DateTime dati = (trip.PickupEvent.RecurringParentId == Guid.Empty) ? trip.ServiceDate : (DateToUseForCalendarTrip.Year == 1) ? trip.ServiceDate : DateToUseForCalendarTrip;
+                    DateTime billingDate = (trip.PickupEvent.RecurringParentId == Guid.Empty) ? trip.ServiceDate : (DateToUseForCalendarTrip.Year == 1) ? trip.ServiceDate : DateToUseForCalendarTrip;
 
                     proxy.GetFundingSourceBillingItemsAsync(((App)System.Windows.Application.Current).WCFToken,
                                                     ((App)System.Windows.Application.Current).User.SVClientId,
                                                     trip.FundingSourceId,
-                                                    dati.ToShortDateString(),
-                                                    dati.ToShortDateString());
+                                                    billingDate.ToShortDateString(),
+                                                    billingDate.ToShortDateString());
                 }
                 else
                 {
                     SVServiceReference.Service1Client proxy = ((App)System.Windows.Application.Current).GetSVServiceClient();
                     proxy.GetFundingSourceBillingItemsCompleted += new EventHandler<SVServiceReference.GetFundingSourceBillingItemsCompletedEventArgs>(client_GetFundingSourceBillingItemsCompleted);
-                    var dt = (trip.PickupEvent.RecurringParentId == Guid.Empty) ? trip.ServiceDate : DateToUseForCalendarTrip;
+                    var billingDate = (trip.PickupEvent.RecurringParentId == Guid.Empty) ? trip.ServiceDate : DateToUseForCalendarTrip;
                     proxy.GetFundingSourceBillingItemsAsync(((App)System.Windows.Application.Current).WCFToken,
                                 ((App)System.Windows.Application.Current).User.SVClientId,
                                 trip.FundingSourceId,
-                                dt.ToShortDateString(),
-                                dt.ToShortDateString());
+                                billingDate.ToShortDateString(),
+                                billingDate.ToShortDateString());
                 }
             }
             catch
@@ -1274,10 +1274,10 @@ namespace CymeVel.User_Controls
                         break;
 
                     case "Signature":
-                        var schTrip1 = (SchTrip)(this.DataContext);
+                        var signatureTrip = (SchTrip)(this.DataContext);
                         SVServiceReference2.Service2Client signatureProxy = ((App)System.Windows.Application.Current).GetService2Proxy();
                         signatureProxy.GetSignatureCompleted += new EventHandler<SVServiceReference2.GetSignatureCompletedEventArgs>(myProxy_GetSignatureCompleted);
-                        signatureProxy.GetSignatureAsync(((App)System.Windows.Application.Current).User.SVClientId, schTrip1.TripGUID);
+                        signatureProxy.GetSignatureAsync(((App)System.Windows.Application.Current).User.SVClientId, signatureTrip.TripGUID);
                         this.Cursor = Cursors.Wait;
                         break;
                 }
@@ -1352,12 +1352,12 @@ namespace CymeVel.User_Controls
             // Finally, get the available items we can add, and add them to the list
             SVServiceReference.Service1Client proxy = ((App)System.Windows.Application.Current).GetSVServiceClient();
             proxy.GetFundingSourceBillingItemsCompleted += new EventHandler<SVServiceReference.GetFundingSourceBillingItemsCompletedEventArgs>(GetAvailPayeeChargesProxy_GetFundingSourceBillingItemsCompleted);
-            DateTime dati = (schTrip.PickupEvent.RecurringParentId == Guid.Empty) ? schTrip.ServiceDate : DateToUseForCalendarTrip;
+            DateTime billingDate = (schTrip.PickupEvent.RecurringParentId == Guid.Empty) ? schTrip.ServiceDate : DateToUseForCalendarTrip;
             proxy.GetFundingSourceBillingItemsAsync(((App) System.Windows.Application.Current).WCFToken,
                                                      ((App) System.Windows.Application.Current).User.SVClientId,
                                                      schTrip.PayeeFundingSourceId.Value,
-                                                     dati.ToShortDateString(),
-                                                     dati.ToShortDateString());
+                                                     billingDate.ToShortDateString(),
+                                                     billingDate.ToShortDateString());
         }
 
         void PayeeTripCharge_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
@@ -1667,7 +1667,7 @@ namespace CymeVel.User_Controls
                 schTrip.PayeeFundingSourceId = selFs.FundingSourceId;
 
                 // Get the available items we can add, and add them to the list
-                DateTime dati = (schTrip.PickupEvent.RecurringParentId == Guid.Empty)
+                DateTime billingDate = (schTrip.PickupEvent.RecurringParentId == Guid.Empty)
                                     ? schTrip.ServiceDate
                                     : DateToUseForCalendarTrip.Year == 1 ? schTrip.ServiceDate : DateToUseForCalendarTrip;
                 SVServiceReference.Service1Client proxy = ((App) System.Windows.Application.Current).GetSVServiceClient();
@@ -1677,8 +1677,8 @@ namespace CymeVel.User_Controls
                 proxy.GetFundingSourceBillingItemsAsync(((App) System.Windows.Application.Current).WCFToken,
                                                          ((App) System.Windows.Application.Current).User.SVClientId,
                                                          selFs.FundingSourceId,
-                                                         dati.ToShortDateString(),
-                                                         dati.ToShortDateString());
+                                                         billingDate.ToShortDateString(),
+                                                         billingDate.ToShortDateString());
             }
         }
 
