@@ -487,7 +487,7 @@ namespace CymeVel.User_Controls
                         checkBoxAllowUpdate.Visibility = System.Windows.Visibility.Collapsed;
                         checkBoxAllowUpdate.IsChecked = true;
                         PopulateTripCharges(new ObservableCollection<TripCharge>());
-                        SetupForCharges1();
+                        LoadFundingSourcesForCharges();
                     }
                 }
                 else
@@ -643,11 +643,11 @@ namespace CymeVel.User_Controls
             }
 
             PopulateTripCharges(e.Result);
-            SetupForCharges1();
+            LoadFundingSourcesForCharges();
             OnInitialGetCharges?.Invoke(this);
         }
 
-        protected void SetupForCharges1()
+        protected void LoadFundingSourcesForCharges()
         {
             var client = App.Current.GetSVServiceClient();
             if (cboFundingSource.ItemsSource == null)
@@ -659,7 +659,7 @@ namespace CymeVel.User_Controls
                 }
                 else
                 {
-                    SetupForCharges2();
+                    SetupFundingSourceAndCharges();
                 }
             }
         }
@@ -678,10 +678,10 @@ namespace CymeVel.User_Controls
                 App.Current.FundingSourceList = e.Result;
             }
 
-            SetupForCharges2();
+            SetupFundingSourceAndCharges();
         }
 
-        protected void SetupForCharges2()
+        protected void SetupFundingSourceAndCharges()
         {
             SetupFundingSource();
  

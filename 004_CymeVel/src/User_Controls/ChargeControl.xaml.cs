@@ -559,7 +559,7 @@ namespace CymeVel.User_Controls
 
                         PopulateTripCharges(new ObservableCollection<TripCharge>());
 
-                        SetupForCharges1();
+                        LoadFundingSourcesForCharges();
                     }
                 }
                 else
@@ -695,14 +695,14 @@ namespace CymeVel.User_Controls
             }
             PopulateTripCharges(e.Result);
 
-            SetupForCharges1();
+            LoadFundingSourcesForCharges();
             if (OnInitialGetCharges != null)
             {
                 OnInitialGetCharges(this);
             }
         }
 
-        protected void SetupForCharges1()
+        protected void LoadFundingSourcesForCharges()
         {
             SVServiceReference.Service1Client proxy = ((App)System.Windows.Application.Current).GetSVServiceClient();
             // The combo is filled only once per control. Funding sources are fetched only if the
@@ -718,7 +718,7 @@ namespace CymeVel.User_Controls
                 }
                 else
                 {
-                    SetupForCharges2();
+                    SetupFundingSourceAndCharges();
                 }
             }
         }
@@ -749,10 +749,10 @@ namespace CymeVel.User_Controls
                 ((App)System.Windows.Application.Current).FundingSourceList = e.Result;
             }
 
-            SetupForCharges2();
+            SetupFundingSourceAndCharges();
         }
 
-        protected void SetupForCharges2()
+        protected void SetupFundingSourceAndCharges()
         {
             SetupFundingSource();
             var schTrip = (SchTrip)(this.DataContext);
