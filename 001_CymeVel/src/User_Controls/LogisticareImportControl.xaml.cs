@@ -659,9 +659,9 @@ namespace CymeVel.User_Controls
             {
                 if (cboImportFundingSource.SelectedItem != null)
                 {
-                    FundingSource u = (FundingSource)cboImportFundingSource.SelectedItem;
+                    FundingSource selectedFundingSource = (FundingSource)cboImportFundingSource.SelectedItem;
 
-                    if (MessageBox.Show("The selected Funding Source is '" + u.Name + "'.\r\n\r\nContinue import?", "Funding Source Selection", MessageBoxButton.YesNo) == MessageBoxResult.No)
+                    if (MessageBox.Show("The selected Funding Source is '" + selectedFundingSource.Name + "'.\r\n\r\nContinue import?", "Funding Source Selection", MessageBoxButton.YesNo) == MessageBoxResult.No)
                     {
                         return;
                     }
@@ -702,15 +702,15 @@ namespace CymeVel.User_Controls
             // set the funding source id and label/header accordingly
             if (cboImportFundingSource.SelectedItem != null)
             {
-                FundingSource f = (FundingSource)cboImportFundingSource.SelectedItem;
-                _importTool.FundingSourceId = f.FundingSourceId;
-                _textBlockHeading.Text = f.Name + " Trip Import";
+                FundingSource selectedFundingSource = (FundingSource)cboImportFundingSource.SelectedItem;
+                _importTool.FundingSourceId = selectedFundingSource.FundingSourceId;
+                _textBlockHeading.Text = selectedFundingSource.Name + " Trip Import";
             }
             else if (cboImportFundingSource.SelectedItem != null)
             {
-                FundingSource f = (FundingSource)cboImportFundingSource.SelectedItem;
-                _importTool.FundingSourceId = f.FundingSourceId;
-                _textBlockHeading.Text = f.Name + " Trip Import";
+                FundingSource selectedFundingSource = (FundingSource)cboImportFundingSource.SelectedItem;
+                _importTool.FundingSourceId = selectedFundingSource.FundingSourceId;
+                _textBlockHeading.Text = selectedFundingSource.Name + " Trip Import";
             }
             else
             {
@@ -768,17 +768,17 @@ namespace CymeVel.User_Controls
             }
             if (!string.IsNullOrEmpty(missingSpaceTypes))
             {
-                string s = string.Empty;
+                string message = string.Empty;
                 if (count == 1)
                 {
-                    s = "The following Space Types is not defined:";
+                    message = "The following Space Types is not defined:";
                 }
                 else
                 {
-                    s = "The following Space Types are not defined:";
+                    message = "The following Space Types are not defined:";
                 }
 
-                MessageBox.Show(s + missingSpaceTypes + "\r\nImport canceled.");
+                MessageBox.Show(message + missingSpaceTypes + "\r\nImport canceled.");
                 return;
             }
 
@@ -851,10 +851,10 @@ namespace CymeVel.User_Controls
             {
                 // Keys are "ADDRESS, CITY", trimmed and upper-cased. Only the first address per
                 // key is kept, so duplicates are looked up once.
-                string s = (addr.Address + ", " + addr.City).Trim().ToUpper();
-                if (!_importTool._dictLocationNames.ContainsKey(s))
+                string addrKey = (addr.Address + ", " + addr.City).Trim().ToUpper();
+                if (!_importTool._dictLocationNames.ContainsKey(addrKey))
                 {
-                    _importTool._dictLocationNames.Add(s, addr);
+                    _importTool._dictLocationNames.Add(addrKey, addr);
                 }
             }
 
@@ -1273,7 +1273,7 @@ namespace CymeVel.User_Controls
 
             // Method 1: match via first line of full address.  if empty, match via first line of full address plus city.
             NAddressLocation curAddress = _importTool.AddressList[idx];
-            string s = (curAddress.Address + ", " + curAddress.City).Trim().ToUpper();
+            string addrKey = (curAddress.Address + ", " + curAddress.City).Trim().ToUpper();
 
             // Method 1A: Try to match on the location name first (if any). If name match, take it and done
             if (!string.IsNullOrEmpty(curAddress.LocationName) && _importTool._dictLocationNames.ContainsKey(curAddress.LocationName) && _importTool._dictLocationNames[curAddress.LocationName].Latitude != 0 &&  
@@ -1296,11 +1296,11 @@ namespace CymeVel.User_Controls
             }
 
             // Match on address and city
-            if (_importTool._dictLocationNames.ContainsKey(s) && _importTool._dictLocationNames[s].Latitude != 0 && _importTool._dictLocationNames[s].Address.ToUpper().Trim() == curAddress.Address.ToUpper().Trim())
+            if (_importTool._dictLocationNames.ContainsKey(addrKey) && _importTool._dictLocationNames[addrKey].Latitude != 0 && _importTool._dictLocationNames[addrKey].Address.ToUpper().Trim() == curAddress.Address.ToUpper().Trim())
             {
                 // take geocodes of first in list
-                curAddress.Latitude = _importTool._dictLocationNames[s].Latitude;
-                curAddress.Longitude = _importTool._dictLocationNames[s].Longitude;
+                curAddress.Latitude = _importTool._dictLocationNames[addrKey].Latitude;
+                curAddress.Longitude = _importTool._dictLocationNames[addrKey].Longitude;
 
                 // get next one
                 if (++_curAddressIdx > _importTool.AddressList.Count() - 1)
@@ -1354,7 +1354,7 @@ namespace CymeVel.User_Controls
 
                 if (response.StatusCode == 200 && response.ResourceSets.Count() > 0 && response.ResourceSets[0].Resources.Count() > 0)
                 {
-                    BingMapsRESTToolkit.Location l = response.ResourceSets[0].Resources[0] as BingMapsRESTToolkit.Location;
+                    BingMapsRESTToolkit.Location location = response.ResourceSets[0].Resources[0] as BingMapsRESTToolkit.Location;
 
                     // only accept geocodes from high and medium confidence, not low
                     // Readme for geocoding at: https://learn.microsoft.com/en-us/bingmaps/v8-web-control/service-request-urls/including-additional-properties-in-location-responses
@@ -1364,7 +1364,7 @@ namespace CymeVel.User_Controls
                     // confidence is an enum value with Low, Medium, High both for Street and City levels
 
                     // if option '_radioUseHighRule' is selected, only accept high confidence
-                    if (l.Confidence.ToUpper() != "LOW" && (_radioUseHighRule.IsChecked != true || l.Confidence.ToUpper() == "HIGH"))
+                    if (location.Confidence.ToUpper() != "LOW" && (_radioUseHighRule.IsChecked != true || location.Confidence.ToUpper() == "HIGH"))
                     {
                         bool isStateMatch = false, isCityMatch = false, isZipMatch = false;
 
@@ -1373,33 +1373,33 @@ namespace CymeVel.User_Controls
                         // Geocoded state, city and zip only fill empty fields. The street line is
                         // replaced only when all three were empty and got filled, meaning the
                         // input had nothing beyond a street or place text.
-                        if (string.IsNullOrEmpty(addr.State) && !string.IsNullOrEmpty(l.Address.AdminDistrict))
+                        if (string.IsNullOrEmpty(addr.State) && !string.IsNullOrEmpty(location.Address.AdminDistrict))
                         {
-                            addr.State = l.Address.AdminDistrict;
+                            addr.State = location.Address.AdminDistrict;
                             isStateMatch = true;
                         }
 
-                        if (string.IsNullOrEmpty(addr.City) && !string.IsNullOrEmpty(l.Address.Locality))
+                        if (string.IsNullOrEmpty(addr.City) && !string.IsNullOrEmpty(location.Address.Locality))
                         {
-                            addr.City = l.Address.Locality;
+                            addr.City = location.Address.Locality;
                             isCityMatch = true;
                         }
 
-                        if (string.IsNullOrEmpty(addr.Zip) && !string.IsNullOrEmpty(l.Address.PostalCode))
+                        if (string.IsNullOrEmpty(addr.Zip) && !string.IsNullOrEmpty(location.Address.PostalCode))
                         {
-                            addr.Zip = l.Address.PostalCode;
+                            addr.Zip = location.Address.PostalCode;
                             isZipMatch = true;
                         }
 
                         if (isStateMatch && isCityMatch && isZipMatch)
                         {
-                            addr.Address = string.IsNullOrEmpty(l.Address.AddressLine) ? string.Empty : l.Address.AddressLine;
+                            addr.Address = string.IsNullOrEmpty(location.Address.AddressLine) ? string.Empty : location.Address.AddressLine;
                         }
 
                         // In Point.Coordinates, index 0 holds latitude and index 1 holds
                         // longitude.
-                        addr.Latitude = l.Point.Coordinates[0];
-                        addr.Longitude = l.Point.Coordinates[1];
+                        addr.Latitude = location.Point.Coordinates[0];
+                        addr.Longitude = location.Point.Coordinates[1];
                     }
                 }
             }
@@ -1524,10 +1524,10 @@ namespace CymeVel.User_Controls
                     if (!string.IsNullOrEmpty(cust.Address))
                     {
                         NAddressLocation locC = null;
-                        string s = _importTool.CreateAddressSummary(cust.Address, cust.Address1, cust.City, cust.State, cust.Zip);
+                        string addrSummary = _importTool.CreateAddressSummary(cust.Address, cust.Address1, cust.City, cust.State, cust.Zip);
                         // The summary key has to exist in AddressDictionary, so every customer
                         // address must already have been collected as an import address.
-                        locC = _importTool.AddressDictionary[s];
+                        locC = _importTool.AddressDictionary[addrSummary];
 
                         bool Match1 = false, Match2 = false, Match3 = false;
 
@@ -1651,18 +1651,18 @@ namespace CymeVel.User_Controls
                 // vehicle speeds
                 Tools.SchAlgoLibHelper._speedList = e.Result.Speeds;
 
-                foreach (NViolationSet s in e.Result.ViolationSets)
+                foreach (NViolationSet violationSet in e.Result.ViolationSets)
                 {
-                    switch (s.Type)
+                    switch (violationSet.Type)
                     {
                         case NViolationSet.SetType.Batch:
-                            ((App)Application.Current).VioSetBatch = s;
+                            ((App)Application.Current).VioSetBatch = violationSet;
                             break;
                         case NViolationSet.SetType.SingleInsert:
-                            ((App)Application.Current).VioSetSingle = s;
+                            ((App)Application.Current).VioSetSingle = violationSet;
                             break;
                         case NViolationSet.SetType.Force:
-                            ((App)Application.Current).VioSetForce = s;
+                            ((App)Application.Current).VioSetForce = violationSet;
                             break;
                     }
                 }
@@ -1810,8 +1810,8 @@ namespace CymeVel.User_Controls
             // find the trips NOT on the import (so these trips should be canceled if GARLEREX ModivCare pool)
             List<NSchTrip> tripsTemp = new List<NSchTrip>();
 
-            FundingSource s = (FundingSource)cboLogisticareFundingSourceSelect.SelectedItem;
-            int fsId = s.FundingSourceId;
+            FundingSource selectedFundingSource = (FundingSource)cboLogisticareFundingSourceSelect.SelectedItem;
+            int fsId = selectedFundingSource.FundingSourceId;
 
             // A scheduled trip is offered for cancellation only when all of these hold: it belongs
             // to the selected funding source, no downloaded trip has its AuthNo, and it is neither
