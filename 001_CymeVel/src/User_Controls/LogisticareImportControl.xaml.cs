@@ -870,11 +870,11 @@ namespace CymeVel.User_Controls
             }
             else
             {
-                StartGeoCode1();
+                StartAddressGeocoding();
             }
         }
                 
-        private void StartGeoCode1()
+        private void StartAddressGeocoding()
         {
             // for each unique address, get a list of locations
             textImportProgress.Text = "Geocoding " + _importTool.AddressList.Count.ToString() + " unique addresses...";
@@ -920,7 +920,7 @@ namespace CymeVel.User_Controls
             // one at a time. After the last one, address geocoding starts.
             if (++_curAddressIdx > _importTool.LocationList.Count() - 1)
             {
-                StartGeoCode1();
+                StartAddressGeocoding();
                 return;
             }
             GetLocation(_curAddressIdx);
@@ -1955,11 +1955,11 @@ namespace CymeVel.User_Controls
                 Name = string.Empty
             };
 
-            ctiWind.Closed += CtiWind_Closed1;
+            ctiWind.Closed += NewCtiWind_Closed;
             ctiWind.ShowDialog();
         }
 
-        private void CtiWind_Closed1(object sender, EventArgs e)
+        private void NewCtiWind_Closed(object sender, EventArgs e)
         {
             PopupWindows.CustomTripImportWindow ctiWind = (PopupWindows.CustomTripImportWindow)sender;
             if (ctiWind.DialogResult == true)
