@@ -70,14 +70,14 @@ namespace CymeVel.User_Controls
             this._stackPanelDefaultDriver.Visibility = visibility;
             cboCustomerLanguage.ItemsSource = ((App)Application.Current).ClientInfo.LanguageCodes;
 
-            Customer c = (Customer)this.DataContext;
+            Customer cust = (Customer)this.DataContext;
 
-            if (c != null)
+            if (cust != null)
             {
                 // A new customer (CustomerId 0) gets the common-location lookup. An existing
                 // customer gets the saved location name instead.
-                this.stackPanelLocLookup.Visibility = (c.CustomerId==0) ? Visibility.Visible : Visibility.Collapsed;
-                this.stackPanelLocName.Visibility = (c.CustomerId==0) ? Visibility.Collapsed : Visibility.Visible;
+                this.stackPanelLocLookup.Visibility = (cust.CustomerId==0) ? Visibility.Visible : Visibility.Collapsed;
+                this.stackPanelLocName.Visibility = (cust.CustomerId==0) ? Visibility.Collapsed : Visibility.Visible;
 
                 if (((App)Application.Current).ClientData.IsNotificationsEnabled)
                 {
@@ -108,12 +108,12 @@ namespace CymeVel.User_Controls
         
         private void cboFundingCustomerSource_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            FundingSource f = (FundingSource)((ComboBox)sender).SelectedItem;
-            Customer c = (Customer)this.DataContext;
+            FundingSource fundingSource = (FundingSource)((ComboBox)sender).SelectedItem;
+            Customer cust = (Customer)this.DataContext;
 
-            if (f!=null)
+            if (fundingSource!=null)
             {
-                c.FundingSourceId = f.FundingSourceId;
+                cust.FundingSourceId = fundingSource.FundingSourceId;
             }
         }
 
@@ -297,15 +297,15 @@ namespace CymeVel.User_Controls
 
             try
             {
-                Response r = await ServiceManager.GetResponseAsync(request);
-                if (r.StatusCode == 200)
+                Response response = await ServiceManager.GetResponseAsync(request);
+                if (response.StatusCode == 200)
                 {
-                    if (r.ResourceSets.Count() > 0)
+                    if (response.ResourceSets.Count() > 0)
                     {
-                        if (r.ResourceSets[0].Resources.Count() > 0)
+                        if (response.ResourceSets[0].Resources.Count() > 0)
                         {
                             // Only the first resource is used, even when up to five were returned.
-                            var loc = (Location)r.ResourceSets[0].Resources[0];
+                            var loc = (Location)response.ResourceSets[0].Resources[0];
 
                             Customer cust = (Customer)this.DataContext;
 
@@ -350,14 +350,14 @@ namespace CymeVel.User_Controls
 
             try
             {
-                Response r = await ServiceManager.GetResponseAsync(request);
-                if (r.StatusCode == 200)
+                Response response = await ServiceManager.GetResponseAsync(request);
+                if (response.StatusCode == 200)
                 {
                     // Exactly one match is applied directly. More than one goes to the candidate
                     // picker, and none shows "Address not found". A non-200 status shows nothing.
-                    if (r.ResourceSets.Count() == 1 && r.ResourceSets[0].Resources.Count()==1)
+                    if (response.ResourceSets.Count() == 1 && response.ResourceSets[0].Resources.Count()==1)
                     {
-                        var loc = (Location)r.ResourceSets[0].Resources[0];
+                        var loc = (Location)response.ResourceSets[0].Resources[0];
 
                         Customer cust = (Customer)this.DataContext;
 
@@ -377,9 +377,9 @@ namespace CymeVel.User_Controls
 
                     // The candidate border fades in over the address border. The address border is
                     // collapsed only once the fade completes.
-                    if (r.ResourceSets.Count() == 1 && r.ResourceSets[0].Resources.Count() > 1)
+                    if (response.ResourceSets.Count() == 1 && response.ResourceSets[0].Resources.Count() > 1)
                     {
-                        this.cboAddressCandidates.ItemsSource = r.ResourceSets[0].Resources;
+                        this.cboAddressCandidates.ItemsSource = response.ResourceSets[0].Resources;
                         borderAddressCandidates.Opacity = 0;
                         borderAddressCandidates.Visibility = Visibility.Visible;
                         // The Completed handlers detach themselves, so repeated Begin calls do not
@@ -444,15 +444,15 @@ namespace CymeVel.User_Controls
         private void SetSelection()
         {
             this.stackPanelFundingSource.Visibility = Visibility.Visible;
-            Customer p = (Customer)this.DataContext;
+            Customer cust = (Customer)this.DataContext;
 
-            if (p != null && p.FundingSourceId.HasValue && p.FundingSourceId != 0)
+            if (cust != null && cust.FundingSourceId.HasValue && cust.FundingSourceId != 0)
             {
                 try
                 {
                     // If ItemsSource is still null (funding sources not yet loaded), the exception
                     // is caught and the selection is cleared.
-                    var answer = ((IEnumerable<FundingSource>)cboFundingCustomerSource.ItemsSource).Where(x => x.FundingSourceId == p.FundingSourceId).FirstOrDefault();
+                    var answer = ((IEnumerable<FundingSource>)cboFundingCustomerSource.ItemsSource).Where(x => x.FundingSourceId == cust.FundingSourceId).FirstOrDefault();
                     
                     if (answer != null)
                     {
@@ -473,13 +473,13 @@ namespace CymeVel.User_Controls
                 cboFundingCustomerSource.SelectedItem = null;
             }
 
-            if (this._stackPanelDefaultDriver.Visibility==Visibility.Visible && p!=null && p.DefaultDriverId.HasValue && p.DefaultDriverId != 0)
+            if (this._stackPanelDefaultDriver.Visibility==Visibility.Visible && cust!=null && cust.DefaultDriverId.HasValue && cust.DefaultDriverId != 0)
             {
                 try
                 {
                     // Single requires exactly one driver with this id. Otherwise the earlier
                     // selection is left as it was.
-                    var answer = ((IEnumerable<NEmployee>)cboDefaultDriver.ItemsSource).Where(x => x.EmployeeId == p.DefaultDriverId).Single();
+                    var answer = ((IEnumerable<NEmployee>)cboDefaultDriver.ItemsSource).Where(x => x.EmployeeId == cust.DefaultDriverId).Single();
 
                     cboDefaultDriver.SelectedItem = answer;
                 }
@@ -493,27 +493,27 @@ namespace CymeVel.User_Controls
                 cboDefaultDriver.SelectedItem = null;
             }
 
-            if (p!=null && ((App)(Application.Current)).ClientData.IsNotificationsEnabled)
+            if (cust!=null && ((App)(Application.Current)).ClientData.IsNotificationsEnabled)
             {
-                if (p.CustomerId != 0)
+                if (cust.CustomerId != 0)
                 {
                     // For example "12 MAIN ST, ALBANY, NY, 12207". Any null part becomes an empty
                     // field.
-                    p.AddressSummary = p.Address + ", " + p.City + ", " + p.State + ", " + p.Zip;
+                    cust.AddressSummary = cust.Address + ", " + cust.City + ", " + cust.State + ", " + cust.Zip;
 
                     FormatNotificationCheckboxes();
                 }
                 else
                 {
                     // A new customer has no address to summarise yet.
-                    p.AddressSummary = "Select a trip below";
+                    cust.AddressSummary = "Select a trip below";
                 }
             }
         }
 
         private void FormatNotificationCheckboxes()
         {
-            Customer p = (Customer)this.DataContext;
+            Customer cust = (Customer)this.DataContext;
 
             checkBoxNoteEmail.IsEnabled = (((App)(Application.Current)).ClientData.EmailNotify);
             buttonEmailEnabled.Style = (((App)(Application.Current)).ClientData.EmailNotify) ?
@@ -549,19 +549,19 @@ namespace CymeVel.User_Controls
             }
 
             // The icon is inverted relative to the flag: green when not opted out.
-            buttonOptOut.Style = (!p.OptOutNotification) ? 
+            buttonOptOut.Style = (!cust.OptOutNotification) ? 
                     (Style)((App)(Application.Current)).Resources["ButtonGreenCheck"] : (Style)((App)(Application.Current)).Resources["ButtonDeleteTrip"];
 
-            textBlockOptOut.Text = (p.OptOutNotification) ? "Opt Out of ALL Notifications" : "Notifications Enabled";
+            textBlockOptOut.Text = (cust.OptOutNotification) ? "Opt Out of ALL Notifications" : "Notifications Enabled";
 
             // SetCurrentValue keeps any bindings. These sets raise Checked or Unchecked, which
             // calls back into this method. The second pass sets the same values, so no further
             // events fire.
-            checkBoxNoteOptOut.SetCurrentValue(ToggleButton.IsCheckedProperty, p.OptOutNotification);
-            checkBoxNoteEmail.SetCurrentValue(ToggleButton.IsCheckedProperty, !p.EmailNotifyInactive);
-            checkBoxNoteTxt.SetCurrentValue(ToggleButton.IsCheckedProperty, !p.TextNotifyInactive);
-            checkBoxNoteTelephone.SetCurrentValue(ToggleButton.IsCheckedProperty, !p.VoiceNotifyInactive);
-            checkBoxNoteTxtSD.SetCurrentValue(ToggleButton.IsCheckedProperty, p.SameDayATR);
+            checkBoxNoteOptOut.SetCurrentValue(ToggleButton.IsCheckedProperty, cust.OptOutNotification);
+            checkBoxNoteEmail.SetCurrentValue(ToggleButton.IsCheckedProperty, !cust.EmailNotifyInactive);
+            checkBoxNoteTxt.SetCurrentValue(ToggleButton.IsCheckedProperty, !cust.TextNotifyInactive);
+            checkBoxNoteTelephone.SetCurrentValue(ToggleButton.IsCheckedProperty, !cust.VoiceNotifyInactive);
+            checkBoxNoteTxtSD.SetCurrentValue(ToggleButton.IsCheckedProperty, cust.SameDayATR);
         }
 
         #region parent event handlers
@@ -575,8 +575,8 @@ namespace CymeVel.User_Controls
 
             if (answer != null)
             {
-                var t=(NSpaceType)answer;
-                cust.SpaceType = t.SpaceType;
+                var spaceType=(NSpaceType)answer;
+                cust.SpaceType = spaceType.SpaceType;
             }
 
         }
@@ -642,26 +642,26 @@ namespace CymeVel.User_Controls
         #region report events
         private void buttonCustHistory_Click(object sender, RoutedEventArgs e)
         {
-            Customer c = (Customer)this.DataContext;
+            Customer cust = (Customer)this.DataContext;
 
-            ChangesChildWindow w = new ChangesChildWindow();
-            w.ObjectId = c.CustomerId;
-            w.HeaderText = c.NameSummary + "\r\n" + c.AddressSummary;
-            w.Table = ChangeLog.ETableName.Customer;
+            ChangesChildWindow changesWindow = new ChangesChildWindow();
+            changesWindow.ObjectId = cust.CustomerId;
+            changesWindow.HeaderText = cust.NameSummary + "\r\n" + cust.AddressSummary;
+            changesWindow.Table = ChangeLog.ETableName.Customer;
 
-            w.ShowDialog();
+            changesWindow.ShowDialog();
         }
 
         void getHistoryProxy_GetChangeDetail1Completed(object sender, GetChangeDetail1CompletedEventArgs e)
         {
-            Customer c = (Customer)this.DataContext;
+            Customer cust = (Customer)this.DataContext;
 
-            ChangesChildWindow w = new ChangesChildWindow();
-            w.HeaderText = c.NameSummary + "\r\n" + c.AddressSummary;
-            w.DataContext = e.Result.ToList();
+            ChangesChildWindow changesWindow = new ChangesChildWindow();
+            changesWindow.HeaderText = cust.NameSummary + "\r\n" + cust.AddressSummary;
+            changesWindow.DataContext = e.Result.ToList();
 
             this.Cursor = System.Windows.Input.Cursors.Arrow;
-            w.ShowDialog();
+            changesWindow.ShowDialog();
         }
 
         #endregion
@@ -706,21 +706,21 @@ namespace CymeVel.User_Controls
 
         private void cboDefaultDriver_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            NEmployee d = (NEmployee)((ComboBox)sender).SelectedItem;
-            Customer c = (Customer)this.DataContext;
+            NEmployee driver = (NEmployee)((ComboBox)sender).SelectedItem;
+            Customer cust = (Customer)this.DataContext;
 
-            if (d != null)
+            if (driver != null)
             {
-                c.DefaultDriverId = d.EmployeeId;
+                cust.DefaultDriverId = driver.EmployeeId;
             }
         }
 
         private void buttonNullDefaultDriver_Click(object sender, RoutedEventArgs e)
         {
-            Customer c = (Customer)this.DataContext;
-            if (c != null)
+            Customer cust = (Customer)this.DataContext;
+            if (cust != null)
             {
-                c.DefaultDriverId = null;
+                cust.DefaultDriverId = null;
                 cboDefaultDriver.SelectedItem = null;
             }
 
