@@ -309,7 +309,7 @@ namespace CymeVel.User_Controls
 
                             Customer cust = (Customer)this.DataContext;
 
-                            // These calls have no null guards, unlike ProcessGeoRequest1. A result
+                            // These calls have no null guards, unlike ProcessGeoRequestWithCandidates. A result
                             // missing a part throws and is shown as a Geocode Error.
                             cust.Address = loc.Address.AddressLine.ToUpper();
                             cust.City = loc.Address.Locality.ToUpper();
@@ -344,7 +344,7 @@ namespace CymeVel.User_Controls
             }
         }
 
-        async void ProcessGeoRequest1(BaseRestRequest request)
+        async void ProcessGeoRequestWithCandidates(BaseRestRequest request)
         {
             Cursor = System.Windows.Input.Cursors.Arrow;
 
@@ -402,7 +402,7 @@ namespace CymeVel.User_Controls
             }
         }
 
-        public void AddressMatchHomeAddress1()
+        public void AddressMatchHomeAddressWithCandidates()
         {
             Customer cust = (Customer)this.DataContext;
 
@@ -423,8 +423,8 @@ namespace CymeVel.User_Controls
                     MaxResults = 5,
                     BingMapsKey = ((App)Application.Current).BingMapKey,
                 };
-                ProcessGeoRequest1(request);
-                // Same ordering as in AddressMatchHomeAddress: ProcessGeoRequest1 sets Arrow
+                ProcessGeoRequestWithCandidates(request);
+                // Same ordering as in AddressMatchHomeAddress: ProcessGeoRequestWithCandidates sets Arrow
                 // before its first await, so Wait must follow the call.
                 Cursor = System.Windows.Input.Cursors.Wait;
 
@@ -591,12 +591,12 @@ namespace CymeVel.User_Controls
 
         private void btnAddressSearch_Click(object sender, RoutedEventArgs e)
         {
-            AddressMatchHomeAddress1();
+            AddressMatchHomeAddressWithCandidates();
         }
 
         private void cboAddressCandidates_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            // Candidates are the Bing Location resources from ProcessGeoRequest1.
+            // Candidates are the Bing Location resources from ProcessGeoRequestWithCandidates.
             Location loc = (Location)cboAddressCandidates.SelectedItem;
 
             if (loc!=null)
