@@ -108,9 +108,9 @@ namespace CymeVel.User_Controls
             // LockedForEdit or LockedBy gets its change notice from that thread.
             Task.Run(() =>
             {
-                TripMsgInfo tli = (TripMsgInfo)sender;
+                TripMsgInfo msgInfo = (TripMsgInfo)sender;
 
-                SchTrip foundTrip = _allTrips.Where(x => x.TripGUID == tli.TripGUID).FirstOrDefault();
+                SchTrip foundTrip = _allTrips.Where(x => x.TripGUID == msgInfo.TripGUID).FirstOrDefault();
                 if (foundTrip != null)
                 {
                     foundTrip.LockedForEdit = false;
@@ -126,13 +126,13 @@ namespace CymeVel.User_Controls
 
             Task.Run(() =>
             {
-                TripMsgInfo tli = (TripMsgInfo)sender;
+                TripMsgInfo msgInfo = (TripMsgInfo)sender;
 
-                SchTrip foundTrip = _allTrips.Where(x => x.TripGUID == tli.TripGUID).FirstOrDefault();
+                SchTrip foundTrip = _allTrips.Where(x => x.TripGUID == msgInfo.TripGUID).FirstOrDefault();
                 if (foundTrip != null)
                 {
                     foundTrip.LockedForEdit = true;
-                    foundTrip.LockedBy = tli.MsgOriginator;
+                    foundTrip.LockedBy = msgInfo.MsgOriginator;
                 }
             });
         }
@@ -228,8 +228,8 @@ namespace CymeVel.User_Controls
 
                 // The indexer throws KeyNotFoundException when the service's CustomerList does not
                 // hold that customer.
-                SchTrip tl = new SchTrip(myTrip, customerDictionary[customerId]);
-                _allTrips.Add(tl);
+                SchTrip trip = new SchTrip(myTrip, customerDictionary[customerId]);
+                _allTrips.Add(trip);
             }
 
             _distinctRunIds = new List<int>();
@@ -645,37 +645,37 @@ namespace CymeVel.User_Controls
         {
             mapMain.MapLayerRideStatOtherTrips.Children.Clear();
 
-            foreach (SchEvent se in eventList)
+            foreach (SchEvent schEvent in eventList)
             {
                 Button btn = new Button();
-                btn.DataContext = se;
+                btn.DataContext = schEvent;
                 btn.Height = btn.Width = 18;
 
 
                 // Garage button?
                 Style garageStyle = null;
-                PositionOrigin po = PositionOrigin.Center;
+                PositionOrigin positionOrigin = PositionOrigin.Center;
                 StringBuilder sb = new StringBuilder();
 
                 // Garage in and out events have an empty TripGUID. An event name containing "IN"
                 // after upper-casing is treated as garage-in.
-                if (se.TripGUID.ToString() == Guid.Empty.ToString())   // Garage in or out
+                if (schEvent.TripGUID.ToString() == Guid.Empty.ToString())   // Garage in or out
                 {
-                    if (se.EventName.ToUpper().IndexOf("IN") >= 0)
+                    if (schEvent.EventName.ToUpper().IndexOf("IN") >= 0)
                     {
-                        po = PositionOrigin.BottomCenter;
+                        positionOrigin = PositionOrigin.BottomCenter;
 
                         // A performed garage event uses the same style whether it is in or out.
-                        if (se.PerformDateTime.HasValue)
+                        if (schEvent.PerformDateTime.HasValue)
                             garageStyle = (Style)((App)Application.Current).Resources["GarageButtonOutP"];
                         else
                             garageStyle = (Style)((App)Application.Current).Resources["GarageButtonIn"];
                     }
                     else
                     {
-                        po = PositionOrigin.TopCenter;
+                        positionOrigin = PositionOrigin.TopCenter;
 
-                        if (se.PerformDateTime.HasValue)
+                        if (schEvent.PerformDateTime.HasValue)
                             garageStyle = (Style)((App)Application.Current).Resources["GarageButtonOutP"];
                         else
                             garageStyle = (Style)((App)Application.Current).Resources["GarageButtonOut"];
@@ -686,32 +686,32 @@ namespace CymeVel.User_Controls
                 {
                     string buttonName = String.Empty;
 
-                    if (se.EventType == SchAlgoLib.Model.RunEventEnum.RunEventType.Pickup)
+                    if (schEvent.EventType == SchAlgoLib.Model.RunEventEnum.RunEventType.Pickup)
                     {
                         buttonName = "RoundButtonGreenSmall";
-                        buttonName += se.PerformDateTime.HasValue ? "P" : String.Empty;
+                        buttonName += schEvent.PerformDateTime.HasValue ? "P" : String.Empty;
                         // The selected trip's stops get the large pickup and dropoff styles. Other
                         // stops get the small styles, with "P" added once performed.
-                        garageStyle = se.TripGUID == this.SelectedTripGUID ? (Style)((App)Application.Current).Resources["PickupButton"]  : (Style)((App)Application.Current).Resources[buttonName];
-                        po = se.TripGUID == this.SelectedTripGUID ? PositionOrigin.TopRight : PositionOrigin.TopCenter;
+                        garageStyle = schEvent.TripGUID == this.SelectedTripGUID ? (Style)((App)Application.Current).Resources["PickupButton"]  : (Style)((App)Application.Current).Resources[buttonName];
+                        positionOrigin = schEvent.TripGUID == this.SelectedTripGUID ? PositionOrigin.TopRight : PositionOrigin.TopCenter;
                     }
                     else
                     {
                         buttonName = "RoundButtonRedSmall";
-                        buttonName += se.PerformDateTime.HasValue ? "P" : String.Empty;
-                        garageStyle = se.TripGUID == this.SelectedTripGUID ? (Style)((App)Application.Current).Resources["DropoffButton"] : (Style)((App)Application.Current).Resources[buttonName];
-                        po = se.TripGUID == this.SelectedTripGUID ? PositionOrigin.BottomLeft : PositionOrigin.BottomCenter;
+                        buttonName += schEvent.PerformDateTime.HasValue ? "P" : String.Empty;
+                        garageStyle = schEvent.TripGUID == this.SelectedTripGUID ? (Style)((App)Application.Current).Resources["DropoffButton"] : (Style)((App)Application.Current).Resources[buttonName];
+                        positionOrigin = schEvent.TripGUID == this.SelectedTripGUID ? PositionOrigin.BottomLeft : PositionOrigin.BottomCenter;
                     }
                 }
 
-                se.ButtonStyle = garageStyle;
+                schEvent.ButtonStyle = garageStyle;
                 btn.Style = garageStyle;
-                se.MapButton = btn;
+                schEvent.MapButton = btn;
 
-                Grid grid = ((App)Application.Current).CreateSchEventToolTip(se, this.SelectedRun == null ? string.Empty : this.SelectedRun.RunName, sb.ToString());
+                Grid grid = ((App)Application.Current).CreateSchEventToolTip(schEvent, this.SelectedRun == null ? string.Empty : this.SelectedRun.RunName, sb.ToString());
                 ToolTipService.SetToolTip(btn, grid);
 
-                mapMain.MapLayerRideStatOtherTrips.AddChild(btn, new Microsoft.Maps.MapControl.WPF.Location(se.EventLocation.Latitude, se.EventLocation.Longitude), po);
+                mapMain.MapLayerRideStatOtherTrips.AddChild(btn, new Microsoft.Maps.MapControl.WPF.Location(schEvent.EventLocation.Latitude, schEvent.EventLocation.Longitude), positionOrigin);
             }
         }
 
@@ -787,17 +787,17 @@ namespace CymeVel.User_Controls
         {
             mapMain.MapLayerRideStatOtherTripsHlt.Children.Clear();
 
-            SchEvent se = (SchEvent)((Button)sender).DataContext;
+            SchEvent schEvent = (SchEvent)((Button)sender).DataContext;
 
-            if (se.EventType == RunEventEnum.RunEventType.Pickup ||
-                se.EventType == SchAlgoLib.Model.RunEventEnum.RunEventType.Dropoff)
+            if (schEvent.EventType == RunEventEnum.RunEventType.Pickup ||
+                schEvent.EventType == SchAlgoLib.Model.RunEventEnum.RunEventType.Dropoff)
             {
                 Button btn = new Button();
-                btn.DataContext = se;
+                btn.DataContext = schEvent;
                 btn.Height = btn.Width = 30;
-                btn.Style = se.EventType == SchAlgoLib.Model.RunEventEnum.RunEventType.Pickup ? (Style)((App)Application.Current).Resources["RoundButtonGreen"] : (Style)((App)Application.Current).Resources["RoundButtonRed"];
+                btn.Style = schEvent.EventType == SchAlgoLib.Model.RunEventEnum.RunEventType.Pickup ? (Style)((App)Application.Current).Resources["RoundButtonGreen"] : (Style)((App)Application.Current).Resources["RoundButtonRed"];
 
-                mapMain.MapLayerRideStatOtherTripsHlt.AddChild(btn, new Microsoft.Maps.MapControl.WPF.Location(se.EventLocation.Latitude, se.EventLocation.Longitude), PositionOrigin.Center);
+                mapMain.MapLayerRideStatOtherTripsHlt.AddChild(btn, new Microsoft.Maps.MapControl.WPF.Location(schEvent.EventLocation.Latitude, schEvent.EventLocation.Longitude), PositionOrigin.Center);
             }
         }
 
@@ -878,8 +878,8 @@ namespace CymeVel.User_Controls
 
                     if (pickUpEvent != null)
                     {
-                        Border b = CreateMapText(System.Windows.Media.Colors.Red, pickUpEvent.ETA.HasValue ? pickUpEvent.ETA.Value.ToString(((App)Application.Current).TimeFormatString) : string.Empty, pickUpEvent.EventName);
-                        mapMain.MapLayerRideStatCurTrip.AddChild(b, puLoc, PositionOrigin.TopLeft);
+                        Border mapText = CreateMapText(System.Windows.Media.Colors.Red, pickUpEvent.ETA.HasValue ? pickUpEvent.ETA.Value.ToString(((App)Application.Current).TimeFormatString) : string.Empty, pickUpEvent.EventName);
+                        mapMain.MapLayerRideStatCurTrip.AddChild(mapText, puLoc, PositionOrigin.TopLeft);
                     }
                 }
             }
@@ -895,8 +895,8 @@ namespace CymeVel.User_Controls
                     SchEvent dropoffEvent = (SchEvent)schRun.Events.Where(x => x.ServiceId == schTrip.DropoffEvent.ServiceId).FirstOrDefault();
                     if (dropoffEvent != null)
                     {
-                        Border b = CreateMapText(System.Windows.Media.Colors.Red, dropoffEvent.ETA.HasValue ? dropoffEvent.ETA.Value.ToString(((App)Application.Current).TimeFormatString) : string.Empty, dropoffEvent.EventName);
-                        mapMain.MapLayerRideStatCurTrip.AddChild(b, doLoc, PositionOrigin.TopLeft);
+                        Border mapText = CreateMapText(System.Windows.Media.Colors.Red, dropoffEvent.ETA.HasValue ? dropoffEvent.ETA.Value.ToString(((App)Application.Current).TimeFormatString) : string.Empty, dropoffEvent.EventName);
+                        mapMain.MapLayerRideStatCurTrip.AddChild(mapText, doLoc, PositionOrigin.TopLeft);
                     }
                 }
             }
@@ -910,8 +910,8 @@ namespace CymeVel.User_Controls
                 foreach (SchEvent x in iNonPerformedList)
                 {
                     Location loc = new Location(x.EventLocation.Latitude, x.EventLocation.Longitude);
-                    Border b = CreateMapText(System.Windows.Media.Colors.Black,"(" + cnt++.ToString() +") " + (x.ETA.HasValue ? x.ETA.Value.ToString(((App)Application.Current).TimeFormatString) : string.Empty), x.EventName);
-                    mapMain.MapLayerRideStatCurTrip.AddChild(b, loc, PositionOrigin.BottomLeft);
+                    Border mapText = CreateMapText(System.Windows.Media.Colors.Black,"(" + cnt++.ToString() +") " + (x.ETA.HasValue ? x.ETA.Value.ToString(((App)Application.Current).TimeFormatString) : string.Empty), x.EventName);
+                    mapMain.MapLayerRideStatCurTrip.AddChild(mapText, loc, PositionOrigin.BottomLeft);
                     locs.Add(loc);
 
                     // Only the first pending stop is added after the GPS point, so the route runs
@@ -948,11 +948,11 @@ namespace CymeVel.User_Controls
 
         private Border CreateMapText(System.Windows.Media.Color bkCOlor, string txt, string toolTripText)
         {
-            Border b = new Border(); 
+            Border textBorder = new Border(); 
 
             TextBlock tblNum = new TextBlock();
             tblNum.Margin = new Thickness(2.0);
-            b.Child = tblNum;
+            textBorder.Child = tblNum;
 
             tblNum.HorizontalAlignment = System.Windows.HorizontalAlignment.Center;
             tblNum.VerticalAlignment = System.Windows.VerticalAlignment.Center;
@@ -962,7 +962,7 @@ namespace CymeVel.User_Controls
             tblNum.Background = new System.Windows.Media.SolidColorBrush(bkCOlor);
             tblNum.Opacity = 0.75;
 
-            return b;
+            return textBorder;
         }
 
         /// <summary>
@@ -1225,7 +1225,7 @@ namespace CymeVel.User_Controls
         /// </summary>
         internal List<SchEvent> GetNonPerformedEventsBeforeThisEvent(SchEvent nextNonArrivedEvent)
         {           
-            List<SchEvent> iReturn = new List<SchEvent>();
+            List<SchEvent> nonPerformedEvents = new List<SchEvent>();
             SchRun schRun = _runList.Where(x => x.RunId == nextNonArrivedEvent.RunId).FirstOrDefault();
             if (schRun != null)
             {
@@ -1236,11 +1236,11 @@ namespace CymeVel.User_Controls
                         break;
 
                     if (!schRun.Events[x].IsCanceled && !schRun.Events[x].ArriveDateTime.HasValue && !schRun.Events[x].PerformDateTime.HasValue)
-                        iReturn.Add((SchEvent)schRun.Events[x]);
+                        nonPerformedEvents.Add((SchEvent)schRun.Events[x]);
                 }
             }
 
-            return iReturn;
+            return nonPerformedEvents;
         }
 
         public delegate void Done(object sender);
