@@ -548,14 +548,14 @@ namespace CymeVel.User_Controls
             GeneralUtils.UpdateCanceledDropoffs(_myRun);
 
             BingMapsRESTTool myBingMapsRestTool = new BingMapsRESTTool();
-            myBingMapsRestTool.OnTravelTimesForRunCalculated += new BingMapsRESTTool.TravelTimesForRunCalculated(bingMapTool_OnTravelTimesForRunCalculated1);
+            myBingMapsRestTool.OnTravelTimesForRunCalculated += new BingMapsRESTTool.TravelTimesForRunCalculated(tripRunBingMapTool_OnTravelTimesForRunCalculated);
             myBingMapsRestTool.GetTravelTimesForRun(_myRun);
         }
 
-        private void bingMapTool_OnTravelTimesForRunCalculated1(object sender)
+        private void tripRunBingMapTool_OnTravelTimesForRunCalculated(object sender)
         {
             BingMapsRESTTool bmTool = (BingMapsRESTTool)sender;
-            bmTool.OnTravelTimesForRunCalculated -= bingMapTool_OnTravelTimesForRunCalculated1;
+            bmTool.OnTravelTimesForRunCalculated -= tripRunBingMapTool_OnTravelTimesForRunCalculated;
 
             SchAlgoLibHelper.PublicFillInRunInfoNew(_myRun, NViolationSet.SetType.Force, !GetTripsForTomorrow, bmTool.TravelTimeForRun);
             SchRun.UpdateViolationBrushes(_myRun);
