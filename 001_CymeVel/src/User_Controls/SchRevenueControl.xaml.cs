@@ -85,17 +85,17 @@ namespace CymeVel.User_Controls
 
         private Dictionary<string, PieChartValue> CreatePieChartDataContext(List<KPIRevenue> kpiList)
         {
-            Dictionary<string, PieChartValue> dict = new Dictionary<string, PieChartValue>();
+            Dictionary<string, PieChartValue> pieValues = new Dictionary<string, PieChartValue>();
             foreach (KPIRevenue kpi in kpiList)
             {
                 if (kpi.TripRevenue > 0)
                 {
                     // Only titles with positive revenue get a pie slice, so zero or negative rows
                     // are left out of the chart. Dictionary.Add throws on a duplicate Title.
-                    dict.Add(kpi.Title, new PieChartValue() { Revenue = kpi.TripRevenue, SpaceType = kpi.Title });
+                    pieValues.Add(kpi.Title, new PieChartValue() { Revenue = kpi.TripRevenue, SpaceType = kpi.Title });
                 }
             }
-            return dict;
+            return pieValues;
         }
 
 

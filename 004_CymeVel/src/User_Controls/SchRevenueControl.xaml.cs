@@ -192,7 +192,7 @@ namespace CymeVel.User_Controls
 
         private Dictionary<string, PieChartValue> CreatePieChartDataContext(List<KPIRevenue> kpiList)
         {
-            Dictionary<string, PieChartValue> xd = new Dictionary<string, PieChartValue>();
+            Dictionary<string, PieChartValue> pieValues = new Dictionary<string, PieChartValue>();
             foreach (KPIRevenue kpi in kpiList)
             {
                 if (kpi.TripRevenue > 0 && !hideRevenue)
@@ -200,10 +200,10 @@ namespace CymeVel.User_Controls
                     // Add throws if two rows share a Title. Rows with zero or negative TripRevenue
                     // are left out because a pie slice needs a positive value. When revenue is
                     // hidden, the result is always empty and the chart shows nothing.
-                    xd.Add(kpi.Title, new PieChartValue { Revenue = kpi.TripRevenue, SpaceType = kpi.Title });
+                    pieValues.Add(kpi.Title, new PieChartValue { Revenue = kpi.TripRevenue, SpaceType = kpi.Title });
                 }
             }
-            return xd;
+            return pieValues;
         }
 
         public void UpdateUI()
