@@ -732,9 +732,9 @@ namespace CymeVel.User_Controls
             int iCount = 0;
             if (countList != null)
             {
-                foreach (ISpaceTypeCount aInt in countList)
+                foreach (ISpaceTypeCount spaceTypeCount in countList)
                 {
-                    iCount += aInt.Count == null ? 0 : aInt.Count.Value;
+                    iCount += spaceTypeCount.Count == null ? 0 : spaceTypeCount.Count.Value;
                 }
             }
             return iCount;
