@@ -110,9 +110,9 @@ namespace CymeVel.User_Controls
                 ((TabControl)this.Parent).Items.Remove(this);
                 // Content must be a Frame holding a Page, or these casts throw. Clearing the frame
                 // detaches the page from the closed tab.
-                Frame f = (Frame)this.Content;
-                Page p = (Page)f.Content;
-                f.Content = null;
+                Frame frame = (Frame)this.Content;
+                Page page = (Page)frame.Content;
+                frame.Content = null;
                 _tabnav.TabRemoved();
             }
         }

@@ -717,8 +717,8 @@ namespace CymeVel.User_Controls
         private void btnTestGoogle_Click(object sender, RoutedEventArgs e)
         {
 
-            GoogleMapsRESTTool grest = new GoogleMapsRESTTool();
-            grest.CalcTravelTime(new Microsoft.Maps.MapControl.WPF.Location(0, 0), new Microsoft.Maps.MapControl.WPF.Location(0, 0), DateTime.Now);
+            GoogleMapsRESTTool googleTool = new GoogleMapsRESTTool();
+            googleTool.CalcTravelTime(new Microsoft.Maps.MapControl.WPF.Location(0, 0), new Microsoft.Maps.MapControl.WPF.Location(0, 0), DateTime.Now);
         }
 
     }

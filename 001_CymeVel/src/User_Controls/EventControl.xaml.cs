@@ -53,9 +53,9 @@ namespace CymeVel.User_Controls
             // cancelled. The call is asynchronous, so the text appears later.
             if (theTrip.IsDryRun)
             {
-                var cl = ((App)Application.Current).GetSVServiceClient();
-                cl.GetDriverMessagesForRunAndEventCompleted += GetMsgProxy_GetDriverMessagesForRunAndEventCompleted;
-                cl.GetDriverMessagesForRunAndEventAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId,
+                var msgProxy = ((App)Application.Current).GetSVServiceClient();
+                msgProxy.GetDriverMessagesForRunAndEventCompleted += GetMsgProxy_GetDriverMessagesForRunAndEventCompleted;
+                msgProxy.GetDriverMessagesForRunAndEventAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId,
                    theTrip.PickupEvent.RunId, theTrip.PickupEvent.ServiceId);
             }
         }
@@ -160,8 +160,8 @@ namespace CymeVel.User_Controls
             try
             {
                 var trip = (SchTrip)((Button)sender).DataContext;
-                var cw = new SendDALRORIXLink(trip.TripGUID, trip.CustomerId, trip.ServiceDate);
-                cw.ShowDialog();
+                var win = new SendDALRORIXLink(trip.TripGUID, trip.CustomerId, trip.ServiceDate);
+                win.ShowDialog();
             }
             catch
             {

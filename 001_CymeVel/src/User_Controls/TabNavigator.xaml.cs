@@ -17,15 +17,15 @@ namespace CymeVel.User_Controls
         //Initial Navigate - when program start.
         public void InitNavigate(string page, string title, string uri)
         {
-            CloseableTab t = new CloseableTab(page, title, true,this);
+            CloseableTab tab = new CloseableTab(page, title, true,this);
 
-            Frame f = new Frame();
+            Frame frame = new Frame();
             // Hides the frame's back/forward bar, so the tab headers are the only navigation.
-            f.NavigationUIVisibility = System.Windows.Navigation.NavigationUIVisibility.Hidden;
-            f.Navigate(new Uri(uri, UriKind.Relative));
-            t.Content = f;
-            MyTabController.Items.Add(t);
-            MyTabController.SelectedItem=t;
+            frame.NavigationUIVisibility = System.Windows.Navigation.NavigationUIVisibility.Hidden;
+            frame.Navigate(new Uri(uri, UriKind.Relative));
+            tab.Content = frame;
+            MyTabController.Items.Add(tab);
+            MyTabController.SelectedItem=tab;
         }
 
         public void SetCurrentTabName(string tabName)
@@ -71,10 +71,10 @@ namespace CymeVel.User_Controls
                 }
 
                 CloseableTab newtab = new CloseableTab(pagename, tabtitle,false , this);
-                Frame f = new Frame();
-                f.NavigationUIVisibility = System.Windows.Navigation.NavigationUIVisibility.Hidden;
-                f.Navigate(new Uri(url, UriKind.Relative));
-                newtab.Content = f;
+                Frame frame = new Frame();
+                frame.NavigationUIVisibility = System.Windows.Navigation.NavigationUIVisibility.Hidden;
+                frame.Navigate(new Uri(url, UriKind.Relative));
+                newtab.Content = frame;
                 MyTabController.Items.Add(newtab);
                 MyTabController.SelectedItem = newtab;
             
