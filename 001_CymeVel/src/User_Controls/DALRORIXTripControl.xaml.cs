@@ -161,7 +161,7 @@ namespace CymeVel.User_Controls
                // The first candidate is the drop-off of a trip whose pickup has arrived but whose
                // drop-off has not, so a rider already on board is followed to their drop-off
                // before any other stop is considered.
-               SchEvent nextNonArrivedEvent = (SchEvent)allTripsForToday.Where(x => x.PickupEvent.ArriveDateTime != null&&x.DropoffEvent.ArriveDateTime == null).Select(x => x.DropoffEvent).FirstOrDefault();
+               SchEvent nextNonArrivedEvent = allTripsForToday.Where(x => x.PickupEvent.ArriveDateTime != null&&x.DropoffEvent.ArriveDateTime == null).Select(x => x.DropoffEvent).FirstOrDefault();
 
                 if  (nextNonArrivedEvent == null)
                 {
