@@ -571,7 +571,7 @@ namespace CymeVel.User_Controls
         {
             Customer cust = (Customer)this.DataContext;
 
-            var answer = ((ComboBox)cboSpace).SelectedItem;
+            var answer = cboSpace.SelectedItem;
 
             if (answer != null)
             {
