@@ -381,7 +381,7 @@ namespace CymeVel.User_Controls
                 {
                     tabItemLogisticareImport.Visibility = System.Windows.Visibility.Visible;
                     // Each fetch date defaults to tomorrow in the client's local time.
-                    datePickerLogisticareImport.SelectedDate = UtilTool.NowForClient().Date.AddDays((double)1);
+                    datePickerLogisticareImport.SelectedDate = UtilTool.NowForClient().Date.AddDays(1);
                     btnLogisticareImportTrip.IsEnabled = false;
                     textBlockLogisticareAPIImportStatus.Text = string.Empty;
                     btnLogisticareImportTrip.Visibility = Visibility.Hidden;
@@ -406,7 +406,7 @@ namespace CymeVel.User_Controls
                 cboMASFundingSourceSelect.SelectedItem = listM.Select(x => x).FirstOrDefault();
 
                 tabItemMASImport.Visibility = System.Windows.Visibility.Visible;
-                datePickerMASImport.SelectedDate = UtilTool.NowForClient().Date.AddDays((double)1);
+                datePickerMASImport.SelectedDate = UtilTool.NowForClient().Date.AddDays(1);
                 btnMASImportTrip.IsEnabled = false;
                 textBlockMASAPIImportStatus.Text = string.Empty;
                 btnMASImportTrip.Visibility = Visibility.Hidden;
@@ -423,7 +423,7 @@ namespace CymeVel.User_Controls
                 cboMTMFundingSourceSelect.SelectedItem = listMTM.Select(x => x).FirstOrDefault();
 
                 tabItemMTMImport.Visibility = System.Windows.Visibility.Visible;
-                datePickerMTMImport.SelectedDate = UtilTool.NowForClient().Date.AddDays((double)1);
+                datePickerMTMImport.SelectedDate = UtilTool.NowForClient().Date.AddDays(1);
                 btnMTMImportTrip.IsEnabled = false;
                 textBlockMTMAPIImportStatus.Text = string.Empty;
                 btnMTMImportTrip.Visibility = Visibility.Hidden;
@@ -439,7 +439,7 @@ namespace CymeVel.User_Controls
                 cboTrapezeFundingSourceSelect.SelectedItem = listTrapeze.First();
 
                 tabItemTrapezeImport.Visibility = System.Windows.Visibility.Visible;
-                datePickerTrapezeImport.SelectedDate = UtilTool.NowForClient().Date.AddDays((double)1);
+                datePickerTrapezeImport.SelectedDate = UtilTool.NowForClient().Date.AddDays(1);
                 btnTrapezeImportTrip.IsEnabled = false;
                 textBlockTrapezeAPIImportStatus.Text = string.Empty;
                 btnTrapezeImportTrip.Visibility = Visibility.Hidden;

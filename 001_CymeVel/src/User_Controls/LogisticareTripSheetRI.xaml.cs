@@ -74,7 +74,7 @@ namespace CymeVel.User_Controls
 
             // Nine fixed widths for columns 0 to 8; column 9 takes the rest, so the array must
             // stay one shorter than the loop count.
-            double[] columnMinWidths = new double[] { 75, 100, 150, 30, (double)70, (double)70, (double)70, (double)55, (double)70 };
+            double[] columnMinWidths = new double[] { 75, 100, 150, 30, 70, 70, 70, 55, 70 };
             for (int i = 0; i < 10; i++)
             {
                 ColumnDefinition column = new ColumnDefinition();
@@ -134,7 +134,7 @@ namespace CymeVel.User_Controls
             gridRow.ColumnDefinitions.Clear();
             gridRow.Children.Clear();
 
-            double[] columnMinWidths = new double[] { 75, 100, 150, 30, (double)70, (double)70, (double)70, (double)55, (double)70 };
+            double[] columnMinWidths = new double[] { 75, 100, 150, 30, 70, 70, 70, 55, 70 };
             for (int i = 0; i < 10; i++)
             {
                 ColumnDefinition column = new ColumnDefinition();
