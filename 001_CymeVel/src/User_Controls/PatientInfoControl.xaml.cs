@@ -223,12 +223,12 @@ namespace CymeVel.User_Controls
                 // A missing id or 0 means no funding source, and the selection is cleared.
                 if (cust.FundingSourceId.HasValue && cust.FundingSourceId != 0)
                 {
-                    IEnumerable<FundingSource> s = (IEnumerable<FundingSource>)cboFundingCustomerSource.ItemsSource;
+                    IEnumerable<FundingSource> fundingSources = (IEnumerable<FundingSource>)cboFundingCustomerSource.ItemsSource;
                     try
                     {
                         // First throws if the id is not among the bound sources; the selection is
                         // then left as it was.
-                        FundingSource source = s.Where(x => x.FundingSourceId == cust.FundingSourceId).First();
+                        FundingSource source = fundingSources.Where(x => x.FundingSourceId == cust.FundingSourceId).First();
                         cboFundingCustomerSource.SelectedItem = source;
                     }
                     catch { ;}

@@ -131,22 +131,22 @@ namespace CymeVel.User_Controls
                 }
                 Grid myControl = (((App)Application.Current).CreateGPSPingToolTip((IRun)selRun, false));
                 ToolTipService.SetToolTip(btn, myControl);
-                MapLocControl1 c = new MapLocControl1();
-                var ts = System.DateTime.Now - selRun.LastPing.DateTime;
+                MapLocControl1 pingMarker = new MapLocControl1();
+                var pingAge = System.DateTime.Now - selRun.LastPing.DateTime;
                 // A ping older than 10 minutes is drawn in red to flag a stale position.
-                if (ts.TotalMinutes > 10)
+                if (pingAge.TotalMinutes > 10)
                 {
                     //Set color
-                    c.FillColor = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Red);
+                    pingMarker.FillColor = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Red);
                 }
                 else
                 {
-                    c.FillColor = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.SeaShell);
+                    pingMarker.FillColor = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.SeaShell);
                 }
 
                 // The circle is added before the button so the button is drawn on top of it at the
                 // same point.
-                useLayer.AddChild(c, new Location(selRun.LastPing.Latitude, selRun.LastPing.Longitude), PositionOrigin.Center);
+                useLayer.AddChild(pingMarker, new Location(selRun.LastPing.Latitude, selRun.LastPing.Longitude), PositionOrigin.Center);
                 useLayer.AddChild(btn, new Location(selRun.LastPing.Latitude, selRun.LastPing.Longitude), PositionOrigin.Center);
             }
             Button lastBtn;

@@ -118,16 +118,16 @@ namespace CymeVel.User_Controls
             {
                 _ignoreVehcileGroupSelectedChange = true;
             
-                foreach(var rs in this.tfHolder.SelectedRuns)
-                    rs.Selected = false;
+                foreach(var runSelect in this.tfHolder.SelectedRuns)
+                    runSelect.Selected = false;
 
                 var vgs = this.cboVehicGroup.ItemsSource as IEnumerable<VehicleGroupSelect>;
 
                 var selectedGroups = new List<Guid>();
-                foreach (var s in vgs)
+                foreach (var groupSelect in vgs)
                 {
-                    if (s.Selected)
-                        selectedGroups.Add(s.VehicleGroup.VehicleGroupId);
+                    if (groupSelect.Selected)
+                        selectedGroups.Add(groupSelect.VehicleGroup.VehicleGroupId);
                 }
 
                 // With no group ticked, or only the empty-Guid group, every run is selected.
@@ -577,9 +577,9 @@ namespace CymeVel.User_Controls
             if (selectedRuns != null)
             {
                 // preserve selections
-                foreach (var rs in selectedRuns)
+                foreach (var runSelect in selectedRuns)
                 {
-                    dictRunSelected.Add(rs.Run.RunId, rs.Selected);
+                    dictRunSelected.Add(runSelect.Run.RunId, runSelect.Selected);
                 }
             }
 
@@ -634,14 +634,14 @@ namespace CymeVel.User_Controls
 
         private void btnSelectAllRun_Click(object sender, RoutedEventArgs e)
         {
-            foreach (var rs in this.tfHolder.SelectedRuns)
-                rs.Selected = true;
+            foreach (var runSelect in this.tfHolder.SelectedRuns)
+                runSelect.Selected = true;
         }
 
         private void btnDeselectAllRun_Click(object sender, RoutedEventArgs e)
         {
-            foreach (var rs in this.tfHolder.SelectedRuns)
-                rs.Selected = false;
+            foreach (var runSelect in this.tfHolder.SelectedRuns)
+                runSelect.Selected = false;
         }
 
         private void tabControlMain_SelectionChanged(object sender, SelectionChangedEventArgs e)
