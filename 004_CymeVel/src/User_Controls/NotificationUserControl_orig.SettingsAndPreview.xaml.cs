@@ -134,32 +134,32 @@ namespace CymeVel.User_Controls
             {
                 if (e.Result != null)
                 {
-                    foreach (string str in e.Result)
+                    foreach (string notice in e.Result)
                     {
                         if (i == 0)
                         {
-                            txtNoteEmailSubjectPreview.Text = str;
+                            txtNoteEmailSubjectPreview.Text = notice;
                         }
                         else if (i == 1)
                         {
                             // The HTML body is rendered in the frame rather than shown as text.
-                            emailFrame.NavigateToString(str);
+                            emailFrame.NavigateToString(notice);
                         }
                         else if (i == 2)
                         {
-                            txtNoteVoicePreview.Text = str;
+                            txtNoteVoicePreview.Text = notice;
                         }
                         else if (i == 3)
                         {
-                            txtNoteTextPreview.Text = str;
+                            txtNoteTextPreview.Text = notice;
                         }
                         else if (i == 4)
                         {
-                            txtNoteFacilityEmailSubjectPreview.Text = str;
+                            txtNoteFacilityEmailSubjectPreview.Text = notice;
                         }
                         else if (i == 5)
                         {
-                            facilityEmailFrame.NavigateToString(str);
+                            facilityEmailFrame.NavigateToString(notice);
                         }
                         i++;
                     }
