@@ -224,9 +224,9 @@ namespace CymeVel.Views
 						var sb = new System.Text.StringBuilder();
 						sb.AppendLine("The following routes have not performed a pull-out yet. The trips on these routes will be late.");
 						sb.AppendLine(string.Empty);
-						foreach(var str in runsWithNoPullOut)
+						foreach(var routeLine in runsWithNoPullOut)
                         {
-							sb.AppendLine(str);
+							sb.AppendLine(routeLine);
                         }
 						MessageBox.Show(sb.ToString(), "Routes Running Late", MessageBoxButton.OK, MessageBoxImage.Exclamation);
 					}
