@@ -172,10 +172,10 @@ namespace CymeVel.User_Controls
 			// shows while waiting.
 			this.dgCustomers.ItemsSource = null;
 			this.customerCountLabel.Text = "Total Customers: 0";
-			SVServiceReference.Service1Client arg = ((App)Application.Current).GetSVServiceClient();
-			arg.GetCustomersWithHint2Completed += this.client_GetCustomersWithHint2Completed;
+			SVServiceReference.Service1Client svClient = ((App)Application.Current).GetSVServiceClient();
+			svClient.GetCustomersWithHint2Completed += this.client_GetCustomersWithHint2Completed;
 			base.Cursor = Cursors.Wait;
-			int? num = null;
+			int? fundingSourceId = null;
 			try
 			{
 				// With no funding source selected, the cast result is null and reading its id
@@ -187,7 +187,7 @@ namespace CymeVel.User_Controls
 			}
 			// A missing funding source is sent as 0. Each null-filter flag is true while its clear
 			// button is visible, meaning that filter is active.
-			arg.GetCustomersWithHint2Async(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, this.tbFirstName.Text, this.tbLastName.Text, this.tbHomePhone.Text, this.tbPolicy.Text, ((num = this._fundingSourceId) == null) ? 0 : num.Value, false, this._spaceTypeId, this.buttonNullCustEmailFilter.Visibility == Visibility.Visible, this.buttonNullCustVoiceFilter.Visibility == Visibility.Visible, this.buttonNullCustTextFilter.Visibility == Visibility.Visible, this.buttonNullCustOptoutFilter.Visibility == Visibility.Visible, this.isCustEmailInactiveFilter, this.isCustVoiceInactiveFilter, this.isCustTextInactiveFilter, this.isCustOptOutFilter);
+			svClient.GetCustomersWithHint2Async(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, this.tbFirstName.Text, this.tbLastName.Text, this.tbHomePhone.Text, this.tbPolicy.Text, ((fundingSourceId = this._fundingSourceId) == null) ? 0 : fundingSourceId.Value, false, this._spaceTypeId, this.buttonNullCustEmailFilter.Visibility == Visibility.Visible, this.buttonNullCustVoiceFilter.Visibility == Visibility.Visible, this.buttonNullCustTextFilter.Visibility == Visibility.Visible, this.buttonNullCustOptoutFilter.Visibility == Visibility.Visible, this.isCustEmailInactiveFilter, this.isCustVoiceInactiveFilter, this.isCustTextInactiveFilter, this.isCustOptOutFilter);
 			// The same-day column is hidden when proximity alerts are off; this method never shows
 			// it again.
 			if (!((App)Application.Current).ClientData.IsProximityAlertsEnabled)
