@@ -141,14 +141,14 @@ namespace CymeVel.Views
                 // one does, so every signature must match exactly one trip in _allTripsGetSchDay.
                 SchTrip schTrip = this._allTripsGetSchDay.Where<SchTrip>((Func<SchTrip, bool>)(x => x.TripGUID == sign.TripGUID)).Single<SchTrip>();
                 double? billingMiles = sign.BillingMiles;
-                double num;
+                double importedDistance;
                 // A signature without billing miles sets ImportedDistance to 0 and overwrites any
                 // distance the trip already had.
                 if (!billingMiles.HasValue)
-                    num = 0.0;
+                    importedDistance = 0.0;
                 else
-                    num = billingMiles.Value;
-                schTrip.ImportedDistance = num;
+                    importedDistance = billingMiles.Value;
+                schTrip.ImportedDistance = importedDistance;
                 SchEvent pickupEvent = schTrip.PickupEvent;
                 // This assumes every matched trip has a PickupEvent; the signature strokes always
                 // go on the pickup event.
