@@ -88,11 +88,11 @@ namespace CymeVel.Views
                         c.ObjectGuid.Equals(trip.TripGUID)).OrderByDescending(c => c.ChangeDateTime).FirstOrDefault();
                     if (changelog != null)
                     {
-                        var temp = changelog.UserName.Split('[');
+                        var userNameParts = changelog.UserName.Split('[');
 
-                        last_sch = temp[0].Trim();
-                        if (temp.Count() > 1)
-                            last_sch_method = temp[1].Replace('[', ' ').Replace(']', ' ').Trim();
+                        last_sch = userNameParts[0].Trim();
+                        if (userNameParts.Count() > 1)
+                            last_sch_method = userNameParts[1].Replace('[', ' ').Replace(']', ' ').Trim();
 
                         last_sch_del = string.Format("{0} {1}", changelog.ChangeDateTime.ToShortDateString(), changelog.ChangeDateTime.ToShortTimeString());
                     }

@@ -173,14 +173,14 @@ namespace CymeVel.Views
                             // the sheet is built by run straight away.
                             if (listEmployees.Count() > 0)
                             {
-                                var list = new ObservableCollection<int>();
+                                var empIds = new ObservableCollection<int>();
                                 foreach (var emp in listEmployees)
-                                    list.Add(emp);
+                                    empIds.Add(emp);
 
 
                                 var getEmployeeBreaksProxy = ((App)Application.Current).GetReportServiceClient();
                                 getEmployeeBreaksProxy.GetEmployeeBreakMinutesCompleted += getEmployeeBreaksProxy_GetEmployeeBreakMinutesCompleted;
-                                getEmployeeBreaksProxy.GetEmployeeBreakMinutesAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, list,
+                                getEmployeeBreaksProxy.GetEmployeeBreakMinutesAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, empIds,
                                     datePickerTripSheet.SelectedDate.Value.ToShortDateString(), datePickerTripSheetTo.SelectedDate.Value.ToShortDateString());
 
                                 this.Cursor = Cursors.Wait;
@@ -217,21 +217,21 @@ namespace CymeVel.Views
                         dataGridDriverRunEvents.ItemsSource = null;
                         dataGridDriverRuns.ItemsSource = null;
                         TimeSpan pickupTimeBuff = TimeSpan.FromMinutes(30), dropoffTimeBuff = TimeSpan.FromMinutes(30);
-                        double temp;
+                        double bufferMinutes;
 
                         // A buffer that does not parse resets the text box to 30 and keeps the
                         // 30-minute default; a numeric value is used as minutes, negative values
                         // included.
-                        if (double.TryParse(textBoxPickupBuffer.Text, out temp))
+                        if (double.TryParse(textBoxPickupBuffer.Text, out bufferMinutes))
                         {
-                            pickupTimeBuff = TimeSpan.FromMinutes(temp);
+                            pickupTimeBuff = TimeSpan.FromMinutes(bufferMinutes);
                         }
                         else
                             textBoxPickupBuffer.Text = "30";
 
-                        if (double.TryParse(textBoxDropoffBuffer.Text, out temp))
+                        if (double.TryParse(textBoxDropoffBuffer.Text, out bufferMinutes))
                         {
-                            dropoffTimeBuff = TimeSpan.FromMinutes(temp);
+                            dropoffTimeBuff = TimeSpan.FromMinutes(bufferMinutes);
                         }
                         else
                             textBoxDropoffBuffer.Text = "30";
@@ -303,11 +303,11 @@ namespace CymeVel.Views
                                     c.ObjectGuid.Equals(trip.TripGUID)).OrderByDescending(c => c.ChangeDateTime).FirstOrDefault();
                                 if (changelog != null)
                                 {
-                                    var temp = changelog.UserName.Split('[');
+                                    var userNameParts = changelog.UserName.Split('[');
 
-                                    last_sch = temp[0].Trim();
-                                    if (temp.Count() > 1)
-                                        last_sch_method = temp[1].Replace('[', ' ').Replace(']', ' ').Trim();
+                                    last_sch = userNameParts[0].Trim();
+                                    if (userNameParts.Count() > 1)
+                                        last_sch_method = userNameParts[1].Replace('[', ' ').Replace(']', ' ').Trim();
 
                                     last_sch_del = string.Format("{0} {1}", changelog.ChangeDateTime.ToShortDateString(), changelog.ChangeDateTime.ToShortTimeString());
                                 }
