@@ -659,7 +659,7 @@ namespace CymeVel.Views
                 DateTime dropoffDatePerform = (trip.DropoffEvent.PerformDateTime == null)
                 ? new DateTime(1900, 1, 1)
                 : trip.DropoffEvent.PerformDateTime.Value;
-                DateTime temp = new DateTime(1900, 1, 1);
+                DateTime defaultDateTime = new DateTime(1900, 1, 1);
                 if (String.IsNullOrEmpty(trip.RunName) || trip.RunName.ToUpper().Contains("PLACE HOLDER"))
                 {
                     statusInt = 0;
@@ -667,7 +667,7 @@ namespace CymeVel.Views
                 else
                 {
                     statusInt = 10;//Assigned status
-                    if (dropoffDatePerform.Date != temp.Date)
+                    if (dropoffDatePerform.Date != defaultDateTime.Date)
                     {
                         statusInt = 30;//Performed status
                     }
