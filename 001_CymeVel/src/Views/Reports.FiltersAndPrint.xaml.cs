@@ -407,10 +407,10 @@ namespace CymeVel.Views
         {
             var dlg = new PrintDialog();
 
-            var res = dlg.ShowDialog();
+            var result = dlg.ShowDialog();
             // A cancelled or closed dialog returns before any state is reset or the cursor
             // changes.
-            if (res != true) return;
+            if (result != true) return;
 
             myFTPrintDoc_BeginPrint();
 

@@ -469,9 +469,9 @@ namespace CymeVel.Views
             StoryboardProgressFadeOut.Begin();
         }
 
-        private void ChangeTextBlock(TextBlock tb, string str)
+        private void ChangeTextBlock(TextBlock tb, string text)
         {
-            tb.Text = str;
+            tb.Text = text;
 
         }
 
