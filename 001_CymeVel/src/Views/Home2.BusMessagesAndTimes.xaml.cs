@@ -629,9 +629,9 @@ namespace CymeVel.Views
 
         void PrintTripTypes(string msg)
         {
-            foreach (TabItem x in tabControlCharges.Items)
+            foreach (TabItem tab in tabControlCharges.Items)
             {
-                var t = (SchTrip)((ChargeControl)x.Content).DataContext;
+                var trip = (SchTrip)((ChargeControl)tab.Content).DataContext;
             }
         }
 

@@ -341,9 +341,9 @@ namespace CymeVel.Views
                         // Coordinates are ordered latitude, then longitude.
                         _newCommonLoc = new Microsoft.Maps.MapControl.WPF.Location(loc.Point.Coordinates[0], loc.Point.Coordinates[1]);
 
-                        var b = new Button();
-                        b.Style = (Style)((App)Application.Current).Resources["RoundButtonBlueSmall"];
-                        mapMain.mapLayerCustLoc.AddChild(b, _newCommonLoc, PositionOrigin.Center);
+                        var pinButton = new Button();
+                        pinButton.Style = (Style)((App)Application.Current).Resources["RoundButtonBlueSmall"];
+                        mapMain.mapLayerCustLoc.AddChild(pinButton, _newCommonLoc, PositionOrigin.Center);
                         mapMain.SetView(_newCommonLoc, 17);
 
                         await Dispatcher.BeginInvoke(new Action<Button>(SetButtonVisible), btnSaveNewCommonLoc1);
@@ -405,9 +405,9 @@ namespace CymeVel.Views
             }
         }
 
-        private void SetButtonVisible(Button b)
+        private void SetButtonVisible(Button button)
         {
-            b.Visibility = Visibility.Visible;
+            button.Visibility = Visibility.Visible;
         }
 
         private void StoryboardAddressesIn_Completed(object sender, EventArgs e)
