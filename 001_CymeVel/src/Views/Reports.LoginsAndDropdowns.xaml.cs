@@ -47,8 +47,8 @@ namespace CymeVel.Views
                     // quote breaks that row's columns. Missing pickup or appointment times give
                     // empty fields; PickupEvent, DropoffEvent and their locations must not be
                     // null.
-                    string r = $"\"{taItem.TripAuth.AuthNo}\",\"{taItem.TripAuth.CustomerName}\",\"{taItem.TripAuth.FundingSourceName}\",\"{taItem.TripAuth.FromDate.ToShortDateString()}\",\"{taItem.TripAuth.ToDate.ToShortDateString()}\",\"{taItem.TripAuth.CountInterval.ToString()}\",\"{taItem.TripAuth.NumTrip.ToString()}\",\"{taItem.TripAuth.TripsRemaining.ToString()}\",\"{taTrip.ServiceDate.ToShortDateString()}\",\"{(taTrip.PickupEvent.ReqTime != null ? taTrip.PickupEvent.ReqTime.Value.ToString(((App)Application.Current).TimeFormatString) : string.Empty)}\",\"{(taTrip.DropoffEvent.NoLaterThan != null ? taTrip.DropoffEvent.NoLaterThan.Value.ToString(((App)Application.Current).TimeFormatString) : string.Empty)}\",\"{taTrip.PickupEvent.EventName}\",\"{taTrip.PickupEvent.EventLocation.AddressSummary}\",\"{taTrip.DropoffEvent.EventName}\",\"{taTrip.DropoffEvent.EventLocation.AddressSummary}\"";
-                    sb.Append(r);
+                    string row = $"\"{taItem.TripAuth.AuthNo}\",\"{taItem.TripAuth.CustomerName}\",\"{taItem.TripAuth.FundingSourceName}\",\"{taItem.TripAuth.FromDate.ToShortDateString()}\",\"{taItem.TripAuth.ToDate.ToShortDateString()}\",\"{taItem.TripAuth.CountInterval.ToString()}\",\"{taItem.TripAuth.NumTrip.ToString()}\",\"{taItem.TripAuth.TripsRemaining.ToString()}\",\"{taTrip.ServiceDate.ToShortDateString()}\",\"{(taTrip.PickupEvent.ReqTime != null ? taTrip.PickupEvent.ReqTime.Value.ToString(((App)Application.Current).TimeFormatString) : string.Empty)}\",\"{(taTrip.DropoffEvent.NoLaterThan != null ? taTrip.DropoffEvent.NoLaterThan.Value.ToString(((App)Application.Current).TimeFormatString) : string.Empty)}\",\"{taTrip.PickupEvent.EventName}\",\"{taTrip.PickupEvent.EventLocation.AddressSummary}\",\"{taTrip.DropoffEvent.EventName}\",\"{taTrip.DropoffEvent.EventLocation.AddressSummary}\"";
+                    sb.Append(row);
                     sb.Append("\r\n");
                 }
             }
@@ -100,7 +100,7 @@ namespace CymeVel.Views
                     this.Cursor = Cursors.Wait;
                     // The export string is fully built before the file is opened, so a failure
                     // while building leaves no partial file behind.
-                    string s = ExportBillingDataGridForZalvoLia();
+                    string exportData = ExportBillingDataGridForZalvoLia();
                     this.Cursor = Cursors.Arrow;
                     try
                     {
@@ -111,7 +111,7 @@ namespace CymeVel.Views
                         {
                             using (StreamWriter writer = new StreamWriter(stream))
                             {
-                                writer.Write(s);
+                                writer.Write(exportData);
                                 writer.Close();
                             }
                             stream.Close();
@@ -344,7 +344,7 @@ namespace CymeVel.Views
 
         string GetActiveRunExcelExport()
         {
-            string s = string.Empty;
+            string excelData = string.Empty;
 
             List<string> lines = new List<string>();
             lines.Add(SchTrip.FormatCSVField("Run Name"));
@@ -365,7 +365,7 @@ namespace CymeVel.Views
             StringBuilder sb = new StringBuilder();
             sb.Append(String.Join(",", lines.ToArray()));
             sb.Append("\r\n");
-            s += sb.ToString();
+            excelData += sb.ToString();
 
             // Canceled runs are never exported. Each field goes through FormatCSVField, unlike the
             // trip authorization export.
@@ -382,15 +382,15 @@ namespace CymeVel.Views
                 linesa.Add(SchTrip.FormatCSVField(schRun.FromDateTime.DayOfWeek.ToString()));
                 linesa.Add(SchTrip.FormatCSVField(schRun.FromDateTime.ToString(((App)Application.Current).TimeFormatString)));
                 linesa.Add(SchTrip.FormatCSVField(schRun.ToDateTime.ToString(((App)Application.Current).TimeFormatString)));
-                string p = string.Empty;
-                string pi = string.Empty;
+                string pullOutTime = string.Empty;
+                string pullInTime = string.Empty;
                 // A run with no pull-out or pull-in time gives null here, which FormatCSVField
                 // receives as is. This uses the fixed "hh:mm t" pattern rather than the app's
                 // TimeFormatString.
-                p = schRun.PulloutDateTime?.ToString("hh:mm t");
-                pi = schRun.PullinDateTime?.ToString("hh:mm t");
-                linesa.Add(SchTrip.FormatCSVField(p));
-                linesa.Add(SchTrip.FormatCSVField(pi));
+                pullOutTime = schRun.PulloutDateTime?.ToString("hh:mm t");
+                pullInTime = schRun.PullinDateTime?.ToString("hh:mm t");
+                linesa.Add(SchTrip.FormatCSVField(pullOutTime));
+                linesa.Add(SchTrip.FormatCSVField(pullInTime));
                 // The "Num Trip" column holds TotalMiles, with 0 used when it is missing; odometer
                 // values are left blank instead.
                 linesa.Add(SchTrip.FormatCSVField((schRun.TotalMiles != null ? schRun.TotalMiles.Value : 0).ToString()));
@@ -401,10 +401,10 @@ namespace CymeVel.Views
                 StringBuilder sb1 = new StringBuilder();
                 sb1.Append(String.Join(",", linesa.ToArray()));
                 sb1.Append("\r\n");
-                s += sb1.ToString();
+                excelData += sb1.ToString();
             }
 
-            return s;
+            return excelData;
 
         }
 
