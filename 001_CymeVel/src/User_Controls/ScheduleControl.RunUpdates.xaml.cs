@@ -557,21 +557,21 @@ namespace CymeVel.User_Controls
                             run.MaxBreakMinutes = runBrInfo.MaxBreakMinutes;
                         }
 
-                        var p = ((App)Application.Current).DictVehicleLastGPS[run.VehicleId];
+                        var lastPing = ((App)Application.Current).DictVehicleLastGPS[run.VehicleId];
                         // The ping is copied field by field into the run's own NGPSPing, so the
                         // run does not share the cached object.
                         run.LastPing = new NGPSPing()
                         {
-                            Altitude = p.Altitude,
-                            DateTime = p.DateTime,
-                            Direction = p.Direction,
-                            GPSPingId = p.GPSPingId,
-                            Latitude = p.Latitude,
-                            Longitude = p.Longitude,
-                            MDCID = p.MDCID,
-                            Speed = p.Speed,
-                            VehicleId = p.VehicleId,
-                            MinutesEllapsed=p.MinutesEllapsed
+                            Altitude = lastPing.Altitude,
+                            DateTime = lastPing.DateTime,
+                            Direction = lastPing.Direction,
+                            GPSPingId = lastPing.GPSPingId,
+                            Latitude = lastPing.Latitude,
+                            Longitude = lastPing.Longitude,
+                            MDCID = lastPing.MDCID,
+                            Speed = lastPing.Speed,
+                            VehicleId = lastPing.VehicleId,
+                            MinutesEllapsed=lastPing.MinutesEllapsed
                         };
                     }
                     else
