@@ -140,8 +140,8 @@ namespace CymeVel.Views
 
 		private void buttonRun_Click(object sender, RoutedEventArgs e)
 		{
-			var r = (SchRun)((Button)sender).DataContext;
-			OverViewToRun(r);
+			var run = (SchRun)((Button)sender).DataContext;
+			OverViewToRun(run);
 		}
 
 		private void textBlockRunName_MouseEnter(object sender, MouseEventArgs e)
@@ -158,12 +158,12 @@ namespace CymeVel.Views
 
 		private void textBlockRunName_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
 		{
-			var r = (RunAndEvent)((Border)((TextBlock)sender).Parent).DataContext;
+			var runAndEvent = (RunAndEvent)((Border)((TextBlock)sender).Parent).DataContext;
 			if (_schControl.stackPanelSelections.Visibility == Visibility.Collapsed)
 			{
 				_schControl.stackPanelSelections.Visibility = Visibility.Visible;
 			}
-			OverViewToRun(r.Run);
+			OverViewToRun(runAndEvent.Run);
 		}
 
 		public List<int> _RunsIdsWithUnAckSchChanges { get; set; }
