@@ -176,10 +176,10 @@ namespace CymeVel.Views
                 // The trip filter applies only when the Other list has items. With items but none
                 // selected, every trip passes; otherwise a trip passes when its Other or Other1
                 // value, chosen by radio button, is selected.
-                var lst = cboOther.ItemsSource;
-                var selectedTripOthers = lst == null ? new List<String>() : ((ObservableCollection<TripOtherSelect>)lst).Where(x => x.Selected).Select(x => x.TripOther.Value).ToList();
+                var tripOtherItems = cboOther.ItemsSource;
+                var selectedTripOthers = tripOtherItems == null ? new List<String>() : ((ObservableCollection<TripOtherSelect>)tripOtherItems).Where(x => x.Selected).Select(x => x.TripOther.Value).ToList();
 
-                if (lst != null && ((ObservableCollection<TripOtherSelect>)lst).Count > 0)
+                if (tripOtherItems != null && ((ObservableCollection<TripOtherSelect>)tripOtherItems).Count > 0)
                 {
                     var newTrips = new ObservableCollection<SchTrip>();
                     foreach (var item in _allTripsGetSchDay.Where(x =>
