@@ -413,16 +413,16 @@ namespace CymeVel.Views
         {
             Service1Client client =
                     ((App)Application.Current).GetSVServiceClient();
-            var s = (Speed)sender;
+            var speed = (Speed)sender;
             // Zero and negative speeds are never saved. The value is put back to prevSpeed when
             // that is positive, and that assignment raises PropertyChanged again, which then takes
             // the save path below.
-            if (s.SpeedMPH <= 0)
+            if (speed.SpeedMPH <= 0)
             {
                 if (MessageBox.Show("Speed cannot be set to 0") == MessageBoxResult.OK)
                 {
                     if (prevSpeed > 0)
-                        s.SpeedMPH = prevSpeed;
+                        speed.SpeedMPH = prevSpeed;
                     return;
                 }
             }
@@ -431,8 +431,8 @@ namespace CymeVel.Views
                 client.UpdateSpeedAsync(
                       ((App)Application.Current).WCFToken,
                       ((App)Application.Current).User.SVClientId,
-                      s.SpeedId,
-                      s.SpeedMPH);
+                      speed.SpeedId,
+                      speed.SpeedMPH);
             }
         }
 

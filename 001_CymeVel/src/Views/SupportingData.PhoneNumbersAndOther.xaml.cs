@@ -705,12 +705,12 @@ namespace CymeVel.Views
                 MessageBox.Show("You don't have permission to delete Vehicle Group");
                 return;
             }
-            var v = (VehicleGroup)((Button)sender).DataContext;
-            if (MessageBox.Show("Are you SURE you want to delete Vehicle Group '" + v.Name + "'?", "Confirm Delete", MessageBoxButton.OKCancel) == MessageBoxResult.OK)
+            var vehicleGroup = (VehicleGroup)((Button)sender).DataContext;
+            if (MessageBox.Show("Are you SURE you want to delete Vehicle Group '" + vehicleGroup.Name + "'?", "Confirm Delete", MessageBoxButton.OKCancel) == MessageBoxResult.OK)
             {
                 var brokerageServiceProxy = ((App)Application.Current).GetBrokerageServiceProxy();
                 brokerageServiceProxy.DeleteVehicleGroupCompleted += new EventHandler<DeleteVehicleGroupCompletedEventArgs>(brokerageServiceProxy_DeleteVehicleGroupCompleted);
-                brokerageServiceProxy.DeleteVehicleGroupAsync(((App)Application.Current).User.SVClientId, v.VehicleGroupId);
+                brokerageServiceProxy.DeleteVehicleGroupAsync(((App)Application.Current).User.SVClientId, vehicleGroup.VehicleGroupId);
                 Cursor = Cursors.Wait;
             }
         }
