@@ -400,8 +400,8 @@ namespace CymeVel.User_Controls
                     // Only one live row is built per customer; a customer with several trips that
                     // day shows the pickup and appointment times of the first trip met in the
                     // returned list.
-                    var test = _LiveList.Where(x => x.CustomerId == cutomerId).FirstOrDefault();
-                    if (test == null)
+                    var existingLiveView = _LiveList.Where(x => x.CustomerId == cutomerId).FirstOrDefault();
+                    if (existingLiveView == null)
                     {
                         NotificationLiveProcessView liveview = new NotificationLiveProcessView();
                         liveview.LanguageCode = _liveDictCustomer[cutomerId].LanguageCode;

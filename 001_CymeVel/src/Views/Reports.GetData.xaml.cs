@@ -480,15 +480,15 @@ namespace CymeVel.Views {
         /// </summary>
         private void getTripAuthReportItemProxy_GetUnauthorizedTripsForAuthsCompleted(object sender, CymeVel.ReportService.GetUnauthorizedTripsForAuthsCompletedEventArgs e) {
             int numDone = 0;
-            foreach (SVModel.AuthTripCollection val in e.Result) {
+            foreach (SVModel.AuthTripCollection tripsAndExcess in e.Result) {
                 SVModel.TripAuthorization selAuth = this._tripAuthList[numDone];
                 // Only authorizations that have trips outside the authorization are added to the
                 // report; the others are just counted as done.
-                if ((val.TripList.Count > 0)) {
+                if ((tripsAndExcess.TripList.Count > 0)) {
                     // The authorization is copied field by field into a new object. Any
                     // CountInterval other than Monthly becomes Total in the copy.
                     this._tripAuthReportItemList.Add(new SVModel.TripAuthReportItem() {
-                                ExcessMiles = new System.Nullable<double>(val.ExcessMiles),
+                                ExcessMiles = new System.Nullable<double>(tripsAndExcess.ExcessMiles),
                                 TripAuth = new TripAuthorization() {
                                             AuthId = selAuth.AuthId,
                                             AuthNo = selAuth.AuthNo,
@@ -516,7 +516,7 @@ namespace CymeVel.Views {
                                             PastPerformedTrips = selAuth.PastPerformedTrips,
                                             UnauthorizedTrips = selAuth.UnauthorizedTrips,
                                             UnauthroizedMiles = selAuth.UnauthroizedMiles},
-                                TripList = val.TripList});
+                                TripList = tripsAndExcess.TripList});
                 }
                 numDone = (numDone + 1);
                 progressBar2.Value++;

@@ -90,12 +90,12 @@ namespace CymeVel.Views
 
             //fundingsource
             List<FundingSource> distinctFundingSources = theTripList.Where(x => x.FundingSource != null).Select(x => x.FundingSource).Distinct().ToList();
-            HICFAValues val = null;
+            HICFAValues additionalInfo = null;
             // Values from _hicfValues are looked up only when every trip with a funding source
-            // shares the same one. With zero sources, or two or more, val stays null.
+            // shares the same one. With zero sources, or two or more, additionalInfo stays null.
             if (distinctFundingSources.Count == 1)
             {
-                val = this._hicfValues.Where(x => (x.RowId == Guid.Empty && distinctFundingSources[0].AddlCoRowId == null) || x.RowId == distinctFundingSources[0].AddlCoRowId).FirstOrDefault();
+                additionalInfo = this._hicfValues.Where(x => (x.RowId == Guid.Empty && distinctFundingSources[0].AddlCoRowId == null) || x.RowId == distinctFundingSources[0].AddlCoRowId).FirstOrDefault();
             }
 
             string drivrname = string.Empty;
@@ -230,7 +230,7 @@ namespace CymeVel.Views
                     case TripSheetDisplayOptions.LogisticareStyle.AHCCCSArizona:
                         // The AHCCCS sheet reads the vehicle name and capacity type from _runList
                         // at the print index, so this style expects that slot to hold a run.
-                        myAHCCCSTripSheet = new AHCCCSTripSheet(this.datePickerTripSheet.SelectedDate.Value, this.datePickerTripSheetTo.SelectedDate.Value, drivrname, this._runList[this._printEmployeeIndex].VehicleName, this._runList[this._printEmployeeIndex].CapacityType, employee, val);
+                        myAHCCCSTripSheet = new AHCCCSTripSheet(this.datePickerTripSheet.SelectedDate.Value, this.datePickerTripSheetTo.SelectedDate.Value, drivrname, this._runList[this._printEmployeeIndex].VehicleName, this._runList[this._printEmployeeIndex].CapacityType, employee, additionalInfo);
                         break;
 
                     case TripSheetDisplayOptions.LogisticareStyle.RhodeIsland:
