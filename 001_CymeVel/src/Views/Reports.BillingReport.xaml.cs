@@ -256,7 +256,7 @@ namespace CymeVel.Views
                     decimal sumOfPaid = allTripsForCustomer.Where(x => x.AmountPaid.HasValue).Sum(x => x.AmountPaid.Value);
                     tripCharges += sumOfTripsCharges;
 
-                    BillingSheetPrintPage1 test = new BillingSheetPrintPage1(datePickerTripSheet.SelectedDate.Value, 
+                    BillingSheetPrintPage1 billingSheet = new BillingSheetPrintPage1(datePickerTripSheet.SelectedDate.Value, 
                         datePickerTripSheetTo.SelectedDate.Value, 
                         custDictEntry.Value, 
                         fundingSource, 
@@ -268,14 +268,14 @@ namespace CymeVel.Views
                         TripSheetColDefTool.CurActiveBillingSheetDef);
                     foreach (SchTrip t in allTripsForCustomer)
                     {
-                        test.AddRow(t);
+                        billingSheet.AddRow(t);
                     }
                     Border customerTripBorder = new Border();
                     // The sheet width follows the page orientation: 816 when portrait, 1056 when
                     // landscape.
                     customerTripBorder.Width = TripSheetColDefTool.CurActiveBillingSheetDef.IsPortrait ? 816 : 1056;
                     customerTripBorder.Background = new SolidColorBrush(Colors.White);
-                    customerTripBorder.Child = test;
+                    customerTripBorder.Child = billingSheet;
                     stackPanelBilling.Children.Add(customerTripBorder);
                 }
 
