@@ -252,8 +252,8 @@ namespace CymeVel.Views
             List<Guid> tripList = (List<Guid>)sender;
 
             // The whole list is copied first so the filter runs on a snapshot of the trips.
-            List<SchTrip> t = _schControl.AllTrips.ToList();  // hack: just to access WHERE clause
-            List<SchTrip> myTrips = t.Where(x => tripList.Contains(x.TripGUID)).ToList();
+            List<SchTrip> allTrips = _schControl.AllTrips.ToList();  // hack: just to access WHERE clause
+            List<SchTrip> myTrips = allTrips.Where(x => tripList.Contains(x.TripGUID)).ToList();
 
             dgUnSch.Dispatcher.Invoke(new Action(() =>
             {
@@ -532,10 +532,10 @@ namespace CymeVel.Views
 
                 TripMsgInfo msgInfo = (TripMsgInfo)sender;
 
-                List<SchTrip> t = _schControl.AllTrips.ToList();  // hack: just to access WHERE clause
+                List<SchTrip> allTrips = _schControl.AllTrips.ToList();  // hack: just to access WHERE clause
                 // A trip already in the list is skipped, so a repeated add notice does not insert
                 // it twice.
-                if (t.Where(x => x.TripGUID == msgInfo.TripGUID).FirstOrDefault() != null) return;
+                if (allTrips.Where(x => x.TripGUID == msgInfo.TripGUID).FirstOrDefault() != null) return;
 
                 // Only trips for today's service date are added to the live lists; notices for
                 // other dates are ignored.
@@ -575,11 +575,11 @@ namespace CymeVel.Views
 
                 TripMsgInfo tli = (TripMsgInfo)sender;
                 // A lock or unlock for a trip not in the list is ignored.
-                SchTrip t = _schControl.AllTrips.Where(x => x.TripGUID == tli.TripGUID).FirstOrDefault();
-                if (t != null)
+                SchTrip trip = _schControl.AllTrips.Where(x => x.TripGUID == tli.TripGUID).FirstOrDefault();
+                if (trip != null)
                 {
-                    t.LockedForEdit = false;
-                    t.LockedBy = string.Empty;
+                    trip.LockedForEdit = false;
+                    trip.LockedBy = string.Empty;
                 }
             }));
         }
@@ -594,11 +594,11 @@ namespace CymeVel.Views
                 }
 
                 TripMsgInfo tli = (TripMsgInfo)sender;
-                SchTrip t = _schControl.AllTrips.Where(x => x.TripGUID == tli.TripGUID).FirstOrDefault();
-                if (t != null)
+                SchTrip trip = _schControl.AllTrips.Where(x => x.TripGUID == tli.TripGUID).FirstOrDefault();
+                if (trip != null)
                 {
-                    t.LockedForEdit = true;
-                    t.LockedBy = tli.MsgOriginator;
+                    trip.LockedForEdit = true;
+                    trip.LockedBy = tli.MsgOriginator;
                 }
             }));
         }
@@ -614,8 +614,8 @@ namespace CymeVel.Views
 
                 TripMsgInfo msgInfo = (TripMsgInfo)sender;
 
-                List<SchTrip> t = _schControl.AllTrips.ToList();  // hack: just to access WHERE clause
-                SchTrip changedTrip = t.Where(x => x.TripGUID == msgInfo.TripGUID).FirstOrDefault();
+                List<SchTrip> allTrips = _schControl.AllTrips.ToList();  // hack: just to access WHERE clause
+                SchTrip changedTrip = allTrips.Where(x => x.TripGUID == msgInfo.TripGUID).FirstOrDefault();
                 if (changedTrip != null)
                 {
                     // update trip (if needed: note - must do now before _schControl.FillInRunInfo(...))
