@@ -283,20 +283,20 @@ namespace CymeVel.Views
                 // messages; an acknowledgement for an unknown message id changes nothing.
                 if (_schControl.RunDictionary.ContainsKey(msgInfo.RunId) && _schControl.RunDictionary[msgInfo.RunId].PendingMessages != null)
                 {
-                    SchRun r = _schControl.RunDictionary[msgInfo.RunId];
-                    MDCDispatchMessage m =
-                        r.PendingMessages.Where(x => x.DispatchMessageId == msgInfo.DispatchMessageId).FirstOrDefault();
-                    if (m != null)
+                    SchRun run = _schControl.RunDictionary[msgInfo.RunId];
+                    MDCDispatchMessage message =
+                        run.PendingMessages.Where(x => x.DispatchMessageId == msgInfo.DispatchMessageId).FirstOrDefault();
+                    if (message != null)
                     {
-                        m.AcknowledgedBy = msgInfo.UserName;
-                        m.Acknowleged = true;
-                        m.AcknowlegedDateTime = msgInfo.EventActionTime;
+                        message.AcknowledgedBy = msgInfo.UserName;
+                        message.Acknowleged = true;
+                        message.AcknowlegedDateTime = msgInfo.EventActionTime;
 
                         // A cancel acknowledgement also cancels the service event on the run, but
                         // only after the matching pending message was found.
                         if (msgInfo.WasCancelMsg)
                         {
-                            _schControl.CancelEvent(r, msgInfo.ServiceId);
+                            _schControl.CancelEvent(run, msgInfo.ServiceId);
                         }
                     }
                 }
@@ -315,15 +315,15 @@ namespace CymeVel.Views
                 TripMsgInfo msgInfo = (TripMsgInfo)sender;
                 if (_schControl.RunDictionary.ContainsKey(msgInfo.RunId))
                 {
-                    SchRun r = _schControl.RunDictionary[msgInfo.RunId];
+                    SchRun run = _schControl.RunDictionary[msgInfo.RunId];
                     // Runs may start without a pending-message collection; it is created on the
                     // first driver message.
-                    if (r.PendingMessages == null)
+                    if (run.PendingMessages == null)
                     {
-                        r.PendingMessages = new ObservableCollection<MDCDispatchMessage>();
+                        run.PendingMessages = new ObservableCollection<MDCDispatchMessage>();
                     }
 
-                    r.PendingMessages.Add(new MDCDispatchMessage()
+                    run.PendingMessages.Add(new MDCDispatchMessage()
                     {
                         AcknowledgedBy = string.Empty,
                         Acknowleged = false,
@@ -335,13 +335,13 @@ namespace CymeVel.Views
                         IsScheduleChangeMessage = false,
                         MessageDateTime = msgInfo.EventActionTime,
                         MessageText = msgInfo.MsgText,
-                        RunId = r.RunId
+                        RunId = run.RunId
                     });
 
                     // check for any changes in the run's filter conformance:
-                    bool oldConformanceStatus = RunConformsToFilters(r);
-                    r.UpdateStatus(null);
-                    if (RunConformsToFilters(r) != oldConformanceStatus) RefreshRunsDataGrid();
+                    bool oldConformanceStatus = RunConformsToFilters(run);
+                    run.UpdateStatus(null);
+                    if (RunConformsToFilters(run) != oldConformanceStatus) RefreshRunsDataGrid();
                 }
             }));
         }
@@ -358,15 +358,15 @@ namespace CymeVel.Views
                 GPSMsgInfo msgInfo = (GPSMsgInfo)sender;
                 if (_schControl.RunDictionary.ContainsKey(msgInfo.RunId))
                 {
-                    SchRun r = _schControl.RunDictionary[msgInfo.RunId];
+                    SchRun run = _schControl.RunDictionary[msgInfo.RunId];
                     // Only a ping newer than the stored one is applied, so a late or duplicate GPS
                     // notice never moves the vehicle backwards; the first ping for a run is always
                     // taken.
-                    if (r.LastPing == null || r.LastPing.DateTime < msgInfo.DateTime)
+                    if (run.LastPing == null || run.LastPing.DateTime < msgInfo.DateTime)
                     {
-                        if (r.LastPing == null)
+                        if (run.LastPing == null)
                         {
-                            r.LastPing = new NGPSPing
+                            run.LastPing = new NGPSPing
                             {
                                 Latitude = msgInfo.Lat,
                                 Longitude = msgInfo.Lon,
@@ -389,24 +389,24 @@ namespace CymeVel.Views
                             // This is the gap since the previous ping, computed before the stored
                             // time is overwritten below. Previous ping at 10:02 and local time now
                             // 10:15 gives 13 minutes.
-                            double timeSinceLastping = (lclTime.DateTime - r.LastPing.DateTime).TotalMinutes;
-                            r.TimeSinceLastPing = timeSinceLastping;
+                            double timeSinceLastping = (lclTime.DateTime - run.LastPing.DateTime).TotalMinutes;
+                            run.TimeSinceLastPing = timeSinceLastping;
 
                             // The stored ping object is updated in place rather than replaced, so
-                            // anything already holding r.LastPing sees the new position.
-                            r.LastPing.MinutesEllapsed = timeSinceLastping;
-                            r.LastPing.Latitude = msgInfo.Lat;
-                            r.LastPing.Longitude = msgInfo.Lon;
-                            r.LastPing.Speed = msgInfo.Speed;
-                            r.LastPing.DateTime = msgInfo.DateTime;
-                            r.LastPing.Direction = msgInfo.Direction;
-                            r.LastPing.Altitude = msgInfo.Altitude;
+                            // anything already holding run.LastPing sees the new position.
+                            run.LastPing.MinutesEllapsed = timeSinceLastping;
+                            run.LastPing.Latitude = msgInfo.Lat;
+                            run.LastPing.Longitude = msgInfo.Lon;
+                            run.LastPing.Speed = msgInfo.Speed;
+                            run.LastPing.DateTime = msgInfo.DateTime;
+                            run.LastPing.Direction = msgInfo.Direction;
+                            run.LastPing.Altitude = msgInfo.Altitude;
                         }
 
                         // check for any changes in the run's filter conformance:
-                        bool oldConformanceStatus = RunConformsToFilters(r);
-                        r.UpdateStatus(null);
-                        if (RunConformsToFilters(r) != oldConformanceStatus) RefreshRunsDataGrid();
+                        bool oldConformanceStatus = RunConformsToFilters(run);
+                        run.UpdateStatus(null);
+                        if (RunConformsToFilters(run) != oldConformanceStatus) RefreshRunsDataGrid();
 
                         // The application-wide last-GPS table is created on first use and shared
                         // by run id; existing entries are updated field by field so other holders
@@ -416,88 +416,88 @@ namespace CymeVel.Views
                             ((App)(Application.Current)).DictVehicleLastGPS = new Dictionary<int, GPSPing>();
                         }
 
-                        if (((App)(Application.Current)).DictVehicleLastGPS.ContainsKey(r.RunId))
+                        if (((App)(Application.Current)).DictVehicleLastGPS.ContainsKey(run.RunId))
                         {
-                            ((App)(Application.Current)).DictVehicleLastGPS[r.RunId].Latitude =
-                                r.LastPing.Latitude;
-                            ((App)(Application.Current)).DictVehicleLastGPS[r.RunId].Longitude =
-                                r.LastPing.Longitude;
-                            ((App)(Application.Current)).DictVehicleLastGPS[r.RunId].Direction =
-                                r.LastPing.Direction;
-                            ((App)(Application.Current)).DictVehicleLastGPS[r.RunId].DateTime =
-                                r.LastPing.DateTime;
-                            ((App)(Application.Current)).DictVehicleLastGPS[r.RunId].Altitude =
-                                r.LastPing.Altitude;
-                            ((App)(Application.Current)).DictVehicleLastGPS[r.RunId].Speed =
-                                r.LastPing.Speed;
-                            ((App)(Application.Current)).DictVehicleLastGPS[r.RunId].MinutesEllapsed =
-                                r.LastPing.MinutesEllapsed;
+                            ((App)(Application.Current)).DictVehicleLastGPS[run.RunId].Latitude =
+                                run.LastPing.Latitude;
+                            ((App)(Application.Current)).DictVehicleLastGPS[run.RunId].Longitude =
+                                run.LastPing.Longitude;
+                            ((App)(Application.Current)).DictVehicleLastGPS[run.RunId].Direction =
+                                run.LastPing.Direction;
+                            ((App)(Application.Current)).DictVehicleLastGPS[run.RunId].DateTime =
+                                run.LastPing.DateTime;
+                            ((App)(Application.Current)).DictVehicleLastGPS[run.RunId].Altitude =
+                                run.LastPing.Altitude;
+                            ((App)(Application.Current)).DictVehicleLastGPS[run.RunId].Speed =
+                                run.LastPing.Speed;
+                            ((App)(Application.Current)).DictVehicleLastGPS[run.RunId].MinutesEllapsed =
+                                run.LastPing.MinutesEllapsed;
                         }
                         else
                         {
-                            ((App)(Application.Current)).DictVehicleLastGPS.Add(r.RunId, new GPSPing()
+                            ((App)(Application.Current)).DictVehicleLastGPS.Add(run.RunId, new GPSPing()
                             {
-                                Latitude = r.LastPing.Latitude, 
-                                Longitude = r.LastPing.Longitude, 
-                                Direction = r.LastPing.Direction, 
-                                DateTime = r.LastPing.DateTime, 
-                                Altitude = r.LastPing.Altitude, 
-                                Speed = r.LastPing.Speed,
-                                MinutesEllapsed = r.LastPing.MinutesEllapsed,
-                                GPSPingId = r.LastPing.GPSPingId,
-                                MDCID = r.LastPing.MDCID,
-                                VehicleId = r.LastPing.VehicleId
+                                Latitude = run.LastPing.Latitude, 
+                                Longitude = run.LastPing.Longitude, 
+                                Direction = run.LastPing.Direction, 
+                                DateTime = run.LastPing.DateTime, 
+                                Altitude = run.LastPing.Altitude, 
+                                Speed = run.LastPing.Speed,
+                                MinutesEllapsed = run.LastPing.MinutesEllapsed,
+                                GPSPingId = run.LastPing.GPSPingId,
+                                MDCID = run.LastPing.MDCID,
+                                VehicleId = run.LastPing.VehicleId
                             });
                         }
 
                         // The overview map is redrawn for this vehicle only while it is shown and
                         // the vehicle passes the display filter; otherwise the cached markers stay
                         // as they were.
-                        if (griMapOverView.Visibility == Visibility.Visible && ShouldDisplayVehicle(r))
+                        if (griMapOverView.Visibility == Visibility.Visible && ShouldDisplayVehicle(run))
                         {
                             // The old marker and label are removed before new ones are added, so
                             // each run has at most one button and one label on the layer.
-                            if (_dictMapControlLayer.ContainsKey(r.RunId))
+                            if (_dictMapControlLayer.ContainsKey(run.RunId))
                             {
-                                mapOverView.mapLayerAllVehicles.Children.Remove(_dictMapControlLayer[r.RunId]);
+                                mapOverView.mapLayerAllVehicles.Children.Remove(_dictMapControlLayer[run.RunId]);
                             }
-                            if (_dictMapButtonLayer.ContainsKey(r.RunId))
+                            if (_dictMapButtonLayer.ContainsKey(run.RunId))
                             {
-                                mapOverView.mapLayerAllVehicles.Children.Remove(_dictMapButtonLayer[r.RunId]);
+                                mapOverView.mapLayerAllVehicles.Children.Remove(_dictMapButtonLayer[run.RunId]);
                             }
 
                             MapLocControl1 tb;
-                            Button b = CreateGPSButton(r, out tb);
+                            Button b = CreateGPSButton(run, out tb);
 
-                            if (!_dictMapButtonLayer.ContainsKey(r.RunId))
+                            if (!_dictMapButtonLayer.ContainsKey(run.RunId))
                             {
-                                _dictMapButtonLayer.Add(r.RunId, b);
+                                _dictMapButtonLayer.Add(run.RunId, b);
                             }
                             else
                             {
-                                _dictMapButtonLayer[r.RunId] = b;
+                                _dictMapButtonLayer[run.RunId] = b;
                             }
 
                             if (tb != null)
                             {
                                 // Blip colour follows run status: yellow when loaded, magenta en
                                 // route, otherwise the configured selected-vehicle colour.
-                                tb.FillColor = r.CurrentRunStatus == SchRun.RunStatus.Loaded ? new SolidColorBrush(Colors.Yellow) : r.CurrentRunStatus == SchRun.RunStatus.EnRoute ? new SolidColorBrush(Colors.Magenta) :    new SolidColorBrush(_schControl.VehicleAnimator.VehicDisplayOptions.SelectedVehiclesBlipColor);
+                                tb.FillColor = run.CurrentRunStatus == SchRun.RunStatus.Loaded ? new SolidColorBrush(Colors.Yellow) : run.CurrentRunStatus == SchRun.RunStatus.EnRoute ? new SolidColorBrush(Colors.Magenta) :    new SolidColorBrush(_schControl.VehicleAnimator.VehicDisplayOptions.SelectedVehiclesBlipColor);
 
-                                mapOverView.mapLayerAllVehicles.AddChild(tb, new Microsoft.Maps.MapControl.WPF.Location(r.LastPing.Latitude, r.LastPing.Longitude),
+                                mapOverView.mapLayerAllVehicles.AddChild(tb, new Microsoft.Maps.MapControl.WPF.Location(run.LastPing.Latitude, run.LastPing.Longitude),
                                     PositionOrigin.Center);
 
-                                if (!_dictMapControlLayer.ContainsKey(r.RunId))
+                                if (!_dictMapControlLayer.ContainsKey(run.RunId))
                                 {
-                                    _dictMapControlLayer.Add(r.RunId, tb);
+                                    _dictMapControlLayer.Add(run.RunId, tb);
                                 }
                                 else
                                 {
-                                    _dictMapControlLayer[r.RunId] = tb;
+                                    _dictMapControlLayer[run.RunId] = tb;
                                 }
                             }
                             
-                            mapOverView.mapLayerAllVehicles.AddChild(b, new Microsoft.Maps.MapControl.WPF.Location(r.LastPing.Latitude, r.LastPing.Longitude),
+                            mapOverView.mapLayerAllVehicles.AddChild(b, new Microsoft.Maps.MapControl.WPF.Location(run.LastPing.Latitude, run.LastPing.Longitude),
                                 PositionOrigin.Center);
                         }
 
@@ -505,12 +505,12 @@ namespace CymeVel.Views
                         // map is hidden.
                         if (_schControl != null)
                         {
-                            _schControl.RunCurPossitionUpdate(r);
+                            _schControl.RunCurPossitionUpdate(run);
                         }
 
                         // The run detail panel is refreshed only when the message view is open and
                         // this run is the selected one.
-                        if (gridMessages.Visibility == Visibility.Visible && r == _schControl.GetSelectedRun())
+                        if (gridMessages.Visibility == Visibility.Visible && run == _schControl.GetSelectedRun())
                         {
                             ucRunActivity.ResfreshDisplay(_schControl.GetSelectedRun(), myMapDetail.MapLayerCurGPS,
                                 myMapDetail.MapLayerCurGPS,
