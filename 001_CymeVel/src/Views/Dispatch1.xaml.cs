@@ -277,13 +277,13 @@ namespace CymeVel.Views
 				{
 					if (_schControl.RunDictionary.ContainsKey(tli.RunId) == true)
 					{
-						SchRun r = _schControl.RunDictionary[tli.RunId];
+						SchRun newRun = _schControl.RunDictionary[tli.RunId];
 						// The run, both events' RunIds and the run name are set together so the
 						// trip, its events and the displayed name agree on the run.
-						tripUnSch.TripRun = r;
-						tripUnSch.PickupEvent.RunId = r.RunId;
-						tripUnSch.DropoffEvent.RunId = r.RunId;
-						tripUnSch.RunName = r.RunName;
+						tripUnSch.TripRun = newRun;
+						tripUnSch.PickupEvent.RunId = newRun.RunId;
+						tripUnSch.DropoffEvent.RunId = newRun.RunId;
+						tripUnSch.RunName = newRun.RunName;
 						tripUnSch.IsCanceled = false;
 						UpdateUnschGrid();
 						_schControl.UpdateUnschGrid();
