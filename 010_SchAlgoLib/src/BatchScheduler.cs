@@ -47,38 +47,38 @@ namespace SchAlgoLib
 
             // Frozen trips include pickups on cancelled runs too, since this loop does not filter
             // IsCanceled.
-            foreach (var v in _runList)
+            foreach (var run in _runList)
             {
-                foreach (var e in v.Events.Where(x => x.EventType == RunEventEnum.RunEventType.Pickup))
+                foreach (var pickup in run.Events.Where(x => x.EventType == RunEventEnum.RunEventType.Pickup))
                 {
-                    _frozenTrips.Add(e.TripGUID);
+                    _frozenTrips.Add(pickup.TripGUID);
                 }
             }
 
             _spaceTypeCountDict = new Dictionary<Guid, Dictionary<ISpaceType, int>>();
             _validRunPerTripDict = new Dictionary<int, List<Guid>>();
             
-            foreach (var v in _allTripList)
+            foreach (var trip in _allTripList)
             {
-                _spaceTypeCountDict.Add(v.TripGUID, CreateSpaceCountDict(v));
+                _spaceTypeCountDict.Add(trip.TripGUID, CreateSpaceCountDict(trip));
             }
 
-            foreach (var r in _runList.Where(x => !x.IsCanceled).ToList())
+            foreach (var run in _runList.Where(x => !x.IsCanceled).ToList())
             {
-                foreach (var e in r.Events.Where(x => x.EventType == RunEventEnum.RunEventType.Pickup).ToList())
+                foreach (var pickup in run.Events.Where(x => x.EventType == RunEventEnum.RunEventType.Pickup).ToList())
                 {
                     // Pickups already on runs are counted from their event fields, as they may not
                     // appear in _allTripList; a trip on a run that also appears in _allTripList
                     // takes its count from that run's event.
-                    _spaceTypeCountDict[e.TripGUID] = CreateSpaceCountDict(e.SpaceType, e.AdditionalPassengerString);
+                    _spaceTypeCountDict[pickup.TripGUID] = CreateSpaceCountDict(pickup.SpaceType, pickup.AdditionalPassengerString);
                 }
 
-                _validRunPerTripDict.Add(r.RunId, new List<Guid>());
+                _validRunPerTripDict.Add(run.RunId, new List<Guid>());
                 foreach (var trip in _allTripList)
                 {
                     // An empty exclusive list means the run accepts every funding source.
-                    if (r.ExclusiveToFundingSourceIds.Count == 0 || r.ExclusiveToFundingSourceIds.Contains(trip.PickupEvent.FundingSourceId))
-                        _validRunPerTripDict[r.RunId].Add(trip.TripGUID);
+                    if (run.ExclusiveToFundingSourceIds.Count == 0 || run.ExclusiveToFundingSourceIds.Contains(trip.PickupEvent.FundingSourceId))
+                        _validRunPerTripDict[run.RunId].Add(trip.TripGUID);
                 }
             }
         }
@@ -159,8 +159,8 @@ namespace SchAlgoLib
 
             for (int i = 0; i < outterSplit.Count(); i++)
             {
-                var s = outterSplit[i];
-                string[] innerSplit = s.Split(cInnerSplit);
+                var passengerEntry = outterSplit[i];
+                string[] innerSplit = passengerEntry.Split(cInnerSplit);
                 stcList.Add(new NSpaceTypeCount()
                 {
                     SpaceType = new NSpaceType() { SpaceType = innerSplit[0] },
@@ -179,13 +179,13 @@ namespace SchAlgoLib
             List<RunAndDist> runDist = new List<RunAndDist>();
 
             GeometricsBLL map = new GeometricsBLL();
-            WorldLine work = new WorldLine(map.ToWorld(myLoc), new WorldPoint(0, 0));
+            WorldLine lineToGarage = new WorldLine(map.ToWorld(myLoc), new WorldPoint(0, 0));
 
             foreach (var run in _runList.Where(x => !x.IsCanceled).ToList())
             {
                 NLocation loc = new NLocation(run.GarageAddressLocation.Latitude, run.GarageAddressLocation.Longitude);
-                work.B = map.ToWorld(loc);
-                runDist.Add(new RunAndDist() { Run = run, Dist = work.DistanceInMeters() });
+                lineToGarage.B = map.ToWorld(loc);
+                runDist.Add(new RunAndDist() { Run = run, Dist = lineToGarage.DistanceInMeters() });
             }
 
             return runDist.OrderBy(x => x.Dist).Select(x => x.Run).ToList();
@@ -202,13 +202,13 @@ namespace SchAlgoLib
             GeometricsBLL map = new GeometricsBLL();
             foreach (DistinctPickup dp in distinctPickupList)
             {
-                WorldLine work = new WorldLine(new WorldPoint(), new WorldPoint());
-                work.A = map.ToWorld(Convert.ToDouble(dp.Latitude), Convert.ToDouble(dp.Longitude));
+                WorldLine lineToGarage = new WorldLine(new WorldPoint(), new WorldPoint());
+                lineToGarage.A = map.ToWorld(Convert.ToDouble(dp.Latitude), Convert.ToDouble(dp.Longitude));
                 double minDist = double.MaxValue;
                 foreach (var run in runList.Where(x => !x.IsCanceled).ToList())
                 {
-                    work.B = map.ToWorld(run.GarageAddressLocation.Latitude, run.GarageAddressLocation.Longitude);
-                    var dist = work.DistanceInMeters();
+                    lineToGarage.B = map.ToWorld(run.GarageAddressLocation.Latitude, run.GarageAddressLocation.Longitude);
+                    var dist = lineToGarage.DistanceInMeters();
                     if (dist < minDist)
                     {
                         minDist = dist;
@@ -280,20 +280,20 @@ namespace SchAlgoLib
 
                     if(!goodBoth)
                     {
-                        foreach(var v in tripList)
+                        foreach(var trip in tripList)
                         {
                             // Removal walks back one step so adjacent events of the same trip are
                             // not skipped.
                             for(int i = 0; i < run.Events.Count(); i++)
                             {
-                                if(run.Events[i].TripGUID == v.TripGUID)
+                                if(run.Events[i].TripGUID == trip.TripGUID)
                                 {
                                     run.Events.RemoveAt(i);
                                     i--;
                                 }
                             }
-                            v.TripRun = null;
-                            v.PickupEvent.RunId = v.DropoffEvent.RunId = _unscheduledRunId;
+                            trip.TripRun = null;
+                            trip.PickupEvent.RunId = trip.DropoffEvent.RunId = _unscheduledRunId;
                         }
                         List<Guid> corruptTrips;
                         schAlgo.FillInRunInfo(run, _spaceTypeCountDict, false, out corruptTrips, _schAlgoConstants);
@@ -350,9 +350,9 @@ namespace SchAlgoLib
                 {
                     DistinctPickup distinctPickupObj = new DistinctPickup() { Latitude = dp.Lat, Longitude = dp.Lon, ReqTime = dp.ReqTime.Value, TripGUIDList = tripsDist };
                     distPickupList.Add(distinctPickupObj);
-                    foreach (var t in distinctPickupObj.TripGUIDList)
+                    foreach (var tripGuid in distinctPickupObj.TripGUIDList)
                     {
-                        _allTripList.Where(x => x.TripGUID == t).Single().ScheduleSortOrder = schSortOrder;
+                        _allTripList.Where(x => x.TripGUID == tripGuid).Single().ScheduleSortOrder = schSortOrder;
                     }
                     schSortOrder++;
                 }
@@ -387,9 +387,9 @@ namespace SchAlgoLib
                 {
                     DistinctPickup distinctPickupObj = new DistinctPickup() { Latitude = dp.Lat, Longitude = dp.Lon, ReqTime = dp.NoLaterThan.Value, TripGUIDList = tripsDist };
                     distDropoffList.Add(distinctPickupObj);
-                    foreach (var t in distinctPickupObj.TripGUIDList)
+                    foreach (var tripGuid in distinctPickupObj.TripGUIDList)
                     {
-                        _allTripList.Where(x => x.TripGUID == t).Single().ScheduleSortOrder = schSortOrder;
+                        _allTripList.Where(x => x.TripGUID == tripGuid).Single().ScheduleSortOrder = schSortOrder;
                     }
                     schSortOrder++;
                 }
@@ -728,13 +728,13 @@ namespace SchAlgoLib
                     {
                         List<Guid> affectedTrips = new List<Guid>();
                         double newDist;
-                        double p = PassengersPerMile(run, sEvent, out affectedTrips, out newDist);
-                        testPass.Add(p);
-                        if (p > pass || (p == pass && newDist < dist))
+                        double passengersPerMile = PassengersPerMile(run, sEvent, out affectedTrips, out newDist);
+                        testPass.Add(passengersPerMile);
+                        if (passengersPerMile > pass || (passengersPerMile == pass && newDist < dist))
                         {
                             dist = newDist;
                             bestAffectedTrips = affectedTrips;
-                            pass = p;
+                            pass = passengersPerMile;
                             bestRun = run;
                         }
                     }
@@ -859,13 +859,13 @@ namespace SchAlgoLib
                     {
                         List<Guid> affectedTrips = new List<Guid>();
                         double newDist;
-                        double p = PassengersPerMile(run, sEvent, out affectedTrips, out newDist);
-                        testPass.Add(p);
-                        if (p > pass || (p == pass && newDist < dist))
+                        double passengersPerMile = PassengersPerMile(run, sEvent, out affectedTrips, out newDist);
+                        testPass.Add(passengersPerMile);
+                        if (passengersPerMile > pass || (passengersPerMile == pass && newDist < dist))
                         {
                             dist = newDist;
                             bestAffectedTrips = affectedTrips;
-                            pass = p;
+                            pass = passengersPerMile;
                             bestRun = run;
                         }
                     }
@@ -956,9 +956,9 @@ namespace SchAlgoLib
                     break;
                 }
             }
-            WorldLine work = new WorldLine(new WorldPoint(run.GarageAddressLocation.X, run.GarageAddressLocation.Y), new WorldPoint(puEvent.EventLocation.X, puEvent.EventLocation.Y));
+            WorldLine lineToGarage = new WorldLine(new WorldPoint(run.GarageAddressLocation.X, run.GarageAddressLocation.Y), new WorldPoint(puEvent.EventLocation.X, puEvent.EventLocation.Y));
             
-            double distanceToGetThere = (work.DistanceInMeters() / 1609.344);
+            double distanceToGetThere = (lineToGarage.DistanceInMeters() / 1609.344);
             return dist + distanceToGetThere;
         }
 
@@ -1273,22 +1273,22 @@ namespace SchAlgoLib
         /// </summary>
         private int GetAddlPass(string addPassString, SchAlgoConstants constants)
         {
-            string[] p = (addPassString ?? string.Empty).Split(';');
-            int cnt = 0;
-            for(int i = 0; i < p.Length; i++)
+            string[] entries = (addPassString ?? string.Empty).Split(';');
+            int count = 0;
+            for(int i = 0; i < entries.Length; i++)
             {
-                string s = p[i];
-                if (!string.IsNullOrEmpty(s))
+                string entry = entries[i];
+                if (!string.IsNullOrEmpty(entry))
                 {
-                    string[] tempString = s.Split('|');
-                    if (tempString.Length == 2)
+                    string[] entryParts = entry.Split('|');
+                    if (entryParts.Length == 2)
                     {
-                        var id = constants.SpaceTypeDict[tempString[0]];
-                        cnt += Convert.ToInt32(tempString[1]);
+                        var id = constants.SpaceTypeDict[entryParts[0]];
+                        count += Convert.ToInt32(entryParts[1]);
                     }
                 }
             }
-            return cnt;
+            return count;
         }
 
         /// <summary>
@@ -1321,23 +1321,23 @@ namespace SchAlgoLib
             _spaceTypeCountDict = new Dictionary<Guid, Dictionary<ISpaceType, int>>();
             _validRunPerTripDict = new Dictionary<int, List<Guid>>();
 
-            foreach (var v in _allTripList)
+            foreach (var trip in _allTripList)
             {
-                _spaceTypeCountDict.Add(v.TripGUID, CreateSpaceCountDict(v));
+                _spaceTypeCountDict.Add(trip.TripGUID, CreateSpaceCountDict(trip));
             }
 
-            foreach (var r in _runList.Where(x => !x.IsCanceled).ToList())
+            foreach (var run in _runList.Where(x => !x.IsCanceled).ToList())
             {
-                foreach (var e in r.Events.Where(x => x.EventType == RunEventEnum.RunEventType.Pickup).ToList())
+                foreach (var pickup in run.Events.Where(x => x.EventType == RunEventEnum.RunEventType.Pickup).ToList())
                 {
-                    _spaceTypeCountDict[e.TripGUID] = CreateSpaceCountDict(e.SpaceType, e.AdditionalPassengerString);
+                    _spaceTypeCountDict[pickup.TripGUID] = CreateSpaceCountDict(pickup.SpaceType, pickup.AdditionalPassengerString);
                 }
 
-                _validRunPerTripDict.Add(r.RunId, new List<Guid>());
+                _validRunPerTripDict.Add(run.RunId, new List<Guid>());
                 foreach (var trip in _allTripList)
                 {
-                    if (r.ExclusiveToFundingSourceIds.Count == 0 || r.ExclusiveToFundingSourceIds.Contains(trip.PickupEvent.FundingSourceId))
-                        _validRunPerTripDict[r.RunId].Add(trip.TripGUID);
+                    if (run.ExclusiveToFundingSourceIds.Count == 0 || run.ExclusiveToFundingSourceIds.Contains(trip.PickupEvent.FundingSourceId))
+                        _validRunPerTripDict[run.RunId].Add(trip.TripGUID);
                 }
             }
 
