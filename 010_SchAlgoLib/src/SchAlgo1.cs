@@ -1037,9 +1037,9 @@ namespace SchAlgoLib
                 evRow.EventSequence = count++;
                 evRow.Violation = string.Empty; evRow.HasCapacityViolation = evRow.HasOBTViolation = evRow.HasSchEarlyViolation = evRow.HasSchLateViolation = false;
                 evRow.SchEarlyViolationTotalMinutes = evRow.SchLateViolationTotalMinutes = evRow.OBTViolationTotalMinutes = 0;
-                string myType = evRow.SpaceType;
-                TimeSpan loadTime = constants.SpaceTypeDict[myType].LoadTime;
-                TimeSpan unloadTime = constants.SpaceTypeDict[myType].UnloadTime;
+                string rowSpaceType = evRow.SpaceType;
+                TimeSpan loadTime = constants.SpaceTypeDict[rowSpaceType].LoadTime;
+                TimeSpan unloadTime = constants.SpaceTypeDict[rowSpaceType].UnloadTime;
 
                 // Breaks have no location, so the line keeps its last real point. The next stop's
                 // leg is then measured from the stop before the break.
@@ -1621,7 +1621,7 @@ namespace SchAlgoLib
                                 WorldPoint pickupPoint = new WorldPoint(pickUp.EventLocation.X, pickUp.EventLocation.Y);
                                 WorldPoint curPoint = new WorldPoint(evRow.EventLocation.X, evRow.EventLocation.Y);
                                 WorldLine newLine = new WorldLine(pickupPoint, curPoint);
-                                TimeSpan tempTimeSpan = TravelTime(newLine, evRow.ReqTime ?? evRow.ETA.Value, constants) + loadTime;
+                                TimeSpan directTravelTime = TravelTime(newLine, evRow.ReqTime ?? evRow.ETA.Value, constants) + loadTime;
                                 TimeSpan minTimeSinceLastPickup = (TimeSpan)(evRow.ETA - pickUp.ETA);
 
                                 double distInMiles = newLine.OrthogonalDistanceInMeters() / 1609.344;
@@ -2064,9 +2064,9 @@ namespace SchAlgoLib
                 }
 
                 int sumSpaceType = Enumerable.Sum(Enumerable.Select(spaceTypeCountDict.ToList(), x => x.Value));
-                string myType = evRow.SpaceType;
-                TimeSpan loadTime = constants.SpaceTypeDict[myType].LoadTime;
-                TimeSpan unloadTime = constants.SpaceTypeDict[myType].UnloadTime;
+                string rowSpaceType = evRow.SpaceType;
+                TimeSpan loadTime = constants.SpaceTypeDict[rowSpaceType].LoadTime;
+                TimeSpan unloadTime = constants.SpaceTypeDict[rowSpaceType].UnloadTime;
 
                 if (evRow.SpaceType != "BRK" && evRow.SpaceType != _BREAK_SPACE_TYPE)
                 {
