@@ -14,8 +14,8 @@ namespace SVModel
 
         private const int _dirNFrom = 338;
         private const int _dirNTo = 360;
-        private const int _dirNFrom1 = 0;
-        private const int _dirNto1 = 22;
+        private const int _dirNLowFrom = 0;
+        private const int _dirNLowTo = 22;
         private const int _dirNEFrom = 23;
         private const int _dirNETo = 67;
         private const int _dirEFrom = 68;
@@ -177,12 +177,12 @@ namespace SVModel
             // TimeZoneFudgeFactor is whole hours added on top of the offset; for example, an
             // offset of -5h with a factor of 1 gives -4h.
             _tsOffset = _tsOffset.Add(TimeSpan.FromHours(TimeZoneFudgeFactor));
-            string[] p = msg.Split('|');
+            string[] fields = msg.Split('|');
             try
             {
                 // The first field is a millisecond epoch timestamp that doubles as the message id
                 // and feeds MsgDateTime.
-                _msgId = Convert.ToInt64(p[0]);
+                _msgId = Convert.ToInt64(fields[0]);
             }
             catch
             {
@@ -194,11 +194,11 @@ namespace SVModel
             // Verbs are matched case-insensitively and without surrounding spaces. An unknown verb
             // leaves the type null, and a message with no '|' throws IndexOutOfRangeException
             // here.
-            switch (p[1].ToUpper().Trim())
+            switch (fields[1].ToUpper().Trim())
             {
                 case "TOM":
                     _messageType = MessageType.TOMORROW;
-                    _userName = p[2];
+                    _userName = fields[2];
                     break;
                 case "LOGOFF":
                     _messageType = MessageType.LOGOFF;
@@ -207,21 +207,21 @@ namespace SVModel
                 case "LOGIN":
                     // LOGIN and ALOGIN share one layout: mdc|user|run|vehicle|odometer. A bad mdc
                     // or odometer value stays 0 instead of failing the login.
-                    _messageType = (p[1].ToUpper().Trim() == "LOGIN" ? MessageType.LOGIN :
+                    _messageType = (fields[1].ToUpper().Trim() == "LOGIN" ? MessageType.LOGIN :
                         MessageType.AUTOLOGIN);
                     try
                     {
-                        _mdcId = Convert.ToInt32(p[2]);
+                        _mdcId = Convert.ToInt32(fields[2]);
                     }
                     catch
                     {
                     }
-                    _userName = p[3];
-                    _runName = p[4];
-                    _vehicNo = p[5];
+                    _userName = fields[3];
+                    _runName = fields[4];
+                    _vehicNo = fields[5];
                     try
                     {
-                        _odom = Convert.ToInt32(p[6]);
+                        _odom = Convert.ToInt32(fields[6]);
                     }
                     catch (Exception)
                     {
@@ -238,15 +238,15 @@ namespace SVModel
                     return;
                 case "GPS":
                     _messageType = MessageType.GPS;
-                    getGPSValues(p);
+                    getGPSValues(fields);
                     break;
                 case "P": // perform
                     _messageType = MessageType.PERFORM;
-                    getGPSValues(p);
+                    getGPSValues(fields);
                     int iSEId;
                     // Perform messages extend the GPS layout: field 8 is the service event, 9 the
                     // arrival time in epoch milliseconds, and 10 and 11 the arrival position.
-                    if (Int32.TryParse(p[8], out iSEId))
+                    if (Int32.TryParse(fields[8], out iSEId))
                     {
                         _serviceEventId = iSEId;
                     }
@@ -254,7 +254,7 @@ namespace SVModel
                     {
                         // An arrival time that cannot be parsed leaves ArriveDateTime null, but an
                         // unparsable arrival position becomes 0 rather than null.
-                        _arriveDateTime = LongToDateTime(Convert.ToInt64(p[9]));
+                        _arriveDateTime = LongToDateTime(Convert.ToInt64(fields[9]));
 
                     }
                     catch
@@ -262,7 +262,7 @@ namespace SVModel
 
                     }
                     double arriveLat = 0;
-                    if(!double.TryParse(p[10], out arriveLat))
+                    if(!double.TryParse(fields[10], out arriveLat))
                     {
                         _arriveLat = 0;
                     }
@@ -271,7 +271,7 @@ namespace SVModel
                         _arriveLat = arriveLat;
                     }
                     double arriveLon = 0;
-                    if (!double.TryParse(p[11], out arriveLon))
+                    if (!double.TryParse(fields[11], out arriveLon))
                     {
                         _arriveLon = 0;
                     }
@@ -283,11 +283,11 @@ namespace SVModel
                     break;
                 case "CNS":
                     _messageType = MessageType.CANCELNOSHOW;
-                    getGPSValues(p);
+                    getGPSValues(fields);
                     int noShowEventId;
                     // For cancels, field 8 is read twice: getGPSValues takes it as the trigger id,
                     // and here it is also taken as the service event id.
-                    if (Int32.TryParse(p[8], out noShowEventId))
+                    if (Int32.TryParse(fields[8], out noShowEventId))
                     {
                         _serviceEventId = noShowEventId;
                     }
@@ -295,9 +295,9 @@ namespace SVModel
 
                 case "CAD":
                     _messageType = MessageType.CANCELATDOOR;
-                    getGPSValues(p);
+                    getGPSValues(fields);
                     int atDoorEventId;
-                    if (Int32.TryParse(p[8], out atDoorEventId))
+                    if (Int32.TryParse(fields[8], out atDoorEventId))
                     {
                         _serviceEventId = atDoorEventId;
                     }
@@ -305,12 +305,12 @@ namespace SVModel
 
                 case "SMSG":
                     _messageType = MessageType.MESSAGE;
-                    if (Int32.TryParse(p[2], out iSEId))
+                    if (Int32.TryParse(fields[2], out iSEId))
                     {
                         _incomingMsgId = iSEId;
                     }
                     // A service event id of 0 or less is treated as having no event.
-                    if ((Int32.TryParse(p[3], out iSEId)) && (iSEId > 0))
+                    if ((Int32.TryParse(fields[3], out iSEId)) && (iSEId > 0))
                     {
                         _serviceEventId = iSEId;
                     }
@@ -322,21 +322,21 @@ namespace SVModel
                     // field becomes 0, so a missing coordinate cannot be told apart from 0.
                     for (int i = 2; i <= 5; i++)
                     {
-                        double d = 0;
-                        double.TryParse(p[i], out d);
+                        double coordinate = 0;
+                        double.TryParse(fields[i], out coordinate);
                         switch (i)
                         {
                             case 2:
-                                _lat = d;
+                                _lat = coordinate;
                                 break;
                             case 3:
-                                _lon = d;
+                                _lon = coordinate;
                                 break;
                             case 4:
-                                _tolat = d;
+                                _tolat = coordinate;
                                 break;
                             case 5:
-                                _tolon = d;
+                                _tolon = coordinate;
                                 break;
                         }
                     }
@@ -350,11 +350,11 @@ namespace SVModel
             get { return LongToDateTime(_msgId); }
         }
 
-        protected DateTime LongToDateTime(long lVal)
+        protected DateTime LongToDateTime(long epochMilliseconds)
         {
             // Milliseconds become ticks; for example, 1000 ms is 10,000,000 ticks, or one second
             // after the epoch.
-            TimeSpan ts = new TimeSpan(lVal * TimeSpan.TicksPerMillisecond);
+            TimeSpan ts = new TimeSpan(epochMilliseconds * TimeSpan.TicksPerMillisecond);
             // The result is local time in this message's offset, not UTC.
             return DateTimeEpoch + ts + _tsOffset;
         }
@@ -363,39 +363,39 @@ namespace SVModel
         /// Expects at least 9 fields, indexes 2 through 8. A field that does not parse leaves its
         /// property unchanged (null) instead of setting it to 0.
         /// </summary>
-        protected void getGPSValues(string[] sItems)
+        protected void getGPSValues(string[] fields)
         {
             for (int i = 2; i <= 8; i++)
             {
-                double dVal;
-                if (double.TryParse(sItems[i], out dVal))
+                double value;
+                if (double.TryParse(fields[i], out value))
                 {
                     switch (i)
                     {
                         case 2:
-                            _lat = dVal;
+                            _lat = value;
                             break;
                         case 3:
-                            _lon = dVal;
+                            _lon = value;
                             break;
                         case 4:
-                            _alt = dVal;
+                            _alt = value;
                             break;
                         case 5:
                             // Converts km/h to mph and truncates toward zero; for example, 100
                             // km/h becomes 62.
-                            _speed = (int)(dVal * .621371192); // convert KPh to MPH
+                            _speed = (int)(value * .621371192); // convert KPh to MPH
                             break;
                         case 6: // accuracy
-                            _precision = dVal.ToString();
+                            _precision = value.ToString();
                             break;
                         case 7: // direction
                             // The bearing is truncated to whole degrees so it fits the integer
                             // ranges in GetDirString.
-                            _dir = (int)dVal;
+                            _dir = (int)value;
                             break;
                         case 8: // trigger id
-                            _recievedTriggerId = (int)dVal;
+                            _recievedTriggerId = (int)value;
                             break;
                     }
                 }
@@ -414,7 +414,7 @@ namespace SVModel
             }
 
             if (((_dir >= _dirNFrom) && (_dir <= _dirNTo)) ||
-                ((_dir >= _dirNFrom1) && (_dir <= _dirNto1)))
+                ((_dir >= _dirNLowFrom) && (_dir <= _dirNLowTo)))
             {
                 return "N";
             }
