@@ -28,7 +28,7 @@ namespace SVModel
             // Every field is wrapped in quotes, but embedded quotes or commas in names are not
             // escaped. Dates follow the current culture's short date format and booleans print as
             // True or False.
-            string s = "\"" + WorkDate.ToShortDateString() + "\"," +
+            return "\"" + WorkDate.ToShortDateString() + "\"," +
                  "\"" + RunName + "\"," +
                  "\"" + DriverName + "\"," +
                  "\"" + LoginVersion + "\"," +
@@ -37,7 +37,6 @@ namespace SVModel
                  "\"" + UnperformedTrips.ToString() + "\"," + 
                  "\"" + WasPullOut.ToString() + "\"," + 
                  "\"" + WasPullIn.ToString() + "\"";
-            return s;
 
         }
 
