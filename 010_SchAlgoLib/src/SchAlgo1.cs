@@ -1931,9 +1931,7 @@ namespace SchAlgoLib
             // For example, 11 miles at 33 mph gives 0.00917 miles per second, which is 1200
             // seconds, or 20 minutes.
             double milesPerSecond = speedInMPH / 3600;
-            TimeSpan estimatedTravelTime = TimeSpan.FromSeconds(distanceInMiles / milesPerSecond);
-
-            return estimatedTravelTime;
+            return TimeSpan.FromSeconds(distanceInMiles / milesPerSecond);
         }
 
         /// <summary>
