@@ -65,12 +65,12 @@ namespace SVManager
 		{
 			var retList = new ObservableCollection<TripCharge>();
 
-			foreach (var c in useBillingItems.Where(x => x.SpaceType == schTrip.SpaceType && x.IsDefault && schTrip.ServiceDate >= x.FromDate && schTrip.ServiceDate <= x.ToDate))
+			foreach (var billingItem in useBillingItems.Where(x => x.SpaceType == schTrip.SpaceType && x.IsDefault && schTrip.ServiceDate >= x.FromDate && schTrip.ServiceDate <= x.ToDate))
 			{
-				if (c.ChargeFromTime != null && c.ChargeToTime != null)
+				if (billingItem.ChargeFromTime != null && billingItem.ChargeToTime != null)
 				{ // If times are null, it means always do this. If they are not null, it means only use within these times
-					DateTime cFrom = new DateTime(schTrip.ServiceDate.Year, schTrip.ServiceDate.Month, schTrip.ServiceDate.Day, c.ChargeFromTime.Value.Hour, c.ChargeFromTime.Value.Minute, c.ChargeFromTime.Value.Second);
-					DateTime cTo = new DateTime(schTrip.ServiceDate.Year, schTrip.ServiceDate.Month, schTrip.ServiceDate.Day, c.ChargeToTime.Value.Hour, c.ChargeToTime.Value.Minute, c.ChargeToTime.Value.Second);
+					DateTime cFrom = new DateTime(schTrip.ServiceDate.Year, schTrip.ServiceDate.Month, schTrip.ServiceDate.Day, billingItem.ChargeFromTime.Value.Hour, billingItem.ChargeFromTime.Value.Minute, billingItem.ChargeFromTime.Value.Second);
+					DateTime cTo = new DateTime(schTrip.ServiceDate.Year, schTrip.ServiceDate.Month, schTrip.ServiceDate.Day, billingItem.ChargeToTime.Value.Hour, billingItem.ChargeToTime.Value.Minute, billingItem.ChargeToTime.Value.Second);
 
 					// Time-window items are skipped for will-call trips and for pickups outside
 					// the window; both ends of the window are inclusive.
@@ -81,20 +81,20 @@ namespace SVManager
 				}
 
 				// An item's own rounding precision wins over the shared MileagePrecision.
-				if (ChargeTool.PassMileQtyTest(schTrip.ImportDistanceDouble.Value, c, c.MileageRoundingDecimalPrecision.HasValue ? c.MileageRoundingDecimalPrecision.Value : MileagePrecision))
+				if (ChargeTool.PassMileQtyTest(schTrip.ImportDistanceDouble.Value, billingItem, billingItem.MileageRoundingDecimalPrecision.HasValue ? billingItem.MileageRoundingDecimalPrecision.Value : MileagePrecision))
 				{
-					var charge = ChargeTool.CreateRCharge(schTrip.TripGUID, ChargeTool.DistanceRoundedUp(schTrip.ImportDistanceDouble.Value, c.MileageRoundingDecimalPrecision.HasValue ? c.MileageRoundingDecimalPrecision.Value : MileagePrecision), string.Empty, c);
+					var charge = ChargeTool.CreateRCharge(schTrip.TripGUID, ChargeTool.DistanceRoundedUp(schTrip.ImportDistanceDouble.Value, billingItem.MileageRoundingDecimalPrecision.HasValue ? billingItem.MileageRoundingDecimalPrecision.Value : MileagePrecision), string.Empty, billingItem);
 					retList.Add(charge);
 				}
 			}
 
 			if (!string.IsNullOrEmpty(nonDefaultMatch))
 			{
-				foreach (var c in useBillingItems.Where(x => x.SpaceType == schTrip.SpaceType && x.IsDefault == false && x.Description.StartsWith(nonDefaultMatch) && schTrip.ServiceDate >= x.FromDate && schTrip.ServiceDate <= x.ToDate))
+				foreach (var billingItem in useBillingItems.Where(x => x.SpaceType == schTrip.SpaceType && x.IsDefault == false && x.Description.StartsWith(nonDefaultMatch) && schTrip.ServiceDate >= x.FromDate && schTrip.ServiceDate <= x.ToDate))
 				{
-					if (ChargeTool.PassMileQtyTest(schTrip.ImportDistanceDouble.Value, c, c.MileageRoundingDecimalPrecision.HasValue ? c.MileageRoundingDecimalPrecision.Value : MileagePrecision))
+					if (ChargeTool.PassMileQtyTest(schTrip.ImportDistanceDouble.Value, billingItem, billingItem.MileageRoundingDecimalPrecision.HasValue ? billingItem.MileageRoundingDecimalPrecision.Value : MileagePrecision))
 					{
-						var charge = ChargeTool.CreateRCharge(schTrip.TripGUID, ChargeTool.DistanceRoundedUp(schTrip.ImportDistanceDouble.Value, c.MileageRoundingDecimalPrecision.HasValue ? c.MileageRoundingDecimalPrecision.Value : MileagePrecision), string.Empty, c);
+						var charge = ChargeTool.CreateRCharge(schTrip.TripGUID, ChargeTool.DistanceRoundedUp(schTrip.ImportDistanceDouble.Value, billingItem.MileageRoundingDecimalPrecision.HasValue ? billingItem.MileageRoundingDecimalPrecision.Value : MileagePrecision), string.Empty, billingItem);
 						retList.Add(charge);
 					}
 				}
@@ -203,14 +203,14 @@ namespace SVManager
 			{
 				precision = overrideMileagePrecisison;
 			}
-			decimal d = Convert.ToDecimal(dist);
+			decimal decimalDist = Convert.ToDecimal(dist);
 			if (precision == 0)
 			{
-				return (double)((d - decimal.Truncate(d) >= 0.5M) ? decimal.Truncate(d) + 1M : decimal.Truncate(d));
+				return (double)((decimalDist - decimal.Truncate(decimalDist) >= 0.5M) ? decimal.Truncate(decimalDist) + 1M : decimal.Truncate(decimalDist));
 			}
 			else
 			{
-				return (double)decimal.Round(d, precision);
+				return (double)decimal.Round(decimalDist, precision);
 			}
 		}
 
