@@ -78,36 +78,36 @@ namespace SchAlgoLib.Model
             // Capacity, Pickup Sch Late.
             for (int i = 0; i < 5; i++)
             {
-                var s = string.Empty;
+                var label = string.Empty;
                 if (i == 0)
                 {
-                    s = this.HasOBTViolation ? "OBT" : string.Empty;
+                    label = this.HasOBTViolation ? "OBT" : string.Empty;
                 }
                 else if (i == 1)
                 {
                     // The three early flags share one label, so the text cannot tell which kind of
                     // early violation occurred.
-                    s = this.HasApptDropoffAllowedSchEarlyViolation || this.HasApptPickupAllowedSchEarlyViolation || this.HasReturnPickupAllowedSchEarlyViolation ? "Sch Early" : string.Empty;
+                    label = this.HasApptDropoffAllowedSchEarlyViolation || this.HasApptPickupAllowedSchEarlyViolation || this.HasReturnPickupAllowedSchEarlyViolation ? "Sch Early" : string.Empty;
                 }
                 else if (i == 2)
                 {
-                    s = this.HasApptDropoffAllowedSchLateViolation ? "Dropoff Sch Late" : string.Empty;
+                    label = this.HasApptDropoffAllowedSchLateViolation ? "Dropoff Sch Late" : string.Empty;
                 }
                 else if (i == 3)
                 {
-                    s = this.HasCapacityViolation ? "Capacity" : string.Empty;
+                    label = this.HasCapacityViolation ? "Capacity" : string.Empty;
                 }
                 else if (i == 4)
                 {
-                    s = this.HasApptPickupAllowedSchLateViolation || this.HasReturnPickupAllowedSchLateViolation ? "Pickup Sch Late" : string.Empty;
+                    label = this.HasApptPickupAllowedSchLateViolation || this.HasReturnPickupAllowedSchLateViolation ? "Pickup Sch Late" : string.Empty;
                 }
 
-                if (s.Length > 0)
+                if (label.Length > 0)
                 {
                     // Puts a separator only between labels, e.g. "OBT, Capacity", with no leading
                     // or trailing comma; no violations gives an empty string.
                     violationString += violationString.Length > 0 ? ", " : string.Empty;
-                    violationString += s;
+                    violationString += label;
                 }
             }
             this.ViolationString = violationString;
