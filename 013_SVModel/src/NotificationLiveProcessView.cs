@@ -48,11 +48,11 @@ namespace SVModel
         {
             get
             {
-                string s = string.IsNullOrEmpty(LastName) ? string.Empty : LastName;
-                s += s.Length > 0 && !string.IsNullOrEmpty(FirstName) ? ", " : string.Empty;
-                s += FirstName ?? string.Empty;
-                s += " " + (MiddleName ?? string.Empty);
-                return s.Trim();
+                string summary = string.IsNullOrEmpty(LastName) ? string.Empty : LastName;
+                summary += summary.Length > 0 && !string.IsNullOrEmpty(FirstName) ? ", " : string.Empty;
+                summary += FirstName ?? string.Empty;
+                summary += " " + (MiddleName ?? string.Empty);
+                return summary.Trim();
             }
         }
     }
