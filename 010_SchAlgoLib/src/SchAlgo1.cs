@@ -1979,7 +1979,7 @@ namespace SchAlgoLib
         /// earlier than one minute past now. Pickups are held no earlier than their request time
         /// minus the early grace.
         /// </summary>
-        private void FillInRunInfoNew2(IRun run, NViolationSet vioSet, bool isSameDay, Dictionary<string, int> exrowCapacity, int exOnBoard, out List<Guid> corruptTrips, SchAlgoConstants constants, DateTime? nowForClient = null, Dictionary<int, TimeSpan> dictTravelTime = null)
+        private void FillInRunEtas(IRun run, NViolationSet vioSet, bool isSameDay, Dictionary<string, int> exrowCapacity, int exOnBoard, out List<Guid> corruptTrips, SchAlgoConstants constants, DateTime? nowForClient = null, Dictionary<int, TimeSpan> dictTravelTime = null)
         {
             corruptTrips = null;
             TimeSpan maxOBT = TimeSpan.FromMinutes(vioSet.MaxOBTMinutes);
