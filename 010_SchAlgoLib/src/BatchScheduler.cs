@@ -1116,7 +1116,7 @@ namespace SchAlgoLib
         {
             SchAlgo1 schAlgo = new SchAlgo1();
 
-            DateTime i = DateTime.Now;
+            DateTime startedAt = DateTime.Now;
 
             DateTime date = run.FromDateTime;
 
