@@ -160,10 +160,10 @@ namespace SVModel
         /// </summary>
         protected void UpdateNameSummary()
         {
-            var fn = _firstName != null ? _firstName : string.Empty;
-            var ln = _lastName != null ? _lastName : string.Empty;
-            var mn = _middleName != null ? _middleName : string.Empty;
-            this.NameSummary = (ln + ", " + fn + " " + mn).Trim();
+            var firstName = _firstName != null ? _firstName : string.Empty;
+            var lastName = _lastName != null ? _lastName : string.Empty;
+            var middleName = _middleName != null ? _middleName : string.Empty;
+            this.NameSummary = (lastName + ", " + firstName + " " + middleName).Trim();
         }
         private string _salutation;
         [MaxLength(50)]
