@@ -49,34 +49,34 @@ namespace SVModelAbbr
         {
             string[] fields = strSerializedObject.Split('|');
             int fieldIndex = 0;
-            foreach (string s in fields)
+            foreach (string field in fields)
             {
                 switch (fieldIndex)
                 {
                     case 0:
                         // Throws FormatException if the first segment is not a Guid.
-                        this.ID = new Guid(s);
+                        this.ID = new Guid(field);
                         break;
                     case 1:
                         // Matches the enum name case-insensitively. Numeric text is also accepted,
                         // so "1" gives CustomerHome.
-                        this.PhoneNumberType = (Type)Enum.Parse(typeof(Type), s, true);
+                        this.PhoneNumberType = (Type)Enum.Parse(typeof(Type), field, true);
                         break;
                     case 2:
                         // An empty segment leaves the nullable as null, mirroring how ToString
                         // writes null.
-                        if (!string.IsNullOrEmpty(s))
-                            this.ParentObjectId = Convert.ToInt32(s);
+                        if (!string.IsNullOrEmpty(field))
+                            this.ParentObjectId = Convert.ToInt32(field);
                         break;
                     case 3:
-                        if (!string.IsNullOrEmpty(s))
-                            this.ParentGuid = new Guid(s);
+                        if (!string.IsNullOrEmpty(field))
+                            this.ParentGuid = new Guid(field);
                         break;
                     case 4:
-                        this.Number = s;
+                        this.Number = field;
                         break;
                     case 5:
-                        this.Comment = s;
+                        this.Comment = field;
                         break;
                 }
                 ++fieldIndex;
