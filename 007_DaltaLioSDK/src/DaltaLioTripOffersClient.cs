@@ -192,7 +192,7 @@ namespace DaltaLio.SDK
 
             // The code is appended without encoding, so any reserved characters in it change the
             // query string.
-            var request = endpoint + $"?code={_securityCode}";
+            var requestUrl = endpoint + $"?code={_securityCode}";
 
             string json;
             try
@@ -211,18 +211,18 @@ namespace DaltaLio.SDK
             // request is built through PostAsync.
             content.Headers.Add("X-API_KEY", apiKey);
 
-            return await _httpClient.PostAsync(request, content);
+            return await _httpClient.PostAsync(requestUrl, content);
         }
 
         private async Task<HttpResponseMessage> PostContent(string apiKey, string endpoint)
         {
-            var request = endpoint + $"?code={_securityCode}";
+            var requestUrl = endpoint + $"?code={_securityCode}";
             
             // An empty body is still sent so the API key header has content to attach to.
             var content = new StringContent("");
             content.Headers.Add("X-API_KEY", apiKey);
 
-            return await _httpClient.PostAsync(request, content);
+            return await _httpClient.PostAsync(requestUrl, content);
         }
 
         /// <summary>
@@ -241,7 +241,7 @@ namespace DaltaLio.SDK
                 urlParameters = "&" + string.Join("&", parameters.Select(t => t.Key + "=" + t.Value));
             }
 
-            var request = endpoint + $"?code={_securityCode}" + urlParameters;
+            var requestUrl = endpoint + $"?code={_securityCode}" + urlParameters;
 
             string json;
             try
@@ -256,7 +256,7 @@ namespace DaltaLio.SDK
             var content = new StringContent(json);
             content.Headers.Add("X-API_KEY", apiKey);
 
-            return await _httpClient.PostAsync(request, content);
+            return await _httpClient.PostAsync(requestUrl, content);
         }
 
         private async Task<HttpResponseMessage> DeleteContent(string apiKey, string endpoint, Dictionary<string, string> parameters = null)
@@ -267,9 +267,9 @@ namespace DaltaLio.SDK
                 urlParameters = "&"+string.Join("&", parameters.Select(t => t.Key + "="+t.Value));
             }
 
-            var request = endpoint + $"?code={_securityCode}" + urlParameters;
+            var requestUrl = endpoint + $"?code={_securityCode}" + urlParameters;
 
-            var requestMessage = new HttpRequestMessage(HttpMethod.Delete, request);
+            var requestMessage = new HttpRequestMessage(HttpMethod.Delete, requestUrl);
             // With no content, the key goes on the request headers instead.
             requestMessage.Headers.Add("X-API_KEY", apiKey);
 
@@ -284,9 +284,9 @@ namespace DaltaLio.SDK
                 urlParameters = "&" + string.Join("&", parameters.Select(t => t.Key + "=" + t.Value));
             }
 
-            var request = endpoint + $"?code={_securityCode}"+ urlParameters;
+            var requestUrl = endpoint + $"?code={_securityCode}"+ urlParameters;
 
-            var requestMessage = new HttpRequestMessage(HttpMethod.Get, request);
+            var requestMessage = new HttpRequestMessage(HttpMethod.Get, requestUrl);
             requestMessage.Headers.Add("X-API_KEY", apiKey);
 
             return await _httpClient.SendAsync(requestMessage);
