@@ -297,7 +297,7 @@ namespace SchAlgoLib
 
                         if (diffDate != null)
                         {
-                            TimeSpan? tspan = noSoonerThan.Value - diffDate.Value;
+                            TimeSpan? timeAfterEvent = noSoonerThan.Value - diffDate.Value;
                             if (!endIndexMoved)
                             {
                                 // For example, with a 60-minute window and a new trip at 10:00, an
@@ -311,7 +311,7 @@ namespace SchAlgoLib
                             }
                             if (startIndex == 0)
                             {
-                                if (tspan.Value.TotalMinutes >= TrivialRejectionWindow)
+                                if (timeAfterEvent.Value.TotalMinutes >= TrivialRejectionWindow)
                                 {
                                     startIndex = i - 1;
                                     break;
