@@ -1949,11 +1949,12 @@ namespace SchAlgoLib
             IRunEvent update = (from e in run.Events where e.EventSequence == fromSeq && e.IsCanceled == false select e).Single();
             if (fromSeq < toSeq)
             {
-                update.EventSequence = toSeq;
-                // Moving later: the events between the two positions each move up one. For
-                // example, moving 2 to 5 turns 3 and 4 into 2 and 3.
-                foreach (IRunEvent change in (from x in run.Events where x.EventSequence > fromSeq && x.EventSequence < toSeq select x))
+                // Moving later: the events after the old position up to the new one each move up
+                // one. For example, moving 2 to 5 turns 3, 4 and 5 into 2, 3 and 4.
+                foreach (IRunEvent change in (from x in run.Events where x.EventSequence > fromSeq && x.EventSequence <= toSeq select x))
                     change.EventSequence--;
+
+                update.EventSequence = toSeq;
             }
             else
             {

@@ -324,6 +324,12 @@ namespace SchAlgoLib.Tests
             Assert.Equal(new[] { 1, 2, 3, 4 }, run.Events.Skip(1).Take(4).Select(e => e.EventSequence));
             Assert.Equal(new[] { 1, 2, 1, 0 }, run.Events.Skip(1).Take(4).Select(e => e.OnBoard));
             Assert.Equal(RunEventEnum.RunEventType.PullIn, run.Events.Last().EventType);
+
+            // Moving later: the event takes the target's place and the target moves up one.
+            new SchAlgo1().MoveEvent(run, 2, 3, day.Constants);
+
+            Assert.Equal(new[] { t1.PickupEvent, t1.DropoffEvent, t2.PickupEvent, t2.DropoffEvent }, run.Events.Skip(1).Take(4));
+            Assert.Equal(new[] { 1, 2, 3, 4 }, run.Events.Skip(1).Take(4).Select(e => e.EventSequence));
         }
 
         [Fact]
