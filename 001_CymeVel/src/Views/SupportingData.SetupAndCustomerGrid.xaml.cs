@@ -267,10 +267,9 @@ namespace CymeVel.Views
 			vioControlBatch.DataContext = ((App)Application.Current).VioSetBatch;
 			vioControlForce.DataContext = ((App)Application.Current).VioSetForce;
 			vioControlSingle.DataContext = ((App)Application.Current).VioSetSingle;
-			// The force violation-set editor is shown only to users whose email starts with this
-			// prefix. This runs on Loaded, after checkPermissions, so it overrides the Hidden set
-			// there for the Violation Sets link.
-			vioControlForce.Visibility = ((App) Application.Current).User.Email.StartsWith("owner@example")
+			// The force violation-set editor is shown only to super users, and stays hidden when
+			// the Violation Sets link is excluded.
+			vioControlForce.Visibility = ((App) Application.Current).IsSuperUser && !_unViewAbleLinks.Any(a => string.Equals(a, "Violation Sets", StringComparison.InvariantCultureIgnoreCase))
 				? Visibility.Visible
 				: Visibility.Collapsed;
 			KeyDown += SupportingData_KeyDown;
