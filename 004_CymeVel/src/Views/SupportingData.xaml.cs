@@ -362,7 +362,7 @@ namespace CymeVel.Views
             vioControlBatch.DataContext = ((App)Application.Current).VioSetBatch;
             vioControlForce.DataContext = ((App)Application.Current).VioSetForce;
             vioControlSingle.DataContext = ((App)Application.Current).VioSetSingle;
-            vioControlForce.Visibility = ((App)Application.Current).User.Email.StartsWith("jdoe@example") ? Visibility.Visible : Visibility.Collapsed;
+            vioControlForce.Visibility = ((App)Application.Current).IsSuperUser && !_unViewAbleLinks.Any(a => string.Equals(a, "Violation Sets", StringComparison.InvariantCultureIgnoreCase)) ? Visibility.Visible : Visibility.Collapsed;
             KeyDown += SupportingData_KeyDown;
             KeyUp += SupportingData_KeyUp;
             // The default window runs 30 days either side of today. With today as day 0, the range
