@@ -268,6 +268,7 @@ namespace CymeVel
             {
                 ((App)Application.Current).ApplicationLinks.Add(new ApplicationLink { Exclude = linkStrings.Where(x => x == pageName).Count() > 0, LinkName = pageName });
             }
+            ((App)Application.Current).IsScheduleViewerOnly = false;
             // A user whose only two enabled links are schedules and dispatch is treated as a
             // schedule viewer only.
             if (((App)Application.Current).ApplicationLinks.Where(x => !x.Exclude).Count() == 2 && ((App)Application.Current).ApplicationLinks.Where(x => !x.Exclude && scheduleViewerOnlyLinks.Contains(x.LinkName)).Count() == 2)
