@@ -296,6 +296,7 @@ namespace CymeVel
                 }
             }
 
+            ((App)Application.Current).IsScheduleViewerOnly = false;
             // Schedule-viewer-only means exactly two links remain, and both are "schedules" and
             // "dispatch".
             if ((from x in ((App)Application.Current).ApplicationLinks where !x.Exclude select x).Count() == 2 &&
