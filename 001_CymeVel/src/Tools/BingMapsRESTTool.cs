@@ -272,7 +272,7 @@ namespace CymeVel.Tools
                 {
                     if (callback != null)
                     {
-                        callback(new DataContractJsonSerializer(typeof(Response)).ReadObject(a.Result) as Response);
+                        callback(a.Error == null ? new DataContractJsonSerializer(typeof(Response)).ReadObject(a.Result) as Response : null);
                     }
                 };
                 webClient.OpenReadAsync(uri);
@@ -284,7 +284,7 @@ namespace CymeVel.Tools
 
         private void CalcTimeResponse(Response myResponse)
         {
-            if (myResponse.StatusDescription.ToUpper() == "OK")
+            if (myResponse != null && myResponse.StatusDescription.ToUpper() == "OK")
             {
                 try
                 {
@@ -319,8 +319,8 @@ namespace CymeVel.Tools
             }
             else
             {
-                // A non-OK status also ends the run early with partial results. Listeners cannot
-                // tell this apart from a full result.
+                // A failed request or a non-OK status also ends the run early with partial
+                // results. Listeners cannot tell this apart from a full result.
                 if (OnTravelTimesForRunCalculated != null)
                 {
                     OnTravelTimesForRunCalculated(this);
