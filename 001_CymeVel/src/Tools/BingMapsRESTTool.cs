@@ -333,7 +333,7 @@ namespace CymeVel.Tools
             var webClient = new WebClient();
             webClient.OpenReadCompleted += (o, a) =>
             {
-                if (callback != null)
+                if (callback != null && a.Error == null)
                 {
                     callback(new DataContractJsonSerializer(typeof(Response)).ReadObject(a.Result) as Response);
                 }
