@@ -56,16 +56,19 @@ namespace CymeVel.Tools
         }
 
         /// <summary>
-        /// Runs once per request. It writes the three codes into the place at _index and only then
-        /// starts the next lookup, so there is never more than one request in flight and every
-        /// reply lands on the place that asked for it. The completion event is raised once, after
-        /// the last place is filled.
+        /// Runs once per request. It writes the three codes into the place at _index (a failed
+        /// lookup leaves them unset) and only then starts the next lookup, so there is never more
+        /// than one request in flight and every reply lands on the place that asked for it. The
+        /// completion event is raised once, after the last place is handled.
         /// </summary>
         private void GetPlaceCodesCompleted(object sender, GetFIPSCodesCompletedEventArgs e)
         {
-            _fipsPlaceList[_index].StateCode = e.stateCode;
-            _fipsPlaceList[_index].CountyCode = e.countyCode;
-            _fipsPlaceList[_index].CityCode = e.cityCode;
+            if (e.Error == null)
+            {
+                _fipsPlaceList[_index].StateCode = e.stateCode;
+                _fipsPlaceList[_index].CountyCode = e.countyCode;
+                _fipsPlaceList[_index].CityCode = e.cityCode;
+            }
 
             // The index is advanced before it is compared, so the last place is filled before the
             // completion event is raised.
