@@ -431,6 +431,8 @@ namespace CymeVel.User_Controls
 
         public void DisplayWillCallOnMap(MapLayer layerToUse)
         {
+            List<SchTrip> willCallTrips;
+
             if (_context == Context.Dispatch)
             {
                 IEnumerable<string> selectedSpaceTypes = tfHolder.SelectedSpaceTypes.Where(x => x.Selected).Select(x => x.SpaceType.SpaceType).Distinct();
@@ -441,7 +443,7 @@ namespace CymeVel.User_Controls
                 // will-call. In dispatch they must also match a selected space type; a funding
                 // source of 0 always passes, and an empty "other" selection lets every trip
                 // through.
-                _allTrips.Where(willCallTrip =>
+                willCallTrips = _allTrips.Where(willCallTrip =>
                 {
                     return (willCallTrip.TripRun == null &&
                         willCallTrip.IsCanceled == false && 
@@ -453,11 +455,24 @@ namespace CymeVel.User_Controls
             }
             else
             {
-                _allTrips.Where(willCallTrip => 
+                willCallTrips = _allTrips.Where(willCallTrip => 
                     willCallTrip.TripRun == null && 
                     willCallTrip.IsCanceled == false && 
                     willCallTrip.WillCallStat == SchTrip.WillCallStatus.IsWillCall
                 ).ToList();
+            }
+
+            // One pin per will-call pickup; the trip picked with its Will Call button gets the
+            // pickup highlight.
+            layerToUse.Children.Clear();
+            foreach (SchTrip willCallTrip in willCallTrips)
+            {
+                Button pushPin = new Button();
+                pushPin.Style = (Style)((App)Application.Current).Resources[willCallTrip.TripGUID == _selectedWillCallTripGUID ? "PickupButton" : "ButtonArrowUp"];
+                pushPin.DataContext = willCallTrip;
+                ToolTipService.SetToolTip(pushPin, ((App)Application.Current).CreateSchEventToolTip(willCallTrip.PickupEvent, String.Empty, String.Empty));
+                pushPin.Height = pushPin.Width = 16;
+                layerToUse.AddChild(pushPin, new Location(willCallTrip.PickupEvent.EventLocation.Latitude, willCallTrip.PickupEvent.EventLocation.Longitude), PositionOrigin.Center);
             }
 
             UpdateUnschGrid();
