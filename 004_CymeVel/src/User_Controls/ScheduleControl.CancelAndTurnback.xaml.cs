@@ -23,9 +23,9 @@ namespace CymeVel.User_Controls
     public partial class ScheduleControl : UserControl
     {
         /// <summary>
-        /// Filters unscheduled will-call trips and then refreshes the unscheduled grid and notifies
-        /// listeners. A trip counts as will-call here only if it has no run, is not canceled and is
-        /// flagged IsWillCall.
+        /// Filters unscheduled will-call trips, pins their pickups on the given layer, and then
+        /// refreshes the unscheduled grid and notifies listeners. A trip counts as will-call here
+        /// only if it has no run, is not canceled and is flagged IsWillCall.
         /// </summary>
         public void DisplayWillCallOnMap(MapLayer layerToUse)
         {
@@ -33,6 +33,8 @@ namespace CymeVel.User_Controls
             // listeners are not notified.
             if (_allTrips == null)
                 return;
+
+            List<SchTrip> willCallTrips;
 
             // Only the Dispatch context applies the trip filter panel's selections. Other contexts
             // use the base will-call rule alone.
@@ -43,15 +45,28 @@ namespace CymeVel.User_Controls
                 var selectedTripOther = tfHolder.SelectedTripOther.Where(x => x.Selected).Select(x => x.TripOther.Value).Distinct();
                 // Space type must be among the selected ones. Funding source must be selected
                 // unless it is zero. An empty trip-other selection means no restriction on Other.
-                _allTrips.Where(willCallTrip => willCallTrip.TripRun == null && !willCallTrip.IsCanceled &&
+                willCallTrips = _allTrips.Where(willCallTrip => willCallTrip.TripRun == null && !willCallTrip.IsCanceled &&
                     willCallTrip.WillCallStat == SchTrip.WillCallStatus.IsWillCall && selectedSpaceTypes.Contains(willCallTrip.PickupEvent.SpaceType)
                     && (willCallTrip.FundingSourceId == 0 || selectedFundingSources.Contains(willCallTrip.FundingSourceId))  // "TripFundingSourceId==0" allows manually entered trips to show up (as they never have a FundingSourceId)
                     && (selectedTripOther.Count() == 0 || selectedTripOther.Contains(willCallTrip.Other))).ToList();
             }
             else
             {
-                _allTrips.Where(willCallTrip => willCallTrip.TripRun == null && !willCallTrip.IsCanceled &&
+                willCallTrips = _allTrips.Where(willCallTrip => willCallTrip.TripRun == null && !willCallTrip.IsCanceled &&
                     willCallTrip.WillCallStat == SchTrip.WillCallStatus.IsWillCall).ToList();
+            }
+
+            // One pin per will-call pickup; the trip picked with its Will Call button gets the
+            // pickup highlight.
+            layerToUse.Children.Clear();
+            foreach (var willCallTrip in willCallTrips)
+            {
+                var pushPin = new Button();
+                pushPin.Style = (Style)((App)Application.Current).Resources[willCallTrip.TripGUID == _selectedWillCallTripGUID ? "PickupButton" : "ButtonArrowUp"];
+                pushPin.DataContext = willCallTrip;
+                ToolTipService.SetToolTip(pushPin, ((App)Application.Current).CreateSchEventToolTip(willCallTrip.PickupEvent, String.Empty, String.Empty));
+                pushPin.Height = pushPin.Width = 16;
+                layerToUse.AddChild(pushPin, new Location(willCallTrip.PickupEvent.EventLocation.Latitude, willCallTrip.PickupEvent.EventLocation.Longitude), PositionOrigin.Center);
             }
 
             UpdateUnschGrid();
