@@ -523,7 +523,7 @@ namespace CymeVel.User_Controls
 
             _tripsToUnschedule = tripGUIDs;
 
-            UnassignTopTrip();
+            AssignTopTrip();
         }
 
         private void UnscheduleTopTrip()
