@@ -187,9 +187,11 @@ namespace CymeVel.Views
                         }
 
 
-                        // Null when the run's employee has no entry in the list; the broker
-                        // layouts below dereference this value directly.
-                        EmployeeTrips driverToUseForDisplay = _employeeTriplist.Where(x => x.EmployeeId == value.EmployeeId).FirstOrDefault();
+                        // When the run's employee has no entry in the list, one is built from the
+                        // run, since the broker layouts below dereference this value directly.
+                        EmployeeTrips driverToUseForDisplay = _employeeTriplist.Where(x => x.EmployeeId == value.EmployeeId).FirstOrDefault()
+                            ?? new EmployeeTrips { VehicleName = value.VehicleName, VehicleId = value.VehicleId, CapacityType = value.CapacityType, EndingOdometer = value.OdometerEnd, EmployeeId = value.EmployeeId,
+                                FirstName = value.DriverFirstName, LastName = value.DriverLastName, TripList = new ObservableCollection<SchTrip>(), VIN = value.VIN, LicencePlateNum = value.VehicleLPNum, SignatureStrokes = value.XAMLStrokes };
 
                         var printer = new TripSheetPrintPage1(datePickerTripSheet.SelectedDate.Value,
                             datePickerTripSheetTo.SelectedDate.Value,
