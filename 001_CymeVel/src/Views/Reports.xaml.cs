@@ -362,7 +362,7 @@ namespace CymeVel.Views
         /// </summary>
         private void TripSheetColDefTool_OnSaveReportDefComplete(object sender)
         {
-            this.IsEnabled = true;
+            this.Dispatcher.Invoke(() => this.IsEnabled = true);
             TripSheetLoadComplete();
             ClearResults();
             RefreshTripSheetPreview();
@@ -370,15 +370,15 @@ namespace CymeVel.Views
         }
 
         /// <summary>
-        /// This can be called from a non-UI thread through the tool's events, so the combo box
-        /// updates are run through Dispatcher.Invoke. IsEnabled is set before that call.
+        /// This can be called from a non-UI thread through the tool's events, so IsEnabled and the
+        /// combo box updates are run through Dispatcher.Invoke.
         /// </summary>
         private void TripSheetLoadComplete()
         {
-            this.IsEnabled = true;
             this.Dispatcher.Invoke(
                      () =>
                      {
+                         this.IsEnabled = true;
                          // Only trip-sheet definitions go into this list, sorted by name.
                          // Billing-sheet definitions go into their own combo box.
                          cboCustomReports.ItemsSource = TripSheetColDefTool.TripSheetDefs
