@@ -127,6 +127,8 @@ namespace CymeVel.Views
             CymeVel.User_Controls.LogisticareTripSheetMA logiME = null;
             CymeVel.User_Controls.AHCCCSTripSheet logiVAAHCCCSPart2 = null;
             CymeVel.User_Controls.LogisticareTripSheetRI logiRI = null;
+            CymeVel.User_Controls.MTMTexasTripSheet logiMTM = null;
+            CymeVel.User_Controls.ParatransitPTSTripSheet logiPTS = null;
             // Only one of the sheet variables is set on each call. The row loop and the blank-row
             // loop pick their branch by which one is not null.
             if (curTab.Header.ToString().ToUpper() == "STANDARD")
@@ -155,10 +157,10 @@ namespace CymeVel.Views
                         logiRI = new CymeVel.User_Controls.LogisticareTripSheetRI(this.GetProviderName(), curDriver.FirstName + " " + curDriver.LastName, curDriver.VIN, curDriver, datePickerTripSheetTo.SelectedDate.Value);
                         break;
                     case CymeVel.Model.TripSheetDisplayOptions.LogisticareStyle.MTMTX:
-                        new CymeVel.User_Controls.MTMTexasTripSheet(curDriver.VIN, curDriver.CapacityType, curDriver.LastName + ", " + curDriver.FirstName, curDriver.DriverLicenceNumber, null, null, string.Empty, curDriver);
+                        logiMTM = new CymeVel.User_Controls.MTMTexasTripSheet(curDriver.VIN, curDriver.CapacityType, curDriver.LastName + ", " + curDriver.FirstName, curDriver.DriverLicenceNumber, null, null, string.Empty, curDriver);
                         break;
                     case CymeVel.Model.TripSheetDisplayOptions.LogisticareStyle.ParatransitPTS:
-                        new CymeVel.User_Controls.ParatransitPTSTripSheet(curDriver, curRun, this.GetProviderName(), 0, -1, -1);
+                        logiPTS = new CymeVel.User_Controls.ParatransitPTSTripSheet(curDriver, curRun, this.GetProviderName(), 0, -1, -1);
                         break;
                 }
             }
@@ -284,6 +286,24 @@ namespace CymeVel.Views
                     {
                         logiVAAHCCCSPart2.RemoveLastRow();
                         logiVAAHCCCSPart2.AddBlankRow(1);
+                        HasMorePages = true;
+                        break;
+                    }
+                }
+                else if (logiMTM != null)
+                {
+                    // The MTM and PTS sheets refuse a row once their slots are full; the trip is
+                    // then left for the next page.
+                    if (!logiMTM.AddRow(curTrip))
+                    {
+                        HasMorePages = true;
+                        break;
+                    }
+                }
+                else if (logiPTS != null)
+                {
+                    if (!logiPTS.AddRow(curTrip))
+                    {
                         HasMorePages = true;
                         break;
                     }
@@ -443,6 +463,14 @@ namespace CymeVel.Views
             else if (logiRI != null)
             {
                 currentReport = logiRI;
+            }
+            else if (logiMTM != null)
+            {
+                currentReport = logiMTM;
+            }
+            else if (logiPTS != null)
+            {
+                currentReport = logiPTS;
             }
             return currentReport;
         }
