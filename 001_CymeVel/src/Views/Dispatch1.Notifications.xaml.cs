@@ -56,12 +56,11 @@ namespace CymeVel.Views
                         break;
                 }
 
-                // Asks only when the status really changes. A trip with no status counts as a
-                // change only past index 0, so choosing "Confirmed" on a trip with none is not
-                // sent. An index outside 0–6 leaves an empty string, which differs from any
-                // non-null status and would still be sent.
+                // Asks only when the status really changes. For a trip with no status any chosen
+                // item is a change, "Confirmed" included. An index outside 0–6 leaves an empty
+                // string, which differs from any non-null status and would still be sent.
                 if ((tr.NotificationStatus != null && !tr.NotificationStatus.Equals(notificationStatus))
-                    || (tr.NotificationStatus == null && cb.SelectedIndex > 0))
+                    || (tr.NotificationStatus == null && cb.SelectedIndex >= 0))
                 {
                     // Cancel returns before anything is saved, but the combo box keeps the new
                     // selection until the view is refreshed.
