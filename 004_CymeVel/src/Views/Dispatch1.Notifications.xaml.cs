@@ -128,9 +128,9 @@ namespace CymeVel.Views
                 }
 
                 // A status change is only sent when the chosen status differs from the current
-                // one. A trip with no status yet is only updated for indexes above 0, so choosing
-                // "Confirmed" there sends nothing.
-                if (trip.NotificationStatus != null && !trip.NotificationStatus.Equals(status) || trip.NotificationStatus == null && cb.SelectedIndex > 0)
+                // one. A trip with no status yet is updated for any chosen item, "Confirmed"
+                // included.
+                if (trip.NotificationStatus != null && !trip.NotificationStatus.Equals(status) || trip.NotificationStatus == null && cb.SelectedIndex >= 0)
                 {
                     if (MessageBox.Show("Are you sure you want to change the notification status from " + trip.NotificationStatus + " to " + status + " for " + trip.CustomerName + "?",
                         "Confirm Changing Trip Notification Status", MessageBoxButton.OKCancel) == MessageBoxResult.Cancel)
