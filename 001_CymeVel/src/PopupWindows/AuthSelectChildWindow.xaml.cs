@@ -597,7 +597,7 @@ namespace CymeVel.PopupWindows
             // 10th need FromDate on or before the 3rd and ToDate on or after the 10th, compared by
             // date only.
             _comboBoxAuth.ItemsSource = _validAuth.Where(x => 
-                ((x.AuthNo != selectedAuth.AuthNo) && 
+                ((x.AuthNo != selectedAuth?.AuthNo) && 
                 fromDate.Date >= x.FromDate.Date && 
                 toDate.Date <= x.ToDate.Date)).ToList();
 
