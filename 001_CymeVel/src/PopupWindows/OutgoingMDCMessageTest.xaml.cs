@@ -106,9 +106,17 @@ namespace CymeVel.PopupWindows
         private void cboCannedMessages_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             MDCMessage selectedMessage = (MDCMessage) cboCannedMessages.SelectedItem;
-            // The selected canned message becomes the DataContext, so the text box edits that
-            // message object itself.
-            DataContext = selectedMessage;
+            // A copy of the selected canned message becomes the DataContext, so editing the text
+            // leaves the cached message unchanged.
+            DataContext = new MDCMessage
+                              {
+                                  IsBreakEnd = selectedMessage.IsBreakEnd,
+                                  IsBreakStart = selectedMessage.IsBreakStart,
+                                  MaxBreakMinutes = selectedMessage.MaxBreakMinutes,
+                                  MessageId = selectedMessage.MessageId,
+                                  MessageText = selectedMessage.MessageText,
+                                  MessageType = selectedMessage.MessageType
+                              };
             // Break start and end messages are read-only so their text stays as defined.
             _textBoxMsg.IsReadOnly = (selectedMessage.IsBreakStart || selectedMessage.IsBreakEnd);
         }
