@@ -87,6 +87,11 @@ namespace CymeVel.PopupWindows
         void client_GetMDCMessagesCompleted(object sender, GetMDCMessagesCompletedEventArgs e)
         {
             this.Cursor = Cursors.Arrow;
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message);
+                return;
+            }
             // Only Dispatch messages are kept, and the filtered list is what gets cached.
             cboCannedMessages.ItemsSource =
                 ((App) Application.Current).OutgoingMDCMessages =
