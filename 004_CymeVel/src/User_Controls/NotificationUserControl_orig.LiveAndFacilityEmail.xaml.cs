@@ -213,8 +213,8 @@ namespace CymeVel.User_Controls
             ChangeNotifcationStatus(false);
         }
         /// <summary>
-        /// disable is written to the flag chosen by the radio buttons. For OptOut and SameDayATR, true
-        /// sets that flag directly.
+        /// disable is written to the flag chosen by the radio buttons. For OptOut, true sets that flag
+        /// directly; SameDayATR is set when proximity alerts are on, so it takes the opposite.
         /// </summary>
         private void ChangeNotifcationStatus(bool disable)
         {
@@ -263,7 +263,7 @@ namespace CymeVel.User_Controls
                     case SVModel.Customer.NotificationSetting.Email:
                         cust.EmailNotifyInactive = disable; break;
                     case SVModel.Customer.NotificationSetting.Proximity:
-                        cust.SameDayATR = disable; break;
+                        cust.SameDayATR = !disable; break;
                 }
                 customerIds.Add(cust.CustomerId);
             }
