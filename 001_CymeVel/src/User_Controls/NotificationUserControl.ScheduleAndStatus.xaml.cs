@@ -161,8 +161,9 @@ namespace CymeVel.User_Controls
                         cust.EmailNotifyInactive = disable;
                         break;
                     case Customer.NotificationSetting.ProximityAlerts:
-                        // The proximity alerts choice is stored in SameDayATR.
-                        cust.SameDayATR = disable;
+                        // The proximity alerts choice is stored in SameDayATR, which is set
+                        // when the alerts are on.
+                        cust.SameDayATR = !disable;
 						break;
                 }
                 customerIds.Add(cust.CustomerId);
