@@ -84,8 +84,8 @@ namespace SchAlgoLib
         }
 
         /// <summary>
-        /// Counts seats by space type: one for the rider's own space type, plus one per entry in
-        /// SpaceCountList. Two entries of the same type give a count of 2.
+        /// Counts seats by space type: one for the rider's own space type, plus each entry's count
+        /// in SpaceCountList.
         /// </summary>
         private Dictionary<ISpaceType, int> CreateSpaceCountDict(ITrip myTrip)
         {
@@ -98,15 +98,13 @@ namespace SchAlgoLib
             {
                 foreach (var spaceCountObject in myTrip.SpaceCountList)
                 {
-                    // Each list entry adds exactly one seat; any count it carries is not used
-                    // here.
                     if (retDict.ContainsKey(_schAlgoConstants.SpaceTypeDict[spaceCountObject.SpaceType.SpaceType]))
                     {
-                        retDict[_schAlgoConstants.SpaceTypeDict[spaceCountObject.SpaceType.SpaceType]]++;
+                        retDict[_schAlgoConstants.SpaceTypeDict[spaceCountObject.SpaceType.SpaceType]] += spaceCountObject.Count.GetValueOrDefault();
                     }
                     else
                     {
-                        retDict.Add(_schAlgoConstants.SpaceTypeDict[spaceCountObject.SpaceType.SpaceType], 1);
+                        retDict.Add(_schAlgoConstants.SpaceTypeDict[spaceCountObject.SpaceType.SpaceType], spaceCountObject.Count.GetValueOrDefault());
                     }
                 }
             }
@@ -115,7 +113,7 @@ namespace SchAlgoLib
 
         /// <summary>
         /// Same count built from an event's fields. The passenger string holds entries like
-        /// "A|2;B|1", split on ';' then '|'; each entry adds one seat whatever its number says.
+        /// "A|2;B|1", split on ';' then '|'; each entry adds the number it gives.
         /// </summary>
         private Dictionary<ISpaceType, int> CreateSpaceCountDict(string spaceType, string addlPassString)
         {
@@ -131,11 +129,11 @@ namespace SchAlgoLib
                 {
                     if (retDict.ContainsKey(_schAlgoConstants.SpaceTypeDict[spaceCount.SpaceType.SpaceType]))
                     {
-                        retDict[_schAlgoConstants.SpaceTypeDict[spaceCount.SpaceType.SpaceType]]++;
+                        retDict[_schAlgoConstants.SpaceTypeDict[spaceCount.SpaceType.SpaceType]] += spaceCount.Count.Value;
                     }
                     else
                     {
-                        retDict.Add(_schAlgoConstants.SpaceTypeDict[spaceCount.SpaceType.SpaceType], 1);
+                        retDict.Add(_schAlgoConstants.SpaceTypeDict[spaceCount.SpaceType.SpaceType], spaceCount.Count.Value);
                     }
                 }
             }

@@ -344,15 +344,15 @@ namespace SchAlgoLib.Tests
             Assert.Equal(2, counts[amb]);
             Assert.Equal(2, counts[wc]);
 
-            // The batch counts one seat for each extra-passenger entry, whatever its number.
+            // The batch counts the seats each extra-passenger entry gives, as above.
             trip.SpaceCountList = new List<ISpaceTypeCount> { new NSpaceTypeCount { SpaceType = wc, Count = 2 } };
             var onRun = day.AddTrip(Day.At(10), Day.At(11), 2, 0, 2, 6, addlPassengers: "WC|2;AMB|1");
             day.Put(onRun, day.AddRun(1), 1, 2);
             var scheduler = new BatchScheduler(day.Runs, new List<ITrip> { trip }, day.Trips, 0, Day.Date, day.Constants);
             Assert.Equal(1, scheduler.SpaceTypeCountDict[trip.TripGUID][amb]);
-            Assert.Equal(1, scheduler.SpaceTypeCountDict[trip.TripGUID][wc]);
+            Assert.Equal(2, scheduler.SpaceTypeCountDict[trip.TripGUID][wc]);
             Assert.Equal(2, scheduler.SpaceTypeCountDict[onRun.TripGUID][amb]);
-            Assert.Equal(1, scheduler.SpaceTypeCountDict[onRun.TripGUID][wc]);
+            Assert.Equal(2, scheduler.SpaceTypeCountDict[onRun.TripGUID][wc]);
         }
     }
 }
