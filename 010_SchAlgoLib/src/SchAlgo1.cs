@@ -705,7 +705,7 @@ namespace SchAlgoLib
                             ArriveLon = run.LastPing.Longitude,
                             ArriveDateTime = run.LastPing.DateTime,
                             ETA = run.LastPing.DateTime,
-                            EventLocation = row.EventLocation,
+                            EventLocation = new NAddressLocation(row.EventLocation),
                             CustomerId = row.CustomerId,
                             Distance = row.Distance,
                             EventSequence = row.EventSequence,

@@ -204,13 +204,14 @@ namespace SchAlgoLib.Tests
             var run = day.AddRun(1);
             day.Put(day.AddTrip(Day.At(8), Day.At(9), 2, 0, 2, 6), run, 1, 2);
             day.Put(day.AddTrip(Day.At(13), null, 2, 6, 2, 0), run, 3, 4);
-            // The pull-out and the morning trip are done; the van waits at the garage.
+            // The pull-out and the morning trip are done; the van waits near the garage.
             foreach (var e in run.Events.Take(3)) e.ArriveDateTime = e.PerformDateTime = Day.At(9);
-            run.LastPing = new NGPSPing { DateTime = Day.At(10), Latitude = Day.GarageLat, Longitude = Day.GarageLon };
+            run.LastPing = new NGPSPing { DateTime = Day.At(10), Latitude = Day.GarageLat + 0.01, Longitude = Day.GarageLon };
             var trip = day.AddTrip(Day.At(13, 10), null, 2, 6, 2, 1);
 
             var result = new SchAlgo1().FindBestForceForRun(trip.PickupEvent, trip.DropoffEvent, run, true, false, day.Constants, true);
 
+            Assert.Equal(Day.GarageLat, run.Events[0].EventLocation.Latitude); // the pull-out stays at the garage
             day.Put(trip, run, result.PickupIndex, result.DropoffIndex);
             Assert.Equal(run.TotalEstimatedDistanceInMiles, result.TotalDistanceAfterForce.Value, 2);
         }
