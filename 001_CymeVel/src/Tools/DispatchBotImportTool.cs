@@ -354,14 +354,20 @@ namespace CymeVel.Tools
             }
         }
         /// <summary>
-        /// Splits on spaces and commas without removing empty entries. "Doe, John" therefore gives
-        /// three tokens ("Doe", "", "John"), and is read as first "Doe", middle empty, last "John".
-        /// Names with five or more tokens leave all three parts empty.
+        /// A name in "Last, First Middle" form is first turned round to "First Middle Last", so
+        /// "Doe, John" is read as first "John", last "Doe". The name is then split on spaces and
+        /// commas without removing empty entries. Names with five or more tokens leave all three
+        /// parts empty.
         /// </summary>
         private void ParseName(string customerName, out string last, out string first, out string middle)
         {
             last = first = middle = string.Empty;
 
+            int comma = customerName.IndexOf(',');
+            if (comma >= 0)
+            {
+                customerName = customerName.Substring(comma + 1).Trim() + " " + customerName.Substring(0, comma).Trim();
+            }
             string[] tokens = customerName.Split(new char[] { ' ', ',' });
             if (tokens.Length == 2)
             {
