@@ -267,22 +267,21 @@ namespace CymeVel.Tools
                     DateTimeHelper.DateInterval interval = DateTimeHelper.DateInterval.Hour;
                     string ageUnit = "2516003";
 
-                    // The age unit comes from comparing calendar fields, not elapsed time. Any
-                    // later calendar year picks years, even when less than twelve months have
-                    // passed; a birth in December and a service date the next January choose
-                    // years. Failing that, a later month picks months, then a later day picks
-                    // days. Otherwise hours, the initial value, are kept.
-                    if (tr.Trip.ServiceDate.Year - tr.Trip.TripCustomer.DateOfBirth.Value.Year > 0)
+                    // The age unit comes from the time elapsed since birth: a full year picks
+                    // years, failing that a full month picks months, then a full day picks days;
+                    // a birth in December and a service date the next January choose days or
+                    // months. Otherwise hours, the initial value, are kept.
+                    if (tr.Trip.TripCustomer.DateOfBirth.Value.AddYears(1) <= tr.Trip.ServiceDate)
                     {
                         interval = DateTimeHelper.DateInterval.Year;
                         ageUnit = "2516009";
                     }
-                    else if (tr.Trip.ServiceDate.Month - tr.Trip.TripCustomer.DateOfBirth.Value.Month > 0)
+                    else if (tr.Trip.TripCustomer.DateOfBirth.Value.AddMonths(1) <= tr.Trip.ServiceDate)
                     {
                         interval = DateTimeHelper.DateInterval.Month;
                         ageUnit = "2516007";
                     }
-                    else if (tr.Trip.ServiceDate.Day - tr.Trip.TripCustomer.DateOfBirth.Value.Day > 0)
+                    else if (tr.Trip.TripCustomer.DateOfBirth.Value.AddDays(1) <= tr.Trip.ServiceDate)
                     {
                         interval = DateTimeHelper.DateInterval.Day;
                         ageUnit = "2516001";
@@ -334,11 +333,15 @@ namespace CymeVel.Tools
                     eSceneXE.Add(childXMLElement);
                     childXMLElement = CreateChild(eSceneXE.Name.ToString(), "18", null, null, fipsPlace.StateCode);
                     eSceneXE.Add(childXMLElement);
-                    childXMLElement = CreateChild(eSceneXE.Name.ToString(), "21", null, null, fipsPlace.CountyCode);
-                    eSceneXE.Add(childXMLElement);
                 }
                 childXMLElement = CreateChild(eSceneXE.Name.ToString(), "19", null, null, pickupEvent.EventLocation.Zip);
                 eSceneXE.Add(childXMLElement);
+                // The county follows the zip code, as the schema orders eScene.21 after eScene.19.
+                if (fipsPlace != null)
+                {
+                    childXMLElement = CreateChild(eSceneXE.Name.ToString(), "21", null, null, fipsPlace.CountyCode);
+                    eSceneXE.Add(childXMLElement);
+                }
 
                 XElement eSituationXE = new XElement("eSituation");
                 patientCareReportXE.Add(eSituationXE);
@@ -389,8 +392,8 @@ namespace CymeVel.Tools
 
                 XElement eOutcomeXE = new XElement("eOutcome");
                 patientCareReportXE.Add(eOutcomeXE);
-                XElement eCustomeResultsXE = new XElement("eCustomeResults");
-                patientCareReportXE.Add(eCustomeResultsXE);
+                XElement eCustomResultsXE = new XElement("eCustomResults");
+                patientCareReportXE.Add(eCustomResultsXE);
                 XElement eOtherXE = new XElement("eOther");
                 patientCareReportXE.Add(eOtherXE);
             }
@@ -488,8 +491,8 @@ namespace CymeVel.Tools
     }
 
     /// <summary>
-    /// Differences between two dates in a chosen unit: years and months count calendar
-    /// boundaries crossed, days and hours count whole elapsed units.
+    /// Differences between two dates in a chosen unit, counted as whole elapsed units: a birth
+    /// on 15 December 1990 is 29 years on 10 January 2020.
     /// </summary>
     public static class DateTimeHelper
     {
@@ -506,9 +509,10 @@ namespace CymeVel.Tools
             switch (interval)
             {
                 case DateInterval.Year:
-                    return endDate.Year - startDate.Year;
+                    return endDate.Year - startDate.Year - (endDate < startDate.AddYears(endDate.Year - startDate.Year) ? 1 : 0);
                 case DateInterval.Month:
-                    return (endDate.Year - startDate.Year) * 12L + endDate.Month - startDate.Month;
+                    long months = (endDate.Year - startDate.Year) * 12L + endDate.Month - startDate.Month;
+                    return endDate < startDate.AddMonths((int)months) ? months - 1 : months;
                 case DateInterval.Day:
                     return (long)(endDate - startDate).TotalDays;
                 default:
