@@ -171,6 +171,12 @@ namespace CymeVel.Tools {
 				_values.Add(_updatedTrip.PickupEvent.ReqTime.Value.ToString());
 				purgeUnscheduled = true;
 			}
+			// A removed pickup time is sent as an empty string, as for the appointment time above.
+			if (_updatedTrip.PickupEvent.ReqTime == null && _originalTrip.PickupEvent.ReqTime != null) {
+				_fields.Add("PickupReqTime");
+				_values.Add(String.Empty);
+				purgeUnscheduled = true;
+			}
 			if (_originalTrip.Other != _updatedTrip.Other) {
 				_fields.Add("TripOther");
 				_values.Add(_updatedTrip.Other);
