@@ -1728,8 +1728,16 @@ namespace CymeVel.User_Controls
                 {
                     this.Cursor = Cursors.Wait;
 
-                    _APIImportTrips = await LogisticareAPITool.GetTrips(datePickerLogisticareImport.SelectedDate.Value,
+                    var fetchedTrips = await LogisticareAPITool.GetTrips(datePickerLogisticareImport.SelectedDate.Value,
                         radioAPIUpdateModeFull.IsChecked == true ? ATMSUpdateMode.Full : ATMSUpdateMode.serviceOnlyUpdate);
+                    // A failed request is reported instead of showing an empty day.
+                    if (fetchedTrips == null)
+                    {
+                        this.Cursor = Cursors.Arrow;
+                        MessageBox.Show("There was a problem getting the Logisticare trips.");
+                        return;
+                    }
+                    _APIImportTrips = fetchedTrips;
 
                     textBlockLogisticareAPIImportStatus.Text = _APIImportTrips.Count.ToString() + " trips fetched for the date of " + datePickerLogisticareImport.SelectedDate.Value.ToShortDateString() + ".";
                     textBlockLogisticareAPIImportStatus.Foreground = new SolidColorBrush(Colors.Black);
@@ -1766,10 +1774,17 @@ namespace CymeVel.User_Controls
             gridLogisticareLogin.Visibility = System.Windows.Visibility.Hidden;
             this.Cursor = Cursors.Wait;
 
-            _APIImportTrips = await LogisticareAPITool.GetTrips(datePickerLogisticareImport.SelectedDate.Value,
+            var fetchedTrips = await LogisticareAPITool.GetTrips(datePickerLogisticareImport.SelectedDate.Value,
                 radioAPIUpdateModeFull.IsChecked == true ? ATMSUpdateMode.Full : ATMSUpdateMode.serviceOnlyUpdate);
 
             this.Cursor = Cursors.Arrow;
+            // A failed request is reported instead of showing an empty day.
+            if (fetchedTrips == null)
+            {
+                MessageBox.Show("There was a problem getting the Logisticare trips.");
+                return;
+            }
+            _APIImportTrips = fetchedTrips;
 
             textBlockLogisticareAPIImportStatus.Text = _APIImportTrips.Count.ToString() + " trips fetched for the date of " + datePickerLogisticareImport.SelectedDate.Value.ToShortDateString() + ".";
             textBlockLogisticareAPIImportStatus.Foreground = new SolidColorBrush(Colors.Black);

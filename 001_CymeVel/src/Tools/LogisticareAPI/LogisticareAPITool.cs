@@ -277,13 +277,14 @@ namespace CymeVel.Tools.LogisticareAPI
 		}
 
 		/// <summary>
-		/// An empty result triggers a token refresh and a second fetch. A date that really has no
-		/// trips is therefore always requested twice.
+		/// A failure (null) or an empty result triggers a token refresh and a second fetch. A date
+		/// that really has no trips is therefore always requested twice. Returns null only if the
+		/// second fetch fails too.
 		/// </summary>
 		internal static async Task<List<LogisticareImportTrip>> GetTrips(DateTime forDateTime, ATMSUpdateMode mode)
 		{
 			List<LogisticareImportTrip> returnList = await GetTripsInternal(forDateTime, mode);
-			if (returnList.Count == 0)
+			if (returnList == null || returnList.Count == 0)
 			{
 				RefreshToken();
 				returnList = await GetTripsInternal(forDateTime, mode);
@@ -420,8 +421,9 @@ namespace CymeVel.Tools.LogisticareAPI
 			}
 			catch
 			{
-				// Any mapping or request error discards every trip already mapped in this batch.
-				return new List<LogisticareImportTrip>();
+				// Any mapping or request error discards every trip already mapped in this batch and
+				// returns null, so a failure is not taken for a day with no trips.
+				return null;
 			}
 			return result;
 		}
