@@ -114,9 +114,9 @@ namespace CymeVel.Tools.MASAPI
                         {
                             newTrip.DOB = dateOfBirth;
                         }
-                        // Formats as "first,last middle"; Trim only drops a trailing space when
-                        // the middle name is empty.
-                        newTrip.CustomerName = string.Format("{0},{1} {2}", trp.customer.recipient_first, trp.customer.recipient_last, trp.customer.recipient_middle).Trim();
+                        // Formats as "last,first middle", the order MASTripImportTool.ParseName
+                        // reads; Trim only drops a trailing space when the middle name is empty.
+                        newTrip.CustomerName = string.Format("{0},{1} {2}", trp.customer.recipient_last, trp.customer.recipient_first, trp.customer.recipient_middle).Trim();
                         newTrip.HomePhone = trp.customer.recipient_phone;
                         // If pickup_date does not parse, ServiceDate keeps its default and the
                         // times below are built on that date.
@@ -186,8 +186,8 @@ namespace CymeVel.Tools.MASAPI
                     DateTime parsedDatetime = DateTime.Now;
                     LogisticareImportTrip impTrip = new LogisticareImportTrip();
                     // A missing status counts as eligible. Otherwise the status must contain
-                    // "ELIGIBLE" in any case.
-                    if (trip.status is null || trip.status.ToUpper().Contains("ELIGIBLE"))
+                    // "ELIGIBLE" in any case, but not "INELIGIBLE".
+                    if (trip.status is null || (trip.status.ToUpper().Contains("ELIGIBLE") && !trip.status.ToUpper().Contains("INELIGIBLE")))
                     {
                         // Invoice number and leg id are joined with ';' so they can be split again
                         // when invoicing and resubmitting.
