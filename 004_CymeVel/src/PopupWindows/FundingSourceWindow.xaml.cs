@@ -77,6 +77,7 @@ namespace CymeVel.PopupWindows
 
         private bool brokerSelected = false;
         private bool mtmSynced = false;
+        private bool deleteMappingsOnSave = false;
         SVModel.FundingSource selectedFundingSource = null;
         private int spaceTypeMappingCount;
 
@@ -297,8 +298,8 @@ namespace CymeVel.PopupWindows
 
             foreach (var enumItem in EnumUtility.ToEnumDescriptionDictionary<MtmSpaceType>())
             {
-                // MTM rows are matched ignoring case and spaces when checking for existence. The
-                // display update below then looks them up by exact text.
+                // MTM rows are matched ignoring case and spaces, both when checking for existence
+                // and in the display update below.
                 if (!mtmSpaceTypeMapping.Any(t => t.BrokerageSpaceType.ToUpper().Trim().Equals(enumItem.Key.ToString().ToUpper().Trim())))
                 {
                     var spacetype = new SpaceTypeMapping()
@@ -324,7 +325,7 @@ namespace CymeVel.PopupWindows
                 }
                 else
                 {
-                    mtmSpaceTypeMapping.First(t => t.BrokerageSpaceType.Equals(enumItem.Key.ToString())).BrokerageSpaceTypeDisplay = enumItem.Key;
+                    mtmSpaceTypeMapping.First(t => t.BrokerageSpaceType.ToUpper().Trim().Equals(enumItem.Key.ToString().ToUpper().Trim())).BrokerageSpaceTypeDisplay = enumItem.Key;
                 }
 
             }
@@ -785,6 +786,8 @@ namespace CymeVel.PopupWindows
                 // for it here.
                 if (myFundingSource.FundingSourceId != 0)
                 {
+                    if (deleteMappingsOnSave)
+                        svClient.DeleteAllSpaceTypeMappingsForFundingSource(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, myFundingSource.FundingSourceId);
                     svClient.UpdateSpaceTypeMappingsAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, mappings, myFundingSource.FundingSourceId);
                 }
 
@@ -1586,11 +1589,11 @@ namespace CymeVel.PopupWindows
                 fundingSource.IsPayee = false;
             }
 
-            // Switching away from a stored brokerage deletes all saved space-type mappings for
-            // this source on the server right away, before the dialog is saved.
+            // Switching away from a stored brokerage marks all saved space-type mappings for
+            // this source to be deleted on the server when the dialog is saved with OK.
             if (!string.IsNullOrEmpty(fundingSource.Brokerage) && !fundingSource.Brokerage.Equals(brokerageSelected))
             {
-                svClientProxy.DeleteAllSpaceTypeMappingsForFundingSourceAsync(((App)Application.Current).WCFToken, ((App)Application.Current).User.SVClientId, fundingSource.FundingSourceId);
+                deleteMappingsOnSave = true;
             }
 
             if (!(brokerageSelected.Equals("(none selected)", StringComparison.InvariantCultureIgnoreCase) || fundingSource.Brokerage == brokerageSelected))
@@ -1823,7 +1826,8 @@ namespace CymeVel.PopupWindows
 
             var fundingSource = (FundingSource)this.DataContext;
             // The key panels are swapped only on success. On error, the earlier state stays.
-            fundingSource.BrokerageAPIKeys.Logisticare = e.Result;
+            // A source without a key holder gets one, so the new key is kept and shown.
+            (fundingSource.BrokerageAPIKeys ?? (fundingSource.BrokerageAPIKeys = new BrokerageAPIKeys())).Logisticare = e.Result;
 
             pnlLogisticareShowToken.Visibility = Visibility.Visible;
             pnlLogisticareGenerateToken.Visibility = Visibility.Collapsed;
@@ -2094,8 +2098,9 @@ namespace CymeVel.PopupWindows
         //Logisticare
         private void chkRideReceipt_Checked(object sender, RoutedEventArgs e)
         {
-            // Ride receipts belong only to ModivCare (mode 2). In other modes, a check is undone.
-            if (((FundingSource)this.DataContext).UseATMSNewApi != 2)
+            // Ride receipts belong only to ModivCare (mode 2) and need the client's ride-receipt
+            // setting. In other modes, or without the setting, a check is undone.
+            if (((FundingSource)this.DataContext).UseATMSNewApi != 2 || GetRideReceiptSetting() == null)
             {
                 chkRideReceipt.IsChecked = false;
                 return;
