@@ -1201,8 +1201,8 @@ namespace CymeVel.PopupWindows
             else
             {
                 FundingSource fundingSource = (FundingSource)DataContext;
-                // Throws if BrokerageAPIKeys is null.
-                fundingSource.BrokerageAPIKeys.Logisticare = e.Result;
+                // A source without a key holder gets one, so the new key is kept and shown.
+                (fundingSource.BrokerageAPIKeys ?? (fundingSource.BrokerageAPIKeys = new BrokerageAPIKeys())).Logisticare = e.Result;
                 pnlLogisticareShowToken.Visibility = Visibility.Visible;
                 pnlLogisticareGenerateToken.Visibility = Visibility.Collapsed;
             }
@@ -1468,12 +1468,13 @@ namespace CymeVel.PopupWindows
         }
 
         /// <summary>
-        /// Ride receipts exist only in mode 2. Otherwise the check is undone. The comparison with
-        /// the current setting stops redundant updates when load sets the box.
+        /// Ride receipts exist only in mode 2 and need the ride receipt setting. Otherwise the
+        /// check is undone. The comparison with the current setting stops redundant updates when
+        /// load sets the box.
         /// </summary>
         private void chkRideReceipt_Checked(object sender, RoutedEventArgs e)
         {
-            if (((FundingSource)DataContext).UseATMSNewApi != 2)
+            if (((FundingSource)DataContext).UseATMSNewApi != 2 || GetRideReceiptSetting() == null)
             {
                 chkRideReceipt.IsChecked = false;
                 return;
