@@ -586,7 +586,8 @@ namespace CymeVel.User_Controls {
 			try {
 				if (_DataGrid1oldindex >= 0 && _DataGrid1oldindex < this.DataGrid1.Items.Count) {
 					var rowItemOld = this.GetDataGridRowFromItemContainer(this.DataGrid1, _DataGrid1oldindex);
-					rowItemOld.BorderThickness = DEFAULT_THICKNESS;
+					if (rowItemOld != null)
+						rowItemOld.BorderThickness = DEFAULT_THICKNESS;
 				}
 
 				int currentIndex = GetCurrentRowIndex(e.GetPosition, this.DataGrid1);
@@ -603,14 +604,15 @@ namespace CymeVel.User_Controls {
 		}
 
 		/// <summary>
-		/// This handler has no try/catch, unlike DataGrid1_DragOver. A null row from a virtualized
-		/// container would throw here.
+		/// This handler has no try/catch, unlike DataGrid1_DragOver. The previous row may have no
+		/// container (virtualized), so its border is only reset when it has one.
 		/// </summary>
 		private void DataGridReorder_DragOver(object sender, DragEventArgs e) {
 			if (_DataGridReorderoldindex >= 0 && _DataGridReorderoldindex < DataGridReorder.Items.Count) {
 
 				var rowItemOld = this.GetDataGridRowFromItemContainer(this.DataGridReorder, _DataGridReorderoldindex);
-				rowItemOld.BorderThickness = DEFAULT_THICKNESS;
+				if (rowItemOld != null)
+					rowItemOld.BorderThickness = DEFAULT_THICKNESS;
 			}
 
 			int currentIndex = GetCurrentRowIndex(e.GetPosition, this.DataGridReorder);
