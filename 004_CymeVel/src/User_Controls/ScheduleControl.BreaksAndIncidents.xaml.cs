@@ -92,7 +92,9 @@ public partial class ScheduleControl : UserControl
             // marked.
             if (_DataGrid1oldindex >= 0 && _DataGrid1oldindex < DataGrid1.Items.Count)
             {
-                GetDataGridRowFromItemContainer(DataGrid1, _DataGrid1oldindex).BorderThickness = DEFAULT_THICKNESS;
+                DataGridRow oldRow = GetDataGridRowFromItemContainer(DataGrid1, _DataGrid1oldindex);
+                if (oldRow != null)
+                    oldRow.BorderThickness = DEFAULT_THICKNESS;
             }
             int currentRowIndex = GetCurrentRowIndex(new GetPosition(e.GetPosition), DataGrid1);
             if (currentRowIndex >= 0 && currentRowIndex < DataGrid1.Items.Count)
@@ -114,7 +116,9 @@ public partial class ScheduleControl : UserControl
     {
         if (_DataGridReorderoldindex >= 0 && _DataGridReorderoldindex < DataGridReorder.Items.Count)
         {
-            GetDataGridRowFromItemContainer(DataGridReorder, _DataGridReorderoldindex).BorderThickness = DEFAULT_THICKNESS;
+            DataGridRow oldRow = GetDataGridRowFromItemContainer(DataGridReorder, _DataGridReorderoldindex);
+            if (oldRow != null)
+                oldRow.BorderThickness = DEFAULT_THICKNESS;
         }
         int currentRowIndex = GetCurrentRowIndex(new GetPosition(e.GetPosition), DataGridReorder);
         if (currentRowIndex >= 0 && currentRowIndex < DataGridReorder.Items.Count)
