@@ -196,9 +196,9 @@ namespace CymeVel.Views
         private void brokerageServiceProxy_RejectTripsCompleted(object sender, RejectTripsCompletedEventArgs e)
         {
             this.Cursor = Cursors.Arrow;
-            if (!e.Result)
+            if (e.Error != null || !e.Result)
             {
-                MessageBox.Show(e.errorString);
+                MessageBox.Show(e.Error != null ? e.Error.Message : e.errorString);
             }
 
 
