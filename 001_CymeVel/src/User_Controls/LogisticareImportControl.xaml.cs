@@ -154,12 +154,12 @@ namespace CymeVel.User_Controls
 
             try
             {
-                if (!string.IsNullOrEmpty(e.errorMsg))
+                if (e.Error != null || !string.IsNullOrEmpty(e.errorMsg))
                 {
-                    // Setting this to null makes btnImportTrips_Click fail while matching headers,
+                    // Setting this to null makes btnImportTrips_Click cancel the import,
                     // rather than silently importing with no custom definitions.
                     ImportMappings = null;
-                    MessageBox.Show("Error reading custom import definitions:\n" + e.errorMsg);
+                    MessageBox.Show("Error reading custom import definitions:\n" + (e.Error != null ? e.Error.Message : e.errorMsg));
                     return;
                 }
 
@@ -501,6 +501,13 @@ namespace CymeVel.User_Controls
             // The following is used to find all the definitions that match based on the beginning of the first row (the header).
             // If there are multiple definitions defined, a dialog is displayed so the user can chose the correct definition.
             ImportMatchMappings = new List<CustomImportDef>();
+
+            if (ImportMappings == null)
+            {
+                tabItemOptions.IsEnabled = true;
+                MessageBox.Show("The custom import definitions are not loaded. Import canceled.");
+                return;
+            }
 
             for (int i = 0; i < ImportMappings.Count; i++)
             {
