@@ -562,13 +562,16 @@ namespace CymeVel.User_Controls
 						this.buttonDeleteSelectedTemplate.Visibility = Visibility.Collapsed;
 						this.deleteSelectedTemplate.Visibility = Visibility.Collapsed;
 					}
-					// Single throws if the template's language is missing from the combo or
-					// appears twice. The catch below then skips every remaining step.
-					TwilioLanguageCodes language = ((IEnumerable<TwilioLanguageCodes>)this.cboTemplateLanguage.ItemsSource).Where((TwilioLanguageCodes x) => x.Code == this._selectedTemplate.LanguageCode).Single<TwilioLanguageCodes>();
+					// A language missing from the combo leaves the combo as it is, and one that
+					// appears twice takes its first entry.
+					TwilioLanguageCodes language = ((IEnumerable<TwilioLanguageCodes>)this.cboTemplateLanguage.ItemsSource).Where((TwilioLanguageCodes x) => x.Code == this._selectedTemplate.LanguageCode).FirstOrDefault<TwilioLanguageCodes>();
 					// Assigning SelectedItem raises the language handler synchronously. It keeps
 					// _selectedTemplate because the template's language matches the new language.
-					this.cboTemplateLanguage.SelectedItem = language;
-					NotificationTemplateType templateType = ((IEnumerable<NotificationTemplateType>)this.cboTemplateType.ItemsSource).Where((NotificationTemplateType x) => x.TemplateType == this._selectedTemplate.TemplateType).Single<NotificationTemplateType>();
+					if (language != null)
+					{
+						this.cboTemplateLanguage.SelectedItem = language;
+					}
+					NotificationTemplateType templateType = ((IEnumerable<NotificationTemplateType>)this.cboTemplateType.ItemsSource).Where((NotificationTemplateType x) => x.TemplateType == this._selectedTemplate.TemplateType).FirstOrDefault<NotificationTemplateType>();
 					// Taking the template's type first lets the type handler see no change, so it
 					// keeps the displayed template.
 					this._selectedTemplateType = templateType;
@@ -616,10 +619,16 @@ namespace CymeVel.User_Controls
 				if (this._selectedTemplate != null)
 				{
 					this.buttonNullSelectedTemplate.Visibility = Visibility.Visible;
-					TwilioLanguageCodes language = ((IEnumerable<TwilioLanguageCodes>)this.cboTemplateLanguage.ItemsSource).Where((TwilioLanguageCodes x) => x.Code == this._selectedTemplate.LanguageCode).Single<TwilioLanguageCodes>();
-					this.cboTemplateLanguage.SelectedItem = language;
-					NotificationTemplateType templateType = ((IEnumerable<NotificationTemplateType>)this.cboTemplateType.ItemsSource).Where((NotificationTemplateType x) => x.TemplateType == this._selectedTemplate.TemplateType).Single<NotificationTemplateType>();
-					this.cboTemplateType.SelectedItem = templateType;
+					TwilioLanguageCodes language = ((IEnumerable<TwilioLanguageCodes>)this.cboTemplateLanguage.ItemsSource).Where((TwilioLanguageCodes x) => x.Code == this._selectedTemplate.LanguageCode).FirstOrDefault<TwilioLanguageCodes>();
+					if (language != null)
+					{
+						this.cboTemplateLanguage.SelectedItem = language;
+					}
+					NotificationTemplateType templateType = ((IEnumerable<NotificationTemplateType>)this.cboTemplateType.ItemsSource).Where((NotificationTemplateType x) => x.TemplateType == this._selectedTemplate.TemplateType).FirstOrDefault<NotificationTemplateType>();
+					if (templateType != null)
+					{
+						this.cboTemplateType.SelectedItem = templateType;
+					}
 					if (this._selectedTemplate.TemplateType.Equals("Custom"))
 					{
 						this.prefixNotificationSettings = this._selectedTemplate.PrefixCode;
