@@ -439,13 +439,15 @@ namespace CymeVel.User_Controls
                         deleteSelectedTemplate.Visibility = Visibility.Collapsed;
                     }
 
-                    // Single throws unless exactly one language in the combo matches the
-                    // template's language. The empty catch then silently stops the rest of the
-                    // setup.
-                    TwilioLanguageCodes language = ((IEnumerable<TwilioLanguageCodes>)cboTemplateLanguage.ItemsSource).Where(x => x.Code == _selectedTemplate.LanguageCode).Single();
-                    cboTemplateLanguage.SelectedItem = language;
+                    // A language missing from the combo leaves the combo as it is, and one that
+                    // appears twice takes its first entry.
+                    TwilioLanguageCodes language = ((IEnumerable<TwilioLanguageCodes>)cboTemplateLanguage.ItemsSource).Where(x => x.Code == _selectedTemplate.LanguageCode).FirstOrDefault();
+                    if (language != null)
+                    {
+                        cboTemplateLanguage.SelectedItem = language;
+                    }
 
-                    NotificationTemplateType templateType = ((IEnumerable<NotificationTemplateType>)cboTemplateType.ItemsSource).Where(x => x.TemplateType == _selectedTemplate.TemplateType).Single();
+                    NotificationTemplateType templateType = ((IEnumerable<NotificationTemplateType>)cboTemplateType.ItemsSource).Where(x => x.TemplateType == _selectedTemplate.TemplateType).FirstOrDefault();
                     // Taking the template's type first lets the type handler see no change, so it
                     // keeps the displayed template.
                     _selectedTemplateType = templateType;
@@ -504,11 +506,17 @@ namespace CymeVel.User_Controls
                     buttonNullSelectedTemplate.Visibility = Visibility.Visible;
 
 
-                    TwilioLanguageCodes language = ((IEnumerable<TwilioLanguageCodes>)cboTemplateLanguage.ItemsSource).Where(x => x.Code == _selectedTemplate.LanguageCode).Single();
-                    cboTemplateLanguage.SelectedItem = language;
+                    TwilioLanguageCodes language = ((IEnumerable<TwilioLanguageCodes>)cboTemplateLanguage.ItemsSource).Where(x => x.Code == _selectedTemplate.LanguageCode).FirstOrDefault();
+                    if (language != null)
+                    {
+                        cboTemplateLanguage.SelectedItem = language;
+                    }
 
-                    NotificationTemplateType templateType = ((IEnumerable<NotificationTemplateType>)cboTemplateType.ItemsSource).Where(x => x.TemplateType == _selectedTemplate.TemplateType).Single();
-                    cboTemplateType.SelectedItem = templateType;
+                    NotificationTemplateType templateType = ((IEnumerable<NotificationTemplateType>)cboTemplateType.ItemsSource).Where(x => x.TemplateType == _selectedTemplate.TemplateType).FirstOrDefault();
+                    if (templateType != null)
+                    {
+                        cboTemplateType.SelectedItem = templateType;
+                    }
 
                     if (_selectedTemplate.TemplateType.Equals("Custom"))
                     {
