@@ -131,7 +131,7 @@ namespace CymeVel.User_Controls
         private List<NotificationSchedule> _notificationScheduleList = new List<NotificationSchedule>();
         private List<NotificationTemplate> _savedNotifyTemplateList = new List<NotificationTemplate>();
         private NotificationTemplate _selectedTemplate = new NotificationTemplate();
-        private NotificationTemplateType _selectedTemplateType = new NotificationTemplateType();
+        private NotificationTemplateType _selectedTemplateType = null;
         private List<TwilioPhoneNumbers> _twilioNumbersList = new List<TwilioPhoneNumbers>();
         private List<TwilioPhoneNumberView> _twilioNumbersListView = new List<TwilioPhoneNumberView>();
         private List<SmsDailyUsage> _smsUsageByClientList = new List<SmsDailyUsage>();
